@@ -1,0 +1,9 @@
+/// <summary>
+/// アビリティリスト更新モード
+/// </summary>
+public enum ABILITYLIST_UPDATEMODE
+{
+    ABILITYUPDATE_FIELDSPELL,
+    ABILITYUPDATE_VIEWSTSSPELL,
+    ABILITYUPDATE_VIEWSTSTOKUGI,
+}

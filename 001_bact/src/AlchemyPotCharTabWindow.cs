@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A component type with no members.
+/// </summary>
+[Serializable]
+public class AlchemyPotCharTabWindow : MonoBehaviour
+{
+}

@@ -1,0 +1,147 @@
+using UnityEngine;
+using dqrenkin__data_;
+
+public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
+{
+
+	private AlchemyPotBagItemData[] pItemBuf;
+
+	public void SetItemData(AlchemyPotBagItemData[] orgBuf)
+	{
+		this.pItemBuf = orgBuf;
+	}
+
+	public AlchemyPotBagItemData GetBagItemData(int index)
+	{
+		return this.pItemBuf[index];
+	}
+
+	public object GetPersonItemData(int index)
+	{
+		return this.pItemBuf[index];
+	}
+
+	/// <summary>
+	/// Returns false without copying when the target is not an AlchemyPotBagItemData.
+	/// </summary>
+	public override bool SetListDataOne(ListDataOne orginalDat, AbstractGetSetListPage.GetSourceData getDat, int getDatIndex, int currentIndex)
+	{
+		bool result = false;
+		AlchemyPotBagItemData alchemyPotBagItemData = orginalDat as AlchemyPotBagItemData;
+		if (alchemyPotBagItemData != null)
+		{
+			AlchemyPotBagItemData alchemyPotBagItemData2 = getDat(getDatIndex) as AlchemyPotBagItemData;
+			global::Debug.Assert(!(alchemyPotBagItemData2 == null));
+			alchemyPotBagItemData.item_no = alchemyPotBagItemData2.item_no;
+			alchemyPotBagItemData.itemType = itemdata.GetItemType((int)alchemyPotBagItemData2.item_no);
+			// The item number is stored in optValue too, so list code that reads only optValue can
+			// still identify the item.
+			alchemyPotBagItemData.optValue = (int)alchemyPotBagItemData2.item_no;
+			alchemyPotBagItemData.optIndex = currentIndex;
+			alchemyPotBagItemData.item_num = alchemyPotBagItemData2.item_num;
+			result = true;
+		}
+		return result;
+	}
+
+	public override bool SetListDataNone(ListDataOne orginalDat)
+	{
+		orginalDat.Init();
+		return true;
+	}
+
+	public override bool SetUIRadioButtonFromListDataOne(UIAreaItemPanelRadioButton setArea, ListItemTag listItemTag, ListPageOne dat, int dataIndex)
+	{
+		bool result = false;
+		if (listItemTag == null)
+		{
+			return result;
+		}
+		setArea.tapDecideAction = AreaItemTAPACTIVE.ONCE;
+		AlchemyPotBagItemData alchemyPotBagItemData = null;
+		if (dat != null)
+		{
+			alchemyPotBagItemData = (dat.GetData(dataIndex) as AlchemyPotBagItemData);
+		}
+		if (alchemyPotBagItemData != null)
+		{
+			setArea.listItemsOpt[dataIndex] = (int)alchemyPotBagItemData.item_no;
+			setArea.listItemsIndex[dataIndex] = alchemyPotBagItemData.optIndex;
+		}
+		int num = 0;
+		if (alchemyPotBagItemData != null)
+		{
+			num = (int)alchemyPotBagItemData.item_no;
+		}
+		UILabel uilabel = listItemTag.textList[0];
+		UILabel uilabel2 = listItemTag.textList[1];
+		UISprite uisprite = listItemTag.spriteList[0];
+		// An item number of 0 means an empty slot: its texts and icon are cleared and the line is
+		// disabled.
+		if (num != 0)
+		{
+			string nameStringForItem = MsgUtility.GetNameStringForItem(num);
+			uilabel.text = nameStringForItem;
+			bool flag = CtrlAlchemyPotFree.IsExistItemInAlchemyPot((short)alchemyPotBagItemData.item_no);
+			bool flag2 = dq_renkin.IsCheckEnableRecipeItem(num);
+			Color white = Color.white;
+			// Cyan for items already in the pot takes precedence over gray for items that no
+			// recipe can use.
+			if (flag)
+			{
+				white = Color.cyan;
+			}
+			else if (!flag2)
+			{
+				white = Color.gray;
+			}
+			uilabel.color = white;
+			uilabel2.color = white;
+			setArea.ListItemEnable(dataIndex, flag2);
+			int num2 = CtrlAlchemyPotFree.GetExistItemNumInAlchemyPot((short)alchemyPotBagItemData.item_no, null);
+			// Shows the count left in the bag after subtracting what is already in the pot.
+			int value = (int)alchemyPotBagItemData.item_num - num2;
+			guiWindow.SetTagValue(uilabel2, dataIndex, value, true);
+			string iconNameByItemNo = ItemUtility.GetIconNameByItemNo((short)num);
+			uisprite.spriteName = iconNameByItemNo;
+			uisprite.enabled = true;
+		}
+		else
+		{
+			uilabel.text = string.Empty;
+			uilabel2.text = string.Empty;
+			uisprite.enabled = false;
+			setArea.ListItemEnable(dataIndex, false);
+		}
+		result = true;
+		return result;
+	}
+
+	/// <summary>
+	/// Finds the first entry with item number itemID. existpage and existindex are set to -1 when
+	/// none is found.
+	/// </summary>
+	public bool SearchItemInList(ref int existpage, ref int existindex, ListPageData dat, int itemID)
+	{
+		bool result = false;
+		int num = -1;
+		int num2 = -1;
+		for (int i = 0; i < dat.totalPageNum && !result; i++)
+		{
+			ListPageOne page = dat.GetPage(i);
+			for (int j = 0; j < page.totalDataNum && !result; j++)
+			{
+				AlchemyPotBagItemData alchemyPotBagItemData = page.GetData(j) as AlchemyPotBagItemData;
+				if (alchemyPotBagItemData != null && (int)alchemyPotBagItemData.item_no == itemID)
+				{
+					num = i;
+					num2 = j;
+					result = true;
+				}
+			}
+		}
+		existpage = num;
+		existindex = num2;
+		return result;
+	}
+}

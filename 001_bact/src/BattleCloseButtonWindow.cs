@@ -1,0 +1,13 @@
+/// <summary>
+/// Window for the close button; its move tween is at index 0 of the registered list.
+/// </summary>
+public class BattleCloseButtonWindow : GUIDelayWindow 
+{
+    /// <summary>
+    /// caution:UIに登録したアタッチスクリプトと順番が違うと動かない
+    /// </summary>
+	private enum ListIndex
+	{
+		MoveTween = 0,					//!< 窓の移動tween
+	}
+}

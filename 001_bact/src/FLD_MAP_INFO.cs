@@ -1,0 +1,224 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class FLD_MAP_INFO : CppClass
+{
+  public string loadmap_name;
+  public string loadfile_name;
+  public FLDMAP_LOADTYPE loadtype;
+  public int now_loadflag;
+  public bool pause_flag;
+  public short load_count;
+  public bool autooff_off_flag;
+  public string rula_Pack;
+  public mgCStack[] pStkTable;
+  public AREA_DATA_INFO AreaInfo;
+  public SCN_LOADMAP_INFO2 loadmap_info;
+  public CMapLightingInfo m_HokanLight;
+  public CMap p_old_light_map;
+  public float LightHokanStep;
+  public sbyte m_Atari_Old;
+  public short total_texb;
+  public short total_texnum;
+  public short wldbase_texbk;
+  public short wldbase_texbknum;
+  public short sky_texb;
+  public short fld_chara_bk;
+  public short fld_treasure_bk;
+  public short[] npc_unique_id;
+  public bool npc_load;
+  public sbyte npc_unique_num;
+  public CMap buildingMap;
+  public IEnumerator build_iterator;
+  public bool field_distfade;
+  public string ship_map_func_name;
+  private FLD_MAP_INFO.BuildShipStep buildShipStep;
+  public CFuncPoint ship_relate_func;
+  public FileBytePtr ship_loadadr;
+
+  public FLD_MAP_INFO()
+  {
+    this.npc_unique_id = new short[4];
+    this.loadmap_info = new SCN_LOADMAP_INFO2();
+    this.AreaInfo = new AREA_DATA_INFO();
+  }
+
+  public void DeleteBuildingMap()
+  {
+    if ((UnityEngine.Object) this.loadmap_info.unityMap != (UnityEngine.Object) null)
+    {
+      UnityMain.instance.mapManager.Delete(this.loadmap_info.unityMap);
+      this.loadmap_info.unityMap = (CMap) null;
+    }
+    if (this.buildingMap == null)
+      return;
+    FLD_BLOCK_DATA fldBlockData = field_sub.SearchFieldBlockInfoID(this.loadmap_info.map_id);
+    if ((CppClass) fldBlockData != (CppClass) null)
+      fldBlockData.ClearBlockInfo();
+    this.buildingMap.Initialize();
+    this.InitBuildingMap();
+  }
+
+  public void InitBuildingMap()
+  {
+    this.buildingMap = (CMap) null;
+    this.build_iterator = (IEnumerator) null;
+    this.loadmap_info.unityMap = (CMap) null;
+  }
+
+  public void InitFieldShip()
+  {
+    this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Invalid;
+    this.ship_loadadr = (FileBytePtr) BytePtr.Null;
+    this.ship_relate_func = (CFuncPoint) null;
+    field_sub.InitMapPlaceShip();
+  }
+
+  public bool IsCheckShipLoad()
+  {
+    // Ship placement only runs on the plain field map, never in a background mode.
+    if (dq_fieldmap.IsMapBGMode() != MAPBG.MAPBG_NONE)
+      return false;
+    // Avoids a second load while the ship is loading or already built.
+    if (this.buildShipStep == FLD_MAP_INFO.BuildShipStep.Loading || this.buildShipStep == FLD_MAP_INFO.BuildShipStep.Valid)
+      return false;
+    if (field_sub.CheckFieldFlag(0U))
+    {
+      CUserData userData = dq_main.SaveData.UserData;
+      string shipBlock = userData.ShipBlock;
+      Vector3 retPos;
+      // A pending ship block name is resolved to a position once, then cleared so later calls use
+      // the stored position.
+      if (shipBlock != null && dq_fieldmap.GetFieldMapBlockPosition(shipBlock, out retPos, MAPBG.MAPBG_FIELD))
+      {
+        userData.ShipPosition = retPos;
+        userData.ShipBlock = (string) null;
+      }
+      this.ship_map_func_name = string.Empty;
+      Vector3 shipPosition = userData.ShipPosition;
+      CMap map = field_sub.FldLightMap[0].pMap;
+      int num1;
+      CMapParts[] placePartsTable = map.GetPlacePartsTable(out num1);
+      CFuncPoint cfuncPoint1 = (CFuncPoint) null;
+      // Only landing points within 2400 units on the XZ plane count; squared because the distance
+      // call compares squared values, e.g. 2400 * 2400 = 5760000.
+      float num2 = 2400f;
+      float num3 = num2 * num2;
+      for (int index = 0; index < num1; ++index)
+      {
+        CFuncPointMngr funcPointMngr = placePartsTable[index].FuncPointMngr;
+        funcPointMngr.GetStart(FP_TYPE.POS);
+        CFuncPoint cfuncPoint2;
+        while ((CppClass) (cfuncPoint2 = funcPointMngr.Get()) != (CppClass) null)
+        {
+          // Matches function points whose name contains "ship_land" or "ship_map".
+          if (Conversion.strstr_b(cfuncPoint2.name, "ship_land") || Conversion.strstr_b(cfuncPoint2.name, "ship_map"))
+          {
+            // The reference is set only for reading the world position and dropped straight after.
+            cfuncPoint2.SetReference((CObjectFrameBase) map);
+            Vector3 worldPosition0 = cfuncPoint2.GetWorldPosition0();
+            cfuncPoint2.DeleteReference();
+            float num4 = mg_calc.mgDistVectorXZ2(worldPosition0, shipPosition);
+            if ((double) num4 < (double) num3)
+            {
+              num3 = num4;
+              cfuncPoint1 = cfuncPoint2;
+            }
+          }
+        }
+        // Each GetStart must be paired with GetEnd before moving to the next part.
+        funcPointMngr.GetEnd();
+      }
+      if ((CppClass) cfuncPoint1 != (CppClass) null)
+      {
+        this.ship_map_func_name = cfuncPoint1.name;
+        dq_main_mapjump.ship_func_name = cfuncPoint1.name;
+        this.ship_relate_func = cfuncPoint1;
+      }
+      // True only when a landing point was found in range; the caller then loads the ship.
+      if (!string.IsNullOrEmpty(this.ship_map_func_name))
+        return true;
+    }
+    return false;
+  }
+
+  public bool IsLoadingShip()
+  {
+    return this.buildShipStep == FLD_MAP_INFO.BuildShipStep.Loading;
+  }
+
+  public IEnumerator LoadFieldShip(bool loadbg, BytePtr load_adr)
+  {
+    this.ship_loadadr = (FileBytePtr) load_adr;
+    bool load_ok;
+    if (loadbg)
+    {
+      // Any read already running in the background is stopped before this one starts.
+      if (file.ReadBGSync())
+        file.BreakReadBG();
+      file.StartReadBG();
+      load_ok = file.LoadFileBG("chara/sh002b.chr", ref this.ship_loadadr);
+    }
+    else
+    {
+      load_ok = file.LoadFile2("chara/sh002b.chr", ref this.ship_loadadr);
+      // The synchronous path waits until no background read remains before returning.
+      while (file.ReadBGSync())
+        yield return (object) null;
+    }
+    // The step moves to Loading only when the load call succeeded, so BuildFieldShip does nothing
+    // on failure.
+    if (load_ok)
+      this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Loading;
+  }
+
+  public void BuildFieldShip()
+  {
+    // Builds only after a successful load; a second call is a no-op once the step is Valid.
+    if (this.buildShipStep != FLD_MAP_INFO.BuildShipStep.Loading)
+      return;
+    // Stack slot 5 holds the ship model and is cleared before each build.
+    this.pStkTable[5].Clear();
+    field_sub.BuildMapPlaceShip(this.ship_loadadr, this.pStkTable[5], this.fld_chara_bk);
+    CCharacter mapPlaceShip = field_sub.GetMapPlaceShip();
+    // The landing point needs the light map as its reference while the ship is attached to it.
+    this.ship_relate_func.SetReference((CObjectFrameBase) field_sub.FldLightMap[0].pMap);
+    field_sub.attach_function_with_ship(mapPlaceShip, this.ship_relate_func);
+    this.ship_relate_func.DeleteReference();
+    this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Valid;
+  }
+
+  public void ClearFieldShipModel()
+  {
+    field_sub.ClearMapPlaceShip();
+    this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Invalid;
+    this.ship_relate_func = (CFuncPoint) null;
+  }
+
+  public bool IsLoadingNPC()
+  {
+    return this.npc_load;
+  }
+
+  public void InitFieldLightSub()
+  {
+    this.p_old_light_map = (CMap) null;
+    this.m_Atari_Old = (sbyte) 0;
+  }
+
+  public void InitFieldLight()
+  {
+    this.m_HokanLight = (CMapLightingInfo) null;
+    this.p_old_light_map = (CMap) null;
+    this.LightHokanStep = 1f;
+    this.m_Atari_Old = (sbyte) 0;
+  }
+
+  private enum BuildShipStep
+  {
+    Invalid,
+    Loading,
+    Valid,
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty common base for field control buttons.
+/// </summary>
+public class FieldControllButtonBase 
+{
+}

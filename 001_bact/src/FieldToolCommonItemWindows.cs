@@ -1,0 +1,380 @@
+public class FieldToolCommonItemWindows : CommonItemWindow
+{
+	public const int TYPE_TOOL_PARTYBAG = 1921;
+
+	public ToolPartyBagTabedCursorRecordData recordLastCursor;
+
+	private int[,,] toolBtnSettingIndex = new int[,,]
+	{
+		{
+			{
+				0,
+				0
+			},
+			{
+				0,
+				0
+			},
+			{
+				0,
+				0
+			}
+		},
+		{
+			{
+				1,
+				2
+			},
+			{
+				0,
+				0
+			},
+			{
+				0,
+				0
+			}
+		},
+		{
+			{
+				2,
+				0
+			},
+			{
+				3,
+				1
+			},
+			{
+				0,
+				0
+			}
+		},
+		{
+			{
+				5,
+				4
+			},
+			{
+				4,
+				3
+			},
+			{
+				6,
+				5
+			}
+		}
+	};
+
+	public override void Init()
+	{
+		InitCusrorRecord();
+		this.recordLastCursor = FieldMenuResidentCursorRecordBuffer.Get().GetToolPartyBagTabedCursorRecordData(0);
+		this.recordLastCursor.id = 0;
+		this.recordLastCursor.type = 1921;
+		this.ResetShowDescriptionInfo();
+		this.ResetShowButtonsInfo();
+		this.ResetShowCharacterInfo();
+		this.isPageNoItem = false;
+		this.ResetLastTouchListItem();
+		this.useButtonChild = this.windowPrefabTag.prefabChildList[1];
+		this.sortItemButtonObj = null;
+		// The filter buffer holds 480 entries and is refilled on every SetItemList.
+		this.narrowDownItemBuf = ItemUtility.DimCreate(480);
+		this.InitFontColorByRate();
+		this.CreateToolMethod();
+		this.InitItemList(this.windowPrefabTag.circularList[0], new UIAreaItemPanelRadioButton[]
+		{
+			this.windowPrefabTag.areaItemPanelList[0],
+			this.windowPrefabTag.areaItemPanelList[1]
+		});
+		this.ChangeCurrentUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
+		this.InitDisplayTagIndex();
+		this.InitSortItemButton();
+		this.CreatePartyPlayerTargetSelector();
+		// The use button sends "ToUseMessage" to the FieldTool instance once a party member is
+		// chosen.
+		this.partyPlayerTargetSelector.SetUseTargetButton(this.windowPrefabTag.prefabChildList[2], this, FieldTool.Get(), "ToUseMessage");
+		this.InitItemBagTab();
+		this.SetButtonSettingTargetList(this.useButtonChild.textList, this.useButtonChild.setInvokeList);
+		base.circularManager.SetDelegateWhenMoveBack(new PageManager.WhenChangePage(base.SetPageBack));
+		base.circularManager.SetDelegateWhenMoveForward(new PageManager.WhenChangePage(base.SetPageNext));
+		// When the pager cannot move past the first or last page, it moves to the previous or next
+		// tab instead.
+		base.circularManager.SetDelegateWhenNoMoveBack(new PageManager.WhenChangePage(this.SetTabBack));
+		base.circularManager.SetDelegateWhenNoMoveForward(new PageManager.WhenChangePage(this.SetTabNext));
+		base.EnableActionCommandHistroy(true);
+		CursorRecordData cursorRecordData = FieldMenuResidentCursorRecordBuffer.Get().GetCursorRecordData(0);
+		base.SetActionCursorRecordData(cursorRecordData);
+	}
+
+	public override void ChangeList(int charIndex)
+	{
+		base.SetCursorRecordData(this.recordLastCursor);
+		int num = 0;
+		ToolPartyBagTabedCursorRecordData toolPartyBagTabedCursorRecordData = base.GetLastCursorRecordData() as ToolPartyBagTabedCursorRecordData;
+		if (toolPartyBagTabedCursorRecordData.IsSet())
+		{
+			num = toolPartyBagTabedCursorRecordData.GetTab();
+		}
+		// The tab-change callback is cleared while the restored tab index is set, so this
+		// programmatic selection does not run the handler as if the user had changed tabs; it is
+		// reattached straight after.
+		this.tabCtrl.ChangeSelectTabMethod = null;
+		this.tabCtrl.SelectIndex = num;
+		this.tabCtrl.ChangeSelectTabMethod = new TabControl.ChangeSelectTabDelegate(this.CallBackChangeSelectTabIndex);
+		this.selectTabIndex = num;
+		this.SetItemList(charIndex);
+		base.SettingItemPanelFirst();
+	}
+
+	public override void SetItemList(int charIndex)
+	{
+		base.SetCursorRecordData(this.recordLastCursor);
+		// The bag list is split into pages of 6 items for the selected tab's item type.
+		this.listPageData = this.utility.ApplyItemListForBag(this.narrowDownItemBuf, 6, this.tabCtrl.GetTabITEMTYPEInfo(this.SelectTabIndex));
+		base.circularManager.SetLogicalPageNum((int)this.listPageData.totalPageNum);
+		base.circularManager.ResetPageManager(true, true);
+		base.circularManager.InitPageNum(new PageCounter.ControlOtherDelegate(this.SetDispSortItemButton), PageCounter.PageNumberDisp.Text, new PageCounter.IsEnableDispDelegate(this.IsEnableDispPageChanger), new PageCounter.PageCounterActiveObjectDelegate(base.PageCounterActiveObject));
+		PartyBagListPage partyBagListPage = new PartyBagListPage();
+		partyBagListPage.SetGUIWindow(this);
+		ToolPartyBagTabedCursorRecordData lastCursorRecordData = base.GetLastCursorRecordData() as ToolPartyBagTabedCursorRecordData;
+		if (!lastCursorRecordData.IsSet())
+		{
+			switch (lastCursorRecordData.changeTab)
+			{
+			case ToolPartyBagTabedCursorRecordData.TabSetStyle.PageBack:
+			{
+				int b = 0;
+				// After stepping back past the first page of the next tab, the cursor goes to the
+				// last page of the new tab. With totalPageNum 3 that is page 2. An empty tab gives
+				// page -1, so the cursor is set to -1 as well, meaning no item is selected.
+				int num = (int)(this.listPageData.totalPageNum - 1);
+				if (num < 0)
+				{
+					b = -1;
+				}
+				lastCursorRecordData.Set(num, b);
+				break;
+			}
+			case ToolPartyBagTabedCursorRecordData.TabSetStyle.PageNext:
+				partyBagListPage.DecideInitialCursorPosition(this.listPageData, lastCursorRecordData);
+				break;
+			default:
+				partyBagListPage.DecideInitialCursorPosition(this.listPageData, lastCursorRecordData);
+				break;
+			}
+			lastCursorRecordData.changeTab = ToolPartyBagTabedCursorRecordData.TabSetStyle.None;
+			lastCursorRecordData.Dump();
+		}
+		else
+		{
+			// FollowLastSelectItem puts the cursor back on the item chosen before the list was
+			// rebuilt, such as after a sort. If the item is no longer in the list, the cursor
+			// falls back to page 0, slot 0.
+			if (lastCursorRecordData.changeTab == ToolPartyBagTabedCursorRecordData.TabSetStyle.FollowLastSelectItem)
+			{
+				int b2 = 0;
+				int b3 = 0;
+				if (!partyBagListPage.SearchItemInList(ref b2, ref b3, this.listPageData, this.lastSelectItem))
+				{
+					UIDebug.Log("SearchItemInList:not found.");
+					b2 = 0;
+					b3 = 0;
+				}
+				lastCursorRecordData.Set(b2, b3);
+				UIDebug.Log("->Page" + b2 + ":" + b3);
+			}
+			else
+			{
+				// A nonzero result means the saved page or slot no longer fits the list, for
+				// example because items were used up. The position is corrected first and reset
+				// only if the correction fails.
+				int b4 = partyBagListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
+				if (b4 != 0)
+				{
+					UIDebug.Log("CusorData is invald.");
+					lastCursorRecordData.Dump();
+					if (!partyBagListPage.CorrectCursorPosition(b4, this.listPageData, lastCursorRecordData))
+					{
+						lastCursorRecordData.Reset();
+					}
+					lastCursorRecordData.Dump();
+				}
+			}
+			// The tab-change style is consumed here so that it only affects the rebuild right
+			// after the tab change.
+			lastCursorRecordData.changeTab = ToolPartyBagTabedCursorRecordData.TabSetStyle.None;
+		}
+		base.ChangeCurrentUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
+		this.itemListItem.SetUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
+		this.isPageNoItem = partyBagListPage.SetUIAreaItemPanelFromListPageData(this.itemListItem.areaItemPanel, this.listPageData, (int)lastCursorRecordData.GetPage(), new AbstractGetSetListPage.SetBlankPage(this.SetNoItemPageForBag));
+		this.RestoreCursor((int)lastCursorRecordData.GetCursor());
+		base.circularManager.SetPageNum();
+		this.SetButtonStyle();
+		this.SetDescriptionText();
+		this.ResetFontColorByRate();
+		base.circularManager.RestartInitialPanel(base.circularManager.GetCircularPage(0), (int)lastCursorRecordData.GetPage());
+		// The page helper holds this window only while the list is being built. The reference is
+		// dropped at the end.
+		partyBagListPage.SetGUIWindow(null);
+	}
+
+	private void SetNoItemPageForBag(bool sw, int pageNo)
+	{
+		if (sw)
+		{
+			// With no characters counted by CountNumChara(4), type -1 is passed so the empty-bag
+			// message is the general one instead of the one for the selected tab.
+			int num = dq_main.SaveData.UserData.CountNumChara(4);
+			int item_TYPE;
+			if (num == 0)
+			{
+				item_TYPE = -1;
+			}
+			else
+			{
+				item_TYPE = this.SelectTabIndex;
+			}
+			int msgIDPartyBagIsEmpty = MsgUtility.GetMsgIDPartyBagIsEmpty(item_TYPE);
+			LabelMsgDic.SetText(this.child02ItemList.textList[1], msgIDPartyBagIsEmpty);
+			// Touch info is cleared on an empty page so that no stale item stays touched.
+			this.itemListItem.areaItemPanel.ClearTouchInfo();
+		}
+		else
+		{
+			// Leaving a blank page clears the empty-bag message so it does not show over a filled
+			// page.
+			this.child02ItemList.textList[1].text = string.Empty;
+		}
+	}
+
+	public override void EnableList(bool sw)
+	{
+		base.EnableList(sw);
+		this.tabCtrl.EnableTouchTab(sw);
+	}
+
+	protected override void ActiveItemItem()
+	{
+		base.ActiveItemItem();
+		FieldTool.Get().SettingActiveListTouch();
+		this.SetDescriptionText();
+	}
+
+	private void SetDescriptionItemBag(UILabel label)
+	{
+		// The carry item ID is narrowed to short because the description calls take a short.
+		short num = (short)base.GetSelectedCarryItemID();
+		CMessage cmessage = this.DescriptionMsg.AddLabel(label);
+		// A zero result from IsEnableEquipItem picks the precious-item description; any other
+		// result picks the ordinary bag-item text.
+		if (this.itemdata.IsEnableEquipItem((int)num) == 0)
+		{
+			this.DescriptionMsg.ItemPrecious(cmessage, num);
+		}
+		else
+		{
+			this.DescriptionMsg.ItemInBag(cmessage, num);
+		}
+	}
+
+	protected override void SetDescriptionText()
+	{
+		this.SetDescriptionItemBag(this.descriptionText);
+		if (FieldTool.Get().partySelect != null)
+		{
+			// The party selector is given the same description writer, so its description matches
+			// this list.
+			FieldTool.Get().partySelect.DescriptionSetMethod = new PartySelect.DescriptionDelegate(this.SetDescriptionItemBag);
+		}
+	}
+
+	protected override int GetButtonStyle(ref ToolMethod.ButtonType[] setButtons)
+	{
+		int toolButtonStyle = this.toolMethod.GetToolButtonStyle(4, 0, ref setButtons);
+		return toolButtonStyle;
+	}
+
+	protected override void SetButtonArrangement(int bstyle)
+	{
+		// Exactly one of tweens 2 to 4 is played forward for styles 1 to 3. Any other style leaves
+		// the tweens as they are.
+		switch (bstyle)
+		{
+		case 1:
+			this.useButtonChild.tweenList[2].Play(true);
+			this.useButtonChild.tweenList[3].Play(false);
+			this.useButtonChild.tweenList[4].Play(false);
+			break;
+		case 2:
+			this.useButtonChild.tweenList[2].Play(false);
+			this.useButtonChild.tweenList[3].Play(true);
+			this.useButtonChild.tweenList[4].Play(false);
+			break;
+		case 3:
+			this.useButtonChild.tweenList[2].Play(false);
+			this.useButtonChild.tweenList[3].Play(false);
+			this.useButtonChild.tweenList[4].Play(true);
+			break;
+		}
+	}
+
+	/// <summary>
+	/// x, y and z must stay within the 4×3×2 bounds of toolBtnSettingIndex, or the lookup throws
+	/// IndexOutOfRangeException.
+	/// </summary>
+	protected override int GetButtonSettingIndex(int x, int y, int z)
+	{
+		return this.toolBtnSettingIndex[x, y, z];
+	}
+
+	protected override void SetSelectTabIndexInner()
+	{
+		this.SetItemList(4);
+		UIDebug.Log("Index:" + this.areaItemPanel.selectBtnIndex);
+		if (this.isPageNoItem)
+		{
+			base.SettingItemPanelDefault();
+			this.areaItemPanel.SetAllFalseColor();
+		}
+		else if (base.IsTouchListItem())
+		{
+			this.SetButtonStyle();
+			this.ShowDescriptionWindow(true);
+			this.ShowCharacterWindow(false);
+			this.ShowButtonsWindow(true);
+			this.RestoreLastIndex(true, true);
+		}
+		else
+		{
+			base.SettingItemPanelWhenTabChange();
+		}
+	}
+
+	private void PressSortItem()
+	{
+		UIDebug.Log("PressSortItem:FieldToolCommonItemWindows");
+		// The selected item is stored before sorting so the rebuilt list can follow it.
+		this.lastSelectItem = base.GetSelectedCarryItemID();
+		FieldTool.Get().InvokeFieldTool(FieldMenuCommand.Sub.Sort);
+	}
+
+	public override void InitCusrorRecord()
+	{
+		base.cursorRecordList.InitCusrorRecord(new CursorRecordBase.BackupCursorDelegate(this.BackupCursorOnList), null, new CursorRecordBase.RestoreCursorDelegate(this.RestoreCursorAndActiveFirstButtonOnList));
+	}
+
+	protected void RestoreCursorAndActiveFirstButtonOnList(int lastCursor)
+	{
+		// A negative cursor, as set for an empty tab, leaves the panel selection unchanged.
+		if (lastCursor >= 0)
+		{
+			this.areaItemPanel.selectBtnIndex = lastCursor;
+			this.areaItemPanel.SetFirstActiveRadioButton(this.areaItemPanel.selectBtnIndex);
+			this.areaItemPanel.activeFirstButton = this.areaItemPanel.listItems[this.areaItemPanel.selectBtnIndex];
+			if (base.IsTouchListItem())
+			{
+				this.areaItemPanel.SetNowTouchButtonFromOutside(this.areaItemPanel.selectBtnIndex);
+			}
+		}
+	}
+}

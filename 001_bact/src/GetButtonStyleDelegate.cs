@@ -1,0 +1,2 @@
+// ボタンタイプの決定
+public delegate DecideButtonStyle GetButtonStyleDelegate(int playerindex, UIAreaItemPanelUtility panelutility);

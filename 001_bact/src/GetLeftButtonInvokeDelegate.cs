@@ -1,0 +1,2 @@
+// ページ切り替えボタンInvokeの決定をライブラリ使用者から呼んでもらうためのデリゲート
+public delegate UIButtonInvoke GetLeftButtonInvokeDelegate(DecideButtonStyle style);

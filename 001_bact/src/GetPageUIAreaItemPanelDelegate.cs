@@ -1,0 +1,2 @@
+// 各ページ切り替えボタンが押された時にUIAreaItemPanelRadioButtonを返してもらうためのデリゲート.
+public delegate UIAreaItemPanelRadioButton GetPageUIAreaItemPanelDelegate(int pageindex);

@@ -1,0 +1,2 @@
+// ターゲットオブジェクトの説明文を取得してもらうデリゲート.
+public delegate string GetTargetObjectDescriptionTextDelegate(int objectID, int option);

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IControlTouchObject
+{
+	/// <summary>
+	/// Turns screen brightness on or off.
+	/// </summary>
+	void ChangeScreenBrightness(bool sw);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface INGUIRoot
+{
+	bool IsAlready();
+	void Destroy();
+}

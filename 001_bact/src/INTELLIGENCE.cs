@@ -1,0 +1,10 @@
+public enum INTELLIGENCE
+{
+	/// <summary>
+	/// NOTUSE marks an unused intelligence level.
+	/// </summary>
+	FOOL = 0,
+	MAN,
+	GOD,
+	NOTUSE,
+};

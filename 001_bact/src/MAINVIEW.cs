@@ -1,0 +1,15 @@
+public enum MAINVIEW
+{
+	/// <summary>
+	/// Zero is the walk view.
+	/// </summary>
+	MAINVIEW_WALK=0,
+	MAINVIEW_EYE,
+	MAINVIEW_TOPO,
+	MAINVIEW_TOPO_EYE,
+	MAINVIEW_TOWN,
+	MAINVIEW_FIELD_DBG,
+	MAINVIEW_FIELD_EDIT,
+	MAINVIEW_2DMAP_MODE,
+	MAINVIEW_X04,
+};

@@ -1,0 +1,91 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class PanelSetting
+{
+	public int index;
+
+	public string name;
+
+	public GameObject basePanel;
+
+	public GameObject contents;
+}
+
+[Serializable]
+public class PanelManagerSetting
+{
+	public GameObject toLink;
+
+	public string name;
+
+	public GameObject manager;
+}
+
+/// <summary>
+/// Builds the manager, the panels and the contents from prefabs at Start. The helper copies are
+/// destroyed once they are done, and only the objects they created under toLink are kept.
+/// </summary>
+public class MakePanels : MonoBehaviour
+{
+	public PanelManagerSetting panelManagerSetting = new PanelManagerSetting();
+
+	public PanelSetting[] panelSetting = new PanelSetting[0];
+
+	public void Create()
+	{
+		// Without a manager prefab, no panel is built at all.
+		if (this.panelManagerSetting.manager == null)
+		{
+			return;
+		}
+		// Each prefab must carry a matching Make* component, or GetComponent returns null and the
+		// next line throws.
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.panelManagerSetting.manager);
+		MakePanelManager component = gameObject.GetComponent<MakePanelManager>();
+		component.objectToLink = this.panelManagerSetting.toLink;
+		component.managerName = this.panelManagerSetting.name;
+		component.Create();
+		for (int i = 0; i < this.panelSetting.Length; i++)
+		{
+			// Entries with no base panel are skipped; entries with no contents get a bare panel.
+			if (!(this.panelSetting[i].basePanel == null))
+			{
+				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(this.panelSetting[i].basePanel);
+				MakeBasePanel component2 = gameObject2.GetComponent<MakeBasePanel>();
+				// Panels attach under the manager's object, and contents attach under the panel's
+				// object.
+				component2.objectToLink = component.GetObjectLinked();
+				component2.panelIndex = this.panelSetting[i].index;
+				component2.panelName = this.panelSetting[i].name;
+				component2.Create();
+				if (!(this.panelSetting[i].contents == null))
+				{
+					GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(this.panelSetting[i].contents);
+					MakePanelContents component3 = gameObject3.GetComponent<MakePanelContents>();
+					component3.objectToLink = component2.GetObjectLinked();
+					component3.Create();
+					// Destroy is deferred to the end of the frame, so the objects created by
+					// Create stay in place.
+					UnityEngine.Object.Destroy(gameObject3);
+				}
+				UnityEngine.Object.Destroy(gameObject2);
+			}
+		}
+		UnityEngine.Object.Destroy(gameObject);
+	}
+
+	private void Awake()
+	{
+	}
+
+	private void Start()
+	{
+		this.Create();
+	}
+
+	private void Update()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback that supplies a GameObject on demand.
+/// </summary>
+public delegate GameObject OpeGameObject();

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no logic yet.
+/// </summary>
+public class PriorityTest : MonoBehaviour
+{
+	void Awake()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A delay window with no added behaviour.
+/// </summary>
+public class StrategyMessageWindow : GUIDelayWindow
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WarmupShaders : ScriptableObject
+{
+	public Shader[] shaders;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Has only an empty static constructor.
+/// </summary>
+public static class effect2
+{
+	static effect2()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty static class; it has no members.
+/// </summary>
+public static class follow_camera {
+
+}

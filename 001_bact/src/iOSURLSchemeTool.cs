@@ -1,0 +1,6 @@
+/// <summary>
+/// iOSのURLスキームを取得するユーティリティ
+/// </summary>
+public class iOSURLSchemeTool
+{
+}

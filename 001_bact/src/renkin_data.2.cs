@@ -1,0 +1,4 @@
+public static class renkin_data
+{
+    public const int SV_FLG_CNT_RENKIN = 7;
+}
