@@ -1,8 +1,4 @@
-using ScenarioDefine;// WEAPON_COUNTER_ID
 
-using BTL_DEFINE;		//全般の定義ファイル
-using dq_dat_CharaStatusID;
-using dq_alter_statuscode;
 
 /// <summary>
 /// A value type. Functions that change it take it by ref, as SetVisAction_All does, so the changes

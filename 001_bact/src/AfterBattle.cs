@@ -1,12 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CoClass;
-using CoClass.InGame;
-using CoClass.InGame.Console;
-using CoClass.InGame.Player.Quest;
-using CoClass.SaveData;
-using CoClass.SaveData.OptionConfigData;
-using DQWINDOW_COMMAND_DATA;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using dqrenkin__data_;
 
 public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 {

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using item_collection;
+using static item_collection;
 
 //**********************************************************
 //　錬金DataList

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using mhTweener;
 
 public class AlchemyPotUI : StateFlowBaseTemplate<AlchemyPotUI, nsAlchemyPot.eAlchemyPotUIStatus>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using mcs_flag_pacage;
 
 
 /// <summary>

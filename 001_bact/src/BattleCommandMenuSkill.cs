@@ -1,4 +1,3 @@
-using DQBattle;
 
 using Text = DQText.MessageWindowStringTag.Text;
 using Tag = DQText.MessageWindowStringTag.TagKind;

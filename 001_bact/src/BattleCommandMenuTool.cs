@@ -1,4 +1,3 @@
-using DQBattle;
 
 using Text = DQText.MessageWindowStringTag.Text;
 using TextCategory = DQText.MessageWindowStringTag.Category;

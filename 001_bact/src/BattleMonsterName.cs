@@ -1,4 +1,3 @@
-using Patterns;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ScriptTabGen;
 
 /// <summary>
 /// Handlers for the battle-score commands that btlscore_func_info_Table numbers. Every handler

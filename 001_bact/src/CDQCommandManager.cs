@@ -1,8 +1,4 @@
-using menu;
 using menu_mes;
-using mhypbase;
-using MultiLang;
-using mytask;
 
 /// <summary>
 /// コマンドウィンドウ管理

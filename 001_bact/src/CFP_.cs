@@ -1,6 +1,5 @@
 using System;
 
-using Map;
 using UnityEngine;
 
 public class CFuncPointCheck : CppClass {

@@ -1,9 +1,4 @@
 using dq;
-using CriCsControl;
-using RoomNetworkSystemV1;
-using MultiBattle;
-using MultiBattle.SubGameItemSoulMirror;
-using Revision;
 using RV = Revision.RevisionVariable;
 
 public partial class CMonsterAI : CppClass

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.scripts.System.dqcs.data;
 
 // モンスターのAIパターンから行動目標各を決める処理
 public partial class CMonsterAI : CppClass

@@ -1,7 +1,4 @@
-using Module.Battle;
 using UnityEngine;
-using AI.Monster;
-using Global.Module.Battle.Monster;
 
 public partial class CMonsterAI : CppClass
 {

@@ -1,4 +1,3 @@
-using BRARETO;
 using UnityEngine;
 
 public class CPolyAttrData : CppClass

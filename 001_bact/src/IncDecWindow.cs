@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dq.Protocol.Common;
 
 public class IncDecWindow : GUIDelayWindow {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sound;
 using Conversion = con_pos;
 
 public partial class ScriptExtFunctionCode{

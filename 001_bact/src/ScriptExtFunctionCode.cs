@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Language;
 
 /** スクリプトで使用するC#の追加関数のクラス */
 public partial class ScriptExtFunctionCode

@@ -1,5 +1,4 @@
 using UnityEngine;
-using dq_main;
 
 public static class TouchGameUtility
 {

@@ -1,6 +1,4 @@
 using System;
-using CppStruct;
-using CppWrap;
 using Debug = System.Diagnostics.Debug;
 using Random = UnityEngine.Random;
 using EXT_CALL_ARG = bact.EXT_CALL_ARG;

@@ -1,10 +1,5 @@
 using System;
 using UnityEngine;
-using mg2;
-using btl_defines;
-using btl_chara;
-using btl_mon;
-using btl_ext;
 
 public static partial class btl_playseqfunc
 {

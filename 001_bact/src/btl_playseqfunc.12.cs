@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cpp2IlInjected;
 using UnityEngine;
 
 public static partial class btl_playseqfunc

@@ -6,7 +6,6 @@
 using System;
 using UnityEngine;
 
-using ExtensionMethods;
 
 using static dq_battle;
 using static btl_playseq;

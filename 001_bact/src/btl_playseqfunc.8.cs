@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boomlagoon.JSON;
 
 #if(BOMB_DEBUG_TEST)
 #endif

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using local;
 
 public static partial class btl_playseqfunc {
 	public static int BPS_LOAD_TMP_OBJ_RUN(dqCScene scene, BTL_PLAY_SEQ seq) {

@@ -1,6 +1,4 @@
 using System;
-using btl_local;
-using btl_util;
 
 	public class brsCTargetInfo : CppClass
 	{

@@ -2,11 +2,7 @@ using System;
 
 using UnityEngine;
 
-using ScenarioDefine;
 
-using BTL_DEFINE;
-using dq_dat_CharaStatusID;
-using dq_alter_statuscode;
 
 /// <summary>
 /// Per-turn record of item, gold, call and field results. Ids use -1 for "none", so 0 can still be

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Break.Command.Unit;
 
 /// <summary>
 /// ビジュアルコマンド作成処理クラス2

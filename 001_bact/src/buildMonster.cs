@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using mcs_flag_pacage;
 //=============================================================================
 /**
  * @brief	Build側にbuildMonsterクラスを取る

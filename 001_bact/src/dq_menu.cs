@@ -1,4 +1,3 @@
-using dqCMessage_ID;
 using UnityEngine;
 
 public static class dq_menu

@@ -1,4 +1,3 @@
-using ScriptTabGen;
 
 /// <summary>
 /// Binds each numbered script command to its handler on ext_func_info_Code. The constants are the

@@ -1,8 +1,6 @@
 using SaveData;
 using System.Xml.Serialization;
 using UnityEngine;
-using UnityEngine.UI;
-using fastArray;
 
 public static class fieldcmd_util
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BattleState;
-using Monster;
 
 /// <summary>
 /// ランクリストのウインドウ.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BattleState;
-using Monster;
 
 public class iReceptionMenuWindow : ShopDelayWindow
 {

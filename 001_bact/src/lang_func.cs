@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using SpillInterpreter;
-using languageConvertProc;
 
 public static class lang_func
 {

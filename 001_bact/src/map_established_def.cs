@@ -1,5 +1,4 @@
 using System;
-using huedb;
 
 public class FULL_HEAL_INFO_SUB
 {

@@ -1,4 +1,3 @@
-using Map;
 using UnityEngine;
 
 public static class mapfunc {

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using input;
+using static input;
 
 public static class menuutil
 {

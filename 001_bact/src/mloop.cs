@@ -2,60 +2,30 @@ using System.Collections;
 
 using UnityEngine;
 
-using mtask;
 
-using bg;
 using tf=bg.transfile;
 
-using dqEventPackCreate;
 
-using app_local_aid;
 
-using app.Snd;
 
-using dqe_sound;
 
-using menu;
-using m2d;
 using Message;
 
-using mpp;
 
-using app_phs;
-using app_phs_evt;
-using app_phs_task;
-using cpackfile;
 
-using ma;
 
-using menu_win;
 
-using app_menu;
-using app_menu_phstarget;
-using app_battle_menu;
 
-using input_chk;
 
-using btl;
 
-using appword;
 
-using btlabi;
 
-using btltable;
 
-using appcha;
 
-using appcha.btl;
-using appcha.save;
 
-using roomlink;
 
-using menu2;
 
-using app_phs_menu;
 
-using scn;
 
 
 

@@ -1,4 +1,3 @@
-using mtask;
 
 public static class mloop_sub
 {

@@ -1,4 +1,4 @@
-using input;
+using static input;
 
 public static class mos_team_arange
 {

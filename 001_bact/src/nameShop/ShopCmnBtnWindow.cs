@@ -1,4 +1,3 @@
-using Heroes.SBCharacter.UI;
 using UnityEngine;
 
 namespace nameShop

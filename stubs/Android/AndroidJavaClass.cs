@@ -1,0 +1,8 @@
+// Stand-in for the Android device: Unity's Java bridge handle on a Java class.
+namespace UnityEngine
+{
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,1 @@
+// Small working replacement for the NGUI library (filled in by the NGUI work).

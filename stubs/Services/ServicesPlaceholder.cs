@@ -1,0 +1,1 @@
+// Plain stand-ins for outside services (filled in by the platform work).
