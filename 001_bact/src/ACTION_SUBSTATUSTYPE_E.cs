@@ -1,0 +1,5 @@
+public enum ACTION_SUBSTATUSTYPE_E
+{
+	NULL,
+	SKIPTURN,
+}

@@ -1,0 +1,22 @@
+// Numbered as dq_monster_ai.action_substatus_name (all of the SKIPTURN type); NULL is 0.
+public enum ACTION_SUBSTATUS_E
+{
+	NULL,
+	ODOROKI,
+	UTTORI,
+	MIBURUI,
+	WARAI,
+	ODOROKI2,
+	RYUJIN_FUIN,
+	NOROI,
+	KOROBI,
+	KUBIWA,
+	IBARA,
+	UTTORI2,
+	TOMADOU,
+	ODORI,
+	KOROBI2,
+	ODOROKI3,
+	KOORITSUKI,
+	MITORERU,
+}

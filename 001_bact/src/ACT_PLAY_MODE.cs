@@ -1,0 +1,8 @@
+public enum ACT_PLAY_MODE
+{
+	BTL,
+	KAKUTOJYO,
+	MANTAN,
+	NORMAL,
+	ORDER_PLAY,
+}

@@ -1,0 +1,7 @@
+public enum BTLMES_WIN
+{
+	NONE,
+	NOWIN,
+	WINMODE,
+	WINMODE_EXT_00,
+}

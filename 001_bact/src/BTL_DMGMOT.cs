@@ -1,0 +1,4 @@
+public enum BTL_DMGMOT
+{
+	L,
+}

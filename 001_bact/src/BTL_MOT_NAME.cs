@@ -1,0 +1,26 @@
+// Index into the battle motion name tables of btl_ext_func (22 names each: 立ち, 攻撃2, ダメージ, 死に, 避け...).
+public enum BTL_MOT_NAME
+{
+	STAND,
+	ATTACK,
+	DAMAGE,
+	DEAD,
+	AVOID,
+	SPELL,
+	GUARD,
+	SLEEP,
+	PARALYZE,
+	WEAK,
+	ESCAPE,
+	GUARD_A,
+	FAINT,
+	STAND3,
+	STAND4,
+	DANCE,
+	LAUGH,
+	DOWN2,
+	GUARD_HIT,
+	GUARD_A_HIT,
+	DOWN,
+	CHANGE_STATE,
+}

@@ -1,0 +1,21 @@
+public enum BTL_POS_ABS_ID
+{
+	BtlCameraPos_ACT,
+	BtlCameraPos_ACT_CHR,
+	BtlCameraPos_ACT_CHR_ATK,
+	BtlCameraPos_ACT_CHR_CMD,
+	BtlCameraPos_ACT_CHR_FROM,
+	BtlCameraPos_ACT_CTR_FROM,
+	BtlCameraPos_ACT_SIDE,
+	BtlCameraPos_TGT,
+	BtlCameraPos_TGT_CHR,
+	BtlCameraPos_TGT_CHR_ATK,
+	BtlCameraPos_TGT_CHR_CMD,
+	BtlCameraPos_TGT_CHR_FROM,
+	BtlCameraPos_TGT_CTR_FROM,
+	BtlCameraPos_TGT_FROM,
+	BtlCameraPos_TGT_GROUP,
+	BtlCameraPos_TGT_GRP_FROM,
+	BtlCameraPos_TGT_SIDE,
+	BtlCameraPos_TGT_SIDE_FROM,
+}

@@ -1,0 +1,9 @@
+public enum BTL_ROUND_RESULT
+{
+	NONE,
+	COMPLETE,
+	ESCAPE,
+	HIKIWAKE,
+	LOSE,
+	WIN,
+}

@@ -1,0 +1,5 @@
+public enum BTL_SKIN
+{
+	HIGHTENSION,
+	NORMAL,
+}

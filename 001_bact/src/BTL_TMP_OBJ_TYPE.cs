@@ -1,0 +1,10 @@
+public enum BTL_TMP_OBJ_TYPE
+{
+	NONE,
+	CAM,
+	CHARA,
+	MOT,
+	MOTINFO,
+	SE,
+	SKIN,
+}

@@ -1,0 +1,11 @@
+public enum BattleCommand
+{
+	Ability,
+	Attack,
+	Guard,
+	None,
+	Spell,
+	Store,
+	Strategy,
+	Tools,
+}

@@ -1,0 +1,10 @@
+public enum BattleMonsterNameStatus
+{
+	Begin,
+	End,
+	Exit,
+	Finish,
+	Idling,
+	Init,
+	Wait,
+}

@@ -1,0 +1,10 @@
+public enum BattleTactics
+{
+	NONE,
+	BatchiriGanbare,
+	GanganIkouze,
+	InochiDaijini,
+	JyumonTukauna,
+	MeireiSasero,
+	TensionTamero,
+}

@@ -1,0 +1,20 @@
+public enum BattleTopMenu_V2Status
+{
+	AfterBattle,
+	BattleCommandMenu,
+	Begin,
+	End,
+	Exit,
+	Finish,
+	Idling,
+	InBattle,
+	Init,
+	Run,
+	Threaten,
+	WaitCommand,
+	WaitingStartBattle,
+	WaitingStartRun,
+	WaitingStartThreaten,
+	WaitingTopMenu1,
+	WaitingTopMenu2,
+}

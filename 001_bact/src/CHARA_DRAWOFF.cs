@@ -1,0 +1,4 @@
+public enum CHARA_DRAWOFF
+{
+	UNITY_RENDER,
+}

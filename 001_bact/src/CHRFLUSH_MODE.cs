@@ -1,0 +1,8 @@
+public enum CHRFLUSH_MODE
+{
+	NONE,
+	DEAD,
+	DEAD_2,
+	DMG,
+	HEAL,
+}

@@ -1,0 +1,4 @@
+public enum CHR_OFF
+{
+	BTL,
+}

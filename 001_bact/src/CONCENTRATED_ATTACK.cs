@@ -1,0 +1,8 @@
+public enum CONCENTRATED_ATTACK
+{
+	BOTTOM,
+	DEAD,
+	HP,
+	NOTHING,
+	MAX,
+}

@@ -1,0 +1,4 @@
+public enum CharaDataBit
+{
+	TENZEN,
+}

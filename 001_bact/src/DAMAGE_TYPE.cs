@@ -1,0 +1,4 @@
+public enum DAMAGE_TYPE
+{
+	NORMAL,
+}

@@ -1,0 +1,6 @@
+public enum DMGDISP
+{
+	HP,
+	MP,
+	NORMAL,
+}

@@ -1,0 +1,4 @@
+public enum EquipSlot
+{
+	EQUIP_SLOT_TOGU,
+}

@@ -1,0 +1,8 @@
+public enum RECOVER_PATTERN
+{
+	NULL,
+	A,
+	B,
+	C,
+	ETERNAL,
+}

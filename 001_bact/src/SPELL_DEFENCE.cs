@@ -1,0 +1,32 @@
+// Spell resistance kinds, numbered as btl_actspt.spell_list_for_GetMagicSort (１００％, メラ, ギラ ... メガンテ);
+// get_spell_defence packs four per byte of aSpellDefence. max (= NUM) ends them.
+public enum SPELL_DEFENCE
+{
+	P100,
+	MERA,
+	GIRA,
+	IO,
+	BAGI,
+	DEIN,
+	HYADO,
+	MANUSA,
+	RARIHO,
+	ZAKI,
+	MAHOTORA,
+	MAHOTON,
+	MEDAPANI,
+	RUKANI,
+	BOMIOSU,
+	POISON,
+	SKIPTURN,
+	ODORIFUUJI,
+	HONOO,
+	FUBUKI,
+	TATAKI,
+	PARALYSIS,
+	GUNTAI,
+	MOSYASU,
+	MEGANTE,
+	NUM,
+	max = NUM,
+}

@@ -1,0 +1,9 @@
+public enum STATUS_EFF
+{
+	NONE,
+	CONFUSE,
+	PARALYZE,
+	POISON,
+	SLEEP,
+	UTTORI,
+}

@@ -1,0 +1,6 @@
+public enum STATUS_EFFECT_TYPE
+{
+	NORMAL,
+	REFLECT,
+	SELF,
+}

@@ -1,0 +1,4 @@
+public enum StatusCode
+{
+	SLEEP,
+}

@@ -1,0 +1,8 @@
+public enum TARGET_DIR
+{
+	NONE,
+	BOTH,
+	ENEMY,
+	ME,
+	SIDE,
+}

@@ -1,0 +1,9 @@
+public enum TARGET_RANGE
+{
+	NONE,
+	ALL,
+	ALL_OMIT_SELF,
+	GROUP,
+	GROUP_OMIT_SELF,
+	ONE,
+}

@@ -1,0 +1,23 @@
+public enum brsACTION_TYPE
+{
+	brsACT_CALL_FAMILY,
+	brsACT_CALL_FRIEND,
+	brsACT_DAMAGE,
+	brsACT_DEATH,
+	brsACT_ESCAPE,
+	brsACT_ETC,
+	brsACT_FAILED,
+	brsACT_HEAL,
+	brsACT_METAMORPHOSE,
+	brsACT_MP_DMG,
+	brsACT_MP_HEAL,
+	brsACT_NG,
+	brsACT_NOACTION,
+	brsACT_NOT,
+	brsACT_PARAM_UP,
+	brsACT_REVIVAL,
+	brsACT_STATUS,
+	brsACT_STEAL,
+	brsACT_ST_ONOFF,
+	brsACT_TAME,
+}
