@@ -673,9 +673,9 @@ public class BTL_CHARA_INFO : CppClass
 		return btl_chrinfo.get_tame_power_rate(IsSide(), GetEffectiveTameLevel());
 	}
 
-	public float GetTensionVolume(int tame_level)
+	public int GetTensionVolume(int tame_level)
 	{
-		return btl_chrinfo.get_tension_volume(tame_level);
+		return (int)btl_chrinfo.get_tension_volume(tame_level);
 	}
 
 	public TENSION_LEVEL GetTensionLevel()

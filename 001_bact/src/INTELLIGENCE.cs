@@ -7,4 +7,6 @@ public enum INTELLIGENCE
 	MAN,
 	GOD,
 	NOTUSE,
+	// Decides its action only when its turn comes (CMonsterAI skips it when the round is planned).
+	ALREADY,
 };

@@ -1,6 +1,5 @@
-// Bit flags: the callers test them with &.
-[System.Flags]
-public enum MONSTER_TAME_BIT
+/// <summary>Bits of ACTION_DATA.tameBit: bit 1 lets tension raise the damage.</summary>
+public static class MONSTER_TAME_BIT
 {
-	DAMAGE_INC = 1 << 0,
+	public const int DAMAGE_INC = 1 << 0;
 }
