@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. The host calls Step() once a frame; it advances Time, loads a pending level,
-// calls Start/Update/LateUpdate on the behaviours, resumes coroutines and Invoke calls, and destroys what Destroy queued.
+// calls Start/Update/LateUpdate (then OnGUI once) on the behaviours, resumes coroutines and Invoke calls, and destroys what Destroy queued.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -59,6 +59,8 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in Live())
+                if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, "OnGUI");
             RunCoroutines(true);
             RunDestroyQueue();
         }
