@@ -5,7 +5,7 @@ using UnityEngine;
 /// battle stats (sts_param: index 0 the maximum/base value, index 1 the current one) and what it
 /// is doing this round (ai_params). CBattleCharaMan holds them.
 /// </summary>
-public class BTL_CHARA_INFO : CppClass
+public partial class BTL_CHARA_INFO : CppClass
 {
 	// Status bits that keep a unit from acting at all (1 << ACTION_STATUS_E).
 	const long STATUS_NO_ACTION = (1L << (int)ACTION_STATUS_E.DEAD) | (1L << (int)ACTION_STATUS_E.ASTRON)
@@ -695,14 +695,6 @@ public class BTL_CHARA_INFO : CppClass
 
 	// ---------------------------------------------------------------- drawing
 
-	public CCharacter2 GetCharacter(dqCScene scene)
-	{
-		if (scene == null || scene_id < 0) {
-			return null;
-		}
-		return scene.GetCharacter(scene_id);
-	}
-
 	public void GetBasePosAtk(out Vector3 pos)
 	{
 		pos = base_pos_atk;
@@ -750,25 +742,5 @@ public class BTL_CHARA_INFO : CppClass
 	public string GetNowBaseMotion()
 	{
 		return now_base_motion;
-	}
-
-	public void SetCharaLight(dqCScene scene, BTL_CHARA_LIGHT light, int tension = 0)
-	{
-		chara_light = light;
-		chara_light_tension = tension;
-	}
-
-	/// <summary>Stops the unit's running play sequence.</summary>
-	public void ResetSeq(dqCScene scene)
-	{
-		if (seq != null) {
-			seq.mEohMother = null;
-		}
-	}
-
-	public void DeleteSeq(dqCScene scene)
-	{
-		ResetSeq(scene);
-		seq = null;
 	}
 }
