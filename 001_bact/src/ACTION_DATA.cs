@@ -2,14 +2,15 @@
 /// One action of btl_action_def_*.bin (the record number is its ACTION_LIST_E): what kind it is,
 /// whom it reaches, what it costs and which damage, effect and sub-effect entries it uses.
 /// </summary>
-public class ACTION_DATA : CppClass
+public partial class ACTION_DATA : CppClass
 {
 	public const int GENERAL_PARAMETER_NUM = 4;
 
 	public ACTION_TYPE actionType;
 	public TARGET_DIR direction;
 	public TARGET_RANGE range;
-	public TARGET_SELECT selectType;
+	// Kind of target choice (TARGET_SELECT, read through selectType).
+	public int select_type;
 	public int specialSelect;
 	public ACTION_DAMAGE_E damageType;
 	public ACTION_EFFECT_E effectType;
@@ -33,7 +34,7 @@ public class ACTION_DATA : CppClass
 		actionType = (ACTION_TYPE)p.GetSByte();
 		direction = (TARGET_DIR)p.GetByte();
 		range = (TARGET_RANGE)p.GetByte();
-		selectType = (TARGET_SELECT)p.GetByte();
+		select_type = p.GetByte();
 		specialSelect = p.GetByte();
 		damageType = (ACTION_DAMAGE_E)p.GetByte();
 		effectType = (ACTION_EFFECT_E)p.GetByte();

@@ -1,6 +1,26 @@
 // Piece of BTL_CHARA_INFO: what ties a unit to its model in the battle scene.
 public partial class BTL_CHARA_INFO
 {
+	public MONSTER_DATA mons_dat;
+	public BTL_MOTION_PARAM act_param;
+	public CSceneObjSeq seq;
+	public DQ8Transform pfrm_on;
+
+	partial void ClearSceneInfo()
+	{
+		mons_dat = null;
+		act_param = null;
+		seq = null;
+		pfrm_on = null;
+	}
+
+	partial void CopySceneInfo(BTL_CHARA_INFO src)
+	{
+		mons_dat = src.mons_dat;
+		act_param = src.act_param;
+		seq = src.seq;
+		pfrm_on = src.pfrm_on;
+	}
 	public CCharacter2 GetCharacter(dqCScene scene)
 	{
 		if (scene == null || scene_id < 0) {

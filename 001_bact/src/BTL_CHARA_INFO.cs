@@ -33,10 +33,6 @@ public partial class BTL_CHARA_INFO : CppClass
 	public GROUP_ID group_id = GROUP_ID.NONE;
 	public short group_list_id = -1;
 
-	public MONSTER_DATA mons_dat;
-	public BTL_MOTION_PARAM act_param;
-	public CSceneObjSeq seq;
-	public DQ8Transform pfrm_on;
 	public BTL_POS_INFO pos_info;
 	public BTL_STS_PARAM sts_param = new BTL_STS_PARAM();
 	public BTL_AI_PARAM ai_params = new BTL_AI_PARAM();
@@ -74,6 +70,10 @@ public partial class BTL_CHARA_INFO : CppClass
 	public BTL_CHARA_LIGHT chara_light = BTL_CHARA_LIGHT.NONE;
 	public int chara_light_tension;
 
+	// The model-side data lives in the scene piece; without it these do nothing.
+	partial void ClearSceneInfo();
+	partial void CopySceneInfo(BTL_CHARA_INFO src);
+
 	public BTL_CHARA_INFO()
 	{
 		pos_info.Init();
@@ -96,10 +96,7 @@ public partial class BTL_CHARA_INFO : CppClass
 		monster_sub_id = 0;
 		group_id = GROUP_ID.NONE;
 		group_list_id = -1;
-		mons_dat = null;
-		act_param = null;
-		seq = null;
-		pfrm_on = null;
+		ClearSceneInfo();
 		pos_info.Init();
 		sts_param = new BTL_STS_PARAM();
 		ai_params = new BTL_AI_PARAM();
@@ -147,10 +144,7 @@ public partial class BTL_CHARA_INFO : CppClass
 		monster_sub_id = src.monster_sub_id;
 		group_id = src.group_id;
 		group_list_id = src.group_list_id;
-		mons_dat = src.mons_dat;
-		act_param = src.act_param;
-		seq = src.seq;
-		pfrm_on = src.pfrm_on;
+		CopySceneInfo(src);
 		pos_info = src.pos_info;
 		sts_param.Copy(src.sts_param);
 		ai_params.Copy(src.ai_params);

@@ -93,4 +93,10 @@ public partial class CBattleCharaMan
 			chr.SetDrawOffFlag((uint)CHR_OFF.BTL);
 		}
 	}
+
+	public bool CheckLoadBaseSkin(int scene_id)
+	{
+		BTL_CHARA_INFO info = GetCharaInfoPtrScene(scene_id);
+		return info != null && info.mons_dat != null;
+	}
 }

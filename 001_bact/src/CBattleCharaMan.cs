@@ -468,11 +468,6 @@ public partial class CBattleCharaMan : CppClass
 		}
 	}
 
-	public bool CheckLoadBaseSkin(int scene_id)
-	{
-		BTL_CHARA_INFO info = GetCharaInfoPtrScene(scene_id);
-		return info != null && info.mons_dat != null;
-	}
 
 	public int GetCharaDataBit(int scene_id)
 	{

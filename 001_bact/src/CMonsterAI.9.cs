@@ -1,4 +1,4 @@
-/// <summary>Piece of CMonsterAI: the names its pieces share, and the target filter the second checks lack.</summary>
+/// <summary>Piece of CMonsterAI: the names its pieces share, and the target filters the second checks lack.</summary>
 public partial class CMonsterAI
 {
 	/// <summary>Which count of characters a second check reads: existing, alive, or marked as targets.</summary>
@@ -14,6 +14,25 @@ public partial class CMonsterAI
 
 	/// <summary>Leaves marked only those whose tension is not yet at its limit (as _eraseRukaniMax does for Rukani).</summary>
 	protected void _eraseTameLevelMax()
+	{
+		_eraseMarked(c => c.GetTameLevel() >= c.GetTameLevelLimit());
+	}
+
+	/// <summary>Leaves marked only those with some tension.</summary>
+	protected void _eraseTameLevelZero()
+	{
+		_eraseMarked(c => c.GetTameLevel() <= 0);
+	}
+
+	/// <summary>Leaves marked only those not already transformed by Mosyasu.</summary>
+	protected void _eraseStillMosyasu()
+	{
+		_eraseMarked(c => c.IsMosyasu() != 0);
+	}
+
+	// Unmarks the marked characters that are gone or match erase, and counts the rest per group
+	// slot, as the _erase* filters of the other pieces do.
+	void _eraseMarked(System.Predicate<BTL_CHARA_INFO> erase)
 	{
 		for (int i = 0; i < 6; i++)
 		{
@@ -37,7 +56,7 @@ public partial class CMonsterAI
 				continue;
 			}
 
-			if (pListTop.pCharInfo != null && pListTop.pCharInfo.GetTameLevel() >= pListTop.pCharInfo.GetTameLevelLimit())
+			if (pListTop.pCharInfo != null && erase(pListTop.pCharInfo))
 			{
 				pListTop.mark = false;
 				continue;

@@ -204,6 +204,8 @@ public enum DQ_RETHIS_MODE
 	NONE,
 	ON,
 	REF,
+	// The play sequences test for OFF: no rethis scene, the same as NONE.
+	OFF = NONE,
 };
 
 public enum DRAW_MARK

@@ -13,18 +13,24 @@ public static partial class btl_playseqfunc
 	/// </summary>
 	public static bool bPreload = false;
 
+	// The build takes btl_playseqfunc.15's delegates (the ones the tables' handlers match); these
+	// two duplicate copies stay out unless BTL_PLAYSEQ_OBJECT_DELEGATES is defined.
 	/// <summary>
 	/// Handler type for the start tables. The argument and result are untyped objects, so each
 	/// handler must cast its input to the type it expects. A wrong command-to-handler pairing
 	/// therefore fails only at run time, never at compile time.
 	/// </summary>
+#if BTL_PLAYSEQ_OBJECT_DELEGATES
 	delegate object BTL_PLAY_SEQ_FUNC(object obj);
+#endif
 	/// <summary>
 	/// Per-frame handler type for btl_play_seq_run. It gets the acting character's environment data
 	/// and returns a bool, which the caller uses as the step's continue-or-done answer. The tables
 	/// here do not fix which value means which.
 	/// </summary>
+#if BTL_PLAYSEQ_OBJECT_DELEGATES
 	delegate bool BTL_PLAY_SEQ_RUN(btl_envparts_acter pData);
+#endif
 
 	// プレイシーケンス一発目
 	static BTL_PLAY_SEQ_FUNC[] btl_preload_seq_start = new BTL_PLAY_SEQ_FUNC[]

@@ -3,10 +3,10 @@ using static btl_motinfo;
 using static btl_playseq;
 using static btl_putmons;
 using static btl_script2;
-using dq_battle;
+using static dq_battle;
 using static dq_battle_data;
 using static dq_btleffect;
-using snd_def;
+using static snd_def;
 using UnityEngine;
 using SD = dq_battle.btlScene_Define;
 
