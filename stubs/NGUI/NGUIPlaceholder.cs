@@ -1,1 +1,0 @@
-// Small working replacement for the NGUI library (filled in by the NGUI work).
