@@ -6,7 +6,7 @@ public class Localization : MonoBehaviour
 {
 	private static Localization mInstance;
 
-	/// <summary>The one localization object: the scene's, else a new one.</summary>
+	/// <summary>The localization object: the one last woken in the scene, else any found, else a new one.</summary>
 	public static Localization instance
 	{
 		get
@@ -32,7 +32,7 @@ public class Localization : MonoBehaviour
 
 	private void Awake()
 	{
-		if (mInstance == null) mInstance = this;
+		mInstance = this;
 	}
 
 	private void OnDestroy()

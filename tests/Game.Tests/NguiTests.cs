@@ -1,0 +1,169 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The NGUI replacement driven through the game's own scripts on the engine stand-in's frame loop:
+// a UI camera turns fed mouse input into NGUI messages for the colliders under it.
+[Collection("NGUI frame loop")]
+public class NguiTests
+{
+	private const float Frame = 1f / 30f;
+
+	public NguiTests()
+	{
+		EngineLoop.Reset();
+		UICamera.fallThrough = null;
+		UICamera.genericEventHandler = null;
+		UICamera.SetSafeUnlockMode(true);
+		UICamera.SetSafeUnlockMode(false);
+		// An orthographic camera with one world unit per pixel: the screen centre (480, 320) is the world origin.
+		GameObject cam = new GameObject("UICam");
+		Camera c = cam.AddComponent<Camera>();
+		c.orthographic = true;
+		c.orthographicSize = Screen.height / 2f;
+		cam.transform.position = new Vector3(0f, 0f, -10f);
+		cam.AddComponent<UICamera>();
+	}
+
+	private static void Click(Vector2 screen)
+	{
+		Input.FeedMouse(screen, 0, true);
+		EngineLoop.Step(Frame);
+		Input.FeedMouse(screen, 0, false);
+		EngineLoop.Step(Frame);
+	}
+
+	private static void Run(float seconds)
+	{
+		for (float t = 0f; t < seconds; t += Frame) EngineLoop.Step(Frame);
+	}
+
+	private static GameObject Button(string name, Transform parent)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		go.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
+		return go;
+	}
+
+	private static ButtonController LabelButton(out UILabel label, out TweenPosition move, out TweenColor flash)
+	{
+		GameObject button = Button("Button", null);
+		GameObject labelObj = new GameObject("Label");
+		labelObj.transform.parent = button.transform;
+		label = labelObj.AddComponent<UILabel>();
+		move = labelObj.AddComponent<TweenPosition>();
+		move.to = new Vector3(0f, 50f, 0f);
+		move.duration = 0.5f;
+		move.enabled = false;
+		move.eventReceiver = button;
+		move.callWhenFinished = "WhenFinishedMoveLabel";
+		flash = labelObj.AddComponent<TweenColor>();
+		flash.to = Color.red;
+		flash.duration = 2f;
+		flash.enabled = false;
+		ButtonController controller = button.AddComponent<ButtonController>();
+		controller.m_label = label;
+		return controller;
+	}
+
+	[Fact]
+	public void ReleasedButtonTweensLabelToItsEndAndCallsBack()
+	{
+		LabelButton(out UILabel label, out TweenPosition move, out TweenColor flash);
+
+		Input.FeedMouse(new Vector2(480f, 320f), 0, true);
+		EngineLoop.Step(Frame);
+		Assert.Equal("ボタンが押されました", label.text);
+		Input.FeedMouse(new Vector2(480f, 320f), 0, false);
+		EngineLoop.Step(Frame);
+		Assert.Equal("ON", label.text);
+		Assert.True(flash.enabled);
+
+		Run(0.25f);
+		Assert.InRange(label.transform.localPosition.y, 10f, 40f);
+		Run(0.35f);
+		Assert.Equal(new Vector3(0f, 50f, 0f), label.transform.localPosition);
+		Assert.False(move.enabled);
+		// WhenFinishedMoveLabel: the colour tween rewound to white and stopped halfway.
+		Assert.False(flash.enabled);
+		Assert.Equal(Color.white, label.color);
+	}
+
+	[Fact]
+	public void InputLockKeepsPressesFromTheButton()
+	{
+		LabelButton(out UILabel label, out _, out _);
+		UICamera.LockInput("Window");
+		UICamera.LockInput("Window");
+
+		Click(new Vector2(480f, 320f));
+		Assert.Equal(string.Empty, label.text);
+		Assert.Equal(1, UICamera.UnlockInput("Window"));
+		Assert.True(UICamera.IsBlockInput());
+		Assert.Equal(0, UICamera.UnlockInput("Window"));
+
+		Click(new Vector2(480f, 320f));
+		Assert.Equal("ON", label.text);
+	}
+
+	[Fact]
+	public void PressOutsideEveryColliderFallsThroughToBackEnd()
+	{
+		LabelButton(out UILabel label, out _, out _);
+		BackEndCollider backEnd = new GameObject("BackEnd").AddComponent<BackEndCollider>();
+		EngineLoop.Step(Frame);
+
+		Click(new Vector2(10f, 10f));
+		Assert.True(backEnd.IsClick());
+		Assert.Equal(string.Empty, label.text);
+		EngineLoop.Step(Frame);
+		Assert.False(backEnd.IsClick());
+	}
+
+	[Fact]
+	public void ButtonInvokeCallsTheNamedMethodAndSwitchesLanguage()
+	{
+		string dir = Path.Combine(Resources.folder, "NguiTests");
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "Eng_Menu1.txt"), "Start = Start\n");
+		File.WriteAllText(Path.Combine(dir, "JPN_Menu1.txt"), "Start = はじめる\n");
+		Localization loc = new GameObject("Localization").AddComponent<Localization>();
+		loc.languages = new[] { Resources.Load<TextAsset>("NguiTests/Eng_Menu1"), Resources.Load<TextAsset>("NguiTests/JPN_Menu1") };
+		loc.currentLanguage = "Eng_Menu1";
+
+		GameObject root = new GameObject("UI Root (2D)");
+		Transform parent = root.transform;
+		foreach (string n in new[] { "Camera", "Anchor", "Panel" })
+		{
+			GameObject g = new GameObject(n);
+			g.transform.parent = parent;
+			parent = g.transform;
+		}
+		UIButtonInvoke button = Button("Button", parent).AddComponent<UIButtonInvoke>();
+		new GameObject("Test").AddComponent<LocalizationTest>();
+		EngineLoop.Step(Frame);
+
+		Click(new Vector2(480f, 320f));
+		Assert.Equal("JPN_Menu1", Localization.instance.currentLanguage);
+		Assert.Equal("はじめる", Localization.instance.Get("Start"));
+		button.PlayInvoke();
+		Assert.Equal("Eng_Menu1", Localization.instance.currentLanguage);
+	}
+
+	[Fact]
+	public void FadeToDarkEndsBlackAndStopsFading()
+	{
+		UIWidget widget = new GameObject("Widget").AddComponent<UISprite>();
+		widget.color = new Color(1f, 1f, 1f, 1f);
+
+		FadeTweenColor.FadeToDark(new[] { widget }, 0.3f);
+		Run(0.1f);
+		FadeTweenColor.CheckNonUsedObject();
+		Assert.True(FadeTweenColor.IsFading());
+		Run(0.3f);
+		FadeTweenColor.CheckNonUsedObject();
+		Assert.False(FadeTweenColor.IsFading());
+		Assert.Equal(Color.black, widget.color);
+	}
+}
