@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
 
 /// <summary>
 /// Drives one cloud operation at a time from Update; each slot request is issued only after the

@@ -13,68 +13,48 @@ public class SdSoundSystem : MonoBehaviour
 	public const int INVALID_SOUND_ID = -1;
 	private bool isInitialized;
 
-	[DllImport("libsdlib_android")]
-	private static extern int SdSoundSystem_AddData(IntPtr scdBin);
+	// The native sound library libsdlib_android is stood in by StandIns.SdSoundLibrary.
+	private static int SdSoundSystem_AddData(IntPtr scdBin) { return StandIns.SdSoundLibrary.SdSoundSystem_AddData(scdBin); }
 
-	[DllImport("libsdlib_android")]
-	public static extern int SdSoundSystem_CreateSound(int bankID, int soundIndex);
+	public static int SdSoundSystem_CreateSound(int bankID, int soundIndex) { return StandIns.SdSoundLibrary.SdSoundSystem_CreateSound(bankID, soundIndex); }
 
-	[DllImport("libsdlib_android")]
-	private static extern int SdSoundSystem_Initialize(string strConfig);
+	private static int SdSoundSystem_Initialize(string strConfig) { return StandIns.SdSoundLibrary.SdSoundSystem_Initialize(strConfig); }
 
-	[DllImport("libsdlib_android")]
-	private static extern int SdSoundSystem_RemoveData(int bankID);
+	private static int SdSoundSystem_RemoveData(int bankID) { return StandIns.SdSoundLibrary.SdSoundSystem_RemoveData(bankID); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_SetPause")]
-	public static extern void SdSoundSystem_SoundCtrl_SetPause(int soundID, int pauseOn, int transTimeMSec);
+	public static void SdSoundSystem_SoundCtrl_SetPause(int soundID, int pauseOn, int transTimeMSec) { StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_SetPause(soundID, pauseOn, transTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_SetRandomPitch")]
-	private static extern void SdSoundSystem_SoundCtrl_SetRandomPitch(int soundID, float higherPitch, float lowerPitch, int transTimeMSec);
+	private static void SdSoundSystem_SoundCtrl_SetRandomPitch(int soundID, float higherPitch, float lowerPitch, int transTimeMSec) { StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_SetRandomPitch(soundID, higherPitch, lowerPitch, transTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_SetVolume")]
-	public static extern void SdSoundSystem_SoundCtrl_SetVolume(int soundID, float volume, int transTimeMSec);
+	public static void SdSoundSystem_SoundCtrl_SetVolume(int soundID, float volume, int transTimeMSec) { StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_SetVolume(soundID, volume, transTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_StartTimerMSEC")]
-	private static extern void SdSoundSystem_StartTimerMSEC(int intervalTimeMSec, int priority);
+	private static void SdSoundSystem_StartTimerMSEC(int intervalTimeMSec, int priority) { StandIns.SdSoundLibrary.SdSoundSystem_StartTimerMSEC(intervalTimeMSec, priority); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_StartTimerVSYNC")]
-	private static extern void SdSoundSystem_StartTimerVSYNC(int intervalTimeMSec, int priority);
+	private static void SdSoundSystem_StartTimerVSYNC(int intervalTimeMSec, int priority) { StandIns.SdSoundLibrary.SdSoundSystem_StartTimerVSYNC(intervalTimeMSec, priority); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_Resume")]
-	private static extern int SdSoundSystem_Resume();
+	private static int SdSoundSystem_Resume() { return StandIns.SdSoundLibrary.SdSoundSystem_Resume(); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_Start")]
-	public static extern int SdSoundSystem_SoundCtrl_Start(int soundID, int offsetTimeMSec);
+	public static int SdSoundSystem_SoundCtrl_Start(int soundID, int offsetTimeMSec) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_Start(soundID, offsetTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_StartFadeIn")]
-	private static extern int SdSoundSystem_SoundCtrl_StartFadeIn(int soundID, int transTimeMSec, float initVolume, float targetVolume, int offsetTimeMSec);
+	private static int SdSoundSystem_SoundCtrl_StartFadeIn(int soundID, int transTimeMSec, float initVolume, float targetVolume, int offsetTimeMSec) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_StartFadeIn(soundID, transTimeMSec, initVolume, targetVolume, offsetTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_Stop")]
-	public static extern void SdSoundSystem_SoundCtrl_Stop(int soundID, int transTimeMSec);
+	public static void SdSoundSystem_SoundCtrl_Stop(int soundID, int transTimeMSec) { StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_Stop(soundID, transTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_StopAllSounds")]
-	private static extern void SdSoundSystem_StopAllSounds(int transTimeMSec);
+	private static void SdSoundSystem_StopAllSounds(int transTimeMSec) { StandIns.SdSoundLibrary.SdSoundSystem_StopAllSounds(transTimeMSec); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_Suspend")]
-	private static extern int SdSoundSystem_Suspend();
+	private static int SdSoundSystem_Suspend() { return StandIns.SdSoundLibrary.SdSoundSystem_Suspend(); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_Terminate")]
-	private static extern void SdSoundSystem_Terminate();
+	private static void SdSoundSystem_Terminate() { StandIns.SdSoundLibrary.SdSoundSystem_Terminate(); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_GetVolume")]
-	public static extern float SdSoundSystem_SoundCtrl_GetVolume(int soundID);
+	public static float SdSoundSystem_SoundCtrl_GetVolume(int soundID) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_GetVolume(soundID); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_IsExist")]
-	public static extern int SdSoundSystem_SoundCtrl_IsExist(int soundID);
+	public static int SdSoundSystem_SoundCtrl_IsExist(int soundID) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_IsExist(soundID); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_IsPaused")]
-	private static extern int SdSoundSystem_SoundCtrl_IsPaused(int soundID);
+	private static int SdSoundSystem_SoundCtrl_IsPaused(int soundID) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_IsPaused(soundID); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_GetPlayTime")]
-	private static extern int SdSoundSystem_SoundCtrl_GetPlayTime(int soundID);
+	private static int SdSoundSystem_SoundCtrl_GetPlayTime(int soundID) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_GetPlayTime(soundID); }
 
-	[DllImport("libsdlib_android", EntryPoint = "SdSoundSystem_SoundCtrl_GetElapsedPlaybackTime")]
-	private static extern int SdSoundSystem_SoundCtrl_GetElapsedPlaybackTime(int soundID);
+	private static int SdSoundSystem_SoundCtrl_GetElapsedPlaybackTime(int soundID) { return StandIns.SdSoundLibrary.SdSoundSystem_SoundCtrl_GetElapsedPlaybackTime(soundID); }
 
 	/// <summary>
 	/// Each slot holds the unmanaged copy of the bank data, freed together with its bank id.

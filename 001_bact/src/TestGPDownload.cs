@@ -17,7 +17,7 @@ public class TestGPDownload : MonoBehaviour
 	void Start()
 	{
 		bool bForceNoObb = false;
-		mUseObb = GooglePlayDownloader.UseOBB();
+		mUseObb = GooglePlayDownloader.IsSupportedOS();
 		if (mUseObb == false || bForceNoObb == true) {
 			// mLoading keeps OnGUI from loading the level a second time while the load is pending.
 			mLoading = true;
@@ -39,7 +39,7 @@ public class TestGPDownload : MonoBehaviour
 			return;
 		}
 
-		if (!GooglePlayDownloader.RunningOnAndroid()) {
+		if (!GooglePlayDownloader.isPlatformSupported()) {
 			GUI.Label(new Rect(10, 10, Screen.width - 10, 20), "Use GooglePlayDownloader only on Android device!");
 			return;
 		}
@@ -62,15 +62,15 @@ public class TestGPDownload : MonoBehaviour
 			if ((mainPath == null) || (patchPath == null)) {
 				if (!mGPDownloading) {
 					if (GUI.Button(new Rect(10, 100, 100, 100), "Fetch OBBs")) {
-						mGPDownloading = GooglePlayDownloader.FetchOBB();
+						mGPDownloading = GooglePlayDownloader.CheckLicense();
 					}
 				}
 			}
-			else if (!mGPDownloaded && GooglePlayDownloader.InternalDataDownloadComp()) {
-				GooglePlayDownloader.MountOBB();
+			else if (!mGPDownloaded && GooglePlayDownloader.IsEnd()) {
+				GooglePlayDownloader.IsMountObb();
 				mGPDownloaded = true;
 			}
 		}
-		GUI.Label(new Rect(10, 300, Screen.width - 10, 20), "DOWNLOAD " + GooglePlayDownloader.InternalDataDownloadingGetReceivedBytes() + " / " + GooglePlayDownloader.InternalDataDownloadingGetTotalBytes());
+		GUI.Label(new Rect(10, 300, Screen.width - 10, 20), "DOWNLOAD " + GooglePlayDownloader.GetProgress() + " / " + GooglePlayDownloader.GetTotal());
 	}
 }

@@ -36,7 +36,7 @@ public class TestObb : MonoBehaviour
 		GUI.Label(new Rect(10, 40, Screen.width - 10, 20), "EXISTS = " + (( bExists) ? "TRUE" : "FALSE"));
 
 		if ( GUI.Button(new Rect(10, 60, 100, 100), "Mount" ) ) {
-			GooglePlayDownloader.MountOBB();
+			GooglePlayDownloader.IsMountObb();
 		}
 	}
 }

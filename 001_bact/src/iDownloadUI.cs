@@ -102,7 +102,7 @@ public class iDownloadUI : StateFlowBaseTemplate<iDownloadUI, eDownloadUIStatus>
 		base.currentStatus = eDownloadUIStatus.Init;
 		this.mIsAppStart = false;
 		this.mIsDataDownload = false;
-		this.mIsGoogleDownloadLibraryUsable = GooglePlayDownloader.IsLibraryUsable();
+		this.mIsGoogleDownloadLibraryUsable = GooglePlayDownloader.isPlatformSupported();
 		// Without a usable library both flags are set. The check then skips UpdateDataCheckLVL,
 		// and after its wait goes to Close with mIsAppStart set, so the title opens and no
 		// download is offered.
@@ -204,7 +204,7 @@ public class iDownloadUI : StateFlowBaseTemplate<iDownloadUI, eDownloadUIStatus>
 		// the count is 31.
 		if (this.mLVLWaitCount > 30)
 		{
-			if (GooglePlayDownloader.IsExpansionFileReady())
+			if (GooglePlayDownloader.IsDownload())
 			{
 				this.mIsNeedUpdate = true;
 			}
@@ -298,7 +298,7 @@ public class iDownloadUI : StateFlowBaseTemplate<iDownloadUI, eDownloadUIStatus>
 			{
 				if (!(this.mGPDownloading))
 				{
-					this.mGPDownloading = GooglePlayDownloader.StartDownload();
+					this.mGPDownloading = GooglePlayDownloader.CheckLicense();
 				}
 			}
 			UIDebug.Log("@@@ mGPDownloading=" + this.mGPDownloading);
@@ -329,35 +329,35 @@ public class iDownloadUI : StateFlowBaseTemplate<iDownloadUI, eDownloadUIStatus>
 			break;
 		case iDownloadUI.eStep.Update:
 		{
-			if (GooglePlayDownloader.IsDownloadFinished())
+			if (GooglePlayDownloader.IsEnd())
 			{
-				int num = GooglePlayDownloader.GetDownloadResult();
+				int num = GooglePlayDownloader.GetResultCode();
 				UIDebug.Log("@@@ result=" + num);
 				this.mNextStatus = eDownloadUIStatus.ResultMsg;
 				// Only failure and network error offer a retry. Success, the storage errors and
 				// any unlisted result go to ResultMsg, then Close after OK. Of these only success
 				// sets mIsAppStart, so every other result quits.
-				if (num == GooglePlayDownloader.RESULT_SUCCESS)
+				if (num == GooglePlayDownloader.RESULT_OK)
 				{
 					this.mIsAppStart = true;
 					this.mDownloadWindow.SetText(411);
 					this.mDownloadWindow.SetText(msgCurrent(iDownloadUI.eMES_TABLE_INDEX.DOWNLOADED));
-					GooglePlayDownloader.OnDownloadComplete();
+					GooglePlayDownloader.IsMountObb();
 					this.mIsDownloadSkipRoute = true;
 				}
-				else if (num == GooglePlayDownloader.RESULT_FAILED)
+				else if (num == GooglePlayDownloader.ERROR_UNKNOWN)
 				{
 					this.mDownloadWindow.SetText(412);
 					this.mDownloadWindow.SetText(msgCurrent(iDownloadUI.eMES_TABLE_INDEX.CONFIRM_RETRY));
 					this.mNextStatus = eDownloadUIStatus.RetryConfirm;
 				}
-				else if (num == GooglePlayDownloader.RESULT_NETWORK_ERROR)
+				else if (num == GooglePlayDownloader.ERROR_NO_INTERNET_CONNECTION)
 				{
 					this.mDownloadWindow.SetText(413);
 					this.mDownloadWindow.SetText(msgCurrent(iDownloadUI.eMES_TABLE_INDEX.ERROR_NETWORK));
 					this.mNextStatus = eDownloadUIStatus.RetryConfirm;
 				}
-				else if (num == GooglePlayDownloader.RESULT_SDCARD_SPACE_SHORT)
+				else if (num == GooglePlayDownloader.ERROR_INSUFFICIENT_SPACE)
 				{
 					this.mDownloadWindow.SetText(420);
 					this.mDownloadWindow.SetText(msgCurrent(iDownloadUI.eMES_TABLE_INDEX.ERROR_SDCARD_SPACE_SHORT));
@@ -367,7 +367,7 @@ public class iDownloadUI : StateFlowBaseTemplate<iDownloadUI, eDownloadUIStatus>
 					this.mDownloadWindow.SetText(421);
 					this.mDownloadWindow.SetText(msgCurrent(iDownloadUI.eMES_TABLE_INDEX.ERROR_SDCARD_NOT_KNOWABLE));
 				}
-				else if (num == GooglePlayDownloader.RESULT_SDCARD_CANNOT_WRITE)
+				else if (num == GooglePlayDownloader.ERROR_NO_WRITABLE_EXTERNAL_MEDIA)
 				{
 					this.mDownloadWindow.SetText(422);
 					this.mDownloadWindow.SetText(msgCurrent(iDownloadUI.eMES_TABLE_INDEX.ERROR_SDCARD_CANNOT_WRITE));
@@ -381,7 +381,7 @@ public class iDownloadUI : StateFlowBaseTemplate<iDownloadUI, eDownloadUIStatus>
 			}
 			// This also runs on the finishing pass, so the bar shows the last reported byte
 			// counts.
-			this.mDownloadWindow.SetProgressBar(GooglePlayDownloader.GetDownloadedBytes(), GooglePlayDownloader.GetTotalBytes());
+			this.mDownloadWindow.SetProgressBar(GooglePlayDownloader.GetProgress(), GooglePlayDownloader.GetTotal());
 			break;
 		}
 		case iDownloadUI.eStep.Term:

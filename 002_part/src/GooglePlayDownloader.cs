@@ -20,6 +20,9 @@ public class GooglePlayDownloader
     public static readonly int ERROR_CANCELED = 4;
     public static readonly int ERROR_NO_INTERNET_CONNECTION = 5;
     public static readonly int ERROR_UNKNOWN = 6;
+    // Results the download screen tells apart that the codes above have no counterpart for.
+    public static readonly int RESULT_SDCARD_NOT_KNOWABLE = 7;
+    public static readonly int RESULT_MAIN_SPACE_SHORT = 8;
 
     private static AndroidJavaClass mBuild;
     private static AndroidJavaClass mEnvironment;

@@ -1,0 +1,169 @@
+// Stand-in for the native sound library (libsdlib_android) that SdSoundSystem calls: a silent
+// library that keeps the banks and sounds the game makes, their volume, pause and start time.
+// Nothing is played on this machine.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace StandIns
+{
+    public static class SdSoundLibrary
+    {
+        private class Sound
+        {
+            public int bankID;
+            public float volume = 1f;
+            public bool started;
+            public bool paused;
+            public Stopwatch clock = new Stopwatch();
+        }
+
+        private static readonly object gate = new object();
+        private static readonly HashSet<int> banks = new HashSet<int>();
+        private static readonly Dictionary<int, Sound> sounds = new Dictionary<int, Sound>();
+        private static int lastBankID;
+        private static int lastSoundID = -1;
+        private static bool initialized;
+
+        public static int SdSoundSystem_Initialize(string strConfig)
+        {
+            lock (gate) { initialized = true; return 0; }
+        }
+
+        public static void SdSoundSystem_Terminate()
+        {
+            lock (gate) { banks.Clear(); sounds.Clear(); initialized = false; }
+        }
+
+        public static void SdSoundSystem_StartTimerMSEC(int intervalTimeMSec, int priority) { }
+
+        public static void SdSoundSystem_StartTimerVSYNC(int intervalTimeMSec, int priority) { }
+
+        public static int SdSoundSystem_Suspend()
+        {
+            lock (gate) { foreach (Sound s in sounds.Values) s.clock.Stop(); return 0; }
+        }
+
+        public static int SdSoundSystem_Resume()
+        {
+            lock (gate) { foreach (Sound s in sounds.Values) if (s.started && !s.paused) s.clock.Start(); return 0; }
+        }
+
+        /// <summary>Registers a bank; its id (never 0) or -1 before Initialize or for no data.</summary>
+        public static int SdSoundSystem_AddData(IntPtr scdBin)
+        {
+            lock (gate)
+            {
+                if (!initialized || scdBin == IntPtr.Zero) return -1;
+                banks.Add(++lastBankID);
+                return lastBankID;
+            }
+        }
+
+        public static int SdSoundSystem_RemoveData(int bankID)
+        {
+            lock (gate)
+            {
+                if (!banks.Remove(bankID)) return -1;
+                List<int> gone = new List<int>();
+                foreach (KeyValuePair<int, Sound> s in sounds) if (s.Value.bankID == bankID) gone.Add(s.Key);
+                foreach (int id in gone) sounds.Remove(id);
+                return 0;
+            }
+        }
+
+        /// <summary>A new sound of the bank; its id, or -1 for a bank that is not registered.</summary>
+        public static int SdSoundSystem_CreateSound(int bankID, int soundIndex)
+        {
+            lock (gate)
+            {
+                if (!banks.Contains(bankID)) return -1;
+                sounds[++lastSoundID] = new Sound { bankID = bankID };
+                return lastSoundID;
+            }
+        }
+
+        private static Sound Find(int soundID)
+        {
+            Sound s;
+            return sounds.TryGetValue(soundID, out s) ? s : null;
+        }
+
+        public static int SdSoundSystem_SoundCtrl_Start(int soundID, int offsetTimeMSec)
+        {
+            lock (gate)
+            {
+                Sound s = Find(soundID);
+                if (s == null) return -1;
+                s.started = true;
+                s.clock.Restart();
+                return 0;
+            }
+        }
+
+        public static int SdSoundSystem_SoundCtrl_StartFadeIn(int soundID, int transTimeMSec, float initVolume, float targetVolume, int offsetTimeMSec)
+        {
+            lock (gate)
+            {
+                Sound s = Find(soundID);
+                if (s == null) return -1;
+                s.volume = targetVolume;
+            }
+            return SdSoundSystem_SoundCtrl_Start(soundID, offsetTimeMSec);
+        }
+
+        public static void SdSoundSystem_SoundCtrl_Stop(int soundID, int transTimeMSec)
+        {
+            lock (gate) { sounds.Remove(soundID); }
+        }
+
+        public static void SdSoundSystem_StopAllSounds(int transTimeMSec)
+        {
+            lock (gate) { sounds.Clear(); }
+        }
+
+        public static void SdSoundSystem_SoundCtrl_SetPause(int soundID, int pauseOn, int transTimeMSec)
+        {
+            lock (gate)
+            {
+                Sound s = Find(soundID);
+                if (s == null) return;
+                s.paused = pauseOn != 0;
+                if (s.paused) s.clock.Stop(); else if (s.started) s.clock.Start();
+            }
+        }
+
+        public static void SdSoundSystem_SoundCtrl_SetRandomPitch(int soundID, float higherPitch, float lowerPitch, int transTimeMSec) { }
+
+        public static void SdSoundSystem_SoundCtrl_SetVolume(int soundID, float volume, int transTimeMSec)
+        {
+            lock (gate) { Sound s = Find(soundID); if (s != null) s.volume = volume; }
+        }
+
+        public static float SdSoundSystem_SoundCtrl_GetVolume(int soundID)
+        {
+            lock (gate) { Sound s = Find(soundID); return s != null ? s.volume : 0f; }
+        }
+
+        public static int SdSoundSystem_SoundCtrl_IsExist(int soundID)
+        {
+            lock (gate) { return Find(soundID) != null ? 1 : 0; }
+        }
+
+        public static int SdSoundSystem_SoundCtrl_IsPaused(int soundID)
+        {
+            lock (gate) { Sound s = Find(soundID); return s != null && s.paused ? 1 : 0; }
+        }
+
+        /// <summary>The play time of the sound in milliseconds: the time it has played.</summary>
+        public static int SdSoundSystem_SoundCtrl_GetPlayTime(int soundID)
+        {
+            return SdSoundSystem_SoundCtrl_GetElapsedPlaybackTime(soundID);
+        }
+
+        public static int SdSoundSystem_SoundCtrl_GetElapsedPlaybackTime(int soundID)
+        {
+            lock (gate) { Sound s = Find(soundID); return s != null ? (int)s.clock.ElapsedMilliseconds : 0; }
+        }
+    }
+}

@@ -1,1 +1,0 @@
-// Plain stand-ins for outside services (filled in by the platform work).
