@@ -1,0 +1,22 @@
+using System;
+
+/// <summary>
+/// 袋のアイテム: item number (0 or less is an empty slot) and how many.
+/// </summary>
+[Serializable]
+public class USER_ITEM_DATA
+{
+	public short item_no;
+	public int num;
+
+	public USER_ITEM_DATA()
+	{
+		Init();
+	}
+
+	public void Init()
+	{
+		item_no = 0;
+		num = 0;
+	}
+}
