@@ -41,7 +41,7 @@ public class CampaignTest : MonoBehaviour {
 	private string	authResult;
 	private int	selectCampaign = 0;
 
-    private eSaveCommonProcess  saveSlot = eSaveCommonProcess.SAVE1;
+    private eSaveCommonProcess  saveSlot = eSaveCommonProcess.Slot01;
     private CampaignWrapper.Campaign_Error	errorCode;
 	private CampaignWrapper.CampaignInfo?	campaignInfo;
 

@@ -45,7 +45,7 @@ public static class savedata
 		if ( sv == null )
 			return;
 
-		player_grow.cls_user_param	user	= player_grow.UserBaseParam;
+		CUserBaseParam	user	= player_grow.UserBaseParam;
 
 		CUserData			ud	= (CUserData)sv.UserData;
 		CPartyItemData		api	= (CPartyItemData)ud.PartyItemData;

@@ -50,4 +50,44 @@ public class PlatformTests
         Assert.True(GooglePlayDownloader.IsEnd());
         Assert.NotEqual(GooglePlayDownloader.RESULT_OK, GooglePlayDownloader.GetResultCode());
     }
+
+    [Fact]
+    public void CampaignCodeIsCheckedAgainstTheServerFile()
+    {
+        string file = Path.Combine(UnityEngine.Application.dataPath, "campaign.json");
+        Directory.CreateDirectory(UnityEngine.Application.dataPath);
+        File.WriteAllText(file, "{\"campaigns\":[{\"id\":\"AB12\",\"name\":\"Spring\",\"type\":0," +
+            "\"start\":\"2000-01-01T00:00:00\",\"end\":\"2999-12-31T23:59:59\"," +
+            "\"authCodes\":[{\"code\":\"AB12CDEF\",\"item\":\"{\\\"item\\\":2,\\\"num\\\":30}\"}]}]}");
+        try
+        {
+            CCampaignWrapper wrapper = new CCampaignWrapper();
+            wrapper.Init();
+            Assert.True(wrapper.StartGetCampaignInfo());
+            CCampaignWrapper.CampaignInfo? info = wrapper.GetCampaignInfo();
+            Assert.Equal("AB12", info.Value.info[0].campaignId);
+            Assert.Equal(2999, info.Value.info[0].endDate.Year);
+
+            Assert.True(wrapper.StartAuthCode("AB12", "AB12CDEF"));
+            Assert.Equal("{\"item\":2,\"num\":30}", wrapper.GetAuthCodeResult());
+
+            Assert.True(wrapper.StartAuthCode("AB12", "AB12XXXX"));
+            Assert.Null(wrapper.GetAuthCodeResult());
+            Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_AUTH_UNMATCH, wrapper.GetError());
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void CampaignServerUnreachableWithoutItsFile()
+    {
+        CCampaignWrapper wrapper = new CCampaignWrapper();
+        wrapper.Init();
+        wrapper.StartGetCampaignInfo();
+        Assert.Null(wrapper.GetCampaignInfo());
+        Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NETWORK, wrapper.GetError());
+    }
 }
