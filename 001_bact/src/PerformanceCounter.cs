@@ -143,7 +143,7 @@ public class PerformanceCounter : MonoBehaviour
 		// Turns itself off instead of throwing every frame when no GUIText is attached.
 		if (!base.guiText)
 		{
-			base.print("PerformanceCounter needs a GUIText component!");
+			print("PerformanceCounter needs a GUIText component!");
 			base.enabled = false;
 			return;
 		}
