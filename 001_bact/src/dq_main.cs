@@ -1,0 +1,467 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The in-game main loop (mloop mode DQLOOP.MAIN) and the holder of the game's save data and of
+/// the objects every field module shares: the boot task queue, the hanging bridge, the barrel,
+/// thrown objects, weather, the footprint effects.
+/// </summary>
+public static class dq_main
+{
+	//------------------------------------------------------------------
+	// セーブデータ
+	public static CDqSaveData		SaveData = new CDqSaveData();
+	public static CDqSaveData		PrvSaveData = new CDqSaveData();	// 直前のセーブデータ（比較用）
+	public static CSystemSaveData	SystemSaveData = new CSystemSaveData();
+
+	//------------------------------------------------------------------
+	// ループ制御
+	public static LM		MainLoopMode = LM.LM_WALK;
+	public static bool		ExitDQMainLoop;			// trueでタイトルへ
+	public static short		LastTalkNPCID = -1;
+	public static int		DarkWolfenFlag;
+	public static short		dbg_field_jump_oldmapno = -1;
+
+	private static CM		MainCtrlMode = CM.CM_PAD;
+	private static bool		CmdOffFlag;
+	private static int		ProhibitCmdFrame;
+	private static int		ProhibitCmdOpen;
+	private static int		DisableTimeStepCnt;
+	private static bool		CheckReadTimingFlag;
+	private static int		LoadingThreadTime;
+	private static bool		LoadingThreadDisplay;
+	private static bool		Paused;
+	private static eDQ_STRM_TIMING_MODE	StrmTimingMode;
+
+	//------------------------------------------------------------------
+	// 共有オブジェクト
+	public static CMainBootTask			EvBoot = new CMainBootTask();
+	public static CBridge				h_bridge = new CBridge();
+	public static CTaru					g_taru_obj = new CTaru();
+	public static CThrowObjMan			DqTrowObjMan = new CThrowObjMan();
+	public static CRainMod				RainEffect = new CRainMod();
+	public static CSnow					SnowEffect = new CSnow();
+	public static CMoveRecorder			MoveRecorder = new CMoveRecorder();
+	public static CNPCPartyTask[]		NpcTask = { new CNPCPartyTask() };
+	public static CWindowManager		ScnMesWinManager = new CWindowManager();
+	public static CameraParam			default_cam_param = new CameraParam();
+
+	private static MAIN_DRAW_INFO		MainDrawInfo = new MAIN_DRAW_INFO();
+	private static CEffectScriptMan		DqFootEffect = new CEffectScriptMan();
+	private static MoveCheckInfo		CtrlMoveInfo = new MoveCheckInfo();
+	private static mgCStack[]			SndTempStack = { new mgCStack(), new mgCStack() };
+	private static MAINCHECK_BOOTTASK	NowBootTask = new MAINCHECK_BOOTTASK();
+
+	/// <summary>
+	/// Once per boot (mloop.MainLoop_Start): clears the shared state the first mode relies on.
+	/// </summary>
+	public static void init_dq_main()
+	{
+		MainLoopMode = LM.LM_WALK;
+		MainCtrlMode = CM.CM_PAD;
+		ExitDQMainLoop = false;
+		LastTalkNPCID = -1;
+		DarkWolfenFlag = 0;
+		CmdOffFlag = false;
+		ProhibitCmdFrame = 0;
+		ProhibitCmdOpen = 0;
+		DisableTimeStepCnt = 0;
+		EvBoot.Initialize();
+		DqTrowObjMan.Initialize();
+		MoveRecorder.Initialize();
+		MainDrawInfo.MainOffBit = 0;
+	}
+
+	//==================================================================
+	//	mloop: DQLOOP.MAIN
+	//==================================================================
+
+	/// <summary>
+	/// Sets the scene up from the mode argument (map, time, start event) and the field control.
+	/// </summary>
+	public static IEnumerator dqMainInit(InitLoopArg arg)
+	{
+		dqCScene scene = GetActiveScene();
+
+		ExitDQMainLoop = false;
+		MainLoopMode = LM.LM_WALK;
+		MainCtrlMode = CM.CM_PAD;
+		CmdOffFlag = false;
+		Paused = false;
+		EvBoot.Initialize();
+		DqTrowObjMan.Initialize();
+		MoveRecorder.Initialize();
+
+		scene.SetNowMapNo(arg.MapNo);
+		scene.SetTime(arg.EnvTime);
+		dq_ctrl.dqMainControlInit(scene);
+
+		App.mainEvent.InitEvent(scene);
+		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
+		// through the task queue like any other.
+		if (0 < arg.EventNo) {
+			EvBoot.SetBootTask(1, arg.EventNo);
+		}
+		mloop.PlayTimeCount(true);
+		yield break;
+	}
+
+	/// <summary>
+	/// One frame per run: boot tasks, then the part the loop mode owns (field control, event,
+	/// menu, battle), then the step of the scene. Yields null while it goes on and 1 when the mode
+	/// ends (back to the title).
+	/// </summary>
+	public static IEnumerator dqMainLoop()
+	{
+		dqCScene scene = GetActiveScene();
+
+		while (true)
+		{
+			if (ExitDQMainLoop) {
+				mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
+				yield return 1;
+				yield break;
+			}
+
+			if (0 < ProhibitCmdFrame) {
+				ProhibitCmdFrame--;
+			}
+			if (0 < ProhibitCmdOpen) {
+				ProhibitCmdOpen--;
+			}
+
+			if (!Paused)
+			{
+				// ブートタスク（イベント・関数）
+				if (MainCtrlMode != CM.CM_EVENT && !IsMenuMode(1)) {
+					RunBootTask(scene);
+				}
+
+				switch (MainLoopMode)
+				{
+				case LM.LM_WALK:
+				case LM.LM_RIDEOBJ_LOOP:
+				case LM.LM_RIDEOBJ_SEQ:
+					if (MainCtrlMode == CM.CM_EVENT) {
+						StepEvent(scene);
+					} else {
+						IEnumerator it = dq_ctrl.dqMainCtrl(scene, mloop.GetMainPadCtrl());
+						while (it.MoveNext()) {
+							yield return null;
+						}
+						// エンカウント
+						btl_cmn.DebugEncount();
+						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && btl_cmn.RandomEncount()) {
+							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
+						}
+					}
+					break;
+
+				case LM.LM_MENU:
+				case LM.LM_MENU_EVENT:
+				case LM.LM_MENU_OPENWAIT:
+				case LM.LM_DQ_CASINO:
+					if (MainCtrlMode == CM.CM_EVENT) {
+						StepEvent(scene);
+					}
+					if (dq_menu.DQCommandKey() == DQ_CMDLOOP.DQ_CMDLOOP_END) {
+						dq_menu.DQCommandExit();
+						MainLoopMode = LM.LM_WALK;
+					}
+					break;
+
+				case LM.LM_DQ_PRE_BATTLE:
+				case LM.LM_DQ_BATTLE:
+				case LM.LM_DQ_BATTLE_DGB:
+					// The battle runs while btl_cmn holds it; afterwards the field resumes.
+					if (btl_cmn.IsRunBattle()) {
+						MainLoopMode = LM.LM_DQ_BATTLE;
+					} else {
+						btl_cmn.PostEncount();
+						MainLoopMode = LM.LM_WALK;
+					}
+					break;
+
+				default:
+					if (MainCtrlMode == CM.CM_EVENT) {
+						StepEvent(scene);
+					}
+					break;
+				}
+			}
+
+			if (0 < DisableTimeStepCnt) {
+				DisableTimeStepCnt--;
+			}
+			dq_step.dqMainStep(scene);
+			DqTrowObjMan.Step(scene);
+			yield return null;
+		}
+	}
+
+	public static IEnumerator dqMainExit()
+	{
+		if (IsMenuMode(1)) {
+			dq_menu.DQCommandExit();
+		}
+		mloop.PlayTimeCount(false);
+		EvBoot.Initialize();
+		DqTrowObjMan.Initialize();
+		MainLoopMode = LM.LM_WALK;
+		MainCtrlMode = CM.CM_PAD;
+		ExitDQMainLoop = false;
+		yield break;
+	}
+
+	/// <summary>
+	/// Takes one waiting task: type 1 starts the event main_val, a task with func_exe calls it.
+	/// </summary>
+	private static void RunBootTask(dqCScene scene)
+	{
+		if (!EvBoot.PopTask(NowBootTask)) {
+			return;
+		}
+		if (NowBootTask.func_exe != null) {
+			MAINBOOT_FUNCARG arg;
+			arg.scene = scene;
+			NowBootTask.func_exe(arg);
+		}
+		if (NowBootTask.type == 1) {
+			SetMainCtrlMode(CM.CM_EVENT);
+			App.mainEvent.RunEvent(NowBootTask.main_val, scene);
+		}
+	}
+
+	/// <summary>
+	/// Steps the running event; when it ends, control goes back to the pad. 17..19 leave the game
+	/// (title, new game, retry).
+	/// </summary>
+	private static void StepEvent(dqCScene scene)
+	{
+		int ret = App.mainEvent.EventLoop();
+		if (ret == 0) {
+			return;
+		}
+		SetMainCtrlMode(CM.CM_PAD);
+		if (17 <= ret && ret <= 19) {
+			ExitDQMainLoop = true;
+		}
+	}
+
+	//==================================================================
+	//	状態
+	//==================================================================
+
+	public static dqCScene GetActiveScene()
+	{
+		return mloop.GetMainScene();
+	}
+
+	public static CM GetMainCtrlMode()
+	{
+		return MainCtrlMode;
+	}
+
+	public static void SetMainCtrlMode(CM mode)
+	{
+		MainCtrlMode = mode;
+	}
+
+	/// <summary>
+	/// Menu modes. check 0: the menu is open (LM_MENU, LM_MENU_EVENT); 1 also counts the opening
+	/// wait and the casino.
+	/// </summary>
+	public static bool IsMenuMode(int check)
+	{
+		switch (MainLoopMode) {
+		case LM.LM_MENU:
+		case LM.LM_MENU_EVENT:
+			return true;
+		case LM.LM_MENU_OPENWAIT:
+		case LM.LM_DQ_CASINO:
+			return check != 0;
+		}
+		return false;
+	}
+
+	public static bool IsCheckMenuMode()
+	{
+		return IsMenuMode(1);
+	}
+
+	public static bool IsWalkLoop()
+	{
+		return MainLoopMode == LM.LM_WALK && MainCtrlMode == CM.CM_PAD;
+	}
+
+	/// <summary>
+	/// In battle; with pre true the pre-battle load counts as battle too.
+	/// </summary>
+	public static bool IsBattleMode(bool pre = false)
+	{
+		switch (MainLoopMode) {
+		case LM.LM_DQ_BATTLE:
+		case LM.LM_DQ_BATTLE_DGB:
+			return true;
+		case LM.LM_DQ_PRE_BATTLE:
+			return pre;
+		}
+		return false;
+	}
+
+	public static void SetCmdOffFlag(bool flag)
+	{
+		CmdOffFlag = flag;
+	}
+
+	public static bool GetCmdOffFlag()
+	{
+		return CmdOffFlag;
+	}
+
+	public static void SetProhibitCmdFrame(int frame)
+	{
+		ProhibitCmdFrame = frame;
+	}
+
+	public static int IsGetProhibitCmdFrame()
+	{
+		return ProhibitCmdFrame;
+	}
+
+	public static void SetProhibitCmdOpen(int frame)
+	{
+		ProhibitCmdOpen = frame;
+	}
+
+	public static void SetDisableTimeStepCnt(int cnt)
+	{
+		DisableTimeStepCnt = cnt;
+	}
+
+	public static bool IsDisableTimeStep()
+	{
+		return 0 < DisableTimeStepCnt;
+	}
+
+	/// <summary>
+	/// Stops the field (pad control and boot tasks) until the next mode; the scene still steps.
+	/// </summary>
+	public static void PauseMainFunc(dqCScene scene)
+	{
+		Paused = true;
+		scene.PauseNPCScript();
+	}
+
+	public static MAIN_DRAW_INFO GetMainDrawInfo()
+	{
+		return MainDrawInfo;
+	}
+
+	public static CEffectScriptMan GetDqFootEffect()
+	{
+		return DqFootEffect;
+	}
+
+	public static MoveCheckInfo GetCtrlMoveInfo()
+	{
+		return CtrlMoveInfo;
+	}
+
+	public static CWindowManager GetMainMesWindowMan()
+	{
+		return ScnMesWinManager;
+	}
+
+	public static mgCStack GetSndTempStack(int no)
+	{
+		return SndTempStack[no];
+	}
+
+	public static string GetDefaultFovName(dqCScene scene)
+	{
+		return dq_mapinfo.IsCheckField(scene.GetNowMapNo()) ? "fov_field" : "fov_town";
+	}
+
+	//==================================================================
+	//	読み込み
+	//==================================================================
+
+	/// <summary>
+	/// Shows the loading guide after time frames of loading, until EndLoadingThread.
+	/// </summary>
+	public static void BeginLoadingThread(int time)
+	{
+		LoadingThreadTime = time;
+		LoadingThreadDisplay = true;
+		nowload.SetEnableNowLoading(true);
+	}
+
+	public static void EndLoadingThread()
+	{
+		LoadingThreadDisplay = false;
+		LoadingThreadTime = 0;
+		nowload.SetEnableNowLoading(false);
+	}
+
+	public static void CancelLoadThreadDisplay()
+	{
+		LoadingThreadDisplay = false;
+		nowload.SetEnableNowLoading(false);
+	}
+
+	/// <summary>
+	/// True while background file reads are still running (callers wait on it).
+	/// </summary>
+	public static bool dqReadBGSync()
+	{
+		return file.ReadBGSync();
+	}
+
+	public static void SetCheckReadTimingFlag(bool flag)
+	{
+		CheckReadTimingFlag = flag;
+	}
+
+	public static void ChangeReadStreamingTiming(dqCScene scene, eDQ_STRM_TIMING_MODE mode)
+	{
+		StrmTimingMode = mode;
+		CheckReadTimingFlag = false;
+	}
+
+	/// <summary>
+	/// Loads the tables the mode needs from the base data pack into stack.
+	/// </summary>
+	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
+	{
+		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		if (kind != BASEDATA.TITLE) {
+			npcload.InitVillagerSceneData(scene);
+		}
+	}
+
+	//==================================================================
+	//	その他
+	//==================================================================
+
+	public static void scRideObjInit()
+	{
+		ride_obj.RideObjAutoOffInit(GetActiveScene(), false);
+	}
+
+	public static void NPCVillager_RecoverStatus()
+	{
+		Paused = false;
+		GetActiveScene().PlayNPCScript();
+	}
+
+	/// <summary>
+	/// The save data of the ending (com 0: as it is, others: the clear flag of that ending).
+	/// </summary>
+	public static void EndingSaveSet(int com)
+	{
+		if (com != 0) {
+			SaveData.SetBitFlag(com, true);
+		}
+	}
+}
