@@ -242,14 +242,14 @@ public class CScene : CppClass
 	}
 
 	/// <summary>
-	/// Writes the numbers of the active maps into maps (at most max) and returns how many.
+	/// Writes the active maps into maps (at most max) and returns how many.
 	/// </summary>
-	public int GetActiveMap(int[] maps, int max)
+	public int GetActiveMap(CMap[] maps, int max)
 	{
 		int n = 0;
-		for (int i = 0; i < map.Length && n < max; i++) {
-			if (map[i].IsActive()) {
-				maps[n++] = i;
+		for (int i = 0; i < map.Length && n < max && n < maps.Length; i++) {
+			if (map[i].IsActive() && map[i].GetMap()) {
+				maps[n++] = map[i].GetMap();
 			}
 		}
 		return n;

@@ -163,7 +163,7 @@ public class dqCScene : CScene
 	private float	event_bgm_tempo = 1.0f;
 	private int		preset_autochange_bgmvol_flag = -1;
 	private int		preset_autochange_bgmvol_min = -1;
-	private float	auto_change_bgmvol;
+	private bool	auto_change_bgmvol;
 	private float	auto_change_bgmvol_min;
 	private bool	event_ctrl_snd_reset;
 	private int[]	btl_bgm = new int[4] { -1, -1, -1, -1 };
@@ -324,9 +324,21 @@ public class dqCScene : CScene
 	//	キャラクタ
 	//==================================================================
 
-	public scnRetCode AssignChara(int no, CCharacter2 chr, mgCObject parent = null)
+	/// <summary>
+	/// Puts chr into slot no under name; the slot is assigned but not loaded or active yet.
+	/// </summary>
+	public scnRetCode AssignChara(int no, CCharacter2 chr, string name)
 	{
-		return AssignCharaData(no, chr, chr ? chr.GetName() : null);
+		return AssignCharaData(no, chr, name ?? string.Empty);
+	}
+
+	/// <summary>
+	/// The same under the character's own name; parent (an mgCObject or null) is the object it
+	/// hangs from.
+	/// </summary>
+	public scnRetCode AssignChara(int no, CCharacter2 chr, object parent = null)
+	{
+		return AssignCharaData(no, chr, chr ? (chr.Name ?? string.Empty) : null);
 	}
 
 	/// <summary>
@@ -419,23 +431,23 @@ public class dqCScene : CScene
 	/// <summary>
 	/// Draws character no unless it is switched off; shadow 2 draws the shadow too, 1 only the body.
 	/// </summary>
-	public int DrawChara(int no, int shadow, int alpha_check = 0)
+	public bool DrawChara(int no, int shadow, int alpha_check = 0)
 	{
 		CCharacter2 c = GetCharacter(no);
 		SCN_ST st = GetStatus(SCNID.CHARA, no);
 		if (!c || (st & SCN_ST.DRAW_OK) != SCN_ST.DRAW_OK || (st & SCN_ST.DRAW_OFF) != 0) {
-			return 0;
+			return false;
 		}
 		if (alpha_check != 0 && !xscene.CheckDrawAlphaScene(c, st, alpha_check)) {
-			return 0;
+			return false;
 		}
 		if (shadow >= 2 && (st & SCN_ST.SHADOW_OFF) == 0) {
 			c.DrawShadow();
 		}
-		return 1;
+		return true;
 	}
 
-	public int DrawCharaDQ(int no, DQSCN_CHRDRAW mode, int shadow, int alpha_check)
+	public bool DrawCharaDQ(int no, DQSCN_CHRDRAW mode, int shadow, int alpha_check)
 	{
 		return DrawChara(no, mode == DQSCN_CHRDRAW.DQSCN_CHRDRAW_SHADOW ? 2 : shadow, alpha_check);
 	}
@@ -673,9 +685,10 @@ public class dqCScene : CScene
 		time = t;
 	}
 
-	public NOW_SCN GetNowTimeBand()
+	/// <summary>NOW_SCN of the current hour; 0 is daytime.</summary>
+	public int GetNowTimeBand()
 	{
-		return dq_scene.scene_timeband(time);
+		return (int)dq_scene.scene_timeband(time);
 	}
 
 	/// <summary>
@@ -704,10 +717,10 @@ public class dqCScene : CScene
 	/// </summary>
 	public CFuncPoint SearchFuncPoint(string name, int type)
 	{
-		int[] maps = new int[xscene.SCN_MAP_NUM];
+		CMap[] maps = new CMap[xscene.SCN_MAP_NUM];
 		int n = GetActiveMap(maps, maps.Length);
 		for (int i = 0; i < n; i++) {
-			CMap m = GetMap(maps[i]);
+			CMap m = maps[i];
 			if (!m) { continue; }
 			CFuncPoint fp = field_sub.search_function_samename(m.FuncPointMngr, (FP_TYPE)type, name);
 			if (fp) { return fp; }
@@ -720,10 +733,10 @@ public class dqCScene : CScene
 	/// </summary>
 	public bool GetMapEvent(Vector3 pos, int type, CSceneEventData ev)
 	{
-		int[] maps = new int[xscene.SCN_MAP_NUM];
+		CMap[] maps = new CMap[xscene.SCN_MAP_NUM];
 		int n = GetActiveMap(maps, maps.Length);
 		for (int i = 0; i < n; i++) {
-			CMap m = GetMap(maps[i]);
+			CMap m = maps[i];
 			if (!m) { continue; }
 			MapEventInfo info;
 			CFuncPoint fp = m.GetEvent(pos, type, out info);
@@ -802,14 +815,26 @@ public class dqCScene : CScene
 	}
 
 	/// <summary>
-	/// True while a fade is still moving (check 0) or, with check 1, while the screen is not clear.
+	/// True when the fade has arrived where it was going.
 	/// </summary>
-	public bool FadeCheck(int check = 0)
+	public bool FadeCheck()
 	{
-		if (check != 0) {
-			return fade_alpha > 0f;
+		return fade_alpha == fade_target;
+	}
+
+	/// <summary>
+	/// Nonzero when the fade has ended: mode 1 only a fade-out (screen covered), other modes a fade
+	/// in either direction.
+	/// </summary>
+	public int FadeCheck(int mode)
+	{
+		if (fade_alpha != fade_target) {
+			return 0;
 		}
-		return fade_alpha != fade_target;
+		if (mode == 1 && fade_alpha < 1f) {
+			return 0;
+		}
+		return 1;
 	}
 
 	public float GetFadeAlpha()	{ return fade_alpha; }
@@ -886,7 +911,7 @@ public class dqCScene : CScene
 	{
 		for (int i = 0; i < sky.Length; i++) {
 			if ((no < 0 || no == i) && sky[i].GetSky()) {
-				sky[i].GetSky().Step(step);
+				sky[i].GetSky().StepSky(step);
 			}
 		}
 	}
@@ -918,7 +943,7 @@ public class dqCScene : CScene
 
 	public void EffectStep()
 	{
-		mloop.GetEffectManager().Step();
+		mloop.GetEffectManager().EffectStep();
 	}
 
 	//==================================================================
@@ -946,6 +971,7 @@ public class dqCScene : CScene
 	}
 
 	public CStrmObj GetActiveBGMStream()	{ return bgm_stream; }
+	public CStrmObj GetSceneStreamInfo(int no)	{ return no == 0 ? bgm_stream : null; }
 	public BGM_INFO GetActiveBgmInfo()		{ return bgm_info; }
 	public int GetBgmNo()					{ return bgm_no; }
 	public void SetBgmNo(int no)			{ bgm_no = no; bgm_info.NowBgmNo = no; }
@@ -1139,7 +1165,7 @@ public class dqCScene : CScene
 	public bool IsEventBgmMode()			{ return event_bgm_mode; }
 	public float IsEventBgmVol()			{ return event_bgm_mode ? fade_volf_bgm : 1.0f; }
 
-	public void AutoChangeBGMVol(float vol)		{ auto_change_bgmvol = vol; }
+	public void AutoChangeBGMVol(bool on)		{ auto_change_bgmvol = on; }
 	public void AutoChangeBGMVol_Min(float vol)	{ auto_change_bgmvol_min = vol; }
 	public int GetPresetAutoChangeBgmVolFlag()	{ return preset_autochange_bgmvol_flag; }
 	public int GetPresetAutoChangeBgmVolumeMin()	{ return preset_autochange_bgmvol_min; }
