@@ -28,8 +28,8 @@ public class App : MonoBehaviour
 	public static UnityMain						unityMain = new UnityMain();
 	public static AssetManager					assetManager = new AssetManager();
 	public static AssetBundleSettingAnalyzer	assetAnalyzer = new AssetBundleSettingAnalyzer();
-	public static CameraManager					cameraManager = new CameraManager();
-	public static CaptureNGUI					captureNGUI = new CaptureNGUI();
+	public static CameraManager					cameraManager;
+	public static CapturedBgNGUI				captureNGUI;
 	public static CharacterAttribute			charaAttr = new CharacterAttribute();
 	public static EventScript					mainEvent = new EventScript();
 	public static GameObject					soundPlace;

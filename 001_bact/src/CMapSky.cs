@@ -134,7 +134,7 @@ public class CMapSky : CppClass
 			{
 				return false;
 			}
-			GameObject holder = accessor.getMainObject<GameObject>();
+			GameObject holder = accessor.getMainObject as GameObject;
 			// A missing asset object or root still counts as loaded; only the sky dome is skipped.
 			if (holder && (this.sky_root))
 			{
