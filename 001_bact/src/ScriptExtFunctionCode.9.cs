@@ -322,7 +322,7 @@ public partial class ScriptExtFunctionCode
 		if(argc != 2){throw new ScriptAssertException("_CHK_APAD_CTRL:Invalid arg num[" + argc + "]");}
 		CPadControl pPad = mloop.GetMainPadCtrl();
 
-		int ret = pPad.Analog(arg);
+		int ret = (int)pPad.Analog(arg);
 		ScriptFunc.SetStack(stack++, ret);
 		return true;
 	}
