@@ -52,6 +52,11 @@ public class MAIN_DRAW_INFO : CppClass
 		return (bit & this.MainOffBit) != 0;
 	}
 
+	public bool CheckBit(uint bit)
+	{
+		return CheckBit(unchecked((int)bit));
+	}
+
 	public void Init()
 	{
 	}
