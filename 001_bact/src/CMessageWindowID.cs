@@ -1,0 +1,7 @@
+/// <summary>
+/// Message window layouts MakeMesWin builds.
+/// </summary>
+public enum CMessageWindowID
+{
+	field_talk = 0,	// フィールドの会話ウィンドウ
+}
