@@ -1328,7 +1328,7 @@ public static class dq_ctrl
                         hanging_bridge.g_hb_bridgeInfo[1].pos = position;
                         hanging_bridge.g_hb_bridgeInfo[1].velo = velo;
                     }
-                    dq_main.h_bridge.OnChara(hanging_bridge.g_hb_bridgeInfo, 2U, scene);
+                    dq_main.h_bridge.OnChara(hanging_bridge.g_hb_bridgeInfo, 2, scene);
                     controlChara.SetPosition(hanging_bridge.g_hb_bridgeInfo[0].pos);
                     controlChara.SetVelo(hanging_bridge.g_hb_bridgeInfo[0].velo);
                     controlChara = scene.GetCharacter(npcload.GetSceneCharacterNo(scene.GetPartyNPCID(0)));
