@@ -242,24 +242,24 @@ public partial class CMonsterAI : CppClass
 			if (hasRunaway)
 			{
 				this._checkPlayerRunaway();
-				this.m_firstAtk = CMonsterAI.FIRST_ATTACK.NG;
+				this.m_firstAtk = FIRST_ATTACK.NG;
 			}
 			else if (hasThreaten)
 			{
 				this._checkPlayerThreaten();
-				this.m_firstAtk = CMonsterAI.FIRST_ATTACK.NG;
+				this.m_firstAtk = FIRST_ATTACK.NG;
 			}
 			else if (hasTeamCall)
 			{
 				this._checkPlayerTeamcall();
-				this.m_firstAtk = CMonsterAI.FIRST_ATTACK.NG;
+				this.m_firstAtk = FIRST_ATTACK.NG;
 			}
 			else if (hasTeamBack)
 			{
 				this._checkPlayerTeamback();
-				this.m_firstAtk = CMonsterAI.FIRST_ATTACK.NG;
+				this.m_firstAtk = FIRST_ATTACK.NG;
 			}
-			else if (this.m_firstAtk != CMonsterAI.FIRST_ATTACK.NG)
+			else if (this.m_firstAtk != FIRST_ATTACK.NG)
 			{
 				this._firstAttack();
 			}
@@ -997,7 +997,7 @@ public partial class CMonsterAI : CppClass
 		return this.m_cCharAlive[0] + this.m_cCharAlive[1];
 	}
 
-	public void beginBattle(CMonsterAI.FIRST_ATTACK firstAtk = CMonsterAI.FIRST_ATTACK.NG, int tileLevel = 0)
+	public void beginBattle(FIRST_ATTACK firstAtk = FIRST_ATTACK.NG, int tileLevel = 0)
 	{
 		// Round -1 means the battle has started but no round has begun yet.
 		this.m_cRound = -1;
