@@ -15,6 +15,8 @@ public struct SND_ID
 	/// Packed 16-bit sound ID; equality, hash and text all use only this raw value.
 	/// </summary>
 	uint	val;
+	/// <summary>No sound (id 0).</summary>
+	public static readonly SND_ID NULL = new SND_ID(0);
 	public SND_ID(uint v)
 	{
 		val = v;

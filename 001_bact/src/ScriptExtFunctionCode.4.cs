@@ -241,7 +241,7 @@ public partial class ScriptExtFunctionCode{
 		return true;
 	}
 	public bool _GET_BPOT_POS(ScriptStack stack, int argc, ref int retry, object obj){
-		dq_taru taru = dq_taru.GetTaru();
+		CTaru taru = dq_ctrl.pGetActiveTaru();
 		if(!taru){
 			throw new ScriptAssertException("_GET_BPOT_POS: GetTaru() fail");
 		}
@@ -252,7 +252,7 @@ public partial class ScriptExtFunctionCode{
 		return true;
 	}
 	public bool _GET_BPOT_STATUS(ScriptStack stack, int argc, ref int retry, object obj){
-		dq_taru taru = dq_taru.GetTaru();
+		CTaru taru = dq_ctrl.pGetActiveTaru();
 		if(!taru){
 			throw new ScriptAssertException("_GET_BPOT_STATUS: GetTaru() fail");
 		}

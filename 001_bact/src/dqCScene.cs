@@ -1020,7 +1020,7 @@ public class dqCScene : CScene
 
 	public void GetBgmFile(out string file_name, int no)
 	{
-		file_name = string.Format("wav/BG_{0:D3}.MWV", no);
+		dq_sound.GetStreamBGMFile(out file_name, no);
 	}
 
 	/// <summary>

@@ -42,6 +42,8 @@ public class COM_MAPJUMP_INFO : CppClass
 
 public static class dq_mapinfo
 {
+	/// <summary>BGM number of the world field theme, the default field BGM.</summary>
+	public const int BGM_NO_FIELD_05 = 5;
 	//define
 	public const int OPENING_MAP_NO = 8;//縦にスクロールするマップ
 

@@ -41,7 +41,7 @@ public static class file
 	{
 	}
 	//パス処理
-	public static void SetCurrentDir (string dir)
+	public static void SetCurrentDir (string dir = null)
 	{
 		if (!string.IsNullOrEmpty (dir)) {
 			CurrentDir = dir;
