@@ -5,6 +5,19 @@ using UnityEngine;
 /// over lint_frame draws.
 /// </summary>
 public class CCharacter2 : CCharaSnd {
+	/// <summary>Entry-object ids SearchEntryObject looks for (MHDefs INDEXOBJ_ID_*).</summary>
+	public static class CObjType
+	{
+		public const int HEAD		= character.INDEXOBJ_ID_NECK;		// 頭の付け根
+		public const int SHOULDER	= character.INDEXOBJ_ID_BODY;		// 体付きポイント
+	}
+
+	/// <summary>Which of the entries with one id.</summary>
+	public static class CNode
+	{
+		public const int HEAD1 = 0;
+	}
+
 	static mgLightInfo		now_li = new mgLightInfo();
 
 	protected	Color			ambient;
