@@ -275,7 +275,7 @@ public static class Conversion
 		return z * TOUNITYPOS.z;
 	}
 
-	public static Vector3 ToDQ8Pos(Vector3 pos)
+	public static Vector3 ToDQ8Pos(this Vector3 pos)
 	{
 		pos.Scale(TODQ8POS);
 		return pos;
@@ -304,7 +304,7 @@ public static class Conversion
 		return Quaternion.AngleAxis(rot.y, Vector3.up) * Quaternion.AngleAxis(rot.x, Vector3.right) * Quaternion.AngleAxis(rot.z, Vector3.forward);
 	}
 
-	public static Vector3 ToDQ8Rot(Vector3 rot)
+	public static Vector3 ToDQ8Rot(this Vector3 rot)
 	{
 		rot.Scale(TODQ8ROT);
 		return rot;

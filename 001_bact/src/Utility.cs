@@ -109,7 +109,7 @@ public static class Utility
 	}
 
 	/// <summary>Hangs child under parent keeping its local position, rotation and scale.</summary>
-	public static void SetParentKeepLocal(Transform child, Transform parent)
+	public static void SetParentKeepLocal(this Transform child, Transform parent)
 	{
 		Vector3 pos = child.localPosition;
 		Quaternion rot = child.localRotation;
