@@ -1,5 +1,4 @@
 using UnityEngine;
-using IFX = ifex_skill;
 
 public static class camctrl
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using DRAW_BASE = dqDrawMode;
 
 public static class dq_ctrl_ext
 {
