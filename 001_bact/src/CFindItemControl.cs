@@ -1,3 +1,4 @@
+using sceVu0IVECTOR = mgVu0UBVECTOR;
 using UnityEngine;
 
 /// <summary>

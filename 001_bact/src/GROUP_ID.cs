@@ -23,6 +23,15 @@ public enum GROUP_ID
 	NUM,				///最大値無し
 	MONSTERS_MAX = MONSTERS4,	//配列参照の為の最大値.
 	MONSTERS_MAX_BASIC = MONSTERS3,
+	PLAYER = HEROES,		// 同じ値の別名
+	PC1 = HEROES,
+	ENEMIES = MONSTERS1,	// >= ENEMIES はモンスター側
+	MONSTER_A = MONSTERS1,
+	MONSTER_B = MONSTERS2,
+	MONSTER_C = MONSTERS3,
+	MONSTER_D = MONSTERS4,
+	ENEMY01 = MONSTERS1,
+	ENEMY04 = MONSTERS4,
 	/// <summary>
 	/// NONE is -1 so it never collides with a valid index.
 	/// </summary>

@@ -1,3 +1,4 @@
+using sceVu0IVECTOR = mgVu0UBVECTOR;
 // 3Dスプライト頂点情報
 //
 public class  DRAWINFO_3DSPRITE_VERTEX : CppClass

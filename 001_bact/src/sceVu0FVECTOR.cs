@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// Vector-unit float vector: four floats x, y, z, w. A w of 1 marks a position, a w of 0 a
+/// direction. It reads as a Vector3 or Vector4 wherever one is expected; the other way round
+/// takes a cast.
+/// </summary>
+public struct sceVu0FVECTOR
+{
+	public float x;
+	public float y;
+	public float z;
+	public float w;
+
+	public sceVu0FVECTOR(float x, float y, float z)
+	{
+		this.x = x;
+		this.y = y;
+		this.z = z;
+		this.w = 0f;
+	}
+
+	public sceVu0FVECTOR(float x, float y, float z, float w)
+	{
+		this.x = x;
+		this.y = y;
+		this.z = z;
+		this.w = w;
+	}
+
+	public float this[int index]
+	{
+		get
+		{
+			switch (index)
+			{
+			case 0: return x;
+			case 1: return y;
+			case 2: return z;
+			case 3: return w;
+			default: throw new System.IndexOutOfRangeException("sceVu0FVECTOR index " + index);
+			}
+		}
+		set
+		{
+			switch (index)
+			{
+			case 0: x = value; break;
+			case 1: y = value; break;
+			case 2: z = value; break;
+			case 3: w = value; break;
+			default: throw new System.IndexOutOfRangeException("sceVu0FVECTOR index " + index);
+			}
+		}
+	}
+
+	public void ZeroClear()
+	{
+		x = y = z = w = 0f;
+	}
+
+	public static implicit operator Vector3(sceVu0FVECTOR v) => new Vector3(v.x, v.y, v.z);
+	public static implicit operator Vector4(sceVu0FVECTOR v) => new Vector4(v.x, v.y, v.z, v.w);
+	public static explicit operator sceVu0FVECTOR(Vector3 v) => new sceVu0FVECTOR(v.x, v.y, v.z, 0f);
+	public static explicit operator sceVu0FVECTOR(Vector4 v) => new sceVu0FVECTOR(v.x, v.y, v.z, v.w);
+}
