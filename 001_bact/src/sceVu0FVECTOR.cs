@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Vector-unit float vector: four floats x, y, z, w. A w of 1 marks a position, a w of 0 a
-/// direction. It reads as a Vector3 or Vector4 wherever one is expected; the other way round
-/// takes a cast.
+/// direction. It converts to and from Vector3 (w = 0 when made from one) and Vector4; a Vector4
+/// becomes one only by a cast.
 /// </summary>
 public struct sceVu0FVECTOR
 {
@@ -61,6 +61,8 @@ public struct sceVu0FVECTOR
 
 	public static implicit operator Vector3(sceVu0FVECTOR v) => new Vector3(v.x, v.y, v.z);
 	public static implicit operator Vector4(sceVu0FVECTOR v) => new Vector4(v.x, v.y, v.z, v.w);
-	public static explicit operator sceVu0FVECTOR(Vector3 v) => new sceVu0FVECTOR(v.x, v.y, v.z, 0f);
+	public static implicit operator sceVu0FVECTOR(Vector3 v) => new sceVu0FVECTOR(v.x, v.y, v.z, 0f);
+	public static sceVu0FVECTOR operator -(sceVu0FVECTOR a, sceVu0FVECTOR b) => new sceVu0FVECTOR(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
+
 	public static explicit operator sceVu0FVECTOR(Vector4 v) => new sceVu0FVECTOR(v.x, v.y, v.z, v.w);
 }

@@ -25,6 +25,7 @@ public static class sollarex_mth
     /// </summary>
     public const float DEG_TO_RAD = 0.017453292f;    // π／180
     public const float RAD_TO_DEG = 57.29578f;    // 180／π
+    public const float PIf = 3.1415927f;    // π
     public const float PI_DIV_02 = 1.5707964f;    // π／2
     public const float PI_DIV_03 = 1.0471976f;    // π／3
     public const float PI_DIV_04 = 0.7853982f;    // π／4
