@@ -1,0 +1,70 @@
+using UnityEngine;
+using Xunit;
+
+public class Core2Tests
+{
+    private static Matrix4x4 Rows(Vector4 r0, Vector4 r1, Vector4 r2, Vector4 r3)
+    {
+        Matrix4x4 m = new Matrix4x4();
+        m.m00 = r0.x; m.m01 = r0.y; m.m02 = r0.z; m.m03 = r0.w;
+        m.m10 = r1.x; m.m11 = r1.y; m.m12 = r1.z; m.m13 = r1.w;
+        m.m20 = r2.x; m.m21 = r2.y; m.m22 = r2.z; m.m23 = r2.w;
+        m.m30 = r3.x; m.m31 = r3.y; m.m32 = r3.z; m.m33 = r3.w;
+        return m;
+    }
+
+    // Vector-unit transform: inverting a scale-by-2 with translation (1,2,3), then taking a world
+    // point back into local space with it.
+    [Fact]
+    public void InverseTransformTakesAPointBackToLocalSpace()
+    {
+        Matrix4x4 m = Rows(new Vector4(2, 0, 0, 0), new Vector4(0, 2, 0, 0), new Vector4(0, 0, 2, 0), new Vector4(1, 2, 3, 1));
+        Matrix4x4 inv;
+        float det = sollarex_vct.InversMatrix(out inv, ref m);
+
+        Assert.Equal(8f, det, 4);
+        Assert.Equal(0.5f, inv.m00, 4);
+        Assert.Equal(0.5f, inv.m11, 4);
+        Assert.Equal(0.5f, inv.m22, 4);
+        Assert.Equal(-0.5f, inv.m30, 4);
+        Assert.Equal(-1f, inv.m31, 4);
+        Assert.Equal(-1.5f, inv.m32, 4);
+        Assert.Equal(1f, inv.m33, 4);
+
+        // World (5,6,7) is local ((5-1)/2, (6-2)/2, (7-3)/2) = (2,2,2), as a position (w = 1).
+        sceVu0FVECTOR local;
+        sollarex_vct.LocalVector1(out local, ref m, ref inv, new sceVu0FVECTOR(5, 6, 7, 1));
+        Assert.Equal(2f, local.x, 4);
+        Assert.Equal(2f, local.y, 4);
+        Assert.Equal(2f, local.z, 4);
+        Assert.Equal(1f, local.w, 4);
+    }
+
+    [Fact]
+    public void SingularMatrixGivesZeroDeterminantAndZeroMatrix()
+    {
+        Matrix4x4 m = Rows(new Vector4(1, 0, 0, 0), new Vector4(2, 0, 0, 0), new Vector4(0, 0, 1, 0), new Vector4(0, 0, 0, 1));
+        Matrix4x4 inv;
+        Assert.Equal(0f, sollarex_vct.InversMatrix(out inv, ref m));
+        Assert.Equal(0f, inv.m00);
+        Assert.Equal(0f, inv.m33);
+    }
+
+    // (0,0,0),(1,0,0),(0,1,0) scaled by 2: the normal points +z by the winding and its length is
+    // twice the transformed triangle's area (2), so (0,0,4).
+    [Fact]
+    public void TriangleNormalIsTakenAfterThePresetMatrix()
+    {
+        Matrix4x4 scale2 = Rows(new Vector4(2, 0, 0, 0), new Vector4(0, 2, 0, 0), new Vector4(0, 0, 2, 0), new Vector4(0, 0, 0, 1));
+        collision.pre_trance_normal(ref scale2);
+        sceVu0FVECTOR p0 = new sceVu0FVECTOR(0, 0, 0, 1);
+        sceVu0FVECTOR p1 = new sceVu0FVECTOR(1, 0, 0, 1);
+        sceVu0FVECTOR p2 = new sceVu0FVECTOR(0, 1, 0, 1);
+        sceVu0FVECTOR n;
+        collision.trance_normal(ref p0, ref p1, ref p2, out n);
+        Assert.Equal(2f, p1.x, 4);
+        Assert.Equal(0f, n.x, 4);
+        Assert.Equal(0f, n.y, 4);
+        Assert.Equal(4f, n.z, 4);
+    }
+}
