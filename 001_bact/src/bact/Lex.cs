@@ -974,6 +974,34 @@ namespace bact
 		*/
 		protected int assemble(vmcode_t[] top)
 		{
+			for (int i = 0; i < m_code_cnt; i++)
+			{
+				switch (top[i].code)
+				{
+				case CODE.NONE:		top[i].code = CODE._END;	break;
+				case CODE.LABEL:	top[i].code = CODE._LABEL;	break;
+				case CODE.BRA:		top[i].code = CODE._JMP;	break;
+				case CODE.OPBRA:	top[i].code = CODE._TJMP;	break;
+				case CODE.CLBRA:	top[i].code = CODE._FJMP;	break;
+				case CODE.CMP:		top[i].code = CODE._CMP;	break;
+				case CODE.LDC:		top[i].code = CODE._PUSH;	break;
+				case CODE.CHG:		top[i].code = CODE._INVT;	break;
+				case CODE.CASTF:	top[i].code = CODE._ITOF;	break;
+				case CODE.CASTI:	top[i].code = CODE._FTOI;	break;
+				case CODE._NOT_:	top[i].code = CODE._NOT;	break;
+				case CODE._DROP:	top[i].code = CODE._POP;	break;
+				// exit leaves its value on the stack and ends the run; the VM does that on _EXIT.
+				case CODE._RET:		top[i].code = CODE._EXIT;	break;
+				default:			break;
+				}
+				// A jump's token slot holds its label number, and Store/GetB pick the payload
+				// slot by that token, so the keep-value flag is written to every slot.
+				if (top[i].code == CODE._TJMP || top[i].code == CODE._FJMP || top[i].code == CODE._JMP)
+				{
+					top[i].b_f = top[i].b_i;
+					top[i].b_s = (top[i].b_i != 0) ? "1" : String.Empty;
+				}
+			}
 			return 0;
 		}
 	}

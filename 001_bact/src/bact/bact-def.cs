@@ -39,6 +39,20 @@ namespace bact
 		_SIN,
 		_COS,
 		_EXT_CALL,
+		// Intermediate codes emitted by Lex; assemble turns each into the VM code above before
+		// the program is written out, so ExecuteCode never meets them.
+		NONE,
+		LABEL,
+		BRA,
+		OPBRA,
+		CLBRA,
+		CMP,
+		LDC,
+		CHG,
+		CASTF,
+		CASTI,
+		_NOT_,
+		_DROP,
 	} ;
 
 	//スタックデータ
