@@ -4,7 +4,7 @@ using UnityEngine;
 /// Per-frame step handlers for scene objects. Each handler returns 0 when its step is finished and
 /// 1 while it must be called again next frame.
 /// </summary>
-public class CSceneObjSeqFunc
+public partial class CSceneObjSeqFunc
 {
     public enum SOBJSID
     {

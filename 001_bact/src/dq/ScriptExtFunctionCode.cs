@@ -1,7 +1,6 @@
 using UnityEngine;
 
-namespace dq
-{
+// A piece of the global ScriptExtFunctionCode (ScriptExtFunctionTable binds these handlers).
     public partial class ScriptExtFunctionCode
     {
         public bool _GET_MENU_PARAM(ScriptStack stack, int argc, ref int retry, System.Object obj)
@@ -1346,4 +1345,3 @@ namespace dq
         }
 
     }
-}
