@@ -766,7 +766,7 @@ public class EventScript
 
                 int se_id = (int)info.fpoly.attr.foot;
                 // A polygon with the default foot attribute takes the map's default foot sound.
-                if( se_id == (int)FOOT.DEF )
+                if( se_id == (int)COLATR_CHARA_FOOT.Default )
                 {
                     se_id = (int)map.GetDefFootID();
                 }

@@ -312,7 +312,7 @@ public partial class ScriptExtFunctionCode
 			
 		// オブジェクトハンドルのデリート
 		for (i = 0; i < 32; ++i)
-			if (mData.mObjHandle.eoh[i].mKind == EVOBJ_KIND.DYNAMIC_OBJ)
+			if (mData.mObjHandle.eoh[i].mKind == ScriptEventObjectHandle.EOHKIND.EOH_KIND_CHAR)
 				if (mData.mObjHandle.eoh[i].mChara_no == chr_no)
 					mData.mObjHandle.eoh[i].Init();
 

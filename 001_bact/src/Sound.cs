@@ -1,5 +1,5 @@
 using System;
-using SND_ID = System.Int32;
+
 
 // 一応ファイルわけてあるが
 // スクリプト読まし側を実装してるので，本家の形とはかなり異なる

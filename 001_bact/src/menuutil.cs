@@ -107,7 +107,7 @@ public static class menuutil
 		return byteptr;
 	}
 
-	public static void MenuSePlay(snd_def.SND_ID snd_id, int se_id)
+	public static void MenuSePlay(SND_ID snd_id, int se_id)
 	{
 		if (se_id < 0)
 		{
@@ -126,7 +126,7 @@ public static class menuutil
 		dq_sound.SystemSePlay(se_no);
 	}
 
-	public static snd_def.SND_ID MenuSePlay(int se_id, BytePtr sndbuffer, mgCStack st)
+	public static SND_ID MenuSePlay(int se_id, BytePtr sndbuffer, mgCStack st)
 	{
 		// The stack is cleared before the sound is loaded, so anything allocated on it earlier is
 		// discarded.
@@ -136,7 +136,7 @@ public static class menuutil
 		}
 		st.Clear();
 		snd_mngr.sndInitPort(SND_PORT.SP);
-		snd_def.SND_ID sndId = snd_mngr.sndLoadSound(SND_PORT.SP, (FileBytePtr)sndbuffer);
+		SND_ID sndId = snd_mngr.sndLoadSound(SND_PORT.SP, (FileBytePtr)sndbuffer);
 		snd_mngr.sndSePlay(sndId, se_id, 0);
 		return sndId;
 	}

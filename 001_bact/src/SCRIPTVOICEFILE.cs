@@ -1,0 +1,7 @@
+/// <summary>
+/// Which voice files an event plays.
+/// </summary>
+public enum SCRIPTVOICEFILE
+{
+	VOICE_FILE_NORMAL = 0,
+}
