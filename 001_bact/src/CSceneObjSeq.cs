@@ -703,7 +703,7 @@ public class CSceneObjSeq {
 	}
 	
 	//モーションの設定
-	public void SetMotion (string name, MTN type, float step) {
+	public void SetMotion (string name, MTN type, float step = 1.0f) {
 		SEN_OBJ_SEQ seq;
 		
 		seq = SearchNextMotSeq ();
@@ -718,7 +718,7 @@ public class CSceneObjSeq {
 	}
 	
 	//モーションの設定
-	public void NextMotion (string name, MTN type, float step) {
+	public void NextMotion (string name, MTN type, float step = 1.0f) {
 		SEN_OBJ_SEQ seq;
 		
 		seq = SearchNextMotSeq ();

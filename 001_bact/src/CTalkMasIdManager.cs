@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Talk message ids: one line per entry,
-/// "v_unq prog chpt time kind snum s_id mv_f code" (blank-, tab- or comma-separated; "//" starts a
-/// comment). A message code is found by villager, chapter, time and talk count.
+/// "v_unq prog chpt time kind snum s_id mv_f code [command]" (blank-, tab- or comma-separated;
+/// "//" starts a comment). A message code is found by villager, chapter, time and talk count.
 /// </summary>
 public class CTalkMasIdManager
 {
@@ -18,6 +18,7 @@ public class CTalkMasIdManager
 		public int s_id;
 		public int mv_f;
 		public int code;
+		public string str;
 	}
 
 	protected List<VILLTALK_STAT> mList = new List<VILLTALK_STAT>();
@@ -56,6 +57,7 @@ public class CTalkMasIdManager
 			s.s_id = int.Parse(f[6]);
 			s.mv_f = int.Parse(f[7]);
 			s.code = int.Parse(f[8]);
+			s.str = (f.Length > 9) ? f[9] : string.Empty;
 			mList.Add(s);
 		}
 	}
@@ -65,14 +67,23 @@ public class CTalkMasIdManager
 	/// </summary>
 	public int GetMessageCode(int vid, int ch, int time, int cnt)
 	{
+		VILLTALK_STAT s = pGetMessageCode(vid, ch, time, cnt);
+		return (s != null) ? s.code : -1;
+	}
+
+	/// <summary>
+	/// The entry itself (with its command string); null when none.
+	/// </summary>
+	public VILLTALK_STAT pGetMessageCode(int vid, int ch, int time, int cnt)
+	{
 		foreach (VILLTALK_STAT s in mList)
 		{
 			if (s.v_unq == vid && s.chpt == ch && s.time == time && s.snum == cnt)
 			{
-				return s.code;
+				return s;
 			}
 		}
-		return -1;
+		return null;
 	}
 
 	/// <summary>

@@ -126,19 +126,19 @@ public partial class ScriptExtFunctionCode
         switch (opcode)
         {
             case (int)VILL_COMM.PTYPE.MOT_R_START:
-                cSceneObjSeq.SetMotion(mcode.str + 11, MTN.PLAY);
+                cSceneObjSeq.SetMotion(mcode.str.Substring(11), MTN.PLAY);
                 break;
 
             case (int)VILL_COMM.PTYPE.CHG_MOT_N:
-                cSceneObjSeq.NextMotion(mcode.str + 12, MTN.PLAY);
+                cSceneObjSeq.NextMotion(mcode.str.Substring(12), MTN.PLAY);
                 break;
 
             case (int)VILL_COMM.PTYPE.UVSET_R:
-                cSceneObjSeq.TexAnime(mcode.str + 13, 1);
+                cSceneObjSeq.TexAnime(mcode.str.Substring(13), 1);
                 break;
 
             case (int)VILL_COMM.PTYPE.UVSET:
-                cSceneObjSeq.TexAnime(mcode.str + 14, 0);
+                cSceneObjSeq.TexAnime(mcode.str.Substring(14), 0);
                 break;
         }
 

@@ -76,13 +76,13 @@ public static class SeMessageProcess
                 case CSndStream.STATUS.FOPEN:
                     {
                         // Unity AudioSource path, used when the native plugin is off. With
-                        // UseThisPack, the effects are read from the accessor of the slot at
+                        // UsePack, the effects are read from the accessor of the slot at
                         // packLoadSeIndex instead of this slot's own accessor.
                         if (DebugDefs.SoundNotUsePlugin)
                         {
                             bool loaded = false;
                             AssetAccessor assetAccessor = null;
-                            if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UseThisPack)
+                            if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UsePack)
                             {
                                 assetAccessor = bankinfo.SeInfo[bankinfo.packLoadSeIndex].m_Accessor;
                                 // isLoaded is read before the null check below, so a null accessor
@@ -114,7 +114,7 @@ public static class SeMessageProcess
                             if (loaded && seinfo.m_Clip == null)
                             {
                                 // AssetManagerからAudioClipを取得
-                                if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UseThisPack)
+                                if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UsePack)
                                 {
                                     // プログラム上でファイル名の拡張子が変わっているので取り出すときはファイル名から拡張子を削除する
                                     seinfo.m_Clip = assetAccessor.getAudioClip(System.IO.Path.GetFileNameWithoutExtension(seinfo.name));
@@ -165,7 +165,7 @@ public static class SeMessageProcess
                             bool loaded;
                             AssetAccessor assetAccessor = null;
                             FileBytePtr fileBytePtr = (FileBytePtr)BytePtr.Null;
-                            if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UseThisPack)
+                            if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UsePack)
                             {
                                 if (DebugDefs.SoundUseAssetBundle)
                                 {
@@ -282,7 +282,7 @@ public static class SeMessageProcess
                             if (loaded && seinfo.stationedBankID == 0 && seinfo.bankID == 0)
                             {
                                 // assetAccessorからロード
-                                if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UseThisPack)
+                                if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UsePack)
                                 {
                                     if (DebugDefs.SoundUseAssetBundle)
                                     {

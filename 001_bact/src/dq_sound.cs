@@ -928,7 +928,7 @@ public static class dq_sound
 		SndReturnVal = snd_mngr.sndLoadSound( port, snd_pack);
 	}
 
-	public static bool LoadSoundSync(bool block)
+	public static bool LoadSoundSync(bool block = false)
 	{
 		if (SndThreadEndFlag)	// スレッド処理終了
 			return false;
