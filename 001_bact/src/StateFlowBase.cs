@@ -27,6 +27,10 @@ public class StateFlowBase : UnityEngine.MonoBehaviour, IControlTouchObject {
 
 	public StateExitDelegate finishDelegate;
 
+	public delegate void BackMethod();
+	public delegate void CloseMethod();
+	public delegate void BringBackMethod(int type);
+
 	#region FlowControl
 	public virtual void StartMenu()
 	{

@@ -1,0 +1,320 @@
+using UnityEngine;
+
+/// <summary>
+/// Field screen UI root: holds the field's UI parts (menu, pad, message window, balloons,
+/// controller), hides and restores them on request, and opens the sub screens (shop, inn,
+/// church, bank, coin, battle-load reception, 3-choice select, ending save) from their prefabs.
+/// </summary>
+public class FieldGUIManager : MonoBehaviour
+{
+	// 隠す要求の種類。ビットで重ねる
+	public enum HideRequestPatturn
+	{
+		HideAll = 0,
+		Talk,
+		TalkNPC,
+		HideTopPanel,
+		PadTouchOnHold,
+		FirstPersonView,
+		LadderMode,
+	}
+
+	// 表示を許可するもの
+	public enum EnableShowFlag
+	{
+		SmallMessage = 0,
+	}
+
+	private static FieldGUIManager instance;
+
+	public static FieldGUIMenu GUIMenu;
+	public static VirtualPadDir8 GUIPad;
+	public static VirtualPadWindow GUIVPad;
+	public static MessageWindowControl GUIMsgWin;
+	public static TalkBalloonControl GUIBalloon;
+	public static AnyTouchInput GUIAnyTouch;
+	public static FieldController Controller;
+
+	public FieldGUIMenu guiMenu;
+	public VirtualPadWindow _joyWindow;
+	public MessageWindowControl msgWin;
+	public TalkBalloonControl balloon;
+	public AnyTouchInput anyTouch;
+	public FieldController controller;
+
+	// 戻り値 (名前登録など)
+	public int ReturnCord;
+
+	// 要求ごとの数
+	private int[] hideRequestCount = new int[System.Enum.GetValues(typeof(HideRequestPatturn)).Length];
+
+	private bool isInitControl = false;
+
+	public static FieldGUIManager Get()
+	{
+		return instance;
+	}
+
+	private void Awake()
+	{
+		instance = this;
+		GUIMenu = guiMenu;
+		GUIVPad = _joyWindow;
+		GUIMsgWin = msgWin;
+		GUIBalloon = balloon;
+		GUIAnyTouch = anyTouch;
+		Controller = controller;
+	}
+
+	private void OnDestroy()
+	{
+		if (instance == this)
+		{
+			instance = null;
+			GUIMenu = null;
+			GUIPad = null;
+			GUIVPad = null;
+			GUIMsgWin = null;
+			GUIBalloon = null;
+			GUIAnyTouch = null;
+			Controller = null;
+		}
+	}
+
+	public bool IsInitControl
+	{
+		get { return isInitControl; }
+	}
+
+	/// <summary>
+	/// The field controls can be used once the controller exists.
+	/// </summary>
+	public bool IsControl
+	{
+		get { return isInitControl && Controller != null; }
+	}
+
+	/// <summary>
+	/// Done once the pad window has made its pad; until then FieldNGUI calls this every frame.
+	/// </summary>
+	public void InitControl()
+	{
+		if (_joyWindow != null)
+		{
+			if (_joyWindow.Pad == null)
+			{
+				return;
+			}
+			GUIPad = _joyWindow.Pad;
+		}
+		isInitControl = true;
+	}
+
+	#region hide
+	public bool IsHide(HideRequestPatturn patturn)
+	{
+		return hideRequestCount[(int)patturn] > 0;
+	}
+
+	public void HideRequest(HideRequestPatturn patturn)
+	{
+		hideRequestCount[(int)patturn]++;
+		ApplyHide();
+	}
+
+	/// <summary>
+	/// A restore without a matching hide is ignored.
+	/// </summary>
+	public void RestoreRequest(HideRequestPatturn patturn)
+	{
+		if (hideRequestCount[(int)patturn] > 0)
+		{
+			hideRequestCount[(int)patturn]--;
+		}
+		ApplyHide();
+	}
+
+	private bool IsHideAny()
+	{
+		foreach (int count in hideRequestCount)
+		{
+			if (count > 0)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	// The controller and the pad stay hidden while any request is held.
+	private void ApplyHide()
+	{
+		bool show = !IsHideAny();
+		if (Controller != null)
+		{
+			Controller.gameObject.SetActive(show);
+		}
+		if (_joyWindow != null)
+		{
+			_joyWindow.gameObject.SetActive(show && !IsHide(HideRequestPatturn.PadTouchOnHold));
+		}
+	}
+
+	/// <summary>
+	/// The small message shows only while the field is not hidden for talk or all.
+	/// </summary>
+	public bool IsShowEnabled(EnableShowFlag flag)
+	{
+		switch (flag)
+		{
+		case EnableShowFlag.SmallMessage:
+			return !IsHide(HideRequestPatturn.HideAll) && !IsHide(HideRequestPatturn.Talk);
+		}
+		return true;
+	}
+
+	// イベントからの復帰: 全ての要求を取り消す
+	public void EVM_FIELD_RESTORE_UI()
+	{
+		for (int i = 0; i < hideRequestCount.Length; i++)
+		{
+			hideRequestCount[i] = 0;
+		}
+		ApplyHide();
+	}
+
+	// Returns 1 once the field UI is shown again.
+	public int EVM_FIELD_RETURN_MAIN_WAIT()
+	{
+		return IsHideAny() ? 0 : 1;
+	}
+
+	// Returns 1 once no sub screen is running, the UI staying hidden.
+	public int EVM_FIELD_RETURN_MAIN_NOUI_WAIT()
+	{
+		return (GUIMenu == null || !GUIMenu.gameObject.activeSelf) ? 1 : 0;
+	}
+	#endregion
+
+	#region controller
+	public void SetControlType(FieldControllerType type)
+	{
+		if (Controller != null)
+		{
+			Controller.Type = type;
+		}
+	}
+
+	public void SetEnableLandingButton(bool enable)
+	{
+		if (Controller != null)
+		{
+			Controller.ButtonPanel.SetEnableLandingButton(enable);
+		}
+	}
+
+	public void SetEnableShinchoShadowButton(bool enable)
+	{
+		if (Controller != null)
+		{
+			Controller.ButtonPanel.SetEnableShinchoShadowButton(enable);
+		}
+	}
+
+	public void ChangeUpperCameraControl(FieldCameraControl.ViewMode mode)
+	{
+		if (Controller != null)
+		{
+			Controller.CameraControl.UpdateUpperCameraArea(mode);
+		}
+	}
+
+	public void ForceSetFlickTab()
+	{
+		if (Controller != null)
+		{
+			Controller.ButtonPanel.SetDispFlickTab(true);
+		}
+	}
+
+	public void ForceCloseFlickTab()
+	{
+		if (Controller != null)
+		{
+			Controller.ButtonPanel.SetDispFlickTab(false);
+		}
+	}
+
+	// フリックタブに乗るアイコンの数
+	public int GetIconOnFlickTabNum()
+	{
+		FlickTab flickTab = Controller != null ? Controller.GetComponentInChildren<FlickTab>() : null;
+		return flickTab != null ? flickTab.GetDispIconNum() : 0;
+	}
+
+	public void UpdateFlickTabWidth(int num)
+	{
+		FlickTab flickTab = Controller != null ? Controller.GetComponentInChildren<FlickTab>() : null;
+		if (flickTab != null)
+		{
+			flickTab.UpdateFlickTabStatus(num);
+		}
+	}
+
+	public void SetVirtualPadSize(VirtualPadWindow.VirtualPadSize size)
+	{
+		if (_joyWindow != null)
+		{
+			_joyWindow.PadSize = size;
+		}
+	}
+	#endregion
+
+	#region open sub screen
+	public void OpenShop()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.shopRoot, SubMenuPrefabs.Instance.shopPrefabPath);
+	}
+
+	public void OpenInn()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.innRoot, SubMenuPrefabs.Instance.innPrefabPath);
+	}
+
+	public void OpenChurch()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.churchRoot, SubMenuPrefabs.Instance.churchPrefabPath);
+	}
+
+	public void OpenBank()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.bankRoot, SubMenuPrefabs.Instance.bankPrefabPath);
+	}
+
+	public void OpenCoin()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.coinRoot, SubMenuPrefabs.Instance.coinPrefabPath);
+	}
+
+	public void OpenBattleLoadReception()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.battleLoadReceptionRoot, SubMenuPrefabs.Instance.battleLoadReceptionPrefabPath);
+	}
+
+	public void OpenEndingSave()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.endingSaveRoot, SubMenuPrefabs.Instance.endingSavePrefabPath);
+	}
+
+	/// <summary>
+	/// The mode and choices are handed to the screen before its first update.
+	/// </summary>
+	public void OpenSelect3over(iSelect3overWindow.eSelectMode mode, string[] msgs)
+	{
+		GameObject obj = GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.select3overRoot, SubMenuPrefabs.Instance.select3overPrefabPath);
+		iSelect3overUI ui = obj.GetComponent<iSelect3overUI>();
+		ui.SetSelectMode(mode);
+		ui.SetSelectText(msgs);
+	}
+	#endregion
+}
