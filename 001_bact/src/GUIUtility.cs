@@ -1,0 +1,252 @@
+using UnityEngine;
+
+/// <summary>
+/// Helpers shared by the windows: party members by their order in the party (0-3; 4 is the bag),
+/// prefab creation, and switching objects, colliders and colours of a window's parts.
+/// </summary>
+public class GUIUtility
+{
+	// パーティの並び順の数 (袋は4)
+	public const int PARTY_ORDER_NUM = 4;
+	public const int BAG_INDEX = 4;
+
+	private static CUserData UserData
+	{
+		get { return dq_main.SaveData.UserData; }
+	}
+
+	#region party
+	public static int GetCurrentPartyPlayerNum()
+	{
+		int num = 0;
+		for (int i = 0; i < PARTY_ORDER_NUM; i++)
+		{
+			if (UserData.GetPartyOrder(i) >= 0)
+			{
+				num++;
+			}
+		}
+		return num;
+	}
+
+	public static int GetUnitIDByOrder(int order)
+	{
+		return UserData.GetPartyOrder(order);
+	}
+
+	public static bool IsPlayerIndex(int order)
+	{
+		return 0 <= order && order < GetCurrentPartyPlayerNum();
+	}
+
+	public static bool IsBagIndex(int order)
+	{
+		return order == BAG_INDEX;
+	}
+
+	public static void AssertPartyOrderIndex(int order)
+	{
+		Debug.Assert(IsPlayerIndex(order));
+	}
+
+	public static bool IsPlayerDead(int unitId)
+	{
+		return UserData.GetHp(unitId) <= 0;
+	}
+
+	public static bool IsPlayerIndexDead(int order)
+	{
+		return IsPlayerIndex(order) && IsPlayerDead(GetUnitIDByOrder(order));
+	}
+
+	public static string GetNameByUnitID(int unitId)
+	{
+		return UserData.GetName(unitId);
+	}
+
+	public static string GetNameByOrder(int order)
+	{
+		return GetNameByUnitID(GetUnitIDByOrder(order));
+	}
+
+	public static DQ_PERSON_STATUS_PARAM GetPersonStatusParam(int order)
+	{
+		return UserData.GetUnitParamCharaID(GetUnitIDByOrder(order));
+	}
+
+	public static void GetHpInfo(int unitId, ref int now, ref int max)
+	{
+		now = UserData.GetHp(unitId);
+		max = UserData.GetHpMax(unitId);
+	}
+
+	public static void GetMpInfo(int unitId, ref int now, ref int max)
+	{
+		now = UserData.GetMp(unitId);
+		max = UserData.GetMpMax(unitId);
+	}
+
+	// 0 when max is 0
+	public static float CalcRate(int now, int max)
+	{
+		if (max <= 0)
+		{
+			return 0f;
+		}
+		return Mathf.Clamp01((float)now / (float)max);
+	}
+
+	public static float GetRateByHP(int order)
+	{
+		int unitId = GetUnitIDByOrder(order);
+		return CalcRate(UserData.GetHp(unitId), UserData.GetHpMax(unitId));
+	}
+
+	/// <summary>
+	/// Red when dead, yellow at a quarter of max HP or less, otherwise white.
+	/// </summary>
+	public static Color GetHPColor(int unitId)
+	{
+		int hp = UserData.GetHp(unitId);
+		if (hp <= 0)
+		{
+			return Color.red;
+		}
+		if (hp * 4 <= UserData.GetHpMax(unitId))
+		{
+			return Color.yellow;
+		}
+		return Color.white;
+	}
+
+	public static PLAYER_AI_TYPE GetTacticsByOrder(int order)
+	{
+		return (PLAYER_AI_TYPE)UserData.GetTactics(GetUnitIDByOrder(order));
+	}
+
+	public static void SetTacticsByOrder(int order, PLAYER_AI_TYPE tactics)
+	{
+		UserData.SetTactics(GetUnitIDByOrder(order), (int)tactics);
+	}
+	#endregion
+
+	#region object
+	public static GameObject CreatePrefabUI(GameObject parent, string path)
+	{
+		return CreatePrefabUI(parent, path, null, true);
+	}
+
+	/// <summary>
+	/// Makes the prefab at path under parent, on the named layer when one is given; active says
+	/// whether it starts active.
+	/// </summary>
+	public static GameObject CreatePrefabUI(GameObject parent, string path, string layerName, bool active)
+	{
+		GameObject prefab = Resources.Load(path) as GameObject;
+		if (prefab == null)
+		{
+			Debug.LogError("prefab not found: " + path);
+			return null;
+		}
+		GameObject obj = Object.Instantiate(prefab) as GameObject;
+		obj.name = prefab.name;
+		if (parent != null)
+		{
+			Transform trs = obj.transform;
+			trs.parent = parent.transform;
+			trs.localPosition = prefab.transform.localPosition;
+			trs.localRotation = prefab.transform.localRotation;
+			trs.localScale = prefab.transform.localScale;
+		}
+		if (!string.IsNullOrEmpty(layerName))
+		{
+			SetLayerRecursively(obj, LayerMask.NameToLayer(layerName));
+		}
+		obj.SetActive(active);
+		return obj;
+	}
+
+	private static void SetLayerRecursively(GameObject obj, int layer)
+	{
+		obj.layer = layer;
+		foreach (Transform child in obj.transform)
+		{
+			SetLayerRecursively(child.gameObject, layer);
+		}
+	}
+
+	public static T[] DimCreate<T>(int num) where T : new()
+	{
+		T[] array = new T[num];
+		for (int i = 0; i < num; i++)
+		{
+			array[i] = new T();
+		}
+		return array;
+	}
+
+	public static void SetActiveRecursively(GameObject obj, bool active)
+	{
+		obj.SetActive(active);
+		foreach (Transform child in obj.transform)
+		{
+			SetActiveRecursively(child.gameObject, active);
+		}
+	}
+
+	// 見た目と当たりを両方切り替える
+	public static void EnableObject(GameObject obj, bool enable)
+	{
+		EnableObjectColor(obj, enable);
+		EnableObjectCollider(obj, enable);
+	}
+
+	public static void EnableObjectCollider(GameObject obj, bool enable)
+	{
+		SetEnableCollider(obj, enable);
+	}
+
+	public static void SetEnableCollider(GameObject obj, bool enable)
+	{
+		foreach (BoxCollider box in obj.GetComponentsInChildren<BoxCollider>())
+		{
+			box.enabled = enable;
+		}
+	}
+
+	public static void ChangeColliderEnable(BoxCollider[] colliders, bool enable)
+	{
+		foreach (BoxCollider box in colliders)
+		{
+			if (box != null)
+			{
+				box.enabled = enable;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Disabled parts are drawn at the default darkness; enabling restores full brightness.
+	/// </summary>
+	public static void EnableObjectColor(GameObject obj, bool enable)
+	{
+		foreach (UIWidget widget in obj.GetComponentsInChildren<UIWidget>())
+		{
+			Color col = widget.color;
+			float rate = enable ? 1f : ColorChangerSettings.DEFAULT_DARKNESS_RATE;
+			widget.color = new Color(rate, rate, rate, col.a);
+		}
+	}
+
+	public static void SetUIWidgetColor(UIWidget[] widgets, Color color)
+	{
+		foreach (UIWidget widget in widgets)
+		{
+			if (widget != null)
+			{
+				widget.color = color;
+			}
+		}
+	}
+	#endregion
+}
