@@ -35,8 +35,9 @@ namespace nameShop
 			itemdata.GetItemNameString(item_no, ref name, 0);
 			itemName = name;
 			iconName = (item_no > 0) ? ItemUtility.GetIconNameByItemNo(item_no) : string.Empty;
-			buyMoney = itemdata.GetItemMoney(item_no, 0);
-			sellMoney = sell ? itemdata.GetItemMoney(item_no, 1) : 0;
+			// A shop's goods list sets its bargain rate; the sell price falls with the count sold before.
+			buyMoney = (dq_shop.shop_menu_info.pShop_list != null) ? shop_cmd_func.GetItemShopBuyMoney(item_no) : itemdata.GetItemMoney(item_no, 0);
+			sellMoney = sell ? shop_cmd_func.GetItemShopSellMoney(item_no, dq_main.SaveData.UserData.GetSellItemCount(item_no)) : 0;
 			itemType = (ITEMTYPE)itemdata.GetItemType(item_no);
 			IsEquip = itemdata.IsEnableEquipItem(item_no) != 0;
 			// Equipment types start at WEP (1); EQUIP_ITEM starts at WEAPON (0).
