@@ -1,0 +1,8 @@
+/// <summary>
+/// Look pattern of a balloon.
+/// </summary>
+public enum BalloonPtn
+{
+	A,
+	B,
+}

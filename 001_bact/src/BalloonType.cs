@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of talk balloon.
+/// </summary>
+public enum BalloonType
+{
+	Talk,
+	Other,
+}
