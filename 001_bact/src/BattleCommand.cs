@@ -1,11 +1,12 @@
+// A party member's command in the battle menu; None (0) is "not chosen yet".
 public enum BattleCommand
 {
-	Ability,
-	Attack,
-	Guard,
 	None,
+	Attack,
 	Spell,
+	Ability,
+	Tools,
+	Guard,
 	Store,
 	Strategy,
-	Tools,
 }

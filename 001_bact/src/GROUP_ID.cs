@@ -21,11 +21,6 @@ public enum GROUP_ID
 	/// while NUM is 6.
 	/// </summary>
 	NUM,				///最大値無し
-	// The AI and the battle menus name the four monster groups A to D.
-	MONSTER_A = MONSTERS1,
-	MONSTER_B = MONSTERS2,
-	MONSTER_C = MONSTERS3,
-	MONSTER_D = MONSTERS4,
 	MONSTERS_MAX = MONSTERS4,	//配列参照の為の最大値.
 	MONSTERS_MAX_BASIC = MONSTERS3,
 	PLAYER = HEROES,		// 同じ値の別名
