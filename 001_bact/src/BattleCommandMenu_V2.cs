@@ -1,0 +1,124 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle command menu: it walks the party members that give commands this turn, holds the
+/// windows the command steps use (list and party selection, monster selection, back buttons,
+/// title) and remembers each member's last attack target.
+/// </summary>
+public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, BattleCommandMenu_V2Status>
+{
+	const int PARTY_MAX = 4;
+
+	public BattleCommandMenu_V2_Window windowControl;
+	public ListAndCharaSelectWindow listAndCharWindow;
+	public MonsterSelectWindow monsterSelectWindow;
+	public BattleBackButtonWindow backButtonWindow;
+	public BattleBackCloseButtonWindow backCloseButtonWindow;
+	public CommonTitleScreen titleScreen;
+	public GameObject cancelArea;
+
+	/// <summary>The party member the menu is taking a command from.</summary>
+	public int targetPlayerOrder;
+	int beginPlayer;
+	int playerNum;
+	// Last monster each member attacked (kept over turns until cleared).
+	readonly GROUP_ID[] attackHistoryGroup = new GROUP_ID[PARTY_MAX];
+	readonly short[] attackHistoryListId = new short[PARTY_MAX];
+
+	private void Awake()
+	{
+		this.InitInstance(this);
+		ClearAttackHistory();
+	}
+
+	public void PreLoad()
+	{
+		windowControl.Load();
+		monsterSelectWindow.Load();
+		backButtonWindow.Load();
+		backCloseButtonWindow.Load();
+	}
+
+	public void UnloadForPreLoad()
+	{
+		windowControl.Unload();
+		monsterSelectWindow.Unload();
+		backButtonWindow.Unload();
+		backCloseButtonWindow.Unload();
+	}
+
+	/// <summary>The members giving commands this turn: num of them from party order begin.</summary>
+	public void SetPlayerIndex(int begin, int num)
+	{
+		beginPlayer = begin;
+		playerNum = num;
+		targetPlayerOrder = begin;
+	}
+
+	public MonsterSelectWindow GetMonsterSelectWindow()
+	{
+		return monsterSelectWindow;
+	}
+
+	public CommonTitleScreen GetTitleScreen()
+	{
+		return titleScreen;
+	}
+
+	/// <summary>True while a back (or back-and-close) button is shown.</summary>
+	public bool IsThereBackOrBackClose()
+	{
+		return (backButtonWindow != null && backButtonWindow.IsCreateWindow)
+			|| (backCloseButtonWindow != null && backCloseButtonWindow.IsCreateWindow);
+	}
+
+	/// <summary>Moves in or out the windows every command step shares (the back buttons).</summary>
+	public void MoveWindowCommonForProcess(bool sw)
+	{
+		backButtonWindow.MoveWindow(sw);
+	}
+
+	public void SetCancelAreaActive(bool active)
+	{
+		if (cancelArea != null) {
+			cancelArea.SetActive(active);
+		}
+	}
+
+	public void ClearAttackHistory()
+	{
+		for (int i = 0; i < PARTY_MAX; i++) {
+			attackHistoryGroup[i] = GROUP_ID.NONE;
+			attackHistoryListId[i] = -1;
+		}
+	}
+
+	/// <summary>
+	/// Gives a member its last attack target back as the target of its command, when that group
+	/// still has monsters standing; otherwise the history is dropped.
+	/// </summary>
+	public void RestoreAttackHistory(int order)
+	{
+		if (order < 0 || order >= PARTY_MAX) {
+			return;
+		}
+		BattlePlayerCommand cmd = BattleGUIMenu.Get().Process.GetPlayerMoves(order);
+		if (cmd != null && cmd.targetGroupId != GROUP_ID.NONE) {
+			attackHistoryGroup[order] = cmd.targetGroupId;
+			attackHistoryListId[order] = cmd.targetGroupListId;
+		}
+		GROUP_ID group = attackHistoryGroup[order];
+		if (group == GROUP_ID.NONE) {
+			return;
+		}
+		if (dq_battle.btlChrMan.IsAllDeadInGroup(group)) {
+			attackHistoryGroup[order] = GROUP_ID.NONE;
+			attackHistoryListId[order] = -1;
+			return;
+		}
+		if (cmd != null) {
+			cmd.targetGroupId = group;
+			cmd.targetGroupListId = attackHistoryListId[order];
+		}
+	}
+}
