@@ -1,4 +1,3 @@
-using dq;
 using RV = Revision.RevisionVariable;
 
 public partial class CMonsterAI : CppClass

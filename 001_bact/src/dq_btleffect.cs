@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Debug = cpp.Debug;
 using ChrAlphaMap = CCharacter.ChrAlphaMap;
 using WingShakeInfoTable = System.Collections.Generic.Dictionary<int, dq_btleffect.WING_SHAKE_INFO>;
-using static cpp.Mathf;
-using static cpp.Statics;
 using static dq_btlmain;
 using static mgSceneParser;
 using static mglib;
 using static mguty;
 using static mgVectorTool;
-using static com.weaver.DQ8.Camera;
-using Conversion = cpp.Conversion;
 
 public static class dq_btleffect
 {
