@@ -21,14 +21,16 @@ public partial class ACTION_DATA : CppClass
 	public int tameBit;
 	public DEFEAT_MESSAGE defeatMessage;
 	public int priority;
-	public uint usedMP;
+	public int usedMP;
 	// Bits: 4 usable in the field, 8 usable in battle (CBtlMessage, CActionData).
 	public uint actionRadius;
 	public uint effect_flags;
 	public uint misc_flags;
 	public short[] general_parameter = new short[GENERAL_PARAMETER_NUM];
+	// Per INTELLIGENCE level, the second check (CMonsterAI's table of AIfunc) the action must pass.
+	public byte[] secondChk = new byte[(int)INTELLIGENCE.ALREADY + 1];
 
-	/// <summary>Reads one record: 16 one-byte kinds, then priority and MP (int16), three uint32 bit sets and the parameters (int16).</summary>
+	/// <summary>Reads one record: 16 one-byte kinds, then priority and MP (int16), a second check per intelligence (bytes), three uint32 bit sets and the parameters (int16).</summary>
 	public void Load(ref BytePtr p)
 	{
 		actionType = (ACTION_TYPE)p.GetSByte();
@@ -49,6 +51,7 @@ public partial class ACTION_DATA : CppClass
 		p.GetByte();
 		priority = p.GetInt16();
 		usedMP = p.GetUInt16();
+		p.GetByteArray(secondChk);
 		actionRadius = p.GetUInt32();
 		effect_flags = p.GetUInt32();
 		misc_flags = p.GetUInt32();

@@ -82,6 +82,9 @@ public enum ACTION_EFFECT_E
     /// It must stay last.
     /// </summary>
     COUNT_C,
+    // Names the AI and the action data use for two of the effects above.
+    NONE = NULL,
+    DOKU_KAIJO = DOKU_KAIJYO,
 }
 /// <summary>
 /// アクション攻撃力定数

@@ -5,9 +5,9 @@
 /// </summary>
 public class BTL_ACTION_TARGETINFO : CppClass
 {
-	public short sub_unique_id;
+	public int sub_unique_id;
 	public int target_unit_id;
-	public int target_scene_id;
+	public short target_scene_id;
 	public BTL_CHARA_INFO p_chara_info;
 	public BTL_CHARA_INFO migawari_from;
 

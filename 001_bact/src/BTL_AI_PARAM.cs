@@ -15,9 +15,9 @@ public class BTL_AI_PARAM : CppClass
 	public TARGET_DIR direction;
 	public TARGET_RANGE range;
 	public GROUP_ID target_group_id = GROUP_ID.NONE;
-	public short target_group_list_id = -1;
+	public int target_group_list_id = -1;
 	public GROUP_ID aim_group_id = GROUP_ID.NONE;
-	public short aim_group_list_id = -1;
+	public int aim_group_list_id = -1;
 
 	public ACTION_DATA p_action_data;
 	public ACTION_DAMAGE p_damage_data;
@@ -46,7 +46,7 @@ public class BTL_AI_PARAM : CppClass
 	public TARGET_DIR[] act_direction = new TARGET_DIR[ACT_HISTORY_NUM];
 	public TARGET_RANGE[] act_range = new TARGET_RANGE[ACT_HISTORY_NUM];
 	public GROUP_ID[] act_target_group_id = new GROUP_ID[ACT_HISTORY_NUM];
-	public short[] act_target_group_list_id = new short[ACT_HISTORY_NUM];
+	public int[] act_target_group_list_id = new int[ACT_HISTORY_NUM];
 
 	// Status bits and, per status id, its timer, the action that caused it and who caused it.
 	public long status_flag;

@@ -434,11 +434,6 @@ public partial class BTL_CHARA_INFO : CppClass
 		return used_mp;
 	}
 
-	public int GetUseMp(uint used_mp)
-	{
-		return GetUseMp((int)used_mp);
-	}
-
 	public bool CheckUseMP(int used_mp)
 	{
 		return GetUseMp(used_mp) <= GetMp();
@@ -450,7 +445,7 @@ public partial class BTL_CHARA_INFO : CppClass
 		if (action == null) {
 			return 0;
 		}
-		return CheckUseMP((int)action.usedMP) ? 1 : 0;
+		return CheckUseMP(action.usedMP) ? 1 : 0;
 	}
 
 	public void UseMp(int use_mp)

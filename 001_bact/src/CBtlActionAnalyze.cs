@@ -84,6 +84,9 @@ public class CBtlActionAnalyze : CppClass
 	readonly List<BTL_CHARA_INFO> m_order = new List<BTL_CHARA_INFO>();
 	int m_order_pos;
 	bool m_ai_mode;
+	// Damage kept back (reserved) in this action: its total and how many hits.
+	float m_reserve_dmg_total;
+	int m_reserve_dmg_num;
 
 	public void SetRand(bcalcRand rand) { m_rand = rand; }
 	public void SetBattleCharaMan(CBattleCharaMan man) { m_chara_man = man; }
@@ -224,6 +227,8 @@ public class CBtlActionAnalyze : CppClass
 			actor.UseMp(use_mp);
 		}
 		etc_result.m_ActionFlag = true;
+		m_reserve_dmg_total = 0f;
+		m_reserve_dmg_num = 0;
 
 		BTL_CHARA_INFO[] targets = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
 		CBattleCharaMan man = m_chara_man ?? dq_battle.btlChrMan;
@@ -389,6 +394,18 @@ public class CBtlActionAnalyze : CppClass
 		return s;
 	}
 
+	/// <summary>All the damage kept back in this action so far.</summary>
+	public float GetReserveDmgTotal()
+	{
+		return m_reserve_dmg_total;
+	}
+
+	/// <summary>The damage kept back per hit (0 before any).</summary>
+	public float GetReserveDmgAve()
+	{
+		return m_reserve_dmg_num > 0 ? m_reserve_dmg_total / m_reserve_dmg_num : 0f;
+	}
+
 	/// <summary>Damage before the target's defence: the power against the defence for an attack, the spell's range for a spell.</summary>
 	public float GetBaseDamage(CActionData act_data, ActCalcInfo calc_info)
 	{
@@ -419,7 +436,10 @@ public class CBtlActionAnalyze : CppClass
 		int value = btl_calc.bcalcDamageFtoI(btl_calc.bcalcLimitDamage0(dmg));
 		res.SetOriginValue(value);
 		res.SetReserveDmg(reserve);
-		if (!reserve) {
+		if (reserve) {
+			m_reserve_dmg_total += value;
+			m_reserve_dmg_num++;
+		} else {
 			int after = 0;
 			target.AddHp(-value, ref after);
 			if (after <= 0) {

@@ -746,13 +746,13 @@ public partial class CMonsterAI : CppClass {
 				    pCharInfo.ai_params.roundFlags == 0
 				) {
 					BTL_END_STAT saveEndStatus = pCharInfo.ai_params.end_status;
-					int saveRoundFlag = pCharInfo.ai_params.roundFlags;
+					int saveRoundFlag = (int)pCharInfo.ai_params.roundFlags;
 
 					statTurnOff (pCharInfo, 18);
 					statTurnOn (pCharInfo, 3, pCharInfo.ai_params.action_id, pCharInfo.ai_params.stat_chg_by[18], STATUS_EFFECT_TYPE.SELF);
 
 					pCharInfo.ai_params.end_status = saveEndStatus;
-					pCharInfo.ai_params.roundFlags = saveRoundFlag;
+					pCharInfo.ai_params.roundFlags = (uint)saveRoundFlag;
 
 				} else {
 					pCharInfo.ai_params.action_id = ACTION_LIST_E.KONRAN_WAKARANAI;
@@ -981,7 +981,7 @@ public partial class CMonsterAI : CppClass {
 			if (ai_params.action_count >= 2) {
 				return false;
 			}
-			if (ai_params.p_monster_data && ai_params.p_monster_data.intelligence == 2) {	
+			if (ai_params.p_monster_data && ai_params.p_monster_data.intelligence == INTELLIGENCE.GOD) {	
 				return false;
 			}
 		}

@@ -151,7 +151,7 @@ public class DQ_AI_THINK_LIST
 		{
 			this.think_list_num = 9;
 		}
-		global::Debug.Assert(order >= 0 && order <= this.think_list_num);
+		UnityEngine.Debug.Assert(order >= 0 && order <= this.think_list_num);
 		for (int i = this.think_list_num; i > order; i--)
 		{
 			this.list[i] = this.list[i - 1];

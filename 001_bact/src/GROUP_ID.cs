@@ -1,5 +1,6 @@
 public enum GROUP_ABSID {
 	PLAYER,
+	PT = PLAYER,	// the AI's name for the party side
 	MONSTER,
 	NUM,
 	/// <summary>

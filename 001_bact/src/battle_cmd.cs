@@ -282,7 +282,7 @@ public static class battle_cmd
 					{
 						if (decideMenu != BattleMenu.TeamBack)
 						{
-							global::Debug.Assert(false);
+							Debug.Assert(false);
 						}
 						else
 						{

@@ -124,7 +124,7 @@ public static class btl_chrinfo
 		int num = 0;
 		if (spell_id >= SPELL_DEFENCE.max)
 		{
-			global::Debug.Assert(false);
+			Debug.Assert(false);
 			// An out-of-range id is replaced by P100 so that the lookup still returns a value.
 			spell_id = SPELL_DEFENCE.P100;
 		}

@@ -19,7 +19,7 @@ public static partial class dq_battle
 			return;
 		}
 		s_order_list = new ENCOUNT_MONSTER_LIST();
-		s_order_list.memcpy(list);
+		s_order_list.Memcpy(list);
 	}
 
 	/// <summary>The ordered monster list; without an order, a fresh empty list (no first-strike rule).</summary>
