@@ -20,7 +20,7 @@ public partial class ACTION_DATA : CppClass
 	public ACTION_TAME tameEffecive;
 	public int tameBit;
 	public DEFEAT_MESSAGE defeatMessage;
-	public int priority;
+	public ushort priority;
 	public int usedMP;
 	// Bits: 4 usable in the field, 8 usable in battle (CBtlMessage, CActionData).
 	public uint actionRadius;
@@ -49,7 +49,7 @@ public partial class ACTION_DATA : CppClass
 		p.GetByte();
 		p.GetByte();
 		p.GetByte();
-		priority = p.GetInt16();
+		priority = p.GetUInt16();
 		usedMP = p.GetUInt16();
 		p.GetByteArray(secondChk);
 		actionRadius = p.GetUInt32();
