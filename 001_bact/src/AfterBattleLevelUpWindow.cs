@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DragonQuest;
-using CharacterID = DqCharacterUtility.CharacterID;
 
 /// <summary>
 /// Level-up panel: shows one party member's six stats before and after the levels gained, marking

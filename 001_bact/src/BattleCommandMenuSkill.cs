@@ -2,9 +2,6 @@
 using Text = DQText.MessageWindowStringTag.Text;
 using Tag = DQText.MessageWindowStringTag.TagKind;
 using TextCategory = DQText.MessageWindowStringTag.Category;
-using ActionWork = DQActionData.bactDataWork;
-using AbilityKind = DQItemData.AbilityKind;
-using AbilityTypeEnhancementTarget = DQItemData.TypeEnhancementTarget;
 
 public enum BattleCommandMenuSkillStatus
 {

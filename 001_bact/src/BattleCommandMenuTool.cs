@@ -1,8 +1,6 @@
 
 using Text = DQText.MessageWindowStringTag.Text;
 using TextCategory = DQText.MessageWindowStringTag.Category;
-using AbilityKind = DQItemData.AbilityKind;
-using AbilityTypeEnhancementTarget = DQItemData.TypeEnhancementTarget;
 
 public enum BattleCommandMenuToolStatus
 {

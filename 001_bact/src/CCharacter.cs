@@ -625,7 +625,7 @@ public class CCharacter : CMotionObject {
 	///<summary>
 	/// テクスチャ画像データを削除する処理。
 	///</summary>
-	public void DeleteImage(int data_id)
+	public void DeleteImage(int data_id = 0)
 	{
 	}
 

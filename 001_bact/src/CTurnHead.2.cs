@@ -4,7 +4,7 @@ using UnityEngine;
 /// Turns a character's head and shoulder frames toward a target, with easing each frame. look_state
 /// moves OFF → IN → LOOK → OUT → OFF.
 /// </summary>
-public class CTurnHead : CppClass
+public partial class CTurnHead : CppClass
 {
 	public enum CTURN_TYPE
 	{

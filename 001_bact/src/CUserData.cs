@@ -3,6 +3,20 @@ using UnityEngine;
 [System.Serializable]
 public class CUserData : CppClass
 {
+	/// <summary>
+	/// Whom the equipped weapon's attack reaches (BtlActionRange, the weapon data's range value):
+	/// one foe, a group with the whip, one with the boomerang, a group or all with the iron ball.
+	/// </summary>
+	public enum SOUBI_SUBEKI_TAISYOU
+	{
+		NONE,
+		TO_NUM1,
+		TO_NUM3,
+		BUTAI_NUM1,
+		TO_TEKKYUU_GROUP,
+		TO_TEKKYUU_TRID,
+	}
+
 	public class LEVELUP_INFO
 	{
 		public int bp;

@@ -2914,7 +2914,7 @@ public static class btl_ext_func
     }
 
     //バトルの中のSE番号を変換する
-    public static SND_ID SndTranslate(SND_PORT port, FileBytePtr data_adr, bool initport)
+    public static SND_ID SndTranslate(SND_PORT port, FileBytePtr data_adr, bool initport = true)
     {
     	SND_ID ret_id = snd_def.SND_ERROR;
         string res = null;

@@ -207,7 +207,7 @@ public class CListMan<T> : CppClass where T:class,new()
         this.m_LastPoint = false;
     }
 
-	public T NewList(int id, DELETE_KEY dk)
+	public T NewList(int id = 0, DELETE_KEY dk = default)
 	{
 		CList <T> add = new CList <T>();
 		

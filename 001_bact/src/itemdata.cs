@@ -561,7 +561,7 @@ public static class itemdata
     /// Bit 4 (indefinite article) takes priority over bit 2 (definite); capitalisation with bit 1
     /// is applied afterwards.
     /// </summary>
-    public static int GetItemNameString(int item_no, ref string buff, int bit)
+    public static int GetItemNameString(int item_no, ref string buff, int bit = 0)
     {
         string text = string.Empty;
         GetItemNameString(item_no, ref text);
