@@ -18,24 +18,12 @@ public enum ITEMVAL {
 	ITEMVAL_NUM,
 }
 
-/// <summary>
-/// The callback may change the chosen character index through ref.
-/// </summary>
-public delegate void DecideTargetPartyCharacter(ref int toCharIndex);
 
 public delegate void SelectCharacterSelector(int nowPosIndex);
 
-public delegate bool DecideCharacterSelector(int nowPosIndex);
 
 public delegate void OnHoldDelegate(bool pressed);
 
-/// <summary>
-/// Cursor position recorded when a press happens.
-/// </summary>
-public struct CursorRecordData {
-	public int page;    // 押されたときのページ番号.
-	public int cursor;  // 押されたときのカーソル番号.
-};
 
 
 public interface IUICommonSpecification01

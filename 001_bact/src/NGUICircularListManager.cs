@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void DelegatePageNum(int current, int total);
 public delegate void WhenChangePage(int oldPageNumber, int totalPage, int physicalPageNo, int logicalPageNo);
 
 /// <summary>

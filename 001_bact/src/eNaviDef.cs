@@ -15,20 +15,6 @@ public enum eNaviType
     NV_POS_MAX,
 }
 
-public enum eNaviKind
-{
-    /// <summary>
-    /// NV_NULL is 0, so a default sNaviInfo has no kind.
-    /// </summary>
-    NV_NULL,
-    NV_EVENT,
-    NV_CAMP,
-    NV_TREAS,
-    NV_MAPJUMP,
-    NV_OTHER,
-    NV_NPC
-}
-
 public enum eNaviObj
 {
     NV_OBJ_NULL,

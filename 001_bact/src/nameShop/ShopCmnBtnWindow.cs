@@ -2,12 +2,6 @@ using UnityEngine;
 
 namespace nameShop
 {
-	public enum ePressCmnBtn
-	{
-		None	= 0,
-		Back	= 0x0001,
-		Close	= 0x0002,
-	};
 }
 
 //	共通戻るボタン(.shop_window)
