@@ -36,6 +36,7 @@ public class UICamera : MonoBehaviour
 	private static bool sSafeUnlockMode = false;
 	private static readonly List<object> sInterfaces = new List<object>();
 	private static int sLastFrame = -1;
+	private static readonly List<UICamera> sCameras = new List<UICamera>();
 
 	private class TouchState
 	{
@@ -132,6 +133,16 @@ public class UICamera : MonoBehaviour
 
 	// ---- events ----
 
+	private void OnEnable()
+	{
+		if (!sCameras.Contains(this)) sCameras.Add(this);
+	}
+
+	private void OnDisable()
+	{
+		sCameras.Remove(this);
+	}
+
 	private void Update()
 	{
 		// One UI camera handles the input of a frame.
@@ -215,13 +226,23 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	/// <summary>The object of the collider under the screen position, else fallThrough.</summary>
-	private GameObject Hit(Vector2 pos)
+	/// <summary>The object of the collider under the screen position, looking through the UI cameras from the one drawn last
+	/// (highest depth) down, each seeing only its culling mask; else fallThrough.</summary>
+	private static GameObject Hit(Vector2 pos)
 	{
-		Camera cam = camera;
-		if (cam == null) cam = Camera.main;
-		if (cam != null)
+		sCameras.RemoveAll(c => c == null);
+		List<Camera> cams = new List<Camera>();
+		foreach (UICamera ui in sCameras)
 		{
+			Camera c = ui.camera;
+			if (c != null && c.isActiveAndEnabled) cams.Add(c);
+		}
+		if (cams.Count == 0 && Camera.main != null) cams.Add(Camera.main);
+		cams.Sort((a, b) => b.depth.CompareTo(a.depth));
+		foreach (Camera cam in cams)
+		{
+			Rect view = cam.pixelRect;
+			if (!view.Contains(pos)) continue;
 			RaycastHit hit;
 			Ray ray = cam.ScreenPointToRay(new Vector3(pos.x, pos.y, 0f));
 			if (Physics.Raycast(ray, out hit, cam.farClipPlane - cam.nearClipPlane + 1f, cam.cullingMask) && hit.collider != null)
