@@ -4,7 +4,6 @@ using Xunit;
 
 // The NGUI replacement driven through the game's own scripts on the engine stand-in's frame loop:
 // a UI camera turns fed mouse input into NGUI messages for the colliders under it.
-[Collection("NGUI frame loop")]
 public class NguiTests
 {
 	private const float Frame = 1f / 30f;
@@ -149,6 +148,34 @@ public class NguiTests
 		Assert.Equal("はじめる", Localization.instance.Get("Start"));
 		button.PlayInvoke();
 		Assert.Equal("Eng_Menu1", Localization.instance.currentLanguage);
+	}
+
+	[Fact]
+	public void PadButtonClickInvokesAfterItsDelayOnlyWhenVisible()
+	{
+		BackEndCollider backEnd = new GameObject("BackEnd").AddComponent<BackEndCollider>();
+		GameObject pad = Button("Pad", null);
+		PrefabChildTag tag = pad.AddComponent<PrefabChildTag>();
+		tag.spriteList = new UISprite[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject s = new GameObject("Spr" + i);
+			s.transform.parent = pad.transform;
+			tag.spriteList[i] = s.AddComponent<UISprite>();
+		}
+		VirtualPadCenterButton center = pad.AddComponent<VirtualPadCenterButton>();
+		center.clickInf = new ButtonInvokeInf(backEnd, "OnClick", 0.2f);
+		EngineLoop.Step(Frame);
+
+		// Hidden after Awake: its collider is off, so the tap falls through to the back end at once.
+		Click(new Vector2(480f, 320f));
+		Assert.True(backEnd.IsClick());
+
+		center.Visible(true);
+		Click(new Vector2(480f, 320f));
+		float clicked = Time.time;
+		while (!backEnd.IsClick() && Time.time - clicked < 1f) EngineLoop.Step(Frame);
+		Assert.InRange(Time.time - clicked, 0.19f, 0.25f);
 	}
 
 	[Fact]
