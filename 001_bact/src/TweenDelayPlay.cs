@@ -191,7 +191,7 @@ public class TweenDelayPlay : TweenPlayBase
 		if( !isPlaying ) {
 			return;
 		}
-		playTime += Time.deltaTime;
+		playTime += Time.unscaledDeltaTime;
 		StartDueEntries();
 
 		// 全て開始し、全て止まったら終了

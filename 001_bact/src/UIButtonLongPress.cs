@@ -133,7 +133,7 @@ public class UIButtonLongPress : MonoBehaviour
 			return;
 		}
 
-		pressTime += Time.deltaTime;
+		pressTime += Time.unscaledDeltaTime;
 		if( !isInvoked && pressTime >= whenPressSec ) {
 			isInvoked = true;
 			Call( scriptWithMethodToInvoke, methodToInvoke, delay );

@@ -179,6 +179,21 @@ public class NguiTests
 	}
 
 	[Fact]
+	public void LineFitStopsBeforeTheCharacterReachingTheLabelWidth()
+	{
+		UILabel label = new GameObject("Label").AddComponent<UILabel>();
+		label.font = new GameObject("Font").AddComponent<UIFont>();
+		label.font.size = 20;
+		label.lineWidth = 100;
+		label.MakePixelPerfect();
+
+		// Full-width characters are 20 pixels, half-width 10; colour codes take no room.
+		Assert.Equal(30f, TextUtility.GetTextWidth(label, "[FF0000]あ[-]A"));
+		Assert.Equal("あいうえ", TextUtility.GetStringFitsInLineWidth(label, "あいうえおか"));
+		Assert.Equal("あいうABC", TextUtility.GetStringFitsInLineWidth(label, "あいうABCDE"));
+	}
+
+	[Fact]
 	public void FadeToDarkEndsBlackAndStopsFading()
 	{
 		UIWidget widget = new GameObject("Widget").AddComponent<UISprite>();
