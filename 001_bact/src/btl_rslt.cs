@@ -540,6 +540,7 @@ using System;
     
         static public void get_chara_name(int scene_id, out string name)
         {
+            name = null;    // definite assignment: the && below goes through CppClass's bool conversion
             BTL_CHARA_INFO chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(scene_id);
 
             if (chara_info && btl_mess.GetBtlCharaName(chara_info.unit_id, out name, chara_info.IsSide()))
