@@ -16,6 +16,13 @@ namespace UnityEngine
 
         public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
 
+        internal override void CopyEngineState(Component src)
+        {
+            base.CopyEngineState(src);
+            foreach (AnimationState st in ((Animation)src).m_States)
+                m_States.Add(new AnimationState { clip = st.clip, name = st.name, wrapMode = st.wrapMode, speed = st.speed, m_Owner = this });
+        }
+
         public int GetClipCount() { return m_States.Count; }
 
         public AnimationClip GetClip(string name) { return this[name]?.clip; }

@@ -138,6 +138,15 @@ namespace UnityEngine
         /// <summary>Set once the game has called Quit; the host ends its loop.</summary>
         public static bool QuitRequested { get; private set; }
 
+        /// <summary>No level pending or loaded, no quit asked (a fresh start).</summary>
+        internal static void Reset()
+        {
+            s_PendingLevel = null;
+            s_PendingOperation = null;
+            loadedLevelName = "";
+            QuitRequested = false;
+        }
+
         /// <summary>Nothing is rendered: the shot is a blank picture of the screen's size, saved as PNG (relative paths go under persistentDataPath).</summary>
         public static void CaptureScreenshot(string filename)
         {

@@ -71,6 +71,7 @@ namespace UnityEngine
                 if (t.Assembly != typeof(Component).Assembly || t == typeof(MonoBehaviour)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    if (f.IsInitOnly) continue; // the copy keeps its own lists
                     object v = f.GetValue(src);
                     if (v is Array a) v = a.Clone();
                     f.SetValue(this, v);

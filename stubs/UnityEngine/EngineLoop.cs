@@ -77,6 +77,8 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Time.levelLoadTime = 0f;
             Time.timeScale = 1f;
+            Input.Reset();
+            Application.Reset();
             Running = false;
         }
 

@@ -261,12 +261,16 @@ namespace UnityEngine
 
         // ---- life of the tree (engine side) ----
 
-        /// <summary>Wakes every behaviour below that is now active (Awake once, then OnEnable).</summary>
+        /// <summary>Wakes every behaviour below that is now active (Awake once, then OnEnable); animations and sounds set to start by themselves start.</summary>
         internal void Activate()
         {
             if (m_IsAsset || !activeInHierarchy) return;
             foreach (Component c in m_Components.ToArray())
+            {
                 if (c is MonoBehaviour mb && IsAlive(mb)) mb.AwakeAndEnable();
+                else if (c is Animation anim && anim.enabled && anim.playAutomatically && anim.clip != null) anim.Play();
+                else if (c is AudioSource src && src.enabled && src.playOnAwake && src.clip != null) src.Play();
+            }
             foreach (Transform child in m_Transform.m_Children.ToArray())
                 child.gameObject.Activate();
         }

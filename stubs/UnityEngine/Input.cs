@@ -49,6 +49,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>No key, button or finger down (a fresh start).</summary>
+        internal static void Reset()
+        {
+            s_Keys.Clear();
+            s_KeysBefore.Clear();
+            s_KeysFrame.Clear();
+            for (int i = 0; i < 3; i++) s_Mouse[i] = s_MouseBefore[i] = s_MouseFrame[i] = false;
+            s_Touches = new Touch[0];
+            mousePosition = Vector3.zero;
+        }
+
         // ---- read by the game ----
 
         public static bool GetKey(KeyCode key) { return s_KeysFrame.Contains(key); }

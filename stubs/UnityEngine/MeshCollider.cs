@@ -36,20 +36,60 @@ namespace UnityEngine
             }
         }
 
+        // the world triangles of the sweep in progress (a sweep asks for many points)
+        private Vector3[] m_SweepVertices;
+        private int[] m_SweepTriangles;
+        private readonly System.Collections.Generic.List<int> m_SweepIndex = new System.Collections.Generic.List<int>();
+
+        internal override bool SweepWorld(Vector3 origin, float r, Vector3 direction, float maxDistance, out RaycastHit hit)
+        {
+            if (sharedMesh == null) { hit = new RaycastHit(); return false; }
+            m_SweepVertices = WorldVertices();
+            // only the triangles whose box meets the swept box can be touched
+            float len = float.IsInfinity(maxDistance) || maxDistance > 1e6f ? 1e6f : maxDistance;
+            Vector3 end = origin + direction.normalized * len;
+            Vector3 pad = new Vector3(r, r, r) + Vector3.one * 1e-4f;
+            Vector3 lo = Vector3.Min(origin, end) - pad, hi = Vector3.Max(origin, end) + pad;
+            int[] all = sharedMesh.triangles;
+            System.Collections.Generic.List<int> near = new System.Collections.Generic.List<int>();
+            for (int i = 0; i + 2 < all.Length; i += 3)
+            {
+                Vector3 a = m_SweepVertices[all[i]], b = m_SweepVertices[all[i + 1]], c = m_SweepVertices[all[i + 2]];
+                Vector3 tlo = Vector3.Min(a, Vector3.Min(b, c)), thi = Vector3.Max(a, Vector3.Max(b, c));
+                if (tlo.x <= hi.x && thi.x >= lo.x && tlo.y <= hi.y && thi.y >= lo.y && tlo.z <= hi.z && thi.z >= lo.z)
+                {
+                    near.Add(all[i]); near.Add(all[i + 1]); near.Add(all[i + 2]);
+                    m_SweepIndex.Add(i / 3);
+                }
+            }
+            if (near.Count == 0) { hit = new RaycastHit(); m_SweepVertices = null; m_SweepIndex.Clear(); return false; }
+            m_SweepTriangles = near.ToArray();
+            try
+            {
+                return base.SweepWorld(origin, r, direction, maxDistance, out hit);
+            }
+            finally
+            {
+                m_SweepVertices = null;
+                m_SweepTriangles = null;
+                m_SweepIndex.Clear();
+            }
+        }
+
         /// <summary>Nearest point of any triangle; a mesh has no inside.</summary>
         internal override Vector3 ClosestPointWorld(Vector3 p, out int triangle)
         {
             triangle = -1;
             if (sharedMesh == null) return new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-            Vector3[] v = WorldVertices();
-            int[] t = sharedMesh.triangles;
+            Vector3[] v = m_SweepVertices ?? WorldVertices();
+            int[] t = m_SweepTriangles ?? sharedMesh.triangles;
             Vector3 best = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
             float bestD = float.MaxValue;
             for (int i = 0; i + 2 < t.Length; i += 3)
             {
                 Vector3 c = ClosestOnTriangle(p, v[t[i]], v[t[i + 1]], v[t[i + 2]]);
                 float d = (c - p).sqrMagnitude;
-                if (d < bestD) { bestD = d; best = c; triangle = i / 3; }
+                if (d < bestD) { bestD = d; best = c; triangle = m_SweepTriangles != null ? m_SweepIndex[i / 3] : i / 3; }
             }
             return best;
         }
