@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public bool isVisible { get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; } }
 
-        /// <summary>The first material, made the renderer's own copy on first use (as the engine does).</summary>
+        /// <summary>The first material, made the renderer's own copy (named "... (Instance)") on first use, as the engine does.</summary>
         public Material material
         {
             get
@@ -45,7 +45,7 @@ namespace UnityEngine
                 {
                     m_Instanced = true;
                     for (int i = 0; i < m_Materials.Length; i++)
-                        if (m_Materials[i] != null) m_Materials[i] = new Material(m_Materials[i]);
+                        if (m_Materials[i] != null) m_Materials[i] = new Material(m_Materials[i]) { name = m_Materials[i].name + " (Instance)" };
                 }
                 return (Material[])m_Materials.Clone();
             }

@@ -171,4 +171,67 @@ public class EngineTests
         Assert.Equal(2, w.stage);
         Object.DestroyImmediate(w.gameObject);
     }
+
+    [Fact]
+    public void GroundRayHitsOnlyGroundLayersInTheTree()
+    {
+        GameObject ground = new GameObject("ground");
+        ground.layer = 22;
+        BoxCollider box = ground.AddComponent<BoxCollider>();
+        box.size = new Vector3(10, 1, 10);
+        ground.transform.position = new Vector3(0, -0.5f, 0); // top face at y = 0
+        GameObject roof = new GameObject("roof"); // layer 0: not ground
+        roof.AddComponent<BoxCollider>().size = new Vector3(10, 0.2f, 10);
+        roof.transform.position = new Vector3(0, 1f, 0);
+        Assert.Equal(0f, FieldUtility.GetGroundHeight(new Vector3(1, 0.5f, 1)), 4);
+        Assert.Equal(float.NegativeInfinity, FieldUtility.GetGroundHeight(new Vector3(20, 0.5f, 1)));
+        Object.DestroyImmediate(ground);
+        Assert.Equal(float.NegativeInfinity, FieldUtility.GetGroundHeight(new Vector3(1, 0.5f, 1)));
+        Object.DestroyImmediate(roof);
+    }
+
+    [Fact]
+    public void ChangeSceneBuildsTheRegisteredLevelAndKeepsWhatMustStay()
+    {
+        SceneRegistry.Register("EngineTestField", () => new GameObject("field-ground"));
+        GameObject kept = new GameObject("kept");
+        Object.DontDestroyOnLoad(kept);
+        GameObject old = new GameObject("old");
+        TestChangeScene changer = old.AddComponent<TestChangeScene>();
+        changer.changeSceneName = "EngineTestField";
+        changer.ChangeScene();
+        Assert.True(old); // the level loads at the start of the next frame
+        EngineLoop.Step();
+        Assert.False(old);
+        Assert.True(kept);
+        Assert.NotNull(GameObject.Find("field-ground"));
+        Assert.Equal("EngineTestField", Application.loadedLevelName);
+        Object.DestroyImmediate(kept);
+        Object.DestroyImmediate(GameObject.Find("field-ground"));
+    }
+
+    [Fact]
+    public void MessagesReachPrivateMethodsByName()
+    {
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter was = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            HelloAgain hello = new GameObject("hello").AddComponent<HelloAgain>();
+            hello.SendMessage("PrintAgain");
+            hello.SendMessage("NoSuchMethod", SendMessageOptions.DontRequireReceiver);
+            Assert.Equal("Hello,Again", log.ToString().Trim());
+            hello.Invoke("Print", 0.5f);
+            EngineLoop.Step(0.25f);
+            Assert.DoesNotContain("Hello" + System.Environment.NewLine, log.ToString());
+            EngineLoop.Step(0.25f);
+            Assert.Contains("Hello" + System.Environment.NewLine, log.ToString());
+            Object.DestroyImmediate(hello.gameObject);
+        }
+        finally
+        {
+            System.Console.SetOut(was);
+        }
+    }
 }
