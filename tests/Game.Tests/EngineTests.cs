@@ -7,6 +7,11 @@ using Xunit;
 
 public class EngineTests
 {
+    public EngineTests()
+    {
+        EngineLoop.Reset();
+    }
+
     private static void Near(Vector3 expected, Vector3 actual, float eps = 1e-3f)
     {
         Assert.True((expected - actual).magnitude < eps, $"expected {expected} got {actual}");
