@@ -145,12 +145,9 @@ namespace UnityEngine
 
         private static void RunDestroyQueue()
         {
-            foreach (var item in s_DestroyQueue.ToArray())
-            {
-                if (item.time > Time.time) continue;
-                s_DestroyQueue.Remove(item);
-                Object.DestroyNow(item.obj);
-            }
+            var due = s_DestroyQueue.FindAll(item => item.time <= Time.time);
+            s_DestroyQueue.RemoveAll(item => item.time <= Time.time);
+            foreach (var item in due) Object.DestroyNow(item.obj);
         }
 
         // ---- invoke ----

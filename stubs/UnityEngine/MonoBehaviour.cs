@@ -83,6 +83,7 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>The engine message of that name: an instance method without parameters, of the class or a base.</summary>
         private MethodInfo FindMessage(string name)
         {
             var key = (GetType(), name, 0);
@@ -90,8 +91,9 @@ namespace UnityEngine
             {
                 if (!s_Methods.TryGetValue(key, out MethodInfo m))
                 {
-                    m = FindMethod(GetType(), name, null);
-                    if (m != null && m.GetParameters().Length != 0) m = null;
+                    for (Type t = GetType(); t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
+                        foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (c.Name == name && !c.IsGenericMethodDefinition && c.GetParameters().Length == 0) { m = c; break; }
                     s_Methods[key] = m;
                 }
                 return m;

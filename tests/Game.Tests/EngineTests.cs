@@ -239,4 +239,29 @@ public class EngineTests
             System.Console.SetOut(was);
         }
     }
+
+    [Fact]
+    public void ViewportFramesTwoWorldPointsOfTheMainCamera()
+    {
+        Screen.SetResolution(960, 640, false);
+        GameObject eye = new GameObject("eye");
+        eye.tag = "MainCamera";
+        Camera main = eye.AddComponent<Camera>();
+        main.fieldOfView = 60f;
+        float half = 10f * Mathf.Tan(30f * Mathf.Deg2Rad) * 0.5f; // half the view's half height at z = 10
+        GameObject corner1 = new GameObject("tl"), corner2 = new GameObject("br");
+        corner1.transform.position = new Vector3(-half * 1.5f, half, 10f);
+        corner2.transform.position = new Vector3(half * 1.5f, -half, 10f);
+        UIViewport view = new GameObject("sub").AddComponent<UIViewport>();
+        view.topLeft = corner1.transform;
+        view.bottomRight = corner2.transform;
+        view.fullSize = 4f;
+        EngineLoop.Step();
+        Rect r = view.camera.rect;
+        Assert.Equal(0.25f, r.x, 3);
+        Assert.Equal(0.25f, r.y, 3);
+        Assert.Equal(0.5f, r.width, 3);
+        Assert.Equal(0.5f, r.height, 3);
+        Assert.Equal(2f, view.camera.orthographicSize, 3);
+    }
 }
