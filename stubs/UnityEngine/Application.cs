@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Application, the folders the game reads and writes, level loading from the
 // scenes the host registers (SceneRegistry), the frame rate and quitting.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 
@@ -8,9 +9,8 @@ namespace UnityEngine
 {
     public static class Application
     {
-        private static string s_PendingLevel;
-        private static bool s_PendingAdditive;
-        private static AsyncOperation s_PendingOperation;
+        /// <summary>Levels asked for, built in this order at the start of the next frame.</summary>
+        private static readonly List<(string name, bool additive, AsyncOperation op)> s_Pending = new List<(string, bool, AsyncOperation)>();
 
         /// <summary>The data folder: the setting GAME_DATA_PATH, else "Data" beside the program.</summary>
         public static string dataPath
@@ -66,61 +66,55 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The name of the last level loaded.</summary>
+        /// <summary>The name of the last level loaded (not additively).</summary>
         public static string loadedLevelName { get; private set; } = "";
 
         public static int loadedLevel { get { return SceneRegistry.IndexOf(loadedLevelName); } }
 
         /// <summary>Replaces the scene with the level of that name at the start of the next frame.</summary>
-        public static void LoadLevel(string name) { Queue(name, false); }
+        public static void LoadLevel(string name) { Queue(name, false, null); }
 
-        public static void LoadLevel(int index) { Queue(SceneRegistry.NameAt(index), false); }
+        public static void LoadLevel(int index) { Queue(SceneRegistry.NameAt(index), false, null); }
 
         /// <summary>Adds the objects of the level of that name to the scene at the start of the next frame.</summary>
-        public static void LoadLevelAdditive(string name) { Queue(name, true); }
+        public static void LoadLevelAdditive(string name) { Queue(name, true, null); }
 
+        /// <summary>Like LoadLevelAdditive; the operation is done once the level is built (at once, after the error, for an unknown level).</summary>
         public static AsyncOperation LoadLevelAdditiveAsync(string name)
         {
-            Queue(name, true);
-            s_PendingOperation = new AsyncOperation();
-            return s_PendingOperation;
+            AsyncOperation op = new AsyncOperation();
+            if (!Queue(name, true, op)) op.Complete();
+            return op;
         }
 
-        public static AsyncOperation LoadLevelAsync(string name)
-        {
-            Queue(name, false);
-            s_PendingOperation = new AsyncOperation();
-            return s_PendingOperation;
-        }
-
-        private static void Queue(string name, bool additive)
+        private static bool Queue(string name, bool additive, AsyncOperation op)
         {
             if (name == null || !SceneRegistry.Contains(name))
             {
                 Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-                return;
+                return false;
             }
-            s_PendingLevel = name;
-            s_PendingAdditive = additive;
+            s_Pending.Add((name, additive, op));
+            return true;
         }
 
         /// <summary>The player loop builds the level queued by LoadLevel*.</summary>
         internal static void LoadPendingLevel()
         {
-            if (s_PendingLevel == null) return;
-            string name = s_PendingLevel;
-            bool additive = s_PendingAdditive;
-            AsyncOperation op = s_PendingOperation;
-            s_PendingLevel = null;
-            s_PendingOperation = null;
-            if (!additive) EngineLoop.ClearScene();
-            SceneRegistry.Build(name);
-            loadedLevelName = name;
-            if (!additive) Time.levelLoadTime = Time.time;
-            if (op != null) op.Complete();
-            int index = SceneRegistry.IndexOf(name);
-            foreach (GameObject root in EngineLoop.Roots())
-                root.BroadcastMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);
+            var levels = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (var (name, additive, op) in levels)
+            {
+                if (!additive) EngineLoop.ClearScene();
+                SceneRegistry.Build(name);
+                if (op != null) op.Complete();
+                if (additive) continue;
+                loadedLevelName = name;
+                Time.levelLoadTime = Time.time;
+                int index = SceneRegistry.IndexOf(name);
+                foreach (GameObject root in EngineLoop.Roots())
+                    root.BroadcastMessage("OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         /// <summary>Opens nothing: the address is only logged.</summary>
@@ -141,8 +135,7 @@ namespace UnityEngine
         /// <summary>No level pending or loaded, no quit asked (a fresh start).</summary>
         internal static void Reset()
         {
-            s_PendingLevel = null;
-            s_PendingOperation = null;
+            s_Pending.Clear();
             loadedLevelName = "";
             QuitRequested = false;
         }

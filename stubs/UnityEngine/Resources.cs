@@ -76,20 +76,12 @@ namespace UnityEngine
             return Placeholder(name, type, image ? bytes : null);
         }
 
-        /// <summary>A blank asset of the type: a texture (of the image's size when there is one), mesh, material, clip, or a prefab holding the component.</summary>
+        /// <summary>An asset of the type: a texture (the PNG's pixels when there is one, else blank), or a blank mesh, material, clip, or a prefab holding the component.</summary>
         internal static Object Placeholder(string name, Type type, byte[] image)
         {
             Object asset;
             if (type == typeof(Texture2D) || type == typeof(Texture))
-            {
-                int w = 1, h = 1;
-                if (image != null && image.Length >= 24 && image[0] == 0x89 && image[1] == (byte)'P')
-                {
-                    w = (image[16] << 24) | (image[17] << 16) | (image[18] << 8) | image[19];
-                    h = (image[20] << 24) | (image[21] << 16) | (image[22] << 8) | image[23];
-                }
-                asset = new Texture2D(w, h);
-            }
+                asset = Texture2D.FromPng(image) ?? new Texture2D(1, 1);
             else if (type == typeof(Material)) asset = new Material(Shader.Find("Diffuse"));
             else if (type == typeof(Shader)) asset = Shader.Find(name);
             else if (type == typeof(GameObject)) asset = GameObject.CreateAsset(name);

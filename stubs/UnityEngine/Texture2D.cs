@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Texture2D, a picture whose pixels are kept in memory (blank until set) and can be saved as PNG.
+// Stand-in for the Unity engine: UnityEngine.Texture2D, a picture whose pixels are kept in memory (blank until set, or read from a PNG file) and can be saved as PNG.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -95,6 +95,99 @@ namespace UnityEngine
             WriteChunk(png, "IDAT", z.ToArray());
             WriteChunk(png, "IEND", new byte[0]);
             return png.ToArray();
+        }
+
+        /// <summary>A texture of a PNG file's pixels (8 bits a channel, not interlaced); null for a file it cannot read.</summary>
+        internal static Texture2D FromPng(byte[] png)
+        {
+            if (png == null || png.Length < 33 || png[0] != 0x89 || png[1] != (byte)'P' || png[2] != (byte)'N' || png[3] != (byte)'G') return null;
+            int width = 0, height = 0, depth = 0, colorType = 0, interlace = 0;
+            byte[] palette = null, alpha = null;
+            MemoryStream idat = new MemoryStream();
+            for (int at = 8; at + 8 <= png.Length;)
+            {
+                int len = (png[at] << 24) | (png[at + 1] << 16) | (png[at + 2] << 8) | png[at + 3];
+                string type = System.Text.Encoding.ASCII.GetString(png, at + 4, 4);
+                int data = at + 8;
+                if (len < 0 || data + len > png.Length) return null;
+                if (type == "IHDR")
+                {
+                    width = (png[data] << 24) | (png[data + 1] << 16) | (png[data + 2] << 8) | png[data + 3];
+                    height = (png[data + 4] << 24) | (png[data + 5] << 16) | (png[data + 6] << 8) | png[data + 7];
+                    depth = png[data + 8];
+                    colorType = png[data + 9];
+                    interlace = png[data + 12];
+                }
+                else if (type == "PLTE") palette = png.AsSpan(data, len).ToArray();
+                else if (type == "tRNS") alpha = png.AsSpan(data, len).ToArray();
+                else if (type == "IDAT") idat.Write(png, data, len);
+                else if (type == "IEND") break;
+                at = data + len + 4;
+            }
+            int channels = colorType switch { 0 => 1, 2 => 3, 3 => 1, 4 => 2, 6 => 4, _ => 0 };
+            if (depth != 8 || interlace != 0 || channels == 0 || width <= 0 || height <= 0 || (colorType == 3 && palette == null)) return null;
+            int stride = width * channels;
+            byte[] raw = new byte[(stride + 1) * height];
+            try
+            {
+                idat.Position = 0;
+                using (ZLibStream z = new ZLibStream(idat, CompressionMode.Decompress))
+                {
+                    int got = 0, n;
+                    while (got < raw.Length && (n = z.Read(raw, got, raw.Length - got)) > 0) got += n;
+                    if (got < raw.Length) return null;
+                }
+            }
+            catch (InvalidDataException)
+            {
+                return null;
+            }
+            Texture2D tex = new Texture2D(width, height);
+            byte[] prev = new byte[stride], cur = new byte[stride];
+            for (int y = 0; y < height; y++)
+            {
+                int filter = raw[y * (stride + 1)];
+                Array.Copy(raw, y * (stride + 1) + 1, cur, 0, stride);
+                for (int i = 0; i < stride; i++)
+                {
+                    int a = i >= channels ? cur[i - channels] : 0, b = prev[i], c = i >= channels ? prev[i - channels] : 0;
+                    int add;
+                    switch (filter)
+                    {
+                        case 1: add = a; break;
+                        case 2: add = b; break;
+                        case 3: add = (a + b) / 2; break;
+                        case 4:
+                            int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
+                            add = pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
+                            break;
+                        default: add = 0; break;
+                    }
+                    cur[i] = (byte)(cur[i] + add);
+                }
+                for (int x = 0; x < width; x++)
+                {
+                    int o = x * channels;
+                    Color32 c32;
+                    switch (colorType)
+                    {
+                        case 0: c32 = new Color32(cur[o], cur[o], cur[o], 255); break;
+                        case 2: c32 = new Color32(cur[o], cur[o + 1], cur[o + 2], 255); break;
+                        case 3:
+                            int k = cur[o];
+                            c32 = k * 3 + 2 < palette.Length
+                                ? new Color32(palette[k * 3], palette[k * 3 + 1], palette[k * 3 + 2], alpha != null && k < alpha.Length ? alpha[k] : (byte)255)
+                                : new Color32(0, 0, 0, 255);
+                            break;
+                        case 4: c32 = new Color32(cur[o], cur[o], cur[o], cur[o + 1]); break;
+                        default: c32 = new Color32(cur[o], cur[o + 1], cur[o + 2], cur[o + 3]); break;
+                    }
+                    // PNG rows run top down; texture rows bottom up
+                    tex.m_Pixels[(height - 1 - y) * width + x] = c32;
+                }
+                byte[] t = prev; prev = cur; cur = t;
+            }
+            return tex;
         }
 
         private static void WriteBE(byte[] b, int at, uint v)
