@@ -54,6 +54,9 @@ namespace UnityEngine.AndroidDevice
                 {
                     if (a.Length != 2) return false;
                     self.Fields["error"] = CampaignServer.ERROR_NONE;
+                    self.Fields["info"] = null;
+                    self.Fields["dist"] = null;
+                    self.Fields["auth"] = null;
                     return true;
                 })
                 .Method("GetLibVersion", (self, a) => LibVersion)
