@@ -145,7 +145,7 @@ public static class user_param
 	/// <summary>
 	/// The member at party position order; mode 1 counts the sub members too.
 	/// </summary>
-	public static int GetPartyCharaID(int order, int mode)
+	public static int GetPartyCharaID(int order, int mode = 0)
 	{
 		return (mode == 0) ? User.GetPartyOrder(order) : User.GetPartyOrderSubPlayer(order);
 	}
