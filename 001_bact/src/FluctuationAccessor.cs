@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using StringKey = MainDirectorParam.StringKey;
 
 public enum FIELD_AREA
 {

@@ -51,6 +51,7 @@ public static class dq_main
 	private static MoveCheckInfo		CtrlMoveInfo = new MoveCheckInfo();
 	private static mgCStack[]			SndTempStack = { new mgCStack(), new mgCStack() };
 	private static MAINCHECK_BOOTTASK	NowBootTask = new MAINCHECK_BOOTTASK();
+	private static IEnumerator			MenuInit;
 
 	/// <summary>
 	/// Once per boot (mloop.MainLoop_Start): clears the shared state the first mode relies on.
@@ -161,11 +162,16 @@ public static class dq_main
 				case LM.LM_MENU_EVENT:
 				case LM.LM_MENU_OPENWAIT:
 				case LM.LM_DQ_CASINO:
-					if (MainCtrlMode == CM.CM_EVENT) {
-						StepEvent(scene);
+					if (MenuInit != null) {
+						// The menu's own init runs over as many frames as it takes first.
+						if (MenuInit.MoveNext()) {
+							break;
+						}
+						MenuInit = null;
 					}
 					if (dq_menu.DQCommandKey() == DQ_CMDLOOP.DQ_CMDLOOP_END) {
 						dq_menu.DQCommandExit();
+						// A menu an event opened hands back to that event (still CM_EVENT).
 						MainLoopMode = LM.LM_WALK;
 					}
 					break;
@@ -195,6 +201,7 @@ public static class dq_main
 			}
 			dq_step.dqMainStep(scene);
 			DqTrowObjMan.Step(scene);
+			dq_draw.dqMainDraw(scene);
 			yield return null;
 		}
 	}
@@ -242,10 +249,25 @@ public static class dq_main
 		if (ret == 0) {
 			return;
 		}
+		if (ret == 2) {
+			// The event asked for a menu (_GOTO_MENU); the event goes on when it closes.
+			OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
+			return;
+		}
 		SetMainCtrlMode(CM.CM_PAD);
 		if (17 <= ret && ret <= 19) {
 			ExitDQMainLoop = true;
 		}
+	}
+
+	/// <summary>
+	/// Opens the command menu in mode cmd; loop is LM_MENU from the field, LM_MENU_EVENT from an
+	/// event.
+	/// </summary>
+	public static void OpenMenu(DQ_CMD cmd, LM loop)
+	{
+		MainLoopMode = loop;
+		MenuInit = dq_menu.DQCommandInit(cmd);
 	}
 
 	//==================================================================
@@ -378,9 +400,13 @@ public static class dq_main
 		return SndTempStack[no];
 	}
 
+	/// <summary>
+	/// The field of view the map starts with: "normal", or "normal_h" on maps where the horse
+	/// (the wagon) comes along.
+	/// </summary>
 	public static string GetDefaultFovName(dqCScene scene)
 	{
-		return dq_mapinfo.IsCheckField(scene.GetNowMapNo()) ? "fov_field" : "fov_town";
+		return dq_mapinfo.IsHorseLoad(scene.GetNowMapNo()) ? "normal_h" : "normal";
 	}
 
 	//==================================================================
