@@ -38,6 +38,16 @@ public class CScene : CppClass
 	protected int				scene_draw_attr;
 	protected int				preset_bgm_no = -1;
 	protected int				preset_sound_set = -1;
+	// フェード: fade_alpha 0 (見える) .. 1 (塗りつぶし)
+	private float	fade_alpha;
+	private float	fade_target;
+	private float	fade_speed;
+	private Color	fade_color = Color.black;
+	protected int	motion_blur;
+	protected int	now_map_no = -1;
+	protected int	old_map_no = -1;
+	protected int	now_sub_map_no = -1;
+	protected int	old_sub_map_no = -1;
 
 	public CScene()
 	{
@@ -108,6 +118,12 @@ public class CScene : CppClass
 	{
 		CSceneData d = GetData(id, no);
 		if (d != null) { d.SetType(type); }
+	}
+
+	public SCN_TYPE GetType(SCNID id, int no)
+	{
+		CSceneData d = GetData(id, no);
+		return d != null ? d.GetType() : SCN_TYPE.NONE;
 	}
 
 	public void SetLayer(SCNID id, int no, int layer)
@@ -388,4 +404,105 @@ public class CScene : CppClass
 	{
 		preset_sound_set = id;
 	}
+
+	//==================================================================
+	//	フェード・マップ番号（イベントから呼ばれる分）
+	//==================================================================
+
+	public void FadeInit()
+	{
+		fade_alpha = fade_target = 0f;
+		fade_speed = 0f;
+		fade_color = Color.black;
+	}
+
+	/// <summary>From the fade colour to the picture in frame frames.</summary>
+	public void FadeIn(int frame, float r = 0f, float g = 0f, float b = 0f)
+	{
+		fade_target = 0f;
+		fade_speed = (frame <= 0) ? 1f : 1f / frame;
+		if (frame <= 0) { fade_alpha = 0f; }
+	}
+
+	/// <summary>From the picture to colour (r,g,b) in frame frames; reset starts from clear.</summary>
+	public void FadeOut(int frame, float r = 0f, float g = 0f, float b = 0f, bool reset = false)
+	{
+		fade_color = new Color(r, g, b, 1f);
+		if (reset) { fade_alpha = 0f; }
+		fade_target = 1f;
+		fade_speed = (frame <= 0) ? 1f : 1f / frame;
+		if (frame <= 0) { fade_alpha = 1f; }
+	}
+
+	/// <summary>Advances the fade one frame; true when it has arrived.</summary>
+	public bool FadeStep()
+	{
+		fade_alpha = Mathf.MoveTowards(fade_alpha, fade_target, fade_speed);
+		return fade_alpha == fade_target;
+	}
+
+	/// <summary>
+	/// True when the fade has arrived where it was going.
+	/// </summary>
+	public bool FadeCheck()
+	{
+		return fade_alpha == fade_target;
+	}
+
+	/// <summary>
+	/// Nonzero when the fade has ended: mode 1 only a fade-out (screen covered), other modes a fade
+	/// in either direction.
+	/// </summary>
+	public int FadeCheck(int mode)
+	{
+		if (fade_alpha != fade_target) {
+			return 0;
+		}
+		if (mode == 1 && fade_alpha < 1f) {
+			return 0;
+		}
+		return 1;
+	}
+
+	public float GetFadeAlpha()	{ return fade_alpha; }
+
+	public void FadeDraw()
+	{
+		FadeStep();
+	}
+
+	public void MotionBlur(int value)
+	{
+		motion_blur = value;
+	}
+
+	public void CopyChara(int dst, int src, mgCStack stack)
+	{
+		CCharacter2 s = GetCharacter(src);
+		if (!s) { return; }
+		AssignCharaData(dst, s, chara[src].GetName());
+		chara[dst].SetStatus(chara[src].GetStatus() & SCN_ST.LOAD);
+	}
+
+	public int GetNowMapNo()			{ return now_map_no; }
+	public int GetOldMapNo()			{ return old_map_no; }
+	public int GetNowSubMapNo()			{ return now_sub_map_no; }
+	public int GetOldSubMapNo()			{ return old_sub_map_no; }
+
+	public void SetNowSubMapNo(int no)
+	{
+		if (no != now_sub_map_no) {
+			old_sub_map_no = now_sub_map_no;
+		}
+		now_sub_map_no = no;
+	}
+
+	public void SetNowMapNo(int no)
+	{
+		if (no != now_map_no) {
+			old_map_no = now_map_no;
+		}
+		now_map_no = no;
+	}
+
 }

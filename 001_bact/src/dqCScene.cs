@@ -124,9 +124,6 @@ public class dqCScene : CScene
 	private BGM_INFO				bgm_info = new BGM_INFO();
 
 	// マップ・時間
-	private int		now_map_no = -1;
-	private int		old_map_no = -1;
-	private int		now_sub_map_no = -1;
 	private float	time = 12.0f;
 	private bool	time_step = true;
 	private bool	encount_flag = true;
@@ -134,13 +131,7 @@ public class dqCScene : CScene
 	private int		rula_flag;
 	private CAM_MODE	camera_ctrl_mode = CAM_MODE.NORMAL;
 
-	// フェード: fade_alpha 0 (見える) .. 1 (塗りつぶし)
-	private float	fade_alpha;
-	private float	fade_target;
-	private float	fade_speed;
-	private Color	fade_color = Color.black;
 	private float	cross_fade_rate;
-	private int		motion_blur;
 	private float	chara_blur_ratio = 1.0f;
 
 	// BGM
@@ -363,14 +354,6 @@ public class dqCScene : CScene
 		chara[no].SetStatus(SCN_ST.LOAD);
 		SetCharaConfig(chr);
 		return no;
-	}
-
-	public void CopyChara(int dst, int src, mgCStack stack)
-	{
-		CCharacter2 s = GetCharacter(src);
-		if (!s) { return; }
-		AssignCharaData(dst, s, chara[src].GetName());
-		chara[dst].SetStatus(chara[src].GetStatus() & SCN_ST.LOAD);
 	}
 
 	public void CopyCharaPosition(int dst, int src)
@@ -646,19 +629,6 @@ public class dqCScene : CScene
 	//	マップ・時間・イベント
 	//==================================================================
 
-	public int GetNowMapNo()			{ return now_map_no; }
-	public int GetOldMapNo()			{ return old_map_no; }
-	public int GetNowSubMapNo()			{ return now_sub_map_no; }
-	public void SetNowSubMapNo(int no)	{ now_sub_map_no = no; }
-
-	public void SetNowMapNo(int no)
-	{
-		if (no != now_map_no) {
-			old_map_no = now_map_no;
-		}
-		now_map_no = no;
-	}
-
 	public CMap GetMap(int no)
 	{
 		return (0 <= no && no < map.Length) ? map[no].GetMap() : null;
@@ -782,68 +752,6 @@ public class dqCScene : CScene
 	//	フェード
 	//==================================================================
 
-	public void FadeInit()
-	{
-		fade_alpha = fade_target = 0f;
-		fade_speed = 0f;
-		fade_color = Color.black;
-	}
-
-	/// <summary>From the fade colour to the picture in frame frames.</summary>
-	public void FadeIn(int frame, float r = 0f, float g = 0f, float b = 0f)
-	{
-		fade_target = 0f;
-		fade_speed = (frame <= 0) ? 1f : 1f / frame;
-		if (frame <= 0) { fade_alpha = 0f; }
-	}
-
-	/// <summary>From the picture to colour (r,g,b) in frame frames; reset starts from clear.</summary>
-	public void FadeOut(int frame, float r = 0f, float g = 0f, float b = 0f, bool reset = false)
-	{
-		fade_color = new Color(r, g, b, 1f);
-		if (reset) { fade_alpha = 0f; }
-		fade_target = 1f;
-		fade_speed = (frame <= 0) ? 1f : 1f / frame;
-		if (frame <= 0) { fade_alpha = 1f; }
-	}
-
-	/// <summary>Advances the fade one frame; true when it has arrived.</summary>
-	public bool FadeStep()
-	{
-		fade_alpha = Mathf.MoveTowards(fade_alpha, fade_target, fade_speed);
-		return fade_alpha == fade_target;
-	}
-
-	/// <summary>
-	/// True when the fade has arrived where it was going.
-	/// </summary>
-	public bool FadeCheck()
-	{
-		return fade_alpha == fade_target;
-	}
-
-	/// <summary>
-	/// Nonzero when the fade has ended: mode 1 only a fade-out (screen covered), other modes a fade
-	/// in either direction.
-	/// </summary>
-	public int FadeCheck(int mode)
-	{
-		if (fade_alpha != fade_target) {
-			return 0;
-		}
-		if (mode == 1 && fade_alpha < 1f) {
-			return 0;
-		}
-		return 1;
-	}
-
-	public float GetFadeAlpha()	{ return fade_alpha; }
-
-	public void FadeDraw()
-	{
-		FadeStep();
-	}
-
 	public void CaptureCFadeScreen()
 	{
 		cross_fade_rate = 1.0f;
@@ -862,11 +770,6 @@ public class dqCScene : CScene
 	public void CrossFadeOut(int delay, int frame, float speed)
 	{
 		cross_fade_rate = 0f;
-	}
-
-	public void MotionBlur(int value)
-	{
-		motion_blur = value;
 	}
 
 	public void InitCharaBlurInit(int texb)

@@ -70,6 +70,21 @@ public static class dq_fieldmap
 	public static void PauseLoadFieldBlock(bool pause)	{ LoadPause = pause; }
 	public static void SetPrioBlock(string name)		{ PrioBlock = name; }
 
+	/// <summary>The first named block of names is loaded first (empty names skipped).</summary>
+	public static void SetPrioBlock(string[] names)
+	{
+		PrioBlock = null;
+		if (names == null) {
+			return;
+		}
+		foreach (string n in names) {
+			if (!string.IsNullOrEmpty(n)) {
+				PrioBlock = n;
+				return;
+			}
+		}
+	}
+
 	/// <summary>Sound set of the field area (no argument form: the active one).</summary>
 	public static int GetFieldActiveSoundSetID(int opt)
 	{
