@@ -1,0 +1,178 @@
+using UnityEngine;
+
+/// <summary>
+/// The navigation plate of the field: what the control character can act on nearby (villagers,
+/// event points), which of them the talk button picks, the talk state (navi_talk, navi_use
+/// request codes), the automatic event a map point raised and the box-pushing guide.
+/// </summary>
+public static class cNaviWin
+{
+	/// <summary>Who is being talked to.</summary>
+	public enum Talk
+	{
+		None = 0,
+		NPC,
+		PartyMember,
+		AccompaniedNPC,
+	}
+
+	/// <summary>Result of UpdatePushing.</summary>
+	public enum UPT
+	{
+		NONE = 0,
+		MOVE,		// 押している
+		END,		// 初期位置まで戻った
+	}
+
+	public const int	NAVI_MAX		= 8;
+	public const float	TALK_RANGE		= 40.0f;	// 話しかけられる距離
+	public const float	PUSH_END_RANGE	= 4.0f;
+
+	public static int				navi_use;
+	public static Talk				navi_talk = Talk.None;
+	public static int				navi_action;
+	public static int				naviwinActStat;
+	public static int				mDoorExist;
+	public static int				fst_move;
+	public static int				auto_event;
+	public static int				VillTalkId_jn = -1;
+	public static CSceneEventData	mAutoEventData = new CSceneEventData();
+
+	private static sNaviInfo[]	navi = new sNaviInfo[NAVI_MAX];
+	private static int			navi_num;
+	private static int			press_num = -1;
+	private static bool			balloon = true;
+	private static Vector3		push_start;
+	private static bool			push_started;
+	private static bool			push_away;
+
+	/// <summary>
+	/// Collects what is in reach of pos (villagers within TALK_RANGE, the event points given) and
+	/// checks the talk button: 1 when it picked the nearest target, 0 otherwise. use is the
+	/// current request code; while one runs (nonzero) nothing is picked.
+	/// </summary>
+	public static int Update(dqCScene scene, Vector3 pos, Vector3 velo, CSceneEventData[] edata, int chk_move, int use)
+	{
+		navi_num = 0;
+		press_num = -1;
+		if (!scene) {
+			return 0;
+		}
+		float best = float.MaxValue;
+		for (int i = 0; i < dq_scene.SCN_NPC_NUM && navi_num < NAVI_MAX; i++) {
+			int id = dq_scene.SCN_NPC_TOP_ID + i;
+			CCharacter2 c = scene.GetCharacter(id);
+			if (!c || !scene.IsActive(SCNID.CHARA, id)) {
+				continue;
+			}
+			float d = (c.GetPosition() - pos).magnitude;
+			if (TALK_RANGE < d) {
+				continue;
+			}
+			sNaviInfo inf = new sNaviInfo();
+			inf.type = eNaviType.NV_POS_NPC;
+			inf.kind = eNaviKind.NV_NPC;
+			inf.obj_type = eNaviObj.NV_OBJ_NPC;
+			inf.pos = c.GetPosition();
+			inf.npc_id = id;
+			if (d < best) {
+				best = d;
+				press_num = navi_num;
+			}
+			navi[navi_num++] = inf;
+		}
+		if (edata != null) {
+			for (int i = 0; i < edata.Length && navi_num < NAVI_MAX; i++) {
+				if (edata[i] == null || !edata[i].GetFuncPoint()) {
+					continue;
+				}
+				sNaviInfo inf = new sNaviInfo();
+				inf.type = eNaviType.NV_POS_SCEOBJ;
+				inf.kind = eNaviKind.NV_EVENT;
+				inf.obj_type = NAVI_TYPE.NT_EVENT;
+				inf.edata = edata[i];
+				inf.pos = pos;
+				if (press_num < 0) {
+					press_num = navi_num;
+				}
+				navi[navi_num++] = inf;
+			}
+		}
+		naviwinActStat = 0;
+		if (use != 0 || press_num < 0) {
+			return 0;
+		}
+		return mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) ? 1 : 0;
+	}
+
+	/// <summary>During party talk only the talk button counts: 1 when it is pressed.</summary>
+	public static int UpdatePartyTalk(dqCScene scene, Vector3 pos, Vector3 velo, CSceneEventData[] edata, int chk_move, int use)
+	{
+		navi_num = 0;
+		press_num = -1;
+		return mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) ? 1 : 0;
+	}
+
+	public static int GetPressNum()
+	{
+		return press_num;
+	}
+
+	public static void GetNaviInfo(out sNaviInfo info, int no)
+	{
+		info = (0 <= no && no < navi_num) ? navi[no] : new sNaviInfo();
+	}
+
+	/// <summary>Closes the plate; all also forgets the talk state.</summary>
+	public static void CloseNaviWindow(bool all)
+	{
+		navi_num = 0;
+		press_num = -1;
+		naviwinActStat = 0;
+		if (all) {
+			navi_talk = Talk.None;
+			navi_action = 0;
+		}
+	}
+
+	/// <summary>Hides (false) or shows the speech balloons over the targets.</summary>
+	public static void BalloonReset(bool show)
+	{
+		balloon = show;
+	}
+
+	/// <summary>An automatic event of a map point (entered by walking onto it).</summary>
+	public static void SetmAutoEventData(CFuncPoint fc, MapEventInfo ev_info, Vector3 pos)
+	{
+		mAutoEventData.Initialize();
+		mAutoEventData.SetFuncPoint(fc);
+		if (fc) {
+			mAutoEventData.param = fc.event_data;
+		}
+		if (ev_info != null) {
+			mAutoEventData.info = ev_info;
+		}
+	}
+
+	/// <summary>
+	/// The box-pushing guide: the first call marks where pushing started; MOVE while the
+	/// character is on the way, END once it is back after having left.
+	/// </summary>
+	public static int UpdatePushing(dqCScene scene, Vector3 pos, int mode)
+	{
+		if (!push_started) {
+			push_start = pos;
+			push_started = true;
+			push_away = false;
+			return (int)UPT.MOVE;
+		}
+		bool near = (pos - push_start).magnitude <= PUSH_END_RANGE;
+		if (!near) {
+			push_away = true;
+		} else if (push_away) {
+			push_started = false;
+			return (int)UPT.END;
+		}
+		return (int)UPT.MOVE;
+	}
+}
