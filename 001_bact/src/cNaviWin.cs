@@ -135,6 +135,19 @@ public static class cNaviWin
 		}
 	}
 
+	/// <summary>Closes the plate but keeps target keep_no as the picked one (GetNaviInfo 0).</summary>
+	public static void CloseNaviWindow(int keep_no, bool all)
+	{
+		bool keep = (0 <= keep_no && keep_no < navi_num);
+		sNaviInfo kept = keep ? navi[keep_no] : new sNaviInfo();
+		CloseNaviWindow(all);
+		if (keep) {
+			navi[0] = kept;
+			navi_num = 1;
+			press_num = 0;
+		}
+	}
+
 	/// <summary>Hides (false) or shows the speech balloons over the targets.</summary>
 	public static void BalloonReset(bool show)
 	{
