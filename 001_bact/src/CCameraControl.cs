@@ -15,6 +15,7 @@ public class CCameraControl : CCamera
 	[Flags]
 	public enum RotFlag : int
 	{
+		NONE = 0,					// 何も無効にしない
 		NOT_ROT_BTN = (1<<0),		// コントローラのボタンによる回転を無効
 		NOT_ROT_ALG = (1<<1),		// アナログスティックによる回転を無効
 		NOT_ROT_BACK = (1<<6),		// ロール中の背後回転カメラを無効

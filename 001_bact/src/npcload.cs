@@ -410,7 +410,7 @@ public static class npcload
 		{
 			return;
 		}
-		vlsi.load_state = VILLAGER_LOAD_ST.VILLAGER_LOAD_ST_LOADED;
+		vlsi.load_state = VILLAGER_LOAD_ST.VILLAGER_LOAD_ST_LOAD;
 		vlsi.build_state = true;
 		character.SetPosition(vlsi.m_pos[0], vlsi.m_pos[1], vlsi.m_pos[2]);
 		character.SetRotation(0f, vlsi.m_rot, 0f);
@@ -1018,7 +1018,7 @@ public static class npcload
 					{
 						CVillage_load_stateinfo villagerInfo = npcload.VillageScene.VillagerMan.GetVillagerInfo(i);
 						villagerInfo.load_adr = BytePtr.Null;
-						if (villagerInfo.GetLoadState() == VILLAGER_LOAD_ST.VILLAGER_LOAD_ST_LOADBG)
+						if (villagerInfo.GetLoadState() == VILLAGER_LOAD_ST.VILLAGER_LOAD_ST_LOAD)
 						{
 							int vls_chara_id = villagerInfo.vls_chara_id;
 							if (!villagerInfo.model_info)

@@ -1,0 +1,42 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Map jumps of the main loop for the ship: the sea point the ship lies at (ship_func_name) and
+/// the jump onto the ship's world.
+/// </summary>
+public static class dq_main_mapjump
+{
+	public const int FADE_FRAME = 15;
+
+	/// <summary>Name of the function point where the ship lies (null: none).</summary>
+	public static string ship_func_name;
+
+	/// <summary>
+	/// Puts the party on the world field at the ship (its saved position): fades out when fade is
+	/// set, loads the field block there, leaves any interior and fades back in.
+	/// </summary>
+	public static IEnumerator MapJumpToShipWorld_2(dqCScene scene, bool fade, InitLoopArg arg)
+	{
+		if (!scene) {
+			yield break;
+		}
+		if (fade) {
+			scene.FadeOut(FADE_FRAME);
+			while (!scene.FadeStep()) {
+				yield return null;
+			}
+		}
+		Vector3 pos = dq_main.SaveData.UserData.ShipPosition;
+		string block;
+		dq_fieldmap.GetFieldMapBlockName(pos, out block);
+		IEnumerator it = dq_fieldmap.LoadFieldBlockFix(scene, block, false);
+		while (it.MoveNext()) {
+			yield return null;
+		}
+		dq_mapjump.SetSubMapNo(-1);
+		if (fade) {
+			scene.FadeIn(FADE_FRAME);
+		}
+	}
+}
