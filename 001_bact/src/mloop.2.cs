@@ -11,7 +11,6 @@ using tf=bg.transfile;
 
 
 
-using Message;
 
 
 
