@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Debug = cpp.Debug;
-using ChrAlphaMap = CCharacter.ChrAlphaMap;
 using WingShakeInfoTable = System.Collections.Generic.Dictionary<int, dq_btleffect.WING_SHAKE_INFO>;
 using static cpp.Mathf;
 using static cpp.Statics;
