@@ -307,11 +307,11 @@ public static class guidmap
 	}
 
 	/// <summary>Coordinate xy (0: x, 1: y) of jump cursor id.</summary>
-	public static int GetDngMapjumpCursor(int id, int xy)
+	public static short GetDngMapjumpCursor(int id, int xy)
 	{
 		foreach (DNG_MAPJUMP_INFO j in dng_jumps) {
 			if (j.id == id) {
-				return j.pos[xy % MAPJUMP_CURSOR_LENGTH];
+				return (short)j.pos[xy % MAPJUMP_CURSOR_LENGTH];
 			}
 		}
 		return 0;
