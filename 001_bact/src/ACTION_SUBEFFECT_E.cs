@@ -1,0 +1,25 @@
+// Sub-effects of an action, numbered as btl_actspt.str_list_for_GetSubEffect (なし, 腰抜／すくみ,
+// うっとり… ... 愛のものがたり, 装備アイテムの呪い): the sub-status ones keep ACTION_SUBSTATUS_E's numbers.
+public enum ACTION_SUBEFFECT_E
+{
+	NULL,
+	ODOROKI,
+	UTTORI,
+	MIBURUI,
+	WARAI,
+	ODOROKI2,
+	RYUJIN_FUIN,
+	NOROI,
+	KOROBI,
+	KUBIWA,
+	IBARA,
+	UTTORI2,
+	TOMADOU,
+	ODORI,
+	KOROBI2,
+	ODOROKI3,
+	KOORITSUKI,
+	MITORERU,
+	AI_NO_MONOGATARI,
+	EQUIP_NOROI,
+}
