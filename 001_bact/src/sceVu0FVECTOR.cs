@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Vector-unit float vector: four floats x, y, z, w. A w of 1 marks a position, a w of 0 a
-/// direction. It converts to and from Vector3 (w = 0 when made from one) and Vector4; a Vector4
-/// becomes one only by a cast.
+/// direction. It converts to and from Vector3 (w = 0 when made from one) and Vector4.
 /// </summary>
 public struct sceVu0FVECTOR
 {
@@ -64,5 +63,5 @@ public struct sceVu0FVECTOR
 	public static implicit operator sceVu0FVECTOR(Vector3 v) => new sceVu0FVECTOR(v.x, v.y, v.z, 0f);
 	public static sceVu0FVECTOR operator -(sceVu0FVECTOR a, sceVu0FVECTOR b) => new sceVu0FVECTOR(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
 
-	public static explicit operator sceVu0FVECTOR(Vector4 v) => new sceVu0FVECTOR(v.x, v.y, v.z, v.w);
+	public static implicit operator sceVu0FVECTOR(Vector4 v) => new sceVu0FVECTOR(v.x, v.y, v.z, v.w);
 }
