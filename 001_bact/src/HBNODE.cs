@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// A mass point of the hanging-bridge spring model. Velocity is in units per frame; forces come
-/// from the ropes (HBROPE) and act over one frame of 1/60 s. A fixed point does not move.
+/// A mass point of the hanging-bridge spring model. Velocity is in units per frame; each frame
+/// the rope forces (HBROPE) add force / mass * 1/60 to it, then it is damped to 90%. A fixed
+/// point does not move.
 /// </summary>
 public class HBNODE
 {
 	public const float DT = 1.0f / 60.0f;	// 1フレームの時間(秒)
-	public const float DAMP = 0.95f;		// 速度の減衰(1フレーム)
+	public const float DAMP = 0.9f;		// 速度の減衰(1フレーム)
 
 	private Vector3 position;
 	private Vector3 velocity;
@@ -48,7 +49,7 @@ public class HBNODE
 		float m = mass + mass2;
 		if (m > 0.0f)
 		{
-			velocity += force * (DT * DT / m);
+			velocity += force * (DT / m);
 		}
 		velocity *= DAMP;
 		position += velocity;
