@@ -4,7 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Object = UnityEngine.Object;
 
-public static class Conversion
+public static partial class Conversion
 {
 	public const float M_PI = (float)Math.PI;
 	

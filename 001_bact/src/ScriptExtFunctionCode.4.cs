@@ -1,5 +1,5 @@
 using UnityEngine;
-using Conversion = con_pos;
+
 
 public partial class ScriptExtFunctionCode{
 	public bool _OBJS_SET_SCALE(ScriptStack stack, int argc, ref int retry, object obj){
