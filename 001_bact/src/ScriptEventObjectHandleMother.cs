@@ -162,7 +162,7 @@ public class ScriptEventObjectHandleMother
 			if(mObject[no].mSprite == null){ throw new ScriptAssertException("null data"); }
 			// Plain sprites take screen-space positions as given. Primitive sprites live in the
 			// scene and need world conversion. Other sprite types are silently ignored.
-			if(mObject[no].mSprite.GetSpriteType() == CEventSprite2.SPRITETYPE.EST_SPRITE){
+			if(mObject[no].mSprite.GetSpriteType() == CEventSprite2.SPRITETYPE.EST_SCREEN){
 				mObject[no].mSprite.SetPosition(vec);
 			}else if(mObject[no].mSprite.GetSpriteType() == CEventSprite2.SPRITETYPE.EST_PRIM){
 				vec	= mData.CalcPosWorldCoord(vec);

@@ -803,7 +803,7 @@ public static class lang_func
 		return (defarticle != 0) ? pWordArticleTable[0][wInfo.bit1_def].m_article : pWordArticleTable[1][wInfo.bit1_defn].m_article;
 	}
 
-	public static int StrCopy_NounConv(ref string src_ptr, eGER_MINIMACRO_NOUE_P1 param1, eGER_MINIMACRO_NOUE_P2 param2, eGER_MINIMACRO_NOUE_P3 param3)
+	public static int StrCopy_NounConv(ref string src_ptr, eGER_MINIMACRO_NOUE_P1 param1 = eGER_MINIMACRO_NOUE_P1.GMNP1_SGL, eGER_MINIMACRO_NOUE_P2 param2 = eGER_MINIMACRO_NOUE_P2.GMNP2_NOM, eGER_MINIMACRO_NOUE_P3 param3 = eGER_MINIMACRO_NOUE_P3.GMNP3_INDEF)
 	{
 		string dst_ptr = null;
 

@@ -650,7 +650,7 @@ using UnityEngine;
 
 	public bool _GET_VILL_CHARAID(ScriptStack stack,int argc, ref int retry, object obj )
 	{
-		CVillager_manage vill_man = ((dqCScene)mData.mEventScene).VillagerMan;
+		CVillagerManager vill_man = ((dqCScene)mData.mEventScene).VillagerMan;
 		int unique = ScriptFunc.GetStackInt(stack++);
 		int scene_chr_id = vill_man.GetSceneCharaID(unique);
 		if (scene_chr_id < 0) {
@@ -666,7 +666,7 @@ using UnityEngine;
 
 		chr_id = ScriptFunc.GetStackInt(stack++);
 
-		CVillager_manage vill_man = ((dqCScene)mData.mEventScene).VillagerMan;
+		CVillagerManager vill_man = ((dqCScene)mData.mEventScene).VillagerMan;
 		// This passes chr_id to GetSceneCharaID, the same call that _GET_VILL_CHARAID makes with a
 		// unique id.
 		int i = vill_man.GetSceneCharaID(chr_id);
