@@ -154,6 +154,7 @@ public class CMessage : CppClass
 	protected List<string> m_Pages = new List<string>();
 	protected List<string> m_Lines = new List<string>();
 	protected int m_NowPage;
+	protected int m_SentPages;
 	protected int m_DrawFontCnt;
 
 	protected int m_Value;
@@ -240,6 +241,7 @@ public class CMessage : CppClass
 	{
 		m_Pages.Clear();
 		m_Lines.Clear();
+		m_SentPages = 0;
 		m_NowPage = 0;
 		m_DrawFontCnt = 0;
 		SaveMesMakeX = 0;
@@ -517,11 +519,8 @@ public class CMessage : CppClass
 
 	public void MakeMesWin(string str, bool open)
 	{
+		// The window itself is reset by whoever opens it, so lines queued there before stay.
 		InitMesWinTbl();
-		if (Control != null)
-		{
-			Control.Reset();
-		}
 		if (str != null)
 		{
 			AddText(str);
@@ -575,10 +574,6 @@ public class CMessage : CppClass
 
 	public void MakeMesWinAdd(string str)
 	{
-		if (m_Pages.Count == 0 && m_Lines.Count == 0 && Control != null)
-		{
-			Control.Reset();
-		}
 		AddText(str);
 		m_State = TEXT_STATE_TALKING;
 		Flush();
@@ -740,14 +735,9 @@ public class CMessage : CppClass
 	/// <summary>
 	/// Closes the open page and hands the pages not yet given to the control.
 	/// </summary>
-	protected int m_SentPages;
 	protected void Flush()
 	{
 		EndPage();
-		if (m_Pages.Count < m_SentPages)
-		{
-			m_SentPages = 0;
-		}
 		if (Control is TempMessageControl temp)
 		{
 			temp.Text = m_Pages.ToArray();
