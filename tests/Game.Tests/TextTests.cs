@@ -66,4 +66,22 @@ public class TextTests
             Op(SCRIPTFUNC_TYPE._END));
         Assert.Throws<ScriptAssertException>(() => cmd.Initial(prog));
     }
+
+    // An assignment as _ASGN does it: the value is written through the address below it, and the
+    // slot takes the value's type, so reading it as a string index is refused.
+    [Fact]
+    public void ScriptStackWritesThroughAnAddress()
+    {
+        ScriptStack st = new ScriptStack(8);
+        st.SetPos(1);
+        st.PushStackIdx(0);
+        st.PushInt(42);
+        ScriptStackData v = st.Pop();
+        st.Pop();
+        st.SetStackPtrInt(v.GetInt());
+
+        Assert.Equal(SCRIPT_DATA_TYPE.TYPE_INT, st.Ref(0).GetStackType());
+        Assert.Equal(42, st.Ref(0).GetInt());
+        Assert.Throws<ScriptAssertException>(() => st.Ref(0).GetStrIdx());
+    }
 }
