@@ -181,7 +181,7 @@ public class CDQMes : CMessage
 		}
 	}
 
-	public new void GetGyouXY_offset(int gyou, out int x, out int y)
+	public override void GetGyouXY_offset(int gyou, out int x, out int y)
 	{
 		if (GetMovePosFlg(gyou))
 		{
@@ -192,7 +192,7 @@ public class CDQMes : CMessage
 		base.GetGyouXY_offset(gyou, out x, out y);
 	}
 
-	public new bool GetMovePosFlg(int gyou)
+	public override bool GetMovePosFlg(int gyou)
 	{
 		return 0 <= gyou && gyou < m_MoveFlg.Length && m_MoveFlg[gyou];
 	}

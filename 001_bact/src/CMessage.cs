@@ -784,13 +784,13 @@ public class CMessage : CppClass
 		return MeasureWidth(lines[gyou]);
 	}
 
-	public void GetGyouXY_offset(int gyou, out int x, out int y)
+	public virtual void GetGyouXY_offset(int gyou, out int x, out int y)
 	{
 		x = MesWinX;
 		y = MesWinY + gyou * (FontH + m_GyouSpace);
 	}
 
-	public bool GetMovePosFlg(int gyou)
+	public virtual bool GetMovePosFlg(int gyou)
 	{
 		return false;
 	}
