@@ -522,7 +522,7 @@ public static class lang_func
 	p1		: 文字列格納場所
 	worp_id	: word_code
 	*/
-	public static int GetSystemWord( out string buff, int word_id, int article, int num, eWORD_INFO_KAKU_GER kaku = eWORD_INFO_KAKU_GER.KAKU_NORMAL )
+	public static int GetSystemWord( out string buff, int word_id, int article, int num, eWORD_INFO_KAKU_GER kaku = eWORD_INFO_KAKU_GER.WIK_SYUKAKU )
 	{
 		buff = null;
 
@@ -535,7 +535,7 @@ public static class lang_func
 		return GetSystemWord( out buff, pInfo.m_word[0], article, num, kaku );
 	}
 
-	public static int GetSystemWord( out string buff, string base_keyword, int article, int num, eWORD_INFO_KAKU_GER kaku = eWORD_INFO_KAKU_GER.KAKU_NORMAL )
+	public static int GetSystemWord( out string buff, string base_keyword, int article, int num, eWORD_INFO_KAKU_GER kaku = eWORD_INFO_KAKU_GER.WIK_SYUKAKU )
 	{
 		buff = null;
 
@@ -650,11 +650,11 @@ public static class lang_func
 		// otherwise the definite one. Both use the singular form.
 		if ( unit_id < 4 || num < 2 )
 		{
-			GetSystemWordItem( out buff, item_no, (int)eARTICLETYPE_ID.ARTICLETYPE_SINGULAR_INDEF, (int)eNUMERUS.NUMERUS_SINGULAR, (int)eWORD_INFO_KAKU_GER.KAKU_NORMAL );
+			GetSystemWordItem( out buff, item_no, (int)eARTICLETYPE_ID.ARTICLETYPE_SINGULAR_INDEF, (int)eNUMERUS.NUMERUS_SINGULAR, (int)eWORD_INFO_KAKU_GER.WIK_SYUKAKU );
 		}
 		else
 		{
-			GetSystemWordItem( out buff, item_no, (int)eARTICLETYPE_ID.ARTICLETYPE_SINGULAR_DEF, (int)eNUMERUS.NUMERUS_SINGULAR, (int)eWORD_INFO_KAKU_GER.KAKU_NORMAL );
+			GetSystemWordItem( out buff, item_no, (int)eARTICLETYPE_ID.ARTICLETYPE_SINGULAR_DEF, (int)eNUMERUS.NUMERUS_SINGULAR, (int)eWORD_INFO_KAKU_GER.WIK_SYUKAKU );
 		}
 
 		return 1;
