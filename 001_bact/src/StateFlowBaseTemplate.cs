@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 /// <typeparam name="TClass">the flow class itself</typeparam>
 /// <typeparam name="TStatus">its status enum</typeparam>
-public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase where TClass : StateFlowBaseTemplate<TClass, TStatus>
+public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase
 {
 	private static TClass instance;
 
@@ -55,7 +55,7 @@ public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase where TClass
 	private void OnDestroy()
 	{
 		OnDestroyInner();
-		if (instance == this)
+		if ((object)instance == (object)this)
 		{
 			instance = null;
 		}
