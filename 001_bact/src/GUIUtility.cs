@@ -102,21 +102,10 @@ public class GUIUtility
 		return CalcRate(UserData.GetHp(unitId), UserData.GetHpMax(unitId));
 	}
 
-	/// <summary>
-	/// Red when dead, yellow at a quarter of max HP or less, otherwise white.
-	/// </summary>
+	// HPの割合による文字の色
 	public static Color GetHPColor(int unitId)
 	{
-		int hp = UserData.GetHp(unitId);
-		if (hp <= 0)
-		{
-			return Color.red;
-		}
-		if (hp * 4 <= UserData.GetHpMax(unitId))
-		{
-			return Color.yellow;
-		}
-		return Color.white;
+		return NGUIGlobalSetting.GetFontColorByHpRate(CalcRate(UserData.GetHp(unitId), UserData.GetHpMax(unitId)));
 	}
 
 	public static PLAYER_AI_TYPE GetTacticsByOrder(int order)
