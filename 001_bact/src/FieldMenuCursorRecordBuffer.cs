@@ -8,7 +8,7 @@ public class FieldMenuCursorRecordBuffer
 {
 	private static FieldMenuCursorRecordBuffer instance;
 
-	private Dictionary<int, CursorRecordData> records = new Dictionary<int, CursorRecordData>();
+	private Dictionary<(System.Type, int), CursorRecordData> records = new Dictionary<(System.Type, int), CursorRecordData>();
 
 	public static FieldMenuCursorRecordBuffer Get()
 	{
@@ -22,11 +22,12 @@ public class FieldMenuCursorRecordBuffer
 	protected T GetRecord<T>(int id) where T : CursorRecordData, new()
 	{
 		CursorRecordData data;
-		if (!records.TryGetValue(id, out data) || !(data is T))
+		// Each record type keeps its own slots.
+		if (!records.TryGetValue((typeof(T), id), out data))
 		{
 			data = new T();
 			data.id = id;
-			records[id] = data;
+			records[(typeof(T), id)] = data;
 		}
 		return (T)data;
 	}

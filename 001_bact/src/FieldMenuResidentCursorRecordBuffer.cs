@@ -8,7 +8,7 @@ public class FieldMenuResidentCursorRecordBuffer
 {
 	private static FieldMenuResidentCursorRecordBuffer instance;
 
-	private Dictionary<int, CursorRecordData> records;
+	private Dictionary<(System.Type, int), CursorRecordData> records;
 
 	public static FieldMenuResidentCursorRecordBuffer Get()
 	{
@@ -17,7 +17,7 @@ public class FieldMenuResidentCursorRecordBuffer
 
 	public void CreateBuffer()
 	{
-		records = new Dictionary<int, CursorRecordData>();
+		records = new Dictionary<(System.Type, int), CursorRecordData>();
 		instance = this;
 	}
 
@@ -41,11 +41,12 @@ public class FieldMenuResidentCursorRecordBuffer
 	private T GetRecord<T>(int id) where T : CursorRecordData, new()
 	{
 		CursorRecordData data;
-		if (!records.TryGetValue(id, out data) || !(data is T))
+		// Each record type keeps its own slots.
+		if (!records.TryGetValue((typeof(T), id), out data))
 		{
 			data = new T();
 			data.id = id;
-			records[id] = data;
+			records[(typeof(T), id)] = data;
 		}
 		return (T)data;
 	}
