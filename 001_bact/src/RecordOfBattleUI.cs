@@ -273,7 +273,7 @@ public class RecordOfBattleUI : StateFlowBaseTemplate<RecordOfBattleUI, eRecordO
 		// Runs every frame after the state handler. The back button only takes clicks while
 		// FieldRecordOfBattle reports no pending press, so a second press can't land while one is
 		// being handled.
-		if (FieldRecordOfBattle.Get().PressBtn == FieldRecordOfBattle.ePressBtn.None)
+		if (FieldRecordOfBattle.Get().PressBtn == PressCommonButton.None)
 			GUIUtility.EnableObjectCollider(this.backCloseBtn.gameObject, true);
 		else
 			GUIUtility.EnableObjectCollider(this.backCloseBtn.gameObject, false);
