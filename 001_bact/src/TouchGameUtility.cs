@@ -22,7 +22,7 @@ public static class TouchGameUtility
 	public static int GetCurrentPartyPlayerNum()
 	{
 		// Bits 1, 2, 4 and 8 each mark one of four party slots; higher bits are not counted.
-		int flag = SaveData.UserData.CheckCharaNowPartyAll();
+		int flag = dq_main.SaveData.UserData.CheckCharaNowPartyAll();
 		int n = 0;
 		// For flag 0b1011 the sum is 3.
 		n += System.Convert.ToInt32((flag&1) != 0);

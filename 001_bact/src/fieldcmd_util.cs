@@ -1,4 +1,3 @@
-using SaveData;
 using System.Xml.Serialization;
 using UnityEngine;
 
