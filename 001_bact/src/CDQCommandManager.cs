@@ -1,4 +1,4 @@
-using menu_mes;
+using static menu_mes;
 
 /// <summary>
 /// コマンドウィンドウ管理

@@ -1,0 +1,7 @@
+/// <summary>
+/// The saved record of one recipe: whether it has been made.
+/// </summary>
+public class RENKIN_RECIPE_INFO
+{
+	public bool complete_bit;
+}
