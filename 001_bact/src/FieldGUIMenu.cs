@@ -18,11 +18,10 @@ public class FieldGUIMenu : StateMenu
 		}
 	}
 
-	private FieldMenuCommand.Main menuCommand;
-
+	// 最後に送られたメニューコマンド
 	public FieldMenuCommand.Main GetMenuCommand()
 	{
-		return menuCommand;
+		return (FieldMenuCommand.Get() != null) ? FieldMenuCommand.Get().GetLastMainCommand() : FieldMenuCommand.Main.None;
 	}
 
 	/// <summary>
