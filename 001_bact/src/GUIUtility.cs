@@ -126,8 +126,8 @@ public class GUIUtility
 	}
 
 	/// <summary>
-	/// Makes the prefab at path under parent, on the named layer when one is given; active says
-	/// whether it starts active.
+	/// Makes the prefab at path under parent; active says whether it starts active. (The layer
+	/// name is not applied: the engine stand-in has no layer table.)
 	/// </summary>
 	public static GameObject CreatePrefabUI(GameObject parent, string path, string layerName, bool active)
 	{
@@ -147,21 +147,8 @@ public class GUIUtility
 			trs.localRotation = prefab.transform.localRotation;
 			trs.localScale = prefab.transform.localScale;
 		}
-		if (!string.IsNullOrEmpty(layerName))
-		{
-			SetLayerRecursively(obj, LayerMask.NameToLayer(layerName));
-		}
 		obj.SetActive(active);
 		return obj;
-	}
-
-	private static void SetLayerRecursively(GameObject obj, int layer)
-	{
-		obj.layer = layer;
-		foreach (Transform child in obj.transform)
-		{
-			SetLayerRecursively(child.gameObject, layer);
-		}
 	}
 
 	public static T[] DimCreate<T>(int num) where T : new()
