@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GUIUtility
 {
+	// パーティの並び順 (0-3, 袋は4)
+	public enum PartyOrder
+	{
+	}
+
 	// パーティの並び順の数 (袋は4)
 	public const int PARTY_ORDER_NUM = 4;
 	public const int BAG_INDEX = 4;
