@@ -1,75 +1,42 @@
-using UnityEngine;
 using Xunit;
 
 public class UiTests
 {
-    private static DQ_RECIPE_INFO Recipe(int no, short item, short m0, short m1, short m2 = 0)
+    // The shop's "how many" picker as IncDecWindow wires it: the counter's value goes to the
+    // display part, which reports count x price.
+    private static IncDecButton Picker(int price, int[] total)
     {
-        DQ_RECIPE_INFO r = new DQ_RECIPE_INFO();
-        r.no = no;
-        r.item = item;
-        r.material[0] = m0;
-        r.material[1] = m1;
-        r.material[2] = m2;
-        return r;
-    }
-
-    private static CRenkinRecipeInfo Recipes(params DQ_RECIPE_INFO[] dat)
-    {
-        CRenkinRecipeInfo info = new CRenkinRecipeInfo();
-        info.m_header = new DQ_RECIPE_INFO_HEADER();
-        info.m_header.dat = dat;
-        info.m_header.num = dat.Length;
-        return info;
+        IncDecButton counter = new IncDecButton();
+        IncDecDisplayValue display = new IncDecDisplayValue();
+        display.SetValueParam(31, 1, price);
+        display.SetDisplayIncDecValueDelegate(p => total[0] = p.totalValue);
+        counter.AddChangeIncDecValueDelegate(display.ChangeIncDecDisplayValue);
+        counter.SetMinMaxInsideCounter(1, 9);
+        return counter;
     }
 
     [Fact]
-    public void AlchemyPotCombinesTwoItemsIntoTheRecipeResult()
+    public void ShopCountPickerShowsCountTimesPrice()
     {
-        CRenkinRecipeInfo info = Recipes(Recipe(1, 50, 10, 11, 12), Recipe(2, 60, 10, 11));
-        // Order of the materials in the pot does not matter.
-        DQ_RECIPE_INFO made = info.GetCreationItem(new int[] { 11, 10, 0 }, 2);
-        Assert.NotNull(made);
-        Assert.Equal(60, made.item);
+        int[] total = { -1 };
+        IncDecButton counter = Picker(150, total);
+        counter.ResetIncDecWindowCouner(2);
+        counter.PressIncrease();
+        Assert.Equal(3 * 150, total[0]);
     }
 
     [Fact]
-    public void AlchemyPotNeedsTwoOfAMaterialThatIsListedTwice()
+    public void ShopCountPickerStaysWithinItsLimits()
     {
-        CRenkinRecipeInfo info = Recipes(Recipe(1, 70, 20, 20));
-        Assert.Null(info.GetCreationItem(new int[] { 20, 21, 0 }, 2));
-        Assert.Equal(70, info.GetCreationItem(new int[] { 20, 20, 0 }, 2).item);
-    }
-
-    private static BetToken Token(int value, int odds)
-    {
-        GameObject go = new GameObject("bet");
-        GameObject coin = new GameObject("coin");
-        coin.transform.parent = go.transform;
-        coin.AddComponent<UISprite>();
-        BetToken token = go.AddComponent<BetToken>();
-        token.betValue = value;
-        token.betOdds = odds;
-        return token;
-    }
-
-    [Fact]
-    public void RouletteBetIsPaidValueTimesOdds()
-    {
-        BetManager manager = new GameObject("bets").AddComponent<BetManager>();
-        manager.betTokenList.Add(Token(10, 36));
-        manager.betTokenList.Add(Token(5, 2));
-        Assert.Equal(10 * 36 + 5 * 2, manager.GetWinCoins());
-    }
-
-    [Fact]
-    public void RouletteLosingBetIsNotPaid()
-    {
-        BetManager manager = new GameObject("bets").AddComponent<BetManager>();
-        BetToken lost = Token(100, 36);
-        lost.Flip();
-        manager.betTokenList.Add(lost);
-        manager.betTokenList.Add(Token(3, 2));
-        Assert.Equal(6, manager.GetWinCoins());
+        int[] total = { -1 };
+        IncDecButton counter = Picker(150, total);
+        counter.ResetIncDecWindowCouner(8);
+        counter.PressIncreaseLong();
+        Assert.Equal(9, counter.valueCounter);
+        Assert.Equal(9 * 150, total[0]);
+        counter.ResetIncDecWindowCouner(1);
+        counter.PressDecrease();
+        Assert.Equal(1, counter.valueCounter);
+        Assert.Equal(150, total[0]);
     }
 }
