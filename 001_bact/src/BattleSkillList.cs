@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 /// <summary>
 /// Battle skill list for one party member: shows skill descriptions, disables the use button when
 /// MP is short or the skill cannot be used, and routes the chosen skill to self, ally or enemy

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 /// <summary>
 /// 戦闘に関連するユーティリティ関数を集めたクラス
 /// </summary>

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 public static class btl_motinfo

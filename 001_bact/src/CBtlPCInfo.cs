@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 /// <summary>
 /// Per-member state for the alternate battle weapon. m_wpn_id[0] is the default weapon scene id and
 /// m_wpn_id[1] is the appended model.

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 /// <summary>
 /// Page index that wraps from last to first; currentPage is INVALID_PAGE (-1) while there are no
 /// pages.

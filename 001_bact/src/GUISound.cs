@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 /// <summary>
 /// Front end for interface sound effects and a single streaming jingle at a time.
 /// </summary>

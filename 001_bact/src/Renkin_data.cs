@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 #define BUILD_TYPE_DEBUG
 #define UNITY_ASSERTIONS
 using System;

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 /// <summary>
 /// Extra weapon models and attachment parts for party members, indexed by chara_id 0..3.
 /// </summary>

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 public static partial class btl_viscom {
 	public static void SetVisAction_ParameterChange(ActionResultSum sum, ref ActionParam param, brsCAction result) {
 		brsCParamUp param_res = result.GetParamUpResult();

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 using System;
 
 public class MAP_NAME : CppClass

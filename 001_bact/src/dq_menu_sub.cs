@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 public static class dq_menu_sub
 {
 	public const int LISTNUM = 8;

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 using System;
 
 public class MONSTER_MEM_SIZE : CppClass {

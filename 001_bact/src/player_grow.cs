@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 using System.Diagnostics;
 
 public class INIT_USER_CONFIG {
