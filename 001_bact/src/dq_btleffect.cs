@@ -1,7 +1,7 @@
+using Debug = cpp.Debug;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ChrAlphaMap = CCharacter.ChrAlphaMap;
 using WingShakeInfoTable = System.Collections.Generic.Dictionary<int, dq_btleffect.WING_SHAKE_INFO>;
 using static dq_btlmain;
 using static mgSceneParser;
