@@ -25,6 +25,12 @@ public class BIC_CODE : CppClass
 		arg_cnt++;
 	}
 
+	/// <summary>Reads the arguments from the first again.</summary>
+	public void ResetArgCnt()
+	{
+		arg_cnt = 0;
+	}
+
 	/// <summary>Takes over src's command and arguments and reads them from the first again (null src: no command).</summary>
 	public void Copy(BIC_CODE src)
 	{

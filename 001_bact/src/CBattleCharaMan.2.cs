@@ -61,12 +61,12 @@ public partial class CBattleCharaMan
 		}
 	}
 
-	public void SetCharaDrawSide(dqCScene scene, GROUP_ABSID side, bool draw)
+	public void SetCharaDrawSide(dqCScene scene, GROUP_ABSID side, bool visible)
 	{
 		for (int i = 0; i < CHARA_MAX; i++) {
 			BTL_CHARA_INFO info = m_chara_info[i];
 			if (info.IsEnable() && info.IsSide() == side) {
-				SetCharaDraw(scene, info, draw);
+				SetCharaDraw(scene, info, visible);
 			}
 		}
 	}

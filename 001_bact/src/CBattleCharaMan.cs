@@ -148,12 +148,22 @@ public partial class CBattleCharaMan : CppClass
 		return true;
 	}
 
-	int Choose(System.Predicate<BTL_CHARA_INFO> match, BTL_CHARA_INFO[] list, int max, bool alive_only, bool with_standby, bool with_extinct, int except_scene_id, bool with_escape)
+	/// <summary>
+	/// Whether ChooseSide/ChooseGroup take a unit. choose_live alone keeps only the living;
+	/// choose_dead as well (or neither) takes the living and the dead. Standby units come only
+	/// with choose_standby, escaped ones only with with_escape; vanished units never.
+	/// </summary>
+	bool IsPicked(BTL_CHARA_INFO info, bool choose_live, bool choose_dead, bool choose_standby, int except_scene_id, bool with_escape)
+	{
+		return IsChosen(info, choose_live && !choose_dead, choose_standby, false, except_scene_id, with_escape);
+	}
+
+	int Choose(System.Predicate<BTL_CHARA_INFO> match, BTL_CHARA_INFO[] list, int max, bool choose_live, bool choose_dead, bool choose_standby, int except_scene_id, bool with_escape)
 	{
 		int num = 0;
 		for (int i = 0; i < CHARA_MAX && num < max; i++) {
 			BTL_CHARA_INFO info = m_chara_info[i];
-			if (!match(info) || !IsChosen(info, alive_only, with_standby, with_extinct, except_scene_id, with_escape)) {
+			if (!match(info) || !IsPicked(info, choose_live, choose_dead, choose_standby, except_scene_id, with_escape)) {
 				continue;
 			}
 			if (list != null && num < list.Length) {
@@ -164,15 +174,18 @@ public partial class CBattleCharaMan : CppClass
 		return num;
 	}
 
-	/// <summary>Puts the chosen units of one side into list (may be null to only count) and returns how many.</summary>
-	public int ChooseSide(GROUP_ABSID side, BTL_CHARA_INFO[] list, int max, bool alive_only = true, bool with_standby = false, bool with_extinct = false, int except_scene_id = -1, bool with_escape = false)
+	/// <summary>
+	/// Puts the chosen units of one side into list (may be null to only count) and returns how many
+	/// (see IsPicked for the flags: the AI's revive passes choose_dead to find the fallen).
+	/// </summary>
+	public int ChooseSide(GROUP_ABSID side, BTL_CHARA_INFO[] list, int max, bool choose_live = true, bool choose_dead = false, bool choose_standby = false, int except_scene_id = -1, bool with_escape = false)
 	{
-		return Choose(info => info.IsSide() == side, list, max, alive_only, with_standby, with_extinct, except_scene_id, with_escape);
+		return Choose(info => info.IsSide() == side, list, max, choose_live, choose_dead, choose_standby, except_scene_id, with_escape);
 	}
 
-	public int ChooseGroup(GROUP_ID group_id, BTL_CHARA_INFO[] list, int max, bool alive_only = true, bool with_standby = false, bool with_extinct = false, int except_scene_id = -1, bool with_escape = false)
+	public int ChooseGroup(GROUP_ID group_id, BTL_CHARA_INFO[] list, int max, bool choose_live = true, bool choose_dead = false, bool choose_standby = false, int except_scene_id = -1, bool with_escape = false)
 	{
-		return Choose(info => info.group_id == group_id, list, max, alive_only, with_standby, with_extinct, except_scene_id, with_escape);
+		return Choose(info => info.group_id == group_id, list, max, choose_live, choose_dead, choose_standby, except_scene_id, with_escape);
 	}
 
 	/// <summary>

@@ -764,31 +764,31 @@ public static partial class btl_viscom {
 				// shown after a counter.
 				for(int aftcnt = 1; aftcnt <= 2; ++aftcnt) {
 					int aft_num = pVisObj.target_idnum;
-					BTL_ACTION_TARGETINFO[] info = pVisObj.target_info;
+					BTL_ACTION_TARGETINFO[] tgt_info = pVisObj.target_info;
 					
 					if(aftcnt == 2) {
 						/* 反撃されてから出す科白にも対応 */
 						aft_num = pVisObj.selfreaction_num;
-						info = pVisObj.selfreaction_info;
+						tgt_info = pVisObj.selfreaction_info;
 					}
 					
 					for(int i = 0; i < aft_num; ++i) {
-						if(info[i].msg_info.default_effect == ACTION_EFFECT_E.KAIFUKU ||
-							info[i].msg_info.default_effect == ACTION_EFFECT_E.ZENKAIFUKU) {
+						if(tgt_info[i].msg_info.default_effect == ACTION_EFFECT_E.KAIFUKU ||
+							tgt_info[i].msg_info.default_effect == ACTION_EFFECT_E.ZENKAIFUKU) {
 							
 							// When the reaction is forced to HEAL or MP_HEAL, add_point is
 							// cleared. An amount is not shown for a reaction that was not computed
 							// as a heal.
-							if(info[i].reaction != BTL_DMG_REACT.HEAL) {
-								info[i].reaction = BTL_DMG_REACT.HEAL;
-								info[i].add_point = 0;
+							if(tgt_info[i].reaction != BTL_DMG_REACT.HEAL) {
+								tgt_info[i].reaction = BTL_DMG_REACT.HEAL;
+								tgt_info[i].add_point = 0;
 							}
 						}
    
-						if(info[i].msg_info.default_effect == ACTION_EFFECT_E.MP_ADD) {
-							if(info[i].reaction != BTL_DMG_REACT.MP_HEAL) {
-								info[i].reaction = BTL_DMG_REACT.MP_HEAL;
-								info[i].add_point = 0;
+						if(tgt_info[i].msg_info.default_effect == ACTION_EFFECT_E.MP_ADD) {
+							if(tgt_info[i].reaction != BTL_DMG_REACT.MP_HEAL) {
+								tgt_info[i].reaction = BTL_DMG_REACT.MP_HEAL;
+								tgt_info[i].add_point = 0;
 							}
 						}
 					}

@@ -277,7 +277,7 @@ public static partial class btl_viscom
 		pVisObj.end_status = BTL_END_STAT.NONE;
 		pVisObj.end_status_supplier = null;
 		pVisObj.action_result = BTL_CHECK_ACTSTS.OK;
-		pVisObj.use_item_no = (int)sum.p_act_chara_info.sts_param.use_item_no;
+		pVisObj.use_item_no = (short)(int)sum.p_act_chara_info.sts_param.use_item_no;
 		// Item numbers of zero or below are stored as -1, which means no item.
 		if ((int)pVisObj.use_item_no <= 0)
 		{
@@ -286,8 +286,8 @@ public static partial class btl_viscom
 		pVisObj.status_error_action = 0;
 		pVisObj.status_error_info = 0;
 		pVisObj.status_error_info_result = sum.p_ac_info.GetStatus();
-		pVisObj.substatus[0] = (int)sum.p_ac_info.GetSubStatus(0);
-		pVisObj.substatus[1] = (int)sum.p_ac_info.GetSubStatus(19);
+		pVisObj.substatus[0] = (ACTION_SUBSTATUS_E)(int)sum.p_ac_info.GetSubStatus(0);
+		pVisObj.substatus[1] = (ACTION_SUBSTATUS_E)(int)sum.p_ac_info.GetSubStatus(19);
 		pVisObj.tame_level = (int)sum.p_ac_info.GetTame();
 		pVisObj.target_idnum = 0;
 		pVisObj.selfreaction_num = 0;

@@ -160,7 +160,7 @@ public static class dq_calc_damage
         }
 
         //どうぐ
-        if (pDefence.group_id == GROUP_ABSID.PLAYER)
+        if (pDefence.group_id == GROUP_ID.PLAYER)
         {
             for (EQUIP_ITEM eq = EQUIP_ITEM.EQUIP_ITEM_WEAPON; eq < EQUIP_ITEM.EQUIP_ITEM_NUM; eq++)
             {
@@ -174,7 +174,7 @@ public static class dq_calc_damage
             }
         }
 
-        if (pDefence.group_id == GROUP_ABSID.PLAYER)
+        if (pDefence.group_id == GROUP_ID.PLAYER)
         {
             float hit = g_getLineGraph(pBattleTable.aStepOutLineGraph, NELEMS(pBattleTable.aStepOutLineGraph), dq_monster_ai._g_getCurrentAgility(pDefence));
             // For a player, the agility curve result is compared against a roll up to 256, so
@@ -751,7 +751,7 @@ public class CCalcDamage
         {
             return;
         }
-        if (m_pAttack.group_id != GROUP_ABSID.PLAYER)
+        if (m_pAttack.group_id != GROUP_ID.PLAYER)
         {
             return;
         }
@@ -938,7 +938,7 @@ public class CCalcDamage
         {
             return (0);
         }
-        if (m_pAttack.group_id != GROUP_ABSID.PLAYER)
+        if (m_pAttack.group_id != GROUP_ID.PLAYER)
         {
             return (0);
         }

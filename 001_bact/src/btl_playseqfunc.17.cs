@@ -1,0 +1,9 @@
+/// <summary>Piece of btl_playseqfunc: the log call the control sequences make with displayLog.</summary>
+public static partial class btl_playseqfunc
+{
+	/// <summary>Same as PlaySeqFuncLog(str, err): displayLog true logs the line as an error.</summary>
+	public static void PlaySeqFuncLog(string str, bool displayLog, bool unused = false)
+	{
+		PlaySeqFuncLog(str, err: displayLog);
+	}
+}
