@@ -1900,7 +1900,7 @@ public static class btl_motion
                 chr.RebuildTexAnime(3);
                 chr.MoveImageList(0, 1);
                 chr.MoveImageList(3, 0);
-                chr.SetTexAnimeFlag(load_chk: true);
+                chr.SetTexAnimeFlag(f: true);
                 chr.SetMotion(now_motion, motopt);
                 chr.unityCharacter.SetNowMotionTime(mot_time);
                 if (-1 < recover_scene_id && recover_scene_id < 4)
@@ -1911,7 +1911,7 @@ public static class btl_motion
                 scene.SetWindChara(recover_scene_id);
                 // Clears bit 1 so SuperEzMotionTameOff will not pick this fighter again.
                 dq_battle.btlChrMan.SetCharaDataBit(recover_scene_id, (byte)1, value: false);
-                dq_battle.ShtAuraEffectMan.SetEnable(recover_scene_id, enable: false);
+                dq_battle.ShtAuraEffectMan.SetEnable(recover_scene_id, isEnable: false);
                 recover_skin_phase++;
                 return true;
             case 4:

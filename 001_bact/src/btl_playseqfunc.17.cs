@@ -4,6 +4,16 @@ public static partial class btl_playseqfunc
 	/// <summary>Same as PlaySeqFuncLog(str, err): displayLog true logs the line as an error.</summary>
 	public static void PlaySeqFuncLog(string str, bool displayLog, bool unused = false)
 	{
-		PlaySeqFuncLog(str, err: displayLog);
+		if (DebugDefs.BATTLE_PLAYSEQ_LOG_OUT)
+		{
+			if (displayLog)
+			{
+				BattleDebug.LogError("btl_playseqfunc : " + str);
+			}
+			else
+			{
+				BattleDebug.Log("btl_playseqfunc : " + str);
+			}
+		}
 	}
 }
