@@ -175,7 +175,6 @@ namespace UnityEngine
                 if (call.owner.m_Destroyed) { s_Invokes.Remove(call); continue; }
                 if (call.repeat > 0f) call.time += call.repeat;
                 else s_Invokes.Remove(call);
-                if (!call.owner.gameObject.activeInHierarchy) continue;
                 try
                 {
                     if (!call.owner.CallByName(call.method, null, false))

@@ -196,9 +196,10 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-        /// <summary>Calls the method of that name on every behaviour of this object.</summary>
+        /// <summary>Calls the method of that name on every behaviour of this object (enabled or not); an inactive object gets no messages.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!activeInHierarchy) return;
             bool received = false;
             foreach (Component c in m_Components.ToArray())
                 if (c is MonoBehaviour mb && IsAlive(mb) && mb.CallByName(methodName, value, true))

@@ -158,24 +158,36 @@ namespace UnityEngine
         /// <summary>Called on a plain copy of a non-scene object (material, mesh ...) to copy what it must not share.</summary>
         internal virtual void OnCopied() { }
 
-        /// <summary>Copies the fields the engine would save (public or [SerializeField]) from src to dst; references into the copied tree point at the copies.</summary>
+        /// <summary>Copies the fields the engine would save (public or [SerializeField], of a type it saves) from src to dst;
+        /// references into the copied tree point at the copies. Other fields keep the values the new object starts with.</summary>
         internal static void CopySerializedFields(object src, object dst, Dictionary<Object, Object> map)
         {
             for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                CopyFieldsOf(t, src, dst, map, 0);
+        }
+
+        private static void CopyFieldsOf(Type t, object src, object dst, Dictionary<Object, Object> map, int depth)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!IsSerialized(f)) continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
-                }
+                if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                if (!IsSerializable(f.FieldType, depth)) continue;
+                f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
             }
         }
 
-        private static bool IsSerialized(FieldInfo f)
+        /// <summary>Whether the engine saves values of this type: numbers, enums, strings, its own structs, objects, [Serializable] types, and arrays or lists of these.</summary>
+        private static bool IsSerializable(Type t, int depth)
         {
-            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
-            if (f.IsPublic) return true;
-            return f.IsDefined(typeof(SerializeField), true);
+            if (depth > 7) return false;
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
+            if (typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType(), depth + 1) && !t.GetElementType().IsArray;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(t.GetGenericArguments()[0], depth + 1);
+            if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
+            if (t.IsAbstract || t.IsInterface || t.IsGenericType || typeof(Delegate).IsAssignableFrom(t)) return false;
+            return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
@@ -183,31 +195,27 @@ namespace UnityEngine
             if (value == null) return null;
             if (value is Object o) return map.TryGetValue(o, out Object copy) ? copy : o;
             Type t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || value is string || t.IsValueType) return value;
-            if (depth > 7) return value;
+            if (t.IsPrimitive || t.IsEnum || value is string) return value;
             if (value is Array arr)
             {
                 Array res = (Array)arr.Clone();
-                if (!t.GetElementType().IsValueType)
-                    for (int i = 0; i < res.Length; i++) res.SetValue(CopyValue(arr.GetValue(i), map, depth + 1), i);
+                for (int i = 0; i < res.Length; i++) res.SetValue(CopyValue(arr.GetValue(i), map, depth + 1), i);
                 return res;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList src = (IList)value;
                 IList res = (IList)Activator.CreateInstance(t);
-                foreach (object item in src) res.Add(CopyValue(item, map, depth + 1));
+                foreach (object item in (IList)value) res.Add(CopyValue(item, map, depth + 1));
                 return res;
             }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
-            {
-                object res = Activator.CreateInstance(t);
-                for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
-                    foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (IsSerialized(f)) f.SetValue(res, CopyValue(f.GetValue(value), map, depth + 1));
-                return res;
-            }
-            return value;
+            if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return value;
+            // a saved plain class or struct: a new one with its saved fields copied
+            object made = t.IsValueType ? Activator.CreateInstance(t)
+                : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            for (Type bt = t; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
+                CopyFieldsOf(bt, value, made, map, depth + 1);
+            return made;
         }
     }
 }
