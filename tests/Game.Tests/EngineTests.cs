@@ -135,6 +135,7 @@ public class EngineTests
     {
         GameObject prefab = new GameObject("ball");
         new GameObject("child").transform.parent = prefab.transform;
+        prefab.AddComponent<Compliance>().target = prefab.transform.GetChild(0);
         prefab.SetActive(false);
         RequestObjectInstance spawner = new GameObject("spawner").AddComponent<RequestObjectInstance>();
         spawner.prefab = prefab.transform;
@@ -146,6 +147,7 @@ public class EngineTests
         Assert.True(first.activeInHierarchy);
         Assert.Equal(1, first.transform.childCount);
         Assert.NotSame(prefab.transform.GetChild(0), first.transform.GetChild(0));
+        Assert.Same(first.transform.GetChild(0), first.GetComponent<Compliance>().target); // references inside the copy point into the copy
         Near(new Vector3(-160, -260, 500), first.transform.position);
         Assert.False(prefab.activeSelf);
         foreach (GameObject root in EngineLoop.Roots())
