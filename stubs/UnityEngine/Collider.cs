@@ -23,8 +23,11 @@ namespace UnityEngine
             return RaycastWorld(ray.origin, ray.direction, maxDistance, out hitInfo);
         }
 
+        /// <summary>A ray that starts inside the shape does not hit it.</summary>
         internal virtual bool RaycastWorld(Vector3 origin, Vector3 direction, float maxDistance, out RaycastHit hit)
         {
+            hit = new RaycastHit();
+            if (Touches(origin, 0f, out _, out _)) return false;
             return SweepWorld(origin, 0f, direction, maxDistance, out hit);
         }
 
@@ -35,9 +38,10 @@ namespace UnityEngine
             Vector3 dir = direction.normalized;
             if (dir.sqrMagnitude == 0f) return false;
             if (float.IsInfinity(maxDistance) || maxDistance > 1e6f) maxDistance = 1e6f;
-            if (Touches(origin, r, out _, out _))
+            if (Touches(origin, r, out _, out int firstTri))
             {
-                hit = new RaycastHit { collider = this, distance = 0f, point = Vector3.zero, normal = -dir, triangleIndex = -1 };
+                // touching at the start: distance 0, no point, the normal against the sweep (as the engine reports it)
+                hit = new RaycastHit { collider = this, distance = 0f, point = Vector3.zero, normal = -dir, triangleIndex = firstTri };
                 return true;
             }
             // skip to the shape's box first

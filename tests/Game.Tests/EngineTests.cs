@@ -266,4 +266,24 @@ public class EngineTests
         Assert.Equal(0.5f, r.height, 3);
         Assert.Equal(2f, view.camera.orthographicSize, 3);
     }
+
+    [Fact]
+    public void HeldMouseDrivesThePlayerOverTheTerrainMesh()
+    {
+        Screen.SetResolution(960, 640, false);
+        Mesh slope = new Mesh();
+        slope.vertices = new[] { new Vector3(-50, -5, -50), new Vector3(50, -5, -50), new Vector3(-50, 5, 50), new Vector3(50, 5, 50) };
+        slope.triangles = new[] { 0, 2, 1, 1, 2, 3 }; // ground height is z / 10
+        new GameObject("terrain").AddComponent<MeshCollider>().sharedMesh = slope;
+        ControlPlayer player = new GameObject("player").AddComponent<ControlPlayer>();
+        player.transform.position = new Vector3(0, 3, 0);
+        EngineLoop.Step();
+        Near(new Vector3(0, 1, 0), player.transform.position); // no input: stays, set on the ground
+        Input.FeedMouse(new Vector3(480, 600, 0), 0, true); // held in the upper half: forward
+        for (int i = 0; i < 10; i++) EngineLoop.Step();
+        Vector3 p = player.transform.position;
+        Assert.True(p.z > 0.4f, $"moved to {p}");
+        Assert.Equal(0f, p.x, 3);
+        Assert.Equal(p.z / 10f + 1f, p.y, 3);
+    }
 }
