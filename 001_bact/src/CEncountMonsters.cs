@@ -1,7 +1,7 @@
+using Debug = cpp.Debug;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Conversion = dqConvert;
 
 /*
 	エンカウントモンスターリスト

@@ -1,3 +1,4 @@
+using Debug = cpp.Debug;
 using UnityEngine;
 
 public static class battle_cmd
@@ -282,7 +283,7 @@ public static class battle_cmd
 					{
 						if (decideMenu != BattleMenu.TeamBack)
 						{
-							global::Debug.Assert(false);
+							Debug.Assert(false);
 						}
 						else
 						{
