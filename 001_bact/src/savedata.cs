@@ -268,7 +268,7 @@ public class SvSoundOption : CppClass
 /// シナリオフラグ等を管理するクラス
 /// </summary>
 [System.Serializable]
-public class CScenario : CppClass
+public partial class CScenario : CppClass
 {
 	public const  int    CHAPTER_NUM	= 24;
 	public const  int    MAP_COUNTER_NUM = 256;
