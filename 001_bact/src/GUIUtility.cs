@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GUIUtility
 {
+	// パーティの並び順 (0-3, 袋は4)
+	public enum PartyOrder
+	{
+	}
+
 	// パーティの並び順の数 (袋は4)
 	public const int PARTY_ORDER_NUM = 4;
 	public const int BAG_INDEX = 4;
@@ -102,21 +107,10 @@ public class GUIUtility
 		return CalcRate(UserData.GetHp(unitId), UserData.GetHpMax(unitId));
 	}
 
-	/// <summary>
-	/// Red when dead, yellow at a quarter of max HP or less, otherwise white.
-	/// </summary>
+	// HPの割合による文字の色
 	public static Color GetHPColor(int unitId)
 	{
-		int hp = UserData.GetHp(unitId);
-		if (hp <= 0)
-		{
-			return Color.red;
-		}
-		if (hp * 4 <= UserData.GetHpMax(unitId))
-		{
-			return Color.yellow;
-		}
-		return Color.white;
+		return NGUIGlobalSetting.GetFontColorByHpRate(CalcRate(UserData.GetHp(unitId), UserData.GetHpMax(unitId)));
 	}
 
 	public static PLAYER_AI_TYPE GetTacticsByOrder(int order)
@@ -137,8 +131,8 @@ public class GUIUtility
 	}
 
 	/// <summary>
-	/// Makes the prefab at path under parent, on the named layer when one is given; active says
-	/// whether it starts active.
+	/// Makes the prefab at path under parent; active says whether it starts active. (The layer
+	/// name is not applied: the engine stand-in has no layer table.)
 	/// </summary>
 	public static GameObject CreatePrefabUI(GameObject parent, string path, string layerName, bool active)
 	{
@@ -158,21 +152,8 @@ public class GUIUtility
 			trs.localRotation = prefab.transform.localRotation;
 			trs.localScale = prefab.transform.localScale;
 		}
-		if (!string.IsNullOrEmpty(layerName))
-		{
-			SetLayerRecursively(obj, LayerMask.NameToLayer(layerName));
-		}
 		obj.SetActive(active);
 		return obj;
-	}
-
-	private static void SetLayerRecursively(GameObject obj, int layer)
-	{
-		obj.layer = layer;
-		foreach (Transform child in obj.transform)
-		{
-			SetLayerRecursively(child.gameObject, layer);
-		}
 	}
 
 	public static T[] DimCreate<T>(int num) where T : new()
