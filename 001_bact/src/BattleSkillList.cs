@@ -240,19 +240,19 @@ public class BattleSkillList : BattleListBase
 			{
 				if (this.MPIsNotEnough(actionId))
 				{
-					this.DescriptionMsg.AbilityMpNotEnough(base.GetDescriptionCMessageList(), actionId, unitIDByOrder);
-					this.DescriptionMsg.AbilityMpNotEnough(base.GetDescriptionCMessagePartySelect(), actionId, unitIDByOrder);
+					DescriptionMsg.AbilityMpNotEnough(base.GetDescriptionCMessageList(), actionId, unitIDByOrder);
+					DescriptionMsg.AbilityMpNotEnough(base.GetDescriptionCMessagePartySelect(), actionId, unitIDByOrder);
 				}
 				else
 				{
-					this.DescriptionMsg.Ability(base.GetDescriptionCMessageList(), actionId, unitIDByOrder);
-					this.DescriptionMsg.Ability(base.GetDescriptionCMessagePartySelect(), actionId, unitIDByOrder);
+					DescriptionMsg.Ability(base.GetDescriptionCMessageList(), actionId, unitIDByOrder);
+					DescriptionMsg.Ability(base.GetDescriptionCMessagePartySelect(), actionId, unitIDByOrder);
 				}
 			}
 			else
 			{
-				this.DescriptionMsg.AbilityCatNotUse(base.GetDescriptionCMessageList(), actionId, unitIDByOrder);
-				this.DescriptionMsg.AbilityCatNotUse(base.GetDescriptionCMessagePartySelect(), actionId, unitIDByOrder);
+				DescriptionMsg.AbilityCatNotUse(base.GetDescriptionCMessageList(), actionId, unitIDByOrder);
+				DescriptionMsg.AbilityCatNotUse(base.GetDescriptionCMessagePartySelect(), actionId, unitIDByOrder);
 			}
 		}
 	}

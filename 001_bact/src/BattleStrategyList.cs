@@ -105,8 +105,8 @@ public class BattleStrategyList : BattleListBase
 		if (this.itemListItem.IsValidSelect())
 		{
 			PLAYER_AI_TYPE aiType = (PLAYER_AI_TYPE)this.itemListItem.GetListItemsOption();
-			this.DescriptionMsg.Tactics(base.GetDescriptionCMessageList(), aiType);
-			this.DescriptionMsg.Tactics(base.GetDescriptionCMessagePartySelect(), aiType);
+			DescriptionMsg.Tactics(base.GetDescriptionCMessageList(), aiType);
+			DescriptionMsg.Tactics(base.GetDescriptionCMessagePartySelect(), aiType);
 		}
 	}
 

@@ -264,16 +264,16 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 	{
 		// The carry item ID is narrowed to short because the description calls take a short.
 		short num = (short)base.GetSelectedCarryItemID();
-		CMessage cmessage = this.DescriptionMsg.AddLabel(label);
+		CMessage cmessage = DescriptionMsg.AddLabel(label);
 		// A zero result from IsEnableEquipItem picks the precious-item description; any other
 		// result picks the ordinary bag-item text.
 		if (this.itemdata.IsEnableEquipItem((int)num) == 0)
 		{
-			this.DescriptionMsg.ItemPrecious(cmessage, num);
+			DescriptionMsg.ItemPrecious(cmessage, num);
 		}
 		else
 		{
-			this.DescriptionMsg.ItemInBag(cmessage, num);
+			DescriptionMsg.ItemInBag(cmessage, num);
 		}
 	}
 
