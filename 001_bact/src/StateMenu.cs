@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using static StateFlowBase;
 
 /// <summary>
 /// フロー用のUIコントローラー
@@ -179,7 +178,7 @@ public class StateMenu : MonoBehaviour, IControlPhysicalButton, IPhysicalBackBut
 	/// <param name="backMethod"></param>
 	/// <param name="closeMethod"></param>
 	/// <param name="bringBackMethod"></param>
-	public void SetStateFlow(string name, StateFlowBase menuFlow , BackMethod backMethod, CloseMethod closeMethod, BringBackMethod bringBackMethod) {
+	public void SetStateFlow(string name, StateFlowBase menuFlow , StateFlowBase.BackMethod backMethod, StateFlowBase.CloseMethod closeMethod, StateFlowBase.BringBackMethod bringBackMethod) {
 		// A name registers its flow only the first time; a different flow under the same name is
 		// logged and ignored, but its handlers are still pushed.
 		if ( !menuFlowDic.ContainsKey(name) ) {
@@ -240,9 +239,9 @@ public class StateMenu : MonoBehaviour, IControlPhysicalButton, IPhysicalBackBut
 	#region Flow時に推移先のステートを管理するクラス
 	public struct menuBack {
 		public string name;
-		public BackMethod backMethod;
-		public CloseMethod closeMethod;
-		public BringBackMethod bringBackMethod;
+		public StateFlowBase.BackMethod backMethod;
+		public StateFlowBase.CloseMethod closeMethod;
+		public StateFlowBase.BringBackMethod bringBackMethod;
 	}
 	#endregion
 	
