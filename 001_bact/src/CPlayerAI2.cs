@@ -1,5 +1,6 @@
 using System;
-using user_param;
+using Debug = UnityEngine.Debug;
+using static user_param;
 
 ///////////////////////////////////////////////////////////////////////////////
 public class CPlayerAI2
