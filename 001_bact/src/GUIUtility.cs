@@ -118,6 +118,11 @@ public class GUIUtility
 		return (PLAYER_AI_TYPE)UserData.GetTactics(GetUnitIDByOrder(order));
 	}
 
+	public static string GetTacticsStringByOrder(int order)
+	{
+		return MsgUtility.GetBattleTacticsString(GetTacticsByOrder(order));
+	}
+
 	public static void SetTacticsByOrder(int order, PLAYER_AI_TYPE tactics)
 	{
 		UserData.SetTactics(GetUnitIDByOrder(order), (int)tactics);

@@ -20,4 +20,32 @@ public class ListUtility
 	public ListUtility()
 	{
 	}
+
+	// 作戦 (BattleTactics の順、1から) を並べたリスト
+	private static ListPageData TacticsList(int count, int numPerPage)
+	{
+		PLAYER_AI_TYPE[] tactics = new PLAYER_AI_TYPE[count];
+		for (int i = 0; i < count; i++)
+		{
+			tactics[i] = BattleUtility.ConvertTacticsType((BattleTactics)(i + 1));
+		}
+		int pageNum = (count + numPerPage - 1) / numPerPage;
+		ListPageData listDat = ListPageData.Create(pageNum, numPerPage, new ListPageOne.CreateNewData(ListItemOne.Create));
+		new BattleTacticsListPage().SetListPageData(listDat, index => tactics[index], count);
+		return listDat;
+	}
+
+	/// <summary>
+	/// Every tactic a member can be given in the field, including "follow orders".
+	/// </summary>
+	public ListPageData ApplyBattleTacticsList(int numPerPage)
+	{
+		return TacticsList((int)BattleTactics.MeireiSasero, numPerPage);
+	}
+
+	// 戦闘中: 最初の num 個の作戦を1ページに
+	public ListPageData ApplyBattleTacticsListForBattle(int num)
+	{
+		return TacticsList(num, num);
+	}
 }

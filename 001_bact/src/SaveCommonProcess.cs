@@ -12,7 +12,7 @@ public static class SaveCommonProcess
 		Done,
 	}
 
-	// マップ移動のオートセーブを止める / 一度だけ飛ばす (the map-jump save reads these)
+	// マップ移動のオートセーブを止める / 一度だけ飛ばす
 	public static bool DisableMapJumpAutoSave = false;
 	public static bool SkipMapJumpAutoSave = false;
 
