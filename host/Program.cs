@@ -1,21 +1,25 @@
 // The host example: a console program that does the Unity engine's part and no more. It registers
-// what each scene holds (the scripts a scene names, by class name, as the engine's scene files do),
-// loads the startup scene, feeds the touches and keys given on the command line, and runs the
-// engine stand-in's frame loop until the game quits or the frame count runs out.
+// what each scene holds (the objects, the game's scripts on them by class name and their inspector
+// fields, as the engine's scene files do), loads the startup scene, feeds the touches and keys
+// given on the command line, and runs the engine stand-in's frame loop until the game quits or the
+// frame count runs out. The log goes to the console.
 //
 //   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
 {
-    /// <summary>Scene name, then the objects it holds: object name and the game class on it.</summary>
-    private static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
+    /// <summary>Scene name, then what builds its objects.</summary>
+    private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
     {
-        { "Startup", new[] { new[] { "iDownloadUI", "iDownloadUI" } } },
-        { "DQTitle", new[] { new[] { "main", "main" }, new[] { "MainLoopBoot", "MainLoopBoot" } } },
-        { "Refresh", new string[0][] },
+        { "Startup", Startup },
+        { "DQTitle", DQTitle },
+        { "Refresh", () => { } },
+        { "ResidentUI", () => { } },
+        { "Title", TitleGUI },
     };
 
     public static int Main(string[] args)
@@ -44,25 +48,30 @@ public static class Program
         return Run(frames, touches, keys);
     }
 
+    /// <summary>Runs the program from the startup scene; 1 when the frame loop threw.</summary>
     public static int Run(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
     {
         EngineLoop.Reset();
         SceneRegistry.Clear();
-        foreach (KeyValuePair<string, string[][]> scene in Scenes)
+        foreach (KeyValuePair<string, Action> scene in Scenes)
         {
-            string[][] objects = scene.Value;
-            SceneRegistry.Register(scene.Key, () => Build(objects));
+            string name = scene.Key;
+            Action build = scene.Value;
+            SceneRegistry.Register(name, () => Load(name, build));
         }
         Application.LoadLevel("Startup");
 
+        Vector2 pointer = Vector2.zero;
+        string loopMode = null;
+        s_Booted = false;
         for (int frame = 0; frame < frames && !Application.QuitRequested; frame++)
         {
-            Vector2 touch;
-            bool touched = touches.TryGetValue(frame, out touch);
-            Input.FeedMouse(new Vector3(touch.x, touch.y, 0f), 0, touched);
-            KeyCode key;
-            if (keys.TryGetValue(frame, out key)) Input.FeedKey(key, true);
-            else if (keys.TryGetValue(frame - 1, out key)) Input.FeedKey(key, false);
+            // A touch is down for its frame and up the next, where it was.
+            bool touched = touches.TryGetValue(frame, out Vector2 at);
+            if (touched) pointer = at;
+            Input.FeedMouse(new Vector3(pointer.x, pointer.y, 0f), 0, touched);
+            if (keys.TryGetValue(frame, out KeyCode key)) Input.FeedKey(key, true);
+            if (keys.TryGetValue(frame - 1, out key) && !keys.ContainsKey(frame)) Input.FeedKey(key, false);
             try
             {
                 EngineLoop.Step();
@@ -72,23 +81,172 @@ public static class Program
                 Debug.LogException(e);
                 return 1;
             }
+            string mode = LoopMode();
+            if (mode != loopMode)
+            {
+                loopMode = mode;
+                Debug.Log("Host: frame " + Time.frameCount + ", main loop mode " + mode);
+            }
         }
         if (!Application.QuitRequested) Application.Quit();
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
         return 0;
     }
 
-    private static void Build(string[][] objects)
+    private static bool s_Booted;
+
+    /// <summary>The mode the game's main loop runs (mloop.GetNowLoopNo) once it has booted.</summary>
+    public static string LoopMode()
     {
-        foreach (string[] o in objects)
+        Type mloop = GameType("mloop");
+        if (mloop == null) return null;
+        s_Booted |= (bool)mloop.GetProperty("boot").GetValue(null);
+        return s_Booted ? mloop.GetMethod("GetNowLoopNo").Invoke(null, null).ToString() : null;
+    }
+
+    // ---- the scenes ----
+
+    /// <summary>The startup scene: the expansion-file check and download screen.</summary>
+    private static void Startup()
+    {
+        GameObject root = UIRoot("UI Root (Download)");
+        GameObject windowObj = Obj("iDownloadWindow", root);
+        GameObject tagObj = Obj("DownloadWindow", windowObj);
+        GameObject commonObj = Obj("CommonWindow", tagObj);
+
+        UIFont font = Obj("Font", root).AddComponent<UIFont>();
+        var labels = new object[8];
+        for (int i = 0; i < labels.Length; i++)
         {
-            Type type = Type.GetType(o[1] + ", Game");
-            if (type == null)
-            {
-                Debug.LogError("Host: the scene's script " + o[1] + " is not in the build");
-                continue;
-            }
-            new GameObject(o[0]).AddComponent(type);
+            UILabel label = Obj("Label" + i, commonObj).AddComponent<UILabel>();
+            label.font = font;
+            labels[i] = label;
         }
+        var tweens = new object[4];
+        for (int i = 0; i < tweens.Length; i++) tweens[i] = Obj("Tween" + i, commonObj).AddComponent<TweenPosition>();
+        var buttons = new object[6];
+        for (int i = 0; i < buttons.Length; i++) buttons[i] = Button("Button" + i, commonObj, new Vector3(-300f + 120f * i, -200f, 0f), new Vector3(100f, 60f, 1f));
+        GameObject progress = Obj("ProgressBar", commonObj);
+        progress.AddComponent<UISlider>();
+
+        Component common = Add(commonObj, "PrefabChildTag",
+            ("textList", labels), ("tweenList", tweens), ("setInvokeList", buttons), ("otherGameObjectList", new object[] { progress }));
+        Component windowTag = Add(tagObj, "PrefabTag",
+            ("tweenList", new object[] { tagObj.AddComponent<TweenPosition>() }), ("prefabChildList", new object[] { common }));
+        Component window = Add(windowObj, "iDownloadWindow", ("windowInstance", tagObj), ("windowPrefabTag", windowTag));
+        Set(window, "IsCreateWindow", true);
+
+        foreach (string name in new[] { "FontX32_KAN_Font", "FontX32_HAN_Font", "FontX32_KOR_Font" })
+            Obj(name).AddComponent<UIFont>();
+        Add(Obj("iDownloadUI"), "iDownloadUI", ("mDownloadWindow", window));
+    }
+
+    /// <summary>The scene that starts the main loop.</summary>
+    private static void DQTitle()
+    {
+        Add(Obj("main"), "main");
+        Add(Obj("MainLoopBoot"), "MainLoopBoot");
+    }
+
+    /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>
+    private static void TitleGUI()
+    {
+        GameObject root = UIRoot("UI Root (Title)");
+        GameObject flowObj = Obj("iTitleUI", root, false);
+        UIButtonInvoke tap = Button("TapToStart", flowObj, Vector3.zero, new Vector3(Screen.width, Screen.height, 1f));
+        Component flow = Add(flowObj, "iTitleUI", ("tapToStartButton", tap));
+        Add(Obj("TitleGUIManager", root), "TitleGUIManager", ("titlePrefabPath", "UI/Title/TitleBG"), ("titleUI", flow));
+    }
+
+    // ---- building a scene ----
+
+    private static readonly List<GameObject> s_NewRoots = new List<GameObject>();
+
+    /// <summary>Builds the scene's objects inactive, then wakes them together, as the engine wakes a loaded scene.</summary>
+    private static void Load(string name, Action build)
+    {
+        Debug.Log("Host: scene " + name);
+        s_NewRoots.Clear();
+        build();
+        foreach (GameObject root in s_NewRoots.ToArray()) root.SetActive(true);
+    }
+
+    private static GameObject Obj(string name, GameObject parent = null, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        if (parent == null)
+        {
+            go.SetActive(false);
+            s_NewRoots.Add(go);
+        }
+        else
+        {
+            go.transform.parent = parent.transform;
+            go.SetActive(active);
+        }
+        return go;
+    }
+
+    /// <summary>A UI root: an orthographic camera one unit to a pixel, looking at the z = 0 plane, with the NGUI event camera.</summary>
+    private static GameObject UIRoot(string name)
+    {
+        GameObject root = Obj(name);
+        GameObject camObj = Obj("Camera", root);
+        camObj.transform.localPosition = new Vector3(0f, 0f, -10f);
+        Camera cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = Screen.height / 2f;
+        camObj.AddComponent<UICamera>();
+        return root;
+    }
+
+    private static UIButtonInvoke Button(string name, GameObject parent, Vector3 position, Vector3 size)
+    {
+        GameObject go = Obj(name, parent);
+        go.transform.localPosition = position;
+        go.AddComponent<BoxCollider>().size = size;
+        return go.AddComponent<UIButtonInvoke>();
+    }
+
+    private static Type GameType(string name)
+    {
+        return Type.GetType(name + ", Game");
+    }
+
+    /// <summary>Adds the game's script of that class name and sets its inspector fields.</summary>
+    private static Component Add(GameObject go, string typeName, params (string field, object value)[] fields)
+    {
+        Type type = GameType(typeName);
+        if (type == null)
+        {
+            Debug.LogError("Host: the scene's script " + typeName + " is not in the build");
+            return null;
+        }
+        Component c = go.AddComponent(type);
+        foreach (var f in fields) Set(c, f.field, f.value);
+        return c;
+    }
+
+    /// <summary>Sets a field (or property) of a script; an object[] fills an array field of its element type.</summary>
+    private static void Set(object target, string field, object value)
+    {
+        if (target == null) return;
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+            Type fieldType = t.GetField(field, all)?.FieldType ?? t.GetProperty(field, all)?.PropertyType;
+            if (fieldType == null) continue;
+            if (fieldType.IsArray && value is object[] items)
+            {
+                Array array = Array.CreateInstance(fieldType.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+                value = array;
+            }
+            FieldInfo fi = t.GetField(field, all);
+            if (fi != null) fi.SetValue(target, value);
+            else t.GetProperty(field, all).SetValue(target, value);
+            return;
+        }
+        Debug.LogError("Host: " + target.GetType().Name + " has no field " + field);
     }
 }

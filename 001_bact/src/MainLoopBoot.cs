@@ -7,6 +7,19 @@ using UnityEngine;
 /// </summary>
 public class MainLoopBoot : MonoBehaviour
 {
+    private void Awake()
+    {
+        // The title mode reloads "DQTitle": the boot object already running the loop stays across
+        // loads, the copy the reload brings leaves.
+        if (Object.FindObjectsOfType(typeof(MainLoopBoot)).Length > 1)
+        {
+            Object.Destroy(gameObject);
+            enabled = false;
+            return;
+        }
+        Object.DontDestroyOnLoad(gameObject);
+    }
+
     private IEnumerator Start()
     {
         bool debugStart = main.instance != null && !string.IsNullOrEmpty(main.instance.dbgStartMap);

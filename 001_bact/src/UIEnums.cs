@@ -101,7 +101,7 @@ public enum eTitleUIStatus
 /// </summary>
 public enum eTitleUIReturnCord
 {
-	CREATE,
+	NEW,
 	LOAD,
 	QUIT
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 
 using UnityEngine;
+using dqe_sound;
 
 
 using tf=bg.transfile;
@@ -10,7 +11,6 @@ using tf=bg.transfile;
 
 
 
-using Message;
 
 
 

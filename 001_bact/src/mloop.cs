@@ -9,7 +9,6 @@ using tf=bg.transfile;
 
 
 
-using Message;
 
 
 
