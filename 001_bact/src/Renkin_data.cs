@@ -1,6 +1,6 @@
-using Debug = cpp.Debug;
 #define BUILD_TYPE_DEBUG
 #define UNITY_ASSERTIONS
+using Debug = cpp.Debug;
 using System;
 using UnityEngine;
 
