@@ -7,6 +7,9 @@ namespace UnityEngine
         internal bool m_Playing;
         internal float m_StartTime;
 
+        /// <summary>True for a state that exists (as the engine's tracked references answer).</summary>
+        public static implicit operator bool(AnimationState exists) { return exists != null; }
+
         public AnimationClip clip { get; internal set; }
         public string name { get; internal set; }
         public WrapMode wrapMode;

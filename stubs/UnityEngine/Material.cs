@@ -18,6 +18,17 @@ namespace UnityEngine
             name = shader != null ? shader.name : "";
         }
 
+        /// <summary>A material of shader source text: the shader is the one its first line names (Shader "name" { ... }).</summary>
+        public Material(string contents)
+        {
+            string shaderName = "";
+            int open = contents != null ? contents.IndexOf('"') : -1;
+            int close = open >= 0 ? contents.IndexOf('"', open + 1) : -1;
+            if (close > open) shaderName = contents.Substring(open + 1, close - open - 1);
+            shader = Shader.Find(shaderName);
+            name = shaderName;
+        }
+
         /// <summary>A copy of another material, with all its properties.</summary>
         public Material(Material source)
         {

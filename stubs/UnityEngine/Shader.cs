@@ -26,5 +26,9 @@ namespace UnityEngine
         }
 
         public bool isSupported { get { return true; } }
+
+        /// <summary>The draw order its programs would declare: none are read here, so 3000 (transparent) for a shader named
+        /// "...Transparent...", else 2000 (opaque geometry).</summary>
+        public int renderQueue { get { return name.IndexOf("Transparent", System.StringComparison.OrdinalIgnoreCase) >= 0 ? 3000 : 2000; } }
     }
 }
