@@ -66,13 +66,27 @@ namespace UnityEngine.AndroidDevice
                 }
                 foreach (KeyValuePair<string, JavaClass> plugin in pluginClasses)
                 {
-                    if (name.EndsWith("." + plugin.Key, StringComparison.Ordinal))
+                    if (Matches(name, plugin.Key))
                     {
                         return plugin.Value;
                     }
                 }
                 return null;
             }
+        }
+
+        /// <summary>"a.B" matches any name ending in ".a.B"; "a.*B" any class of a package ending in ".a" whose name ends in "B".</summary>
+        private static bool Matches(string name, string key)
+        {
+            int star = key.IndexOf('*');
+            if (star < 0)
+            {
+                return name.EndsWith("." + key, StringComparison.Ordinal);
+            }
+            int dot = name.LastIndexOf('.');
+            return dot > 0
+                && name.Substring(0, dot).EndsWith("." + key.Substring(0, star - 1), StringComparison.Ordinal)
+                && name.Substring(dot + 1).EndsWith(key.Substring(star + 1), StringComparison.Ordinal);
         }
 
         private static void Add(Dictionary<string, JavaClass> table, JavaClass javaClass, string key)
@@ -154,7 +168,8 @@ namespace UnityEngine.AndroidDevice
             Add(pluginClasses, new JavaClass("plugin.downloader.ObbTools")
                 .Static("useObb", a => StandInSettings.GetBool("USE_OBB", false)), "plugin.downloader.ObbTools");
             Add(pluginClasses, new JavaClass("plugin.downloader.MountObbActivity"), "plugin.downloader.MountObbActivity");
-            Add(pluginClasses, CampaignPlugin.Create("plugin.DALTALORMarketEx"), "plugin.DALTALORMarketEx");
+            // The campaign plugin: the class named ...MarketEx in the game's plugin package.
+            Add(pluginClasses, CampaignPlugin.Create("plugin.*MarketEx"), "plugin.*MarketEx");
         }
 
         private static JavaObject PackageInfo(string packageName)
