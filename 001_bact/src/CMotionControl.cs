@@ -1853,7 +1853,7 @@ public static class xobject
 
         // An out-of-range type gives a step of 1 for both values, which means an instant fade.
         // Otherwise the type indexes the tables, which assumes the enum starts at 0.
-        if (type < FADE_SP_TYPE.FADE_SP_TYPE_SHORT || type >= FADE_SP_TYPE.FADE_SP_TYPE_MAX)
+        if (type < FADE_SP_TYPE.FADE_SP_DEF || type >= FADE_SP_TYPE.FADE_SP_END)
         {
             on_step = off_step = 1.0f;
             return;

@@ -71,6 +71,11 @@ public class CameraManager : MonoBehaviour
 		GetUnityCamera(id).enabled = flag;
 	}
 
+	public void SetProjection(CameraID id, float fov_deg)
+	{
+		GetUnityCamera(id).fieldOfView = fov_deg;
+	}
+
 	public void SetProjection(CameraID id, float fov_deg, float z_near, float z_far)
 	{
 		Camera c = GetUnityCamera(id);

@@ -49,7 +49,7 @@ public class FLD_MAP_INFO : CppClass
     if ((UnityEngine.Object) this.loadmap_info.unityMap != (UnityEngine.Object) null)
     {
       UnityMain.instance.mapManager.Delete(this.loadmap_info.unityMap);
-      this.loadmap_info.unityMap = (CMap) null;
+      this.loadmap_info.unityMap = (iUnityMap) null;
     }
     if (this.buildingMap == null)
       return;
@@ -64,7 +64,7 @@ public class FLD_MAP_INFO : CppClass
   {
     this.buildingMap = (CMap) null;
     this.build_iterator = (IEnumerator) null;
-    this.loadmap_info.unityMap = (CMap) null;
+    this.loadmap_info.unityMap = (iUnityMap) null;
   }
 
   public void InitFieldShip()
@@ -83,7 +83,7 @@ public class FLD_MAP_INFO : CppClass
     // Avoids a second load while the ship is loading or already built.
     if (this.buildShipStep == FLD_MAP_INFO.BuildShipStep.Loading || this.buildShipStep == FLD_MAP_INFO.BuildShipStep.Valid)
       return false;
-    if (field_sub.CheckFieldFlag(0U))
+    if (field_sub.CheckFieldFlag(0))
     {
       CUserData userData = dq_main.SaveData.UserData;
       string shipBlock = userData.ShipBlock;

@@ -42,7 +42,12 @@ public enum MAP_PTS_TYPE {
 	WATER,
 	/// フルサイズの半分のブラーサイズ.
 	BLUR,
-	NUM
+	NUM,
+	// cmap's names for the same lists: its fill loops put FULL_WATER into the VIEW table (lists
+	// 0 to 2) and FULL_FP into the WATER table (list 3).
+	TYPE_NUM = NUM,
+	FULL_WATER = VIEW,
+	FULL_FP = WATER,
 };
 
 // 座標マップの全部のサイズ.
@@ -53,6 +58,10 @@ public enum MAPINFO_BTL : byte {
 	/// </summary>
 	ENC = 1,			// エンカウントしない.
 	EVT = 2,			// エルマの塔など、イベント戦闘起用したくないとき用.
+	// dq_mapinfo's names: normal encounters are bit 0, a map boots battles when either bit is set.
+	BTLBIT_NORMAL = ENC,
+	BTLBIT_BIRD = ENC,
+	BTLBIT_TAKA = EVT,
 };
 
 // 手綱とか、他の用方はラベル一つで、その間の情報は読み中に初期化時に描きたい.

@@ -30,6 +30,9 @@ public enum MG_CLASS_ID {
 	/// </summary>
 	MGCID_USER_CLASS = 10000,
 	MGCID_CAMERA = 10,
+	// ゲーム側のクラス（CCollision, CColFrame）.
+	MD_CHR_CCOL = MGCID_USER_CLASS + 1,
+	MD_CHR_CFRAME_COL,
 };
 
 // マテリアルアニメーションのタイプ.

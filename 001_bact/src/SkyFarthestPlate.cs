@@ -78,7 +78,7 @@ public class SkyFarthestPlate : MonoBehaviour {
 								
 								var normal_list = new UnityEngine.Vector3[vertex_list.Length];
 								
-								for(var i=0, i_max=normal_list.Length; i<i_max; i++)
+								for(int i=0, i_max=normal_list.Length; i<i_max; i++)
 								{
 									
 									normal_list[i] = UnityEngine.Vector3.back;

@@ -71,7 +71,7 @@ public static class cNaviWin
 			}
 			sNaviInfo inf = new sNaviInfo();
 			inf.type = eNaviType.NV_POS_NPC;
-			inf.kind = eNaviKind.NV_NPC;
+			inf.kind = eNaviKind.NPC;
 			inf.obj_type = eNaviObj.NV_OBJ_NPC;
 			inf.pos = c.GetPosition();
 			inf.npc_id = id;
@@ -88,7 +88,7 @@ public static class cNaviWin
 				}
 				sNaviInfo inf = new sNaviInfo();
 				inf.type = eNaviType.NV_POS_SCEOBJ;
-				inf.kind = eNaviKind.NV_EVENT;
+				inf.kind = eNaviKind.DOOR;	// function points take the first kind
 				inf.obj_type = NAVI_TYPE.NT_EVENT;
 				inf.edata = edata[i];
 				inf.pos = pos;

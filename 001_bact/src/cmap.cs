@@ -1373,7 +1373,7 @@ public class CMap : CObjectFrame
 
 		// One day maps to one full turn about Z; the result is then turned by the map's north
 		// angle about Y.
-		float ang = mg_calc.mgAngleLimit(mg_calc.XW_2PI * GetNowTime() / 24.0f);
+		float ang = mg_calc.mgAngleLimit(mg_calc.PI2 * GetNowTime() / 24.0f);
 
 		float north = MapInfo.north;
 

@@ -1449,7 +1449,7 @@ public static class dq_ctrl
         OwnViewInfo.EyeCamPos = camera.GetNextPos();
         Vector3 follow = camera.GetFollow();
         Vector3 dir = follow;
-        dir -= OwnViewInfo.EyeCamPos;
+        dir -= (Vector3)OwnViewInfo.EyeCamPos;
         mg_calc.mgVu0Normalize(out dir, dir);
         OwnViewInfo.viewAngleH = Conversion.atan2f(dir.x, dir.z);
         OwnViewInfo.EyeDistance = mg_calc.mgDistVector(OwnViewInfo.EyeCamPos, follow);
@@ -1827,7 +1827,7 @@ public static class dq_ctrl
         // point. All others lose it.
         if (1 < arg_option.level && 0 <= arg_option.plight_id)
         {
-            short set_scene = arg_option.plight_id;
+            short set_scene = (short)arg_option.plight_id;
             for (int i = 0; i < TORCH_INFO_NUM; i++)
             {
                 if (!drawtorch_fire_info[i])

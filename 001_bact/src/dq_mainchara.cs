@@ -235,7 +235,7 @@ public static class dq_mainchara
         }
         return retval;
     }
-    public static void AllocMainCharaStack(mgCStack arg_stack, MCHARA_MEM mode = MCHARA_MEM.MCHARA_MEM_STANDARD)
+    public static void AllocMainCharaStack(mgCStack arg_stack, MCHARA_MEM mode = MCHARA_MEM.MCHARA_MEM_MAIN)
     {
         if (!arg_stack)
         {
@@ -882,7 +882,7 @@ public static class dq_mainchara
         }
         // The modes are tested independently, and the sword check runs after the visibility is set
         // so it can override it.
-        if (ctrltype == EQUIP_DRAW.EQUIP_DRAW_NONE)
+        if (ctrltype == EQUIP_DRAW.EQUIP_DRAW_OFF)
         {
             scene.ResetActive(SCNID.CHARA, 8 + cid * 3);
             scene.ResetActive(SCNID.CHARA, 8 + cid * 3 + 1);
@@ -944,7 +944,7 @@ public static class dq_mainchara
         bool add = dq_main.SaveData.GetBitFlag(58);
         dq_mainchara.MainCharaObjShow(scene, MCHR.MCHR_TOPO_OFF, !add);
     }
-    public static System.Collections.IEnumerator LoadMainChara(dqCScene scene, mgCStack arg_stack, MCHARA_MEM mode = MCHARA_MEM.MCHARA_MEM_STANDARD)
+    public static System.Collections.IEnumerator LoadMainChara(dqCScene scene, mgCStack arg_stack, MCHARA_MEM mode = MCHARA_MEM.MCHARA_MEM_MAIN)
     {
         dq_mainchara.EquipListMan.Initialize();
         int alloc_num = 4;

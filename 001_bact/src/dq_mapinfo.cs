@@ -946,7 +946,7 @@ public static class dq_mapinfo
 		{
 			return false;
 		}
-		if ((byte)((MAPINFO_ETC)p.bit_etc & MAPINFO_ETC.RELEMITO_LOAD) != 0)
+		if ((byte)((MAPINFO_ETC)p.bit_etc & MAPINFO_ETC.RILEMITO) != 0)
 		{
 			return true;
 		}
@@ -1136,7 +1136,7 @@ public static class dq_mapinfo
 		}
 		if ((relemito_flag != 0))
 		{
-			p.bit_etc |= MAPINFO_ETC.RELEMITO_LOAD;
+			p.bit_etc |= MAPINFO_ETC.RILEMITO;
 		}
 
 		// The rula flag of every loaded map is set on, except during a McLoad or when bit 2 of

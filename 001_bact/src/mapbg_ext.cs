@@ -254,9 +254,9 @@ public static class mapbg_ext {
 	}
 
 	public static string GetBGMapMemoryFileName(MAPBG type) {
-		// Only MAPBG values from bgNORMAL to bgDAMEGE index the table; its order must match the
+		// Only MAPBG values from MAPBG_FIELD to MAPBG_BIRD index the table; its order must match the
 		// enum.
-		if(type < MAPBG.bgNORMAL || MAPBG.bgDAMEGE < type){
+		if(type < MAPBG.MAPBG_FIELD || MAPBG.MAPBG_BIRD < type){
 			return null;
 		}
 		string[] bgMemoryFileTable = {//bgMapList.hと対応してる

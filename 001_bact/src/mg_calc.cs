@@ -257,6 +257,16 @@ public static class mg_calc
         return true;
     }
 
+    //ベクトルに値を設定する（Vector3 には w を入れない）
+    public static void mgSET_VECTOR4(out Vector3 v, float x, float y, float z, float w)
+    {
+        v = new Vector3(x, y, z);
+    }
+    public static void mgSET_VECTOR4(out Vector4 v, float x, float y, float z, float w)
+    {
+        v = new Vector4(x, y, z, w);
+    }
+
     //ベクトルを足す
     public static void mgAddVector(ref Vector3 v0, Vector3 v1)
     {

@@ -63,5 +63,7 @@ public struct sceVu0FVECTOR
 	public static implicit operator sceVu0FVECTOR(Vector3 v) => new sceVu0FVECTOR(v.x, v.y, v.z, 0f);
 	public static sceVu0FVECTOR operator -(sceVu0FVECTOR a, sceVu0FVECTOR b) => new sceVu0FVECTOR(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
 
+	// A pad's stick (x, y) passed where the vector unit takes a vector (topo_ctrl).
+	public static implicit operator sceVu0FVECTOR(Vector2 v) => new sceVu0FVECTOR(v.x, v.y, 0f, 0f);
 	public static implicit operator sceVu0FVECTOR(Vector4 v) => new sceVu0FVECTOR(v.x, v.y, v.z, v.w);
 }

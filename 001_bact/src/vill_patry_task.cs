@@ -212,7 +212,7 @@ public class CNPCPartyTask : CppClass {
         }
 
         //衝突判定
-        UNITY_COL_FLAG flag;
+        bool flag;
         MoveCheckInfo info_m = new MoveCheckInfo();
         info_m.width = 8.0f;
         info_m.check_width = 4.0f; // (仲間NPC用)
