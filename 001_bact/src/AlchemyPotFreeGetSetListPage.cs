@@ -30,7 +30,7 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 		if (alchemyPotBagItemData != null)
 		{
 			AlchemyPotBagItemData alchemyPotBagItemData2 = getDat(getDatIndex) as AlchemyPotBagItemData;
-			global::Debug.Assert(!(alchemyPotBagItemData2 == null));
+			cpp.Debug.Assert(!(alchemyPotBagItemData2 == null));
 			alchemyPotBagItemData.item_no = alchemyPotBagItemData2.item_no;
 			alchemyPotBagItemData.itemType = itemdata.GetItemType((int)alchemyPotBagItemData2.item_no);
 			// The item number is stored in optValue too, so list code that reads only optValue can

@@ -213,7 +213,8 @@ public class C_LISTMENU
     public enum MSORT
     {
         ID,
-        READ
+        READ,
+        TRADITION
     }
 
     public C_LISTMENU()
