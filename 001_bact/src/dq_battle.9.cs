@@ -28,7 +28,7 @@ public static partial class dq_battle
 	public static void BuildLoadBgPcExtMot(dqCScene scene)
 	{
 		foreach (int scene_id in s_ext_mot_wanted) {
-			BuildExtMotion(scene, btlMainInfo.stack_extmotall, scene_id, null, false);
+			BuildExtMotion(scene, btlMainInfo.stack_extmotall, scene_id, FileBytePtr.Null, false);
 		}
 		s_ext_mot_wanted.Clear();
 	}
