@@ -50,6 +50,12 @@ public struct BytePtr
 		this.pos = pos;
 	}
 
+	// A new buffer handed over where a pointer is kept (dq_sound: new byte[n]).
+	public static implicit operator BytePtr(byte[] data)
+	{
+		return new BytePtr(data);
+	}
+
 	public static readonly BytePtr Null = new BytePtr();
 
 	public int remain { get { return bytes.Length - pos; } }
@@ -532,6 +538,12 @@ public struct FileBytePtr
 	public static implicit operator FileBytePtr(BytePtr p)
 	{
 		return new FileBytePtr(p);
+	}
+
+	// A new buffer handed over where a file pointer is kept (dq_sound: new byte[n]).
+	public static implicit operator FileBytePtr(byte[] buf)
+	{
+		return new FileBytePtr(buf);
 	}
 
 	public static implicit operator bool(FileBytePtr fp)

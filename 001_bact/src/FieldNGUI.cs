@@ -42,7 +42,7 @@ public class FieldNGUI : MonoBehaviour, INGUIRoot
 
 	private void PrepareBgCamera()
 	{
-		AppCameraManager appCameraManager = App.cameraManager;
+		CameraManager appCameraManager = App.cameraManager;
 		Camera menuBgCamera = appCameraManager.menuBgCamera;
 		menuBgCamera.gameObject.SetActive(true);
 		menuBgCamera.orthographicSize = 480f;
@@ -51,7 +51,7 @@ public class FieldNGUI : MonoBehaviour, INGUIRoot
 
 	private void CleanupBgCamera()
 	{
-		AppCameraManager appCameraManager = App.cameraManager;
+		CameraManager appCameraManager = App.cameraManager;
 		Camera menuBgCamera = appCameraManager.menuBgCamera;
 		menuBgCamera.GetComponent<UICamera>().enabled = false;
 		menuBgCamera.gameObject.SetActive(false);

@@ -479,7 +479,7 @@ public static class snd_mngr
 	{
 		// Only the port and bank bytes of sid are kept, and the low 16 bits are replaced. An se_no
 		// above 0xffff is cut to its low 16 bits.
-		sid = (SND_ID)((int)sid & 0xffff0000);
+		sid = (SND_ID)(uint)((int)sid & 0xffff0000);
 		se_no &= 0x0000ffff;
 		return (SND_ID)((int)sid | se_no);
 	}
