@@ -20,7 +20,7 @@ public class CMPARTS_PALLET : CMPARTS_ANIMEBASE
 	/// One entry per eMENU_COLOR_ID slot; Init sets every slot to 1.0, so a fresh palette leaves
 	/// colours unchanged when multiplied.
 	/// </summary>
-	protected float[]	m_pallet = new float[(int)eMENU_COLOR_ID.MENU_COLID_NUM];
+	protected float[]	m_pallet = new float[(int)eMENU_COLOR_ID.MENU_COLID_MAX];
 
 	/// <summary>
 	/// 初期化処理
@@ -57,7 +57,7 @@ public class CMPARTS_PALLET : CMPARTS_ANIMEBASE
 	{
 		// Out-of-range IDs are ignored silently rather than throwing.
 		if(color_id < 0)		{	return;	}
-		if(eMENU_COLOR_ID.MENU_COLID_NUM <= color_id)	{	return;	}
+		if(eMENU_COLOR_ID.MENU_COLID_MAX <= color_id)	{	return;	}
 
 		m_pallet[(int)color_id] = v;
 	}
@@ -84,15 +84,15 @@ public class CMPARTS_PALLET : CMPARTS_ANIMEBASE
 	{
 		if(get_mode == ePALET_GETMODE.PALET_GET_PURE)
 		{
-			// tbl must have at least MENU_COLID_NUM entries.
-			for(int i = 0; i < (int)eMENU_COLOR_ID.MENU_COLID_NUM; i++)
+			// tbl must have at least MENU_COLID_MAX entries.
+			for(int i = 0; i < (int)eMENU_COLOR_ID.MENU_COLID_MAX; i++)
 				tbl[i] = m_pallet[i];
 		}
 		else if(get_mode == ePALET_GETMODE.PALET_GET_MUL)
 		{
 			// MUL mode folds this palette into values already in tbl, so tbl must hold a starting
 			// colour (for example all 1.0) before the call; PURE mode overwrites it.
-			for(int i = 0; i < (int)eMENU_COLOR_ID.MENU_COLID_NUM; i++)
+			for(int i = 0; i < (int)eMENU_COLOR_ID.MENU_COLID_MAX; i++)
 				tbl[i] *= m_pallet[i];
 		}
 	}
@@ -159,7 +159,7 @@ public class CMPARTS_PALLET : CMPARTS_ANIMEBASE
 	public override void Init()
 	{
 		base.Init ();
-		for(int i = 0; i < (int)eMENU_COLOR_ID.MENU_COLID_NUM; i++)
+		for(int i = 0; i < (int)eMENU_COLOR_ID.MENU_COLID_MAX; i++)
 			m_pallet[i] = 1.0f;
 
 		// Runs after the palette reset so the anime type is cleared on every Init, including the

@@ -840,7 +840,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus> {
                 FieldGUIManager.GUIMenu.StartCloseByMagic();
                 LocationID location = (LocationID)optionUsingMagic;
                 // Default, 
-                if(location == LocationID.None || location >= LocationID.Max ) {
+                if(location == LocationID.None || location >= LocationID.End ) {
                     location = LocationID.RizasVillage;
                 }
                 UIDebug.Log("roola:" + location);

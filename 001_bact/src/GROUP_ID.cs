@@ -29,6 +29,10 @@ public enum GROUP_ID
 	ENEMIES = MONSTERS1,	// >= ENEMIES はモンスター側
 	ENEMY01 = MONSTERS1,
 	ENEMY04 = MONSTERS4,
+	MONSTER_A = MONSTERS1,	// the monster AI's names for the four monster groups
+	MONSTER_B = MONSTERS2,
+	MONSTER_C = MONSTERS3,
+	MONSTER_D = MONSTERS4,
 	/// <summary>
 	/// NONE is -1 so it never collides with a valid index.
 	/// </summary>

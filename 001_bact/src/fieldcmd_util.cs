@@ -229,7 +229,7 @@ public static class fieldcmd_util
     {
     }
 
-    public static void UpdateDrawPartyOrderFace(eUPDATEDRAW_FACELISTMODE mode = eUPDATEDRAW_FACELISTMODE.UPDATEDRAW_FACELISTMODE_NORMAL)
+    public static void UpdateDrawPartyOrderFace(eUPDATEDRAW_FACELISTMODE mode = eUPDATEDRAW_FACELISTMODE.FACELISTMODE_NORMAL)
     {
     }
 

@@ -597,7 +597,7 @@ public static class fldcmd_tactics
                 if (rula_result == 3)
                 {
                     success_st = dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_UNKNOWN;
-                    if (mloop_sub.GetGameShowMode() != eTESTPLAY_MODE.TESTPLAY_FLD)
+                    if (mloop_sub.GetGameShowMode() != eTESTPLAY_MODE.TESTPLAY_TOWN)
                     {
                         ability = ACTION_LIST_E.RULA_FAILURE_DEMO;
                         rulaposs.ai_params.action_id = ACTION_LIST_E.RULA_FAILURE_DEMO;

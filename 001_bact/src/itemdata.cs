@@ -7,6 +7,18 @@ using System;
 /// </summary>
 public static class itemdata
 {
+    // CheckEquipItemChara's answer when the unit's equip bit is clear.
+    public static class EQ_PARA
+    {
+        public const int NOTEQUIP = 0;
+    }
+
+    // GetItemNameString's bit argument: 0 is the name as listed, with no article or capital.
+    public static class ITEM_LIST_PARAM_KIND
+    {
+        public const int ORIGINAL_NAME = 0;
+    }
+
     public enum ITEMPARAM_DISPLAYCODE
     {
         IP_CODE_NONE = 0,

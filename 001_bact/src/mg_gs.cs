@@ -39,6 +39,20 @@ public static class mg_dprim {
 }
 
 public class mgCDrawPrim {
+    // Names CEventSprite2 passes to Coord, Begin and DepthTest (the mg_def numbers; primitives are
+    // the GS primitive numbers).
+    public static class COORD {
+        public const int COORD_SCREEN = mg_def.MG_COORD_SCREEN;
+        public const int COORD_PRIM = mg_def.MG_COORD_PRIM;
+    }
+    public static class DRAW_PRIM {
+        public const int PRIM_TRIANGLE_STRIP = 4;
+        public const int PRIM_SPRITE = 6;
+    }
+    public static class ZTEST {
+        public const int ZTEST_GREATER = mg_def.MG_ZTEST_ON_G;
+    }
+
     public byte prim_PRIM;
     protected float Q;
 
