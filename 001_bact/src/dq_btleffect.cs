@@ -629,7 +629,7 @@ public static class dq_btleffect
 	public static void BattleSpellBuild( mgCStack stack , int texb_no , FileBytePtr data )
 	{
 		SpellEffect = mg_memory.NEW<CCharacter>( stack );
-		FileBytePtr file = @file.GetPackFile( data, "magic_aria.chr" );
+		FileBytePtr file = global::file.GetPackFile( data, "magic_aria.chr" );
 
 		if( SpellEffect && file ) {
 			SpellEffect.InitChara( true );
