@@ -46,7 +46,7 @@ public static class menuutil
 
 	public static bool KeyInputLoopStop(int id)
 	{
-		if (GamePad.GetAutoRepeatStatus((uint)id) != GamePad.AutoRepeatRule.Off)
+		if (GamePad.GetAutoRepeatStatus((uint)id) != 0)	// 0: the key is not auto-repeating
 		{
 			// The bit stays set until InitLoopInputKey clears it, so CheckKeyDown keeps ignoring
 			// that key for the rest of the frame cycle.
