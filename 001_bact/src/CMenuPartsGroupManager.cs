@@ -881,7 +881,7 @@ public class CMenuPartsGroupManager : CppClass
 
 
 	//　rgbaのパレットアニメを操作
-	public void SetPalletAnime(eMPTS_UNIQUE_ID name_id, eMPARTS_PALANIME anime_type, int anime_id)
+	public void SetPalletAnime(eMPTS_UNIQUE_ID name_id, eMPARTS_PALANIME anime_type, int anime_id = 0)
 	{
 		MPARTS_PRIM_GROUP grp = SearchGroup(name_id);
 		if(grp == null)
@@ -1203,7 +1203,7 @@ public class CMenuPartsGroupManager : CppClass
 	{
 	}
 	/// 描画属性切り替え
-	public void SetVisibility(eMPTS_UNIQUE_ID name_id , bool v , bool parent = true)
+	public void SetVisibility(eMPTS_UNIQUE_ID name_id , bool v = true , bool parent = true)
 	{
 		// Stops at the first empty group. With parent true, it toggles the named group and its
 		// direct children only, not deeper descendants; SetVisibilityEx goes deeper.

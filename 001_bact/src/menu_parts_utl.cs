@@ -139,17 +139,17 @@ public static class menu_parts_utl
 		MAGIC_LIST_INFO magic_list_info = dq_menu.magic_list_info;
 		if (mode == 0)
 		{
-			magic_list_info.PickUp(unit_id, ACTION_RADIUS.FIELD, ACTION_TYPE.NONE, forudemo: false);
+			magic_list_info.PickUp(unit_id, ACTION_RADIUS.FIELD, ACTION_TYPE.NONE, equip_check: false);
 			magic_list_info.SortList(ACTLIST_SORT.NML);
 		}
 		if (mode == 1)
 		{
-			magic_list_info.PickUp(unit_id, ACTION_RADIUS.BATTLE, ACTION_TYPE.SPELL, forudemo: false);
+			magic_list_info.PickUp(unit_id, ACTION_RADIUS.BATTLE, ACTION_TYPE.SPELL, equip_check: false);
 			magic_list_info.SortList(ACTLIST_SORT.BTLMAGIC_VIEWSTS);
 		}
 		if (mode == 2)
 		{
-			magic_list_info.PickUp(unit_id, ACTION_RADIUS.BATTLE, ACTION_TYPE.SKILL, forudemo: false);
+			magic_list_info.PickUp(unit_id, ACTION_RADIUS.BATTLE, ACTION_TYPE.SKILL, equip_check: false);
 			magic_list_info.SortList(ACTLIST_SORT.BTLTOKUGI_VIEWSTS);
 		}
 	}
@@ -575,8 +575,8 @@ public static class menu_parts_utl
 			}
 			int font_h = 0;
 			// font_h is always 0 here, so y is always 54.
-			int y = 54 - font_h / 2;
-			menuPartsMan.SetFontXY((eMPTS_UNIQUE_ID)(5105 + chara_id), 0, y);
+			// font_h is always 0 here, so y is always 54; -999 leaves font 0's x as it is.
+			menuPartsMan.SetFontXY((eMPTS_UNIQUE_ID)(5105 + chara_id), 0, -999, y);
 			float hpMax = charaInfoPtrScene.GetHpMax();
 			float hp = charaInfoPtrScene.GetHp();
 			// Alpha and palette animation are reset before each update. Without the reset, a
@@ -596,10 +596,10 @@ public static class menu_parts_utl
 				menuPartsMan.SetPalletAnime((eMPTS_UNIQUE_ID)(5145 + chara_id * 2), eMPARTS_PALANIME.PALANIME_BLINK_ALPSIN_HP_PINCHI);
 			}
 			// The four parts made visible at the start are hidden again in team mode.
-			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(100035 + chara_id), is_visible: false);
-			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(100039 + chara_id), is_visible: false);
-			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(5121 + chara_id), is_visible: false);
-			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(5125 + chara_id), is_visible: false);
+			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(100035 + chara_id), false);
+			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(100039 + chara_id), false);
+			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(5121 + chara_id), false);
+			menuPartsMan.SetVisibility((eMPTS_UNIQUE_ID)(5125 + chara_id), false);
 		}
 		else
 		{
@@ -618,7 +618,7 @@ public static class menu_parts_utl
 			}
 			int font_h2 = 0;
 			int y2 = 54 - font_h2 / 2;
-			menuPartsMan.SetFontXY((eMPTS_UNIQUE_ID)(5105 + chara_id), 0, y2);
+			menuPartsMan.SetFontXY((eMPTS_UNIQUE_ID)(5105 + chara_id), 0, -999, y2);
 		}
 		return 0;
 	}
@@ -648,7 +648,7 @@ public static class menu_parts_utl
 					// Status-error icons are packed by the count of active team members, not by
 					// slot, so an empty slot leaves no gap.
 					eMPTS_UNIQUE_ID unique_id = (eMPTS_UNIQUE_ID)((int)stserr_id + count);
-					menuPartsMan.SetVisibilityEx(unique_id, is_visible: true);
+					menuPartsMan.SetVisibilityEx(unique_id, true);
 					count++;
 				}
 			}
@@ -661,7 +661,7 @@ public static class menu_parts_utl
 				// Outside team battle, each icon lines up with party slot j, so gaps remain for
 				// members who are not in the party.
 				eMPTS_UNIQUE_ID unique_id2 = (eMPTS_UNIQUE_ID)((int)stserr_id + j);
-				menuPartsMan.SetVisibilityEx(unique_id2, is_visible: true);
+				menuPartsMan.SetVisibilityEx(unique_id2, true);
 			}
 		}
 	}
