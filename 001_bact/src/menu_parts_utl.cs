@@ -574,8 +574,8 @@ public static class menu_parts_utl
 				lang_func.StrCopy_NounConv(ref mons_name[mons]);
 			}
 			int font_h = 0;
-			// font_h is always 0 here, so y is always 54.
 			// font_h is always 0 here, so y is always 54; -999 leaves font 0's x as it is.
+			int y = 54 - font_h / 2;
 			menuPartsMan.SetFontXY((eMPTS_UNIQUE_ID)(5105 + chara_id), 0, -999, y);
 			float hpMax = charaInfoPtrScene.GetHpMax();
 			float hp = charaInfoPtrScene.GetHp();
