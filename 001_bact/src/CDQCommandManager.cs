@@ -159,7 +159,8 @@ public class CDQCommandManager : CWindowManager
 			return;
 		}
 
-		if (field_use_item.CheckUseFieldItemBit(field_use_item.FIELD_ITEM_STAT.USABLE))
+		// Nothing is drawn while a used item has switched every menu off.
+		if (field_use_item.CheckUseFieldItemBit(field_use_item.MENU_ITEMUSE_ALLOFF))
 		{
 			return;
 		}
@@ -996,7 +997,7 @@ public class CDQCommandManager : CWindowManager
 		
 		if (dq_ctrl_ext.IsRunEventBattle())
 		{
-			int event_monster_group = dq_ctrl_ext.GetEventBattleMonsterGroupID();
+			EV_BTL event_monster_group = dq_ctrl_ext.GetEventBattleMonsterGroupID();
 			if (event_monster_group == EV_BTL.EV_BTL_PORUKU)
 			{
 				return DQ_CMDLOOP.DQ_CMDLOOP_TURN_END_EVENT;
