@@ -41,9 +41,9 @@ public class BattleCommandMenuSkill : BattleCommandMenuBase<BattleCommandMenuSki
 		// Registers the back, close and bring-back handlers under this type's full name before
 		// Begin, so the back button reaches BackButton from the first frame.
 		BattleGUIMenu.Get().SetStateFlow( GetType().FullName, this,
-		                                new BackMethod(StateFlowBase.BackButton),
-		                                new CloseMethod(StateFlowBase.CloseButton),
-		                                new BringBackMethod(StateFlowBase.BringInBack));
+		                                new BackMethod(this.BackButton),
+		                                new CloseMethod(this.CloseButton),
+		                                new BringBackMethod(this.BringInBack));
 		Begin();
 	}
 	

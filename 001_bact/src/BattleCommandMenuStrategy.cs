@@ -48,9 +48,9 @@ public class BattleCommandMenuStrategy : BattleCommandMenuBase<BattleCommandMenu
 	public override void StartMenu()
 	{
 		BattleGUIMenu.Get().SetStateFlow( GetType().FullName, this,
-		                                new BackMethod(StateFlowBase.BackButton),
-		                                new CloseMethod(StateFlowBase.CloseButton),
-		                                new BringBackMethod(StateFlowBase.BringInBack));
+		                                new BackMethod(this.BackButton),
+		                                new CloseMethod(this.CloseButton),
+		                                new BringBackMethod(this.BringInBack));
 		Begin();
 	}
 	

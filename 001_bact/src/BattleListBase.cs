@@ -154,7 +154,7 @@ public class BattleListBase : ListWindowBase, IUICommonSpecification03
 		PrefabChildTag tag = this.PrefabChildTag[0];
 		UILabel label = tag.textList[2];
 		
-		this.LabelWindow.SetTagItemListAndChara(label, 0, this.menu_mes.GetDQCharacterNameID(this.UnitID), false);
+		this.LabelWindow.SetTagItemListAndChara(label, 0, menu_mes.GetDQCharacterNameID(this.UnitID), false);
 		// Message id is 62000 plus the offset, so spell gives 62150.
 		this.LabelWindow.SetLabelTextListAndChara(label, 62000 + mesIndex );
 		// ＨＰ割合に応じて文字の色を変更

@@ -145,7 +145,7 @@ public class CharacterTabWindow : CharacterTabWindowBase
 		{
 			// Registered here and removed in OnDestroyInner; both must use the same method group
 			// so the removal matches the registration.
-			DrawTriggerManager.Get().AddDelegate( this.SetUpdatePram, DrawTrg.Type.CharStatus );
+			DrawTriggerManager.Get().AddDelegate( this.SetUpdatePram, DrawTrg.Type.CharStatus, 0, 0 );
 		}
 	}
 	#endregion
@@ -277,7 +277,7 @@ public class CharacterTabWindow : CharacterTabWindowBase
 		
 		if( DrawTriggerManager.Get() != null )
 		{
-			DrawTriggerManager.Get().RemoveDelegate( this.SetUpdatePram, DrawTrg.Type.CharStatus );
+			DrawTriggerManager.Get().RemoveDelegate( this.SetUpdatePram, DrawTrg.Type.CharStatus, 0, 0 );
 		}
 	}
 	#region 【メソッド】

@@ -39,6 +39,12 @@ public class GUIUtility
 		return UserData.GetPartyOrder(order);
 	}
 
+	// 並び順 order の仲間が持つ index 番目の道具（空なら 0）
+	public static short GetPlayerCarryItem(int order, int index)
+	{
+		return (short)UserData.PartyItemData.GetItemListNo(GetUnitIDByOrder(order), index);
+	}
+
 	public static bool IsPlayerIndex(int order)
 	{
 		return 0 <= order && order < GetCurrentPartyPlayerNum();

@@ -323,7 +323,7 @@ public class GUIWindow : MonoBehaviour
 	/// update redraws the label from its message number at once; otherwise the value shows at the
 	/// next SetLabelText.
 	/// </summary>
-	public void SetTagValue(UILabel label, int no, int value, bool update)
+	public void SetTagValue(UILabel label, int no, int value, bool update = false)
 	{
 		LabelMessage(label).SetValue(no, value);
 		if (update)
@@ -332,7 +332,7 @@ public class GUIWindow : MonoBehaviour
 		}
 	}
 
-	public void SetTagString(UILabel label, int no, string str, bool update)
+	public void SetTagString(UILabel label, int no, string str, bool update = false)
 	{
 		LabelMessage(label).SetStr(no, str);
 		if (update)

@@ -28,6 +28,30 @@ public static class ItemUtility
 		}
 	}
 
+	// 種類ごとのアイコン（ITEMTYPE の順）
+	private static readonly string[] itemTypeIconName = new string[] {
+		"",
+		"_iconWeapon",
+		"_iconArmor",
+		"_iconShield",
+		"_iconHelmet",
+		"_iconAccessory",
+		"_iconItem",
+		"_iconImportant",
+	};
+
+	public static string GetIconNameByItemType(ITEMTYPE type)
+	{
+		int i = (int)type;
+		return (i >= 0 && i < itemTypeIconName.Length) ? itemTypeIconName[i] : string.Empty;
+	}
+
+	// 装備中を示すアイコン
+	public static string GetEquipIconName()
+	{
+		return "_iconEquip";
+	}
+
 	public static string GetIconNameByItemNo(int item_no)
 	{
 		string name = string.Empty;

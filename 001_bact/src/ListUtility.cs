@@ -48,4 +48,20 @@ public class ListUtility
 	{
 		return TacticsList(num, num);
 	}
+
+	// 並び順 order の仲間（または袋）の持ち物を、1ページ numPerPage 個で全欄分のページに
+	public ListPageData ApplyItemList(int order, int numPerPage)
+	{
+		int unitId = GUIUtility.GetUnitIDByOrder(order);
+		PICKUP_ITEMINFO[] items = ItemUtility.DimCreate<PICKUP_ITEMINFO>(GameConst.PLIST_LENGE);
+		int count = dq_main.SaveData.UserData.GetPersonItemInfo(unitId, ref items, items.Length);
+		if (count > items.Length)
+		{
+			count = items.Length;
+		}
+		int pageNum = (GameConst.PLIST_LENGE + numPerPage - 1) / numPerPage;
+		ListPageData listDat = ListPageData.Create(pageNum, numPerPage, new ListPageOne.CreateNewData(ListItemOne.Create));
+		new ToolItemListPage().SetListPageData(listDat, index => items[index], count);
+		return listDat;
+	}
 }

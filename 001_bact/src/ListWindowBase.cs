@@ -239,14 +239,14 @@ public class ListWindowBase : GUIDelayWindow, IUICursorRecordList
 						{
                              switch (currentActionHistory)
                              {
-                                case (int)ToolMethod.ButtonType.NONE :
+                                case (int)ToolMethod.ButtonType.None :
                                         break;
 
                                 // TRICK and USE count as one remembered choice, so either one
                                 // selects whichever of the two is shown.
                                 case (int)ToolMethod.ButtonType.TRICK :
-                                case (int)ToolMethod.ButtonType.USE :
-                                    if(setRadioButton.Data == (int)ToolMethod.ButtonType.TRICK || setRadioButton.Data == (int)ToolMethod.ButtonType.USE)
+                                case (int)ToolMethod.ButtonType.Use :
+                                    if(setRadioButton.Data == (int)ToolMethod.ButtonType.TRICK || setRadioButton.Data == (int)ToolMethod.ButtonType.Use)
                                              {
                                                  setRadioButton.Value = true;
                                                  hasDone = true;

@@ -102,7 +102,7 @@ public class NGUICircularListManager : MonoBehaviour
 	}
 	
 	// ページ数インディケートを初期設定
-	public void InitPageNum(PageCounter.ControlOtherDelegate dfunc = null, PageCounter.PageNumberDisp dispType = PageCounter.PageNumberDisp.T_TOTALPAGE, PageCounter.IsEnableDispDelegate iedfunc = null, PageCounter.PageCounterActiveObjectDelegate pcaodFunc = null)
+	public void InitPageNum(PageCounter.ControlOtherDelegate dfunc = null, PageCounter.PageNumberDisp dispType = PageCounter.PageNumberDisp.Text, PageCounter.IsEnableDispDelegate iedfunc = null, PageCounter.PageCounterActiveObjectDelegate pcaodFunc = null)
 	{
 		if (pageCountManager != null) {
 			pageCountManager.InitPageCounter(totalPanelCount, dfunc, dispType, iedfunc, pcaodFunc);
@@ -428,7 +428,7 @@ public class NGUICircularListManager : MonoBehaviour
 				MoveForward(true);
 				// ページ数インディケータ
 				if (pageCountManager != null) {
-					pageCountManager.ActPageChanger(PageCounter.PageArrow.A_RIGHT);
+					pageCountManager.ActPageChanger((int)PageCounter.PageArrow.A_RIGHT, 0);
 				}
 			}
 			else
@@ -437,7 +437,7 @@ public class NGUICircularListManager : MonoBehaviour
 				MoveBack(true);
 				// ページ数インディケータ
 				if (pageCountManager != null) {
-					pageCountManager.ActPageChanger(PageCounter.PageArrow.A_LEFT);
+					pageCountManager.ActPageChanger((int)PageCounter.PageArrow.A_LEFT, 0);
 				}
 			}
 		}

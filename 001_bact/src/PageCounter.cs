@@ -111,6 +111,13 @@ public class PageCounter
 		Default = 0,
 	}
 
+	// ページ送りの矢印（dispPageChanger の並び：0＝前、1＝次）
+	public enum PageArrow
+	{
+		A_LEFT = 0,
+		A_RIGHT
+	}
+
 	public enum PageNumberDisp
 	{
 		Auto = 0,

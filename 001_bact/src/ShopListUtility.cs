@@ -115,7 +115,7 @@ public class ShopListUtility : ListUtility
 		for(int i = 0; i < pDat.Length; i++){
 			pDat[i].Init();
 		}
-		if(narrowDownType[0] != ITEMTYPE.NONE) {
+		if(narrowDownType[0] != ITEMTYPE.ITEMTYPE_NONE) {
 			pDatTotalNum = ItemUtility.HUKURO_SHIBORIKOMI_EXE(pDat, narrowDownType);
 		} else {
 			pDatTotalNum = ItemUtility.HUKURO_SHIBORIKOMI_EXE(pDat, null);

@@ -134,7 +134,7 @@ public class StateFieldFlowBase <TClass, TStatus> : StateFlowBaseTemplate<TClass
 		PartySelect.SetColorFromOutside( false, 0.0f, colorChanger );
 
 		if ( DrawTriggerManager.Get() != null ) {
-			DrawTriggerManager.Get().CallEventImmediate(DrawTrg.Type.CharStatus);
+			DrawTriggerManager.Get().CallEventImmediate(DrawTrg.Type.CharStatus, 0, 0);
 		}
 	}
 

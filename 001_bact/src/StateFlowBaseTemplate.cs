@@ -57,7 +57,7 @@ public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase
 		OnDestroyInner();
 		if ((object)instance == (object)this)
 		{
-			instance = null;
+			instance = default(TClass);
 		}
 	}
 

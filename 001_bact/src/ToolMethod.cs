@@ -24,6 +24,7 @@ public class ToolMethod
         UnEquip,
         Pass,
         Through,
+        TRICK,      // 特技を使う（リストの選択履歴では Use と同じ扱い）
         Num
     }
 

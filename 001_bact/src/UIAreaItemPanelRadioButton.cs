@@ -156,6 +156,33 @@ public class UIAreaItemPanelRadioButton : MonoBehaviour
 		}
 	}
 
+	// 今タッチされているボタン（なければ null）
+	public UIRadioButton nowTouchButton
+	{
+		get { return (isTouched && selectBtnIndex >= 0 && selectBtnIndex < listItems.Length) ? listItems[selectBtnIndex] : null; }
+	}
+
+	// 全ボタンを選ばれていない見た目にする（値は変えない）
+	public void SetAllFalseColor()
+	{
+		foreach (UIRadioButton item in listItems)
+		{
+			if (item == null)
+			{
+				continue;
+			}
+			if (item.targetTweenColor != null)
+			{
+				item.targetTweenColor.enabled = false;
+			}
+			UISprite sprite = item.GetComponentInChildren<UISprite>();
+			if (sprite != null && !string.IsNullOrEmpty(item.falseSprite))
+			{
+				sprite.spriteName = item.falseSprite;
+			}
+		}
+	}
+
 	// 外から選択中のボタンを決める。次のタップで決定になる
 	public void SetNowTouchButtonFromOutside(int index)
 	{
