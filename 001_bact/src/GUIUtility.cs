@@ -45,6 +45,22 @@ public class GUIUtility
 		return (short)UserData.PartyItemData.GetItemListNo(GetUnitIDByOrder(order), index);
 	}
 
+	// 味方1人を選ぶ必要のある呪文・特技か（全員・自分だけのものは選ばない）
+	public static bool IsNeedTargetPartyPlayer(ACTION_LIST_E actionId)
+	{
+		ACTION_DATA data = btl_act.bactGetActionData(actionId);
+		return data != null && data.direction == TARGET_DIR.SIDE && data.range == TARGET_RANGE.ONE;
+	}
+
+	// 仲間全員のステータス表示を次のフレームで描き直す
+	public static void UpdateCharacterStatus()
+	{
+		if (DrawTriggerManager.Get() != null)
+		{
+			DrawTriggerManager.Get().CallEvent(DrawTrg.Type.CharStatus, 0, 0);
+		}
+	}
+
 	public static bool IsPlayerIndex(int order)
 	{
 		return 0 <= order && order < GetCurrentPartyPlayerNum();
@@ -98,7 +114,7 @@ public class GUIUtility
 	}
 
 	// 0 when max is 0
-	public static float CalcRate(int now, int max)
+	public static float CalcRate(long now, long max)
 	{
 		if (max <= 0)
 		{

@@ -4,6 +4,13 @@ using UnityEngine;
 //	遅延表示
 public class ShopDelayWindow : GUIDelayWindow
 {
+	// Open/Close に渡すトゥイーン番号：閉じるときは開くトゥイーンを逆に再生する
+	public enum eShopTween
+	{
+		In = 0,
+		Out = In,
+	}
+
 	private bool openFlg;
 	private bool moveFlg;
 	protected ColorChanger colorChanger;

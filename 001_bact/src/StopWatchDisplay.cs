@@ -37,7 +37,7 @@ public class StopWatchDisplay : MonoBehaviour
 		this.task = StopWatchDisplay.TASK.WAIT;
 		if (!base.guiText)
 		{
-			base.print("PerformanceCounter needs a GUIText component!");
+			print("PerformanceCounter needs a GUIText component!");
 			base.enabled = false;
 			return;
 		}
