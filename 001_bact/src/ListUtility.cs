@@ -64,4 +64,36 @@ public class ListUtility
 		new ToolItemListPage().SetListPageData(listDat, index => items[index], count);
 		return listDat;
 	}
+
+	// 並び順 order の仲間が場面 radius で使える act_type の行動を、1ページ numPerPage 個に
+	private static ListPageData ActionList(AbstractGetSetListPage page, int order, ACTION_RADIUS radius, ACTION_TYPE actType, int equipCheck, int numPerPage)
+	{
+		int[] tbl = new int[ListActionMax];
+		int count = user_param.GetUseableActMagicList(GUIUtility.GetUnitIDByOrder(order), radius, tbl, 0, tbl.Length, actType, equipCheck);
+		int pageNum = (count + numPerPage - 1) / numPerPage;
+		if (pageNum < 1)
+		{
+			pageNum = 1;
+		}
+		ListPageData listDat = ListPageData.Create(pageNum, numPerPage, new ListPageOne.CreateNewData(ListItemOne.Create));
+		page.SetListPageData(listDat, index => (ACTION_LIST_E)tbl[index], count);
+		return listDat;
+	}
+
+	// 1人が並べられる呪文・特技の数
+	private const int ListActionMax = 64;
+
+	// 呪文（戦闘中か移動中かで使えるもの）
+	public ListPageData ApplyMagicSpellList(MagicListType type, int order, int numPerPage)
+	{
+		ACTION_RADIUS radius = (type == MagicListType.Battle) ? ACTION_RADIUS.BATTLE : ACTION_RADIUS.FIELD;
+		return ActionList(new MagicSpellListPage(), order, radius, ACTION_TYPE.SPELL, 0, numPerPage);
+	}
+
+	// 特技（戦闘中は今の武器で使えるものだけ）
+	public ListPageData ApplySkillList(SkillListType type, int order, int numPerPage)
+	{
+		bool battle = (type == SkillListType.Battle);
+		return ActionList(new AbilityListPage(), order, battle ? ACTION_RADIUS.BATTLE : ACTION_RADIUS.FIELD, ACTION_TYPE.SKILL, battle ? 1 : 0, numPerPage);
+	}
 }

@@ -153,7 +153,7 @@ public class ListWindowBase : GUIDelayWindow, IUICursorRecordList
     /// descriptionText is only replaced when the index is in range, otherwise the previous label is
     /// kept.
     /// </summary>
-    protected virtual void ChangeCurrentUIAreaItemPanel(UIAreaItemPanelRadioButton targetPanel, int descTextIndex)
+    protected virtual void ChangeCurrentUIAreaItemPanel(UIAreaItemPanelRadioButton targetPanel, int descTextIndex = 0)
     {
         areaItemPanel = null;
         descTag = null;
@@ -557,7 +557,7 @@ public class ListWindowBase : GUIDelayWindow, IUICursorRecordList
 
 
 
-    protected virtual void InitItemList(NGUICircularListManager targetListManager, UIAreaItemPanelRadioButton[] targetAreaItemPanel)
+    protected virtual void InitItemList(NGUICircularListManager targetListManager, params UIAreaItemPanelRadioButton[] targetAreaItemPanel)
     {
         utility = new ListUtility();
 
