@@ -126,6 +126,25 @@ public class GUIWindow : MonoBehaviour
 		}
 	}
 
+	// ボタンの並び buttons に invokeInf を先頭から割り当てる
+	protected void SetInvoke(UIButtonInvoke[] buttons)
+	{
+		int num = Mathf.Min(buttons.Length, invokeInf.Length);
+		for (int i = 0; i < num; i++)
+		{
+			SetInvokeButton(buttons[i], invokeInf[i]);
+		}
+	}
+
+	// ボタン1つに呼び出し先を設定する
+	protected void SetInvokeButton(UIButtonInvoke button, ButtonInvokeInf inf)
+	{
+		if (button != null && inf != null && inf.target != null)
+		{
+			UIButtonInvoke.SetInvokeParameter(button, inf.target, inf.invoke, inf.delaySecond);
+		}
+	}
+
 	// ラベルの自動設定前に呼ばれる
 	protected virtual void BeforeSetLabelTextAuto()
 	{

@@ -143,7 +143,7 @@ public class RecordOfBattleLineageListWindow :
 				CheckCursorPosition(this.listPageData,
 									tmpLastCursor);
 			if (tmpCheckRet != (int)RecordOfBattleGetSetLineageListPage.
-										CheckRetId.VALID) {
+										ERR_CURSOR.SUCCESS) {
 				UIDebug.Log("CusorData is invald.");
 				// DEBUG
 				tmpLastCursor.Dump();
