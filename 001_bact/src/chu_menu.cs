@@ -73,6 +73,7 @@ public class ChurchBackCloseBtnWindow : ChurchCmnBtnWindow
 // ChurchCtrlTopMenu
 ///////////////////////////////////////////
 
+namespace nsChurch {
 public class ChurchCtrlTopMenu
 {
 	private ChurchUI	pChurchUI;
@@ -131,4 +132,5 @@ public class ChurchCtrlTopMenu
 	public void TermCommand()
 	{
 	}
+}
 }
