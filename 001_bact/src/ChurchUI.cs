@@ -708,7 +708,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus
 			BLACK_FADE_START,
 			BLACK_FADE_END,
 			BLACK_FADE_TIME,
-			isChangeDrawWindow:false
+			isSpecification:false
 		);
 		
 		// フェードアウト開始に合わせてBGMを落とす
