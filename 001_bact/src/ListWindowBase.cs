@@ -153,7 +153,7 @@ public class ListWindowBase : GUIDelayWindow, IUICursorRecordList
     /// descriptionText is only replaced when the index is in range, otherwise the previous label is
     /// kept.
     /// </summary>
-    protected virtual void ChangeCurrentUIAreaItemPanel(UIAreaItemPanelRadioButton targetPanel, int descTextIndex)
+    protected virtual void ChangeCurrentUIAreaItemPanel(UIAreaItemPanelRadioButton targetPanel, int descTextIndex = 0)
     {
         areaItemPanel = null;
         descTag = null;
@@ -239,14 +239,14 @@ public class ListWindowBase : GUIDelayWindow, IUICursorRecordList
 						{
                              switch (currentActionHistory)
                              {
-                                case (int)ToolMethod.ButtonType.NONE :
+                                case (int)ToolMethod.ButtonType.None :
                                         break;
 
                                 // TRICK and USE count as one remembered choice, so either one
                                 // selects whichever of the two is shown.
                                 case (int)ToolMethod.ButtonType.TRICK :
-                                case (int)ToolMethod.ButtonType.USE :
-                                    if(setRadioButton.Data == (int)ToolMethod.ButtonType.TRICK || setRadioButton.Data == (int)ToolMethod.ButtonType.USE)
+                                case (int)ToolMethod.ButtonType.Use :
+                                    if(setRadioButton.Data == (int)ToolMethod.ButtonType.TRICK || setRadioButton.Data == (int)ToolMethod.ButtonType.Use)
                                              {
                                                  setRadioButton.Value = true;
                                                  hasDone = true;
@@ -557,7 +557,7 @@ public class ListWindowBase : GUIDelayWindow, IUICursorRecordList
 
 
 
-    protected virtual void InitItemList(NGUICircularListManager targetListManager, UIAreaItemPanelRadioButton[] targetAreaItemPanel)
+    protected virtual void InitItemList(NGUICircularListManager targetListManager, params UIAreaItemPanelRadioButton[] targetAreaItemPanel)
     {
         utility = new ListUtility();
 
