@@ -126,6 +126,25 @@ public class GUIWindow : MonoBehaviour
 		}
 	}
 
+	// ボタンの並び buttons に invokeInf を先頭から割り当てる
+	protected void SetInvoke(UIButtonInvoke[] buttons)
+	{
+		int num = Mathf.Min(buttons.Length, invokeInf.Length);
+		for (int i = 0; i < num; i++)
+		{
+			SetInvokeButton(buttons[i], invokeInf[i]);
+		}
+	}
+
+	// ボタン1つに呼び出し先を設定する
+	protected void SetInvokeButton(UIButtonInvoke button, ButtonInvokeInf inf)
+	{
+		if (button != null && inf != null && inf.target != null)
+		{
+			UIButtonInvoke.SetInvokeParameter(button, inf.target, inf.invoke, inf.delaySecond);
+		}
+	}
+
 	// ラベルの自動設定前に呼ばれる
 	protected virtual void BeforeSetLabelTextAuto()
 	{
@@ -323,7 +342,7 @@ public class GUIWindow : MonoBehaviour
 	/// update redraws the label from its message number at once; otherwise the value shows at the
 	/// next SetLabelText.
 	/// </summary>
-	public void SetTagValue(UILabel label, int no, int value, bool update)
+	public void SetTagValue(UILabel label, int no, int value, bool update = false)
 	{
 		LabelMessage(label).SetValue(no, value);
 		if (update)
@@ -332,7 +351,7 @@ public class GUIWindow : MonoBehaviour
 		}
 	}
 
-	public void SetTagString(UILabel label, int no, string str, bool update)
+	public void SetTagString(UILabel label, int no, string str, bool update = false)
 	{
 		LabelMessage(label).SetStr(no, str);
 		if (update)
