@@ -44,7 +44,7 @@ public class BTL_ACTION_TARGETINFO : CppClass
 	public bool is_eff_same_unit;
 	public bool is_eff_alone;
 
-	public int msg_cnt;
+	public sbyte msg_cnt;
 	public int msg_cnt_n;
 	public int msg_cnt_be;
 	public int msg_cnt_e;

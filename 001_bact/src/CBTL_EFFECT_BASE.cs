@@ -668,6 +668,8 @@ public partial class CDQStatusEffectManager
 		}
 	}
 
+	// One slot per battle character (scene id).
+	public const int TARGET_COUNT = dq_scene.SCN_BTL_CHARA_NUM;
 	protected CDQStatusEffect[]	 m_param;
 	protected int[]				 m_param_scene_id = new int[TARGET_COUNT];
 }

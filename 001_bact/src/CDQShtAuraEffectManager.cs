@@ -224,6 +224,7 @@ public partial class CDQShtAuraEffectManager
 	}
 
 	// シーンＩＤをキーに各キャラクタ単位で管理する情報
+	public const int TARGET_COUNT = dq_scene.SCN_BTL_CHARA_NUM;
 	protected bool[]	m_isEnable	= new bool[TARGET_COUNT];
 	protected int[]		m_sceneID	= new int[TARGET_COUNT];
 

@@ -1101,7 +1101,7 @@ public static class btl_motion
                         mg_calc.mgVu0AddVector(out pos2, pos2, vec);
                         chr.SetMotion(atkinfo.atk_mot_name, MTN.NO_LOOP | MTN.NO_INT);
                         info5[j].seq.PosDelay((int)start);
-                        info5[j].seq.Move(pos2, (int)move);
+                        info5[j].seq.Move(pos2, (int)move, 0);
                         attack_step += start;
                     }
                     // Average start step of all members; step 5 waits that many calls before
@@ -1258,7 +1258,7 @@ public static class btl_motion
                             mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec2, dir, start_cmn3 * move_mul);
                             mg_calc.mgVu0AddVector(out vec2, attack_pos, vec2);
                             attacker.SetPosition(vec2);
-                            bank_info[i].seq.Move(attack_pos, (int)start_cmn3);
+                            bank_info[i].seq.Move(attack_pos, (int)start_cmn3, 0);
                             bank_info[i].seq.PosDelay((int)attack);
                         }
                         else
@@ -1269,7 +1269,7 @@ public static class btl_motion
                         // After the attack each one moves back 100 units along its own direction.
                         mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec3, dir, pos);
                         mg_calc.mgVu0AddVector(out vec3, attack_pos, vec3);
-                        bank_info[i].seq.Move(vec3, (int)back);
+                        bank_info[i].seq.Move(vec3, (int)back, 0);
                         // Faces the attacker toward the target, opposite its offset direction.
                         attacker.SetRotation(0f, Conversion.atan2f(0f - dir.x, 0f - dir.z), 0f);
                         dir = mtx.MultiplyVector(dir);
@@ -1756,10 +1756,10 @@ public static class btl_motion
         {
             if (obj_frame[i])
             {
-                obj_frame[i].SetDrawAttr(2u);
+                obj_frame[i].SetDrawAttr(2);
                 if (onoff)
                 {
-                    obj_frame[i].SetDrawAttr(1u);
+                    obj_frame[i].SetDrawAttr(1);
                 }
             }
         }

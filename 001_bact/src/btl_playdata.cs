@@ -2009,7 +2009,7 @@ public static class btl_playdata
 				if (actor != null && (actor.ai_params.status_flag & 524288L) == 0 && (actor.ai_params.roundFlags & 128) != 0)
 				{
 					actor.ai_params.end_status = BTL_END_STAT.NONE;
-					actor.ai_params.roundFlags &= ~128;
+					actor.ai_params.roundFlags &= ~128u;
 				}
 			}
 			if (round_end)
@@ -2765,7 +2765,7 @@ public static class btl_playdata
 			chara.ai_params.br_status_flag = chara.ai_params.status_flag;
 			for (int s = 0; s < 2; s++)
 			{
-				chara.ai_params.br_substatus[s] = (int)chara.ai_params.substatus[s];
+				chara.ai_params.br_substatus[s] = chara.ai_params.substatus[s];
 			}
 		}
 		dq_battle.monsterAI.rewindActionChara();
@@ -3700,7 +3700,7 @@ public static class btl_playdata
 						pActChara.ai_params.action_count = 0;
 						pActChara.ai_params.action_count_max = 1;
 						pActChara.ai_params.action_deny_metamorphose = false;
-						pActChara.ai_params.roundFlags &= ~512;
+						pActChara.ai_params.roundFlags &= ~512u;
 					}
 					else
 					{

@@ -84,7 +84,7 @@ public static partial class btl_playseqfunc
 		}
 		//--- モーション設定
 		//該当モーションが存在するか
-		CMotionControl.MotionKeyInfo key = btl_ext_func.GetMotionKey(chara, seq.str[seq.step]);
+		MOTION_KEY key = btl_ext_func.GetMotionKey(chara, seq.str[seq.step]);
 		// An unknown motion name ends the sequence instead of playing nothing and waiting forever.
 		if (key == null)
 		{

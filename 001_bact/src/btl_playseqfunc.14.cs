@@ -592,7 +592,7 @@ public static partial class btl_playseqfunc
 				// base motion if that motion changed.
 				if ((tgt_inf.result_status & 524288L) != 0L) 		//!<サブステータス上書き
 				{
-					if (tgt_chr_inf.pre_sub_stat == tgt_inf.substatus[1]) {		//!<前と同じだったら
+					if (tgt_chr_inf.pre_sub_stat == (ACTION_SUBSTATUS_E)tgt_inf.substatus[1]) {		//!<前と同じだったら
 						if (pre_mot_str != null && cur_mot_str != null && pre_mot_str == cur_mot_str) {
 						} else {
 							SetBaseMotName(tgt_chr_inf, ref numMotionIds, pre_mot_str);
@@ -834,7 +834,7 @@ public static partial class btl_playseqfunc
 		
 		//受けた後の状態を覚えておく
 		tgt_chr_inf.pre_stat = tgt_inf.result_status;			//!<ステータスを覚えておく
-		tgt_chr_inf.pre_sub_stat = tgt_inf.substatus[1];		//!<サブを更新
+		tgt_chr_inf.pre_sub_stat = (ACTION_SUBSTATUS_E)tgt_inf.substatus[1];		//!<サブを更新
 
 
 		return ret;

@@ -213,7 +213,7 @@ public static partial class btl_playseqfunc
     if (btlpose_base_id != 0)
     {
       UnityEngine.Vector3 vector3;
-      Quaternion rotation;
+      UnityEngine.Vector3 rotation;
       btl_ext_func.GetBtlPose(scene, out vector3, out rotation, btlpose_base_id);
       character.SetPosition(vector3);
       character.SetRotation(rotation);
@@ -478,7 +478,7 @@ public static partial class btl_playseqfunc
   public static int __BPS_SET_POS_FUNC__(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
   {
     UnityEngine.Vector3 trans;
-    Quaternion rot;
+    UnityEngine.Vector3 rot;
     BIC_CODE ppBic;
     BIC_ARG ppRes;
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))

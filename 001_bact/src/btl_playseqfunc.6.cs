@@ -678,7 +678,7 @@ public static partial class btl_playseqfunc
                 Vector3 angle = new Vector3(0f, btlMainInfo.field_angle, 0f);
                 // Compliance2 is added only when rethis is set, and rethis_frame[8] is copied into
                 // pfrm_on.
-                if ((btlMainInfo.rethis != false) && (cinfo != null)) {
+                if ((btlMainInfo.rethis != DQ_RETHIS_MODE.NONE) && (cinfo != null)) {
                     cinfo.pfrm_on = btlMainInfo.rethis_frame[8];
                     if ((ccharacter != null) && (ccharacter.unityCharacter != null)) {
                         var comp2 = ccharacter.unityCharacter.gameObject.AddComponent<Compliance2>();
@@ -967,7 +967,7 @@ public static partial class btl_playseqfunc
     {
         // Does nothing unless rethis is set; otherwise it starts a 35 count BPS_RETHIS_DAMAGE
         // sequence. Both paths return 1.
-        if (btlMainInfo.rethis == false)    return 1;
+        if (btlMainInfo.rethis == DQ_RETHIS_MODE.NONE)    return 1;
         BTL_PLAY_SEQ seq;
         if ((seq = btlPlaySeq.GetSeq()) == null)    return(1);
         seq.Init();

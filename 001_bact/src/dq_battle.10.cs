@@ -30,9 +30,9 @@ public static partial class dq_battle
 		// Forward direction of each side (GROUP_ABSID): [0] the party's, [1] the monsters'.
 		public Vector4[] abs_dir = new Vector4[(int)GROUP_ABSID.NUM];
 
-		public int BasicSndID;
+		public SND_ID BasicSndID;
 		public int BasicBtlSndID;
-		public int snd_se_id;
+		public SND_ID snd_se_id;
 
 		public mgCStack stack_read;
 		public mgCStack stack_cmn_eff;

@@ -6,7 +6,7 @@ public static partial class dq_battle
 
 	static int s_read_bg_wait;
 	static bool s_skip_mode;
-	static readonly System.Collections.Generic.List<CCharacter2> s_delay_rotate = new System.Collections.Generic.List<CCharacter2>();
+	static readonly System.Collections.Generic.List<int> s_delay_rotate = new System.Collections.Generic.List<int>();
 
 	/// <summary>Experience and gold a monster gives, as the difficulty setting changes them (never below 0).</summary>
 	public static int AdjustMonsterParam(int value)
@@ -145,11 +145,11 @@ public static partial class dq_battle
 		return s_skip_mode;
 	}
 
-	/// <summary>A unit whose turn is put off to the next frame (its model turns after it is placed).</summary>
-	public static void AddDelayRotate(CCharacter2 chr)
+	/// <summary>A unit (by scene id) whose turn is put off to the next frame (its model turns after it is placed).</summary>
+	public static void AddDelayRotate(int scene_id)
 	{
-		if (chr != null && !s_delay_rotate.Contains(chr)) {
-			s_delay_rotate.Add(chr);
+		if (scene_id >= 0 && !s_delay_rotate.Contains(scene_id)) {
+			s_delay_rotate.Add(scene_id);
 		}
 	}
 }
