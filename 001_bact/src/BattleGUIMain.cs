@@ -5,6 +5,47 @@ using UnityEngine;
 /// </summary>
 public class BattleGUIMain : MonoBehaviour
 {
+	/// <summary>The battle UI of the running battle (set while its object lives).</summary>
+	public static BattleGUIMain Instance { get; private set; }
+
+	/// <summary>The cursor that points at the monster being chosen.</summary>
+	public BattleMonsterSelecter monsterSelecter;
+
+	private void Awake()
+	{
+		Instance = this;
+	}
+
+	private void OnDestroy()
+	{
+		if (Instance == this)
+		{
+			Instance = null;
+		}
+	}
+
+	/// <summary>The top command menu has been started and runs (its flow updates).</summary>
+	public bool IsCommandMenuStarted()
+	{
+		BattleTopMenu_V2 top = StateFlowBaseTemplate<BattleTopMenu_V2, BattleTopMenu_V2Status>.Get();
+		return top != null && top.updateStatus;
+	}
+
+	/// <summary>Opens the top command menu for this turn's commands.</summary>
+	public void CommandMenuStart()
+	{
+		StateFlowBaseTemplate<BattleTopMenu_V2, BattleTopMenu_V2Status>.Get().StartMenu();
+	}
+
+	/// <summary>Puts the selecting cursor on the monster chosen (a whole-side range has no single monster to point at).</summary>
+	public void EnemySetSelector(GROUP_ID groupId, short groupListId, TARGET_RANGE attribute)
+	{
+		if (monsterSelecter == null || attribute == TARGET_RANGE.ALL || attribute == TARGET_RANGE.ALL_OMIT_SELF)
+		{
+			return;
+		}
+		monsterSelecter.StartMonsterSelect(groupId, groupListId);
+	}
 	/// <summary>
 	/// 並び順 order の仲間がこのターン行動できるか（生きていて、行動できなくなる状態でない）
 	/// </summary>

@@ -13,7 +13,7 @@ public class BattleMenuProcess
 	BattleMenu partyMoves = BattleMenu.Battle;
 	BattleMenuBaseProcess currentProcess;
 	readonly BattleMenuAttackProcess attackProcess;
-	UILabel actionText;
+	UILabel[] actionText;
 	// Equipment slot changed in the item menu this turn (the turn starts without one).
 	EQUIP_ITEM changedEquip = EQUIP_ITEM.EQUIP_ITEM_NUM;
 
@@ -227,8 +227,8 @@ public class BattleMenuProcess
 		CurrentCommandMenu = BattleCommand.None;
 	}
 
-	/// <summary>The label the menu shows the chosen action in.</summary>
-	public void SetActionTextUILabel(UILabel label)
+	/// <summary>The labels the menu shows the chosen action in.</summary>
+	public void SetActionTextUILabel(UILabel[] label)
 	{
 		actionText = label;
 	}

@@ -542,7 +542,7 @@ public class CBtlMessage : CppClass
 			{
 				bool flag2 = false;
 				ACTION_DATA actionDataPtr2 = dq_battle.monsterAI.getActionDataPtr(action_LIST_E);
-				if (actionDataPtr2 != null && actionDataPtr2.actionType == 1)
+				if (actionDataPtr2 != null && actionDataPtr2.actionType == ACTION_TYPE.ATTACK)
 				{
 					flag2 = true;
 				}

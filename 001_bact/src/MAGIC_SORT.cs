@@ -28,6 +28,8 @@ public enum MAGIC_SORT : byte
 	ARMY,
 	MOSYASU,
 	NUM,
+	/// <summary>No magic sort (an action with no spell resistance roll); outside the byte range the table uses.</summary>
+	NONE = 255,
 }
 
 /// <summary>

@@ -21,6 +21,14 @@ public static partial class btl_mess
 		}
 	}
 
+	/// <summary>The same name as text only.</summary>
+	public static void automake_chara_name(int unit_id, BTL_CHARA_INFO info, ref string name, bool with_sub)
+	{
+		CBtlMessage.CBTLMES_NAMEINFO n = default(CBtlMessage.CBTLMES_NAMEINFO);
+		automake_chara_name(unit_id, info, ref n, with_sub);
+		name = n.m_name;
+	}
+
 	/// <summary>A defeated unit's name stays as it is; its plain form is given back too.</summary>
 	public static void make_dead_charaname(ref CBtlMessage.CBTLMES_NAMEINFO name, out string plain)
 	{
@@ -101,7 +109,7 @@ public static partial class btl_mess
 	}
 
 	/// <summary>Fills the template's tags from the message info into dst (see the class summary).</summary>
-	public static void make_btl_message(string src, ref string dst, ref CBtlMessage.BTL_MESMAKE_INFO mm, string[] extra)
+	public static void make_btl_message(string src, ref string dst, ref CBtlMessage.BTL_MESMAKE_INFO mm, CBtlMessage.CBTLMES_NAMEINFO[] extra)
 	{
 		if (src == null) {
 			dst = string.Empty;
@@ -128,7 +136,7 @@ public static partial class btl_mess
 		}
 		if (extra != null) {
 			for (int i = 0; i < extra.Length; i++) {
-				sb.Replace("{extra" + i + "}", extra[i] ?? string.Empty);
+				sb.Replace("{extra" + i + "}", extra[i].m_name ?? string.Empty);
 			}
 		}
 		dst = sb.ToString();

@@ -33,7 +33,7 @@ public static partial class btl_playseqfunc
 #endif
 
 	// プレイシーケンス一発目
-	static BTL_PLAY_SEQ_FUNC[] btl_preload_seq_start = new BTL_PLAY_SEQ_FUNC[]
+	public static BTL_PLAY_SEQ_FUNC[] btl_preload_seq_start = new BTL_PLAY_SEQ_FUNC[]
 	{
 		BPS_NONE_FUNC,	// {BPS_NONE,							},	// 何もしない
 		BPS_CTRL_FUNC,	// {BPS_CTRL,			bList,			},	// フレーム操作系
@@ -217,7 +217,7 @@ public static partial class btl_playseqfunc
 	};
 
 	// プレイシーケンス
-	static BTL_PLAY_SEQ_FUNC[] btl_postload_seq_start = new BTL_PLAY_SEQ_FUNC[]
+	public static BTL_PLAY_SEQ_FUNC[] btl_postload_seq_start = new BTL_PLAY_SEQ_FUNC[]
 	{
 		BPS_NONE_FUNC,	// {BPS_NONE,							},	// 何もしない
 		BPS_CTRL_FUNC,	// {BPS_CTRL,			bList,			},	// フレーム操作系
@@ -401,7 +401,7 @@ public static partial class btl_playseqfunc
 	};
 
 	// プレイシーケンス（ロード込み）
-	static BTL_PLAY_SEQ_FUNC[] btl_play_seq_start = new BTL_PLAY_SEQ_FUNC[]
+	public static BTL_PLAY_SEQ_FUNC[] btl_play_seq_start = new BTL_PLAY_SEQ_FUNC[]
 	{
 		BPS_NONE_FUNC,	// {BPS_NONE,							},	// 何もしない
 		BPS_CTRL_FUNC,	// {BPS_CTRL,			bList,			},	// フレーム操作系
@@ -585,7 +585,7 @@ public static partial class btl_playseqfunc
 	};
 
 	// プレイシーケンス動作確認
-	static BTL_PLAY_SEQ_RUN[] btl_play_seq_run = new BTL_PLAY_SEQ_RUN[]
+	public static BTL_PLAY_SEQ_RUN[] btl_play_seq_run = new BTL_PLAY_SEQ_RUN[]
 	{
 		BPS_NONE_RUN,	// {BPS_NONE,							},	// 何もしない
 		BPS_CTRL_RUN,	// {BPS_CTRL,			bList,			},	// フレーム操作系

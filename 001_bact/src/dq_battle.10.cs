@@ -31,7 +31,7 @@ public static partial class dq_battle
 		public Vector4[] abs_dir = new Vector4[(int)GROUP_ABSID.NUM];
 
 		public SND_ID BasicSndID;
-		public int BasicBtlSndID;
+		public SND_ID BasicBtlSndID;
 		public SND_ID snd_se_id;
 
 		public mgCStack stack_read;
