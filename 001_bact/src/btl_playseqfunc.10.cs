@@ -219,7 +219,7 @@ public static partial class btl_playseqfunc
 
 						// Facing angle from the attacker toward the first target, kept within the
 						// angle range.
-						float a = mg.mg_calc.mgAngleLimit(Conversion.atan2f(act_pos.x - target_pos.x, act_pos.z - target_pos.z));
+						float a = mg_calc.mgAngleLimit(Conversion.atan2f(act_pos.x - target_pos.x, act_pos.z - target_pos.z));
 
 						chara.SetRotation(0.0f, a, 0.0f);
 					}
@@ -227,7 +227,7 @@ public static partial class btl_playseqfunc
 
 					case ACTION_LIST_E.SAJIN_YARI:
 						// Faces opposite to the battlefield front by adding PI.
-						chara.SetRotation(0.0f, (dq_battle.btlMainInfo.field_angle + mg.mg_def.PI), 0.0f);
+						chara.SetRotation(0.0f, (dq_battle.btlMainInfo.field_angle + mg_calc.PI), 0.0f);
 						break;
 
 					default:
@@ -300,10 +300,10 @@ public static partial class btl_playseqfunc
 					ch = scene.GetCharacter(scene_id);
 
 					// 最終的な向きを決める
-					mg.mg_calc.mgZeroVector(out p);
+					mg_calc.mgZeroVector(out p);
 					// Enemies face the battlefield front and the player side faces the opposite
 					// way, so every slime ends up facing the same way as the others on its team.
-					if (mg.mg_calc.UENT_ENEMY == pchara.IsSide())
+					if (mg_calc.UENT_ENEMY == pchara.IsSide())
 					{
 						// モンスターチーム
 						// 戦場の正面を向く
@@ -313,15 +313,15 @@ public static partial class btl_playseqfunc
 					{
 						// 主人公チーム
 						// 戦場の正面を向く
-						f = mg.mg_calc.mgAngleLimit(dq_battle.btlMainInfo.field_angle + mg.mg_def.PI);
+						f = mg_calc.mgAngleLimit(dq_battle.btlMainInfo.field_angle + mg_calc.PI);
 					}
 					p.y = f;
 
 					// 合体する時最終的に集まる座標を決める
-					mg.mg_calc.mgRotMatrixY(out m, dq_battle.btlMainInfo.field_angle);
+					mg_calc.mgRotMatrixY(out m, dq_battle.btlMainInfo.field_angle);
 					// The gather position is kept relative to the field and turned by the field
 					// angle into world space.
-					mg.mg_calc.mgApplyMatrixW0(out v, m, pos_lst_BPS_SLIME_COMBINE_RUN[seq_index]);
+					mg_calc.mgApplyMatrixW0(out v, m, pos_lst_BPS_SLIME_COMBINE_RUN[seq_index]);
 					
 
 					// ポーズ情報を動かす
@@ -676,7 +676,7 @@ public static partial class btl_playseqfunc
 
 		//発音順処理
 		id = (SND_ID)btl_playseq.btlPlaySeq.SearchTmpObjID(seq.str[0]);		// ＩＤ
-		snd.snd_mngr.sndSePlay(id);		// ＳＥ
+		snd_mngr.sndSePlay(id);		// ＳＥ
 
 		seq.cnt = seq.iprm[1];	// 次に鳴らすまでの時間
 
@@ -721,7 +721,7 @@ public static partial class btl_playseqfunc
 		scale = c.GetScale();
 		// Adds vec[1] to the scale each frame; the end value is not set, so the result depends on
 		// the number of frames stepped.
-		mg.mg_calc.mgVu0AddVector(out scale, scale, seq.vec[1]);
+		mg_calc.mgVu0AddVector(out scale, scale, seq.vec[1]);
 		c.SetScale(scale);
 
 		return FUNC_RET.RET_SEQCONTINUE;
@@ -774,8 +774,8 @@ public static partial class btl_playseqfunc
 
 		if (seq.step == 0)
 		{
-			c.SetSoundID(snd.snd_def.SND_ERROR);
-			snd.snd_mngr.sndSePlay(dq_battle.btlMainInfo.BasicSndID, 22);
+			c.SetSoundID(snd_def.SND_ERROR);
+			snd_mngr.sndSePlay(dq_battle.btlMainInfo.BasicSndID, 22);
 		}
 
 		if ((esc_p.escape_type == 1) ||
@@ -788,7 +788,7 @@ public static partial class btl_playseqfunc
 
 			angle = Conversion.atan2f(seq.vec[0].x, seq.vec[0].z);
 			// Turns toward the move direction by at most about 30 degrees per frame.
-			rot.y = mg.mg_calc.mgAngleInterpolate(rot.y, angle, 0.5235988f, 0);//0.5235988f==30'des
+			rot.y = mg_calc.mgAngleInterpolate(rot.y, angle, 0.5235988f, 0);//0.5235988f==30'des
 			c.SetRotation(rot);
 
 			if (seq.step == 0)
@@ -816,8 +816,8 @@ public static partial class btl_playseqfunc
 				if (seq.cnt > move_st)
 				{
 					// 移動量計算
-					mg.mg_calc.mgVu0ScaleVector(out v, seq.vec[0], 6.0f);
-					mg.mg_calc.mgVu0AddVector(out pos, pos, v);
+					mg_calc.mgVu0ScaleVector(out v, seq.vec[0], 6.0f);
+					mg_calc.mgVu0AddVector(out pos, pos, v);
 					c.SetPosition(pos);
 				}
 
@@ -886,8 +886,8 @@ public static partial class btl_playseqfunc
 				if (seq.cnt > move_st)
 				{
 					// 移動量計算
-					mg.mg_calc.mgVu0ScaleVector(out v, seq.vec[0], 6.0f);
-					mg.mg_calc.mgVu0AddVector(out pos, pos, v);
+					mg_calc.mgVu0ScaleVector(out v, seq.vec[0], 6.0f);
+					mg_calc.mgVu0AddVector(out pos, pos, v);
 					c.SetPosition(pos);
 				}
 
@@ -957,7 +957,7 @@ public static partial class btl_playseqfunc
 
 		//--- 移動処理
 		pos = c.GetPosition();
-		mg.mg_calc.mgVu0AddVector(out pos, pos, seq.vec[1]);
+		mg_calc.mgVu0AddVector(out pos, pos, seq.vec[1]);
 		c.SetPosition(pos);
 
 		// Only scene ids of 4 and up are made visible while they move.
