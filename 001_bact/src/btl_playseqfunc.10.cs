@@ -303,7 +303,7 @@ public static partial class btl_playseqfunc
 					mg_calc.mgZeroVector(out p);
 					// Enemies face the battlefield front and the player side faces the opposite
 					// way, so every slime ends up facing the same way as the others on its team.
-					if (mg_calc.UENT_ENEMY == pchara.IsSide())
+					if (GROUP_ABSID.MONSTER == pchara.IsSide())
 					{
 						// モンスターチーム
 						// 戦場の正面を向く
@@ -676,7 +676,7 @@ public static partial class btl_playseqfunc
 
 		//発音順処理
 		id = (SND_ID)btl_playseq.btlPlaySeq.SearchTmpObjID(seq.str[0]);		// ＩＤ
-		snd_mngr.sndSePlay(id);		// ＳＥ
+		snd_mngr.sndSePlay(id, 0);		// ＳＥ
 
 		seq.cnt = seq.iprm[1];	// 次に鳴らすまでの時間
 

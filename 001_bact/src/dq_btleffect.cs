@@ -11,6 +11,7 @@ using static mgVectorTool;
 
 public static class dq_btleffect
 {
+	const float MG_PI = mg_calc.PI;
 	/************************************************************************
 	*
 	*	defines
