@@ -58,4 +58,25 @@ public class BattleGUIMain : MonoBehaviour
 		BTL_CHARA_INFO chara = dq_battle.btlChrMan.GetPartyCharaInfoPtrByOrder(order);
 		return chara != null && chara.CanAction();
 	}
+
+	/// <summary>
+	/// The on-screen rect (GUI axes) a monster takes: from its feet up to its height, as wide as
+	/// the unit. An empty rect when the monster or the camera is not there.
+	/// </summary>
+	public static Rect GetMonsterScreenRectForGUI(GROUP_ID groupId, short groupListId, TARGET_RANGE range)
+	{
+		BTL_CHARA_INFO info = (dq_battle.btlChrMan != null) ? dq_battle.btlChrMan.GetCharaInfoPtrGroupList(groupId, groupListId) : null;
+		CCharacter2 chr = (info != null) ? info.GetCharacter(mloop.GetMainScene()) : null;
+		if (chr == null)
+		{
+			return new Rect(0f, 0f, 0f, 0f);
+		}
+		Vector3 pos = chr.GetPosition();
+		float half = chr.GetWidth() * 0.5f;
+		Vector3 a = Utility.WorldToScreenPointForDownResolution(Conversion.DQ8ToUnityPos(new Vector3(pos.x - half, pos.y, pos.z)));
+		Vector3 b = Utility.WorldToScreenPointForDownResolution(Conversion.DQ8ToUnityPos(new Vector3(pos.x + half, pos.y + chr.GetHeight(), pos.z)));
+		Rect rect = Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
+		TouchInputEventBase.ConvertAxisUnityToGUI(ref rect, rect);
+		return rect;
+	}
 }
