@@ -720,7 +720,7 @@ public class CRENKIN : CppClass
                 }
                 // Save flag 237 is set after any successful brew, in either branch.
                 CScenario scenario = dq_main.SaveData.Scenario;
-                scenario.SetBitFlag(237u, true);
+                scenario.SetBitFlag(237, true);
                 break;
             case 21:
                 if (!m_cmrFlg)
@@ -1099,7 +1099,7 @@ public class CRENKIN : CppClass
                             bool bitFlag = false;
                             if ((bool)(default(CppClass) != dq_main.SaveData))
                             {
-                                bitFlag = dq_main.SaveData.GetBitFlag(68u);
+                                bitFlag = dq_main.SaveData.GetBitFlag(68);
                             }
                             // Message choice: save flag 68 unset plus a new item and an unmade
                             // recipe gives the long first-time text, then sets the flag. Flag set
@@ -1110,7 +1110,7 @@ public class CRENKIN : CppClass
                                 m_iPhase = 101;
                                 if ((bool)(default(CppClass) != dq_main.SaveData))
                                 {
-                                    dq_main.SaveData.SetBitFlag(68u, true);
+                                    dq_main.SaveData.SetBitFlag(68, true);
                                 }
                             }
                             else
@@ -1926,7 +1926,7 @@ public class CRENKIN : CppClass
         CMenuPartsGroupManager renkinMenuManager = dq_renkin.RenkinMenuManager;
         renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_RENKIN_COMMENT_BOARD, true, false);
         m_MesWindow.SetDrawFlag(false);
-        menuutil.DqSetMenuKeyCtrlEnv(5u);
+        menuutil.DqSetMenuKeyCtrlEnv(5);
     }
 
     private void end_item_select()
@@ -1934,7 +1934,7 @@ public class CRENKIN : CppClass
         CMenuPartsGroupManager renkinMenuManager = dq_renkin.RenkinMenuManager;
         renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_RENKIN_COMMENT_BOARD, false, false);
         m_MesWindow.SetDrawFlag(true);
-        menuutil.DqSetMenuKeyCtrlEnv(0u);
+        menuutil.DqSetMenuKeyCtrlEnv(0);
     }
 
     //! 一時で選択終了したときの後始末
@@ -3408,13 +3408,13 @@ public class CRENKIN : CppClass
     /// </summary>
     private bool FirstNonEncountMap(CDqSaveData _sdata)
     {
-        if (0 == m_call_value && !_sdata.GetBitFlag(63u) && !dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()))
+        if (0 == m_call_value && !_sdata.GetBitFlag(63) && !dq_mapinfo.IsBootNormalEncount(dq_mapjump.GetNowMapNo()))
         {
             m_mesMode = true;
             m_mesId[0] = 855;
             m_mesNum = 1;
             m_mesCnt = 0;
-            _sdata.SetBitFlag(63u, true);
+            _sdata.SetBitFlag(63, true);
             m_first_non_encount = true;
             return true;
         }
