@@ -4,6 +4,7 @@
 public enum MAGIC_SORT : byte
 {
 	P100 = 0,
+	NONE = P100,	// damage calc: sort 0 (always 100%) has no resistance to look up
 	MERA,
 	GIRA,
 	EO,
