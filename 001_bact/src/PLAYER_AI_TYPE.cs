@@ -9,5 +9,8 @@ public enum PLAYER_AI_TYPE
 	LIFE,
 	BALANCE,
 	NOSPELL,
-	NULL
+	NULL,
+	// The tactic under which the player gives the orders (CDQCommandManager); such members act
+	// with no AI type (NULL).
+	MAKASERU = NULL,
 }
