@@ -411,7 +411,7 @@ public class partytalk : CppClass
         mg_calc.mgApplyMatrixN_W1(ref p, mat, partytalk.pt_cpos[map], 7);
         mgCStack stack = scene.GetStack(partytalk.PartyStackID);
         BG_READ_INFO buf = @file.GetReadBGFile(0);
-        if (!buf)
+        if (buf == null)
         {
             yield break;
         }
