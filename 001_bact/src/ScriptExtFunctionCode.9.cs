@@ -764,7 +764,7 @@ public partial class ScriptExtFunctionCode
 		case 0:
 		 {
 
-			int temp = dq_mapinfo.GetMapEtcInfo(config_id);
+			int temp = (int)dq_mapinfo.GetMapEtcInfo(config_id);
 
 			// Only bit 2 of the map info value is tested, so a value of 6 gives true and a value
 			// of 4 gives false.
