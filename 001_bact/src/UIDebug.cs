@@ -23,6 +23,12 @@ public static class UIDebug
 		if (DebugDefs.UI_LOG_OUT) { UnityEngine.Debug.LogWarning("UI: " + s); }
 	}
 
+	/// <summary>Warns when the expected condition does not hold.</summary>
+	public static void LogWarning(bool condition, string s)
+	{
+		if (!condition) { LogWarning(s); }
+	}
+
 	public static void StartTimeMeasure()
 	{
 		measure.Reset();

@@ -23,6 +23,15 @@ namespace cpp
             UnityEngine.Debug.LogWarning(message);
         }
 
+        /// <summary>Warns when the expected condition does not hold.</summary>
+        public static void LogWarning(bool condition, string message)
+        {
+            if (!condition)
+            {
+                UnityEngine.Debug.LogWarning(message);
+            }
+        }
+
         public static void LogError(object message)
         {
             UnityEngine.Debug.LogError(message);
