@@ -5,11 +5,14 @@ using UnityEngine;
 /// </summary>
 public class BattleGUIMain : MonoBehaviour
 {
-	/// <summary>The battle UI of the running battle (set while its object lives).</summary>
+	// 戦闘シーンにある1つ
 	public static BattleGUIMain Instance { get; private set; }
 
-	/// <summary>The cursor that points at the monster being chosen.</summary>
+	// モンスターを指すカーソル
 	public BattleMonsterSelecter monsterSelecter;
+
+	// このシーンでコマンドメニューを始めたか
+	private bool commandMenuStarted = false;
 
 	private void Awake()
 	{
@@ -24,28 +27,27 @@ public class BattleGUIMain : MonoBehaviour
 		}
 	}
 
-	/// <summary>The top command menu has been started and runs (its flow updates).</summary>
 	public bool IsCommandMenuStarted()
 	{
-		BattleTopMenu_V2 top = StateFlowBaseTemplate<BattleTopMenu_V2, BattleTopMenu_V2Status>.Get();
-		return top != null && top.updateStatus;
+		return commandMenuStarted;
 	}
 
-	/// <summary>Opens the top command menu for this turn's commands.</summary>
+	// 戦闘のコマンドメニュー（トップメニュー）を始める
 	public void CommandMenuStart()
 	{
-		StateFlowBaseTemplate<BattleTopMenu_V2, BattleTopMenu_V2Status>.Get().StartMenu();
+		commandMenuStarted = true;
+		BattleTopMenu_V2.Get().StartMenu();
 	}
 
-	/// <summary>Puts the selecting cursor on the monster chosen (a whole-side range has no single monster to point at).</summary>
-	public void EnemySetSelector(GROUP_ID groupId, short groupListId, TARGET_RANGE attribute)
+	// モンスター groupId の groupListId 番目にカーソルを合わせる（範囲 range は攻撃の届く広さ）
+	public void EnemySetSelector(GROUP_ID groupId, short groupListId, TARGET_RANGE range)
 	{
-		if (monsterSelecter == null || attribute == TARGET_RANGE.ALL || attribute == TARGET_RANGE.ALL_OMIT_SELF)
+		if (monsterSelecter != null)
 		{
-			return;
+			monsterSelecter.StartMonsterSelect(groupId, groupListId);
 		}
-		monsterSelecter.StartMonsterSelect(groupId, groupListId);
 	}
+
 	/// <summary>
 	/// 並び順 order の仲間がこのターン行動できるか（生きていて、行動できなくなる状態でない）
 	/// </summary>

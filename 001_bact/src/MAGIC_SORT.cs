@@ -4,6 +4,7 @@
 public enum MAGIC_SORT : byte
 {
 	P100 = 0,
+	NONE = P100,	// damage calc: sort 0 (always 100%) has no resistance to look up
 	MERA,
 	GIRA,
 	EO,
@@ -28,8 +29,6 @@ public enum MAGIC_SORT : byte
 	ARMY,
 	MOSYASU,
 	NUM,
-	/// <summary>No magic sort (an action with no spell resistance roll); outside the byte range the table uses.</summary>
-	NONE = 255,
 }
 
 /// <summary>
