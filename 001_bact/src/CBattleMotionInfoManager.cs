@@ -14,7 +14,7 @@ public static class btl_motinfo
 			BTL_DEF_MOTINFO_PACK_FILEPATH_US
 		};
 		// Language code 0 uses the jp pack; any other code uses the us pack.
-		if (lang_func.GetLanguageCode() >= 1u)
+		if ((uint)lang_func.GetLanguageCode() >= 1u)
 		{
 			return array[1];
 		}

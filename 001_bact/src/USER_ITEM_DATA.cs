@@ -7,7 +7,7 @@ using System;
 public class USER_ITEM_DATA
 {
 	public short item_no;
-	public int num;
+	public short num;
 
 	public USER_ITEM_DATA()
 	{
