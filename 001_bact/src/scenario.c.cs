@@ -697,7 +697,7 @@ using UnityEngine;
 
 	public bool _GET_VILLCHR_INITPRM(ScriptStack stack,int argc, ref int retry, object obj )
 	{
-		CVillager_manage villChr = ((dqCScene)mData.mEventScene).VillagerMan;
+		CVillagerManager villChr = ((dqCScene)mData.mEventScene).VillagerMan;
 		int uqid = ScriptFunc.GetStackInt(stack++);
 
 		CVillage_load_stateinfo load_info = villChr.GetVillagerInfoUniqueID(uqid);
