@@ -11,6 +11,12 @@ public class BG_READ_INFO
 	public int size;
 	public int read_size;
 
+	/// <summary>A slot reference tests true when there is one, as the ported pointer checks expect.</summary>
+	public static implicit operator bool(BG_READ_INFO info)
+	{
+		return info != null;
+	}
+
 	/// <summary>Frees the slot.</summary>
 	public void Init()
 	{
