@@ -1,5 +1,6 @@
 using Debug = cpp.Debug;
 using UnityEngine;
+using ButtonExNo = BattleListButtons.No;
 
 public class BattleMagicList : BattleListBase
 {

@@ -44,7 +44,7 @@ public static class menu_mes
 	/// <summary>
 	/// The messages of an ID text file by number.
 	/// </summary>
-	public class MES_STRING_VAR_TABLE
+	public class MES_STRING_VAR_TABLE : CppClass
 	{
 		public Dictionary<int, string> table = new Dictionary<int, string>();
 
