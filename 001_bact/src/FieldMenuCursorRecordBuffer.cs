@@ -8,7 +8,7 @@ public class FieldMenuCursorRecordBuffer
 {
 	private static FieldMenuCursorRecordBuffer instance;
 
-	private Dictionary<(System.Type, int), CursorRecordData> records = new Dictionary<(System.Type, int), CursorRecordData>();
+	protected Dictionary<(System.Type, int), CursorRecordData> records = new Dictionary<(System.Type, int), CursorRecordData>();
 
 	public static FieldMenuCursorRecordBuffer Get()
 	{

@@ -2,15 +2,14 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Cursor records that live while the game screen is up (made at StartupOnGameMain, dropped at
-/// ShutdownOnGameMain), one per slot id.
+/// ShutdownOnGameMain), one per slot id; the records are kept and looked up as the field menu's
+/// own buffer does.
 /// </summary>
-public class FieldMenuResidentCursorRecordBuffer
+public class FieldMenuResidentCursorRecordBuffer : FieldMenuCursorRecordBuffer
 {
 	private static FieldMenuResidentCursorRecordBuffer instance;
 
-	private Dictionary<(System.Type, int), CursorRecordData> records;
-
-	public static FieldMenuResidentCursorRecordBuffer Get()
+	public static new FieldMenuResidentCursorRecordBuffer Get()
 	{
 		return instance;
 	}
@@ -36,28 +35,5 @@ public class FieldMenuResidentCursorRecordBuffer
 		{
 			instance = null;
 		}
-	}
-
-	private T GetRecord<T>(int id) where T : CursorRecordData, new()
-	{
-		CursorRecordData data;
-		// Each record type keeps its own slots.
-		if (!records.TryGetValue((typeof(T), id), out data))
-		{
-			data = new T();
-			data.id = id;
-			records[(typeof(T), id)] = data;
-		}
-		return (T)data;
-	}
-
-	public CursorRecordData GetCursorRecordData(int id)
-	{
-		return GetRecord<CursorRecordData>(id);
-	}
-
-	public ToolPartyBagTabedCursorRecordData GetToolPartyBagTabedCursorRecordData(int id)
-	{
-		return GetRecord<ToolPartyBagTabedCursorRecordData>(id);
 	}
 }
