@@ -30,8 +30,7 @@ public static class CFlagShop
 		s_Sets.Clear();
 		if ((bool)buff && size > 0)
 		{
-			int len = System.Math.Min(size, buff.bytes.Length - buff.pos);
-			Parse(Conversion.EncodingUTF8.GetString(buff.bytes, buff.pos, len));
+			Parse(Conversion.BufferText(buff, size));
 		}
 		foreach (int[] s in s_Sets)
 		{
@@ -51,12 +50,8 @@ public static class CFlagShop
 
 	private static void Parse(string text)
 	{
-		foreach (string raw in text.Split('\n'))
+		foreach (string[] f in Conversion.TableFields(text))
 		{
-			string line = raw;
-			int c = line.IndexOf("//");
-			if (c >= 0) line = line.Substring(0, c);
-			string[] f = line.Split(new char[] { ' ', '\t', ',', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
 			int no, set;
 			if (f.Length >= 2 && int.TryParse(f[0], out no) && int.TryParse(f[1], out set))
 			{

@@ -35,14 +35,8 @@ public class CTalkMasIdManager
 		{
 			return;
 		}
-		int len = System.Math.Min(size, buff.bytes.Length - buff.pos);
-		string text = Conversion.EncodingUTF8.GetString(buff.bytes, buff.pos, len);
-		foreach (string raw in text.Split('\n'))
+		foreach (string[] f in Conversion.TableFields(Conversion.BufferText(buff, size)))
 		{
-			string line = raw;
-			int c = line.IndexOf("//");
-			if (c >= 0) line = line.Substring(0, c);
-			string[] f = line.Split(new char[] { ' ', '\t', ',', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
 			if (f.Length < 9)
 			{
 				continue;

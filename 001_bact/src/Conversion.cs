@@ -254,6 +254,33 @@ public static partial class Conversion
 	
 	public static Encoding EncodingUTF8 { get { return Encoding.UTF8; } }
 
+	/// <summary>The size bytes from buff's position (no more than the buffer holds), read as UTF-8.</summary>
+	public static string BufferText(BytePtr buff, int size)
+	{
+		int len = Math.Min(size, buff.bytes.Length - buff.pos);
+		return EncodingUTF8.GetString(buff.bytes, buff.pos, len);
+	}
+
+	/// <summary>
+	/// The lines of a text table split into fields (blanks, tabs or commas); "//" and the comment
+	/// character given (none by default) start a comment, and lines with no field are dropped.
+	/// </summary>
+	public static System.Collections.Generic.List<string[]> TableFields(string text, char comment = '\0')
+	{
+		var lines = new System.Collections.Generic.List<string[]>();
+		foreach (string raw in text.Split('\n'))
+		{
+			string line = raw;
+			int c = line.IndexOf("//");
+			if (c >= 0) line = line.Substring(0, c);
+			c = comment == '\0' ? -1 : line.IndexOf(comment);
+			if (c >= 0) line = line.Substring(0, c);
+			string[] f = line.Split(new char[] { ' ', '\t', ',', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+			if (f.Length > 0) lines.Add(f);
+		}
+		return lines;
+	}
+
 	public static Vector3 DQ8ToUnityPos(Vector3 pos)
 	{
 		pos.Scale(TOUNITYPOS);

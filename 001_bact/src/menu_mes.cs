@@ -125,9 +125,7 @@ public static class menu_mes
 		{
 			return null;
 		}
-		int len = System.Math.Min(size, buff.bytes.Length - buff.pos);
-		string text = Conversion.EncodingUTF8.GetString(buff.bytes, buff.pos, len);
-		MES_STRING_VAR_TABLE ret = MES_STRING_VAR_TABLE.Create(text);
+		MES_STRING_VAR_TABLE ret = MES_STRING_VAR_TABLE.Create(Conversion.BufferText(buff, size));
 		if (conv)
 		{
 			List<int> keys = new List<int>(ret.table.Keys);
