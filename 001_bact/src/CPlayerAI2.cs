@@ -1,5 +1,5 @@
 using System;
-using Debug = UnityEngine.Debug;
+using Debug = cpp.Debug;
 using static user_param;
 
 ///////////////////////////////////////////////////////////////////////////////

@@ -36,22 +36,6 @@ namespace UnityEngine
             if (!condition) LogError("Assertion failed: " + message);
         }
 
-        /// <summary>The game's assert with a formatted message.</summary>
-        public static void AssertMsg(bool condition, string format, params object[] args)
-        {
-            if (condition) return;
-            string text = format;
-            if (args != null && args.Length > 0)
-            {
-                try { text = string.Format(format, args); }
-                catch (FormatException) { text = format; }
-            }
-            LogError("Assertion failed: " + text);
-        }
-
-        /// <summary>The game's debug line: nothing is drawn here.</summary>
-        public static void DQ8DrawLine(Vector3 start, Vector3 end, Color color) { }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
