@@ -95,12 +95,12 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		this.partyPlayerTargetSelector.SetUseTargetButton(this.windowPrefabTag.prefabChildList[2], this, FieldTool.Get(), "ToUseMessage");
 		this.InitItemBagTab();
 		this.SetButtonSettingTargetList(this.useButtonChild.textList, this.useButtonChild.setInvokeList);
-		base.circularManager.SetDelegateWhenMoveBack(new PageManager.WhenChangePage(base.SetPageBack));
-		base.circularManager.SetDelegateWhenMoveForward(new PageManager.WhenChangePage(base.SetPageNext));
+		base.circularManager.SetDelegateWhenMoveBack(new WhenChangePage(base.SetPageBack));
+		base.circularManager.SetDelegateWhenMoveForward(new WhenChangePage(base.SetPageNext));
 		// When the pager cannot move past the first or last page, it moves to the previous or next
 		// tab instead.
-		base.circularManager.SetDelegateWhenNoMoveBack(new PageManager.WhenChangePage(this.SetTabBack));
-		base.circularManager.SetDelegateWhenNoMoveForward(new PageManager.WhenChangePage(this.SetTabNext));
+		base.circularManager.SetDelegateWhenNoMoveBack(new WhenChangePage(this.SetTabBack));
+		base.circularManager.SetDelegateWhenNoMoveForward(new WhenChangePage(this.SetTabNext));
 		base.EnableActionCommandHistroy(true);
 		CursorRecordData cursorRecordData = FieldMenuResidentCursorRecordBuffer.Get().GetCursorRecordData(0);
 		base.SetActionCursorRecordData(cursorRecordData);
@@ -267,7 +267,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		CMessage cmessage = DescriptionMsg.AddLabel(label);
 		// A zero result from IsEnableEquipItem picks the precious-item description; any other
 		// result picks the ordinary bag-item text.
-		if (this.itemdata.IsEnableEquipItem((int)num) == 0)
+		if (itemdata.IsEnableEquipItem((int)num) == 0)
 		{
 			DescriptionMsg.ItemPrecious(cmessage, num);
 		}

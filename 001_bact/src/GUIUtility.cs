@@ -257,4 +257,44 @@ public class GUIUtility
 		}
 	}
 	#endregion
+
+	#region strings
+	// システム文字列 (sysstr の番号)
+	public enum GUIUtilityString
+	{
+		FUKURO_NO_NAKA,
+	}
+
+	// システム文字列 id のタグ 0, 1 に値を入れた文字列
+	public static string GetStringSystem(GUIUtilityString id, int value0, int value1)
+	{
+		CMessage mes = new CMessage();
+		mes.SetValue(0, value0);
+		mes.SetValue(1, value1);
+		return mes.ReplaceTag(mloop.GetSystemString((int)id));
+	}
+
+	// 仲間モンスター (チーム) の名前
+	public static string GetTeamMonsterShortName(int monsterId)
+	{
+		return lang_func.GetSystemWordMonsterName(monsterId);
+	}
+	#endregion
+
+	// 並び順 order の仲間が場面 radius で使える呪文 (呪文リストと同じ並び)
+	public static ACTION_LIST_E[] GetUsableMagicList(int order, ACTION_RADIUS radius)
+	{
+		int[] tbl = new int[64];
+		int count = user_param.GetUseableActMagicList(GetUnitIDByOrder(order), radius, tbl, 0, tbl.Length, ACTION_TYPE.SPELL, 0);
+		if (count > tbl.Length)
+		{
+			count = tbl.Length;
+		}
+		ACTION_LIST_E[] list = new ACTION_LIST_E[count];
+		for (int i = 0; i < count; i++)
+		{
+			list[i] = (ACTION_LIST_E)tbl[i];
+		}
+		return list;
+	}
 }

@@ -21,11 +21,20 @@ public class ListPartySelectWindowBase : ListWindowBase, IPartyPlayerTargetSelec
 		partyPlayerTargetSelector = null;
 	}
 
+	// 最後に顔パネルを出したか
+	public bool lastShowCharacter { get; protected set; }
+
+	public virtual void ResetShowCharacterInfo()
+	{
+		lastShowCharacter = false;
+	}
+
 	public void ShowCharacterWindow(bool show)
 	{
 		if (partyPlayerTargetSelector != null)
 		{
 			partyPlayerTargetSelector.ShowCharacterWindow(show);
+			lastShowCharacter = show;
 		}
 	}
 

@@ -96,4 +96,23 @@ public class ListUtility
 		bool battle = (type == SkillListType.Battle);
 		return ActionList(new AbilityListPage(), order, battle ? ACTION_RADIUS.BATTLE : ACTION_RADIUS.FIELD, ACTION_TYPE.SKILL, battle ? 1 : 0, numPerPage);
 	}
+
+	/// <summary>
+	/// The bag's items of the types narrowDownType (all when its first entry is ITEMTYPE_NONE),
+	/// gathered into pDat, numPerPage to a page.
+	/// </summary>
+	public ListPageData ApplyItemListForBag(PARTYBAG_USER_ITEM_DATA[] pDat, int numPerPage, ITEMTYPE[] narrowDownType)
+	{
+		for (int i = 0; i < pDat.Length; i++)
+		{
+			pDat[i].Init();
+		}
+		int count = ItemUtility.HUKURO_SHIBORIKOMI_EXE(pDat, narrowDownType[0] != ITEMTYPE.ITEMTYPE_NONE ? narrowDownType : null);
+		int pageNum = (count + numPerPage - 1) / numPerPage;
+		ListPageData listDat = ListPageData.Create(pageNum, numPerPage, new ListPageOne.CreateNewData(ListPartyBagItemOne.Create));
+		PartyBagListPage page = new PartyBagListPage();
+		page.SetNarrowDownItemData(pDat);
+		page.SetListPageData(listDat, new AbstractGetSetListPage.GetSourceData(page.GetPartyBagNarrowDownItemData), count);
+		return listDat;
+	}
 }

@@ -135,6 +135,45 @@ public class PartySelect
 		}
 	}
 
+	/// <summary>Index in the prefab's tween list of the tween that slides the party panel in and out.</summary>
+	protected const int PartySelectTweenPosIndex = 0;
+
+	protected PrefabTag PrefabTag
+	{
+		get { return prefabTag; }
+	}
+
+	/// <summary>
+	/// Writes each member's line for the action being chosen (name with what the action changes,
+	/// and the value now and at most) into the first two labels of the member's panel.
+	/// </summary>
+	protected void ResetDisplay()
+	{
+		if (prefabChildTag == null || iPartySelect == null) {
+			return;
+		}
+		ACTION_DATA data = btl_act.bactGetActionData(actionId);
+		PartySelectDisplayPattern pattern = new PartySelectDisplayPattern();
+		pattern.SetDisplayPattern(data != null ? data.effectType : default(ACTION_EFFECT_E), actionId);
+		for (int i = 0; i < PARTY_MAX && i < prefabChildTag.Length; i++) {
+			UILabel[] labels = prefabChildTag[i].textList;
+			pattern.SetLabel(actionId, i, GUIUtility.GetUnitIDByOrder(i), labels[0], labels[1], iPartySelect);
+		}
+	}
+
+	/// <summary>Empties the members' action lines written by ResetDisplay.</summary>
+	protected void ClearActionDisp()
+	{
+		if (prefabChildTag == null) {
+			return;
+		}
+		for (int i = 0; i < PARTY_MAX && i < prefabChildTag.Length; i++) {
+			UILabel[] labels = prefabChildTag[i].textList;
+			labels[0].text = string.Empty;
+			labels[1].text = string.Empty;
+		}
+	}
+
 	public static void SetColorFromOutside(bool dark, float rate, ColorChanger changer)
 	{
 		outsideColorChanger = changer;
