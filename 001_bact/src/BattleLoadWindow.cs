@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 
 /// <summary>
 /// Pre-battle party window: three character buttons with HP/MP text and gauges, a bad-status tab

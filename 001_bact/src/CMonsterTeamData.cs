@@ -167,6 +167,15 @@ public class CMonsterTeamData : CppClass
 		return num;
 	}
 
+	/// <summary> チームのplace番目にモンスターを置く (0 empties the place); the team screen's edit. </summary>
+	public void SetPartyMember(int team_id, int place, int monster_id)
+	{
+		if (IsValidTeam(team_id) && place >= 0 && place < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM)
+		{
+			m_party[team_id * user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM + place] = (monster_id > 0) ? monster_id : 0;
+		}
+	}
+
 	/// <summary> 戦闘で呼べるチームか: it has members and not all of them are down. </summary>
 	public bool EnableCallTeam(int team_id)
 	{

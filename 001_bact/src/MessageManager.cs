@@ -2,6 +2,17 @@ using UnityEngine;
 
 public static class MessageManager {
 
+	/// <summary>
+	/// Common message numbers named by sheet and line: sheet 32 is the field-menu-2 block
+	/// (MessageOffset.MENU_FIELD_MENU2), so eMSG_COMMON_32_070 is 64070. Constants, as they are
+	/// passed to SetLabelText's message number.
+	/// </summary>
+	public static class eCOMMON_IDX {
+		public const int eMSG_COMMON_32_070 = MessageOffset.MENU_FIELD_MENU2 + 70;
+		public const int eMSG_COMMON_32_081 = MessageOffset.MENU_FIELD_MENU2 + 81;
+		public const int eMSG_COMMON_32_094 = MessageOffset.MENU_FIELD_MENU2 + 94;
+	}
+
 	private static CMsgString[] commonMsgTable = null;
 	private static ActionDescMsg actionDescMsg = null;
 

@@ -1,7 +1,4 @@
 using UnityEngine;
-using DragonQuest;
-using CharacterID = DqCharacterUtility.CharacterID;
-using PartyOrder = GUIUtility.PartyOrder;
 
 
 public class SingleStatusWindow :GUIDelayWindow
