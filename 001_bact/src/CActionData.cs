@@ -66,7 +66,7 @@ public class CActionData
     {
         // usedMP is unsigned, so the cast to int turns values above int.MaxValue negative instead
         // of throwing.
-        uint temp = m_ActionData.usedMP;
+        uint temp = (uint)m_ActionData.usedMP;
         return (int)temp;
     }
 

@@ -167,6 +167,22 @@ public class CMonsterTeamData : CppClass
 		return num;
 	}
 
+	/// <summary> チームのメンバー情報を順にコピーする (a member missing from the stock leaves its entry as it was) </summary>
+	public int GetPartyInfo(int team_id, user_monsteam.MONSTER_TEAM_MEMBER_INFO[] member_info)
+	{
+		int[] member_id = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
+		int num = GetPartyInfo(team_id, member_id);
+		for (int i = 0; i < num; i++)
+		{
+			user_monsteam.MONSTER_TEAM_MEMBER_INFO info = GetTeamMateInfo(member_id[i]);
+			if (info != null)
+			{
+				info.CopyTo(member_info[i]);
+			}
+		}
+		return num;
+	}
+
 	/// <summary> 戦闘で呼べるチームか: it has members and not all of them are down. </summary>
 	public bool EnableCallTeam(int team_id)
 	{

@@ -23,6 +23,7 @@ public enum FIELD_AREA
 	, M						//M大陸
 	, N						//N大陸
 	, MEDAL_QUEEN			//メダル女王'サボテンイベント'マップ
+	, RAINBOW1_04			// map 294's field area
 	//------------------------------
 	, BIRD = 25				//鳥上空ヨコシマップ
 	, SHIP					//船マップ

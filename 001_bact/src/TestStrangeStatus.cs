@@ -392,6 +392,7 @@ public class TestStrangeStatus : MonoBehaviour
 	private float calcBaseHeight = 128.0f;
 	public Material m_Mtl;
 	private mgCDrawPrim dprimPtr = new mgCDrawPrim ();
+	private GLPrimList gl = new GLPrimList ();
 
 	void Awake ()
 	{

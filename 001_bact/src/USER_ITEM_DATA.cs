@@ -19,4 +19,10 @@ public class USER_ITEM_DATA
 		item_no = 0;
 		num = 0;
 	}
+
+	public void CopyTo(USER_ITEM_DATA other)
+	{
+		other.item_no = item_no;
+		other.num = num;
+	}
 }

@@ -17,4 +17,9 @@ public class USER_PERSON_ITEM_DATA
 	{
 		item_no = 0;
 	}
+
+	public void CopyTo(USER_PERSON_ITEM_DATA other)
+	{
+		other.item_no = item_no;
+	}
 }

@@ -692,6 +692,21 @@ public class CSaveBattleData {
 		DIST_KM_SENREKI,
 	};
 
+	/* GetFieldWalkDistanceの種類: TOAL in whole km, PLAYER and FIELD in tenths of a km (the
+	   career record shows km and one decimal digit) */
+	public static class FIELD_WALK_DISTANCE_TYPE {
+		public const int TOAL = (int)DIST.DIST_KM;
+		public const int PLAYER = (int)DIST.DIST_KM_SENREKI;
+	}
+	public static class eFieldTypeID {
+		public const int FIELD = (int)DIST.DIST_KM_SENREKI;
+	}
+
+	/* GetBtlScoreNumの種類: type 0 is the only score kept (metal_exp) */
+	public static class BTL_SCORE {
+		public const int GOLD = 0;
+	}
+
 	/* 各戦歴情報 */
 	public void AddBtlScoreNum(int type, int addVal) {
 		/* 魔法ビン情報 */
