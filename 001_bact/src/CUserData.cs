@@ -45,6 +45,14 @@ public class CUserData : CppClass
 		GETPARTYLINE_SUBPLAYER
 	}
 
+	/// <summary> GetPartyOrderUnitID に渡すキャラのユニットID: the player is unit 0, the sub party
+	/// member unit 3 (ShortcutLoura checks HP/MP of those slots). </summary>
+	public static class PARTY_TYPE
+	{
+		public const int PARTY = 0;
+		public const int SUB1 = 3;
+	}
+
 	public const PLAYER_AI_TYPE DEFAULT_PLAYER_AI_TYPE = PLAYER_AI_TYPE.BALANCE;
 
 	public const EQUIP_ITEM EQUIP_ITEM_SWORD = EQUIP_ITEM.EQUIP_ITEM_WEAPON;
