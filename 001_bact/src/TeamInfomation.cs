@@ -145,7 +145,16 @@ public class TeamInfomation
 		MONSTER_TECH_DATA tech = mons_tech.MonsterTech.GetTeamTech(member, num);
 		profile.specialWeapon = (tech != null) ? tech.tech_name : string.Empty;
 		profile.numOfBattleTurn = (num > 0) ? mons_tech.MonsterTech.GetRoundCount(member, num) : 0;
-		profile.numOfBattleCall = num;
+		// The members that answer a call: those not down.
+		profile.numOfBattleCall = 0;
+		for (int i = 0; i < num; i++)
+		{
+			user_monsteam.MONSTER_TEAM_MEMBER_INFO info = monsterTeam.GetTeamMateInfo(member[i]);
+			if (info != null && !info.IsDead())
+			{
+				profile.numOfBattleCall++;
+			}
+		}
 		profile.firstMonsterId = member[0];
 		profile.secondMonsterId = member[1];
 		profile.thirdMonsterId = member[2];
@@ -162,11 +171,7 @@ public class TeamInfomation
 		}
 		foreach (StockMonsterProfile profile in _stockList)
 		{
-			if (member.Contains(profile.monsterId))
-			{
-				profile.teamId = teamId;
-				profile.isBelongTeam = true;
-			}
+			SetBelongTeam(profile);
 		}
 	}
 
@@ -195,17 +200,7 @@ public class TeamInfomation
 		profile.tribeName = ((bool)(CppClass)ex ? MessageManager.GetCommonMsgBody(MSG_ID_LINEAGE + ex.GetType()) : null) ?? string.Empty;
 		profile.groupName = mons_tech.MonsterTech.GetTeamCaption(new int[] { monsterId }, 1) ?? string.Empty;
 
-		profile.teamId = user_monsteam.DEF_MONSTEAM_NUM;
-		int[] member = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
-		for (int team = user_monsteam.DEF_MONSTEAM_NUM - 1; team >= 0; team--)
-		{
-			int num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team, member);
-			if (System.Array.IndexOf(member, monsterId, 0, num) >= 0)
-			{
-				profile.teamId = team;
-			}
-		}
-		profile.isBelongTeam = profile.teamId < user_monsteam.DEF_MONSTEAM_NUM;
+		SetBelongTeam(profile);
 
 		BTL_MONSTER_BASIC_STS sts = btl_monsterteam.GetMonsterTeamUnitParam(monsterId, new int[MONSTER_TECH_DATA.COMBI_BONUS_NUM], TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_FRIEND);
 		if (sts != null)
@@ -218,6 +213,25 @@ public class TeamInfomation
 			profile.speed = sts.agility;
 		}
 		return profile;
+	}
+
+	/// <summary>
+	/// The first team the monster is in, from the save data; a monster in no team gets the team
+	/// count, so it sorts after the team members.
+	/// </summary>
+	private static void SetBelongTeam(StockMonsterProfile profile)
+	{
+		profile.teamId = user_monsteam.DEF_MONSTEAM_NUM;
+		int[] member = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
+		for (int team = user_monsteam.DEF_MONSTEAM_NUM - 1; team >= 0; team--)
+		{
+			int num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team, member);
+			if (System.Array.IndexOf(member, profile.monsterId, 0, num) >= 0)
+			{
+				profile.teamId = team;
+			}
+		}
+		profile.isBelongTeam = profile.teamId < user_monsteam.DEF_MONSTEAM_NUM;
 	}
 
 	/// <summary>The best battle-road rank won so far, "-" before any.</summary>
