@@ -852,7 +852,7 @@ public class CMenuPartsGroupManager : CppClass
 	}
 
 
-	public void SetNextAlpha(eMPTS_UNIQUE_ID n , float next , float sp , float now)
+	public void SetNextAlpha(eMPTS_UNIQUE_ID n , float next , float sp , float now = -1.0f)
 	{
 		MPARTS_PRIM_GROUP grp = SearchGroup(n);
 
@@ -903,7 +903,7 @@ public class CMenuPartsGroupManager : CppClass
 	}
 
 	/// プリミティブ属性の変更
-	public bool SetPrimAttr(eMPTS_UNIQUE_ID name , short attr , int add_type , int Idx , int Num)
+	public bool SetPrimAttr(eMPTS_UNIQUE_ID name , int attr , int add_type , int Idx , int Num = 1)
 	{
 		return false;
 	}

@@ -323,7 +323,7 @@ public static class field_use_item
 		case 352:
 			if ( (map_name != null) && (map_name == "x03") )
 			{
-				CFuncPoint func = scene.SearchFuncPoint( "event1000", (int)CFP_TYPE.Event );
+				CFuncPoint func = scene.SearchFuncPoint( "event1000", (int)FP_TYPE.EVENT );
 				MapEventInfo _pHit;
 				float f; 
 				if ( (bool)func && (xmap.CheckFuncEvent( func, my_pos, 1, out _pHit, out f, 1.0f )) )

@@ -583,7 +583,7 @@ public class CMenuPartsCtrlIF
     /// right; only the first match is applied per call. Returns true when there is no active key or
     /// definition, so callers treat that as already handled.
     /// </summary>
-    public bool CheckOverFlowStatus(int pos_add_ud, int pos_add_lr)
+    public bool CheckOverFlowStatus(int pos_add_ud, int pos_add_lr = 0)
     {
         if (act_key == null) return true;
         if (act_key.def == null) return true;
