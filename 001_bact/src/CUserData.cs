@@ -39,16 +39,6 @@ public class CUserData : CppClass
 		SKPRM_UP_VOLMAX
 	}
 
-	/// <summary>
-	/// Members by their unit id (GetPartyOrderUnitID): the hero leads the party, Kukule (slot 3) is
-	/// the sub member.
-	/// </summary>
-	public static class PARTY_TYPE
-	{
-		public const int PARTY = 0;
-		public const int SUB1 = 3;
-	}
-
 	public enum eGETPARTYLINEMODE
 	{
 		GETPARTYLINE_NORMAL,
