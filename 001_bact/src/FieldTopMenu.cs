@@ -21,13 +21,13 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	}
 
 	/// <summary>
-	/// True once the window exists and the menu waits for a command.
+	/// True once the window exists and the flow is not on its way out (End and after).
 	/// </summary>
 	public bool IsReady
 	{
 		get
 		{
-			return windowControl != null && windowControl.IsCreateWindow && currentStatus == FieldTopMenuStatus.WaitCommand;
+			return windowControl != null && windowControl.IsCreateWindow && currentStatus < FieldTopMenuStatus.End;
 		}
 	}
 
