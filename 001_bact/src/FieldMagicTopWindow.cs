@@ -87,6 +87,16 @@ public class FieldMagicTopWindow : FieldToolWindowBase
 		base.ActiveItemItem();
 		SelectMagic();
 		FieldMagic.Get().SettingActiveListTouch();
+		SetDescriptionText();
+	}
+
+	// 選んだ呪文の説明
+	protected override void SetDescriptionText()
+	{
+		if (descriptionText != null && GetSelectedCarryItemID() > 0)
+		{
+			descriptionText.text = MsgUtility.GetSpellDescpriton((ACTION_LIST_E)GetSelectedCarryItemID());
+		}
 	}
 
 	protected override void TwiceTapItem()
