@@ -768,7 +768,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus
 	{
 		// Waits until the message box reports that it is done, and only then starts the scene
 		// fade.
-		if( MessageWindowUtility.MessageBox( msgPriestID + 81 , bgStyle:MessageWindow.Style.None ) )
+		if( MessageWindowUtility.MessageBox( msgPriestID + 81 , false, end_style:MessageWindow.Style.None ) )
 		{
 			// ■シーンフェードを開始
 			mloop.GetMainScene().FadeOut( 0 );
