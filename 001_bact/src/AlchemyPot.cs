@@ -76,4 +76,12 @@ public class AlchemyPot : AlchemyWindowBase
 			base.Dispose();
 		}
 	}
+
+	/// <summary>
+	/// Called after windowPrefabFilename is changed for the pot's version. The name is read anew
+	/// by GetRealWindowPrefabFilename at every Load, so no cached name needs refreshing here.
+	/// </summary>
+	public void UpdateRealWindowPrefabFilename()
+	{
+	}
 }

@@ -93,6 +93,15 @@ public static class ItemUtility
 		return num;
 	}
 
+	/// <summary>
+	/// Sorts the party bag by the key seiri_flag names (a HUKURO_SEIRI value); returns the count
+	/// the bag sort reports.
+	/// </summary>
+	public static int HUKURO_SEIRI_EXE(int seiri_flag)
+	{
+		return dq_main.SaveData.UserData.SeiriHukuro(seiri_flag);
+	}
+
 	// 袋の中の種類ごとの数 (ITEMTYPEの値で数える)
 	public static void HUKURO_SHIBORIKOMI_GET_NUM_EXE(ref int[] num)
 	{

@@ -257,7 +257,8 @@ public class iCoinColculatorWindow : ShopDelayWindow
 		EnableObject(GetInvoke((int)eInvoke.FixBtn).gameObject, bIsFixOn, null);
 
 		// 次の数字を打ちこめない場合は、数字ボタン効果音を決定間効果音に変更.
-		SystemSeCall.SystemSeId nSeId = (IsNumOn())? SystemSeCall.SystemSeId.SYS_SE_NUM_1:SystemSeCall.SystemSeId.SYS_SE_DECIDE;
+		// Same sounds as the bank calculator: SY_OK (41) while digits can go in, SY_NG (43) once full.
+		SystemSeCall.SystemSeId nSeId = (IsNumOn())? SystemSeCall.SystemSeId.SY_OK:SystemSeCall.SystemSeId.SY_NG;
 		UIButtonSound buttonSound;
 		// Indices 2 to 11 are btn_0 to btn_9 in eInvoke order, so inserting or reordering entries
 		// in eInvoke changes which buttons get the sound.
