@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 名前入力ウィンドウ。打った文字は CSTR_NAMEREGIST_ に溜め、決定で保存データへ書く。
+/// 名前入力ウィンドウ。打った文字は CSTR_NAMEREGIST_ に溜め、禁止語を調べ、決定で保存データへ書く。
 /// </summary>
 public class iNameInputWindow : ShopDelayWindow
 {
@@ -21,9 +21,6 @@ public class iNameInputWindow : ShopDelayWindow
 	{
 		KINSHI,		// 禁止語
 	}
-
-	// 禁止語の一覧（プレハブで設定する）
-	public string[] prohibitWordList = new string[0];
 
 	private CSTR_NAMEREGIST_ mNameBuff = new CSTR_NAMEREGIST_();
 	private eMode meMode;
@@ -113,8 +110,13 @@ public class iNameInputWindow : ShopDelayWindow
 		switch( type )
 		{
 		case eWordCheckType.KINSHI:
-			foreach( string word in prohibitWordList )
+			// 禁止語は共通メッセージの MENU_NGWORD ブロック（MENU_ 各ブロックの手前まで）
+			CMsgString[] table = MessageManager.GetCommonMsg();
+			if( table == null ){ break; }
+			foreach( CMsgString msg in table )
 			{
+				if( msg.num < MessageOffset.MENU_NGWORD || msg.num >= MessageOffset.MENU_COMMON ){ continue; }
+				string word = ( msg.str ?? string.Empty ).TrimEnd( '\n' );
 				if( !string.IsNullOrEmpty( word ) && name.Contains( word ) ){ return true; }
 			}
 			break;
