@@ -38,7 +38,8 @@ public class iNameInputWindow : ShopDelayWindow
 		meLangMode = eInputLangMode.JAPANESE;
 		mPressBtn = eNameInputPressBtn.None;
 		mNameBuff.Clear();
-		mNameBuff.mnMaxLength = CUserData.PLAYER_NAME_LEN;
+		// 文字数の上限は名前登録コマンドが決めたもの（DqNameRegistInit）
+		mNameBuff.mnMaxLength = ( nameregi.name_len > 0 ) ? nameregi.name_len : CUserData.PLAYER_NAME_LEN;
 	}
 
 	public override bool Open( int move_no = 0 )
