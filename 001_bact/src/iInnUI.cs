@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The inn: tells the charge (dq_shop.shop_menu_info.id gold for the party) and asks to stay;
-/// staying takes the gold and restores every living member's HP and MP. The screen removes itself
+/// staying takes the gold and restores every living member's HP and MP (DQ_CMD_INN_2: free, the
+/// scene already faded out, then faded back in). The screen removes itself
 /// when done (dq_shop.DQCommandINNKey waits for Get() to turn null).
 /// </summary>
 public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>
@@ -35,6 +36,13 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>
 		case eInnUIStatus.Init:
 			FieldGUIManager.Get().HideRequest( FieldGUIManager.HideRequestPatturn.HideAll );
 			mPrice = dq_shop.shop_menu_info.id;
+			// DQ_CMD_INN_2 (modes from 52) has already faded the scene out: a free night, no asking
+			if( dq_shop.shop_menu_info.now_mode >= 52 )
+			{
+				mPrice = 0;
+				SetNextStatus( eInnUIStatus.InitStay );
+				break;
+			}
 			SetNextStatus( eInnUIStatus.InitTopMenu );
 			break;
 
@@ -80,8 +88,21 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>
 		case eInnUIStatus.InitStay:
 			dq_main.SaveData.UserData.Money -= mPrice;
 			RestParty();
-			mMsgNo = MSG_MORNING;
-			SetNextStatus( eInnUIStatus.UpdateStay );
+			SetNextStatus( eInnUIStatus.InitFadeIn );
+			break;
+
+		case eInnUIStatus.InitFadeIn:
+			// 暗くしていなければすぐに着く
+			mloop.GetMainScene().FadeIn( 10 );
+			SetNextStatus( eInnUIStatus.UpdateFadeIn );
+			break;
+
+		case eInnUIStatus.UpdateFadeIn:
+			if( mloop.GetMainScene().FadeStep() )
+			{
+				mMsgNo = MSG_MORNING;
+				SetNextStatus( eInnUIStatus.UpdateStay );
+			}
 			break;
 
 		case eInnUIStatus.UpdateStay:

@@ -79,8 +79,8 @@ public class ChurchCtrlTreat
 	public void Init( eTreatKind treatKind )
 	{
 		kind = treatKind;
+		// 戻るボタンの出し入れは ChurchUI が種類ごとに決める
 		pTreatWindow.Open();
-		pBackCloseBtn.MoveWindow( true );
 		pMoneyWindow.SetDispMoney();
 		StartSelect();
 	}
