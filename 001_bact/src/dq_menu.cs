@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class dq_menu
+public static partial class dq_menu
 {
 	private class DQ_MENURENDER_INFO
 	{

@@ -1497,7 +1497,7 @@ public static class normal_cmd
                     env_info.DeleteCmdData();
                     // Command memory is released before the pot is initialised, since the pot uses
                     // the same environment stack.
-                    dq_menu.RenkinGamaInit(env_info.getStack(), env_info.ext_cmd_texno, 7);
+                    dq_menu.RenkinGamaInit(env_info.getStack(), env_info.ext_cmd_texno, 7, 0);
                     dq_main.EndLoadingThread();
                     _phase_ALCHEMISTS_CAULDRON++;
                 }
