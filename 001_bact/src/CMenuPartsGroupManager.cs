@@ -474,30 +474,31 @@ public class CMenuPartsGroupManager : CppClass
 				x += params_.x;
 				y += params_.y;
 			
+				// Prim tables are arrays, as the typed getters read them; the first entry gives the offset.
 				if(params_.prim_address != null)
 				{
 					if(params_.m_prim_type == eMPRIMTYPE_.NORMAL)
 					{
-						MPARTS_PRIM prim_ = ((MPARTS_PRIM)params_.prim_address);
+						MPARTS_PRIM prim_ = ((MPARTS_PRIM[])params_.prim_address)[0];
 						
 						x += prim_.x;
 						y += prim_.y;
 					}
 					else if(params_.m_prim_type == eMPRIMTYPE_.COLNORMAL)
 					{
-						MPARTS_PRIM_COL prim_ = ((MPARTS_PRIM_COL)params_.prim_address);
+						MPARTS_PRIM_COL prim_ = ((MPARTS_PRIM_COL[])params_.prim_address)[0];
 						x += prim_.x;
 						y += prim_.y;
 					}
 					else if(params_.m_prim_type == eMPRIMTYPE_.MESS)
 					{
-						MPARTS_MESS_PRIM prim_ = ((MPARTS_MESS_PRIM)params_.prim_address);
+						MPARTS_MESS_PRIM prim_ = ((MPARTS_MESS_PRIM[])params_.prim_address)[0];
 						x += prim_.x;
 						y += prim_.y;
 					}
 					else if(params_.m_prim_type == eMPRIMTYPE_.MESS2)
 					{
-						MPARTS_MESS2_PRIM prim_ = ((MPARTS_MESS2_PRIM)params_.prim_address);
+						MPARTS_MESS2_PRIM prim_ = ((MPARTS_MESS2_PRIM[])params_.prim_address)[0];
 						x += prim_.x;
 						y += prim_.y;
 					}
@@ -509,7 +510,7 @@ public class CMenuPartsGroupManager : CppClass
 					}
 					else if(params_.m_prim_type == eMPRIMTYPE_.ITEM)
 					{
-						MPARTS_ITEM_PRIM prim_ = ((MPARTS_ITEM_PRIM)params_.prim_address);
+						MPARTS_ITEM_PRIM prim_ = ((MPARTS_ITEM_PRIM[])params_.prim_address)[0];
 						x += prim_.x;
 						y += prim_.y;
 					}
@@ -852,7 +853,7 @@ public class CMenuPartsGroupManager : CppClass
 	}
 
 
-	public void SetNextAlpha(eMPTS_UNIQUE_ID n , float next , float sp , float now)
+	public void SetNextAlpha(eMPTS_UNIQUE_ID n , float next , float sp , float now = -1.0f)
 	{
 		MPARTS_PRIM_GROUP grp = SearchGroup(n);
 
