@@ -596,7 +596,7 @@ public class CMenuPartsGroupManager : CppClass
 		}
 	}
 	// 指定した次の場所に移動する
-	public void SetNextPos( eMPTS_UNIQUE_ID n , int x ,int y , float sp , int style)
+	public void SetNextPos( eMPTS_UNIQUE_ID n , int x ,int y , float sp , int style = 0)
 	{
 		// 相対親がいない
 		SetNextPos(n , x , y , sp , sp , style , eMPTS_UNIQUE_ID.MUID_NONE , 0 , 0);
