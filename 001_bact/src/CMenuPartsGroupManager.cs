@@ -904,7 +904,7 @@ public class CMenuPartsGroupManager : CppClass
 	}
 
 	/// プリミティブ属性の変更
-	public bool SetPrimAttr(eMPTS_UNIQUE_ID name , short attr , int add_type , int Idx , int Num)
+	public bool SetPrimAttr(eMPTS_UNIQUE_ID name , int attr , int add_type , int Idx , int Num = 1)
 	{
 		return false;
 	}
