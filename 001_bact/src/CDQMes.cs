@@ -12,6 +12,7 @@ public class CDQMes : CMessage
 
 	public mgIRECT DQWinRect = new mgIRECT();
 	public short NowCursorTime;
+	public int in_active_recover_sel = -1;	// 非アクティブから戻す時のカーソル行 (-1: なし)
 
 	protected _DQMES_WINTYPE m_MesType = _DQMES_WINTYPE._DQMES_WINTYPE_NONE;
 	protected menu_mes.DQ_WINTYPE m_WinStyle;

@@ -75,7 +75,7 @@ public class SettingVirtualPad : StateFieldFlowBase<SettingVirtualPad, SettingVi
 			// Begin stays in place until window creation finishes; the character tab, title bar
 			// and message are set up only once it has.
 			if (true == windowControl.IsCreateWindow) {
-				StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab.ChangeTabKind(false);	//操作ヘルプを消す
+				StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab.ChangeTabKind(false, false);	//操作ヘルプを消す
 				StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().characterTab.ShowChar(false);
 				windowControl.Init();
 				windowControl.MoveWindow(true);

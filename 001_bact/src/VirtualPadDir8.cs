@@ -22,6 +22,7 @@ public class VirtualPadDir8 : MonoBehaviour
 	public bool isAutorun;
 	public bool isPressCenter;
 	public bool isTalkCancelBlock;
+	public bool isSpeedUp;
 
 	protected ActiveBit m_ActiveBaseCenter = ActiveBit.None;
 	protected bool m_CenterEnable = true;
@@ -95,6 +96,11 @@ public class VirtualPadDir8 : MonoBehaviour
 	public void ResetAutoButton()
 	{
 		isAutorun = false;
+	}
+
+	public void ResetSpeedUpButton()
+	{
+		isSpeedUp = false;
 	}
 
 	/// <summary>
