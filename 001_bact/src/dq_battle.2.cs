@@ -1,5 +1,5 @@
 // Piece of dq_battle: kept apart so the battle core builds even while this manager does not.
 public static partial class dq_battle
 {
-	public static CMonsterAI monsterAI = new CMonsterAI();
+	// monsterAI is made in dq_battle.cs, after btlChrMan that its constructor reads.
 }

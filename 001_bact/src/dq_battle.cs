@@ -11,5 +11,6 @@ public static partial class dq_battle
 	}
 
 	public static CBattleCharaMan btlChrMan = new CBattleCharaMan();
+	public static CMonsterAI monsterAI = new CMonsterAI();
 
 }

@@ -1,3 +1,6 @@
+using System.Collections;
+using System.IO;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -30,5 +33,79 @@ public class CoreTests
         Assert.True(dq_wind_forUnity.tkInTriangleY(new Vector3(5f, 30f, 40f), half) || dq_wind_forUnity.tkInTriangleY(new Vector3(5f, 30f, 40f), new[] { square[2], square[3], square[0] }));
         Assert.False(dq_wind_forUnity.tkInTriangleY(new Vector3(15f, 0f, 40f), half) || dq_wind_forUnity.tkInTriangleY(new Vector3(15f, 0f, 40f), new[] { square[2], square[3], square[0] }));
         Assert.Equal(7f, dq_wind_forUnity.tkPerpendicularLength(Vector3.zero, new Vector3(0f, 0f, 100f), new Vector3(7f, 0f, 30f)), 3);
+    }
+
+    // TileData_10.bin layout: 80-byte header, 64-byte tiles, 16-byte special parties, 76-byte
+    // table, 8-byte area codes. Two tiles share id 1205: tile 0 by night (monster 9), tile 1 by day
+    // (monster 7), each with one single group of range 1 (3 to 3 monsters).
+    private static byte[] TileData()
+    {
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(ms);
+        w.Write(new byte[48]);
+        foreach (int v in new[] { 2, 80, 1, 208, 1, 224, 1, 300 }) w.Write(v);
+        foreach (int t in new[] { 0, 1 })
+        {
+            w.Write(new byte[] { 10, 0, 0, 1, 0, 8, (byte)(t == 0 ? 2 : 1), 0, 0, 0, 0, 0 });
+            w.Write(1205u);
+            for (int i = 0; i < 5; i++) { w.Write((byte)0); w.Write((byte)1); w.Write((ushort)0xffff); }
+            w.Write((byte)1); w.Write((byte)1); w.Write((ushort)(t == 0 ? 9 : 7));
+            for (int i = 1; i < 5; i++) { w.Write((byte)0); w.Write((byte)0); w.Write((ushort)0xffff); }
+            w.Write((byte)0); w.Write((byte)255); w.Write(new byte[6]);
+        }
+        for (int i = 0; i < 4; i++) { w.Write((ushort)0xffff); w.Write((ushort)0); }
+        for (int i = 0; i < 8; i++) w.Write((ushort)256);           // land rates
+        w.Write(new byte[8]);                                         // first-attack rates
+        for (int i = 0; i < 12; i++) w.Write((ushort)256);          // tile step rates
+        for (int i = 0; i < 12; i++) { w.Write((byte)3); w.Write((byte)3); }
+        w.Write(1f);                                                  // meters per step
+        w.Write((ushort)12); w.Write((ushort)2); w.Write(0u);         // area 12: tiles 0..1
+        return ms.ToArray();
+    }
+
+    // The countdown falls by distance/20 per step (either direction); at zero the day tile's
+    // group is drawn.
+    [Fact]
+    public void EncounterCountdownRunsOutAndTheDayTileGroupIsDrawn()
+    {
+        CEncountMonsters enc = dq_battle.EncountMonsters;
+        enc.SetHeader(new BytePtr(TileData()));
+        enc.NextEncountDistance = 3f;
+
+        Assert.False(enc.decEncountStep(1205, 0, 40f, CEncountMonsters.TIMESLOT.DAY));
+        Assert.Equal(1f, enc.getEncountDistance(), 4);
+        Assert.False(enc.decEncountStep(1205, 0, 40f, CEncountMonsters.TIMESLOT.DAY, 16));
+        Assert.True(enc.decEncountStep(1205, 0, -40f, CEncountMonsters.TIMESLOT.DAY));
+
+        enc.set(1205, 8.0f);
+        Assert.Equal(1, enc.getTileNo());
+        enc.executeEncountProcess();
+        ENCOUNT_MONSTER_LIST list = enc.getMonsterList();
+        Assert.Equal(1, list.groupCount);
+        Assert.Equal(7, list.info[0].monsterID);
+        Assert.Equal(3, list.info[0].monsterCount);
+
+        enc.set(1205, 22.0f);
+        Assert.Equal(0, enc.getTileNo());
+    }
+
+    // A field block list script, both tag forms, read through the field's own loader.
+    [Fact]
+    public void FieldBlockScriptFillsTheMemoryMapTable()
+    {
+        byte[] script = Encoding.UTF8.GetBytes("// blocks\nNUM 2\nMAP \"b0102\", 0, \"c\", \"cam_on\", \"lgt_dusk\"\nMAP( b0300, 0, a,\n   drw_after ); /* end */\n");
+        field_sub.LoadFieldMemMapFile(new BytePtr(script), script.Length);
+
+        FLDMEM_MAPTABLE a = field_sub.GetMemMapTableID(0);
+        Assert.Equal("b0102", a.block_name);
+        Assert.Equal(2 * 32 + 1, a.field_cord);
+        Assert.Equal((FIELD_AREA)3, a.area_type);
+        Assert.Equal(1, a.bit_flag);
+        Assert.Equal("dusk", a.light_file);
+        FLDMEM_MAPTABLE b = field_sub.GetMemMapTable(3, FIELD_AREA.A_WORLD);
+        Assert.Equal("b0300", b.block_name);
+        Assert.Equal(2, b.bit_flag);
+        Assert.Null(field_sub.GetMemMapTable(3, FIELD_AREA.B_WORLD));
+        Assert.Null(field_sub.GetMemMapTableID(2));
     }
 }
