@@ -95,7 +95,9 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		dq_ctrl.main_ctrl_info.Initialize();
 		dq_ctrl.dqMainControlInit(scene);
+		DqFootEffect.Initialize(null, -1, -1, scene);
 
 		App.mainEvent.InitEvent(scene);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted

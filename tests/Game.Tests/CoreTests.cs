@@ -108,4 +108,32 @@ public class CoreTests
         Assert.Null(field_sub.GetMemMapTable(3, FIELD_AREA.B_WORLD));
         Assert.Null(field_sub.GetMemMapTableID(2));
     }
+
+    // mloop: the main mode's init, frames until its end code, exit, then the title mode.
+    [Fact]
+    public void MainModeRunsUntilItsEndCodeThenTheTitleModeFollows()
+    {
+        GameObject boot = new GameObject("boot");       // what the boot object publishes
+        App.soundPlace = boot;
+        App.cameraManager = boot.AddComponent<CameraManager>();
+        boot.AddComponent<FieldGUIManager>();               // the field scene's UI root
+        dq_menu.StaticInit();
+        dq_mainchara.StaticInit();
+        dq_church.StaticInit();
+        mloop.BootLoopNo = DQLOOP.MAIN;
+        mloop.MainLoop_Start();
+        // No map or party is loaded: the field's stepping and drawing stages are switched off.
+        dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
+            | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;
+        IEnumerator it = mloop.MainLoop_Update();
+        for (int i = 0; i < 4; i++) it.MoveNext();
+        Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
+        Assert.True(mloop.GetPlayTimeCountFlag());
+
+        dq_main.ExitDQMainLoop = true;
+        for (int i = 0; i < 20 && mloop.GetNowLoopNo() == DQLOOP.MAIN; i++) it.MoveNext();
+        Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+        Assert.False(mloop.GetPlayTimeCountFlag());
+        Assert.False(dq_main.ExitDQMainLoop);
+    }
 }
