@@ -104,11 +104,14 @@ public class FakeJSON
     }
 
     /// <summary>
-    /// With duplicate keys the first one wins. A missing key gives string.Empty, not null.
+    /// With duplicate keys the first one wins; a key matches bare or quoted. A missing key gives
+    /// string.Empty, not null.
     /// </summary>
     public string GetValue(string key)
     {
         int index = Key.IndexOf(key);
+        // Keys are stored with their quotes, callers ask by the bare name ("item").
+        if (index == -1) index = Key.IndexOf("\"" + key + "\"");
 
         if (index != -1)
         {

@@ -90,4 +90,74 @@ public class PlatformTests
         Assert.Null(wrapper.GetCampaignInfo());
         Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NETWORK, wrapper.GetError());
     }
+
+    [Fact]
+    public void CommonBatteryShowsTheDevicesLevel()
+    {
+        Environment.SetEnvironmentVariable("BATTERY_LEVEL", "0.5");
+        try
+        {
+            CommonBattery battery = new UnityEngine.GameObject("battery").AddComponent<CommonBattery>();
+            UnityEngine.GameObject window = new UnityEngine.GameObject("window");
+            battery.windowInstance = window;
+            battery.windowPrefabTag = window.AddComponent<PrefabTag>();
+            UITweener[] tweens = new UITweener[9];
+            for (int i = 0; i < tweens.Length; i++) tweens[i] = window.AddComponent<TweenScale>();
+            battery.windowPrefabTag.tweenList = tweens;
+
+            battery.Enable(true);
+
+            // Level 0.5 lights three of the five bars (tweens 1 to 5 played back to their start).
+            float[] bars = new float[5];
+            for (int i = 0; i < 5; i++) bars[i] = tweens[1 + i].tweenFactor;
+            Assert.Equal(new float[] { 0f, 0f, 0f, 1f, 1f }, bars);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("BATTERY_LEVEL", null);
+        }
+    }
+
+    [Fact]
+    public void SaveSlotIsWrittenAndReadBack()
+    {
+        CDqSaveData data = new CDqSaveData();
+        data.Initialize();
+        data.SaveMapNo = 42;
+        data.SetBitFlag(100, true);
+        data.MonsterTeam.AddStock(507);
+        data.RenkinData.KnowRecipe(17, true);
+        data.SuspendData.MapName = "e01";
+        Assert.True(data.Save(eSaveCommonProcess.Slot02, null));
+
+        CDqSaveData back = new CDqSaveData();
+        Assert.True(back.Load(eSaveCommonProcess.Slot02, (CDqSaveData)null));
+        Assert.Equal(42, back.SaveMapNo);
+        Assert.True(back.GetBitFlag(100));
+        Assert.True(back.MonsterTeam.CheckStock(507));
+        Assert.True(back.RenkinData.CheckKnowRecipe(17));
+        Assert.Equal("e01", back.SuspendData.MapName);
+    }
+
+    [Fact]
+    public void CampaignCodeLineGrantsItsItemsToASlot()
+    {
+        CDqSaveData slot = new CDqSaveData();
+        slot.Initialize();
+        Assert.True(slot.Save(eSaveCommonProcess.Slot03, null));
+        CampaignItem campaign = new CampaignItem();
+        Assert.True(campaign.SaveGetCode("AB12CDEF", "{\"item\":2,\"num\":30}"));
+        campaign.LoadSaveData();
+        string json = null;
+        Assert.True(campaign.GetItemByUsedCode("AB12CDEF", ref json));
+        Assert.False(campaign.IsUsedCodeSave((int)eSaveCommonProcess.Slot03, "AB12CDEF"));
+
+        Assert.True(campaign.AddItemAndSave(json, eSaveCommonProcess.Slot03, "AB12CDEF"));
+
+        campaign.LoadSaveData();
+        Assert.True(campaign.IsUsedCodeSave((int)eSaveCommonProcess.Slot03, "AB12CDEF"));
+        Assert.True(slot.Load(eSaveCommonProcess.Slot03, (CDqSaveData)null));
+        Assert.Equal(30, slot.UserData.CountNumItemNo(GameConst.HUKURO_ID, 2));
+        Assert.Equal(1, slot.UserData.CheckBitGotItem(2));
+    }
 }
