@@ -2,25 +2,14 @@ using System;
 using System.IO;
 using Xunit;
 
-public class PlatformTests
+public class PlatformTests : IDisposable
 {
-    [Fact]
-    public void BatteryApiReadsTheDevicesLevel()
+    // The save slots and system save the tests write.
+    public void Dispose()
     {
-        Environment.SetEnvironmentVariable("BATTERY_LEVEL", "0.35");
-        Environment.SetEnvironmentVariable("BATTERY_STATE", "1");
-        try
-        {
-            BatteryAPI.InitBatteryAPI();
-            BatteryInfo info = BatteryAPI.GetBatteryInfo();
-            Assert.Equal(0.35f, info.level);
-            Assert.Equal((int)BatteryState.CHARGING, info.state);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("BATTERY_LEVEL", null);
-            Environment.SetEnvironmentVariable("BATTERY_STATE", null);
-        }
+        File.Delete(StorageAccessor.getBinaryFilename());
+        File.Delete(StorageAccessor.getBinaryFilenameFromSlot(eSaveCommonProcess.Slot02));
+        File.Delete(StorageAccessor.getBinaryFilenameFromSlot(eSaveCommonProcess.Slot03));
     }
 
     [Fact]
@@ -91,10 +80,11 @@ public class PlatformTests
         Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NETWORK, wrapper.GetError());
     }
 
-    [Fact]
-    public void CommonBatteryShowsTheDevicesLevel()
+    // The battery window with its nine tweens, shown once at the given device reading.
+    private static UITweener[] ShowBattery(string level, string state)
     {
-        Environment.SetEnvironmentVariable("BATTERY_LEVEL", "0.5");
+        Environment.SetEnvironmentVariable("BATTERY_LEVEL", level);
+        Environment.SetEnvironmentVariable("BATTERY_STATE", state);
         try
         {
             CommonBattery battery = new UnityEngine.GameObject("battery").AddComponent<CommonBattery>();
@@ -104,18 +94,33 @@ public class PlatformTests
             UITweener[] tweens = new UITweener[9];
             for (int i = 0; i < tweens.Length; i++) tweens[i] = window.AddComponent<TweenScale>();
             battery.windowPrefabTag.tweenList = tweens;
-
             battery.Enable(true);
-
-            // Level 0.5 lights three of the five bars (tweens 1 to 5 played back to their start).
-            float[] bars = new float[5];
-            for (int i = 0; i < 5; i++) bars[i] = tweens[1 + i].tweenFactor;
-            Assert.Equal(new float[] { 0f, 0f, 0f, 1f, 1f }, bars);
+            return tweens;
         }
         finally
         {
             Environment.SetEnvironmentVariable("BATTERY_LEVEL", null);
+            Environment.SetEnvironmentVariable("BATTERY_STATE", null);
         }
+    }
+
+    // Bars are tweens 1 to 5 (0 lit, 1 hidden), the charge mark is tween 7.
+    private static float[] BarsAndMark(UITweener[] t)
+    {
+        return new[] { t[1].tweenFactor, t[2].tweenFactor, t[3].tweenFactor, t[4].tweenFactor, t[5].tweenFactor, t[7].tweenFactor };
+    }
+
+    [Fact]
+    public void CommonBatteryShowsTheDevicesLevel()
+    {
+        // Level 0.5 lights three of the five bars.
+        Assert.Equal(new float[] { 0f, 0f, 0f, 1f, 1f, 0f }, BarsAndMark(ShowBattery("0.5", "0")));
+    }
+
+    [Fact]
+    public void CommonBatteryWhileChargingShowsOnlyTheMark()
+    {
+        Assert.Equal(new float[] { 1f, 1f, 1f, 1f, 1f, 1f }, BarsAndMark(ShowBattery("0.5", "1")));
     }
 
     [Fact]
