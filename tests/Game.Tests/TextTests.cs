@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text;
 using Xunit;
 
 public class TextTests
@@ -83,5 +84,123 @@ public class TextTests
         Assert.Equal(SCRIPT_DATA_TYPE.TYPE_INT, st.Ref(0).GetStackType());
         Assert.Equal(42, st.Ref(0).GetInt());
         Assert.Throws<ScriptAssertException>(() => st.Ref(0).GetStrIdx());
+    }
+
+    //------------------------------------------------------------------
+    // Battle action scripts: compiled by Lex (bactSptCompile), run by ExecuteCode (bactRunScript)
+    //------------------------------------------------------------------
+    private static bool RunAction(string src, out int ret)
+    {
+        btl_actspt.bactSptCompileStart();
+        btl_actspt.bactSetExtCallInfoTable();
+        BytePtr bin = new BytePtr(new byte[1024]);
+        btl_actspt.bactSptCompile(src, ref bin, 1024);
+        btl_actspt.bactSptCompileEnd();
+        btl_actspt.bactRunScript(null, bin);
+        ret = btl_actspt.bactGetRetInt();
+        return btl_actspt.bactRetValOK();
+    }
+
+    [Fact]
+    public void ActionScriptCompilesAndRunsToItsExitValue()
+    {
+        int ret;
+        Assert.True(RunAction("if 5 > 2 { exit 1; } exit 0;", out ret));
+        Assert.Equal(1, ret);
+    }
+
+    [Fact]
+    public void ActionScriptTakesTheElseBranchWithArithmetic()
+    {
+        int ret;
+        Assert.True(RunAction("if 1 > 2 && 3 > 0 { exit 1; } else { exit (2 + 3) * -4; } exit 9;", out ret));
+        Assert.Equal(-20, ret);
+    }
+
+    [Fact]
+    public void ActionScriptSyntaxErrorLeavesNoValue()
+    {
+        int ret;
+        // "then" (or '{') is missing after the condition: compiling stops there.
+        Assert.False(RunAction("if 5 > 2 exit 1;", out ret));
+        Assert.Equal(0, ret);
+    }
+
+    //------------------------------------------------------------------
+    // Event script VM running an assembled program
+    //------------------------------------------------------------------
+    private static RunScript LoadCompare(int left, int right)
+    {
+        RunScript vm = new RunScript();
+        vm.Load(Assemble(
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, left),
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, right),
+            Op(SCRIPTFUNC_TYPE._CMP, (int)SCRIPTPUSH_TYPE.EQEQ),
+            Op(SCRIPTFUNC_TYPE._FJMP, At(5)),
+            Op(SCRIPTFUNC_TYPE._EXIT),
+            Op(SCRIPTFUNC_TYPE._LABEL),
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, 1),
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, 0),
+            Op(SCRIPTFUNC_TYPE._DIV),
+            Op(SCRIPTFUNC_TYPE._END)), 32, 8);
+        return vm;
+    }
+
+    [Fact]
+    public void EventScriptRunsAnAssembledProgramToItsExit()
+    {
+        RunScript vm = LoadCompare(7, 7);
+        Assert.Equal(0, vm.Run(-1));
+        Assert.True(vm.IsEnd());
+    }
+
+    [Fact]
+    public void EventScriptFalseJumpReachesTheDivideByZero()
+    {
+        RunScript vm = LoadCompare(7, 8);
+        Assert.Throws<ScriptAssertException>(() => vm.Run(-1));
+    }
+
+    //------------------------------------------------------------------
+    // Messages: a table read by MessageManager, tags filled and paged by CMessage
+    //------------------------------------------------------------------
+    private static CMsgString[] MessageTable(int num, string text)
+    {
+        byte[] str = Encoding.UTF8.GetBytes(text + "\0");
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(ms);
+        w.Write((ushort)1);
+        w.Write((ushort)8);
+        w.Write((ushort)num);
+        w.Write((ushort)str.Length);
+        w.Write(str);
+        return MessageManager.SetBuff(ms.ToArray());
+    }
+
+    [Fact]
+    public void MessageTagsAreFilledAndTheTextPaged()
+    {
+        TempMessageControl ctrl = new TempMessageControl();
+        CMessage mes = new CMessage(ctrl);
+        mes.SetBuff(MessageTable(5, "<red><STRING_1><def> got <VAL_2> gold.\nb\nc\nd"));
+        mes.SetDrawSpeed(0f);
+        mes.SetStr(0, "Alice");
+        mes.SetValue(1, 30);
+        mes.MakeMesWin(5);
+
+        Assert.Equal(new[] { "[ff4444]Alice[=] got 30 gold.\nb\nc", "d" }, ctrl.Text);
+        mes.Step();
+        Assert.Equal(CMessage.TEXT_STATE_PAGEWAIT, mes.State());
+        mes.GoNextPage();
+        mes.Step();
+        Assert.Equal(CMessage.TEXT_STATE_END, mes.State());
+    }
+
+    [Fact]
+    public void UnknownMessageNumberIsAnError()
+    {
+        CMessage mes = new CMessage(new TempMessageControl());
+        mes.SetBuff(MessageTable(5, "x"));
+        Assert.Throws<ScriptAssertException>(() => mes.MakeMesWin(6));
     }
 }
