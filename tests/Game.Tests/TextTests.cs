@@ -203,4 +203,25 @@ public class TextTests
         mes.SetBuff(MessageTable(5, "x"));
         Assert.Throws<ScriptAssertException>(() => mes.MakeMesWin(6));
     }
+
+    //------------------------------------------------------------------
+    // Sound: the BGM player loops its AudioSource between two sample points
+    //------------------------------------------------------------------
+    [Fact]
+    public void BgmJumpsBackFromTheLoopEndKeepingTheOvershoot()
+    {
+        UnityEngine.EngineLoop.Reset();
+        UnityEngine.GameObject go = new UnityEngine.GameObject("bgm");
+        BgmPlayer player = go.AddComponent<BgmPlayer>();
+        player.bgm = go.AddComponent<UnityEngine.AudioSource>();
+        player.bgm.loop = true;
+        player.loopStartPoint = 22050;
+        player.loopEndPoint = 44100;
+        UnityEngine.EngineLoop.Step(0.25f);     // Start: Play
+        UnityEngine.EngineLoop.Step(0.5f);      // 22050 samples in: before the end
+        Assert.InRange(player.bgm.timeSamples, 22049, 22051);
+        UnityEngine.EngineLoop.Step(0.625f);    // 49612 samples: back by 22050
+        Assert.True(player.bgm.isPlaying);
+        Assert.InRange(player.bgm.timeSamples, 27561, 27563);
+    }
 }
