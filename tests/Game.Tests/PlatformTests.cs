@@ -126,9 +126,9 @@ public class PlatformTests : IDisposable
     [Fact]
     public void SaveSlotIsWrittenAndReadBack()
     {
+        // A new game's save (the preset the opening script runs).
         CDqSaveData data = new CDqSaveData();
-        data.Initialize();
-        data.SaveMapNo = 42;
+        savedata.SaveDataCtrl(data, SVCTRL_PRESET.BEGIN);
         data.SetBitFlag(100, true);
         data.MonsterTeam.AddStock(507);
         data.RenkinData.KnowRecipe(17, true);
@@ -137,7 +137,8 @@ public class PlatformTests : IDisposable
 
         CDqSaveData back = new CDqSaveData();
         Assert.True(back.Load(eSaveCommonProcess.Slot02, (CDqSaveData)null));
-        Assert.Equal(42, back.SaveMapNo);
+        Assert.Equal(savedata.MAPNO_OPENING, back.SaveMapNo);
+        Assert.True(back.UserData.CheckCharaNowParty(1));
         Assert.True(back.GetBitFlag(100));
         Assert.True(back.MonsterTeam.CheckStock(507));
         Assert.True(back.RenkinData.CheckKnowRecipe(17));
