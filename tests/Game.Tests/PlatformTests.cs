@@ -2,25 +2,14 @@ using System;
 using System.IO;
 using Xunit;
 
-public class PlatformTests
+public class PlatformTests : IDisposable
 {
-    [Fact]
-    public void BatteryApiReadsTheDevicesLevel()
+    // The save slots and system save the tests write.
+    public void Dispose()
     {
-        Environment.SetEnvironmentVariable("BATTERY_LEVEL", "0.35");
-        Environment.SetEnvironmentVariable("BATTERY_STATE", "1");
-        try
-        {
-            BatteryAPI.InitBatteryAPI();
-            BatteryInfo info = BatteryAPI.GetBatteryInfo();
-            Assert.Equal(0.35f, info.level);
-            Assert.Equal((int)BatteryState.CHARGING, info.state);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("BATTERY_LEVEL", null);
-            Environment.SetEnvironmentVariable("BATTERY_STATE", null);
-        }
+        File.Delete(StorageAccessor.getBinaryFilename());
+        File.Delete(StorageAccessor.getBinaryFilenameFromSlot(eSaveCommonProcess.Slot02));
+        File.Delete(StorageAccessor.getBinaryFilenameFromSlot(eSaveCommonProcess.Slot03));
     }
 
     [Fact]
@@ -89,5 +78,92 @@ public class PlatformTests
         wrapper.StartGetCampaignInfo();
         Assert.Null(wrapper.GetCampaignInfo());
         Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NETWORK, wrapper.GetError());
+    }
+
+    // The battery window with its nine tweens, shown once at the given device reading.
+    private static UITweener[] ShowBattery(string level, string state)
+    {
+        Environment.SetEnvironmentVariable("BATTERY_LEVEL", level);
+        Environment.SetEnvironmentVariable("BATTERY_STATE", state);
+        try
+        {
+            CommonBattery battery = new UnityEngine.GameObject("battery").AddComponent<CommonBattery>();
+            UnityEngine.GameObject window = new UnityEngine.GameObject("window");
+            battery.windowInstance = window;
+            battery.windowPrefabTag = window.AddComponent<PrefabTag>();
+            UITweener[] tweens = new UITweener[9];
+            for (int i = 0; i < tweens.Length; i++) tweens[i] = window.AddComponent<TweenScale>();
+            battery.windowPrefabTag.tweenList = tweens;
+            battery.Enable(true);
+            return tweens;
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("BATTERY_LEVEL", null);
+            Environment.SetEnvironmentVariable("BATTERY_STATE", null);
+        }
+    }
+
+    // Bars are tweens 1 to 5 (0 lit, 1 hidden), the charge mark is tween 7.
+    private static float[] BarsAndMark(UITweener[] t)
+    {
+        return new[] { t[1].tweenFactor, t[2].tweenFactor, t[3].tweenFactor, t[4].tweenFactor, t[5].tweenFactor, t[7].tweenFactor };
+    }
+
+    [Fact]
+    public void CommonBatteryShowsTheDevicesLevel()
+    {
+        // Level 0.5 lights three of the five bars.
+        Assert.Equal(new float[] { 0f, 0f, 0f, 1f, 1f, 0f }, BarsAndMark(ShowBattery("0.5", "0")));
+    }
+
+    [Fact]
+    public void CommonBatteryWhileChargingShowsOnlyTheMark()
+    {
+        Assert.Equal(new float[] { 1f, 1f, 1f, 1f, 1f, 1f }, BarsAndMark(ShowBattery("0.5", "1")));
+    }
+
+    [Fact]
+    public void SaveSlotIsWrittenAndReadBack()
+    {
+        // A new game's save (the preset the opening script runs).
+        CDqSaveData data = new CDqSaveData();
+        savedata.SaveDataCtrl(data, SVCTRL_PRESET.BEGIN);
+        data.SetBitFlag(100, true);
+        data.MonsterTeam.AddStock(507);
+        data.RenkinData.KnowRecipe(17, true);
+        data.SuspendData.MapName = "e01";
+        Assert.True(data.Save(eSaveCommonProcess.Slot02, null));
+
+        CDqSaveData back = new CDqSaveData();
+        Assert.True(back.Load(eSaveCommonProcess.Slot02, (CDqSaveData)null));
+        Assert.Equal(savedata.MAPNO_OPENING, back.SaveMapNo);
+        Assert.True(back.UserData.CheckCharaNowParty(1));
+        Assert.True(back.GetBitFlag(100));
+        Assert.True(back.MonsterTeam.CheckStock(507));
+        Assert.True(back.RenkinData.CheckKnowRecipe(17));
+        Assert.Equal("e01", back.SuspendData.MapName);
+    }
+
+    [Fact]
+    public void CampaignCodeLineGrantsItsItemsToASlot()
+    {
+        CDqSaveData slot = new CDqSaveData();
+        slot.Initialize();
+        Assert.True(slot.Save(eSaveCommonProcess.Slot03, null));
+        CampaignItem campaign = new CampaignItem();
+        Assert.True(campaign.SaveGetCode("AB12CDEF", "{\"item\":2,\"num\":30}"));
+        campaign.LoadSaveData();
+        string json = null;
+        Assert.True(campaign.GetItemByUsedCode("AB12CDEF", ref json));
+        Assert.False(campaign.IsUsedCodeSave((int)eSaveCommonProcess.Slot03, "AB12CDEF"));
+
+        Assert.True(campaign.AddItemAndSave(json, eSaveCommonProcess.Slot03, "AB12CDEF"));
+
+        campaign.LoadSaveData();
+        Assert.True(campaign.IsUsedCodeSave((int)eSaveCommonProcess.Slot03, "AB12CDEF"));
+        Assert.True(slot.Load(eSaveCommonProcess.Slot03, (CDqSaveData)null));
+        Assert.Equal(30, slot.UserData.CountNumItemNo(GameConst.HUKURO_ID, 2));
+        Assert.Equal(1, slot.UserData.CheckBitGotItem(2));
     }
 }
