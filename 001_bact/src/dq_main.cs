@@ -52,6 +52,8 @@ public static class dq_main
 	private static mgCStack[]			SndTempStack = { new mgCStack(), new mgCStack() };
 	private static MAINCHECK_BOOTTASK	NowBootTask = new MAINCHECK_BOOTTASK();
 	private static IEnumerator			MenuInit;
+	private static Vector3				EncLastPos;
+	private static bool					EncLastPosSet;
 
 	/// <summary>
 	/// Once per boot (mloop.MainLoop_Start): clears the shared state the first mode relies on.
@@ -98,6 +100,8 @@ public static class dq_main
 		dq_ctrl.main_ctrl_info.Initialize();
 		dq_ctrl.dqMainControlInit(scene);
 		DqFootEffect.Initialize(null, -1, -1, scene);
+		dq_battle.EncountMonsters.initEncountStep();
+		EncLastPosSet = false;
 
 		App.mainEvent.InitEvent(scene);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
@@ -154,7 +158,10 @@ public static class dq_main
 						}
 						// エンカウント
 						btl_cmn.DebugEncount();
-						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && btl_cmn.RandomEncount()) {
+						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && StepEncount(scene) && btl_cmn.RandomEncount()) {
+							dq_battle.EncountMonsters.initEncountStep();
+						}
+						if (btl_cmn.IsRunBattle()) {
 							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
 						}
 					}
@@ -201,8 +208,7 @@ public static class dq_main
 			if (0 < DisableTimeStepCnt) {
 				DisableTimeStepCnt--;
 			}
-			dq_step.dqMainStep(scene);
-			DqTrowObjMan.Step(scene);
+			dq_step.dqMainStep(scene);	// steps the thrown objects too
 			dq_draw.dqMainDraw(scene);
 			yield return null;
 		}
@@ -239,6 +245,29 @@ public static class dq_main
 			SetMainCtrlMode(CM.CM_EVENT);
 			App.mainEvent.RunEvent(NowBootTask.main_val, scene);
 		}
+	}
+
+	/// <summary>
+	/// The control character's walk since the last frame counts down the encounter of the tile
+	/// under it (and the holy water's steps); true when the countdown has run out.
+	/// </summary>
+	private static bool StepEncount(dqCScene scene)
+	{
+		CCharacter2 chara = scene.GetControlChara();
+		if (!chara) {
+			return false;
+		}
+		Vector3 pos = chara.GetPosition();
+		Vector3 move = EncLastPosSet ? pos - EncLastPos : Vector3.zero;
+		move.y = 0f;
+		EncLastPos = pos;
+		EncLastPosSet = true;
+		MAIN_CTRL_INFO info = dq_ctrl.main_ctrl_info;
+		info.CheckEncTile(scene, pos);
+		int chng;
+		info.addWalkDistance(move.magnitude, out chng, true);
+		CEncountMonsters enc = dq_battle.EncountMonsters;
+		return enc.decEncountStep(info.GetEncountTileNo(), (int)info.enc_poly.attr.foot, move.magnitude, enc.EncountTimeBand(scene.GetTime()), info.GetFieldActionStatus());
 	}
 
 	/// <summary>

@@ -129,6 +129,7 @@ public class CoreTests
         for (int i = 0; i < 4; i++) it.MoveNext();
         Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
         Assert.True(mloop.GetPlayTimeCountFlag());
+        Assert.True(dq_main.IsWalkLoop());                  // nobody walked: no encounter
 
         dq_main.ExitDQMainLoop = true;
         for (int i = 0; i < 20 && mloop.GetNowLoopNo() == DQLOOP.MAIN; i++) it.MoveNext();
