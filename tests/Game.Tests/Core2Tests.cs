@@ -67,4 +67,19 @@ public class Core2Tests
         Assert.Equal(0f, n.y, 4);
         Assert.Equal(4f, n.z, 4);
     }
+
+    // mgRotMatrixXYZ turns about X first, then Y, then Z: up (0,1,0) goes to forward (0,0,1) by
+    // X 90°, then to right (1,0,0) by Y 90° (the other order would leave it forward).
+    [Fact]
+    public void EulerRotationTurnsAboutXThenYThenZ()
+    {
+        Matrix4x4 m;
+        mg_calc.mgRotMatrixXYZ(out m, new Vector3(Mathf.PI / 2f, Mathf.PI / 2f, 0f));
+        Vector4 v;
+        mg_calc.mgApplyMatrixW0(out v, m, new Vector4(0f, 1f, 0f, 1f));
+        Assert.Equal(1f, v.x, 4);
+        Assert.Equal(0f, v.y, 4);
+        Assert.Equal(0f, v.z, 4);
+        Assert.Equal(0f, v.w);
+    }
 }
