@@ -151,6 +151,10 @@ public static class dq_main
 				case LM.LM_RIDEOBJ_SEQ:
 					if (MainCtrlMode == CM.CM_EVENT) {
 						StepEvent(scene);
+						// A battle the event asked for (RunDqEventBattle) is picked up here.
+						if (btl_cmn.EventEncount()) {
+							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
+						}
 					} else {
 						IEnumerator it = dq_ctrl.dqMainCtrl(scene, mloop.GetMainPadCtrl());
 						while (it.MoveNext()) {
