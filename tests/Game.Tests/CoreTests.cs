@@ -89,11 +89,12 @@ public class CoreTests
         Assert.Equal(0, enc.getTileNo());
     }
 
-    // A field block list script, both tag forms, read through the field's own loader.
+    // A field block list script, both tag forms and a tag the loader does not take (skipped),
+    // read through the field's own loader.
     [Fact]
     public void FieldBlockScriptFillsTheMemoryMapTable()
     {
-        byte[] script = Encoding.UTF8.GetBytes("// blocks\nNUM 2\nMAP \"b0102\", 0, \"c\", \"cam_on\", \"lgt_dusk\"\nMAP( b0300, 0, a,\n   drw_after ); /* end */\n");
+        byte[] script = Encoding.UTF8.GetBytes("// blocks\nNUM 2\nWORLD 3, 4\nMAP \"b0102\", 0, \"c\", \"cam_on\", \"lgt_dusk\"\nMAP( b0300, 0, a,\n   drw_after ); /* end */\n");
         field_sub.LoadFieldMemMapFile(new BytePtr(script), script.Length);
 
         FLDMEM_MAPTABLE a = field_sub.GetMemMapTableID(0);
