@@ -11,6 +11,5 @@ public static partial class dq_battle
 	}
 
 	public static CBattleCharaMan btlChrMan = new CBattleCharaMan();
-	public static CMonsterAI monsterAI = new CMonsterAI();
 
 }

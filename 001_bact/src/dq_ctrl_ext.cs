@@ -227,7 +227,7 @@ public static class dq_ctrl_ext
     #endregion
 
     #region Ladder
-    public static LADDER_INFO LadderInfo = new LADDER_INFO();
+    public static LADDER_INFO LadderInfo = new LADDER_INFO();	// the C++ held the record itself, not a pointer
 
     /// <summary>
     /// ハシゴ動作の開始

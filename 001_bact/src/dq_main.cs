@@ -97,9 +97,9 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
-		dq_ctrl.main_ctrl_info.Initialize();
 		dq_ctrl.dqMainControlInit(scene);
-		DqFootEffect.Initialize(null, -1, -1, scene);
+		dq_ctrl.main_ctrl_info.Initialize();
+		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
 		dq_battle.EncountMonsters.initEncountStep();
 		EncLastPosSet = false;
 
