@@ -395,7 +395,7 @@ public class CCalcStack
                 VARIANT_DATA fn = GetFunctionData(token.GetID());
                 // A lookup that has no value, such as a missing action result or an unknown id,
                 // counts as integer 0 so the script keeps running.
-                if (fn == null) {
+                if ((object)fn == null) {
                     fn = new VARIANT_DATA(0, VARIANT_DATA.TYPE.INT);
                 }
                 // An ERROR value, for example from GetValueInfo when no character info is

@@ -74,4 +74,161 @@ public class BattleTests
         Assert.Equal(-1, man.NowCallTeam());
         Assert.False(man.now_monsteam_reserve);
     }
+
+    // Made-up battle data in the AI's tables: every action is plain (no flags), tension rates stay 1.
+    class MadeUpBattleData : CMonsterAI
+    {
+        public MadeUpBattleData()
+        {
+            m_pActionData = new ACTION_DATA[701];
+            for (int i = 0; i < m_pActionData.Length; i++)
+            {
+                m_pActionData[i] = new ACTION_DATA();
+                m_pActionData[i].effectType = ACTION_EFFECT_E.DAMAGE;
+                m_pActionData[i].direction = TARGET_DIR.ENEMY;
+                m_pActionData[i].range = TARGET_RANGE.ONE;
+            }
+            m_pDamageData = new[] { new ACTION_DAMAGE(), new ACTION_DAMAGE { monster_min = 10, monster_max = 20, monster_limit = 9999 } };
+            m_cDamageData = m_pDamageData.Length;
+            m_pActionTable = new[] { new ACTION_TABLE() };
+        }
+
+        public ACTION_DATA Act(ACTION_LIST_E id) { return m_pActionData[(int)id]; }
+    }
+
+    static BTL_CHARA_INFO Unit(GROUP_ID group, int hp, int power, int defence)
+    {
+        BTL_CHARA_INFO u = new BTL_CHARA_INFO();
+        u.unit_id = group == GROUP_ID.HEROES ? 1000 : 1;
+        u.group_id = group;
+        u.group_list_id = 0;
+        u.sts_param.hp[0] = u.sts_param.hp[1] = hp;
+        u.sts_param.power[0] = u.sts_param.power[1] = power;
+        u.sts_param.defence[0] = u.sts_param.defence[1] = defence;
+        return u;
+    }
+
+    static int Damage(BTL_CHARA_INFO attacker, BTL_CHARA_INFO defender)
+    {
+        CCalcDamage calc = new CCalcDamage();
+        calc.SetModeBit((int)MODE_BIT.ABSOLUTE_DMGRND_MODE);
+        calc.setCharacter(attacker, defender);
+        int kaishin = 0;
+        return calc.getFinalDamage(ref kaishin);
+    }
+
+    // A plain attack does (power - defence/2)/2 with the dice pinned to the middle: 100 against
+    // 60 gives (100 - 30)/2 = 35.
+    [Fact]
+    public void AttackDamageIsHalfPowerLessQuarterDefence()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        BTL_CHARA_INFO hero = Unit(GROUP_ID.HEROES, 50, 100, 20);
+        BTL_CHARA_INFO slime = Unit(GROUP_ID.MONSTERS1, 30, 10, 60);
+        hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
+        hero.ai_params.p_action_data = data.Act(ACTION_LIST_E.ATTACK);
+
+        Assert.Equal(35, Damage(hero, slime));
+
+        // A guarding defender halves what guard-affected actions do (17.5 rounds up to 18).
+        hero.ai_params.p_action_data.effect_flags = ACTION_EFFECT_FLAG.GUARD_OKAGE_EFFECT;
+        slime.ai_params.action_id = ACTION_LIST_E.GUARD;
+        Assert.Equal(18, Damage(hero, slime));
+    }
+
+    // A spell starts from the damage entry's range for the defender's side, not from power.
+    [Fact]
+    public void SpellDamageComesFromTheDefendersSideOfTheTable()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        BTL_CHARA_INFO hero = Unit(GROUP_ID.HEROES, 50, 1, 20);
+        BTL_CHARA_INFO slime = Unit(GROUP_ID.MONSTERS1, 30, 10, 500);
+        hero.ai_params.action_id = ACTION_LIST_E.MERA;
+        hero.ai_params.p_action_data = data.Act(ACTION_LIST_E.MERA);
+        hero.ai_params.p_action_data.damageType = ACTION_DAMAGE_E.MERA;
+        hero.ai_params.p_damage_data = data.getDamageDataPtr(ACTION_DAMAGE_E.MERA);
+
+        Assert.Equal(15, Damage(hero, slime));
+    }
+
+    static VARIANT_DATA Tok(AI_DATA_TYPE type, int id) { return new VARIANT_DATA(id, (VARIANT_DATA.TYPE)type); }
+
+    static ACTION_CHAR_LIST Entry(BTL_CHARA_INFO info) { return new ACTION_CHAR_LIST { pCharInfo = info, alive = true }; }
+
+    // An AI condition "target HP < 50" as a token list: 201 reads the HP of whoever the values are
+    // read from, the target unless a sentence block changes it.
+    [Fact]
+    public void CalcStackEvaluatesAConditionOnTheTarget()
+    {
+        ACTION_CHAR_LIST actor = Entry(Unit(GROUP_ID.MONSTERS1, 80, 10, 10));
+        ACTION_CHAR_LIST target = Entry(Unit(GROUP_ID.HEROES, 30, 10, 10));
+        VARIANT_DATA[] hpBelow50 = {
+            Tok(AI_DATA_TYPE.FUNCTION, 201), Tok(AI_DATA_TYPE.INT, 50), Tok(AI_DATA_TYPE.OPERATOR, (int)AI_DATA_OPERATOR.LESS) };
+
+        CCalcStack calc = new CCalcStack();
+        Assert.Equal(1, calc.Calc(hpBelow50, 3, null, actor, target, null).GetInt());
+
+        target.pCharInfo.sts_param.hp[1] = 70;
+        Assert.Equal(0, calc.Calc(hpBelow50, 3, null, actor, target, null).GetInt());
+    }
+
+    // An ACTOR block reads the actor's values and hands reading back to the target when it closes:
+    // "actor HP - target HP" is 80 - 30.
+    [Fact]
+    public void CalcStackActorBlockReadsTheActor()
+    {
+        ACTION_CHAR_LIST actor = Entry(Unit(GROUP_ID.MONSTERS1, 80, 10, 10));
+        ACTION_CHAR_LIST target = Entry(Unit(GROUP_ID.HEROES, 30, 10, 10));
+        VARIANT_DATA[] tokens = {
+            Tok(AI_DATA_TYPE.SENTENCE, (int)AI_DATA_SENTENCE.ACTOR), Tok(AI_DATA_TYPE.FUNCTION, 201), Tok(AI_DATA_TYPE.SENTENCE, (int)AI_DATA_SENTENCE.ACTOR),
+            Tok(AI_DATA_TYPE.FUNCTION, 201), Tok(AI_DATA_TYPE.OPERATOR, (int)AI_DATA_OPERATOR.SUB) };
+
+        Assert.Equal(50, new CCalcStack().Calc(tokens, tokens.Length, null, actor, target, null).GetInt());
+    }
+
+    // A made-up monster that rotates through its six slots as a group (ROT_G): slot 0 is empty,
+    // so the pick is slot 1, a self-targeted action; the next pick moves on to slot 2.
+    [Fact]
+    public void MonsterAIPicksTheNextUsableSlotOfItsRotation()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        data.Act(ACTION_LIST_E.HOIMI).direction = TARGET_DIR.ME;
+        BTL_MONSTER_PARAM kind = new BTL_MONSTER_PARAM();
+        kind.pattern = (int)PATTERN_AI.ROT_G;
+        kind.intelligence = INTELLIGENCE.FOOL;
+        kind.aAction = new ushort[] { 0xffff, (ushort)ACTION_LIST_E.HOIMI, (ushort)ACTION_LIST_E.GIRA, 0xffff, 0xffff, 0xffff };
+        BTL_CHARA_INFO monster = Unit(GROUP_ID.MONSTERS1, 30, 10, 10);
+        monster.group_list_id = 2;
+        monster.ai_params.p_monster_data = kind;
+        monster.ai_params.action_count_max = 1;
+
+        data.reselectAction(monster);
+        Assert.Equal(ACTION_LIST_E.HOIMI, monster.ai_params.action_id);
+        Assert.Equal(1, monster.ai_params.action_no);
+        Assert.Equal(GROUP_ID.MONSTERS1, monster.ai_params.target_group_id);
+        Assert.Equal(2, monster.ai_params.target_group_list_id);
+
+        data.reselectAction(monster);
+        Assert.Equal(ACTION_LIST_E.GIRA, monster.ai_params.action_id);
+    }
+
+    // Levels gained after a battle are queued per party slot; the last message phase is then the
+    // learned-spell page of the last member who levelled up (slot 1 -> LearnMagic02).
+    [Fact]
+    public void LevelUpQueueDecidesTheLastMessagePage()
+    {
+        AfterBattle after = new AfterBattle();
+        after.AddMessageGetExp("exp");
+        after.CheckLastMessagePhase();
+        Assert.Equal(AfterBattle.MessagePhase.GetExp, after.GetLastMessagePhase());
+
+        after.AddLvUp(1, new CUserData.LEVELUP_INFO());
+        after.SetLearnList(1, new[] { (int)ACTION_LIST_E.HOIMI }, 1);
+        after.CheckLastMessagePhase();
+        Assert.Equal(AfterBattle.MessagePhase.LearnMagic02, after.GetLastMessagePhase());
+    }
 }
+
