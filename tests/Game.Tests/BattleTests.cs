@@ -188,6 +188,48 @@ public class BattleTests
         Assert.Equal(50, new CCalcStack().Calc(tokens, tokens.Length, null, actor, target, null).GetInt());
     }
 
+    // An AI trial of a monster's attack: the character manager holds both units, the analysis
+    // works the damage out through CCalcDamage, and CCalcStack reads it back (502 the damage, 522
+    // the target's HP after it). The trial leaves the target's real HP alone.
+    [Fact]
+    public void AITrialAttackFeedsTheCalcStackResultGetters()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        CBattleCharaMan man = new CBattleCharaMan();
+        BTL_CHARA_INFO hero = man.GetCharaInfoPtr()[0];
+        hero.Copy(Unit(GROUP_ID.HEROES, 100, 10, 60));
+        hero.scene_id = 0;
+        BTL_CHARA_INFO slime = man.GetCharaInfoPtr()[CBattleCharaMan.MONSTER_SCENE_TOP];
+        slime.Copy(Unit(GROUP_ID.MONSTERS1, 30, 100, 20));
+        slime.scene_id = CBattleCharaMan.MONSTER_SCENE_TOP;
+        slime.ai_params.action_id = ACTION_LIST_E.ATTACK;
+        slime.ai_params.p_action_data = data.Act(ACTION_LIST_E.ATTACK);
+        slime.ai_params.direction = TARGET_DIR.ENEMY;
+        slime.ai_params.range = TARGET_RANGE.ONE;
+        slime.ai_params.target_group_id = GROUP_ID.HEROES;
+        slime.ai_params.target_group_list_id = 0;
+
+        CBtlActionAnalyze ana = new CBtlActionAnalyze();
+        ana.SetBattleCharaMan(man);
+        ana.SetActionParamMan(data);
+        ana.StartAI();
+        BTL_ORDER_INFO order = new BTL_ORDER_INFO();
+        ana.GetOrderAI(order, slime);
+        brsCActionResult result = new brsCActionResult();
+        ana.ActionAnalyze(result, order, new ActionEtcResult());
+        ana.EndAI();
+        result.GetStart();
+        brsCAction hit = result.Get();
+
+        VARIANT_DATA[] damage = { Tok(AI_DATA_TYPE.FUNCTION, 502) };
+        VARIANT_DATA[] hpAfterPlusDamage = { Tok(AI_DATA_TYPE.FUNCTION, 522), Tok(AI_DATA_TYPE.FUNCTION, 502), Tok(AI_DATA_TYPE.OPERATOR, (int)AI_DATA_OPERATOR.ADD) };
+        CCalcStack calc = new CCalcStack();
+        Assert.InRange(calc.Calc(damage, 1, null, Entry(slime), Entry(hero), hit).GetInt(), 31, 39);
+        Assert.Equal(100, calc.Calc(hpAfterPlusDamage, 3, null, Entry(slime), Entry(hero), hit).GetInt());
+        Assert.Equal(100, hero.GetHp());
+    }
+
     // A made-up monster that rotates through its six slots as a group (ROT_G): slot 0 is empty,
     // so the pick is slot 1, a self-targeted action; the next pick moves on to slot 2.
     [Fact]
