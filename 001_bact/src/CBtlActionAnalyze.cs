@@ -265,6 +265,8 @@ public class CBtlActionAnalyze : CppClass
 				brsCAction a = NewDamageResult(result, info);
 				CCalcDamage calc = new CCalcDamage();
 				calc.setCharacter(calc_info.GetActor().GetCharaInfo(), calc_info.GetTarget().GetCharaInfo());
+				// The average dice of an AI trial (btl_playdata's scoring) pins the damage rolls too.
+				if (m_rand is bcalcRandAvg) calc.SetModeBit((int)MODE_BIT.ABSOLUTE_DMGRND_MODE);
 				calc.setCharaOrderNo(num, index);
 				int kaishin = 0;
 				int dmg = calc.getFinalDamage(ref kaishin);

@@ -188,9 +188,10 @@ public class BattleTests
         Assert.Equal(50, new CCalcStack().Calc(tokens, tokens.Length, null, actor, target, null).GetInt());
     }
 
-    // An AI trial of a monster's attack: the character manager holds both units, the analysis
-    // works the damage out through CCalcDamage, and CCalcStack reads it back (502 the damage, 522
-    // the target's HP after it). The trial leaves the target's real HP alone.
+    // An AI trial of a monster's attack with the average dice: the character manager holds both
+    // units, the analysis works the damage out through CCalcDamage (100 against 60 -> 35), and
+    // CCalcStack reads it back (502 the damage, 522 the target's HP after it). The trial leaves
+    // the target's real HP alone.
     [Fact]
     public void AITrialAttackFeedsTheCalcStackResultGetters()
     {
@@ -213,6 +214,7 @@ public class BattleTests
         CBtlActionAnalyze ana = new CBtlActionAnalyze();
         ana.SetBattleCharaMan(man);
         ana.SetActionParamMan(data);
+        ana.SetRand(new bcalcRandAvg(0));
         ana.StartAI();
         BTL_ORDER_INFO order = new BTL_ORDER_INFO();
         ana.GetOrderAI(order, slime);
@@ -223,10 +225,10 @@ public class BattleTests
         brsCAction hit = result.Get();
 
         VARIANT_DATA[] damage = { Tok(AI_DATA_TYPE.FUNCTION, 502) };
-        VARIANT_DATA[] hpAfterPlusDamage = { Tok(AI_DATA_TYPE.FUNCTION, 522), Tok(AI_DATA_TYPE.FUNCTION, 502), Tok(AI_DATA_TYPE.OPERATOR, (int)AI_DATA_OPERATOR.ADD) };
+        VARIANT_DATA[] hpAfter = { Tok(AI_DATA_TYPE.FUNCTION, 522) };
         CCalcStack calc = new CCalcStack();
-        Assert.InRange(calc.Calc(damage, 1, null, Entry(slime), Entry(hero), hit).GetInt(), 31, 39);
-        Assert.Equal(100, calc.Calc(hpAfterPlusDamage, 3, null, Entry(slime), Entry(hero), hit).GetInt());
+        Assert.Equal(35, calc.Calc(damage, 1, null, Entry(slime), Entry(hero), hit).GetInt());
+        Assert.Equal(65, calc.Calc(hpAfter, 1, null, Entry(slime), Entry(hero), hit).GetInt());
         Assert.Equal(100, hero.GetHp());
     }
 
