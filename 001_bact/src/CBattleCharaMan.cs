@@ -435,7 +435,12 @@ public partial class CBattleCharaMan : CppClass
 			return;
 		}
 		for (int i = 0; i < CHARA_MAX; i++) {
+			// The actions decided in between stay (reselectAction and the round read them after the
+			// Pop); a trial's damage and status are undone.
+			BTL_AI_PARAM decided = new BTL_AI_PARAM();
+			decided.Copy(m_chara_info[i].ai_params);
 			m_chara_info[i].Copy(m_pushed_info[i]);
+			m_chara_info[i].ai_params.Copy(decided);
 		}
 		m_pushed_info = null;
 	}

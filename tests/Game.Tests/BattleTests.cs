@@ -244,7 +244,11 @@ public class BattleTests
         kind.pattern = (int)PATTERN_AI.ROT_G;
         kind.intelligence = INTELLIGENCE.FOOL;
         kind.aAction = new ushort[] { 0xffff, (ushort)ACTION_LIST_E.HOIMI, (ushort)ACTION_LIST_E.GIRA, 0xffff, 0xffff, 0xffff };
-        BTL_CHARA_INFO monster = Unit(GROUP_ID.MONSTERS1, 30, 10, 10);
+        // The battle's character manager holds the monster: the AI's trial runs are undone with
+        // Push/PopCharaInfo, which must keep the decision.
+        BTL_CHARA_INFO monster = dq_battle.btlChrMan.GetCharaInfoPtr()[CBattleCharaMan.MONSTER_SCENE_TOP + 2];
+        monster.Copy(Unit(GROUP_ID.MONSTERS1, 30, 10, 10));
+        monster.scene_id = CBattleCharaMan.MONSTER_SCENE_TOP + 2;
         monster.group_list_id = 2;
         monster.ai_params.p_monster_data = kind;
         monster.ai_params.action_count_max = 1;
@@ -257,6 +261,7 @@ public class BattleTests
 
         data.reselectAction(monster);
         Assert.Equal(ACTION_LIST_E.GIRA, monster.ai_params.action_id);
+        monster.ClearUnitInfo();
     }
 
     // Levels gained after a battle are queued per party slot; the last message phase is then the
