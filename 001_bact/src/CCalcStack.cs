@@ -475,7 +475,9 @@ public class CCalcStack
                 return true;
             }
             // Rewinds to the opening SENTENCE token's position. Calc's loop then adds one, so
-            // reading resumes at the first token of the body, not at the opener.
+            // reading resumes at the first token of the body, not at the opener. The threshold goes
+            // back under the next pass's result (popped, the next pass would read an empty stack).
+            Push(val2);
             calcdata_read = sentence_start;
         }
         else

@@ -188,6 +188,31 @@ public class BattleTests
         Assert.Equal(50, new CCalcStack().Calc(tokens, tokens.Length, null, actor, target, null).GetInt());
     }
 
+    // A PARTY block runs its body once per living hero of the AI's list and succeeds when as many
+    // heroes as the threshold pushed before it pass: "at least one hero below 50 HP".
+    [Fact]
+    public void CalcStackPartyBlockCountsHeroesUpToTheThreshold()
+    {
+        ACTION_CHAR_LIST head = new ACTION_CHAR_LIST();
+        ACTION_CHAR_LIST last = head;
+        int[] hps = { 80, 30, 90 };
+        foreach (int hp in hps)
+        {
+            last.nextQueue = Entry(Unit(GROUP_ID.HEROES, hp, 10, 10));
+            last = last.nextQueue;
+        }
+        VARIANT_DATA[] anyHeroBelow50 = {
+            Tok(AI_DATA_TYPE.INT, 1), Tok(AI_DATA_TYPE.SENTENCE, (int)AI_DATA_SENTENCE.PARTY),
+            Tok(AI_DATA_TYPE.FUNCTION, 201), Tok(AI_DATA_TYPE.INT, 50), Tok(AI_DATA_TYPE.OPERATOR, (int)AI_DATA_OPERATOR.LESS),
+            Tok(AI_DATA_TYPE.SENTENCE, (int)AI_DATA_SENTENCE.PARTY) };
+        CCalcStack calc = new CCalcStack();
+
+        Assert.Equal(1, calc.Calc(anyHeroBelow50, 6, head, head.nextQueue, head.nextQueue, null).GetInt());
+
+        head.nextQueue.nextQueue.pCharInfo.sts_param.hp[1] = 70;
+        Assert.Equal(0, calc.Calc(anyHeroBelow50, 6, head, head.nextQueue, head.nextQueue, null).GetInt());
+    }
+
     // An AI trial of a monster's attack with the average dice: the character manager holds both
     // units, the analysis works the damage out through CCalcDamage (100 against 60 -> 35), and
     // CCalcStack reads it back (502 the damage, 522 the target's HP after it). The trial leaves
