@@ -88,7 +88,7 @@ public class BattleTests
                 m_pActionData[i].direction = TARGET_DIR.ENEMY;
                 m_pActionData[i].range = TARGET_RANGE.ONE;
             }
-            m_pDamageData = new[] { new ACTION_DAMAGE(), new ACTION_DAMAGE { monster_min = 10, monster_max = 20, monster_limit = 9999 } };
+            m_pDamageData = new[] { new ACTION_DAMAGE(), new ACTION_DAMAGE { monster_min = 10, monster_max = 20, monster_limit = 9999, player_min = 20, player_max = 40, player_limit = 9999 } };
             m_cDamageData = m_pDamageData.Length;
             m_pActionTable = new[] { new ACTION_TABLE() };
         }
@@ -151,6 +151,29 @@ public class BattleTests
         hero.ai_params.p_damage_data = data.getDamageDataPtr(ACTION_DAMAGE_E.MERA);
 
         Assert.Equal(15, Damage(hero, slime));
+    }
+
+    // A hero's resistance to the spell's sort (2 bits a sort in the shared table) picks the
+    // effectiveness for the spell's type: level 2 at 50% halves the 20..40 player-side range.
+    [Fact]
+    public void HeroSpellResistanceScalesSpellDamage()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        ACTION_TABLE table = data.getActionTablePtr(0);
+        dq_calc_damage.setSpelldef(table.aSpellDefence[0], (int)SPELL_DEFENCE.MERA, 2);
+        table.aSpellEffective[(int)MAGIC_TYPE.A_DIGITAL, 2] = 50f;
+        BTL_CHARA_INFO hero = Unit(GROUP_ID.HEROES, 50, 1, 20);
+        BTL_CHARA_INFO slime = Unit(GROUP_ID.MONSTERS1, 30, 10, 10);
+        slime.ai_params.action_id = ACTION_LIST_E.MERA;
+        slime.ai_params.p_action_data = data.Act(ACTION_LIST_E.MERA);
+        slime.ai_params.p_action_data.damageType = ACTION_DAMAGE_E.MERA;
+        slime.ai_params.p_action_data.magicSort = MAGIC_SORT.MERA;
+        slime.ai_params.p_action_data.magicType = MAGIC_TYPE.A_DIGITAL;
+        slime.ai_params.p_damage_data = data.getDamageDataPtr(ACTION_DAMAGE_E.MERA);
+
+        Assert.Equal(2, hero.GetSpellDefence(SPELL_DEFENCE.MERA));
+        Assert.Equal(15, Damage(slime, hero));
     }
 
     static VARIANT_DATA Tok(AI_DATA_TYPE type, int id) { return new VARIANT_DATA(id, (VARIANT_DATA.TYPE)type); }
