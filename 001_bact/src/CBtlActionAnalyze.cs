@@ -83,6 +83,7 @@ public class CBtlActionAnalyze : CppClass
 	// Units in the order they act; m_order_pos is the next one.
 	readonly List<BTL_CHARA_INFO> m_order = new List<BTL_CHARA_INFO>();
 	int m_order_pos;
+	bool m_pull_ai;
 	bool m_ai_mode;
 	// Damage kept back (reserved) in this action: its total and how many hits.
 	float m_reserve_dmg_total;
@@ -106,25 +107,20 @@ public class CBtlActionAnalyze : CppClass
 	public void StartAI() { m_ai_mode = true; }
 	public void EndAI() { m_ai_mode = false; }
 
-	/// <summary>The round's order: every unit the AI lets act, as it hands them out.</summary>
+	/// <summary>
+	/// The round's order comes from the AI one actor at a time (GetOrder), so its cursor is on the
+	/// actor, a unit's further actions and units it inserts mid-round come in turn. An AI trial
+	/// (StartAI first) orders with GetOrderAI and leaves the AI's cursor alone.
+	/// </summary>
 	public void StartOrder(CMonsterAI ai)
 	{
 		m_ai = ai;
 		m_order.Clear();
 		m_order_pos = 0;
-		if (ai == null) {
-			return;
+		m_pull_ai = ai != null && !m_ai_mode;
+		if (m_pull_ai) {
+			ai.rewindActionChara();
 		}
-		ai.rewindActionChara();
-		BTL_CHARA_INFO info;
-		while ((info = ai.getActionCharacter()) != null) {
-			m_order.Add(info);
-			ai.nextActionChara();
-			if (m_order.Count > CBattleCharaMan.CHARA_MAX * BTL_AI_PARAM.ACT_HISTORY_NUM) {
-				break;
-			}
-		}
-		ai.rewindActionChara();
 	}
 
 	/// <summary>Outside battle: each party member that has an item to use acts once.</summary>
@@ -142,6 +138,7 @@ public class CBtlActionAnalyze : CppClass
 	void StartParty(CBattleCharaMan man, bool item_only)
 	{
 		m_chara_man = man;
+		m_pull_ai = false;
 		m_order.Clear();
 		m_order_pos = 0;
 		BTL_CHARA_INFO[] party = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
@@ -161,6 +158,11 @@ public class CBtlActionAnalyze : CppClass
 	/// <summary>Hands out the next unit to act; false when the round is over. sub takes the next one for a joint action.</summary>
 	public bool GetOrder(BTL_ORDER_INFO order_info, bool sub)
 	{
+		if (m_pull_ai) {
+			BTL_CHARA_INFO next = m_ai.getActionCharacter(sub);
+			order_info.SetCharaInfo(next, sub);
+			return next != null;
+		}
 		while (m_order_pos < m_order.Count) {
 			BTL_CHARA_INFO info = m_order[m_order_pos++];
 			if (info == null || !info.IsEnable()) {
@@ -181,6 +183,7 @@ public class CBtlActionAnalyze : CppClass
 
 	public void EndOrder()
 	{
+		m_pull_ai = false;
 		m_order.Clear();
 		m_order_pos = 0;
 	}

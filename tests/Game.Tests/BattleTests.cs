@@ -91,9 +91,12 @@ public class BattleTests
             m_pDamageData = new[] { new ACTION_DAMAGE(), new ACTION_DAMAGE { monster_min = 10, monster_max = 20, monster_limit = 9999, player_min = 20, player_max = 40, player_limit = 9999 } };
             m_cDamageData = m_pDamageData.Length;
             m_pActionTable = new[] { new ACTION_TABLE() };
+            m_pMonsterParam = new CMonsterParam();
         }
 
         public ACTION_DATA Act(ACTION_LIST_E id) { return m_pActionData[(int)id]; }
+
+        public void Line(BTL_CHARA_INFO unit, int priority) { _makeChara(unit, priority); }
     }
 
     static BTL_CHARA_INFO Unit(GROUP_ID group, int hp, int power, int defence)
@@ -278,6 +281,36 @@ public class BattleTests
         Assert.Equal(35, calc.Calc(damage, 1, null, Entry(slime), Entry(hero), hit).GetInt());
         Assert.Equal(65, calc.Calc(hpAfter, 1, null, Entry(slime), Entry(hero), hit).GetInt());
         Assert.Equal(100, hero.GetHp());
+    }
+
+    // The round's order comes from the AI one actor at a time: a unit with two actions this round
+    // is handed out twice before the slower one, and the AI's cursor is on the actor.
+    [Fact]
+    public void RoundOrderTakesEveryActionOfEachUnitInTurn()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        BTL_CHARA_INFO fast = Unit(GROUP_ID.MONSTERS1, 30, 10, 10);
+        BTL_CHARA_INFO slow = Unit(GROUP_ID.HEROES, 30, 10, 10);
+        fast.scene_id = CBattleCharaMan.MONSTER_SCENE_TOP;
+        slow.scene_id = 0;
+        fast.ai_params.p_monster_data = new BTL_MONSTER_PARAM();
+        fast.ai_params.action_count_max = 2;
+        slow.ai_params.action_count_max = 1;
+        data.Line(fast, 10);
+        data.Line(slow, 200);
+
+        CBtlActionAnalyze ana = new CBtlActionAnalyze();
+        ana.StartOrder(data);
+        BTL_ORDER_INFO order = new BTL_ORDER_INFO();
+        var got = new System.Collections.Generic.List<BTL_CHARA_INFO>();
+        while (ana.GetOrder(order, false))
+        {
+            Assert.Same(order.GetCharaInfo(), data.getCurrentCharaInfo());
+            got.Add(order.GetCharaInfo());
+        }
+
+        Assert.Equal(new[] { fast, fast, slow }, got);
     }
 
     // A made-up monster that rotates through its six slots as a group (ROT_G): slot 0 is empty,
