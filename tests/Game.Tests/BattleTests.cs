@@ -75,7 +75,8 @@ public class BattleTests
         Assert.False(man.now_monsteam_reserve);
     }
 
-    // Made-up battle data in the AI's tables: every action is plain (no flags), tension rates stay 1.
+    // Made-up battle data in the AI's tables: every action is plain (no flags), tension rates stay
+    // 1, the monster table is empty.
     class MadeUpBattleData : CMonsterAI
     {
         public MadeUpBattleData()
@@ -281,6 +282,41 @@ public class BattleTests
         Assert.Equal(35, calc.Calc(damage, 1, null, Entry(slime), Entry(hero), hit).GetInt());
         Assert.Equal(65, calc.Calc(hpAfter, 1, null, Entry(slime), Entry(hero), hit).GetInt());
         Assert.Equal(100, hero.GetHp());
+    }
+
+    // A real (not trial) hit takes the damage off the hero's HP and kills the last hero at 0; the
+    // round's check then finds the party wiped out.
+    [Fact]
+    public void KillingTheLastHeroLosesTheBattle()
+    {
+        MadeUpBattleData data = new MadeUpBattleData();
+        dq_battle.monsterAI = data;
+        BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtr()[0];
+        hero.Copy(Unit(GROUP_ID.HEROES, 20, 10, 60));
+        hero.scene_id = 0;
+        BTL_CHARA_INFO slime = dq_battle.btlChrMan.GetCharaInfoPtr()[CBattleCharaMan.MONSTER_SCENE_TOP];
+        slime.Copy(Unit(GROUP_ID.MONSTERS1, 30, 100, 20));
+        slime.scene_id = CBattleCharaMan.MONSTER_SCENE_TOP;
+        slime.ai_params.action_id = ACTION_LIST_E.ATTACK;
+        slime.ai_params.p_action_data = data.Act(ACTION_LIST_E.ATTACK);
+        slime.ai_params.direction = TARGET_DIR.ENEMY;
+        slime.ai_params.range = TARGET_RANGE.ONE;
+        slime.ai_params.target_group_id = GROUP_ID.HEROES;
+        slime.ai_params.target_group_list_id = 0;
+        Assert.Equal(BTL_ROUND_RESULT.NONE, btl_playdata._checkZenmetsu(data, dq_battle.btlChrMan, slime));
+
+        CBtlActionAnalyze ana = new CBtlActionAnalyze();
+        ana.SetActionParamMan(data);
+        ana.SetRand(new bcalcRandAvg(0));
+        BTL_ORDER_INFO order = new BTL_ORDER_INFO();
+        ana.GetOrderAI(order, slime);
+        ana.ActionAnalyze(new brsCActionResult(), order, new ActionEtcResult());
+
+        Assert.Equal(0, hero.GetHp());
+        Assert.False(hero.IsAlive());
+        Assert.Equal(BTL_ROUND_RESULT.LOSE, btl_playdata._checkZenmetsu(data, dq_battle.btlChrMan, slime));
+        hero.ClearUnitInfo();
+        slime.ClearUnitInfo();
     }
 
     // The round's order comes from the AI one actor at a time: a unit with two actions this round
