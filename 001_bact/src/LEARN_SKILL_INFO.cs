@@ -64,8 +64,9 @@ public class LEARN_SKILL_INFO_HEADER {
 	public sbyte[] replace_chara;	// 技の上書き情報のどのキャラ用かを見る( 0=ヤンガス, 1=ゼシカ, 2=トロデー56, 3=主人公(兵士から) )
 
     public LEARN_SKILL_INFO_HEADER() {
-        data = new LEARN_SKILL_INFO[LEARNING_SKILL_MAX];
-        replace = new LEARN_SKILL_REPLACE[LEARNING_REPLACE_SKILL_MAX];
+        // Filled with empty records, so a table whose file was never loaded reads as no skills.
+        data = mg_memory.NEW_TABLE<LEARN_SKILL_INFO>(null, LEARNING_SKILL_MAX);
+        replace = mg_memory.NEW_TABLE<LEARN_SKILL_REPLACE>(null, LEARNING_REPLACE_SKILL_MAX);
 	    replace_chara = new sbyte[LEARNING_REPLACE_SKILL_MAX];	
     }
     /// <summary>

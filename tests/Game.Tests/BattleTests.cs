@@ -240,10 +240,10 @@ public class BattleTests
         Assert.Equal(0, calc.Calc(anyHeroBelow50, 6, head, head.nextQueue, head.nextQueue, null).GetInt());
     }
 
-    // An AI trial of a monster's attack with the average dice: the character manager holds both
-    // units, the analysis works the damage out through CCalcDamage (100 against 60 -> 35), and
-    // CCalcStack reads it back (502 the damage, 522 the target's HP after it). The trial leaves
-    // the target's real HP alone.
+    // The player AI's trial of a hero's attack with the average dice: the character manager holds
+    // both units, the analysis works the damage out through CCalcDamage (100 against 60 -> 35),
+    // and CCalcStack reads it back (502 the damage, 522 the target's HP after it). The trial
+    // leaves the target's real HP alone.
     [Fact]
     public void AITrialAttackFeedsTheCalcStackResultGetters()
     {
@@ -251,17 +251,17 @@ public class BattleTests
         dq_battle.monsterAI = data;
         CBattleCharaMan man = new CBattleCharaMan();
         BTL_CHARA_INFO hero = man.GetCharaInfoPtr()[0];
-        hero.Copy(Unit(GROUP_ID.HEROES, 100, 10, 60));
+        hero.Copy(Unit(GROUP_ID.HEROES, 50, 100, 20));
         hero.scene_id = 0;
         BTL_CHARA_INFO slime = man.GetCharaInfoPtr()[CBattleCharaMan.MONSTER_SCENE_TOP];
-        slime.Copy(Unit(GROUP_ID.MONSTERS1, 30, 100, 20));
+        slime.Copy(Unit(GROUP_ID.MONSTERS1, 100, 10, 60));
         slime.scene_id = CBattleCharaMan.MONSTER_SCENE_TOP;
-        slime.ai_params.action_id = ACTION_LIST_E.ATTACK;
-        slime.ai_params.p_action_data = data.Act(ACTION_LIST_E.ATTACK);
-        slime.ai_params.direction = TARGET_DIR.ENEMY;
-        slime.ai_params.range = TARGET_RANGE.ONE;
-        slime.ai_params.target_group_id = GROUP_ID.HEROES;
-        slime.ai_params.target_group_list_id = 0;
+        hero.ai_params.action_id = ACTION_LIST_E.ATTACK;
+        hero.ai_params.p_action_data = data.Act(ACTION_LIST_E.ATTACK);
+        hero.ai_params.direction = TARGET_DIR.ENEMY;
+        hero.ai_params.range = TARGET_RANGE.ONE;
+        hero.ai_params.target_group_id = GROUP_ID.MONSTERS1;
+        hero.ai_params.target_group_list_id = 0;
 
         CBtlActionAnalyze ana = new CBtlActionAnalyze();
         ana.SetBattleCharaMan(man);
@@ -269,7 +269,7 @@ public class BattleTests
         ana.SetRand(new bcalcRandAvg(0));
         ana.StartAI();
         BTL_ORDER_INFO order = new BTL_ORDER_INFO();
-        ana.GetOrderAI(order, slime);
+        ana.GetOrderAI(order, hero);
         brsCActionResult result = new brsCActionResult();
         ana.ActionAnalyze(result, order, new ActionEtcResult());
         ana.EndAI();
@@ -279,9 +279,9 @@ public class BattleTests
         VARIANT_DATA[] damage = { Tok(AI_DATA_TYPE.FUNCTION, 502) };
         VARIANT_DATA[] hpAfter = { Tok(AI_DATA_TYPE.FUNCTION, 522) };
         CCalcStack calc = new CCalcStack();
-        Assert.Equal(35, calc.Calc(damage, 1, null, Entry(slime), Entry(hero), hit).GetInt());
-        Assert.Equal(65, calc.Calc(hpAfter, 1, null, Entry(slime), Entry(hero), hit).GetInt());
-        Assert.Equal(100, hero.GetHp());
+        Assert.Equal(35, calc.Calc(damage, 1, null, Entry(hero), Entry(slime), hit).GetInt());
+        Assert.Equal(65, calc.Calc(hpAfter, 1, null, Entry(hero), Entry(slime), hit).GetInt());
+        Assert.Equal(100, slime.GetHp());
     }
 
     // A real (not trial) hit takes the damage off the hero's HP and kills the last hero at 0; the
