@@ -74,7 +74,7 @@ public class CoreTests
 
         Assert.False(enc.decEncountStep(1205, 0, 40f, CEncountMonsters.TIMESLOT.DAY));
         Assert.Equal(1f, enc.getEncountDistance(), 4);
-        Assert.False(enc.decEncountStep(1205, 0, 40f, CEncountMonsters.TIMESLOT.DAY, 16));
+        Assert.False(enc.decEncountStep(1205, 0, 40f, CEncountMonsters.TIMESLOT.DAY, 16));   // holy water: no count
         Assert.True(enc.decEncountStep(1205, 0, -40f, CEncountMonsters.TIMESLOT.DAY));
 
         enc.set(1205, 8.0f);
