@@ -74,6 +74,17 @@ public static partial class dq_battle
 			sp.mp[0] = (short)prm.GetMpMax();
 			sp.mp[1] = (short)prm.GetMp();
 			sp.exp = (int)prm.GetExp();
+			// Strength, agility, resilience, wisdom, luck with the equipment and skills added (the
+			// battle reads them as power, agility, defence...), the bare values as tikara/stamina.
+			int[] vol = new int[7];
+			user.GetCharaParam(cid, vol, 1);
+			sp.power[0] = sp.power[1] = vol[(int)CHARA_PARAM.POWER];
+			sp.agility[0] = sp.agility[1] = (short)vol[(int)CHARA_PARAM.SPEED];
+			sp.defence[0] = sp.defence[1] = vol[(int)CHARA_PARAM.MAMORI];
+			sp.wisdom[0] = sp.wisdom[1] = (short)vol[(int)CHARA_PARAM.WISDOM];
+			sp.luck[0] = sp.luck[1] = (short)vol[(int)CHARA_PARAM.LUCK];
+			sp.tikara[0] = sp.tikara[1] = prm.GetCharaParam((int)CHARA_PARAM.POWER);
+			sp.stamina[0] = sp.stamina[1] = prm.GetCharaParam((int)CHARA_PARAM.MAMORI);
 			for (int e = 0; e < sp.equip_item_no.Length; e++) {
 				sp.equip_item_no[e] = (short)user.GetNowEquipNo(cid, e);
 			}

@@ -192,8 +192,12 @@ public static class dq_main
 				case LM.LM_DQ_PRE_BATTLE:
 				case LM.LM_DQ_BATTLE:
 				case LM.LM_DQ_BATTLE_DGB:
-					// The battle runs while btl_cmn holds it; afterwards the field resumes.
-					if (btl_cmn.IsRunBattle()) {
+					// The battle runs while btl_cmn holds it (one round a frame); afterwards the
+					// field resumes.
+					if (MainLoopMode == LM.LM_DQ_PRE_BATTLE && btl_cmn.IsRunBattle()) {
+						btl_entry.BattleInit();
+						MainLoopMode = LM.LM_DQ_BATTLE;
+					} else if (btl_cmn.IsRunBattle() && btl_entry.BattleMain()) {
 						MainLoopMode = LM.LM_DQ_BATTLE;
 					} else {
 						btl_cmn.PostEncount();

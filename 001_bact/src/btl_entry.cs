@@ -1,0 +1,75 @@
+/// <summary>
+/// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
+/// battle up from the save data and the encounter list, runs one round a frame through
+/// btl_playdata.MakeDQActionTable until the round's result decides the battle, then hands the
+/// field back through btl_cmn.
+/// </summary>
+public static class btl_entry
+{
+	/// <summary>
+	/// LM_DQ_PRE_BATTLE: the party from the save data, the monsters of the ordered list (a
+	/// random battle: the list the encounter tile drew), each group in its own monster group.
+	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no battle UI is loaded.
+	/// </summary>
+	public static void BattleInit()
+	{
+		CBattleCharaMan man = dq_battle.btlChrMan;
+		foreach (BTL_CHARA_INFO info in man.GetCharaInfoPtr()) {
+			info.ClearUnitInfo();
+		}
+		dq_battle.BtlResult.Initialize();
+		dq_battle.InitBtlPartyParam(dq_main.SaveData, man);
+		CUserData user = dq_main.SaveData.UserData;
+		for (int i = 0; i < CBattleCharaMan.PARTY_SCENE_NUM; i++) {
+			BTL_CHARA_INFO hero = man.GetCharaInfoPtrScene(i);
+			if (hero != null) {
+				int tactics = user.GetTactics(i);
+				hero.ai_params.playerAIType = tactics == (int)PLAYER_AI_TYPE.MAKASERU ? PLAYER_AI_TYPE.GANGAN : (PLAYER_AI_TYPE)tactics;
+			}
+		}
+
+		// A random battle draws its monsters from the encounter tile (as the arena's DecideBtlLoad
+		// does); an ordered one (event, scout, debug) brings its own list.
+		ENCOUNT_MONSTER_LIST list = dq_battle.get_encount_list();
+		if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.RANDOM) {
+			dq_battle.EncountMonsters.set(btl_cmn.GetEncountTileNo(), dq_main.GetActiveScene().GetTime());
+			dq_battle.EncountMonsters.executeEncountProcess();
+			list = dq_battle.EncountMonsters.getMonsterList();
+		}
+		// The only monster stats the code holds are the monster team table's (the enemy row).
+		for (int g = 0; g < list.groupCount && g < 4; g++) {
+			int unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(list.info[g].monsterID);
+			for (int n = 0; n < list.info[g].monsterCount; n++) {
+				int sub_id = man.GetFreeSubIDForMonster(unit_id, SUBID_CONTROL_MODE_E.SUBID_CONTROL_MODE_NORMAL);
+				BTL_CHARA_INFO mons = btl_monsterteam.RegistBattleCharaInfo(man, dq_battle_data.btlMonsterID, dq_battle_data.btlMonsterParam,
+					unit_id, man.GetFreeSceneIDForMonster(), GROUP_ID.MONSTER_A + g, n, TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_ENEMY);
+				if (mons != null) {
+					mons.monster_sub_id = (short)sub_id;
+					mons.SetInitialState();
+				}
+			}
+		}
+
+		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
+		dq_battle.BtlMess.Initialize(0);
+		dq_battle.btlMainInfo.round = 0;
+	}
+
+	/// <summary>
+	/// LM_DQ_BATTLE, once a frame: one round. True while the battle goes on; when it is decided
+	/// (MakeDQActionTable has then written the party back and made the victory or defeat step)
+	/// the battle flag is cleared and false is returned.
+	/// </summary>
+	public static bool BattleMain()
+	{
+		btl_playdata.InitDQActionTable();
+		btl_playdata.MakeDQActionTable();
+		dq_battle.btlMainInfo.round++;
+		if ((int)dq_battle.BtlResult.GetResultCode() <= 0) {
+			return true;
+		}
+		dq_battle.monsterAI.endBattle();
+		btl_cmn.PreCheckSymbolEncount();
+		return false;
+	}
+}
