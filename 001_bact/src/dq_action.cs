@@ -262,7 +262,8 @@ public class CBattleMotionParam : CppClass {
     /// an id missing from the table is logged and returns null.
     /// </summary>
     public BTL_MOTION_PARAM GetBattleActionParam(int unique_id) {
-	if (unique_id < 0) {
+	// Before Load (no motion table read) every id reads as missing.
+	if (unique_id < 0 || this.m_buf == null) {
 	    return null;
 	}
 	if (unique_id < 4) {

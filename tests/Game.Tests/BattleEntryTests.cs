@@ -1,0 +1,109 @@
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class BattleEntryTests
+{
+    // Made-up action tables: every action a plain hit on one enemy.
+    class MadeUpActions : CMonsterAI
+    {
+        public MadeUpActions(CMonsterParam monsters)
+        {
+            m_pActionData = new ACTION_DATA[701];
+            for (int i = 0; i < m_pActionData.Length; i++)
+            {
+                m_pActionData[i] = new ACTION_DATA();
+                m_pActionData[i].effectType = ACTION_EFFECT_E.DAMAGE;
+                m_pActionData[i].direction = TARGET_DIR.ENEMY;
+                m_pActionData[i].range = TARGET_RANGE.ONE;
+            }
+            m_cActionData = m_pActionData.Length;
+            m_pDamageData = new[] { new ACTION_DAMAGE() };
+            m_cDamageData = 1;
+            m_pActionTable = new[] { new ACTION_TABLE() };
+            m_pMonsterParam = monsters;
+            System.Array ids = System.Enum.GetValues(typeof(ACTION_STATUS_E));
+            m_pActionStatusData = new ACTION_STATUS[ids.Length];
+            for (int i = 0; i < ids.Length; i++) m_pActionStatusData[i] = new ACTION_STATUS { action_status_id = (ACTION_STATUS_E)ids.GetValue(i) };
+            m_cActionStatusData = ids.Length;
+        }
+    }
+
+    static void SetField(object obj, string name, object value)
+    {
+        obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, value);
+    }
+
+    // One made-up monster (unit 101, monster id 1) that only attacks: its parameters, and its
+    // stats as the monster team table's enemy row (12 HP, power 8, defence 4, agility 5).
+    static void MadeUpMonster()
+    {
+        BTL_MONSTER_PARAM slime = new BTL_MONSTER_PARAM { unique_id = 101, monsterId = 1, level = 1, exp = 5, gold = 3 };
+        for (int i = 0; i < BTL_MONSTER_PARAM.ACTION_NUM; i++) slime.aAction[i] = (ushort)ACTION_LIST_E.ATTACK;
+        SetField(dq_battle_data.btlMonsterParam, "m_pMonsterParamHeader", new BTL_MONSTER_PARAM_HEADER { monster_num = 1 });
+        SetField(dq_battle_data.btlMonsterParam, "m_pMonsterParam", new[] { slime });
+        SetField(dq_battle_data.btlMonsterParam, "m_pMonsterActionTable", new[] { new BATTLE_TABLE() });
+
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(ms);
+        w.Write((short)101); w.Write((byte)0); w.Write((byte)0);
+        for (int i = 0; i < 5; i++) w.Write((short)0);                 // turn .. rate_of_escape
+        w.Write((short)0);                                              // padding
+        short[] enemy = { 0, 12, 0, 0, 0, 8, 0, 4, 0, 5, 0, 0 };        // a*10, b pairs; level c, d
+        for (int row = 0; row < 2; row++) foreach (short v in enemy) w.Write(v);
+        BytePtr p = new BytePtr(ms.ToArray());
+        MONSTER_TEAM_INFO_EX ex = new MONSTER_TEAM_INFO_EX();
+        ex.Load(ref p);
+        SetField(dq_battle_data.btlMonsterTeamInfoEx, "m_buf", new MONSTER_TEAM_INFO_EX_HEADER { num = 1, dat = new[] { ex } });
+        dq_battle.monsterAI = new MadeUpActions(dq_battle_data.btlMonsterParam);
+        dq_battle.BtlMess.AllocWork(null);                  // as the battle data load does
+        btl_playdata.AssignLvUpInfo(null);
+    }
+
+    // A scout battle against one made-up monster through dq_main's battle mode: the party of a
+    // new game (on "ガンガンいこうぜ" while no battle UI is loaded) wins it round by round, its HP
+    // goes back to the save data, and dq_main is walking again with the battle flag cleared.
+    [Fact]
+    public void ScoutBattleRunsToTheWinAndBackToWalking()
+    {
+        GameObject boot = new GameObject("boot");
+        App.soundPlace = boot;
+        App.cameraManager = boot.AddComponent<CameraManager>();
+        boot.AddComponent<FieldGUIManager>();
+        dq_menu.StaticInit();
+        dq_mainchara.StaticInit();
+        dq_church.StaticInit();
+        btl_cmn.PreCheckSymbolEncount();
+        mloop.BootLoopNo = DQLOOP.MAIN;
+        mloop.MainLoop_Start();
+        dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
+            | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;
+        IEnumerator it = mloop.MainLoop_Update();
+        it.MoveNext();
+        savedata.SaveDataCtrl(dq_main.SaveData, SVCTRL_PRESET.BEGIN);
+        CUserData user = dq_main.SaveData.UserData;
+        user.GetUnitParamCharaID(0).SetHpMax(200);
+        user.GetUnitParamCharaID(0).SetHp(150, 0);
+        MadeUpMonster();
+
+        ENCOUNT_MONSTER_LIST list = new ENCOUNT_MONSTER_LIST();
+        list.groupCount = 1;
+        list.info[0].monsterID = 1;
+        list.info[0].monsterCount = 2;
+        Assert.True(btl_cmn.ScoutEncount(list));
+
+        it.MoveNext();                                      // walking sees the battle flag
+        it.MoveNext();                                      // pre-battle: party and monsters in
+        Assert.True(dq_main.IsBattleMode());
+        Assert.Equal(2, dq_battle.btlChrMan.GetAliveMonsters().Count);
+        for (int i = 0; i < 50 && dq_main.IsBattleMode(true); i++) it.MoveNext();
+
+        Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
+        Assert.False(btl_cmn.IsRunBattle());
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(dq_battle.btlChrMan.GetCharaInfoPtrScene(0).GetHp(), user.GetHp(0));
+        Assert.True(user.GetHp(0) < 150);                  // the monsters hit back
+    }
+}
