@@ -62,6 +62,7 @@ public static class btl_entry
 	/// </summary>
 	public static bool BattleMain()
 	{
+		EnterCommands();
 		btl_playdata.InitDQActionTable();
 		btl_playdata.MakeDQActionTable();
 		dq_battle.btlMainInfo.round++;
@@ -71,5 +72,41 @@ public static class btl_entry
 		dq_battle.monsterAI.endBattle();
 		btl_cmn.PreCheckSymbolEncount();
 		return false;
+	}
+
+	/// <summary>
+	/// The player's commands while no battle UI is loaded: the members fight by their tactic
+	/// through the player AI; without the player AI's data (it then picks nothing) each living
+	/// member enters "たたかう" on the first monster group still standing, as the battle menu's
+	/// attack command does.
+	/// </summary>
+	static void EnterCommands()
+	{
+		if (!!playerai_data.PlayerAIFile.file) {
+			return;
+		}
+		CBattleCharaMan man = dq_battle.btlChrMan;
+		GROUP_ID target = GROUP_ID.MONSTERS1;
+		while (target < GROUP_ID.MONSTERS4 && man.GetAliveNumInGroup(target) <= 0) {
+			target++;
+		}
+		CUserData user = dq_main.SaveData.UserData;
+		for (int order = 0; order < user_param.CheckNowPartyExistNum(); order++) {
+			BTL_CHARA_INFO hero = man.GetCharaInfoPtrScene(user.GetPartyOrder(order));
+			if (hero == null || !hero.IsAlive()) {
+				continue;
+			}
+			BTL_AI_PARAM ai = hero.ai_params;
+			ai.playerAIType = PLAYER_AI_TYPE.NULL;
+			ai.action_id = BattleUtility.GetAttackActionID(order);
+			ai.p_action_data = dq_battle.monsterAI.getActionDataPtr(ai.action_id);
+			ai.direction = TARGET_DIR.ENEMY;
+			ai.range = ai.p_action_data != null ? ai.p_action_data.range : TARGET_RANGE.NONE;
+			ai.target_group_id = target;
+			ai.target_group_list_id = 0;
+			ai.action_count = 0;
+			ai.action_count_max = 1;
+			ai.action_deny_metamorphose = false;
+		}
 	}
 }

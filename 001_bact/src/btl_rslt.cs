@@ -72,6 +72,8 @@ using System;
 		// 比較演算子
 		public static bool operator ==(brsCTargetInfo t1, brsCTargetInfo t2)
 		{
+			// A null on either side (a pointer test such as "add_top == null") compares the references.
+			if(ReferenceEquals(t1, null) || ReferenceEquals(t2, null))	return ReferenceEquals(t1, t2);
 			if(t1.m_HP != t2.m_HP)					return false;
 			if(t1.m_MaxHPOrg != t2.m_MaxHPOrg)		return false;
 			if(t1.m_MaxHP != t2.m_MaxHP)			return false;

@@ -86,6 +86,9 @@ public class BattleEntryTests
         CUserData user = dq_main.SaveData.UserData;
         user.GetUnitParamCharaID(0).SetHpMax(200);
         user.GetUnitParamCharaID(0).SetHp(150, 0);
+        user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.POWER, 40);
+        user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.MAMORI, 10);
+        user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.SPEED, 10);
         MadeUpMonster();
 
         ENCOUNT_MONSTER_LIST list = new ENCOUNT_MONSTER_LIST();
