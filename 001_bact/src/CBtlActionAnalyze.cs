@@ -449,6 +449,8 @@ public class CBtlActionAnalyze : CppClass
 			target.AddHp(-value, ref after);
 			if (after <= 0) {
 				target.Die(calc_info.GetActor().GetCharaInfo().ai_params.action_id, calc_info.GetActor().GetCharaInfo(), false);
+				// A real kill goes into the battle's defeat record (exp, gold, drops); a trial's does not.
+				if (!m_ai_mode) dq_battle.BtlResult.Add(target, calc_info.GetActor().GetCharaInfo().ai_params.action_id, calc_info.GetActor().GetCharaInfo());
 			}
 		}
 		res.SetResultValue(value);
@@ -570,9 +572,11 @@ public class CBtlActionAnalyze : CppClass
 		brsCDeath res = action.GetDeathResult();
 		if (res != null && res.Success()) {
 			target.Die(actor.ai_params.action_id, actor, false);
+			if (!m_ai_mode) dq_battle.BtlResult.Add(target, actor.ai_params.action_id, actor);
 		}
 		if (zibaku) {
 			actor.Die(actor.ai_params.action_id, actor, false);
+			if (!m_ai_mode) dq_battle.BtlResult.Add(actor, actor.ai_params.action_id, actor);
 		}
 		return Finish(action, target, saved, saved_status);
 	}

@@ -2510,6 +2510,7 @@ public static class btl_playdata
 						{
 							reaction = BTL_DMG_REACT.DEAD;
 							chara.Die(damage_action, poisoner, false);
+							dq_battle.BtlResult.Add(chara, damage_action, poisoner);
 						}
 						if (visobj == null)
 						{

@@ -40,7 +40,7 @@ public class BattleEntryTests
     // stats as the monster team table's enemy row (12 HP, power 8, defence 4, agility 5).
     static void MadeUpMonster()
     {
-        BTL_MONSTER_PARAM slime = new BTL_MONSTER_PARAM { unique_id = 101, monsterId = 1, level = 1, exp = 5, gold = 3 };
+        BTL_MONSTER_PARAM slime = new BTL_MONSTER_PARAM { unique_id = 101, monsterId = 1, level = 1, exp = 5, gold = 3, absolutelyOmiyage = 1 };
         for (int i = 0; i < BTL_MONSTER_PARAM.ACTION_NUM; i++) slime.aAction[i] = (ushort)ACTION_LIST_E.ATTACK;
         SetField(dq_battle_data.btlMonsterParam, "m_pMonsterParamHeader", new BTL_MONSTER_PARAM_HEADER { monster_num = 1 });
         SetField(dq_battle_data.btlMonsterParam, "m_pMonsterParam", new[] { slime });
@@ -72,6 +72,7 @@ public class BattleEntryTests
         App.soundPlace = boot;
         App.cameraManager = boot.AddComponent<CameraManager>();
         boot.AddComponent<FieldGUIManager>();
+        boot.AddComponent<AfterBattle>();                   // the battle UI's result window
         dq_menu.StaticInit();
         dq_mainchara.StaticInit();
         dq_church.StaticInit();
@@ -90,6 +91,7 @@ public class BattleEntryTests
         user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.MAMORI, 10);
         user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.SPEED, 10);
         MadeUpMonster();
+        int money = user.Money;
 
         ENCOUNT_MONSTER_LIST list = new ENCOUNT_MONSTER_LIST();
         list.groupCount = 1;
@@ -108,5 +110,6 @@ public class BattleEntryTests
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(dq_battle.btlChrMan.GetCharaInfoPtrScene(0).GetHp(), user.GetHp(0));
         Assert.True(user.GetHp(0) < 150);                  // the monsters hit back
+        Assert.Equal(money + 2 * 3, user.Money);            // the victory step: both monsters' gold
     }
 }
