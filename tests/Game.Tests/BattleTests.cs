@@ -381,20 +381,60 @@ public class BattleTests
         monster.ClearUnitInfo();
     }
 
-    // Levels gained after a battle are queued per party slot; the last message phase is then the
-    // learned-spell page of the last member who levelled up (slot 1 -> LearnMagic02).
-    [Fact]
-    public void LevelUpQueueDecidesTheLastMessagePage()
+    // The smallest experience table (explist3.bin: a 32-byte head, then per character 98
+    // cumulative totals and 8 pad bytes) and growth table (p_paramlist6.bin: a 32-byte head, per
+    // character 99 increments of each of 7 stats and 11 pad bytes, 4 start configs of 16 bytes,
+    // the 4 action-button tables, gold, 14 pad bytes), written where the game's loader reads them.
+    static void WriteGrowthTables(int expPerLevel, sbyte hpPerLevel)
     {
-        AfterBattle after = new AfterBattle();
-        after.AddMessageGetExp("exp");
-        after.CheckLastMessagePhase();
-        Assert.Equal(AfterBattle.MessagePhase.GetExp, after.GetLastMessagePhase());
+        string dir = System.IO.Path.Combine(UnityEngine.Application.streamingAssetsPath, "Data", "bin_ext");
+        System.IO.Directory.CreateDirectory(dir);
+        var exp = new System.IO.BinaryWriter(new System.IO.MemoryStream());
+        exp.Write(new byte[32]);
+        for (int c = 0; c < 4; c++)
+        {
+            for (int lv = 0; lv < 98; lv++) exp.Write(lv == 0 ? 0 : expPerLevel * lv);
+            exp.Write(new byte[8]);
+        }
+        System.IO.File.WriteAllBytes(System.IO.Path.Combine(dir, "explist3.bin"), ((System.IO.MemoryStream)exp.BaseStream).ToArray());
+        var grow = new System.IO.BinaryWriter(new System.IO.MemoryStream());
+        grow.Write(new byte[32]);
+        for (int c = 0; c < 4; c++)
+        {
+            for (int lv = 0; lv < 99; lv++) grow.Write(hpPerLevel);
+            grow.Write(new byte[6 * 99 + 11]);
+        }
+        grow.Write(new byte[4 * 16 + 4 * 72 * 2 + 2 + 14]);
+        System.IO.File.WriteAllBytes(System.IO.Path.Combine(dir, "p_paramlist6.bin"), ((System.IO.MemoryStream)grow.BaseStream).ToArray());
+    }
 
-        after.AddLvUp(1, new CUserData.LEVELUP_INFO());
-        after.SetLearnList(1, new[] { (int)ACTION_LIST_E.HOIMI }, 1);
+    // A won battle's experience goes through the save data's party: the member in the second
+    // party slot passes the loaded table's next total (12 against 10: one level, 2 carried over),
+    // levels up with the loaded HP growth, and AfterBattle holds the level-up, so its last page is
+    // that slot's stat-up page.
+    [Fact]
+    public void VictoryExperienceQueuesTheLevelUpInAfterBattle()
+    {
+        WriteGrowthTables(10, 5);
+        player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[8192]));
+        CUserData party = dq_main.SaveData.UserData;
+        party.Initialize();
+        DQ_PERSON_STATUS_PARAM member = party.GetUnitParamCharaID(party.GetPartyOrder(1));
+        int level = member.GetLevel();
+        int hpMax = member.GetHpMax();
+        member.SetHp(hpMax, 0);
+        AfterBattle after = new UnityEngine.GameObject("after").AddComponent<AfterBattle>();
+        CHK_BTLROUND_INFO won = dq_battle.BtlResult.GetResult();
+        won.result = BTL_ROUND_RESULT.WIN;
+        won.exp = 12;
+        dq_battle.BtlMess.AllocWork(null);
+
+        dq_battle.BtlMess.MakeMsgVictory(dq_battle.BtlResult);
+
+        Assert.Equal(level + 1, member.GetLevel());
+        Assert.Equal(hpMax + 5, member.GetHpMax());
         after.CheckLastMessagePhase();
-        Assert.Equal(AfterBattle.MessagePhase.LearnMagic02, after.GetLastMessagePhase());
+        Assert.Equal(AfterBattle.MessagePhase.ParamUp02, after.GetLastMessagePhase());
     }
 }
 
