@@ -90,6 +90,30 @@ public class NguiTests
 	}
 
 	[Fact]
+	public void WindowOpenTweensToItsEndAndCallsBack()
+	{
+		ShopDelayWindow window = new GameObject("Window").AddComponent<ShopDelayWindow>();
+		window.CreateStart();
+		TweenPosition slide = window.windowInstance.AddComponent<TweenPosition>();
+		slide.from = new Vector3(0f, -300f, 0f);
+		slide.duration = 0.3f;
+		slide.enabled = false;
+		window.windowPrefabTag.tweenList = new UITweener[] { slide };
+
+		Assert.True(window.Open());
+		Assert.False(window.Open());
+		Run(0.15f);
+		Assert.True(window.IsMove);
+		Run(0.25f);
+		Assert.Equal(Vector3.zero, window.windowInstance.transform.localPosition);
+		Assert.False(window.IsMove);
+		Assert.True(window.Close());
+		Run(0.4f);
+		Assert.Equal(new Vector3(0f, -300f, 0f), window.windowInstance.transform.localPosition);
+		Assert.False(window.IsMove);
+	}
+
+	[Fact]
 	public void InputLockKeepsPressesFromTheButton()
 	{
 		LabelButton(out UILabel label, out _, out _);
