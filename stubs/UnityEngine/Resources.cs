@@ -19,12 +19,15 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        /// <summary>The asset at the path (no extension) as the type asked for; the same object each time until unloaded.</summary>
+        /// <summary>The asset at the path (no extension) as the type asked for (any type: one already loaded there first); the same object each time until unloaded.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null) return null;
             var key = (path, systemTypeInstance);
             if (s_Loaded.TryGetValue(key, out Object have) && have) return have;
+            if (systemTypeInstance == typeof(Object))
+                foreach (var pair in s_Loaded)
+                    if (pair.Key.Item1 == path && pair.Value) return pair.Value;
             Object asset = LoadFile(Path.Combine(folder, path), Path.GetFileName(path), systemTypeInstance);
             if (asset != null) s_Loaded[key] = asset;
             return asset;

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,5 +79,196 @@ public class UiTests
         Assert.False(bets.betTokenList[0].flipping);
         Assert.True(bets.betTokenList[1].flipping);
         Assert.Equal(10 * 28, bets.GetWinCoins());
+    }
+
+    // ---- screens built as the game builds them: prefabs loaded through the Resources stand-in (every part an asset) ----
+    private const float Frame = 1f / 30f;
+    private static int s_Part;
+
+    private static GameObject Part(string name, GameObject parent, out string path)
+    {
+        path = "UiTests/" + name + (++s_Part);
+        GameObject go = Resources.Load<GameObject>(path);
+        go.name = name;
+        if (parent != null) go.transform.parent = parent.transform;
+        return go;
+    }
+
+    private static GameObject Part(string name, GameObject parent) { return Part(name, parent, out _); }
+
+    private static UILabel[] Labels(GameObject parent, int n)
+    {
+        return Enumerable.Range(0, n).Select(i =>
+        {
+            UILabel label = Part("Label" + i, parent).AddComponent<UILabel>();
+            label.font = Part("Font", label.gameObject).AddComponent<UIFont>();
+            label.font.size = 20;
+            label.lineWidth = 400;
+            return label;
+        }).ToArray();
+    }
+
+    // A window prefab: tween 0 slides it in, `buttons` sounding invoke buttons, labels, and child parts holding `childTexts` labels each.
+    private static string WindowPrefab(string name, int buttons, params int[] childTexts)
+    {
+        GameObject root = Part(name, null, out string path);
+        PrefabTag tag = root.AddComponent<PrefabTag>();
+        TweenPosition slide = root.AddComponent<TweenPosition>();
+        slide.from = new Vector3(0f, -300f, 0f);
+        slide.duration = 0.1f;
+        slide.enabled = false;
+        tag.tweenList = new UITweener[] { slide };
+        tag.textList = Labels(root, 4);
+        tag.setInvokeList = Enumerable.Range(0, buttons).Select(i =>
+        {
+            GameObject b = Part("Button" + i, root);
+            b.AddComponent<BoxCollider>();
+            b.AddComponent<UIButtonSound>();
+            return b.AddComponent<UIButtonInvoke>();
+        }).ToArray();
+        tag.prefabChildList = childTexts.Select(n =>
+        {
+            GameObject c = Part("Child", root);
+            PrefabChildTag child = c.AddComponent<PrefabChildTag>();
+            child.textList = Labels(c, n);
+            return child;
+        }).ToArray();
+        return path;
+    }
+
+    private static T Window<T>(GameObject screen, string prefab) where T : GUIWindow
+    {
+        T window = Part(typeof(T).Name, screen).AddComponent<T>();
+        window.windowPrefabFilename = prefab;
+        window.linkParentPoint = window.gameObject;
+        return window;
+    }
+
+    private static MessageWindow s_Messages;
+
+    // The field's GUI: menu driver, sub-menu prefabs, NGUI resources, cameras and the shared message window.
+    private static SubMenuPrefabs Field()
+    {
+        EngineLoop.Reset();
+        Console.SetError(new StreamWriter(Path.Combine(Path.GetTempPath(), "uitests-err.txt"), true) { AutoFlush = true });
+        new GameObject("FieldGUIManager").AddComponent<FieldGUIManager>();
+        new GameObject("NGUIResource").AddComponent<NGUIResource>()._managerForResource = new NGUIResourceManagerForResource();
+        App.cameraManager = new GameObject("Cameras").AddComponent<CameraManager>();
+        GameObject capture = new GameObject("CapturedBGNGUI");
+        capture.SetActive(false);
+        App.captureNGUI = capture.AddComponent<CapturedBgNGUI>();
+        App.captureNGUI.capturedTexObj = new GameObject("Tex", typeof(Camera), typeof(UITexture));
+        App.captureNGUI.capturedTexObj.GetComponent<UITexture>().material = new Material(Shader.Find("Unlit/Texture"));
+        App.captureNGUI.cloneCamera = new GameObject("Clone").AddComponent<Camera>();
+        capture.SetActive(true);
+        if (MessageWindowManager.Instance != null) UnityEngine.Object.DestroyImmediate(MessageWindowManager.Instance.gameObject);
+        GameObject mw = new GameObject("MessageWindowManager");
+        mw.SetActive(false);
+        MessageWindowManager manager = mw.AddComponent<MessageWindowManager>();
+        manager._controller = mw.AddComponent<MessageWindowControl>();
+        manager._window = s_Messages = Window<MessageWindow>(mw, WindowPrefab("MessageWindow", 4));
+        mw.SetActive(true);
+        EngineLoop.Step(Frame);
+        s_Messages.Load();
+        s_Messages.CreateStart();
+        MessageWindowUtility.GetCMessage().SetControl(manager._controller);
+        dq_menu.cmd_shoptalk_message_data = dq_menu.mc_talk_message_data = new menu_mes.MES_TEXT_INFO { buff = new BytePtr(MessageTable(10000, 4000)) };
+        TalkMsgManager.SetMsgBuff();
+        MessageManager.SetCommonMsgBuff(MessageTable(60000, 5000));
+        return new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
+    }
+
+    // A message table in the game's format: count, start of the strings, (number, length) per message,
+    // then the strings (UTF-8, each ended by 0); message n reads "n".
+    private static byte[] MessageTable(int first, int count)
+    {
+        MemoryStream table = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(table);
+        w.Write((ushort)count);
+        w.Write((ushort)(4 + 4 * count));
+        for (int n = first; n < first + count; n++)
+        {
+            w.Write((ushort)n);
+            w.Write((ushort)(n.ToString().Length + 1));
+        }
+        for (int n = first; n < first + count; n++) w.Write(System.Text.Encoding.UTF8.GetBytes(n + "\0"));
+        return table.ToArray();
+    }
+
+    // Steps frames until the flow gets there (or a second passes), clicking through any message on the way.
+    private static void StepUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 90 && !done(); i++)
+        {
+            EngineLoop.Step(Frame);
+            s_Messages.PressWindow();
+        }
+        Assert.True(done());
+    }
+
+    // The bank as the field opens it: a prefab holding iBankUI and its windows, each window from its own prefab.
+    private static void BankPrefab(SubMenuPrefabs menus)
+    {
+        GameObject bank = Part("Bank", null, out menus.bankPrefabPath);
+        iBankUI ui = bank.AddComponent<iBankUI>();
+        ui.topMenu = Window<iBankTopMenuWindow>(bank, WindowPrefab("BankTop", 2));
+        ui.moneyWindow = Window<iMoneyWindow>(bank, WindowPrefab("Money", 0));
+        ui.closeBtn = Window<iCloseBtnWindow>(bank, WindowPrefab("Close", 1));
+        ui.colculatorWindow = Window<iBankColculatorWindow>(bank, WindowPrefab("BankCalc", 14, 2, 3));
+        ui.backCloseBtn = Window<iBackCloseBtnWindow>(bank, WindowPrefab("BackClose", 2));
+    }
+
+    // Opens the bank from the menu driver, chooses deposit or withdraw on its top menu and keys the amount on its pad.
+    private static iBankColculatorWindow BankPad(bool deposit, int amount)
+    {
+        dq_shop.shop_menu_info.now_mode = 0;
+        Assert.Equal(0, dq_shop.DQBankKey(0, 0));
+        iBankUI bank = StateFlowBaseTemplate<iBankUI, eBankUIStatus>.Get();
+        StepUntil(() => bank.topMenu.IsOpen && !bank.topMenu.IsMove);
+        if (deposit) bank.topMenu.PressDepositBtn();
+        else bank.topMenu.PressWithdrawBtn();
+        StepUntil(() => bank.colculatorWindow.IsOpen && !bank.colculatorWindow.IsMove);
+        // Pad buttons 2..11 key the digits 0..9.
+        foreach (char digit in amount.ToString()) bank.colculatorWindow.GetInvoke(2 + digit - '0').PlayInvoke();
+        return bank.colculatorWindow;
+    }
+
+    // Presses the pad's Fix button and runs the bank to its goodbye, until the menu driver sees it closed.
+    private static void FixAndLeave(iBankColculatorWindow pad)
+    {
+        pad.GetInvoke(13).PlayInvoke();
+        StepUntil(() => dq_shop.DQBankKey(0, 0) == 1);
+    }
+
+    [Fact]
+    public void BankDepositsAndWithdraws()
+    {
+        BankPrefab(Field());
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 5000;
+        user.BankMoney = 1000;
+
+        FixAndLeave(BankPad(true, 200));
+        Assert.Equal((4800, 1200), (user.Money, user.BankMoney));
+        FixAndLeave(BankPad(false, 700));
+        Assert.Equal((5500, 500), (user.Money, user.BankMoney));
+    }
+
+    [Fact]
+    public void BankWithdrawalOverTheBalanceCannotBeFixed()
+    {
+        BankPrefab(Field());
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 100;
+        user.BankMoney = 1200;
+
+        iBankColculatorWindow pad = BankPad(false, 5000);
+        Assert.False(pad.GetInvoke(13).GetComponent<BoxCollider>().enabled);
+        // "All" takes the whole balance instead.
+        pad.GetInvoke(12).PlayInvoke();
+        Assert.Equal(1200, pad.GetDispMoney());
+        Assert.True(pad.GetInvoke(13).GetComponent<BoxCollider>().enabled);
+        FixAndLeave(pad);
+        Assert.Equal((1300, 0), (user.Money, user.BankMoney));
     }
 }
