@@ -179,19 +179,21 @@ public class UiTests
     }
 
     // A message table in the game's format: count, start of the strings, (number, length) per message,
-    // then the strings (UTF-8, each ended by 0); message n reads "n".
+    // then the strings (UTF-8, each ended by 0). Message n is two pages of lines "n" (a question's
+    // yes/no buttons show on its last page).
     private static byte[] MessageTable(int first, int count)
     {
+        string[] texts = Enumerable.Range(first, count).Select(n => string.Join("\n", Enumerable.Repeat(n.ToString(), message.DQ_FIXWIN_GYOU + 1)) + "\0").ToArray();
         MemoryStream table = new MemoryStream();
         BinaryWriter w = new BinaryWriter(table);
         w.Write((ushort)count);
         w.Write((ushort)(4 + 4 * count));
-        for (int n = first; n < first + count; n++)
+        for (int i = 0; i < count; i++)
         {
-            w.Write((ushort)n);
-            w.Write((ushort)(n.ToString().Length + 1));
+            w.Write((ushort)(first + i));
+            w.Write((ushort)System.Text.Encoding.UTF8.GetByteCount(texts[i]));
         }
-        for (int n = first; n < first + count; n++) w.Write(System.Text.Encoding.UTF8.GetBytes(n + "\0"));
+        foreach (string text in texts) w.Write(System.Text.Encoding.UTF8.GetBytes(text));
         return table.ToArray();
     }
 
@@ -201,7 +203,9 @@ public class UiTests
         for (int i = 0; i < 90 && !done(); i++)
         {
             EngineLoop.Step(Frame);
-            s_Messages.PressWindow();
+            // A yes/no question is answered yes (the left button).
+            if (s_Messages.WindowStyle == MessageWindow.Style.MessageWithSelect2) s_Messages.PressButtonLeft();
+            else s_Messages.PressWindow();
         }
         Assert.True(done());
     }
@@ -270,5 +274,31 @@ public class UiTests
         Assert.True(pad.GetInvoke(13).GetComponent<BoxCollider>().enabled);
         FixAndLeave(pad);
         Assert.Equal((1300, 0), (user.Money, user.BankMoney));
+    }
+
+    [Fact]
+    public void CoinCounterSellsCoinsAtTheCoinPrice()
+    {
+        SubMenuPrefabs menus = Field();
+        GameObject counter = Part("Coin", null, out menus.coinPrefabPath);
+        iCoinUI ui = counter.AddComponent<iCoinUI>();
+        ui.mMsgNoList = new System.Collections.Generic.List<int>();
+        ui.moneyWindow = Window<iMoneyWindow>(counter, WindowPrefab("Money", 0));
+        ui.closeBtn = Window<iCloseBtnWindow>(counter, WindowPrefab("Close", 1));
+        ui.colculatorWindow = Window<iCoinColculatorWindow>(counter, WindowPrefab("CoinCalc", 14, 1, 1, 1));
+        dq_main.SaveData.UserData.Money = 1000;
+        dq_main.SaveData.CasinoData.Coin = 5;
+
+        dq_shop.shop_menu_info.now_mode = 0;
+        Assert.Equal(0, dq_shop.CasinoCoinSellKey(0, 0));
+        iCoinUI coin = StateFlowBaseTemplate<iCoinUI, eCoinUIStatus>.Get();
+        StepUntil(() => coin.colculatorWindow.IsOpen && !coin.colculatorWindow.IsMove);
+        coin.colculatorWindow.GetInvoke(2 + 3).PlayInvoke();
+        coin.colculatorWindow.GetInvoke(2 + 0).PlayInvoke();
+        Assert.Equal(30 * iCoinUI.COIN_PRICE, coin.colculatorWindow.GetDispPayMoney());
+        coin.colculatorWindow.GetInvoke(13).PlayInvoke();
+        StepUntil(() => dq_shop.CasinoCoinSellKey(0, 0) == 1);
+        Assert.Equal(35, dq_main.SaveData.CasinoData.Coin);
+        Assert.Equal(1000 - 30 * iCoinUI.COIN_PRICE, dq_main.SaveData.UserData.Money);
     }
 }
