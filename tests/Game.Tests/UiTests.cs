@@ -81,6 +81,26 @@ public class UiTests
         Assert.Equal(10 * 28, bets.GetWinCoins());
     }
 
+    private static DQ_RECIPE_INFO Recipe(int no, short item, params short[] materials)
+    {
+        DQ_RECIPE_INFO recipe = new DQ_RECIPE_INFO { no = no, item = item };
+        materials.CopyTo(recipe.material, 0);
+        return recipe;
+    }
+
+    [Fact]
+    public void AlchemyPotTurnsTwoMaterialsIntoTheirRecipesItem()
+    {
+        CRenkinRecipeInfo recipes = new CRenkinRecipeInfo { m_header = new DQ_RECIPE_INFO_HEADER { num = 3 } };
+        recipes.m_header.dat = new[] { Recipe(1, 30, 11, 12, 13), Recipe(2, 40, 12, 11), Recipe(3, 50, 14, 14) };
+        // The pot hands its packed material slots and their count, in the order they were put in.
+        Assert.Equal(40, recipes.GetCreationItem(new[] { 11, 12, 0 }, 2).item);
+        Assert.Equal(30, recipes.GetCreationItem(new[] { 13, 11, 12 }, 3).item);
+        // A material asked twice needs two of it in the pot.
+        Assert.Null(recipes.GetCreationItem(new[] { 14, 11, 0 }, 2));
+        Assert.Equal(50, recipes.GetCreationItem(new[] { 14, 14, 0 }, 2).item);
+    }
+
     // ---- screens built as the game builds them: prefabs loaded through the Resources stand-in (every part an asset) ----
     private const float Frame = 1f / 30f;
     private static int s_Part;
