@@ -170,7 +170,6 @@ public class UiTests
     private static SubMenuPrefabs Field()
     {
         EngineLoop.Reset();
-        Console.SetError(new StreamWriter(Path.Combine(Path.GetTempPath(), "uitests-err.txt"), true) { AutoFlush = true });
         new GameObject("FieldGUIManager").AddComponent<FieldGUIManager>();
         new GameObject("NGUIResource").AddComponent<NGUIResource>()._managerForResource = new NGUIResourceManagerForResource();
         App.cameraManager = new GameObject("Cameras").AddComponent<CameraManager>();
@@ -321,4 +320,44 @@ public class UiTests
         Assert.Equal(35, dq_main.SaveData.CasinoData.Coin);
         Assert.Equal(1000 - 30 * iCoinUI.COIN_PRICE, dq_main.SaveData.UserData.Money);
     }
+
+    // A game data file where the game reads it (Data/bin_ext in the streaming assets).
+    private static void DataFile(string name, Action<BinaryWriter> write)
+    {
+        string dir = Path.Combine(Application.streamingAssetsPath, "Data", "bin_ext");
+        Directory.CreateDirectory(dir);
+        using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, name)))) write(w);
+    }
+
+    [Fact]
+    public void ShopChargesTheBargainPriceTimesTheCountWithinThePurse()
+    {
+        // Item 5, an ordinary item at 8 gold; shop 1 sells it at 75% (the game's data files, read by its loaders).
+        DataFile("itemdat2.bin", w =>
+        {
+            w.Write(1); w.Write(new byte[60]);
+            w.Write((short)5); w.Write((byte)ITEMTYPE.ITEMTYPE_ITEM); w.Write((byte)0); w.Write(8); w.Write((short)1); w.Write(new byte[2]);
+            w.Write(new byte[4]); w.Write(new byte[6]); w.Write(new byte[6]); w.Write(new byte[14]); w.Write((ushort)0); w.Write((short)0); w.Write(4);
+        });
+        DataFile("shoplist1.bin", w =>
+        {
+            w.Write(1); w.Write(new byte[12]); w.Write(new byte[32]);
+            w.Write((short)1); w.Write((sbyte)0); w.Write((sbyte)0); w.Write((short)75); w.Write(new byte[6]);
+            for (int i = 0; i < 10; i++) w.Write((short)(i == 0 ? 5 : 0));
+        });
+        itemdata.LoadItemListFile(new FileBytePtr(new byte[1 << 16]));
+        dq_shop.LoadShopDataFile(new FileBytePtr(new byte[1 << 16]), null);
+        dq_menu.menu_info.mode = DQ_CMD.DQ_CMD_SHOP;
+        dq_shop.shop_menu_info.id = 1;
+        shop_cmd_func.ShopSettingModeInit();
+        dq_main.SaveData.UserData.Money = 20;
+
+        // The count window asks CtrlBuy for the price and whether one more fits.
+        CtrlBuy buy = new CtrlBuy(null, null, null, null, null, null, null, null);
+        Assert.Equal(3 * 6, buy.GetItemMoney(5, 3));
+        Assert.True(buy.CheckIncEnable(5, 2, 9));
+        Assert.False(buy.CheckIncEnable(5, 3, 9));
+        Assert.False(buy.CheckDecEnable(5, 1));
+    }
+
 }
