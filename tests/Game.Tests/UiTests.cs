@@ -329,23 +329,57 @@ public class UiTests
         using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, name)))) write(w);
     }
 
+    // The item list (itemdat2.bin) with ordinary items: number, price, number in the record of battle, place in reading order; loaded by the game.
+    private static void ItemData(params (short no, int price, short record, short reading)[] items)
+    {
+        DataFile("itemdat2.bin", w =>
+        {
+            w.Write(items.Length);
+            w.Write(new byte[60]);
+            foreach (var item in items)
+            {
+                w.Write(item.no); w.Write((byte)ITEMTYPE.ITEMTYPE_ITEM); w.Write((byte)0); w.Write(item.price);
+                w.Write(item.record); w.Write(new byte[2 + 4 + 6 + 6 + 6]);
+                w.Write(item.reading); w.Write(new byte[2 + 2 + 2 + 2]); w.Write(item.price / 2);
+            }
+        });
+        itemdata.LoadItemListFile(new FileBytePtr(new byte[1 << 16]));
+    }
+
+    [Fact]
+    public void RecordOfBattleItemsSortByNumberOrReadingAndPageByTwelve()
+    {
+        // Items 1..14 are numbered in the record as they are, read in the reverse order; item 14 is not got.
+        ItemData(Enumerable.Range(1, 14).Select(n => ((short)n, 10, (short)n, (short)(15 - n))).ToArray());
+        CUserData user = dq_main.SaveData.UserData;
+        for (int n = 1; n <= 14; n++) user.SetBitGotItem(n, n < 14 ? 1 : 0);
+
+        int[] byNumber = new int[13], byReading = new int[13];
+        int total = 0;
+        Assert.Equal(13, item_collection.get_collectred_list(0, byNumber, ref total, C_LISTMENU.MSORT.ID));
+        Assert.Equal(14, total);
+        item_collection.get_collectred_list(0, byReading, ref total, C_LISTMENU.MSORT.READ);
+        Assert.Equal(Enumerable.Range(1, 13), byNumber);
+        Assert.Equal(Enumerable.Range(1, 13).Reverse(), byReading);
+
+        // The item list window pages them by twelve: 13 items make a full page and one of one.
+        ListPageData pages = ListPageData.Create(2, 12, RecordOfBattleItemListData.Create);
+        new RecordOfBattleGetSetItemListPage().SetListPageData(pages, i => new RecordOfBattleItemListData { item_no = byReading[i] }, byReading.Length);
+        Assert.Equal((12, 1), (pages.GetPage(0).totalDataNum, pages.GetPage(1).totalDataNum));
+        Assert.Equal(1, ((RecordOfBattleItemListData)pages.GetPage(1).GetData(0)).item_no);
+    }
+
     [Fact]
     public void ShopChargesTheBargainPriceTimesTheCountWithinThePurse()
     {
         // Item 5, an ordinary item at 8 gold; shop 1 sells it at 75% (the game's data files, read by its loaders).
-        DataFile("itemdat2.bin", w =>
-        {
-            w.Write(1); w.Write(new byte[60]);
-            w.Write((short)5); w.Write((byte)ITEMTYPE.ITEMTYPE_ITEM); w.Write((byte)0); w.Write(8); w.Write((short)1); w.Write(new byte[2]);
-            w.Write(new byte[4]); w.Write(new byte[6]); w.Write(new byte[6]); w.Write(new byte[14]); w.Write((ushort)0); w.Write((short)0); w.Write(4);
-        });
+        ItemData((5, 8, 1, 1));
         DataFile("shoplist1.bin", w =>
         {
             w.Write(1); w.Write(new byte[12]); w.Write(new byte[32]);
             w.Write((short)1); w.Write((sbyte)0); w.Write((sbyte)0); w.Write((short)75); w.Write(new byte[6]);
             for (int i = 0; i < 10; i++) w.Write((short)(i == 0 ? 5 : 0));
         });
-        itemdata.LoadItemListFile(new FileBytePtr(new byte[1 << 16]));
         dq_shop.LoadShopDataFile(new FileBytePtr(new byte[1 << 16]), null);
         dq_menu.menu_info.mode = DQ_CMD.DQ_CMD_SHOP;
         dq_shop.shop_menu_info.id = 1;
