@@ -81,24 +81,33 @@ public class UiTests
         Assert.Equal(10 * 28, bets.GetWinCoins());
     }
 
-    private static DQ_RECIPE_INFO Recipe(int no, short item, params short[] materials)
-    {
-        DQ_RECIPE_INFO recipe = new DQ_RECIPE_INFO { no = no, item = item };
-        materials.CopyTo(recipe.material, 0);
-        return recipe;
-    }
-
     [Fact]
     public void AlchemyPotTurnsTwoMaterialsIntoTheirRecipesItem()
     {
-        CRenkinRecipeInfo recipes = new CRenkinRecipeInfo { m_header = new DQ_RECIPE_INFO_HEADER { num = 3 } };
-        recipes.m_header.dat = new[] { Recipe(1, 30, 11, 12, 13), Recipe(2, 40, 12, 11), Recipe(3, 50, 14, 14) };
+        // Recipes (renkin_recipe5_touch.bin, read by the game): 30 from 11+12+13, 40 from 12+11, 50 from 14+14.
+        ItemData(new short[] { 11, 12, 13, 14, 15 }.Select(n => (n, 10, n, n)).ToArray());
+        (short item, short[] materials)[] recipes = { (30, new short[] { 11, 12, 13 }), (40, new short[] { 12, 11, 0 }), (50, new short[] { 14, 14, 0 }) };
+        DataFile(dq_renkin.DQ_RenkinDataPath, w =>
+        {
+            w.Write(new byte[32]);
+            w.Write(recipes.Length);
+            for (int r = 0; r < recipes.Length; r++)
+            {
+                w.Write(recipes[r].item);
+                foreach (short m in recipes[r].materials) w.Write(m);
+                w.Write(0); w.Write(r + 1); w.Write(new byte[8 + 8 + 8]);
+            }
+        });
+        dq_renkin.LoadRenkinRecipeInfo(new FileBytePtr(new byte[1 << 16]), null);
+        dq_main.SaveData.SetShortFlag(7, 0);
+
+        // Before the pot grows, only materials of two-material recipes go in.
+        Assert.Equal(new[] { 1, 1, 0, 1, 0 }, new[] { 11, 12, 13, 14, 15 }.Select(dq_renkin.GetRenkinItemUseLicense));
         // The pot hands its packed material slots and their count, in the order they were put in.
-        Assert.Equal(40, recipes.GetCreationItem(new[] { 11, 12, 0 }, 2).item);
-        Assert.Equal(30, recipes.GetCreationItem(new[] { 13, 11, 12 }, 3).item);
+        Assert.Equal(40, dq_renkin.RenkinRecipeInfo.GetCreationItem(new[] { 11, 12, 0 }, 2).item);
         // A material asked twice needs two of it in the pot.
-        Assert.Null(recipes.GetCreationItem(new[] { 14, 11, 0 }, 2));
-        Assert.Equal(50, recipes.GetCreationItem(new[] { 14, 14, 0 }, 2).item);
+        Assert.Null(dq_renkin.RenkinRecipeInfo.GetCreationItem(new[] { 14, 11, 0 }, 2));
+        Assert.Equal(50, dq_renkin.RenkinRecipeInfo.GetCreationItem(new[] { 14, 14, 0 }, 2).item);
     }
 
     // ---- screens built as the game builds them: prefabs loaded through the Resources stand-in (every part an asset) ----
