@@ -305,6 +305,21 @@ public class UiTests
     }
 
     [Fact]
+    public void BankDepositOfAllStopsAtTheCap()
+    {
+        BankPrefab(Field());
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 5000;
+        user.BankMoney = 99999000;
+
+        iBankColculatorWindow pad = BankPad(true, 0);
+        pad.GetInvoke(12).PlayInvoke();
+        Assert.Equal(999, pad.GetDispMoney());
+        FixAndLeave(pad);
+        Assert.Equal((4001, 99999999), (user.Money, user.BankMoney));
+    }
+
+    [Fact]
     public void CoinCounterSellsCoinsAtTheCoinPrice()
     {
         SubMenuPrefabs menus = Field();
