@@ -395,7 +395,7 @@ public class CCalcStack
                 VARIANT_DATA fn = GetFunctionData(token.GetID());
                 // A lookup that has no value, such as a missing action result or an unknown id,
                 // counts as integer 0 so the script keeps running.
-                if (fn == null) {
+                if ((object)fn == null) {
                     fn = new VARIANT_DATA(0, VARIANT_DATA.TYPE.INT);
                 }
                 // An ERROR value, for example from GetValueInfo when no character info is
@@ -475,7 +475,9 @@ public class CCalcStack
                 return true;
             }
             // Rewinds to the opening SENTENCE token's position. Calc's loop then adds one, so
-            // reading resumes at the first token of the body, not at the opener.
+            // reading resumes at the first token of the body, not at the opener. The threshold goes
+            // back under the next pass's result (popped, the next pass would read an empty stack).
+            Push(val2);
             calcdata_read = sentence_start;
         }
         else
