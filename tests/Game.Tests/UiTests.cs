@@ -175,7 +175,7 @@ public class UiTests
 
     private static MessageWindow s_Messages;
 
-    // The field's GUI: menu driver, sub-menu prefabs, NGUI resources, cameras and the shared message window.
+    // The field's GUI: its manager, sub-menu prefabs, NGUI resources, cameras, the shared message window and the shop talk / common message tables.
     private static SubMenuPrefabs Field()
     {
         EngineLoop.Reset();
