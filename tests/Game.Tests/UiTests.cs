@@ -200,7 +200,7 @@ public class UiTests
         s_Messages.Load();
         s_Messages.CreateStart();
         MessageWindowUtility.GetCMessage().SetControl(manager._controller);
-        dq_menu.cmd_shoptalk_message_data = dq_menu.mc_talk_message_data = new menu_mes.MES_TEXT_INFO { buff = new BytePtr(MessageTable(10000, 4000)) };
+        dq_menu.cmd_shoptalk_message_data = dq_menu.mc_talk_message_data = new menu_mes.MES_TEXT_INFO { buff = new BytePtr(MessageTable(5000, 9000)) };
         TalkMsgManager.SetMsgBuff();
         MessageManager.SetCommonMsgBuff(MessageTable(60000, 5000));
         return new GameObject("SubMenuPrefabs").AddComponent<SubMenuPrefabs>();
@@ -393,10 +393,9 @@ public class UiTests
         Assert.Equal(1, ((RecordOfBattleItemListData)pages.GetPage(1).GetData(0)).item_no);
     }
 
-    [Fact]
-    public void ShopChargesTheBargainPriceTimesTheCountWithinThePurse()
+    // Item 5, an ordinary item at 8 gold; shop 1 sells it at 75% (the game's data files, read by its loaders).
+    private static void Shop()
     {
-        // Item 5, an ordinary item at 8 gold; shop 1 sells it at 75% (the game's data files, read by its loaders).
         ItemData((5, 8, 1, 1));
         DataFile("shoplist1.bin", w =>
         {
@@ -408,6 +407,12 @@ public class UiTests
         dq_menu.menu_info.mode = DQ_CMD.DQ_CMD_SHOP;
         dq_shop.shop_menu_info.id = 1;
         shop_cmd_func.ShopSettingModeInit();
+    }
+
+    [Fact]
+    public void ShopChargesTheBargainPriceTimesTheCountWithinThePurse()
+    {
+        Shop();
         dq_main.SaveData.UserData.Money = 20;
 
         // The count window asks CtrlBuy for the price and whether one more fits.
@@ -416,6 +421,82 @@ public class UiTests
         Assert.True(buy.CheckIncEnable(5, 2, 9));
         Assert.False(buy.CheckIncEnable(5, 3, 9));
         Assert.False(buy.CheckDecEnable(5, 1));
+    }
+
+    // CtrlBuy as iShopUI builds it, with the windows the hand-over step uses: the receiver picker
+    // (its name/arrow/explanation/item-list parts), the purse and the back buttons. It stands where
+    // the flow is once `count` of item `item` are chosen and confirmed and the picker is up (its
+    // private state, set as the earlier steps leave it).
+    private static (CtrlBuy buy, iCharaSelectWindow who) ShopAtTheReceiverPicker(int item, int count)
+    {
+        GameObject shop = Part("Shop", null);
+        iCharaSelectWindow who = Window<iCharaSelectWindow>(shop, WindowPrefab("CharaSelect", 0, 1, 0, 0, 1, 13));
+        iMoneyWindow purse = Window<iMoneyWindow>(shop, WindowPrefab("Money", 0));
+        iBackBtnWindow back = Window<iBackBtnWindow>(shop, WindowPrefab("Back", 1));
+        iBackCloseBtnWindow backClose = Window<iBackCloseBtnWindow>(shop, WindowPrefab("BackClose", 2));
+        foreach (GUIDelayWindow w in new GUIDelayWindow[] { who, purse, back, backClose }) { w.Load(); w.CreateStart(); }
+        PrefabChildTag arrow = who.GetPrefabChild(2), list = who.GetPrefabChild(4);
+        arrow.positionList = Enumerable.Range(0, 5).Select(i => Part("At", arrow.gameObject).transform).ToArray();
+        arrow.otherGameObjectList = new[] { Part("Arrow", arrow.gameObject) };
+        list.spriteList = Enumerable.Range(0, 12).Select(i => Part("Icon", list.gameObject).AddComponent<UISprite>()).ToArray();
+
+        TalkMsgManager.Init(TalkMsgManager.PlaceID.Shop);
+        CtrlBuy buy = new CtrlBuy(null, null, purse, who, null, back, null, backClose);
+        who.Init(null);
+        purse.SetDispMoney();
+        foreach (var (field, value) in new (string, object)[] { ("selectItem", item), ("selectNum", count), ("buyStatus", 12/*eBuyStatus_UpdateSelectWhom*/) })
+        {
+            System.Reflection.FieldInfo f = typeof(CtrlBuy).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            f.SetValue(buy, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, value) : value);
+        }
+        return (buy, who);
+    }
+
+    // Picks the receiver (party order 0..3, 4 the bag), presses hand-over and runs CtrlBuy's frames
+    // (clicking through its messages) until it has taken the gold.
+    private static void HandOver(int receiver, int item, int count)
+    {
+        var (buy, who) = ShopAtTheReceiverPicker(item, count);
+        who.ResetCurCharIndex(receiver);
+        who.PressHandBtn();
+        int before = dq_main.SaveData.UserData.Money;
+        StepUntil(() => { buy.Update(); return dq_main.SaveData.UserData.Money != before; });
+    }
+
+    // A live first party member with 100 gold and `free` empty slots (the rest hold item 7).
+    private static int Buyer(int free)
+    {
+        Field();
+        Shop();
+        CUserData user = dq_main.SaveData.UserData;
+        user.Initialize();
+        user.Money = 100;
+        int member = user.GetPartyOrder(0);
+        user.GetUnitParamCharaID(member).SetHpMax(20);
+        user.GetUnitParamCharaID(member).SetHp(20, 0);
+        USER_PERSON_ITEM_DATA[] slots = user.PartyItemData.GetItemAdr(member);
+        for (int i = 0; i < slots.Length; i++) slots[i].item_no = (short)(i < slots.Length - free ? 7 : 0);
+        return member;
+    }
+
+    [Fact]
+    public void ShopTakesThePriceTimesTheCountAndHandsTheItemsToTheChosenMember()
+    {
+        int member = Buyer(4);
+        HandOver(0, 5, 3);
+        Assert.Equal(100 - 3 * 6, dq_main.SaveData.UserData.Money);
+        Assert.Equal(3, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(member, 5));
+        Assert.Equal(0, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(4/*bag*/, 5));
+    }
+
+    [Fact]
+    public void ShopPutsWhatTheMemberCannotHoldInTheBagAndStillChargesForAll()
+    {
+        int member = Buyer(1);
+        HandOver(0, 5, 3);
+        Assert.Equal(100 - 3 * 6, dq_main.SaveData.UserData.Money);
+        Assert.Equal(1, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(member, 5));
+        Assert.Equal(2, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(4/*bag*/, 5));
     }
 
 }
