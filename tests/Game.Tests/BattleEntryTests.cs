@@ -111,5 +111,9 @@ public class BattleEntryTests
         Assert.Equal(dq_battle.btlChrMan.GetCharaInfoPtrScene(0).GetHp(), user.GetHp(0));
         Assert.True(user.GetHp(0) < 150);                  // the monsters hit back
         Assert.Equal(money + 2 * 3, user.Money);            // the victory step: both monsters' gold
+
+        dq_battle.BtlResult.Initialize();                   // leave no result or made-up tables behind
+        dq_battle_data.btlMonsterParam = new CMonsterParam();
+        dq_battle_data.btlMonsterTeamInfoEx = new CMonsterTeamInfoEx();
     }
 }
