@@ -37,8 +37,8 @@ public class BattleEntryTests
     }
 
     // One made-up monster (unit 101, monster id 1) that only attacks: its parameters, and its
-    // stats as the monster team table's enemy row (12 HP, power 8, defence 4, agility 5).
-    static void MadeUpMonster()
+    // stats as the monster team table's enemy row (12 HP, the power given, defence 4, agility 5).
+    static void MadeUpMonster(short power)
     {
         BTL_MONSTER_PARAM slime = new BTL_MONSTER_PARAM { unique_id = 101, monsterId = 1, level = 1, exp = 5, gold = 3, absolutelyOmiyage = 1 };
         for (int i = 0; i < BTL_MONSTER_PARAM.ACTION_NUM; i++) slime.aAction[i] = (ushort)ACTION_LIST_E.ATTACK;
@@ -51,7 +51,7 @@ public class BattleEntryTests
         w.Write((short)101); w.Write((byte)0); w.Write((byte)0);
         for (int i = 0; i < 5; i++) w.Write((short)0);                 // turn .. rate_of_escape
         w.Write((short)0);                                              // padding
-        short[] enemy = { 0, 12, 0, 0, 0, 8, 0, 4, 0, 5, 0, 0 };        // a*10, b pairs; level c, d
+        short[] enemy = { 0, 12, 0, 0, 0, power, 0, 4, 0, 5, 0, 0 };        // a*10, b pairs; level c, d
         for (int row = 0; row < 2; row++) foreach (short v in enemy) w.Write(v);
         BytePtr p = new BytePtr(ms.ToArray());
         MONSTER_TEAM_INFO_EX ex = new MONSTER_TEAM_INFO_EX();
@@ -62,11 +62,10 @@ public class BattleEntryTests
         btl_playdata.AssignLvUpInfo(null);
     }
 
-    // A scout battle against one made-up monster through dq_main's battle mode: the party of a
-    // new game (on "ガンガンいこうぜ" while no battle UI is loaded) wins it round by round, its HP
-    // goes back to the save data, and dq_main is walking again with the battle flag cleared.
-    [Fact]
-    public void ScoutBattleRunsToTheWinAndBackToWalking()
+    // The main mode booted with a new game's party (the hero at 150 of 200 HP, the power given)
+    // and a scout encounter with two made-up monsters set through btl_cmn; the loop is stepped
+    // into the battle (walking sees the flag, then the pre-battle sets the battle up).
+    static IEnumerator StartScoutBattle(int heroPower, short monsterPower)
     {
         GameObject boot = new GameObject("boot");
         App.soundPlace = boot;
@@ -84,36 +83,74 @@ public class BattleEntryTests
         IEnumerator it = mloop.MainLoop_Update();
         it.MoveNext();
         savedata.SaveDataCtrl(dq_main.SaveData, SVCTRL_PRESET.BEGIN);
-        CUserData user = dq_main.SaveData.UserData;
-        user.GetUnitParamCharaID(0).SetHpMax(200);
-        user.GetUnitParamCharaID(0).SetHp(150, 0);
-        user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.POWER, 40);
-        user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.MAMORI, 10);
-        user.GetUnitParamCharaID(0).SetCharaParam((int)CHARA_PARAM.SPEED, 10);
-        MadeUpMonster();
-        int money = user.Money;
+        DQ_PERSON_STATUS_PARAM hero = dq_main.SaveData.UserData.GetUnitParamCharaID(0);
+        hero.SetHpMax(200);
+        hero.SetHp(150, 0);
+        hero.SetCharaParam((int)CHARA_PARAM.POWER, heroPower);
+        hero.SetCharaParam((int)CHARA_PARAM.MAMORI, 10);
+        hero.SetCharaParam((int)CHARA_PARAM.SPEED, 10);
+        MadeUpMonster(monsterPower);
 
         ENCOUNT_MONSTER_LIST list = new ENCOUNT_MONSTER_LIST();
         list.groupCount = 1;
         list.info[0].monsterID = 1;
         list.info[0].monsterCount = 2;
         Assert.True(btl_cmn.ScoutEncount(list));
+        it.MoveNext();
+        it.MoveNext();
+        return it;
+    }
 
-        it.MoveNext();                                      // walking sees the battle flag
-        it.MoveNext();                                      // pre-battle: party and monsters in
-        Assert.True(dq_main.IsBattleMode());
-        Assert.Equal(2, dq_battle.btlChrMan.GetAliveMonsters().Count);
+    static void RunToTheEnd(IEnumerator it)
+    {
         for (int i = 0; i < 50 && dq_main.IsBattleMode(true); i++) it.MoveNext();
-
-        Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.False(btl_cmn.IsRunBattle());
         Assert.True(dq_main.IsWalkLoop());
-        Assert.Equal(dq_battle.btlChrMan.GetCharaInfoPtrScene(0).GetHp(), user.GetHp(0));
-        Assert.True(user.GetHp(0) < 150);                  // the monsters hit back
-        Assert.Equal(money + 2 * 3, user.Money);            // the victory step: both monsters' gold
+    }
 
-        dq_battle.BtlResult.Initialize();                   // leave no result or made-up tables behind
+    static void LeaveNothingBehind()
+    {
+        dq_battle.BtlResult.Initialize();
         dq_battle_data.btlMonsterParam = new CMonsterParam();
         dq_battle_data.btlMonsterTeamInfoEx = new CMonsterTeamInfoEx();
+    }
+
+    // A scout battle through dq_main's battle mode: the party (entering the attack command, the
+    // player AI's data not being loaded) wins it round by round, its HP goes back to the save
+    // data, the victory step pays both monsters' gold, and dq_main is walking again with the
+    // battle flag cleared.
+    [Fact]
+    public void ScoutBattleRunsToTheWinAndBackToWalking()
+    {
+        IEnumerator it = StartScoutBattle(40, 8);
+        CUserData user = dq_main.SaveData.UserData;
+        int money = user.Money;
+        Assert.True(dq_main.IsBattleMode());
+        Assert.Equal(2, dq_battle.btlChrMan.GetAliveMonsters().Count);
+
+        RunToTheEnd(it);
+
+        Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
+        Assert.Equal(dq_battle.btlChrMan.GetCharaInfoPtrScene(0).GetHp(), user.GetHp(0));
+        Assert.True(user.GetHp(0) < 150);                  // the monsters hit back
+        Assert.Equal(money + 2 * 3, user.Money);
+        LeaveNothingBehind();
+    }
+
+    // A party that cannot hurt the monsters is wiped out: the defeat step brings it back to life
+    // and takes half its money (the odd coin kept), and the field resumes.
+    [Fact]
+    public void WipedOutPartyIsHealedAndLosesHalfItsMoney()
+    {
+        IEnumerator it = StartScoutBattle(0, 250);
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 101;
+
+        RunToTheEnd(it);
+
+        Assert.Equal(BTL_ROUND_RESULT.LOSE, dq_battle.BtlResult.GetResultCode());
+        Assert.True(user.GetHp(0) > 0);
+        Assert.Equal(51, user.Money);
+        LeaveNothingBehind();
     }
 }
