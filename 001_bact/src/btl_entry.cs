@@ -9,7 +9,8 @@ public static class btl_entry
 	/// <summary>
 	/// LM_DQ_PRE_BATTLE: the party from the save data, the monsters of the ordered list (a
 	/// random battle: the list the encounter tile drew), each group in its own monster group.
-	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no battle UI is loaded.
+	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no battle UI is loaded
+	/// (see EnterCommands for a game without the player AI's data).
 	/// </summary>
 	public static void BattleInit()
 	{
@@ -50,6 +51,7 @@ public static class btl_entry
 			}
 		}
 
+		dq_battle.first_attack = btl_cmn.GetFirstAttack() == FIRST_ATTACK.PLAYER;
 		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 		dq_battle.BtlMess.Initialize(0);
 		dq_battle.btlMainInfo.round = 0;
