@@ -187,14 +187,17 @@ public static class user_param
 		return User.GetName(unit_id);
 	}
 
-	/// <summary>Heals member cid's HP and MP by ratio percent of their maximums.</summary>
+	/// <summary>
+	/// Fully heals what ratio's bits name for member cid: 1 HP, 2 MP (a lost battle passes 7 for
+	/// full recovery).
+	/// </summary>
 	public static void HealPartyAllParam(int cid, int ratio)
 	{
 		if (!User.CheckCharaNowParty(cid)) {
 			return;
 		}
-		User.AddHp(cid, User.GetHpMax(cid) * ratio / 100);
-		User.AddMp(cid, User.GetMpMax(cid) * ratio / 100);
+		if ((ratio & 1) != 0) User.AddHp(cid, User.GetHpMax(cid));
+		if ((ratio & 2) != 0) User.AddMp(cid, User.GetMpMax(cid));
 	}
 
 	public static void HealPartyAllParamAll(int ratio)
