@@ -88,7 +88,15 @@ public static class Program
                 Debug.Log("Host: frame " + Time.frameCount + ", main loop mode " + mode);
             }
         }
-        if (!Application.QuitRequested) Application.Quit();
+        try
+        {
+            if (!Application.QuitRequested) Application.Quit();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+            return 1;
+        }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
         return 0;
     }
@@ -134,7 +142,7 @@ public static class Program
         Component windowTag = Add(tagObj, "PrefabTag",
             ("tweenList", new object[] { tagObj.AddComponent<TweenPosition>() }), ("prefabChildList", new object[] { common }));
         Component window = Add(windowObj, "iDownloadWindow", ("windowInstance", tagObj), ("windowPrefabTag", windowTag));
-        Set(window, "IsCreateWindow", true);
+        Created(window);
 
         foreach (string name in new[] { "FontX32_KAN_Font", "FontX32_HAN_Font", "FontX32_KOR_Font" })
             Obj(name).AddComponent<UIFont>();
@@ -145,7 +153,10 @@ public static class Program
     private static void DQTitle()
     {
         Add(Obj("main"), "main");
-        Add(Obj("MainLoopBoot"), "MainLoopBoot");
+        GameObject boot = Obj("App");
+        Add(boot, "App");
+        Add(boot, "CameraManager");
+        Add(boot, "MainLoopBoot");
     }
 
     /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>
@@ -206,6 +217,13 @@ public static class Program
         go.transform.localPosition = position;
         go.AddComponent<BoxCollider>().size = size;
         return go.AddComponent<UIButtonInvoke>();
+    }
+
+    /// <summary>A window that the scene holds already built: it registers its labels and buttons as after its own creation.</summary>
+    private static void Created(Component window)
+    {
+        if (window == null) return;
+        window.GetType().GetMethod("PostWindowCreate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
     }
 
     private static Type GameType(string name)

@@ -18,11 +18,19 @@ public class MainLoopBoot : MonoBehaviour
             return;
         }
         Object.DontDestroyOnLoad(gameObject);
+        // The application object is this one: the camera manager beside it, sounds placed under it.
+        App.cameraManager = GetComponent<CameraManager>();
+        App.soundPlace = gameObject;
     }
 
     private IEnumerator Start()
     {
         bool debugStart = main.instance != null && !string.IsNullOrEmpty(main.instance.dbgStartMap);
+
+        // The modules' statics that are made at boot (and again on a soft reset).
+        dq_menu.StaticInit();
+        dq_mainchara.StaticInit();
+        dq_church.StaticInit();
 
         mloop.BootLoopNo = debugStart ? DQLOOP.MAIN : DQLOOP.TITLE;
         mloop.MainLoop_Start();
