@@ -21,6 +21,7 @@ public class MainLoopBoot : MonoBehaviour
         // The application object is this one: the camera manager beside it, sounds placed under it.
         App.cameraManager = GetComponent<CameraManager>();
         App.soundPlace = gameObject;
+        ImageEffectManager.Create(transform);
     }
 
     private IEnumerator Start()
