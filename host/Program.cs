@@ -5,6 +5,7 @@
 // frame count runs out. The log goes to the console.
 //
 //   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
+// With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,7 +18,7 @@ public static class Program
     {
         { "Startup", Startup },
         { "DQTitle", DQTitle },
-        { "Refresh", () => { } },
+        { "Refresh", Refresh },
         { "ResidentUI", () => { } },
         { "Title", TitleGUI },
     };
@@ -45,8 +46,14 @@ public static class Program
                 frames = int.Parse(args[i]);
             }
         }
+        // With no input given, the default script: a tap in the middle of the screen once the title
+        // waits for it (New Game when there is no save).
+        if (touches.Count == 0 && keys.Count == 0) touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
         return Run(frames, touches, keys);
     }
+
+    /// <summary>The frame of the default script's tap: the title screen is up and waiting by then.</summary>
+    public const int TitleTapFrame = 200;
 
     /// <summary>Runs the program from the startup scene; 1 when the frame loop threw.</summary>
     public static int Run(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
@@ -157,6 +164,13 @@ public static class Program
         Add(boot, "App");
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot");
+    }
+
+    /// <summary>The scene every main-loop mode loads first ("Refresh"): the field's UI manager.</summary>
+    private static void Refresh()
+    {
+        GameObject root = UIRoot("UI Root (Field)");
+        Add(Obj("FieldGUIManager", root), "FieldGUIManager");
     }
 
     /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>

@@ -30,8 +30,8 @@ public static class dq_ctrl_ext
     #endregion
 
     #region 押し引きオブジェクト制御
-    public static PUSHCTRL_INFO PushCtrlInfo;							//!< 押し引きオブジェクト移動用情報
-    public static PUSHCTRL_INFO ThrowCtrlInfo;							//!< 持ち上げオブジェクト移動用情報
+    public static PUSHCTRL_INFO PushCtrlInfo = new PUSHCTRL_INFO();							//!< 押し引きオブジェクト移動用情報
+    public static PUSHCTRL_INFO ThrowCtrlInfo = new PUSHCTRL_INFO();							//!< 持ち上げオブジェクト移動用情報
 
     const COLATR_CHARA_PASS PUSH_COL_PASS_ATTR = COLATR_CHARA_PASS.CTRLCHRONLY;		//!< 当たり判定する属性
 
@@ -227,7 +227,7 @@ public static class dq_ctrl_ext
     #endregion
 
     #region Ladder
-    public static LADDER_INFO LadderInfo = null;
+    public static LADDER_INFO LadderInfo = new LADDER_INFO();	// the C++ held the record itself, not a pointer
 
     /// <summary>
     /// ハシゴ動作の開始
