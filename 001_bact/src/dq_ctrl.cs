@@ -3262,7 +3262,7 @@ public static class dq_ctrl
 
     private static bool fast_input = false;
 
-    private static TORCH_INFO torch_info = default(TORCH_INFO);
+    private static TORCH_INFO torch_info = new TORCH_INFO();	// a record held from the start (the C++ static struct)
 
     private static short torch_fire_num;
 

@@ -95,6 +95,17 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		// The party: a character in each of the slots 0..3 (the control character among them),
+		// built from the main characters' pack.
+		for (int i = 0; i < 4; i++) {
+			if (!scene.GetCharacter(i)) {
+				scene.AssignChara(i, new CCharacter2(), "mainchara" + i);
+			}
+		}
+		IEnumerator load = dq_mainchara.LoadMainChara(scene, scene.GetStack(1));
+		while (load.MoveNext()) {
+			yield return null;
+		}
 		dq_ctrl.dqMainControlInit(scene);
 
 		App.mainEvent.InitEvent(scene);
@@ -461,6 +472,7 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		player_grow.LoadPlayerGrowParamData(read_buff);
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
