@@ -106,11 +106,8 @@ public static class dq_main
 		while (load.MoveNext()) {
 			yield return null;
 		}
-<<<<<<< ours
-=======
 		dq_ctrl.main_ctrl_info.Initialize();
 		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
->>>>>>> theirs
 		dq_ctrl.dqMainControlInit(scene);
 
 		App.mainEvent.InitEvent(scene);
