@@ -19,7 +19,7 @@ public static class Program
         { "Startup", Startup },
         { "DQTitle", DQTitle },
         { "Refresh", Refresh },
-        { "ResidentUI", () => { } },
+        { "ResidentUI", ResidentUI },
         { "Title", TitleGUI },
     };
 
@@ -110,13 +110,19 @@ public static class Program
 
     private static bool s_Booted;
 
-    /// <summary>The mode the game's main loop runs (mloop.GetNowLoopNo) once it has booted.</summary>
+    /// <summary>The mode the game's main loop runs (mloop.GetNowLoopNo) once it has booted; in MAIN with the field's loop and control modes.</summary>
     public static string LoopMode()
     {
         Type mloop = GameType("mloop");
         if (mloop == null) return null;
         s_Booted |= (bool)mloop.GetProperty("boot").GetValue(null);
-        return s_Booted ? mloop.GetMethod("GetNowLoopNo").Invoke(null, null).ToString() : null;
+        if (!s_Booted) return null;
+        string mode = mloop.GetMethod("GetNowLoopNo").Invoke(null, null).ToString();
+        // In the main mode, the field's own mode (walk, menu, battle) and who controls it (pad, event).
+        Type dqMain = GameType("dq_main");
+        if (mode == "MAIN" && dqMain != null)
+            mode += " (" + dqMain.GetField("MainLoopMode").GetValue(null) + ", " + dqMain.GetMethod("GetMainCtrlMode").Invoke(null, null) + ")";
+        return mode;
     }
 
     // ---- the scenes ----
@@ -166,11 +172,35 @@ public static class Program
         Add(boot, "MainLoopBoot");
     }
 
-    /// <summary>The scene every main-loop mode loads first ("Refresh"): the field's UI manager.</summary>
+    /// <summary>The UI that stays for the whole game: the shared message window and its manager.</summary>
+    private static void ResidentUI()
+    {
+        GameObject managerObj = Obj("MessageWindowManager");
+        Component window = Add(Obj("MessageWindow", managerObj, false), "MessageWindow");
+        Component control = Add(managerObj, "MessageWindowControl");
+        Add(managerObj, "MessageWindowManager", ("_controller", control), ("_window", window));
+    }
+
+    /// <summary>
+    /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the
+    /// message window's place, the balloons and their camera, and the field UI manager with the
+    /// virtual pad.
+    /// </summary>
     private static void Refresh()
     {
         GameObject root = UIRoot("UI Root (Field)");
-        Add(Obj("FieldGUIManager", root), "FieldGUIManager");
+        Obj("MessageWindowRoot", root);
+        GameObject balloonCamera = Obj("BalloonCamera", root);
+        balloonCamera.AddComponent<Camera>().orthographic = true;
+        GameObject balloons = Obj("BalloonManager", root);
+        var templates = new object[4];
+        for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
+        Add(balloons, "BalloonManager", ("target", templates));
+        GameObject padWindowObj = Obj("VirtualPadWindow", root);
+        Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
+        Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
+        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
+        Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
     }
 
     /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>

@@ -443,8 +443,8 @@ public class CCharacter : CMotionObject {
 	public string GetNowMotionName()
 	{
 		CMotionControl.MotionKeyInfo key_info;
-		MotionMngr.GetNowMotion(-1, out key_info);
-		if (!key_info.motion) {
+		// Without a motion control (nothing built) there is no info and no motion.
+		if (!MotionMngr.GetNowMotion(-1, out key_info) || !key_info.motion) {
 			return null;
 		}
 		return key_info.motion.name;

@@ -30,7 +30,7 @@ public class CameraManager : MonoBehaviour
 	public void Init(bool reset)
 	{
 		if (menuCamera == null)		{ menuCamera = MakeCamera("MenuCamera"); }
-		if (menuBgCamera == null)	{ menuBgCamera = MakeCamera("MenuBgCamera"); }
+		if (menuBgCamera == null)	{ menuBgCamera = MakeCamera("MenuBgCamera"); menuBgCamera.gameObject.AddComponent<UICamera>(); }
 		if (eventCamera == null)	{ eventCamera = GetUnityCamera(CameraID.EVENT); }
 		if (reset) {
 			foreach (Camera c in cameras.Values) {
@@ -43,9 +43,10 @@ public class CameraManager : MonoBehaviour
 		}
 	}
 
-	private static Camera MakeCamera(string name)
+	private Camera MakeCamera(string name)
 	{
 		GameObject go = new GameObject(name);
+		go.transform.parent = transform;	// kept with the manager across scene loads
 		return go.AddComponent<Camera>();
 	}
 

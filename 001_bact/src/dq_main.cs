@@ -165,7 +165,8 @@ public static class dq_main
 						}
 						// エンカウント
 						btl_cmn.DebugEncount();
-						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && btl_cmn.RandomEncount()) {
+						// Random battles come only on encounter ground (the control info's foot check).
+						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && dq_ctrl.main_ctrl_info.field_encflag && btl_cmn.RandomEncount()) {
 							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
 						}
 					}
@@ -248,7 +249,10 @@ public static class dq_main
 		}
 		if (NowBootTask.type == 1) {
 			SetMainCtrlMode(CM.CM_EVENT);
-			App.mainEvent.RunEvent(NowBootTask.main_val, scene);
+			// An event the loaded script does not hold (-1: none run) leaves the control with the pad.
+			if (App.mainEvent.RunEvent(NowBootTask.main_val, scene) == -1) {
+				SetMainCtrlMode(CM.CM_PAD);
+			}
 		}
 	}
 
