@@ -108,6 +108,7 @@ public static class dq_main
 		}
 		dq_ctrl.main_ctrl_info.Initialize();
 		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
+		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 
 		App.mainEvent.InitEvent(scene);
