@@ -8,7 +8,9 @@
 // With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 
 public static class Program
@@ -55,8 +57,44 @@ public static class Program
     /// <summary>The frame of the default script's tap: the title screen is up and waiting by then.</summary>
     public const int TitleTapFrame = 200;
 
-    /// <summary>Runs the program from the startup scene; 1 when the frame loop threw.</summary>
+    /// <summary>Runs the program from the startup scene; 1 when an exception was thrown (out of the frame loop or logged by it).</summary>
     public static int Run(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
+    {
+        TextWriter errors = Console.Error;
+        var counted = new ExceptionCounter(errors);
+        Console.SetError(counted);
+        try
+        {
+            int result = RunFrames(frames, touches, keys);
+            if (counted.Exceptions > 0) Debug.Log("Host: " + counted.Exceptions + " exception(s) logged");
+            return counted.Exceptions > 0 ? 1 : result;
+        }
+        finally
+        {
+            Console.SetError(errors);
+        }
+    }
+
+    /// <summary>The engine logs an exception a behaviour throws and goes on (Debug.LogException): the host counts them.</summary>
+    private sealed class ExceptionCounter : TextWriter
+    {
+        private readonly TextWriter m_Inner;
+        public int Exceptions;
+
+        public ExceptionCounter(TextWriter inner) { m_Inner = inner; }
+
+        public override Encoding Encoding { get { return m_Inner.Encoding; } }
+
+        public override void Write(char value) { m_Inner.Write(value); }
+
+        public override void WriteLine(string value)
+        {
+            if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal)) Exceptions++;
+            m_Inner.WriteLine(value);
+        }
+    }
+
+    private static int RunFrames(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
     {
         EngineLoop.Reset();
         SceneRegistry.Clear();
