@@ -97,6 +97,12 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		ScriptFunc.InitPartyTalk();
+		dq_ctrl.dqMainControlInit(scene);
+		dq_ctrl.main_ctrl_info.Initialize();
+		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
+		dq_battle.EncountMonsters.initEncountStep();
+		EncLastPosSet = false;
 		// The party: a character in each of the slots 0..3 (the control character among them),
 		// built from the main characters' pack.
 		for (int i = 0; i < 4; i++) {
@@ -108,12 +114,6 @@ public static class dq_main
 		while (load.MoveNext()) {
 			yield return null;
 		}
-		ScriptFunc.InitPartyTalk();
-		dq_ctrl.dqMainControlInit(scene);
-		dq_ctrl.main_ctrl_info.Initialize();
-		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
-		dq_battle.EncountMonsters.initEncountStep();
-		EncLastPosSet = false;
 
 		App.mainEvent.InitEvent(scene);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
@@ -511,7 +511,7 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
-		player_grow.LoadPlayerGrowParamData(read_buff);
+		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}

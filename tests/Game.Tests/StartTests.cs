@@ -1,9 +1,12 @@
-using System.Collections.Generic;
+using System;
+using System.Diagnostics;
 using System.IO;
-using UnityEngine;
 using Xunit;
 
-/// <summary>The start, as the host runs it: startup screen, title, a new game on the field.</summary>
+/// <summary>
+/// The start as the README's command runs it (the host example, in a process of its own so that the
+/// game's statics start fresh): startup screen, title, the default tap, a new game on the field.
+/// </summary>
 public class StartTests
 {
     [Fact]
@@ -14,13 +17,26 @@ public class StartTests
         Directory.CreateDirectory(dir);
         string obb = dir + "/main.1." + Path.GetFileName(dir) + ".obb";
         File.WriteAllBytes(obb, new byte[] { 1 });
-        var touches = new Dictionary<int, Vector2> { { Program.TitleTapFrame, new Vector2(Screen.width / 2f, Screen.height / 2f) } };
         try
         {
-            int result = Program.Run(Program.TitleTapFrame + 30, touches, new Dictionary<int, KeyCode>());
+            var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                WorkingDirectory = AppContext.BaseDirectory,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+            start.ArgumentList.Add((Program.TitleTapFrame + 30).ToString());
+            using (Process host = Process.Start(start))
+            {
+                var errors = host.StandardError.ReadToEndAsync();
+                string output = host.StandardOutput.ReadToEnd();
+                host.WaitForExit();
 
-            Assert.Equal(0, result);
-            Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+                Assert.True(host.ExitCode == 0, output + errors.Result);
+                Assert.Contains("main loop mode TITLE", output);
+                Assert.Contains("main loop mode MAIN (LM_WALK, CM_PAD)", output);
+            }
         }
         finally
         {
