@@ -198,6 +198,9 @@ public static class Program
         foreach (string name in new[] { "FontX32_KAN_Font", "FontX32_HAN_Font", "FontX32_KOR_Font" })
             Obj(name).AddComponent<UIFont>();
         Add(Obj("iDownloadUI"), "iDownloadUI", ("mDownloadWindow", window));
+        // The loading indicator's prefab (Resources "Common/LoadingSlime"), which the screen makes
+        // as it ends: the engine's resources hold it.
+        Resources.Load<GameObject>("Common/LoadingSlime");
     }
 
     /// <summary>The scene that starts the main loop.</summary>
