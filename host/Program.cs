@@ -5,9 +5,12 @@
 // frame count runs out. The log goes to the console.
 //
 //   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
+// With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 
 public static class Program
@@ -17,8 +20,8 @@ public static class Program
     {
         { "Startup", Startup },
         { "DQTitle", DQTitle },
-        { "Refresh", () => { } },
-        { "ResidentUI", () => { } },
+        { "Refresh", Refresh },
+        { "ResidentUI", ResidentUI },
         { "Title", TitleGUI },
     };
 
@@ -45,11 +48,53 @@ public static class Program
                 frames = int.Parse(args[i]);
             }
         }
+        // With no input given, the default script: a tap in the middle of the screen once the title
+        // waits for it (New Game when there is no save).
+        if (touches.Count == 0 && keys.Count == 0) touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
         return Run(frames, touches, keys);
     }
 
-    /// <summary>Runs the program from the startup scene; 1 when the frame loop threw.</summary>
+    /// <summary>The frame of the default script's tap: the title screen is up and waiting by then.</summary>
+    public const int TitleTapFrame = 200;
+
+    /// <summary>Runs the program from the startup scene; 1 when an exception was thrown (out of the frame loop or logged by it).</summary>
     public static int Run(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
+    {
+        TextWriter errors = Console.Error;
+        var counted = new ExceptionCounter(errors);
+        Console.SetError(counted);
+        try
+        {
+            int result = RunFrames(frames, touches, keys);
+            if (counted.Exceptions > 0) Debug.Log("Host: " + counted.Exceptions + " exception(s) logged");
+            return counted.Exceptions > 0 ? 1 : result;
+        }
+        finally
+        {
+            Console.SetError(errors);
+        }
+    }
+
+    /// <summary>The engine logs an exception a behaviour throws and goes on (Debug.LogException): the host counts them.</summary>
+    private sealed class ExceptionCounter : TextWriter
+    {
+        private readonly TextWriter m_Inner;
+        public int Exceptions;
+
+        public ExceptionCounter(TextWriter inner) { m_Inner = inner; }
+
+        public override Encoding Encoding { get { return m_Inner.Encoding; } }
+
+        public override void Write(char value) { m_Inner.Write(value); }
+
+        public override void WriteLine(string value)
+        {
+            if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal)) Exceptions++;
+            m_Inner.WriteLine(value);
+        }
+    }
+
+    private static int RunFrames(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
     {
         EngineLoop.Reset();
         SceneRegistry.Clear();
@@ -88,20 +133,34 @@ public static class Program
                 Debug.Log("Host: frame " + Time.frameCount + ", main loop mode " + mode);
             }
         }
-        if (!Application.QuitRequested) Application.Quit();
+        try
+        {
+            if (!Application.QuitRequested) Application.Quit();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+            return 1;
+        }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
         return 0;
     }
 
     private static bool s_Booted;
 
-    /// <summary>The mode the game's main loop runs (mloop.GetNowLoopNo) once it has booted.</summary>
+    /// <summary>The mode the game's main loop runs (mloop.GetNowLoopNo) once it has booted; in MAIN with the field's loop and control modes.</summary>
     public static string LoopMode()
     {
         Type mloop = GameType("mloop");
         if (mloop == null) return null;
         s_Booted |= (bool)mloop.GetProperty("boot").GetValue(null);
-        return s_Booted ? mloop.GetMethod("GetNowLoopNo").Invoke(null, null).ToString() : null;
+        if (!s_Booted) return null;
+        string mode = mloop.GetMethod("GetNowLoopNo").Invoke(null, null).ToString();
+        // In the main mode, the field's own mode (walk, menu, battle) and who controls it (pad, event).
+        Type dqMain = GameType("dq_main");
+        if (mode == "MAIN" && dqMain != null)
+            mode += " (" + dqMain.GetField("MainLoopMode").GetValue(null) + ", " + dqMain.GetMethod("GetMainCtrlMode").Invoke(null, null) + ")";
+        return mode;
     }
 
     // ---- the scenes ----
@@ -134,18 +193,55 @@ public static class Program
         Component windowTag = Add(tagObj, "PrefabTag",
             ("tweenList", new object[] { tagObj.AddComponent<TweenPosition>() }), ("prefabChildList", new object[] { common }));
         Component window = Add(windowObj, "iDownloadWindow", ("windowInstance", tagObj), ("windowPrefabTag", windowTag));
-        Set(window, "IsCreateWindow", true);
+        Created(window);
 
         foreach (string name in new[] { "FontX32_KAN_Font", "FontX32_HAN_Font", "FontX32_KOR_Font" })
             Obj(name).AddComponent<UIFont>();
         Add(Obj("iDownloadUI"), "iDownloadUI", ("mDownloadWindow", window));
+        // The loading indicator's prefab (Resources "Common/LoadingSlime"), which the screen makes
+        // as it ends: the engine's resources hold it.
+        Resources.Load<GameObject>("Common/LoadingSlime");
     }
 
     /// <summary>The scene that starts the main loop.</summary>
     private static void DQTitle()
     {
         Add(Obj("main"), "main");
-        Add(Obj("MainLoopBoot"), "MainLoopBoot");
+        GameObject boot = Obj("App");
+        Add(boot, "App");
+        Add(boot, "CameraManager");
+        Add(boot, "MainLoopBoot");
+    }
+
+    /// <summary>The UI that stays for the whole game: the shared message window and its manager.</summary>
+    private static void ResidentUI()
+    {
+        GameObject managerObj = Obj("MessageWindowManager");
+        Component window = Add(Obj("MessageWindow", managerObj, false), "MessageWindow");
+        Component control = Add(managerObj, "MessageWindowControl");
+        Add(managerObj, "MessageWindowManager", ("_controller", control), ("_window", window));
+    }
+
+    /// <summary>
+    /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the
+    /// message window's place, the balloons and their camera, and the field UI manager with the
+    /// virtual pad.
+    /// </summary>
+    private static void Refresh()
+    {
+        GameObject root = UIRoot("UI Root (Field)");
+        Obj("MessageWindowRoot", root);
+        GameObject balloonCamera = Obj("BalloonCamera", root);
+        balloonCamera.AddComponent<Camera>().orthographic = true;
+        GameObject balloons = Obj("BalloonManager", root);
+        var templates = new object[4];
+        for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
+        Add(balloons, "BalloonManager", ("target", templates));
+        GameObject padWindowObj = Obj("VirtualPadWindow", root);
+        Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
+        Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
+        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
+        Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
     }
 
     /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>
@@ -206,6 +302,13 @@ public static class Program
         go.transform.localPosition = position;
         go.AddComponent<BoxCollider>().size = size;
         return go.AddComponent<UIButtonInvoke>();
+    }
+
+    /// <summary>A window that the scene holds already built: it registers its labels and buttons as after its own creation.</summary>
+    private static void Created(Component window)
+    {
+        if (window == null) return;
+        window.GetType().GetMethod("PostWindowCreate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
     }
 
     private static Type GameType(string name)

@@ -97,11 +97,23 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
 		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
 		dq_battle.EncountMonsters.initEncountStep();
 		EncLastPosSet = false;
+		// The party: a character in each of the slots 0..3 (the control character among them),
+		// built from the main characters' pack.
+		for (int i = 0; i < 4; i++) {
+			if (!scene.GetCharacter(i)) {
+				scene.AssignChara(i, new CCharacter2(), "mainchara" + i);
+			}
+		}
+		IEnumerator load = dq_mainchara.LoadMainChara(scene, scene.GetStack(1));
+		while (load.MoveNext()) {
+			yield return null;
+		}
 
 		App.mainEvent.InitEvent(scene);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
@@ -251,7 +263,10 @@ public static class dq_main
 		}
 		if (NowBootTask.type == 1) {
 			SetMainCtrlMode(CM.CM_EVENT);
-			App.mainEvent.RunEvent(NowBootTask.main_val, scene);
+			// An event the loaded script does not hold (-1: none run) leaves the control with the pad.
+			if (App.mainEvent.RunEvent(NowBootTask.main_val, scene) == -1) {
+				SetMainCtrlMode(CM.CM_PAD);
+			}
 		}
 	}
 
@@ -500,6 +515,7 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
