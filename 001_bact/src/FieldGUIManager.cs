@@ -107,6 +107,11 @@ public class FieldGUIManager : MonoBehaviour
 			}
 			GUIPad = _joyWindow.Pad;
 		}
+		// The command button opens the field command menu.
+		if (Controller != null)
+		{
+			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
+		}
 		isInitControl = true;
 	}
 

@@ -31,6 +31,7 @@ public class FieldGUIMenu : StateMenu
 	{
 		CloseMenuFlowWindows();
 		IsEndMenu = true;
+		TouchGameUtility.fieldMenuOpened = false;
 	}
 
 	// 閉じるボタンと同じ処理

@@ -196,6 +196,7 @@ public static class dq_main
 					}
 					if (dq_menu.DQCommandKey() == DQ_CMDLOOP.DQ_CMDLOOP_END) {
 						dq_menu.DQCommandExit();
+						TouchGameUtility.fieldMenuOpened = false;
 						// A menu an event opened hands back to that event (still CM_EVENT).
 						MainLoopMode = LM.LM_WALK;
 					}
@@ -322,6 +323,19 @@ public static class dq_main
 	{
 		MainLoopMode = loop;
 		MenuInit = dq_menu.DQCommandInit(cmd);
+	}
+
+	/// <summary>
+	/// The field's command button (ButtonPanelWindow.PressMenuDelegate): the field command menu,
+	/// from the walk under the pad only, while no command open is prohibited or loading.
+	/// </summary>
+	public static void PressFieldMenu()
+	{
+		if (!IsWalkLoop() || 0 < ProhibitCmdOpen || !dq_menu.IsEnableCmdOpen()) {
+			return;
+		}
+		TouchGameUtility.fieldMenuOpened = true;
+		OpenMenu(DQ_CMD.DQ_CMD_FIELD, LM.LM_MENU);
 	}
 
 	//==================================================================
