@@ -1419,9 +1419,9 @@ public static class normal_cmd
                 field_cmd_data_phase = 2;
                 break;
             case 2:
-                // After setup this event hands over to the data-load event and does not come back
-                // to this phase.
-                dq_menu.GetMenuDriver().Drive((int)menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_DATALOAD, false);
+                // After setup this event hands over to the main command screen's key handling and
+                // does not come back to this phase.
+                dq_menu.GetMenuDriver().Drive((int)menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_MAIN, false);
                 break;
             default:
                 break;

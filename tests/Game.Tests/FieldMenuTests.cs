@@ -1,0 +1,63 @@
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+public class FieldMenuTests
+{
+    // The main mode with no map or party loaded (as CoreTests boots it), the field UI root holding
+    // a controller with its button panel; the menu's one-time setup is done by the title mode.
+    private static IEnumerator BootMainMode(ButtonPanelWindow panel)
+    {
+        GameObject boot = new GameObject("boot");
+        App.soundPlace = boot;
+        App.cameraManager = boot.AddComponent<CameraManager>();
+        FieldGUIManager manager = boot.AddComponent<FieldGUIManager>();
+        FieldGUIManager.Controller = boot.AddComponent<FieldController>();
+        FieldGUIManager.Controller._buttonPanelWindow = panel;
+        manager.InitControl();
+        dq_menu.StaticInit();
+        dq_mainchara.StaticInit();
+        dq_church.StaticInit();
+        btl_cmn.PreCheckSymbolEncount();
+        mloop.BootLoopNo = DQLOOP.MAIN;
+        mloop.MainLoop_Start();
+        dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
+            | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;
+        return mloop.MainLoop_Update();
+    }
+
+    // The command button (wired to PressMenu as the panel's PostCreate does) opens the field
+    // command menu from the walk: menu mode, DQ_CMD_FIELD, its data-load event, then the command
+    // keys; the touch menu marked open keeps it from being cancelled until the touch menu closes.
+    [Fact]
+    public void CommandButtonOpensTheFieldCommandMenu()
+    {
+        ButtonPanelWindow panel = new GameObject("ButtonPanel").AddComponent<ButtonPanelWindow>();
+        UIButtonInvoke button = new GameObject("Command").AddComponent<UIButtonInvoke>();
+        UIButtonInvoke.SetInvokeParameter(button, panel, "PressMenu", 0.0f);
+        IEnumerator it = BootMainMode(panel);
+        for (int i = 0; i < 4; i++) it.MoveNext();
+        Assert.True(dq_main.IsWalkLoop());
+        // The menu's one-time setup, as the title mode does it.
+        dq_menu.DQCommandLoad(dq_main.GetActiveScene().GetStack(1), (int)DQ_TEXTURE2D.MENU, DQMES_BANK.CMD_MENU, DQ_PALETTE2D.MENU);
+        dq_battle.BtlMess.AllocWork(null);                  // as the battle data load does
+
+        button.PlayInvoke();
+        Assert.True(dq_main.IsMenuMode(0));
+        Assert.True(TouchGameUtility.fieldMenuOpened);
+        it.MoveNext();
+        Assert.Equal(DQ_CMD.DQ_CMD_FIELD, dq_menu.menu_info.mode);
+        CMenuEventDriven driver = dq_menu.GetMenuDriver();
+        Assert.True(driver.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_DATALOAD));
+        for (int i = 0; i < 6 && !driver.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_MAIN); i++) it.MoveNext();
+        Assert.True(driver.IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_MAIN));   // loaded: the command keys
+        it.MoveNext();
+        Assert.True(dq_main.IsMenuMode(0));                 // the menu stays while the touch menu is open
+
+        // The touch menu closed: the command keys cancel, the return-to-field event ends the menu.
+        TouchGameUtility.fieldMenuOpened = false;
+        for (int i = 0; i < 6 && !dq_main.IsWalkLoop(); i++) it.MoveNext();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+    }
+}
