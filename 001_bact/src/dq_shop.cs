@@ -560,6 +560,7 @@ public static class dq_shop
                 btlload_prize_header = new BTLLOAD_PRIZE();
                 btlload_prize_header.Load(ref read_buff.byteptr);
             }
+            @file.ChangeDir(null);
         }
 	}
 	

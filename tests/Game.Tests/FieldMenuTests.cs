@@ -2,8 +2,22 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-public class FieldMenuTests
+public class FieldMenuTests : System.IDisposable
 {
+    // The menu's one-time setup loads the shop/church talk and common message tables once per run
+    // (as the title does); they are put back as they were, for tests that load their own tables.
+    private static readonly System.Reflection.FieldInfo[] s_OnceLoaded =
+    {
+        typeof(TalkMsgManager).GetField("_setMsgBuff", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static),
+        typeof(MessageManager).GetField("commonMsgTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static),
+    };
+    private readonly object[] m_OnceLoaded = System.Array.ConvertAll(s_OnceLoaded, f => f.GetValue(null));
+
+    public void Dispose()
+    {
+        for (int i = 0; i < s_OnceLoaded.Length; i++) s_OnceLoaded[i].SetValue(null, m_OnceLoaded[i]);
+    }
+
     // The main mode with no map or party loaded (as CoreTests boots it), the field UI root holding
     // a controller with its button panel; the menu's one-time setup is done by the title mode.
     private static IEnumerator BootMainMode(ButtonPanelWindow panel)
