@@ -67,20 +67,7 @@ public class BattleEntryTests
     // into the battle (walking sees the flag, then the pre-battle sets the battle up).
     static IEnumerator StartScoutBattle(int heroPower, short monsterPower)
     {
-        GameObject boot = new GameObject("boot");
-        App.soundPlace = boot;
-        App.cameraManager = boot.AddComponent<CameraManager>();
-        boot.AddComponent<FieldGUIManager>();
-        boot.AddComponent<AfterBattle>();                   // the battle UI's result window
-        dq_menu.StaticInit();
-        dq_mainchara.StaticInit();
-        dq_church.StaticInit();
-        btl_cmn.PreCheckSymbolEncount();
-        mloop.BootLoopNo = DQLOOP.MAIN;
-        mloop.MainLoop_Start();
-        dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
-            | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;
-        IEnumerator it = mloop.MainLoop_Update();
+        IEnumerator it = CoreTests.BootMainMode(boot => boot.AddComponent<AfterBattle>());   // the battle UI's result window
         it.MoveNext();
         savedata.SaveDataCtrl(dq_main.SaveData, SVCTRL_PRESET.BEGIN);
         DQ_PERSON_STATUS_PARAM hero = dq_main.SaveData.UserData.GetUnitParamCharaID(0);

@@ -111,13 +111,14 @@ public class CoreTests
     }
 
     // The boot object's part (MainLoopBoot) and the main mode with no map or party loaded: the
-    // field's stepping and drawing stages are switched off.
-    private static IEnumerator BootMainMode()
+    // field's stepping and drawing stages are switched off. scene adds what a test's scene holds.
+    internal static IEnumerator BootMainMode(System.Action<GameObject> scene = null)
     {
         GameObject boot = new GameObject("boot");
         App.soundPlace = boot;
         App.cameraManager = boot.AddComponent<CameraManager>();
         boot.AddComponent<FieldGUIManager>();               // the field scene's UI root
+        scene?.Invoke(boot);
         dq_menu.StaticInit();
         dq_mainchara.StaticInit();
         dq_church.StaticInit();

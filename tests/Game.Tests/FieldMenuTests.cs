@@ -22,22 +22,12 @@ public class FieldMenuTests : System.IDisposable
     // a controller with its button panel; the menu's one-time setup is done by the title mode.
     private static IEnumerator BootMainMode(ButtonPanelWindow panel)
     {
-        GameObject boot = new GameObject("boot");
-        App.soundPlace = boot;
-        App.cameraManager = boot.AddComponent<CameraManager>();
-        FieldGUIManager manager = boot.AddComponent<FieldGUIManager>();
-        FieldGUIManager.Controller = boot.AddComponent<FieldController>();
-        FieldGUIManager.Controller._buttonPanelWindow = panel;
-        manager.InitControl();
-        dq_menu.StaticInit();
-        dq_mainchara.StaticInit();
-        dq_church.StaticInit();
-        btl_cmn.PreCheckSymbolEncount();
-        mloop.BootLoopNo = DQLOOP.MAIN;
-        mloop.MainLoop_Start();
-        dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
-            | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;
-        return mloop.MainLoop_Update();
+        return CoreTests.BootMainMode(boot =>
+        {
+            FieldGUIManager.Controller = boot.AddComponent<FieldController>();
+            FieldGUIManager.Controller._buttonPanelWindow = panel;
+            boot.GetComponent<FieldGUIManager>().InitControl();
+        });
     }
 
     // The command button (wired to PressMenu as the panel's PostCreate does) opens the field
