@@ -530,6 +530,7 @@ public static class dq_main
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
+		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
