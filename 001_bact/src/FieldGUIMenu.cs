@@ -18,6 +18,21 @@ public class FieldGUIMenu : StateMenu
 		}
 	}
 
+	private void Awake()
+	{
+		InitFlowParam();
+	}
+
+	/// <summary>
+	/// The field command menu opened: the touch menu starts anew on its top screen.
+	/// </summary>
+	public override void Open()
+	{
+		ResetFlowParam();
+		IsEndMenu = false;
+		StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().StartMenu();
+	}
+
 	// 最後に送られたメニューコマンド
 	public FieldMenuCommand.Main GetMenuCommand()
 	{
@@ -32,6 +47,15 @@ public class FieldGUIMenu : StateMenu
 		CloseMenuFlowWindows();
 		IsEndMenu = true;
 		TouchGameUtility.fieldMenuOpened = false;
+	}
+
+	/// <summary>
+	/// The close button closes the whole menu as a spell does, and every flow ends.
+	/// </summary>
+	protected override void StartCloseButtonDelegate()
+	{
+		StartCloseByMagic();
+		EndMenuFlow();
 	}
 
 	// 閉じるボタンと同じ処理

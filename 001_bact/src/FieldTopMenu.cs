@@ -37,6 +37,62 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	}
 
 	/// <summary>
+	/// The field menu opens on this screen: it is the first entry of the menu's back/close stack.
+	/// </summary>
+	public override void StartMenu()
+	{
+		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
+		Begin();
+	}
+
+	public override void Begin()
+	{
+		base.Begin();
+		windowControl.Load();
+		oldStatus = FieldTopMenuStatus.Idling;
+		currentStatus = FieldTopMenuStatus.Init;
+		updateStatus = true;
+		EnableUIPanel(true);
+	}
+
+	protected override void UpdateStatus()
+	{
+		switch (currentStatus)
+		{
+		case FieldTopMenuStatus.Init:
+			// Polls until the window's prefab has loaded.
+			if (!windowControl.IsLoaded)
+			{
+				return;
+			}
+			if (!windowControl.IsCreateWindow)
+			{
+				windowControl.CreateStart();
+			}
+			SetNextStatus(FieldTopMenuStatus.Begin);
+			break;
+		case FieldTopMenuStatus.Begin:
+			if (windowControl.IsCreateWindow)
+			{
+				windowControl.MoveWindow(true);
+				SetNextStatus(FieldTopMenuStatus.WaitCommand);
+			}
+			break;
+		}
+		ChangeNextStatus();
+	}
+
+	// The menu closes: the window moves out and is destroyed.
+	protected override void Quit()
+	{
+		currentStatus = FieldTopMenuStatus.End;
+		if (windowControl.IsCreateWindow)
+		{
+			windowControl.MoveWindowAndDestroy();
+		}
+	}
+
+	/// <summary>
 	/// While a member is talked to from the top menu the window is moved out, and back in after.
 	/// </summary>
 	public void SetDisplayInExceptionalTalkMode(bool sw)

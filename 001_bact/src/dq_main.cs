@@ -336,6 +336,9 @@ public static class dq_main
 		}
 		TouchGameUtility.fieldMenuOpened = true;
 		OpenMenu(DQ_CMD.DQ_CMD_FIELD, LM.LM_MENU);
+		if (FieldGUIManager.GUIMenu != null) {
+			FieldGUIManager.GUIMenu.Open();		// the touch menu's top screen
+		}
 	}
 
 	//==================================================================

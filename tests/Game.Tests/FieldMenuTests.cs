@@ -27,12 +27,16 @@ public class FieldMenuTests : System.IDisposable
             FieldGUIManager.Controller = boot.AddComponent<FieldController>();
             FieldGUIManager.Controller._buttonPanelWindow = panel;
             boot.GetComponent<FieldGUIManager>().InitControl();
+            App.cameraManager.Init(true);                   // as the title does
+            FieldGUIManager.GUIMenu = boot.AddComponent<FieldGUIMenu>();
+            boot.AddComponent<FieldTopMenu>().windowControl = boot.AddComponent<FieldTopMenuWindow>();
         });
     }
 
     // The command button (wired to PressMenu as the panel's PostCreate does) opens the field
     // command menu from the walk: menu mode, DQ_CMD_FIELD, its data-load event, then the command
-    // keys; the touch menu marked open keeps it from being cancelled until the touch menu closes.
+    // keys, the touch menu on its top screen; the touch menu marked open keeps it from being
+    // cancelled until the touch menu's close button closes it.
     [Fact]
     public void CommandButtonOpensTheFieldCommandMenu()
     {
@@ -49,6 +53,7 @@ public class FieldMenuTests : System.IDisposable
         button.PlayInvoke();
         Assert.True(dq_main.IsMenuMode(0));
         Assert.True(TouchGameUtility.fieldMenuOpened);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());   // the touch menu's top screen
         it.MoveNext();
         Assert.Equal(DQ_CMD.DQ_CMD_FIELD, dq_menu.menu_info.mode);
         CMenuEventDriven driver = dq_menu.GetMenuDriver();
@@ -58,8 +63,10 @@ public class FieldMenuTests : System.IDisposable
         it.MoveNext();
         Assert.True(dq_main.IsMenuMode(0));                 // the menu stays while the touch menu is open
 
-        // The touch menu closed: the command keys cancel, the return-to-field event ends the menu.
-        TouchGameUtility.fieldMenuOpened = false;
+        // The touch menu's close button: the command keys cancel, the return-to-field event ends the menu.
+        FieldGUIManager.GUIMenu.CallCloseButton();
+        Assert.False(TouchGameUtility.fieldMenuOpened);
+        Assert.True(FieldGUIMenu.IsEndMenu);
         for (int i = 0; i < 6 && !dq_main.IsWalkLoop(); i++) it.MoveNext();
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
