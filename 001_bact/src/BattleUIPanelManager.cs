@@ -1,43 +1,15 @@
-using UnityEngine;
-
 /// <summary>
 /// The battle screen's UI panels by index; flows switch the panels they list on and off.
 /// </summary>
-public class BattleUIPanelManager : MonoBehaviour
+public class BattleUIPanelManager : UIPanelManager<BattleUIPanelManager>
 {
 	// パネルの番号 (フローの設定で指定する)
 	public enum BattlePanelIndex
 	{
 	}
 
-	private static BattleUIPanelManager instance;
-
-	public GameObject[] panels = new GameObject[0];
-
-	public static BattleUIPanelManager Get()
-	{
-		return instance;
-	}
-
-	private void Awake()
-	{
-		instance = this;
-	}
-
-	private void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
-
 	public void EnableBattlePanel(BattlePanelIndex index, bool sw)
 	{
-		int i = (int)index;
-		if (0 <= i && i < panels.Length && panels[i] != null)
-		{
-			panels[i].SetActive(sw);
-		}
+		EnablePanel((int)index, sw);
 	}
 }
