@@ -151,15 +151,12 @@ public static class Program
     /// <summary>The mode the game's main loop runs (mloop.GetNowLoopNo) once it has booted; in MAIN with the field's loop and control modes.</summary>
     public static string LoopMode()
     {
-        Type mloop = GameType("mloop");
-        if (mloop == null) return null;
-        s_Booted |= (bool)mloop.GetProperty("boot").GetValue(null);
+        s_Booted |= mloop.boot;
         if (!s_Booted) return null;
-        string mode = mloop.GetMethod("GetNowLoopNo").Invoke(null, null).ToString();
+        string mode = mloop.GetNowLoopNo().ToString();
         // In the main mode, the field's own mode (walk, menu, battle) and who controls it (pad, event).
-        Type dqMain = GameType("dq_main");
-        if (mode == "MAIN" && dqMain != null)
-            mode += " (" + dqMain.GetField("MainLoopMode").GetValue(null) + ", " + dqMain.GetMethod("GetMainCtrlMode").Invoke(null, null) + ")";
+        if (mloop.GetNowLoopNo() == DQLOOP.MAIN)
+            mode += " (" + dq_main.MainLoopMode + ", " + dq_main.GetMainCtrlMode() + ")";
         return mode;
     }
 
