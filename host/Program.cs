@@ -13,7 +13,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 
-public static class Program
+public static partial class Program
 {
     /// <summary>Scene name, then what builds its objects.</summary>
     private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
@@ -96,19 +96,11 @@ public static class Program
 
     private static int RunFrames(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
     {
-        EngineLoop.Reset();
-        SceneRegistry.Clear();
-        foreach (KeyValuePair<string, Action> scene in Scenes)
-        {
-            string name = scene.Key;
-            Action build = scene.Value;
-            SceneRegistry.Register(name, () => Load(name, build));
-        }
+        RegisterScenes();
         Application.LoadLevel("Startup");
 
         Vector2 pointer = Vector2.zero;
         string loopMode = null;
-        s_Booted = false;
         for (int frame = 0; frame < frames && !Application.QuitRequested; frame++)
         {
             // A touch is down for its frame and up the next, where it was.
@@ -144,6 +136,20 @@ public static class Program
         }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
         return 0;
+    }
+
+    /// <summary>A fresh engine holding the host's scenes (the tests load them the same way).</summary>
+    public static void RegisterScenes()
+    {
+        EngineLoop.Reset();
+        SceneRegistry.Clear();
+        foreach (KeyValuePair<string, Action> scene in Scenes)
+        {
+            string name = scene.Key;
+            Action build = scene.Value;
+            SceneRegistry.Register(name, () => Load(name, build));
+        }
+        s_Booted = false;
     }
 
     private static bool s_Booted;
