@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Resources, loads assets from the "Resources" folder under Application.dataPath.
-// A data file comes back as a TextAsset; art that has no file (textures, meshes, materials, prefabs ...) is a blank placeholder.
+// A prefab with a layout file (Layout.cs) is built from it; a data file comes back as a TextAsset; art that has no file (textures, meshes, materials, prefabs ...) is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,6 +52,12 @@ namespace UnityEngine
         /// <summary>The asset for a file path without extension (any of the known extensions, or the exact name).</summary>
         internal static Object LoadFile(string pathNoExt, string name, Type type)
         {
+            if ((type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && File.Exists(pathNoExt + Layout.Extension))
+            {
+                GameObject prefab = Layout.Load(pathNoExt + Layout.Extension);
+                prefab.name = name;
+                return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
+            }
             string file = FindFile(pathNoExt, type);
             return MakeAsset(name, type, file != null ? File.ReadAllBytes(file) : null, file != null ? Path.GetExtension(file) : null);
         }
