@@ -118,6 +118,7 @@ public static partial class Program
                 Debug.LogException(e);
                 return 1;
             }
+            if (s_LogObjects != null && Time.frameCount == s_LogFieldAt) LogFieldObjects();
             string mode = LoopMode();
             if (mode != loopMode)
             {
@@ -214,37 +215,6 @@ public static partial class Program
         Add(boot, "App");
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot");
-    }
-
-    /// <summary>The UI that stays for the whole game: the shared message window and its manager.</summary>
-    private static void ResidentUI()
-    {
-        GameObject managerObj = Obj("MessageWindowManager");
-        Component window = Add(Obj("MessageWindow", managerObj, false), "MessageWindow");
-        Component control = Add(managerObj, "MessageWindowControl");
-        Add(managerObj, "MessageWindowManager", ("_controller", control), ("_window", window));
-    }
-
-    /// <summary>
-    /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the
-    /// message window's place, the balloons and their camera, and the field UI manager with the
-    /// virtual pad.
-    /// </summary>
-    private static void Refresh()
-    {
-        GameObject root = UIRoot("UI Root (Field)");
-        Obj("MessageWindowRoot", root);
-        GameObject balloonCamera = Obj("BalloonCamera", root);
-        balloonCamera.AddComponent<Camera>().orthographic = true;
-        GameObject balloons = Obj("BalloonManager", root);
-        var templates = new object[4];
-        for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
-        Add(balloons, "BalloonManager", ("target", templates));
-        GameObject padWindowObj = Obj("VirtualPadWindow", root);
-        Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
-        Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
-        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
-        Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
     }
 
     /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>

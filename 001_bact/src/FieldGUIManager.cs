@@ -95,7 +95,8 @@ public class FieldGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Done once the pad window has made its pad; until then FieldNGUI calls this every frame.
+	/// Done once the pad window has made its pad and the controller its panels; until then FieldNGUI
+	/// calls this every frame.
 	/// </summary>
 	public void InitControl()
 	{
@@ -107,10 +108,17 @@ public class FieldGUIManager : MonoBehaviour
 			}
 			GUIPad = _joyWindow.Pad;
 		}
-		// The command button opens the field command menu.
+		// The command button opens the field command menu; once the controller has made its panels
+		// (they start blank and locked), the field's default panel is shown and can be touched.
 		if (Controller != null)
 		{
+			if (!Controller.IsLoaded)
+			{
+				return;
+			}
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
+			SetControlType(FieldControllerType.Default);
+			Controller.SetInputLock(false);
 		}
 		isInitControl = true;
 	}

@@ -7,7 +7,7 @@
 //     Label0                            properties, public or private, of the class or its bases); then the child objects
 //       +UILabel text="12"
 //
-// Values: numbers, true/false, "text", a bare word (an enum member; A|B for flags), (x,y[,z[,w]]) for Vector2/3/4, Color,
+// Values: numbers, true/false, "text" (for an asset field: its Resources path), a bare word (an enum member; A|B for flags), (x,y[,z[,w]]) for Vector2/3/4, Color,
 // Rect and Quaternion, null, [v, v] for an array or List<T>, and @path for an object of this layout by its names from the
 // root ('/'-separated, @. the root): the GameObject, its Transform or its first component of the field's type.
 using System;
@@ -223,6 +223,8 @@ namespace UnityEngine
             {
                 string s = Unquote(text);
                 if (type == typeof(string) || type == typeof(object)) return s;
+                // An asset of the engine's (a material, a texture, another prefab's component): loaded from Resources by its path.
+                if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(s, type);
                 throw new InvalidCastException("a string for " + type.Name);
             }
             if (type.IsEnum) return Enum.Parse(type, text.Replace('|', ','));

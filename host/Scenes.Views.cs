@@ -1,0 +1,140 @@
+// The host's resident and field scenes: what the game's "ResidentUI" and "Refresh" scenes hold. Objects that have a
+// prefab are made from its layout (data/Resources/...), as the engine builds a prefab placed in a scene.
+using System.Linq;
+using UnityEngine;
+
+public static partial class Program
+{
+    /// <summary>Where the sub-menu screens' prefabs are (data/Resources/UI/SubMenu/X.layout), by SubMenuPrefabs' field.</summary>
+    private static readonly string[] SubMenus =
+    {
+        "alchemyPot", "bank", "battleLoadNameRegi", "battleLoadReception", "church", "coin", "guiMap", "inn",
+        "recordOfBattle", "select3over", "shop", "tutorial", "morryMemo", "endingSave", "staffRoll",
+    };
+
+    /// <summary>
+    /// The UI that stays for the whole game (kept across scene loads under one root): the NGUI resources with their
+    /// managers, the sub-menu prefabs and the root their screens go under, the input manager, the captured
+    /// background (App.captureNGUI) and the shared message window with its manager.
+    /// </summary>
+    private static void ResidentUI()
+    {
+        GameObject root = Obj("ResidentUI");
+        GameObject resources = Obj("NGUIResource", root);
+        Add(resources, "NGUIResource", ("_manager", Add(resources, "NGUIResourceManager")), ("_managerForResource", Add(resources, "NGUIResourceManagerForResource")));
+
+        GameObject subMenuRoot = Obj("SubMenuRoot", root);
+        Component subMenus = Add(Obj("SubMenuPrefabs", root), "SubMenuPrefabs");
+        foreach (string menu in SubMenus)
+        {
+            Set(subMenus, menu + "PrefabPath", "UI/SubMenu/" + char.ToUpperInvariant(menu[0]) + menu.Substring(1));
+            Set(subMenus, menu + "Root", subMenuRoot);
+        }
+
+        GameObject input = Obj("GameInputManager", root);
+        Add(input, "GameInputManager", ("settingInputEvent", input.AddComponent<GameInputEvent>()));
+
+        App.captureNGUI = CapturedBgNGUI.CreateInstance(root);
+
+        GameObject managerObj = Obj("MessageWindowManager", root);
+        MessageWindow window = (MessageWindow)Add(Obj("MessageWindow", managerObj, false), "MessageWindow",
+            ("windowPrefabFilename", "UI/Common/MessageWindow"));
+        window.linkParentPoint = window.gameObject;
+        window.invokeInf = new[] { "PressWindow", "PressButtonLeft", "PressButtonRight", "PressButtonLeft", "PressButtonCenter", "PressButtonRight" }
+            .Select(method => new ButtonInvokeInf(window, method, 0f)).ToArray();
+        FromLayout(window);
+        Component control = Add(managerObj, "MessageWindowControl");
+        Add(managerObj, "MessageWindowManager", ("_controller", control), ("_window", window));
+    }
+
+    /// <summary>
+    /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the message window's
+    /// place, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
+    /// command button and the minimap, camera control), the touch menu (FieldGUIMenu and its top screen), the clock,
+    /// battery and money (CommonOther), and the field UI manager holding them.
+    /// </summary>
+    private static void Refresh()
+    {
+        GameObject root = UIRoot("UI Root (Field)");
+        Obj("MessageWindowRoot", root);
+        GameObject balloonCamera = Obj("BalloonCamera", root);
+        balloonCamera.AddComponent<Camera>().orthographic = true;
+        GameObject balloons = Obj("BalloonManager", root);
+        var templates = new object[4];
+        for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
+        Add(balloons, "BalloonManager", ("target", templates));
+
+        // The pad: its touch area at the bottom left of the screen.
+        GameObject padWindowObj = Obj("VirtualPadWindow", root);
+        GameObject padObj = Obj("VirtualPadDir8", padWindowObj);
+        padObj.transform.localPosition = new Vector3(-330f, -170f, 0f);
+        padObj.AddComponent<BoxCollider>().size = new Vector3(240f, 240f, 1f);
+        Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", Add(padObj, "VirtualPadDir8")));
+
+        GameObject controllerObj = Obj("FieldController", root);
+        Component autoPanel = Window(controllerObj, "AutoPanelWindow", null);
+        Component buttonPanel = Window(controllerObj, "ButtonPanelWindow", "UI/Field/ButtonPanel");
+        GameObject cameraObj = Obj("FieldCameraControl", controllerObj);
+        GameObject upper = Obj("UpperCameraPanel", cameraObj);
+        upper.AddComponent<BoxCollider>().size = new Vector3(640f, 460f, 1f);
+        Component cameraControl = Add(cameraObj, "FieldCameraControl", ("upperCameraPanel", upper),
+            ("lowerCameraPanel", Window(cameraObj, "CameraLowerPanelWindow", "UI/Field/CameraLowerPanel")));
+        Component controller = Add(controllerObj, "FieldController",
+            ("_autoPanelWindow", autoPanel), ("_buttonPanelWindow", buttonPanel), ("_cameraControl", cameraControl));
+
+        GameObject menuObj = Obj("FieldGUIMenu", root);
+        Component menu = Add(menuObj, "FieldGUIMenu");
+        GameObject topObj = Obj("FieldTopMenu", menuObj);
+        Add(topObj, "FieldTopMenu", ("windowControl", Window(topObj, "FieldTopMenuWindow", "UI/Field/FieldTopMenu")));
+
+        GameObject otherObj = Obj("CommonOther", root);
+        Add(otherObj, "CommonOther",
+            ("currentTimeWindow", Window(otherObj, "CommonCurrentTime", "UI/Common/CurrentTime")),
+            ("batteryWindow", Window(otherObj, "CommonBattery", "UI/Common/Battery")),
+            ("moneyWindow", Window(otherObj, "iMoneyWindow", "UI/Common/Money")));
+
+        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("guiMenu", menu), ("controller", controller));
+        Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
+        s_LogObjects = root;
+        s_LogFieldAt = Time.frameCount + 30;
+    }
+
+    /// <summary>A window script on an object of its own under parent; its prefab (a layout path, or none) is made under it when the window is created.</summary>
+    private static Component Window(GameObject parent, string typeName, string prefab)
+    {
+        GameObject go = Obj(typeName, parent);
+        return Add(go, typeName, ("windowPrefabFilename", prefab ?? string.Empty), ("linkParentPoint", go));
+    }
+
+    /// <summary>A window the scene holds already made from its prefab's layout.</summary>
+    private static void FromLayout(GUIWindow window)
+    {
+        GameObject prefab = Resources.Load<GameObject>(window.windowPrefabFilename);
+        GameObject instance = (GameObject)Object.Instantiate(prefab);
+        instance.name = prefab.name;
+        instance.transform.parent = window.linkParentPoint.transform;
+        window.windowInstance = instance;
+        window.windowPrefabTag = instance.GetComponent<PrefabTag>();
+        Created(window);
+    }
+
+    /// <summary>The field scene's UI root, logged once after its first frame.</summary>
+    private static GameObject s_LogObjects;
+    private static int s_LogFieldAt;
+
+    /// <summary>Logs the objects under the field scene's UI root (active ones, with their components) once.</summary>
+    private static void LogFieldObjects()
+    {
+        if (s_LogObjects == null) return;
+        var lines = new System.Text.StringBuilder("Host: the field scene holds");
+        foreach (Transform t in s_LogObjects.GetComponentsInChildren<Transform>())
+        {
+            if (!t.gameObject.activeInHierarchy) continue;
+            string path = t.name;
+            for (Transform p = t.parent; p != null && p != s_LogObjects.transform.parent; p = p.parent) path = p.name + "/" + path;
+            lines.Append("\n  " + path + " [" + string.Join(", ", t.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]");
+        }
+        Debug.Log(lines.ToString());
+        s_LogObjects = null;
+    }
+}
