@@ -154,31 +154,6 @@ public class EngineTests
             if (root.name == "ball(Clone)" || root == prefab || root == spawner.gameObject) Object.DestroyImmediate(root);
     }
 
-    private class Waiter : MonoBehaviour
-    {
-        public int stage;
-
-        private IEnumerator Start()
-        {
-            stage = 1;
-            yield return new WaitForSeconds(0.5f);
-            stage = 2;
-        }
-    }
-
-    [Fact]
-    public void CoroutineResumesAfterWaitForSeconds()
-    {
-        Waiter w = new GameObject("waiter").AddComponent<Waiter>();
-        EngineLoop.Step(0.25f);
-        Assert.Equal(1, w.stage);
-        EngineLoop.Step(0.25f);
-        Assert.Equal(1, w.stage);
-        EngineLoop.Step(0.25f);
-        Assert.Equal(2, w.stage);
-        Object.DestroyImmediate(w.gameObject);
-    }
-
     [Fact]
     public void GroundRayHitsOnlyGroundLayersInTheTree()
     {

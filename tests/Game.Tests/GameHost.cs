@@ -13,15 +13,58 @@ public static class GameHost
     /// <summary>The game on the field, walking under the pad: started once, again only after another test reset the engine.</summary>
     public static void Field()
     {
-        if (s_Marker && mloop.GetNowLoopNo() == DQLOOP.MAIN) return;
+        // Still this fixture's field (a test that booted the main mode its own way or reset the engine leaves another).
+        if (s_Marker && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
+        if (s_Errors == null) Console.SetError(s_Errors = new ExceptionCounter(Console.Error));
+        // The expansion file the downloader leaves on the device (the host's data holds it): the startup screen then goes on to the title.
+        string obb = GooglePlayDownloader.GetExpansionFilePath();
+        System.IO.Directory.CreateDirectory(obb);
+        System.IO.File.WriteAllBytes(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb", new byte[] { 1 });
         Program.RegisterScenes();
         Application.LoadLevel("Startup");
         for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
         Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
+        Step(30);                                           // the field's UI makes its windows
         s_Marker = new GameObject("GameHost marker");
         UnityEngine.Object.DontDestroyOnLoad(s_Marker);
+    }
+
+    /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>
+    public static int Exceptions { get { return s_Errors != null ? s_Errors.Exceptions : 0; } }
+
+    private static ExceptionCounter s_Errors;
+
+    private sealed class ExceptionCounter : System.IO.TextWriter
+    {
+        private readonly System.IO.TextWriter m_Inner;
+        public int Exceptions;
+
+        public ExceptionCounter(System.IO.TextWriter inner) { m_Inner = inner; }
+
+        public override System.Text.Encoding Encoding { get { return m_Inner.Encoding; } }
+
+        public override void Write(char value) { m_Inner.Write(value); }
+
+        public override void WriteLine(string value)
+        {
+            if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal)) Exceptions++;
+            m_Inner.WriteLine(value);
+        }
+    }
+
+    /// <summary>The screen point (pixels, origin bottom left) of a UI object: the UI roots' cameras look at the z = 0 plane one unit to a pixel from the screen's middle.</summary>
+    public static Vector2 ScreenPoint(GameObject ui)
+    {
+        Vector3 at = ui.transform.position;
+        return new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y);
+    }
+
+    /// <summary>A tap on a UI object (its collider's middle).</summary>
+    public static void Tap(GameObject ui)
+    {
+        Tap(ScreenPoint(ui));
     }
 
     /// <summary>Runs frames with no input.</summary>
@@ -30,7 +73,7 @@ public static class GameHost
         for (int i = 0; i < frames; i++)
         {
             Input.FeedMouse(Input.mousePosition, 0, false);
-            EngineLoop.Step();
+            Frame();
         }
     }
 
@@ -38,7 +81,7 @@ public static class GameHost
     public static void Tap(Vector2 at)
     {
         Input.FeedMouse(new Vector3(at.x, at.y, 0f), 0, true);
-        EngineLoop.Step();
+        Frame();
         Step();
     }
 
@@ -46,8 +89,15 @@ public static class GameHost
     public static void Key(KeyCode key)
     {
         Input.FeedKey(key, true);
-        EngineLoop.Step();
+        Frame();
         Input.FeedKey(key, false);
         Step();
+    }
+
+    /// <summary>One frame of the engine loop; the host watches the main loop's boot as it runs.</summary>
+    private static void Frame()
+    {
+        EngineLoop.Step();
+        Program.LoopMode();
     }
 }
