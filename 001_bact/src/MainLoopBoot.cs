@@ -33,6 +33,7 @@ public class MainLoopBoot : MonoBehaviour
         dq_mainchara.StaticInit();
         dq_church.StaticInit();
 
+        GameDeltaFrame.Init();
         mloop.BootLoopNo = debugStart ? DQLOOP.MAIN : DQLOOP.TITLE;
         mloop.MainLoop_Start();
         if (debugStart)
@@ -40,6 +41,12 @@ public class MainLoopBoot : MonoBehaviour
             main.instance.TestSettings();
         }
         yield return StartCoroutine(mloop.MainLoop_Update());
+    }
+
+    /// <summary>Once a frame, before the main loop's step: the frame's time against 30 fps.</summary>
+    private void Update()
+    {
+        GameDeltaFrame.Step();
     }
 
     private void OnApplicationQuit()
