@@ -4,7 +4,7 @@
 // given on the command line, and runs the engine stand-in's frame loop until the game quits or the
 // frame count runs out. The log goes to the console.
 //
-//   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
+//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]...
 // With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start).
 using System;
 using System.Collections.Generic;
@@ -37,6 +37,15 @@ public static partial class Program
                 string[] at = args[++i].Split(':');
                 string[] xy = at[1].Split(',');
                 touches[int.Parse(at[0])] = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+            }
+            else if (args[i] == "--drag" && i + 1 < args.Length)
+            {
+                // FRAME:X,Y-X2,Y2:FRAMES: held from FRAME for FRAMES frames, moving evenly from the first point to the second.
+                string[] at = args[++i].Split(':');
+                float[] xy = Array.ConvertAll(at[1].Split(',', '-'), float.Parse);
+                int from = int.Parse(at[0]), count = int.Parse(at[2]);
+                for (int k = 0; k < count; k++)
+                    touches[from + k] = Vector2.Lerp(new Vector2(xy[0], xy[1]), new Vector2(xy[2], xy[3]), count > 1 ? k / (count - 1f) : 0f);
             }
             else if (args[i] == "--key" && i + 1 < args.Length)
             {
@@ -242,6 +251,7 @@ public static partial class Program
         Add(balloons, "BalloonManager", ("target", templates));
         GameObject padWindowObj = Obj("VirtualPadWindow", root);
         Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
+        FieldPad(pad.gameObject);
         Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
         Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));

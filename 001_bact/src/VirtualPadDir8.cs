@@ -23,11 +23,14 @@ public class VirtualPadDir8 : MonoBehaviour
 	public bool isPressCenter;
 	public bool isTalkCancelBlock;
 	public bool isSpeedUp;
+	/// <summary>Screen pixels from the centre at which the stick is fully over.</summary>
+	public float radius = 100f;
 
 	protected ActiveBit m_ActiveBaseCenter = ActiveBit.None;
 	protected bool m_CenterEnable = true;
 	protected bool m_AnywhereInput;
 	protected VirtualPadCenterButton.AnimeState m_CenterAnime = VirtualPadCenterButton.AnimeState.None;
+	protected Vector2 m_Center;
 
 	public bool isAnyMove
 	{
@@ -111,5 +114,47 @@ public class VirtualPadDir8 : MonoBehaviour
 		direction = Vector2.zero;
 		isOperating = false;
 		isPressCenter = false;
+	}
+
+	/// <summary>
+	/// A press on the pad takes it: the centre on the screen is where the pad's UI camera shows it,
+	/// and the touch's offset from there (over the radius, at most 1) is the direction until release.
+	/// </summary>
+	private void OnPress(bool pressed)
+	{
+		if (!pressed)
+		{
+			direction = Vector2.zero;
+			isOperating = false;
+			return;
+		}
+		m_Center = UICamera.lastTouchPosition;
+		foreach (Camera cam in Camera.allCameras)
+		{
+			if (cam.GetComponent<UICamera>() != null && (cam.cullingMask & (1 << gameObject.layer)) != 0)
+			{
+				m_Center = cam.WorldToScreenPoint(transform.position);
+				break;
+			}
+		}
+		isOperating = true;
+		SetDirection(UICamera.lastTouchPosition);
+	}
+
+	private void OnDrag(Vector2 delta)
+	{
+		if (isOperating)
+		{
+			SetDirection(UICamera.lastTouchPosition);
+		}
+	}
+
+	private void SetDirection(Vector2 touch)
+	{
+		direction = (touch - m_Center) / radius;
+		if (direction.sqrMagnitude > 1f)
+		{
+			direction.Normalize();
+		}
 	}
 }
