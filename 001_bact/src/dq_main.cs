@@ -172,6 +172,7 @@ public static class dq_main
 						while (it.MoveNext()) {
 							yield return null;
 						}
+						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
 						// エンカウント
 						btl_cmn.DebugEncount();
 						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && StepEncount(scene) && btl_cmn.RandomEncount()) {
