@@ -48,7 +48,6 @@ public static class dq_main
 
 	private static MAIN_DRAW_INFO		MainDrawInfo = new MAIN_DRAW_INFO();
 	private static CEffectScriptMan		DqFootEffect = new CEffectScriptMan();
-	private static MoveCheckInfo		CtrlMoveInfo = new MoveCheckInfo();
 	private static mgCStack[]			SndTempStack = { new mgCStack(), new mgCStack() };
 	private static MAINCHECK_BOOTTASK	NowBootTask = new MAINCHECK_BOOTTASK();
 	private static IEnumerator			MenuInit;
@@ -457,9 +456,13 @@ public static class dq_main
 		return DqFootEffect;
 	}
 
+	/// <summary>
+	/// The control character's move record: the walk fills it, the encounter, environment sound
+	/// and gangway checks read it (one record, main_ctrl_info's).
+	/// </summary>
 	public static MoveCheckInfo GetCtrlMoveInfo()
 	{
-		return CtrlMoveInfo;
+		return dq_ctrl.main_ctrl_info.g_MoveInfo;
 	}
 
 	public static CWindowManager GetMainMesWindowMan()
@@ -533,6 +536,7 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		if (kind != BASEDATA.TITLE) {
