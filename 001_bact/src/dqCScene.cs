@@ -661,13 +661,17 @@ public class dqCScene : CScene
 		return (int)dq_scene.scene_timeband(time);
 	}
 
+	/// <summary>Seconds of play for one hour of the clock (a value chosen: a day lasts 24 minutes).</summary>
+	public const float HOUR_SEC = 60.0f;
+
 	/// <summary>
-	/// Advances the clock by step hours when the map lets time run.
+	/// From time (the current hour, as the draw passes it) the clock advances by its step, the
+	/// frame's time over HOUR_SEC, when the map lets time run.
 	/// </summary>
-	public void UpDateMapInfo(float step)
+	public void UpDateMapInfo(float time)
 	{
 		if (time_step && !dq_main.IsDisableTimeStep()) {
-			SetTime(time + step);
+			SetTime(time + GameDeltaFrame.GetDeltaTime() / HOUR_SEC);
 		}
 		scene_info.MapChngTime.Update();
 	}
