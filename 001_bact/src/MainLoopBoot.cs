@@ -43,10 +43,11 @@ public class MainLoopBoot : MonoBehaviour
         yield return StartCoroutine(mloop.MainLoop_Update());
     }
 
-    /// <summary>Once a frame, before the main loop's step: the frame's time against 30 fps.</summary>
+    /// <summary>Once a frame, before the main loop's step: the frame's time against 30 fps, the play time.</summary>
     private void Update()
     {
         GameDeltaFrame.Step();
+        mloop.VSyncCallBack();
     }
 
     private void OnApplicationQuit()
