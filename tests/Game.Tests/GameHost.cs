@@ -31,6 +31,7 @@ public static class GameHost
         {
             Input.FeedMouse(Input.mousePosition, 0, false);
             EngineLoop.Step();
+            Program.LoopMode();     // notes the boot, as the host's frame loop does each frame
         }
     }
 
