@@ -534,6 +534,10 @@ public static class dq_main
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		itemdata.LoadItemListFile((FileBytePtr)read_buff);
+		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
+		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
+		dq_renkin.LoadRenkinRecipeInfo((FileBytePtr)read_buff, stack);
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
