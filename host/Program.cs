@@ -5,7 +5,8 @@
 // frame count runs out. The log goes to the console.
 //
 //   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
-// With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start).
+// With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start),
+// then the adventure logs and a new adventure.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +23,7 @@ public static partial class Program
         { "DQTitle", DQTitle },
         { "Refresh", Refresh },
         { "ResidentUI", ResidentUI },
-        { "Title", TitleGUI },
+        { "Title", SceneTitle },
     };
 
     public static int Main(string[] args)
@@ -49,8 +50,13 @@ public static partial class Program
             }
         }
         // With no input given, the default script: a tap in the middle of the screen once the title
-        // waits for it (New Game when there is no save).
-        if (touches.Count == 0 && keys.Count == 0) touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        // waits for it, then the top menu's adventure logs and their new adventure.
+        if (touches.Count == 0 && keys.Count == 0)
+        {
+            touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            touches[TitleTapFrame + 10] = TitleAdventure;
+            touches[TitleTapFrame + 20] = TitleNewGame;
+        }
         return Run(frames, touches, keys);
     }
 
@@ -245,16 +251,6 @@ public static partial class Program
         Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
         Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
-    }
-
-    /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>
-    private static void TitleGUI()
-    {
-        GameObject root = UIRoot("UI Root (Title)");
-        GameObject flowObj = Obj("iTitleUI", root, false);
-        UIButtonInvoke tap = Button("TapToStart", flowObj, Vector3.zero, new Vector3(Screen.width, Screen.height, 1f));
-        Component flow = Add(flowObj, "iTitleUI", ("tapToStartButton", tap));
-        Add(Obj("TitleGUIManager", root), "TitleGUIManager", ("titlePrefabPath", "UI/Title/TitleBG"), ("titleUI", flow));
     }
 
     // ---- building a scene ----
