@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The ending's save screen: choose an adventure log (slot 1-3), confirm overwriting a used one,
-/// write it, tell the result, then remove itself (EndingSave waits for Get() to turn null).
+/// write it with the save jingle, tell the result, then remove itself (EndingSave waits for Get() to turn null).
 /// </summary>
 public class EndingSaveUI : StateFlowBaseTemplate<EndingSaveUI, eEndingSaveUIStatus>
 {
@@ -30,6 +30,9 @@ public class EndingSaveUI : StateFlowBaseTemplate<EndingSaveUI, eEndingSaveUISta
 		switch( currentStatus )
 		{
 		case eEndingSaveUIStatus.Init:
+			// 冒険の書のメッセージは教会のもの
+			TalkMsgManager.Exit();
+			TalkMsgManager.Init( TalkMsgManager.PlaceID.Church );
 			SetNextStatus( eEndingSaveUIStatus.InitSelectData );
 			break;
 
@@ -75,13 +78,17 @@ public class EndingSaveUI : StateFlowBaseTemplate<EndingSaveUI, eEndingSaveUISta
 			break;
 
 		case eEndingSaveUIStatus.InitWriting:
+			mcsave.MCSoundPlay( 0 );
 			SaveCommonProcess.StartSave( saveSlot, eAutoSaveType.None, 0, true, true, 0 );
 			SetNextStatus( eEndingSaveUIStatus.UpdtWriting );
 			break;
 
 		case eEndingSaveUIStatus.UpdtWriting:
-			if( !SaveCommonProcess.UpdateSave() )
+			// 書き終えてセーブの曲も終わるまで
+			mcsave.MCSoundStep();
+			if( !SaveCommonProcess.UpdateSave() && mcsave.MCSoundEndCheck() )
 			{
+				mcsave.MCSoundEnd();
 				SaveCommonProcess.EndSave();
 				SetNextStatus( eEndingSaveUIStatus.TermWriting );
 			}
@@ -118,6 +125,8 @@ public class EndingSaveUI : StateFlowBaseTemplate<EndingSaveUI, eEndingSaveUISta
 
 		case eEndingSaveUIStatus.Close:
 			MessageWindowUtility.Close( true );
+			TalkMsgManager.Exit();
+			TalkMsgManager.Init( TalkMsgManager.PlaceID.Shop );
 			SetNextStatus( eEndingSaveUIStatus.Term );
 			break;
 

@@ -56,6 +56,9 @@ public static class SaveCommonProcess
 	{
 		if (step == SaveStep.Request)
 		{
+			// The play time so far goes into the save; the session's count starts again from it.
+			dq_main.SaveData.PlayTimeSec += mloop.GetPlayTimeSec();
+			mloop.InitPlayTime();
 			// The slot's clear-data backup, when it keeps one, is the same game state.
 			if (!SaveDataAccessor.ForNormal.save(saveSlot, dq_main.SaveData, dq_main.SaveData))
 			{
@@ -75,6 +78,7 @@ public static class SaveCommonProcess
 	public static void ReturnTitleScene()
 	{
 		step = SaveStep.None;
-		UnityEngine.Application.LoadLevel("DQTitle");
+		// The main loop ends as the script's _GOTO_TITLE ends it: the title mode loads its scene.
+		dq_main.ExitDQMainLoop = true;
 	}
 }

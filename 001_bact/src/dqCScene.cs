@@ -1042,6 +1042,7 @@ public class dqCScene : CScene
 		fade_volf_bgm = fade_volf_target = st.volume;
 		bgm_play_time = st.play_time;
 		bgm_play = st.play;
+		bgm_pause = false;
 		env_no = st.env_no;
 	}
 

@@ -96,6 +96,7 @@ public static class dq_main
 		MoveRecorder.Initialize();
 
 		scene.SetNowMapNo(arg.MapNo);
+		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
@@ -113,6 +114,19 @@ public static class dq_main
 		IEnumerator load = dq_mainchara.LoadMainChara(scene, scene.GetStack(1));
 		while (load.MoveNext()) {
 			yield return null;
+		}
+
+		// A suspended game resumes where it stopped (inside the building it stopped in), facing as
+		// it did, with its music; the suspend is used up.
+		if (arg.ResumeFlag) {
+			if (arg.InteriorFlag) {
+				dq_mapjump.SetSubMapNo(dq_mapinfo.SearchMapNo(arg.InteriorNowMapName));
+				guidmap.InteriorPos = arg.InteriorPosition;
+			}
+			scene.GetControlChara().SetPosition(arg.Position);
+			scene.GetControlChara().SetRotation(arg.Rotation);
+			scene.PresetSoundBgmNoID(arg.BgmNo);
+			SaveData.SuspendData.Initialize();
 		}
 
 		App.mainEvent.InitEvent(scene);
