@@ -88,6 +88,7 @@ public class CMessage : CppClass
 
 	public const string TAG_COLOR = "<TAG_COLOR_";	// <TAG_COLOR_1>..<TAG_COLOR_4>
 	public const string TAG_COLOR_END = "</TAG_COLOR>";
+	public const string TAG_SELECT3 = "<SELECT3>";	// at the head of a message: its lines are three choices
 
 	private static codetbl[] MakeTbl(string[] head, string numbered, int num)
 	{
@@ -521,6 +522,13 @@ public class CMessage : CppClass
 	{
 		// The window itself is reset by whoever opens it, so lines queued there before stay.
 		InitMesWinTbl();
+		if (str != null && str.StartsWith(TAG_SELECT3))
+		{
+			// A three-way choice: its lines are the choices, shown by the choice window.
+			m_State = TEXT_STATE_TALKING;
+			OpenSelect3Window(str.Substring(TAG_SELECT3.Length).TrimEnd('\n').Split('\n'));
+			return;
+		}
 		if (str != null)
 		{
 			AddText(str);
@@ -749,6 +757,11 @@ public class CMessage : CppClass
 				label.SetMessage(string.Join("\n", m_Pages));
 			}
 		}
+		else if (Control is MessageWindowControl win && !win.IsOpened() && m_State == TEXT_STATE_TALKING)
+		{
+			// The field's message window opens on the message's pages and pages them by taps.
+			win.Open(m_Pages.GetRange(m_SentPages, m_Pages.Count - m_SentPages).ToArray(), MessageWindow.Style.MessageClick, this);
+		}
 		else if (Control != null)
 		{
 			for (int i = m_SentPages; i < m_Pages.Count; i++)
@@ -872,7 +885,8 @@ public class CMessage : CppClass
 		{
 			m_DrawFontCnt = len;
 			m_FontDrawSkipFlg = false;
-			if (m_NowPage + 1 < m_Pages.Count)
+			// The field's message window pages by itself: drawn to its end, the talk has ended.
+			if (m_NowPage + 1 < m_Pages.Count && !(Control is MessageWindowControl))
 			{
 				PageWaitFlg = true;
 				m_State = TEXT_STATE_PAGEWAIT;
@@ -922,6 +936,20 @@ public class CMessage : CppClass
 		RyujinouMessageControl sel = new RyujinouMessageControl(Control);
 		SetControl(sel);
 		sel.Open(m_Pages.ToArray(), this);
+	}
+
+	/// <summary>
+	/// Hands the choices to the three-way choice window, which takes over the control until it closes.
+	/// </summary>
+	public void OpenSelect3Window(string[] choices)
+	{
+		Select3MessageControl sel = new Select3MessageControl(Control);
+		SetControl(sel);
+		for (int i = 0; i < choices.Length; i++)
+		{
+			choices[i] = ReplaceTag(choices[i]);
+		}
+		sel.Open(choices, this);
 	}
 
 	/// <summary>

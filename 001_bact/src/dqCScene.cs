@@ -724,6 +724,18 @@ public class dqCScene : CScene
 		return (0 <= no && no < message.Length) ? message[no].GetMessage() : null;
 	}
 
+	/// <summary>
+	/// Gives every message slot its window: a CDQMes over the system messages, shown through ctrl.
+	/// </summary>
+	public void AssignMessages(IMessageControl ctrl)
+	{
+		for (int i = 0; i < message.Length; i++) {
+			CDQMes mes = new CDQMes(ctrl);
+			mes.SetBuff(sysmes.GetSystemMesBuffer(font.FONT_MODE.LARGE));
+			message[i].AssignData(mes, "mes" + i);
+		}
+	}
+
 	public void AssignCamera(CameraID id, CCameraControl cam, string name)
 	{
 		int no = (int)id;
