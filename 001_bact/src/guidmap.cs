@@ -61,6 +61,9 @@ public static class guidmap
 	{
 		Init();
 		InitGuidMapEach(scene);
+		// The map screen: towns and dungeons with their map, else the world map.
+		bool local = (map_mode == DQMAP.DQMAP_TOWN || map_mode == DQMAP.DQMAP_DUNGEON);
+		GUIMap.Create(local ? GUIMapMode.TownAndDungeon : GUIMapMode.World, GUIMapEntrance.Field, null, null);
 	}
 
 	/// <summary>
@@ -461,10 +464,10 @@ public static class guidmap
 	//	メニュー
 	//==================================================================
 
-	/// <summary>Key handler of the map command: any key closes the map (menu loop end code 1).</summary>
+	/// <summary>Key handler of the map command: the mode ends (menu loop end code 1) once the map screen has closed.</summary>
 	public static int GuidMapKey(int skey, int pkey)
 	{
-		return (skey != 0 || pkey != 0) ? 1 : 0;
+		return (Object.FindObjectOfType<GUIMap>() == null) ? 1 : 0;
 	}
 
 	public static void GuidMapDraw()
