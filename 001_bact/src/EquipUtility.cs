@@ -4,5 +4,5 @@
 public static class EquipUtility
 {
 	public const int EQUIP_ITEM_SHIELD = 0;
-	public const int EQUIP_ITEM_MAX = 4;
+	public const int EQUIP_ITEM_MAX = (int)EQUIP_ITEM.EQUIP_ITEM_NUM;
 }
