@@ -334,9 +334,9 @@ public static class dq_main
 		if (!IsWalkLoop() || 0 < ProhibitCmdOpen || !dq_menu.IsEnableCmdOpen()) {
 			return;
 		}
-		TouchGameUtility.fieldMenuOpened = true;
 		OpenMenu(DQ_CMD.DQ_CMD_FIELD, LM.LM_MENU);
 		if (FieldGUIManager.GUIMenu != null) {
+			TouchGameUtility.fieldMenuOpened = true;
 			FieldGUIManager.GUIMenu.Open();		// the touch menu's top screen
 		}
 	}

@@ -144,7 +144,7 @@ public static partial class dq_menu
 		new DQCMDKEY(mos_team_arange.MonsTeamRankKey),
 		new DQCMDKEY(EndingSave.EndingSaveKey),
 		new DQCMDKEY(skill_ctrl.SkillShopKey),
-		null,
+		new DQCMDKEY(normal_cmd.DQCommandFieldKey),
 		new DQCMDKEY(DisablePartyTalkLoop),
 		null
 	};
