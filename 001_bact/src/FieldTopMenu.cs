@@ -1,12 +1,30 @@
 using UnityEngine;
 
 /// <summary>
-/// State flow of the field menu's top (command) screen. PressMagic, called by name from the magic
-/// button, asks the menu driver for the magic command of the member on the magic screen's tab.
+/// State flow of the field menu's top (command) screen. Its window's buttons (FieldTopMenuWindow's
+/// invoke slots, wired by the scene: items, spells, status, tactics) call the Press methods by
+/// name; each moves the top window out and starts its screen, whose back comes back here
+/// (BringInBack). The tactics button shows the tactics window (StrategyTopMenuWindow: tactics,
+/// marching order, equip, HP full, record of battle, then skill points, alchemy pot, monster team
+/// as the extra buttons, and the settings button), a second entry on the back stack.
+/// PressMagic asks the menu driver for the magic command of the member on the magic screen's tab.
 /// </summary>
 public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 {
 	public FieldTopMenuWindow windowControl;
+
+	public StrategyTopMenuWindow strategyWindowControl;
+
+	// The tactics window's extra buttons, after its first five.
+	private static readonly StrategyTopMenuWindow.Button[] StrategyAddButtons =
+	{
+		StrategyTopMenuWindow.Button.Skill,
+		StrategyTopMenuWindow.Button.AlchemyPot,
+		StrategyTopMenuWindow.Button.TeamOrganization,
+	};
+
+	// The tactics window's invokeInf entry of the settings button, after one entry per Button.
+	private const int StrategySettingInvoke = (int)StrategyTopMenuWindow.Button.Num;
 
 	private bool moveStart = true;
 
@@ -41,6 +59,10 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	/// </summary>
 	public override void StartMenu()
 	{
+		// The character tabs with the back and close buttons stay under every screen of the menu.
+		FieldCharacterTab tab = FieldCharacterTab.Get();
+		FieldGUIManager.GUIMenu.SetStateFlow(tab.GetType().FullName, tab, tab.BackButton, tab.CloseButton, tab.BringInBack);
+		tab.Begin();
 		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
 		Begin();
 	}
@@ -49,6 +71,7 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	{
 		base.Begin();
 		windowControl.Load();
+		strategyWindowControl.Load();
 		oldStatus = FieldTopMenuStatus.Idling;
 		currentStatus = FieldTopMenuStatus.Init;
 		updateStatus = true;
@@ -61,13 +84,19 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		{
 		case FieldTopMenuStatus.Init:
 			// Polls until the window's prefab has loaded.
-			if (!windowControl.IsLoaded)
+			if (!windowControl.IsLoaded || !strategyWindowControl.IsLoaded)
 			{
 				return;
 			}
 			if (!windowControl.IsCreateWindow)
 			{
 				windowControl.CreateStart();
+			}
+			if (!strategyWindowControl.IsCreateWindow)
+			{
+				strategyWindowControl.CreateStart();
+				strategyWindowControl.SetUpAddButton((int)StrategyTopMenuWindow.Button.NumMax, StrategyAddButtons);
+				strategyWindowControl.SetUpSettingButton(StrategySettingInvoke);
 			}
 			SetNextStatus(FieldTopMenuStatus.Begin);
 			break;
@@ -90,6 +119,101 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		{
 			windowControl.MoveWindowAndDestroy();
 		}
+		if (strategyWindowControl.IsCreateWindow)
+		{
+			strategyWindowControl.MoveWindowAndDestroy();
+		}
+	}
+
+	// A screen started from here came back: the top window comes in again, with the close button.
+	public override void BringInBack(int type)
+	{
+		windowControl.MoveWindow(true);
+		FieldCharacterTab.Get().SetInCloseOutBackClose();
+	}
+
+	// The tactics window's back entry: back and a screen's return bring it in again.
+	private void StrategyBackButton()
+	{
+		strategyWindowControl.MoveWindow(false);
+		FieldGUIManager.GUIMenu.BackStateFlow();
+	}
+
+	private void StrategyBringInBack(int type)
+	{
+		strategyWindowControl.MoveWindow(true);
+	}
+
+	// The top or tactics window moves out (unless another flow drives the menu) and the screen
+	// starts; back now goes back to it.
+	private void StartSubMenu(GUIDelayWindow from, StateFlowBase flow)
+	{
+		if (canMoveStart)
+		{
+			from.MoveWindow(false);
+			FieldCharacterTab.Get().SetOutCloseInBackClose();
+		}
+		flow.StartMenu();
+	}
+
+	private void SendMainCommand(FieldMenuCommand.Main main)
+	{
+		FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Command;
+		param.command.mainCmd = main;
+		FieldMenuCommand.Get().SendChangeCharacter(ref param);
+	}
+
+	// ---- the top window's buttons ----
+
+	private void PressTool()
+	{
+		StartSubMenu(windowControl, FieldTool.Get());
+	}
+
+	private void PressStrength()
+	{
+		StartSubMenu(windowControl, FieldStrength.Get());
+	}
+
+	private void PressStrategy()
+	{
+		windowControl.MoveWindow(false);
+		FieldCharacterTab.Get().SetOutCloseInBackClose();
+		FieldGUIManager.GUIMenu.SetStateFlow(typeof(StrategyTopMenuWindow).FullName, this, StrategyBackButton, CloseButton, StrategyBringInBack);
+		strategyWindowControl.MoveWindow(true);
+	}
+
+	// ---- the tactics window's buttons ----
+
+	private void PressChange()
+	{
+		StartSubMenu(strategyWindowControl, StrategyChange.Get());
+	}
+
+	private void PressRearrangement()
+	{
+		StartSubMenu(strategyWindowControl, StrategyRearrangement.Get());
+	}
+
+	private void PressHpFull()
+	{
+		SendMainCommand(FieldMenuCommand.Main.HpFull);
+	}
+
+	private void PressRecord()
+	{
+		StartSubMenu(strategyWindowControl, FieldRecordOfBattle.Get());
+	}
+
+	private void PressAlchemyPot()
+	{
+		StartSubMenu(strategyWindowControl, FieldAlchemyPot.Get());
+	}
+
+	private void PressSetting()
+	{
+		StartSubMenu(strategyWindowControl, SettingVirtualPad.Get());
 	}
 
 	/// <summary>
@@ -105,6 +229,7 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 
 	private void PressMagic()
 	{
+		StartSubMenu(windowControl, FieldMagic.Get());
 		if (FieldMenuCommand.Get() != null)
 		{
 			FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
