@@ -64,11 +64,10 @@ public static partial class Program
         for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
         Add(balloons, "BalloonManager", ("target", templates));
 
-        // The pad: its touch area at the bottom left of the screen.
+        // The pad with its touch area (Scenes.Field.cs).
         GameObject padWindowObj = Obj("VirtualPadWindow", root);
         GameObject padObj = Obj("VirtualPadDir8", padWindowObj);
-        padObj.transform.localPosition = new Vector3(-330f, -170f, 0f);
-        padObj.AddComponent<BoxCollider>().size = new Vector3(240f, 240f, 1f);
+        FieldPad(padObj);
         Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", Add(padObj, "VirtualPadDir8")));
 
         GameObject controllerObj = Obj("FieldController", root);
