@@ -539,6 +539,10 @@ public static class dq_main
 		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		FileBytePtr enc_pack = (FileBytePtr)read_buff;
+		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
+			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
+		}
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
