@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Loads the game's asset bundles (from the streaming assets folder) and keeps the accessors of
+/// Loads the game's asset bundles (from the game's data folder under the streaming assets) and keeps the accessors of
 /// those asked to be kept, by path, under the group that was current when they were loaded.
 /// </summary>
 public class AssetManager
@@ -78,7 +78,8 @@ public class AssetManager
 		{
 			return accessor;
 		}
-		string file = Path.IsPathRooted(path) ? path : Path.Combine(Application.streamingAssetsPath, path);
+		// Under the game's data folder, where the files are (PathManager.GetDataStandAlonePath).
+		string file = Path.IsPathRooted(path) ? path : Path.Combine(Application.streamingAssetsPath, "Data", path);
 		accessor = new AssetAccessor(file, isScene);
 		if (keep)
 		{

@@ -43,11 +43,25 @@ public class MainLoopBoot : MonoBehaviour
         yield return StartCoroutine(mloop.MainLoop_Update());
     }
 
-    /// <summary>Once a frame, before the main loop's step: the frame's time against 30 fps, the play time.</summary>
+    /// <summary>Once a frame, before the main loop's step: the frame's time against 30 fps, the play time, the loads.</summary>
     private void Update()
     {
         GameDeltaFrame.Step();
         mloop.VSyncCallBack();
+        if (UnityMain.instance != null)
+        {
+            App.unityMain.LoadUpdate();     // the maps and characters being loaded
+        }
+    }
+
+    /// <summary>After the main loop's step: the maps and characters follow the game's state.</summary>
+    private void LateUpdate()
+    {
+        if (UnityMain.instance != null)
+        {
+            App.unityMain.PostUpdate();
+            App.unityMain.mapManager.OnLateUpdate();
+        }
     }
 
     private void OnApplicationQuit()

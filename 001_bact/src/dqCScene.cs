@@ -644,6 +644,56 @@ public class dqCScene : CScene
 		return GetMainMap();
 	}
 
+	/// <summary>
+	/// Enters map map_no as the main map (slot 0): its bundle's scene ("map/<head>/<name>.unity3d":
+	/// the objects and colliders) is instanced under the map root, then its pak ("<name>.pak": the
+	/// map info, map and cfg files) places the parts and function points on it. Runs until the
+	/// scene is built; a missing bundle or pak leaves that part empty.
+	/// </summary>
+	public System.Collections.IEnumerator LoadMap(int map_no)
+	{
+		string name = dq_mapinfo.GetMapName(map_no);
+		if (name == null) {
+			yield break;
+		}
+		string path;
+		dq_mapinfo.GetMapPath(out path, name);
+		SCN_LOADMAP_INFO2 info = new SCN_LOADMAP_INFO2();
+		info.file_info.path = path.Substring(0, path.Length - name.Length);
+		info.file_info.fname = name;
+		info.file_info.load_flag = true;
+		info.file_info.load_pak = true;
+		info.map_name = name;
+		info.map_id = map_no;
+		info.read_buf = GetReadBufferEasy();
+		info.unityMap = App.unityMain.mapManager.MapLoad(info, false);
+		while (!info.unityMap.IsBuilt) {
+			yield return null;
+		}
+		((UnityMap)info.unityMap).Init(map_no);
+
+		CMap cmap = new CMap();
+		cmap.Initialize();
+		cmap.unityMap = info.unityMap;
+		if (dq_scene.LoadMapData(ref info)) {
+			MAP_FILE_INFO fi = info.file_info;
+			dq_scene.ConvertMapFileInfo(ref fi);
+			if (fi.map_file) {
+				cmap.LoadMapInfo((BytePtr)fi.map_file, fi.map_size, GetStack(1));
+				cmap.CreateMap();
+			}
+			if (fi.cfg_file) {
+				cmap.LoadCfgFile((BytePtr)fi.cfg_file, fi.cfg_size);
+			}
+		}
+		cmap.PlacePartsEnd();
+		cmap.AssignFuncPoint();
+		map[0].AssignData(cmap, name);
+		map[0].SetStatus(SCN_ST.LOAD);
+		map[0].SetActive();
+		main_map_id = 0;
+	}
+
 	public float GetTime()				{ return time; }
 	public void TimeStepEnable(bool f)	{ time_step = f; }
 

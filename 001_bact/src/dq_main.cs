@@ -96,6 +96,11 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		App.unityMain.Init();	// as the title starts it (its exit ended it)
+		IEnumerator map_load = scene.LoadMap(arg.MapNo);
+		while (map_load.MoveNext()) {
+			yield return null;
+		}
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -241,6 +246,10 @@ public static class dq_main
 			dq_menu.DQCommandExit();
 		}
 		mloop.PlayTimeCount(false);
+		IEnumerator unity_exit = App.unityMain.Exit();	// the map and its scene go, as the title's exit
+		while (unity_exit.MoveNext()) {
+			yield return null;
+		}
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
 		MainLoopMode = LM.LM_WALK;

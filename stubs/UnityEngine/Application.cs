@@ -89,7 +89,7 @@ namespace UnityEngine
 
         private static bool Queue(string name, bool additive, AsyncOperation op)
         {
-            if (name == null || !SceneRegistry.Contains(name))
+            if (name == null || !SceneRegistry.Contains(name) && AssetBundle.LevelFile(name) == null)
             {
                 Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
                 return false;
@@ -106,7 +106,9 @@ namespace UnityEngine
             foreach (var (name, additive, op) in levels)
             {
                 if (!additive) EngineLoop.ClearScene();
-                SceneRegistry.Build(name);
+                string levelFile = SceneRegistry.Contains(name) ? null : AssetBundle.LevelFile(name);
+                if (levelFile == null) SceneRegistry.Build(name);
+                else Object.Instantiate(Layout.Load(levelFile)).name = name;
                 if (op != null) op.Complete();
                 if (additive) continue;
                 loadedLevelName = name;

@@ -8,7 +8,7 @@
 //       +UILabel text="12"
 //
 // Values: numbers, true/false, "text", a bare word (an enum member; A|B for flags), (x,y[,z[,w]]) for Vector2/3/4, Color,
-// Rect and Quaternion, null, [v, v] for an array or List<T>, and @path for an object of this layout by its names from the
+// Rect and Quaternion, null, [v, v] for an array or List<T>, {field=v, field=v} for a new object of the field's type (a serializable class, a Mesh: fields or properties in the order given), and @path for an object of this layout by its names from the
 // root ('/'-separated, @. the root): the GameObject, its Transform or its first component of the field's type.
 using System;
 using System.Collections;
@@ -139,8 +139,8 @@ namespace UnityEngine
                     continue;
                 }
                 if (ch == '"') quoted = true;
-                else if (ch == '(' || ch == '[') depth++;
-                else if (ch == ')' || ch == ']') depth--;
+                else if (ch == '(' || ch == '[' || ch == '{') depth++;
+                else if (ch == ')' || ch == ']' || ch == '}') depth--;
                 else if (ch == '#' && depth == 0 && sb.Length == 0) break;
                 if (ch == ' ' && depth == 0)
                 {
@@ -206,6 +206,22 @@ namespace UnityEngine
                 return list;
             }
             if (text.StartsWith("@", StringComparison.Ordinal)) return Reference(text.Substring(1), type, root);
+            if (text.StartsWith("{", StringComparison.Ordinal))
+            {
+                object value = Activator.CreateInstance(type, true);
+                foreach (string item in SplitTop(text.Substring(1, text.Length - 2)))
+                {
+                    int eq = item.IndexOf('=');
+                    string name = item.Substring(0, eq).Trim();
+                    const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+                    FieldInfo f = type.GetField(name, any);
+                    PropertyInfo p = f == null ? type.GetProperty(name, any) : null;
+                    if (f == null && p == null) throw new MissingMemberException(type.Name + " has no field " + name);
+                    if (f != null) f.SetValue(value, Convert(item.Substring(eq + 1), f.FieldType, root));
+                    else p.SetValue(value, Convert(item.Substring(eq + 1), p.PropertyType, root));
+                }
+                return value;
+            }
             if (text.StartsWith("(", StringComparison.Ordinal))
             {
                 List<string> parts = SplitTop(text.Substring(1, text.Length - 2));
@@ -240,8 +256,8 @@ namespace UnityEngine
             foreach (char ch in inside)
             {
                 if (ch == '"') quoted = !quoted;
-                else if (!quoted && (ch == '(' || ch == '[')) depth++;
-                else if (!quoted && (ch == ')' || ch == ']')) depth--;
+                else if (!quoted && (ch == '(' || ch == '[' || ch == '{')) depth++;
+                else if (!quoted && (ch == ')' || ch == ']' || ch == '}')) depth--;
                 if (ch == ',' && depth == 0 && !quoted) { items.Add(sb.ToString().Trim()); sb.Clear(); continue; }
                 sb.Append(ch);
             }
