@@ -97,6 +97,11 @@ public static class dq_main
 		scene.SetNowMapNo(arg.MapNo);
 		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		App.unityMain.Init();	// as the title starts it (its exit ended it)
+		IEnumerator map_load = scene.LoadMap(arg.MapNo);
+		while (map_load.MoveNext()) {
+			yield return null;
+		}
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -259,6 +264,10 @@ public static class dq_main
 			dq_menu.DQCommandExit();
 		}
 		mloop.PlayTimeCount(false);
+		IEnumerator unity_exit = App.unityMain.Exit();	// the map and its scene go, as the title's exit
+		while (unity_exit.MoveNext()) {
+			yield return null;
+		}
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
 		MainLoopMode = LM.LM_WALK;
@@ -561,6 +570,10 @@ public static class dq_main
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
 		dq_renkin.LoadRenkinRecipeInfo((FileBytePtr)read_buff, stack);
+		FileBytePtr enc_pack = (FileBytePtr)read_buff;
+		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
+			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
+		}
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
