@@ -129,6 +129,7 @@ public static class dq_main
 			SaveData.SuspendData.Initialize();
 		}
 
+		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
 		// through the task queue like any other.
@@ -255,6 +256,7 @@ public static class dq_main
 			dq_menu.DQCommandExit();
 		}
 		mloop.PlayTimeCount(false);
+		StartupNGUI.ShutdownOnGameMain();
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
 		MainLoopMode = LM.LM_WALK;

@@ -14,6 +14,11 @@ public static class GameHost
     public static void Field()
     {
         if (s_Marker && mloop.GetNowLoopNo() == DQLOOP.MAIN) return;
+        // The expansion file the downloader leaves on the device: the startup screen then goes on to the title.
+        string dir = GooglePlayDownloader.GetExpansionFilePath();
+        System.IO.Directory.CreateDirectory(dir);
+        string obb = dir + "/main.1." + System.IO.Path.GetFileName(dir) + ".obb";
+        if (!System.IO.File.Exists(obb)) System.IO.File.WriteAllBytes(obb, new byte[] { 1 });
         Program.RegisterScenes();
         Application.LoadLevel("Startup");
         for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
@@ -22,7 +27,8 @@ public static class GameHost
         Tap(Program.TitleAdventure);
         Step(8);
         Tap(Program.TitleNewGame);
-        for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
+        // Walking: the main mode's init is done and its loop runs (it yields a frame at a time).
+        for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         s_Marker = new GameObject("GameHost marker");
         UnityEngine.Object.DontDestroyOnLoad(s_Marker);
@@ -35,6 +41,7 @@ public static class GameHost
         {
             Input.FeedMouse(Input.mousePosition, 0, false);
             EngineLoop.Step();
+            Program.LoopMode();		// the host looks at the main loop every frame (it notes the boot)
         }
     }
 
@@ -43,6 +50,7 @@ public static class GameHost
     {
         Input.FeedMouse(new Vector3(at.x, at.y, 0f), 0, true);
         EngineLoop.Step();
+        Program.LoopMode();
         Step();
     }
 
