@@ -133,6 +133,7 @@ public static class dq_main
 			SaveData.SuspendData.Initialize();
 		}
 
+		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
 		// The map's event program, and the scene's message windows on the field's message window.
 		FileBytePtr script = (FileBytePtr)default(BytePtr);
@@ -264,6 +265,7 @@ public static class dq_main
 			dq_menu.DQCommandExit();
 		}
 		mloop.PlayTimeCount(false);
+		StartupNGUI.ShutdownOnGameMain();
 		IEnumerator unity_exit = App.unityMain.Exit();	// the map and its scene go, as the title's exit
 		while (unity_exit.MoveNext()) {
 			yield return null;

@@ -28,7 +28,8 @@ public static class GameHost
         Tap(Program.TitleAdventure);
         Step(8);
         Tap(Program.TitleNewGame);
-        for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
+        // Walking: the main mode's init is done and its loop runs (it yields a frame at a time).
+        for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         Step(30);                                           // the field's UI makes its windows
         s_Marker = new GameObject("GameHost marker");
