@@ -243,7 +243,8 @@ public static partial class Program
         GameObject padWindowObj = Obj("VirtualPadWindow", root);
         Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
         Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
-        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
+        Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
+        FieldMenu(root, guiManager);
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
     }
 

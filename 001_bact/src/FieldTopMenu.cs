@@ -23,8 +23,9 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		StrategyTopMenuWindow.Button.TeamOrganization,
 	};
 
-	// The tactics window's invokeInf entry of the settings button, after one entry per Button.
-	private const int StrategySettingInvoke = (int)StrategyTopMenuWindow.Button.Num;
+	// The tactics window's invokeInf entry of the settings button, after one entry per Button and
+	// the return-to-title entry.
+	private const int StrategySettingInvoke = (int)StrategyTopMenuWindow.Button.Num + 1;
 
 	private bool moveStart = true;
 

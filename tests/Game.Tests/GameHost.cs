@@ -31,6 +31,7 @@ public static class GameHost
         {
             Input.FeedMouse(Input.mousePosition, 0, false);
             EngineLoop.Step();
+            Program.LoopMode();     // notes the boot, which the main loop reports only for a while
         }
     }
 

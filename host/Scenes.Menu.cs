@@ -1,0 +1,61 @@
+// The field menu's screens in the field UI scene ("Refresh"): the prefab loader, the touch menu
+// (FieldGUIMenu) with its top screen, the character tabs with the back/close buttons and the title
+// bar, the command queue the menu driver reads, and the screens the top menu's buttons start.
+// Each window loads its prefab from data/Resources/UI/Field/<Name>.layout.
+using UnityEngine;
+
+public static partial class Program
+{
+    private static void FieldMenu(GameObject root, Component guiManager)
+    {
+        GameObject menuObj = Obj("FieldMenu", root);
+        GameObject resource = Obj("NGUIResource", menuObj);
+        Add(resource, "NGUIResource",
+            ("_manager", Add(resource, "NGUIResourceManager")), ("_managerForResource", Add(resource, "NGUIResourceManagerForResource")));
+        Add(menuObj, "FieldMenuCommand");
+        Component menu = Add(menuObj, "FieldGUIMenu");
+        Set(guiManager, "guiMenu", menu);
+
+        // The character tabs, the back/close buttons and the party bag, under every screen.
+        GameObject tabObj = Obj("FieldCharacterTab", menuObj);
+        Component characterTab = MenuWindow(tabObj, "FieldCharacterTabWindow", "CharacterTab");
+        Component characterTabStatus = MenuWindow(tabObj, "FieldCharacterTabPlayerStatusWindow", "CharacterTabStatus");
+        Set(characterTabStatus, "tabWindow", characterTab);
+        Add(tabObj, "FieldCharacterTab",
+            ("characterTabStatus", characterTabStatus),
+            ("characterTab", characterTab),
+            ("backCloseBtn", MenuWindow(tabObj, "FieldBackCloseButtonWindow", "BackCloseButton", (menu, "CallBackButton"), (menu, "CallCloseButton"))),
+            ("closeBtn", MenuWindow(tabObj, "FieldCloseButtonWindow", "CloseButton", (menu, "CallCloseButton"))),
+            ("partyBag", MenuWindow(tabObj, "FieldPartyBagWindow", "PartyBag")));
+        GameObject barObj = Obj("CommonTitleBar", menuObj);
+        Add(barObj, "CommonTitleBar", ("titleWindow", MenuWindow(barObj, "CommonTitleScreen", "CommonTitleBar")));
+
+        // The top screen: its window's buttons (items, spells, status, tactics) and the tactics
+        // window's (tactics, marching order, equip, HP full, record of battle, skill points,
+        // alchemy pot, monster team; then the settings button).
+        GameObject topObj = Obj("FieldTopMenu", menuObj);
+        Component top = Add(topObj, "FieldTopMenu");
+        // Only the buttons whose screens the scene holds are wired (FieldTopMenu's PressTool,
+        // PressMagic, PressStrength, PressChange, PressRearrangement, PressRecord, PressAlchemyPot
+        // and PressSetting start screens whose flows and layouts are not here yet).
+        Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
+            (null, null), (null, null), (null, null), (top, "PressStrategy")));
+        Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
+            (null, null), (null, null), (null, null), (top, "PressHpFull")));
+    }
+
+    /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>
+    private static Component MenuWindow(GameObject parent, string type, string prefab, params (Component target, string method)[] invokes)
+    {
+        GameObject go = Obj(type, parent);
+        var inf = new object[invokes.Length];
+        for (int i = 0; i < invokes.Length; i++)
+        {
+            object info = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
+            Set(info, "target", invokes[i].target);
+            Set(info, "invoke", invokes[i].method ?? string.Empty);
+            inf[i] = info;
+        }
+        return Add(go, type, ("windowPrefabFilename", "UI/Field/" + prefab), ("linkParentPoint", go), ("IgnoreRootTrs", false), ("invokeInf", inf));
+    }
+}
