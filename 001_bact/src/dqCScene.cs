@@ -661,13 +661,17 @@ public class dqCScene : CScene
 		return (int)dq_scene.scene_timeband(time);
 	}
 
+	/// <summary>Seconds of play for one hour of the clock (a value chosen: a day lasts 24 minutes).</summary>
+	public const float HOUR_SEC = 60.0f;
+
 	/// <summary>
-	/// Advances the clock by step hours when the map lets time run.
+	/// From time (the current hour, as the draw passes it) the clock advances by its step, the
+	/// frame's time over HOUR_SEC, when the map lets time run.
 	/// </summary>
-	public void UpDateMapInfo(float step)
+	public void UpDateMapInfo(float time)
 	{
 		if (time_step && !dq_main.IsDisableTimeStep()) {
-			SetTime(time + step);
+			SetTime(time + GameDeltaFrame.GetDeltaTime() / HOUR_SEC);
 		}
 		scene_info.MapChngTime.Update();
 	}
@@ -722,6 +726,18 @@ public class dqCScene : CScene
 	public CMessage GetMessage(int no)
 	{
 		return (0 <= no && no < message.Length) ? message[no].GetMessage() : null;
+	}
+
+	/// <summary>
+	/// Gives every message slot its window: a CDQMes over the system messages, shown through ctrl.
+	/// </summary>
+	public void AssignMessages(IMessageControl ctrl)
+	{
+		for (int i = 0; i < message.Length; i++) {
+			CDQMes mes = new CDQMes(ctrl);
+			mes.SetBuff(sysmes.GetSystemMesBuffer(font.FONT_MODE.LARGE));
+			message[i].AssignData(mes, "mes" + i);
+		}
 	}
 
 	public void AssignCamera(CameraID id, CCameraControl cam, string name)
@@ -1042,6 +1058,7 @@ public class dqCScene : CScene
 		fade_volf_bgm = fade_volf_target = st.volume;
 		bgm_play_time = st.play_time;
 		bgm_play = st.play;
+		bgm_pause = false;
 		env_no = st.env_no;
 	}
 

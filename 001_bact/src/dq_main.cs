@@ -48,7 +48,6 @@ public static class dq_main
 
 	private static MAIN_DRAW_INFO		MainDrawInfo = new MAIN_DRAW_INFO();
 	private static CEffectScriptMan		DqFootEffect = new CEffectScriptMan();
-	private static MoveCheckInfo		CtrlMoveInfo = new MoveCheckInfo();
 	private static mgCStack[]			SndTempStack = { new mgCStack(), new mgCStack() };
 	private static MAINCHECK_BOOTTASK	NowBootTask = new MAINCHECK_BOOTTASK();
 	private static IEnumerator			MenuInit;
@@ -96,6 +95,7 @@ public static class dq_main
 		MoveRecorder.Initialize();
 
 		scene.SetNowMapNo(arg.MapNo);
+		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
@@ -115,7 +115,24 @@ public static class dq_main
 			yield return null;
 		}
 
+		// A suspended game resumes where it stopped (inside the building it stopped in), facing as
+		// it did, with its music; the suspend is used up.
+		if (arg.ResumeFlag) {
+			if (arg.InteriorFlag) {
+				dq_mapjump.SetSubMapNo(dq_mapinfo.SearchMapNo(arg.InteriorNowMapName));
+				guidmap.InteriorPos = arg.InteriorPosition;
+			}
+			scene.GetControlChara().SetPosition(arg.Position);
+			scene.GetControlChara().SetRotation(arg.Rotation);
+			scene.PresetSoundBgmNoID(arg.BgmNo);
+			SaveData.SuspendData.Initialize();
+		}
+
 		App.mainEvent.InitEvent(scene);
+		// The map's event program, and the scene's message windows on the field's message window.
+		FileBytePtr script = (FileBytePtr)default(BytePtr);
+		App.mainEvent.SetEventScript(file.LoadFile2(dq_mapjump.GetMapScriptPath(arg.MapName), ref script) ? script.bytes : null);
+		scene.AssignMessages(MessageWindowManager.Instance.Controller);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
 		// through the task queue like any other.
 		if (0 < arg.EventNo) {
@@ -172,6 +189,7 @@ public static class dq_main
 						while (it.MoveNext()) {
 							yield return null;
 						}
+						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
 						// エンカウント
 						btl_cmn.DebugEncount();
 						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && StepEncount(scene) && btl_cmn.RandomEncount()) {
@@ -456,9 +474,13 @@ public static class dq_main
 		return DqFootEffect;
 	}
 
+	/// <summary>
+	/// The control character's move record: the walk fills it, the encounter, environment sound
+	/// and gangway checks read it (one record, main_ctrl_info's).
+	/// </summary>
 	public static MoveCheckInfo GetCtrlMoveInfo()
 	{
-		return CtrlMoveInfo;
+		return dq_ctrl.main_ctrl_info.g_MoveInfo;
 	}
 
 	public static CWindowManager GetMainMesWindowMan()
@@ -532,8 +554,13 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		itemdata.LoadItemListFile((FileBytePtr)read_buff);
+		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
+		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
+		dq_renkin.LoadRenkinRecipeInfo((FileBytePtr)read_buff, stack);
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
