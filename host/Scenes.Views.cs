@@ -81,18 +81,14 @@ public static partial class Program
         Component controller = Add(controllerObj, "FieldController",
             ("_autoPanelWindow", autoPanel), ("_buttonPanelWindow", buttonPanel), ("_cameraControl", cameraControl));
 
-        GameObject menuObj = Obj("FieldGUIMenu", root);
-        Component menu = Add(menuObj, "FieldGUIMenu");
-        GameObject topObj = Obj("FieldTopMenu", menuObj);
-        Add(topObj, "FieldTopMenu", ("windowControl", Window(topObj, "FieldTopMenuWindow", "UI/Field/FieldTopMenu")));
-
         GameObject otherObj = Obj("CommonOther", root);
         Add(otherObj, "CommonOther",
             ("currentTimeWindow", Window(otherObj, "CommonCurrentTime", "UI/Common/CurrentTime")),
             ("batteryWindow", Window(otherObj, "CommonBattery", "UI/Common/Battery")),
             ("moneyWindow", Window(otherObj, "iMoneyWindow", "UI/Common/Money")));
 
-        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("guiMenu", menu), ("controller", controller));
+        Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("controller", controller));
+        FieldMenu(root, guiManager);    // the touch menu and its screens (Scenes.Menu.cs)
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
         s_LogObjects = root;
         s_LogFieldAt = Time.frameCount + 30;
