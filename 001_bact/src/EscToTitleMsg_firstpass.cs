@@ -158,6 +158,7 @@ public enum eBankUIStatus
 	Destroy, // Destroy resource.
 	Term, // Terminate.
 };
+namespace nsChurch {
 /// <summary>
 ///   UI状態を管理する列挙型.
 /// </summary>
@@ -211,6 +212,7 @@ public enum eChurchUIStatus
 	Destroy, // Destroy resource.
 	Term, // Terminate.
 };
+}
 public enum eCoinColculatorPressBtn // 何かボタンが押されたかなどの情報
 {
 	None, // 何もされていない

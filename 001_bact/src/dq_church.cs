@@ -42,7 +42,7 @@ public static class dq_church
 
 	public static int ChurchMenuKey(int skey, int pkey)
 	{
-		if (StateFlowBaseTemplate<ChurchUI, eChurchUIStatus>.Get() == null)
+		if (StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus>.Get() == null)
 		{
 			// Returns 1 once the church UI state flow no longer exists, so the menu loop treats
 			// the screen as closed.

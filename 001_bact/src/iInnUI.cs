@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The inn: tells the charge (dq_shop.shop_menu_info.id gold for the party) and asks to stay;
+/// The inn: tells the charge (the inn list's gold for inn dq_shop.shop_menu_info.id) and asks to stay;
 /// staying takes the gold and restores every living member's HP and MP (DQ_CMD_INN_2: free, the
 /// scene already faded out, then faded back in). The screen removes itself
 /// when done (dq_shop.DQCommandINNKey waits for Get() to turn null).
@@ -35,7 +35,6 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>
 		{
 		case eInnUIStatus.Init:
 			FieldGUIManager.Get().HideRequest( FieldGUIManager.HideRequestPatturn.HideAll );
-			mPrice = dq_shop.shop_menu_info.id;
 			// DQ_CMD_INN_2 (modes from 52) has already faded the scene out: a free night, no asking
 			if( dq_shop.shop_menu_info.now_mode >= 52 )
 			{
@@ -43,6 +42,7 @@ public class iInnUI : StateFlowBaseTemplate<iInnUI, eInnUIStatus>
 				SetNextStatus( eInnUIStatus.InitStay );
 				break;
 			}
+			mPrice = dq_shop.GetInnData( dq_shop.shop_menu_info.id ).GetGold();
 			SetNextStatus( eInnUIStatus.InitTopMenu );
 			break;
 

@@ -452,6 +452,11 @@ public static class shop_cmd_func
     /// </summary>
     public static void ShopSettingModeInit()
     {
+        // The prize exchange (DQ_CMD_CASINO_SHOP) reads the casino list (CtrlBuy) and has fixed messages.
+        if (!ShopUtility.IsShopMode())
+        {
+            return;
+        }
         dq_shop.shop_menu_info.pShop_list = dq_shop.GetShopDataList(dq_shop.shop_menu_info.id);
         // The cast to ushort wraps values above 65535.
         dq_shop.shop_menu_info.mes_offset = (ushort)(5100 + 100 * dq_shop.shop_menu_info.pShop_list.TalkType);

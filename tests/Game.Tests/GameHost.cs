@@ -15,8 +15,13 @@ public static class GameHost
     {
         if (s_Marker && mloop.GetNowLoopNo() == DQLOOP.MAIN) return;
         Program.RegisterScenes();
+        // The expansion file the downloader leaves on the device (the host's own copy is not handed on): the startup screen goes on to the title.
+        string dir = GooglePlayDownloader.GetExpansionFilePath(), obb = dir + "/main.1." + System.IO.Path.GetFileName(dir) + ".obb";
+        System.IO.Directory.CreateDirectory(dir);
+        System.IO.File.WriteAllBytes(obb, new byte[] { 1 });
         Application.LoadLevel("Startup");
-        for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
+        for (int frame = 0; frame < Program.TitleTapFrame; frame++) { Step(); Program.LoopMode(); }  // the host asks every frame: the boot is seen
+        System.IO.File.Delete(obb);
         Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
