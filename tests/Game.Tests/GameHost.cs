@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The shared fixture: the host's scenes and the shipped data, started as README's start command
-/// starts them (startup screen, title, the tap on New Game) up to the field loop. A job's test
+/// starts them (startup screen, title, the taps on the adventure logs and New Game) up to the field loop. A job's test
 /// drives the game from there with taps and keys through EngineLoop.Step, and leaves it walking.
 /// </summary>
 public static class GameHost
@@ -24,6 +24,10 @@ public static class GameHost
         Application.LoadLevel("Startup");
         for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
         Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        Step(8);
+        Tap(Program.TitleAdventure);
+        Step(8);
+        Tap(Program.TitleNewGame);
         for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         Step(30);                                           // the field's UI makes its windows
