@@ -24,6 +24,7 @@ public static partial class Program
         { "Refresh", Refresh },
         { "ResidentUI", ResidentUI },
         { "Title", SceneTitle },
+        { "Battle", SceneBattle },
     };
 
     public static int Main(string[] args)

@@ -17,6 +17,7 @@ public class App : MonoBehaviour
 		Slot,
 		Roulette,
 		Bingo,
+		Battle,
 	}
 
 	// Frame rate the game logic was written for (steps per second) and the current rate divisor

@@ -37,10 +37,24 @@ public static class btl_entry
 			dq_battle.EncountMonsters.executeEncountProcess();
 			list = dq_battle.EncountMonsters.getMonsterList();
 		}
+		// An event battle fights the group its event names (the event battle table's units);
+		// the others the list's groups. Units of one kind stand in one monster group.
+		var groups = new System.Collections.Generic.List<int[]>();
+		if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.EVENT) {
+			BTL_EVENT_BATTLE_INFO ev = dq_battle_data.btlEventInfo.Search(dq_ctrl_ext.GetEventBattleMonsterGroupID());
+			for (int u = 0; ev != null && u < ev.unit_num && u < BTL_EVENT_BATTLE_INFO.UNIT_MAX; u++) {
+				int[] group = groups.Find(gr => gr[0] == ev.unit_id[u]);
+				if (group != null) group[1]++; else groups.Add(new[] { ev.unit_id[u], 1 });
+			}
+		} else {
+			for (int g = 0; g < list.groupCount; g++) {
+				groups.Add(new[] { dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(list.info[g].monsterID), list.info[g].monsterCount });
+			}
+		}
 		// The only monster stats the code holds are the monster team table's (the enemy row).
-		for (int g = 0; g < list.groupCount && g < 4; g++) {
-			int unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(list.info[g].monsterID);
-			for (int n = 0; n < list.info[g].monsterCount; n++) {
+		for (int g = 0; g < groups.Count && g < 4; g++) {
+			int unit_id = groups[g][0];
+			for (int n = 0; n < groups[g][1]; n++) {
 				int sub_id = man.GetFreeSubIDForMonster(unit_id, SUBID_CONTROL_MODE_E.SUBID_CONTROL_MODE_NORMAL);
 				BTL_CHARA_INFO mons = btl_monsterteam.RegistBattleCharaInfo(man, dq_battle_data.btlMonsterID, dq_battle_data.btlMonsterParam,
 					unit_id, man.GetFreeSceneIDForMonster(), GROUP_ID.MONSTER_A + g, n, TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_ENEMY);
@@ -55,6 +69,8 @@ public static class btl_entry
 		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 		dq_battle.BtlMess.Initialize(0);
 		dq_battle.btlMainInfo.round = 0;
+		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root).
+		UnityEngine.Application.LoadLevelAdditive(App.GUIScene.Battle.ToString());
 	}
 
 	/// <summary>
@@ -73,6 +89,9 @@ public static class btl_entry
 		}
 		dq_battle.monsterAI.endBattle();
 		btl_cmn.PreCheckSymbolEncount();
+		if (BattleGUIMain.Instance != null) {
+			UnityEngine.Object.Destroy(BattleGUIMain.Instance.gameObject);
+		}
 		return false;
 	}
 
