@@ -44,6 +44,8 @@ public class CScene : CppClass
 	private float	fade_speed;
 	private Color	fade_color = Color.black;
 	protected int	motion_blur;
+	// クロスフェード・モーションブラー: the screen effects they add to the image effects
+	protected CFadeInOut	scn_fade = new CFadeInOut();
 	protected int	now_map_no = -1;
 	protected int	old_map_no = -1;
 	protected int	now_sub_map_no = -1;
@@ -434,9 +436,11 @@ public class CScene : CppClass
 		if (frame <= 0) { fade_alpha = 1f; }
 	}
 
-	/// <summary>Advances the fade one frame; true when it has arrived.</summary>
+	/// <summary>Advances the fade (and a cross-fade) one frame; true when it has arrived.</summary>
 	public bool FadeStep()
 	{
+		scn_fade.FadeStep();
+		scn_fade.Draw();
 		fade_alpha = Mathf.MoveTowards(fade_alpha, fade_target, fade_speed);
 		return fade_alpha == fade_target;
 	}
@@ -474,6 +478,7 @@ public class CScene : CppClass
 	public void MotionBlur(int value)
 	{
 		motion_blur = value;
+		scn_fade.MotionBlur(value);
 	}
 
 	public void CopyChara(int dst, int src, mgCStack stack)

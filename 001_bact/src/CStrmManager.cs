@@ -29,9 +29,11 @@ public class CStrmManager : CppClass
 		}
 	}
 
+	/// <summary>Each stream's task, once a frame (the decode thread's turn).</summary>
 	public void Step()
 	{
 		snd_strm.StepStream();
+		snd_strm.StreamDecode(null);
 	}
 
 	public CStrmObj pGetStrm(eSTRMHDL_ID id)

@@ -56,6 +56,7 @@ public class CameraManager : MonoBehaviour
 		Camera c;
 		if (!cameras.TryGetValue(id, out c) || c == null) {
 			c = MakeCamera("Camera" + id);
+			if (id == CameraID.MAIN) { c.gameObject.AddComponent<ImageEffectComponent>(); }	// the normal camera: the screen effects run after it draws
 			SetViewportForBlackBelt(c);
 			cameras[id] = c;
 		}

@@ -120,7 +120,9 @@ public class dqCScene : CScene
 	private CChrBlurInfo			chara_blur = new CChrBlurInfo();
 	private ColorFilterInfo			color_filter = new ColorFilterInfo();
 	private bool					color_filter_on;
-	private CStrmObj				bgm_stream;
+	private CStrmObj				bgm_stream = new CStrmObj();
+	private BytePtr					bgm_stream_buff;
+	private int						bgm_stream_size;
 	private BGM_INFO				bgm_info = new BGM_INFO();
 
 	// マップ・時間
@@ -131,12 +133,10 @@ public class dqCScene : CScene
 	private int		rula_flag;
 	private CAM_MODE	camera_ctrl_mode = CAM_MODE.NORMAL;
 
-	private float	cross_fade_rate;
 	private float	chara_blur_ratio = 1.0f;
 
 	// BGM
 	private int		bgm_no = -1;
-	private int		def_bgm_no = -1;
 	private int		master_vol_bgm = 100;
 	private int		vol_bgm = 100;
 	private float	fade_volf_bgm = 1.0f;
@@ -222,7 +222,6 @@ public class dqCScene : CScene
 	public void InitDrawSubFunc()
 	{
 		motion_blur = 0;
-		cross_fade_rate = 0f;
 		chara_blur.Initialize();
 		color_filter.DefaultParam();
 		color_filter_on = false;
@@ -754,22 +753,23 @@ public class dqCScene : CScene
 
 	public void CaptureCFadeScreen()
 	{
-		cross_fade_rate = 1.0f;
+		scn_fade.CaptureScreen();
 	}
 
-	public void CrossFade(int rate, float speed)
+	/// <summary>From the captured screen to the picture in frame frames.</summary>
+	public void CrossFade(int frame, float speed)
 	{
-		cross_fade_rate = Mathf.Clamp01(rate / 100.0f) * speed;
+		scn_fade.CrossFade(frame, speed);
 	}
 
 	public void CrossFadeIn(int delay, int frame, float speed)
 	{
-		cross_fade_rate = 1.0f;
+		scn_fade.CrossFadeIn(CFadeInOut.CROSS_ALPHA, frame, speed);
 	}
 
 	public void CrossFadeOut(int delay, int frame, float speed)
 	{
-		cross_fade_rate = 0f;
+		scn_fade.CrossFadeOut(CFadeInOut.CROSS_ALPHA, frame, speed);
 	}
 
 	public void InitCharaBlurInit(int texb)
@@ -863,13 +863,18 @@ public class dqCScene : CScene
 		preset_bgm_no = -1;
 	}
 
+	/// <summary>The BGM stream over the buffer InitStreamBGM gave.</summary>
 	public void CreateStreamBGM()
 	{
 		bgm_stream = new CStrmObj();
+		bgm_stream.AllocStrmBuff(bgm_stream_buff, bgm_stream_size);
+		bgm_stream.Create(2);
 	}
 
 	public void InitStreamBGM(BytePtr adr, int num)
 	{
+		bgm_stream_buff = adr;
+		bgm_stream_size = num;
 		bgm_play = false;
 	}
 
@@ -878,7 +883,7 @@ public class dqCScene : CScene
 	public BGM_INFO GetActiveBgmInfo()		{ return bgm_info; }
 	public int GetBgmNo()					{ return bgm_no; }
 	public void SetBgmNo(int no)			{ bgm_no = no; bgm_info.NowBgmNo = no; }
-	public int GetDefBgmNo(int data_id)		{ return def_bgm_no; }
+	public int GetDefBgmNo(int data_id)		{ return dq_sound.GetSoundSetBgmNo(data_id); }
 	public bool GetBgmLoadFlag()			{ return bgm_load_enable; }
 	public int GetMasterVolBGM()			{ return master_vol_bgm; }
 	public void SetMasterVolBGM(float vol)	{ master_vol_bgm = (int)(vol <= 1.0f ? vol * 100 : vol); }
@@ -936,6 +941,9 @@ public class dqCScene : CScene
 		}
 		SetBgmNo(no);
 		bgm_play_time = 0f;
+		string file_name;
+		GetBgmFile(out file_name, no);
+		bgm_stream.Open(file_name, loop);
 		if (play) { PlayBGM(0, -1); }
 		return true;
 	}
@@ -943,10 +951,13 @@ public class dqCScene : CScene
 	public void CloseStreamBGM(eSTRM_SYNC_MODE mode, bool stop)
 	{
 		if (stop) { StopStreamBGM(); }
+		bgm_stream.Close();
+		SyncStreamBGM(mode);
 	}
 
 	public void SyncStreamBGM(eSTRM_SYNC_MODE mode)
 	{
+		bgm_stream.SyncStream(mode);
 	}
 
 	public void StepStreamBGM()
@@ -960,6 +971,7 @@ public class dqCScene : CScene
 	{
 		bgm_play = false;
 		bgm_pause = false;
+		bgm_stream.Stop();
 	}
 
 	/// <summary>
@@ -976,6 +988,7 @@ public class dqCScene : CScene
 		}
 		bgm_play = true;
 		bgm_pause = false;
+		bgm_stream.Play(fade_volf_bgm, -1f);
 	}
 
 	public void PlayBGMVfWait(float vol, int group, int id, int wait)
@@ -994,9 +1007,9 @@ public class dqCScene : CScene
 	}
 
 	public void CancelPlayBGMWait()		{ bgm_wait_frame = -1; }
-	public void StopBGM(int no)			{ bgm_play = false; }
-	public void PauseBGM()				{ if (bgm_play) { bgm_pause = true; } }
-	public void RePlayBGM()				{ if (bgm_play) { bgm_pause = false; } }
+	public void StopBGM(int no)			{ bgm_play = false; bgm_stream.Stop(); }
+	public void PauseBGM()				{ if (bgm_play) { bgm_pause = true; bgm_stream.Stop(); } }
+	public void RePlayBGM()				{ if (bgm_play) { bgm_pause = false; bgm_stream.Play(fade_volf_bgm, -1f); } }
 	public void CueingBGM()				{ bgm_play_time = 0f; }
 	public float GetBGMPlayTime()		{ return bgm_play_time; }
 	public float GetBGMElapsedPlaybackTime()	{ return bgm_play_time; }
@@ -1043,6 +1056,7 @@ public class dqCScene : CScene
 		bgm_play_time = st.play_time;
 		bgm_play = st.play;
 		env_no = st.env_no;
+		RePlayBGM();	// a BGM paused meanwhile plays on
 	}
 
 	public void AssignBtlBgm(int idx, int bgm_id, BytePtr buf)
@@ -1208,10 +1222,13 @@ public class dqCScene : CScene
 
 	public CSndCtrl GetSndCtrl()		{ return snd_ctrl; }
 
-	/// <summary>The BGM volume fade, once a frame.</summary>
+	/// <summary>The BGM volume fade, the streams (BGM, ME) and the effects' messages, once a frame.</summary>
 	public void StepSnd()
 	{
 		fade_volf_bgm = Mathf.MoveTowards(fade_volf_bgm, fade_volf_target, fade_volf_speed);
+		mloop.GetStrmManager().Step();
+		SeMessageProcess.SeMessageLoop();
+		if (dq_sound.stationedSeBank) { StationedSeProcess.StationdSeMessageLoop(ref dq_sound.stationedSeBank); }
 	}
 
 	public void SndCtrlFadeIn(int ctrl_id, float time, float wait, float vol_to, float vol_from)

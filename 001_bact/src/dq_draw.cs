@@ -261,6 +261,9 @@
 
 			dqDrawCharaAfterScreenEffect(scene);
 
+			// 雑魚スクリーンモディファイアー
+			enc_screen_info.Draw();
+
 			// 小船観察ビュー
 			worldview_2.BirdViewDrawWind_2(scene);
 		}

@@ -97,6 +97,18 @@ public static class dq_main
 
 		scene.SetNowMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
+		// title makes its own), then the map's sound set and BGM.
+		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
+		dq_sound.InitAllSound();
+		CStrmManager strm = mloop.GetStrmManager();
+		strm.Initialize();
+		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
+		scene.CreateStreamBGM();
+		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
+		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
+		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -231,7 +243,7 @@ public static class dq_main
 			}
 			dq_step.dqMainStep(scene);	// steps the thrown objects too
 			dq_draw.dqMainDraw(scene);
-			yield return null;
+			yield return 0;		// the frame's end: the mode's sound step runs, then the loop again
 		}
 	}
 
@@ -532,6 +544,7 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		if (kind != BASEDATA.TITLE) {

@@ -124,6 +124,7 @@ public static class dq_step
                 mapObjAnimeManager.Step();
             }
             scene.FadeStep();
+            dq_draw.enc_screen_info.Step();
             if (!dq_main.GetMainDrawInfo().CheckBit(256))
             {
                 // In menu mode the villagers already present are stepped, and no new ones are

@@ -1,6 +1,7 @@
 // Stand-in for the native sound library (libsdlib_android) that SdSoundSystem calls: a silent
 // library that keeps the banks and sounds the game makes, their volume, pause and start time.
-// Nothing is played on this machine.
+// Nothing is played on this machine; each bank added or removed and each sound started, paused or
+// stopped is logged ("SdSound: ..."), with how many banks there are and how many sounds play.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -24,6 +25,25 @@ namespace StandIns
         private static int lastBankID;
         private static int lastSoundID = -1;
         private static bool initialized;
+
+        /// <summary>The banks registered now.</summary>
+        public static int BankCount { get { lock (gate) { return banks.Count; } } }
+
+        /// <summary>The sounds started and not paused or stopped, by bank.</summary>
+        public static List<int> PlayingBanks()
+        {
+            lock (gate)
+            {
+                List<int> playing = new List<int>();
+                foreach (Sound s in sounds.Values) if (s.started && !s.paused) playing.Add(s.bankID);
+                return playing;
+            }
+        }
+
+        private static void Log(string what)
+        {
+            UnityEngine.Debug.Log("SdSound: " + what + " (" + BankCount + " banks, " + PlayingBanks().Count + " playing)");
+        }
 
         public static int SdSoundSystem_Initialize(string strConfig)
         {
@@ -56,8 +76,9 @@ namespace StandIns
             {
                 if (!initialized || scdBin == IntPtr.Zero) return -1;
                 banks.Add(++lastBankID);
-                return lastBankID;
             }
+            Log("bank " + lastBankID + " added");
+            return lastBankID;
         }
 
         public static int SdSoundSystem_RemoveData(int bankID)
@@ -68,8 +89,9 @@ namespace StandIns
                 List<int> gone = new List<int>();
                 foreach (KeyValuePair<int, Sound> s in sounds) if (s.Value.bankID == bankID) gone.Add(s.Key);
                 foreach (int id in gone) sounds.Remove(id);
-                return 0;
             }
+            Log("bank " + bankID + " removed");
+            return 0;
         }
 
         /// <summary>A new sound of the bank; its id, or -1 for a bank that is not registered.</summary>
@@ -91,14 +113,17 @@ namespace StandIns
 
         public static int SdSoundSystem_SoundCtrl_Start(int soundID, int offsetTimeMSec)
         {
+            Sound s;
             lock (gate)
             {
-                Sound s = Find(soundID);
+                s = Find(soundID);
                 if (s == null) return -1;
+                if (s.started) return 0;    // already playing: it goes on
                 s.started = true;
                 s.clock.Restart();
-                return 0;
             }
+            Log("sound " + soundID + " of bank " + s.bankID + " starts");
+            return 0;
         }
 
         public static int SdSoundSystem_SoundCtrl_StartFadeIn(int soundID, int transTimeMSec, float initVolume, float targetVolume, int offsetTimeMSec)
@@ -114,12 +139,15 @@ namespace StandIns
 
         public static void SdSoundSystem_SoundCtrl_Stop(int soundID, int transTimeMSec)
         {
-            lock (gate) { sounds.Remove(soundID); }
+            bool stopped;
+            lock (gate) { stopped = sounds.Remove(soundID); }
+            if (stopped) Log("sound " + soundID + " stops");
         }
 
         public static void SdSoundSystem_StopAllSounds(int transTimeMSec)
         {
             lock (gate) { sounds.Clear(); }
+            Log("all sounds stop");
         }
 
         public static void SdSoundSystem_SoundCtrl_SetPause(int soundID, int pauseOn, int transTimeMSec)
@@ -131,6 +159,7 @@ namespace StandIns
                 s.paused = pauseOn != 0;
                 if (s.paused) s.clock.Stop(); else if (s.started) s.clock.Start();
             }
+            Log("sound " + soundID + (pauseOn != 0 ? " paused" : " resumed"));
         }
 
         public static void SdSoundSystem_SoundCtrl_SetRandomPitch(int soundID, float higherPitch, float lowerPitch, int transTimeMSec) { }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. The host calls Step() once a frame; it advances Time, loads a pending level,
-// calls Start/Update/LateUpdate (then OnGUI once) on the behaviours, resumes coroutines and Invoke calls, and destroys what Destroy queued.
+// calls Start/Update/LateUpdate (then the cameras' OnPreRender/OnPostRender, then OnGUI once) on the behaviours, resumes coroutines and Invoke calls, and destroys what Destroy queued.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -59,10 +59,27 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            RenderCameras();
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, "OnGUI");
             RunCoroutines(true);
             RunDestroyQueue();
+        }
+
+        /// <summary>
+        /// The cameras draw, the lowest depth first (nothing is drawn): the behaviours on each camera's
+        /// object hear OnPreRender before and OnPostRender after.
+        /// </summary>
+        private static void RenderCameras()
+        {
+            List<Camera> cameras = new List<Camera>(Camera.allCameras);
+            cameras.Sort((a, b) => a.depth.CompareTo(b.depth));
+            foreach (Camera cam in cameras)
+            {
+                foreach (string message in new[] { "OnPreRender", "OnPostRender" })
+                    foreach (MonoBehaviour mb in cam.GetComponents<MonoBehaviour>())
+                        if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, message);
+            }
         }
 
         /// <summary>Forgets every object, behaviour, coroutine and pending call, and sets the clock to zero (a fresh start for a host or a test).</summary>

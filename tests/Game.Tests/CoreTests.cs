@@ -117,6 +117,7 @@ public class CoreTests
         GameObject boot = new GameObject("boot");
         App.soundPlace = boot;
         App.cameraManager = boot.AddComponent<CameraManager>();
+        ImageEffectManager.Create(boot.transform);          // as MainLoopBoot wakes
         boot.AddComponent<FieldGUIManager>();               // the field scene's UI root
         scene?.Invoke(boot);
         dq_menu.StaticInit();
