@@ -102,6 +102,18 @@ public static class dq_main
 		while (map_load.MoveNext()) {
 			yield return null;
 		}
+		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
+		// title makes its own), then the map's sound set and BGM.
+		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
+		dq_sound.InitAllSound();
+		CStrmManager strm = mloop.GetStrmManager();
+		strm.Initialize();
+		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
+		scene.CreateStreamBGM();
+		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
+		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
+		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -255,7 +267,7 @@ public static class dq_main
 			}
 			dq_step.dqMainStep(scene);	// steps the thrown objects too
 			dq_draw.dqMainDraw(scene);
-			yield return null;
+			yield return 0;		// the frame's end: the mode's sound step runs, then the loop again
 		}
 	}
 
