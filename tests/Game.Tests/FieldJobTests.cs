@@ -1,0 +1,81 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The field from the start's New Game on map e01 (data/.../map/e01: a floor, an encounter tile on
+/// its +x side, walls round it): the map load, walking under the pad, an encounter.
+/// </summary>
+public class FieldJobTests
+{
+    /// <summary>The pad's centre on the screen (the host's field scene puts it at the lower left).</summary>
+    private static readonly Vector2 Pad = new Vector2(150f, 150f);
+
+    /// <summary>A press on the pad held at the offset from its centre for the frames (while until holds), then released.</summary>
+    private static void Hold(Vector2 offset, int frames, System.Func<bool> until = null)
+    {
+        for (int i = 0; i < frames && (until == null || until()); i++)
+        {
+            Input.FeedMouse(Pad + offset * Mathf.Min(1f, (i + 1) / 4f), 0, true);
+            EngineLoop.Step();
+        }
+        GameHost.Step();
+    }
+
+    private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
+
+    // New Game enters e01: its scene's colliders stand under the map root, the main map is e01 and
+    // the hero stands on the floor.
+    [Fact]
+    public void NewGameLoadsTheMap()
+    {
+        GameHost.Field();
+        dqCScene scene = dq_main.GetActiveScene();
+        Assert.Equal("e01", scene.GetMainMapName());
+        Assert.NotNull(scene.GetMainMap());
+        Transform map = App.unityMain.mapManager.mapRoot.GetChild(0);     // the map "map/e01/e01", its scene's objects under it
+        Assert.NotNull(map.Find("floor").GetComponent<MeshCollider>());
+        Assert.Equal(101, map.Find("tile").GetComponent<CollisionAttr>().data[0].encountNo);
+        GameHost.Step(10);
+        Assert.Equal(0f, Hero.GetPosition().y, 1);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // A drag down on the pad walks the hero (to the game's +x, away from the tile), on the floor,
+    // until the wall stops him; the camera follows; the clock runs on from 12:00; play time counts.
+    [Fact]
+    public void DragOnThePadWalksToTheWall()
+    {
+        GameHost.Field();
+        dqCScene scene = dq_main.GetActiveScene();
+        Vector3 start = Hero.GetPosition();
+        ulong played = mloop.GetPlayTimeSec();
+        Hold(new Vector2(0f, -100f), 200);
+        Vector3 end = Hero.GetPosition();
+        Assert.True(Vector3.Distance(start, end) > 40f, "the hero walked from " + start + " to " + end);
+        Assert.Equal(0f, end.y, 1);                                     // on the floor
+        Assert.True(end.x < 160f, "the wall at x 160 stops him: " + end);
+        Hold(new Vector2(0f, -100f), 30);
+        Assert.True(Vector3.Distance(end, Hero.GetPosition()) < 40f, "he stays at the wall");
+        Vector3 follow = scene.GetActiveCamera().GetRef();
+        Assert.Equal(Hero.GetPosition().x, follow.x, 0);                // the camera follows him
+        Assert.Equal(Hero.GetPosition().z, follow.z, 0);
+        Assert.InRange(scene.GetTime(), 12f, 13f);                      // 12:00, running on
+        Assert.True(scene.GetTime() > 12f);
+        Assert.True(mloop.GetPlayTimeSec() > played);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // A drag up walks the hero onto the encounter tile (encounter 101 of the table): the main loop
+    // leaves the walk for the battle.
+    [Fact]
+    public void WalkingOverTheEncounterTileStartsABattle()
+    {
+        GameHost.Field();
+        Hold(new Vector2(0f, 100f), 400, () => dq_main.MainLoopMode == LM.LM_WALK);
+        Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode());
+        Assert.Equal(101, dq_ctrl.main_ctrl_info.GetEncountTileNo());
+        // The battle runs (the battle's tables) and the walk resumes.
+        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+}
