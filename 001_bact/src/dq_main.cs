@@ -588,6 +588,7 @@ public static class dq_main
 		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
 			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
 		}
+		ScriptFunc.LoadTreasureList((FileBytePtr)read_buff, stack);	// the chests' and pots' contents by their part ids
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
