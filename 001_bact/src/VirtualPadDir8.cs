@@ -117,7 +117,7 @@ public class VirtualPadDir8 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A press on the pad takes it: the centre on the screen is where the pad's UI camera shows it,
+	/// A press on the pad takes it: the centre on the screen is where its UI root's camera shows it,
 	/// and the touch's offset from there (over the radius, at most 1) is the direction until release.
 	/// </summary>
 	private void OnPress(bool pressed)
@@ -129,13 +129,10 @@ public class VirtualPadDir8 : MonoBehaviour
 			return;
 		}
 		m_Center = UICamera.lastTouchPosition;
-		foreach (Camera cam in Camera.allCameras)
+		UICamera ui = transform.root.GetComponentInChildren<UICamera>();	// the event camera of the pad's UI root
+		if (ui != null)
 		{
-			if (cam.GetComponent<UICamera>() != null && (cam.cullingMask & (1 << gameObject.layer)) != 0)
-			{
-				m_Center = cam.WorldToScreenPoint(transform.position);
-				break;
-			}
+			m_Center = ui.GetComponent<Camera>().WorldToScreenPoint(transform.position);
 		}
 		isOperating = true;
 		SetDirection(UICamera.lastTouchPosition);

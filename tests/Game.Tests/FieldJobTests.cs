@@ -10,12 +10,18 @@ public class FieldJobTests
     /// <summary>The pad's centre on the screen (the host's field scene puts it at the lower left).</summary>
     private static readonly Vector2 Pad = new Vector2(150f, 150f);
 
-    /// <summary>A press on the pad held at the offset from its centre for the frames (while until holds), then released.</summary>
-    private static void Hold(Vector2 offset, int frames, System.Func<bool> until = null)
+    /// <summary>
+    /// A press on the pad held for the frames (while until holds), then released: its offset from
+    /// the centre each frame sends the hero along the game's x axis (+1 or -1), as the walk turns
+    /// the pad by the camera's angle.
+    /// </summary>
+    private static void Walk(float alongX, int frames, System.Func<bool> until = null)
     {
         for (int i = 0; i < frames && (until == null || until()); i++)
         {
-            Input.FeedMouse(Pad + offset * Mathf.Min(1f, (i + 1) / 4f), 0, true);
+            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
+            Vector2 offset = new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX);
+            Input.FeedMouse(Pad + offset, 0, true);
             EngineLoop.Step();
         }
         GameHost.Step();
@@ -40,8 +46,8 @@ public class FieldJobTests
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
-    // A drag down on the pad walks the hero (to the game's +x, away from the tile), on the floor,
-    // until the wall stops him; the camera follows; the clock runs on from 12:00; play time counts.
+    // A drag on the pad walks the hero (to the game's +x, away from the tile), on the floor, until
+    // the wall (at x 160) stops him; the camera follows; the clock runs on from 12:00; play time counts.
     [Fact]
     public void DragOnThePadWalksToTheWall()
     {
@@ -49,13 +55,13 @@ public class FieldJobTests
         dqCScene scene = dq_main.GetActiveScene();
         Vector3 start = Hero.GetPosition();
         ulong played = mloop.GetPlayTimeSec();
-        Hold(new Vector2(0f, -100f), 200);
+        Walk(1f, 200);
         Vector3 end = Hero.GetPosition();
         Assert.True(Vector3.Distance(start, end) > 40f, "the hero walked from " + start + " to " + end);
         Assert.Equal(0f, end.y, 1);                                     // on the floor
-        Assert.True(end.x < 160f, "the wall at x 160 stops him: " + end);
-        Hold(new Vector2(0f, -100f), 30);
-        Assert.True(Vector3.Distance(end, Hero.GetPosition()) < 40f, "he stays at the wall");
+        Assert.InRange(end.x, 100f, 160f);                              // at the wall
+        Walk(1f, 30);
+        Assert.InRange(Hero.GetPosition().x, 100f, 160f);               // which holds him
         Vector3 follow = scene.GetActiveCamera().GetRef();
         Assert.Equal(Hero.GetPosition().x, follow.x, 0);                // the camera follows him
         Assert.Equal(Hero.GetPosition().z, follow.z, 0);
@@ -65,13 +71,13 @@ public class FieldJobTests
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
-    // A drag up walks the hero onto the encounter tile (encounter 101 of the table): the main loop
-    // leaves the walk for the battle.
+    // A drag on the pad walks the hero (to the game's -x) onto the encounter tile (encounter 101 of
+    // the table, x -80 to -160): the main loop leaves the walk for the battle.
     [Fact]
     public void WalkingOverTheEncounterTileStartsABattle()
     {
         GameHost.Field();
-        Hold(new Vector2(0f, 100f), 400, () => dq_main.MainLoopMode == LM.LM_WALK);
+        Walk(-1f, 400, () => dq_main.MainLoopMode == LM.LM_WALK);
         Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode());
         Assert.Equal(101, dq_ctrl.main_ctrl_info.GetEncountTileNo());
         // The battle runs (the battle's tables) and the walk resumes.
