@@ -135,10 +135,12 @@ public static class dq_main
 
 		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
-		// The map's event program, and the scene's message windows on the field's message window.
+		// The map's event program, and the scene's message windows on the field's message window (the resident UI's).
 		FileBytePtr script = (FileBytePtr)default(BytePtr);
 		App.mainEvent.SetEventScript(file.LoadFile2(dq_mapjump.GetMapScriptPath(arg.MapName), ref script) ? script.bytes : null);
-		scene.AssignMessages(MessageWindowManager.Instance.Controller);
+		if (MessageWindowManager.Instance) {
+			scene.AssignMessages(MessageWindowManager.Instance.Controller);
+		}
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
 		// through the task queue like any other.
 		if (0 < arg.EventNo) {

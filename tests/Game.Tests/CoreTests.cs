@@ -124,6 +124,7 @@ public class CoreTests
         dq_church.StaticInit();
         btl_cmn.PreCheckSymbolEncount();
         mloop.BootLoopNo = DQLOOP.MAIN;
+        new InitLoopArg().CopyTo(mloop.GetNowInitArg());    // no map or event (the fixture's New Game leaves e01's)
         mloop.MainLoop_Start();
         dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
             | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;

@@ -28,12 +28,33 @@ public static class GameHost
         Tap(Program.TitleAdventure);
         Step(8);
         Tap(Program.TitleNewGame);
+        for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
+        // New Game's opening event (the map's event 1000), played through as a user taps it.
+        for (int i = 0; i < 30 && dq_main.GetMainCtrlMode() != CM.CM_EVENT; i++) Step();
+        PlayEvent();
         // Walking: the main mode's init is done and its loop runs (it yields a frame at a time).
         for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         Step(30);                                           // the field's UI makes its windows
         s_Marker = new GameObject("GameHost marker");
         UnityEngine.Object.DontDestroyOnLoad(s_Marker);
+    }
+
+    /// <summary>
+    /// Plays the running event through as a user does, until the field walks under the pad (or until holds): taps its
+    /// message window (pages, closes), takes a choice window's marked choice (its decide button), closes the map screen.
+    /// </summary>
+    public static void PlayEvent(Func<bool> until = null)
+    {
+        for (int i = 0; i < 3000 && !(until != null ? until() : dq_main.IsWalkLoop()); i++)
+        {
+            GUIMap map = UnityEngine.Object.FindObjectOfType<GUIMap>();
+            iSelect3overUI choice = StateFlowBaseTemplate<iSelect3overUI, eSelect3overUIStatus>.Get();
+            if (MessageWindowManager.IsOpened()) Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else if (choice != null && choice.GetComponentInChildren<DescriptionTag>() != null) Tap(choice.GetComponentInChildren<DescriptionTag>().setInvokeList[0].gameObject);
+            else if (map != null && map.mapCommon.IsThereCloseButton()) Tap(map.closeBtn.gameObject);
+            else Step();
+        }
     }
 
     /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>

@@ -1,0 +1,95 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Events through the host's scenes: New Game runs the map e01's event program (data/.../map/script/e01.txt), event
+/// 1000: a message with tags in the field's message window, a three-way choice, a message with the chosen index, the map
+/// screen. The fixture's start has played it through as a user taps it; each test boots it once more from the walk (as
+/// New Game boots it) and leaves the field walking.
+/// </summary>
+public class EventsJobTests
+{
+    private static MessageWindow Window { get { return MessageWindowManager.Instance.WindowControl; } }
+
+    private static GameObject WindowCollider { get { return Window.windowPrefabTag.setInvokeList[0].gameObject; } }
+
+    /// <summary>New Game's opening event (e01's program is loaded), up to its first message.</summary>
+    private static void Opening()
+    {
+        GameHost.Field();
+        Assert.True(App.mainEvent.CheckEventProgram(1000));
+        dq_main.EvBoot.SetBootTask(1, 1000);
+        for (int i = 0; i < 60 && string.IsNullOrEmpty(Window.targetMessageArea.text); i++) GameHost.Step();
+        Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());
+    }
+
+    /// <summary>Steps until the choice window takes taps; the window's three choices.</summary>
+    private static iSelect3overWindow ChoiceWindow()
+    {
+        iSelect3overUI ui = null;
+        for (int i = 0; i < 120 && !(ui != null && ui.mSelect3overWindow.IsOpen && !ui.mSelect3overWindow.IsMove); i++)
+        {
+            GameHost.Step();
+            ui = StateFlowBaseTemplate<iSelect3overUI, eSelect3overUIStatus>.Get();
+        }
+        Assert.NotNull(ui);
+        return ui.mSelect3overWindow;
+    }
+
+    private static void Walk()
+    {
+        GameHost.PlayEvent();
+        Assert.True(dq_main.IsWalkLoop());
+        GameHost.Step(30);
+    }
+
+    [Fact]
+    public void OpeningMessageShowsItsTagsInTheFieldWindowAndPagesOnTaps()
+    {
+        Opening();
+        // Message 1000 with its string and value tags filled by the event (Alice, 30): three lines a page.
+        Assert.Equal("1000 Alice 30\n1000\n1000", Window.targetMessageArea.text);
+        GameHost.Tap(WindowCollider);
+        Assert.Equal("1000", Window.targetMessageArea.text);
+        GameHost.Tap(WindowCollider);
+        for (int i = 0; i < 30 && MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        Assert.False(MessageWindowManager.IsOpened());        // the event closed it after the last page
+        Walk();
+    }
+
+    [Fact]
+    public void ChoiceReturnsTheTappedIndexToTheScript()
+    {
+        Opening();
+        GameHost.Tap(WindowCollider);
+        GameHost.Tap(WindowCollider);
+        iSelect3overWindow choice = ChoiceWindow();
+        ListItemTag third = choice.windowPrefabTag.areaItemPanelList[0].listItems[2].GetComponent<ListItemTag>();
+        Assert.Equal("1001-3", third.textList[0].text);
+        GameHost.Tap(third.gameObject);
+        GameHost.Tap(choice.GetComponentInChildren<DescriptionTag>().setInvokeList[0].gameObject);
+        // The script reads the index and shows it in message 1002.
+        for (int i = 0; i < 300 && Window.targetMessageArea.text != "1002 2"; i++) GameHost.Step();
+        Assert.Equal("1002 2", Window.targetMessageArea.text);
+        Walk();
+    }
+
+    [Fact]
+    public void MapScreenOpensFromTheEventAndClosesOnItsButton()
+    {
+        Opening();
+        GameHost.PlayEvent(() => Object.FindObjectOfType<GUIMap>() != null);
+        GUIMap map = Object.FindObjectOfType<GUIMap>();
+        Assert.NotNull(map);
+        Assert.Equal(LM.LM_MENU_EVENT, dq_main.MainLoopMode);
+        Assert.Equal(DQ_CMD.DQ_CMD_AREA_MAP, dq_menu.menu_info.mode);
+        for (int i = 0; i < 120 && !map.mapCommon.IsThereCloseButton(); i++) GameHost.Step();
+        GameHost.Tap(map.closeBtn.gameObject);
+        for (int i = 0; i < 120 && Object.FindObjectOfType<GUIMap>() != null; i++) GameHost.Step();
+        Assert.Null(Object.FindObjectOfType<GUIMap>());
+        // The menu mode ends with the map screen and the event goes on to its end: walking under the pad.
+        for (int i = 0; i < 30 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.True(dq_main.IsWalkLoop());
+        GameHost.Step(30);
+    }
+}
