@@ -1,8 +1,9 @@
 public enum ACTION_LIST_E
 {
 	NULL,
-	NONE,
-	ACTION_NON,
+	// No action chosen yet: below NULL, as the AI's checks (action_id < NULL, < 0) read it.
+	NONE = -1,
+	ACTION_NON = 2,
 	ACCMULATE,
 	ACCMULATE_5,
 	AI_MUCHI,

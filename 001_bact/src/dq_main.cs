@@ -557,6 +557,7 @@ public static class dq_main
 		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);

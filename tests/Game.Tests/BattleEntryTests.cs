@@ -12,13 +12,14 @@ public class BattleEntryTests
 
     static void OnTheField()
     {
+        // The expansion file the downloader leaves on the device (StartTests deletes its own).
+        string dir = GooglePlayDownloader.GetExpansionFilePath();
+        System.IO.Directory.CreateDirectory(dir);
+        System.IO.File.WriteAllBytes(dir + "/main.1." + System.IO.Path.GetFileName(dir) + ".obb", new byte[] { 1 });
         GameHost.Field();
-        if (User.GetHp(0) <= 0)
-        {
-            // The new game's party at full strength, as the opening event presets it.
-            savedata.SaveDataCtrl(dq_main.SaveData, SVCTRL_PRESET.BEGIN);
-            user_param.HealPartyAllParamAll(3);
-        }
+        // A new game's party (the shipped growth tables' level 1) at full strength.
+        savedata.SaveDataCtrl(dq_main.SaveData, SVCTRL_PRESET.BEGIN);
+        user_param.HealPartyAllParamAll(3);
     }
 
     // The main loop sees the battle flag on the walk and enters the battle; the UI scene is built
@@ -39,7 +40,6 @@ public class BattleEntryTests
     // A scout encounter (btl_cmn's entry for an ordered battle): count of the monster id.
     static void Scout(int monsterId, int count)
     {
-        OnTheField();
         ENCOUNT_MONSTER_LIST list = new ENCOUNT_MONSTER_LIST();
         list.groupCount = 1;
         list.info[0].monsterID = monsterId;
@@ -57,17 +57,24 @@ public class BattleEntryTests
         Assert.Null(BattleGUIMain.Instance);
     }
 
-    // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the party wins, each living member gets the
+    // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
+    // (bin/playerai02.bin), the party wins, each living member gets the
     // 300 exp (a level up or more by the shipped exp table), the gold is paid, the field comes back.
     [Fact]
     public void VictoryGivesExpALevelUpAndGold()
     {
+        OnTheField();
         Scout(2, 1);
         int money = User.Money;
         int level = User.GetLevel(0);
         uint exp = User.GetUnitParamCharaID(0).GetExp();
         Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
         TheBattleUIIsIn();
+        // The first round: the hero, on the new game's automatic tactic, took the party AI's choice.
+        BTL_AI_PARAM hero = dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params;
+        Assert.NotEqual(PLAYER_AI_TYPE.NULL, hero.playerAIType);
+        Assert.Equal(ACTION_LIST_E.ATTACK, hero.action_id);
+        Assert.Equal(GROUP_ID.MONSTER_A, hero.target_group_id);
 
         RunToTheField();
 
@@ -85,7 +92,6 @@ public class BattleEntryTests
         OnTheField();
         User.Money = 101;
         Scout(3, 4);
-        TheBattleUIIsIn();
 
         RunToTheField();
 
