@@ -97,6 +97,23 @@ public static class dq_main
 		scene.SetNowMapNo(arg.MapNo);
 		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		App.unityMain.Init();	// as the title starts it (its exit ended it)
+		IEnumerator map_load = scene.LoadMap(arg.MapNo);
+		while (map_load.MoveNext()) {
+			yield return null;
+		}
+		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
+		// title makes its own), then the map's sound set and BGM.
+		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
+		dq_sound.InitAllSound();
+		CStrmManager strm = mloop.GetStrmManager();
+		strm.Initialize();
+		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
+		scene.CreateStreamBGM();
+		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
+		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
+		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -128,6 +145,7 @@ public static class dq_main
 			SaveData.SuspendData.Initialize();
 		}
 
+		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
 		// The map's event program, and the scene's message windows on the field's message window.
 		FileBytePtr script = (FileBytePtr)default(BytePtr);
@@ -249,7 +267,7 @@ public static class dq_main
 			}
 			dq_step.dqMainStep(scene);	// steps the thrown objects too
 			dq_draw.dqMainDraw(scene);
-			yield return null;
+			yield return 0;		// the frame's end: the mode's sound step runs, then the loop again
 		}
 	}
 
@@ -259,6 +277,11 @@ public static class dq_main
 			dq_menu.DQCommandExit();
 		}
 		mloop.PlayTimeCount(false);
+		StartupNGUI.ShutdownOnGameMain();
+		IEnumerator unity_exit = App.unityMain.Exit();	// the map and its scene go, as the title's exit
+		while (unity_exit.MoveNext()) {
+			yield return null;
+		}
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
 		MainLoopMode = LM.LM_WALK;
@@ -562,6 +585,10 @@ public static class dq_main
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
 		dq_renkin.LoadRenkinRecipeInfo((FileBytePtr)read_buff, stack);
+		FileBytePtr enc_pack = (FileBytePtr)read_buff;
+		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
+			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
+		}
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
