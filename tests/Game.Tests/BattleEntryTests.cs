@@ -12,10 +12,6 @@ public class BattleEntryTests
 
     static void OnTheField()
     {
-        // The expansion file the downloader leaves on the device (StartTests deletes its own).
-        string dir = GooglePlayDownloader.GetExpansionFilePath();
-        System.IO.Directory.CreateDirectory(dir);
-        System.IO.File.WriteAllBytes(dir + "/main.1." + System.IO.Path.GetFileName(dir) + ".obb", new byte[] { 1 });
         GameHost.Field();
         // A new game's party (the shipped growth tables' level 1) at full strength.
         savedata.SaveDataCtrl(dq_main.SaveData, SVCTRL_PRESET.BEGIN);
