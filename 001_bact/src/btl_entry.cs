@@ -1,16 +1,17 @@
 /// <summary>
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
-/// battle up from the save data and the encounter list, runs one round a frame through
+/// battle up from the save data and the encounter list (an event battle: its group), loads the
+/// battle UI scene over the field, runs one round a frame through
 /// btl_playdata.MakeDQActionTable until the round's result decides the battle, then hands the
-/// field back through btl_cmn.
+/// field back through btl_cmn and drops the battle UI.
 /// </summary>
 public static class btl_entry
 {
 	/// <summary>
 	/// LM_DQ_PRE_BATTLE: the party from the save data, the monsters of the ordered list (a
 	/// random battle: the list the encounter tile drew), each group in its own monster group.
-	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no battle UI is loaded
-	/// (see EnterCommands for a game without the player AI's data).
+	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no command input is
+	/// open; each member's action is the party AI's choice (CPlayerAI2) when its turn comes.
 	/// </summary>
 	public static void BattleInit()
 	{
@@ -80,7 +81,6 @@ public static class btl_entry
 	/// </summary>
 	public static bool BattleMain()
 	{
-		EnterCommands();
 		btl_playdata.InitDQActionTable();
 		btl_playdata.MakeDQActionTable();
 		dq_battle.btlMainInfo.round++;
@@ -93,41 +93,5 @@ public static class btl_entry
 			UnityEngine.Object.Destroy(BattleGUIMain.Instance.gameObject);
 		}
 		return false;
-	}
-
-	/// <summary>
-	/// The player's commands while no battle UI is loaded: the members fight by their tactic
-	/// through the player AI; without the player AI's data (it then picks nothing) each living
-	/// member enters "たたかう" on the first monster group still standing, as the battle menu's
-	/// attack command does.
-	/// </summary>
-	static void EnterCommands()
-	{
-		if (!!playerai_data.PlayerAIFile.file) {
-			return;
-		}
-		CBattleCharaMan man = dq_battle.btlChrMan;
-		GROUP_ID target = GROUP_ID.MONSTERS1;
-		while (target < GROUP_ID.MONSTERS4 && man.GetAliveNumInGroup(target) <= 0) {
-			target++;
-		}
-		CUserData user = dq_main.SaveData.UserData;
-		for (int order = 0; order < user_param.CheckNowPartyExistNum(); order++) {
-			BTL_CHARA_INFO hero = man.GetCharaInfoPtrScene(user.GetPartyOrder(order));
-			if (hero == null || !hero.IsAlive()) {
-				continue;
-			}
-			BTL_AI_PARAM ai = hero.ai_params;
-			ai.playerAIType = PLAYER_AI_TYPE.NULL;
-			ai.action_id = BattleUtility.GetAttackActionID(order);
-			ai.p_action_data = dq_battle.monsterAI.getActionDataPtr(ai.action_id);
-			ai.direction = TARGET_DIR.ENEMY;
-			ai.range = ai.p_action_data != null ? ai.p_action_data.range : TARGET_RANGE.NONE;
-			ai.target_group_id = target;
-			ai.target_group_list_id = 0;
-			ai.action_count = 0;
-			ai.action_count_max = 1;
-			ai.action_deny_metamorphose = false;
-		}
 	}
 }
