@@ -15,13 +15,8 @@ public class MenuJobTests
     [Fact]
     public void TopMenuOpensTheTacticsWindowBackReturnsAndCloseWalks()
     {
-        // The expansion file the downloader leaves on the device (the startup screen goes on to the title).
-        string dir = GooglePlayDownloader.GetExpansionFilePath();
-        System.IO.Directory.CreateDirectory(dir);
-        System.IO.File.WriteAllBytes(dir + "/main.1." + System.IO.Path.GetFileName(dir) + ".obb", new byte[] { 1 });
         GameHost.Field();
-        GameHost.Step(5);                    // the field UI scene is built a few frames into the walk
-        dq_main.PressFieldMenu();            // the command button's handler (the button is the field UI's)
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));   // the command button
         GameHost.Step(30);
         Assert.True(dq_main.IsMenuMode(0));
         Assert.Equal(DQ_CMD.DQ_CMD_FIELD, dq_menu.menu_info.mode);
