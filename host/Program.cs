@@ -158,6 +158,8 @@ public static partial class Program
     public static void RegisterScenes()
     {
         EngineLoop.Reset();
+        // The project's script execution order: the message window's control takes a tap after the screens read it.
+        EngineLoop.ExecutionOrder["MessageWindowControl"] = 100;
         SceneRegistry.Clear();
         foreach (KeyValuePair<string, Action> scene in Scenes)
         {
@@ -270,6 +272,7 @@ public static partial class Program
         Camera cam = camObj.AddComponent<Camera>();
         cam.orthographic = true;
         cam.orthographicSize = Screen.height / 2f;
+        cam.depth = 1f;                                     // drawn (and touched) over the scene's cameras
         camObj.AddComponent<UICamera>();
         return root;
     }

@@ -25,6 +25,10 @@ namespace UnityEngine
         /// <summary>Seconds a frame lasts when Step() is called without a time; Application.targetFrameRate sets it when positive.</summary>
         public static float FrameTime = 1f / 30f;
 
+        /// <summary>The project's script execution order: behaviours of a class named here run after (greater) or before
+        /// (less) the others, which are 0 and keep their creation order.</summary>
+        public static readonly Dictionary<string, int> ExecutionOrder = new Dictionary<string, int>();
+
         /// <summary>True while the host drives the loop (Application.isPlaying).</summary>
         public static bool Running { get; set; }
 
@@ -97,7 +101,10 @@ namespace UnityEngine
         private static IEnumerable<MonoBehaviour> Live()
         {
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            MonoBehaviour[] live = s_Behaviours.ToArray();
+            if (ExecutionOrder.Count > 0)
+                live = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(live, b => ExecutionOrder.TryGetValue(b.GetType().Name, out int order) ? order : 0));
+            foreach (MonoBehaviour mb in live)
                 if (!mb.m_Destroyed && mb.m_GameObject != null) yield return mb;
         }
 
