@@ -220,6 +220,7 @@ public static partial class Program
         Add(boot, "App");
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot");
+        Add(boot, "QuitDialogFlow");
     }
 
     /// <summary>The UI that stays for the whole game: the shared message window and its manager.</summary>

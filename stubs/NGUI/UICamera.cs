@@ -1,6 +1,9 @@
 // Small working replacement for the NGUI library: UICamera, on the camera that draws the UI. It keeps the input locks (by name,
 // by system block) and the interface stack, and each frame turns the engine's touches (or mouse) into OnPress/OnDrag/OnClick/
 // OnDoubleClick messages to the collider under the finger (fallThrough when none), copied to genericEventHandler.
+// The device's back key (Escape) goes to the screen on top of the interface stack (the game's IPhysicalBackButton:
+// OnClickPhysicalBackButton), unless it lets the quit dialog open (CanOpenQuitDialog), as it is with no screen on the
+// stack: then the game's QuitDialogFlow opens it. The game's types are reached by name (they are not in this library).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -152,6 +155,8 @@ public class UICamera : MonoBehaviour
 		Send(genericEventHandler, "OnBeginInputUpdate", null, false);
 		if (fallThrough != genericEventHandler) Send(fallThrough, "OnBeginInputUpdate", null, false);
 
+		if (Input.GetKeyDown(KeyCode.Escape) && !IsBlockInput()) PhysicalBackButton();
+
 		if (Input.touchCount > 0)
 		{
 			Touch[] touches = Input.touches;
@@ -173,6 +178,19 @@ public class UICamera : MonoBehaviour
 				Process(-1, new Vector2(m.x, m.y), down, up);
 			}
 		}
+	}
+
+	private static void PhysicalBackButton()
+	{
+		object top = sInterfaces.Count > 0 ? sInterfaces[sInterfaces.Count - 1] : null;
+		if (top != null && !(bool)top.GetType().GetMethod("CanOpenQuitDialog").Invoke(top, null))
+		{
+			top.GetType().GetMethod("OnClickPhysicalBackButton").Invoke(top, null);
+			return;
+		}
+		System.Type flow = System.Type.GetType("QuitDialogFlow, Game");
+		object dialog = flow != null ? flow.GetMethod("Get").Invoke(null, null) : null;
+		if (dialog != null) flow.GetMethod("OpenQuitDialog").Invoke(dialog, null);
 	}
 
 	private void Process(int id, Vector2 pos, bool down, bool up)

@@ -1,7 +1,9 @@
 // Stand-in for the device's quit-confirmation dialog plugin: the dialog's labels and the object
 // its answer goes to are kept, and each open dialog is registered by window id with the callback
-// the answer (1 yes, 2 no, 3 cancel) is handed to. This machine shows the dialog on the console;
-// no answer comes from the device.
+// the answer (1 yes, 2 no, 3 cancel) is handed to. This machine shows the dialog on the console and
+// takes its buttons from the keyboard while it is open: Y yes, N no, Escape (the back key) cancel;
+// the answer goes to the target's OnPositive, OnNegative or OnCancel with the window id, as the
+// device's plugin sends it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -56,6 +58,23 @@ public static class QuitDialogAPI
         windowIDHash[id] = callback;
         Debug.Log("[QuitDialog " + id + "] " + title + ": " + description + " (" + positive + " / " + negative + ")"
             + (target != null ? " -> " + target.name : string.Empty));
+        if (target != null) target.AddComponent<QuitDialogDevice>().windowID = id;
         return id;
+    }
+
+    /// <summary>The dialog on the device: its buttons, read from the keyboard until one answers.</summary>
+    public class QuitDialogDevice : MonoBehaviour
+    {
+        public int windowID;
+
+        private void Update()
+        {
+            string answer = Input.GetKeyDown(KeyCode.Y) ? "OnPositive" : Input.GetKeyDown(KeyCode.N) ? "OnNegative"
+                : Input.GetKeyDown(KeyCode.Escape) ? "OnCancel" : null;
+            if (answer == null) return;
+            Debug.Log("[QuitDialog " + windowID + "] " + answer);
+            Destroy(this);
+            SendMessage(answer, windowID.ToString());
+        }
     }
 }

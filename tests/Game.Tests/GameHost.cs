@@ -13,7 +13,7 @@ public static class GameHost
     /// <summary>The game on the field, walking under the pad: started once, again only after another test reset the engine.</summary>
     public static void Field()
     {
-        if (s_Marker && mloop.GetNowLoopNo() == DQLOOP.MAIN) return;
+        if (s_Marker && mloop.GetNowLoopNo() == DQLOOP.MAIN && !Application.QuitRequested) return;
         // The expansion file the downloader leaves on the device: the startup screen then goes on to the title.
         string dir = GooglePlayDownloader.GetExpansionFilePath();
         System.IO.Directory.CreateDirectory(dir);
