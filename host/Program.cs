@@ -4,7 +4,7 @@
 // given on the command line, and runs the engine stand-in's frame loop until the game quits or the
 // frame count runs out. The log goes to the console.
 //
-//   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
+//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]...
 // With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start),
 // then the adventure logs and a new adventure.
 using System;
@@ -24,6 +24,7 @@ public static partial class Program
         { "Refresh", Refresh },
         { "ResidentUI", ResidentUI },
         { "Title", SceneTitle },
+        { "Battle", SceneBattle },
     };
 
     public static int Main(string[] args)
@@ -38,6 +39,15 @@ public static partial class Program
                 string[] at = args[++i].Split(':');
                 string[] xy = at[1].Split(',');
                 touches[int.Parse(at[0])] = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+            }
+            else if (args[i] == "--drag" && i + 1 < args.Length)
+            {
+                // FRAME:X,Y-X2,Y2:FRAMES: held from FRAME for FRAMES frames, moving evenly from the first point to the second.
+                string[] at = args[++i].Split(':');
+                float[] xy = Array.ConvertAll(at[1].Split(',', '-'), float.Parse);
+                int from = int.Parse(at[0]), count = int.Parse(at[2]);
+                for (int k = 0; k < count; k++)
+                    touches[from + k] = Vector2.Lerp(new Vector2(xy[0], xy[1]), new Vector2(xy[2], xy[3]), count > 1 ? k / (count - 1f) : 0f);
             }
             else if (args[i] == "--key" && i + 1 < args.Length)
             {
@@ -124,6 +134,7 @@ public static partial class Program
                 Debug.LogException(e);
                 return 1;
             }
+            if (s_LogObjects != null && Time.frameCount == s_LogFieldAt) LogFieldObjects();
             string mode = LoopMode();
             if (mode != loopMode)
             {
@@ -221,37 +232,6 @@ public static partial class Program
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot");
         Add(boot, "QuitDialogFlow");
-    }
-
-    /// <summary>The UI that stays for the whole game: the shared message window and its manager.</summary>
-    private static void ResidentUI()
-    {
-        GameObject managerObj = Obj("MessageWindowManager");
-        Component window = Add(Obj("MessageWindow", managerObj, false), "MessageWindow");
-        Component control = Add(managerObj, "MessageWindowControl");
-        Add(managerObj, "MessageWindowManager", ("_controller", control), ("_window", window));
-    }
-
-    /// <summary>
-    /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the
-    /// message window's place, the balloons and their camera, and the field UI manager with the
-    /// virtual pad.
-    /// </summary>
-    private static void Refresh()
-    {
-        GameObject root = UIRoot("UI Root (Field)");
-        Obj("MessageWindowRoot", root);
-        GameObject balloonCamera = Obj("BalloonCamera", root);
-        balloonCamera.AddComponent<Camera>().orthographic = true;
-        GameObject balloons = Obj("BalloonManager", root);
-        var templates = new object[4];
-        for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
-        Add(balloons, "BalloonManager", ("target", templates));
-        GameObject padWindowObj = Obj("VirtualPadWindow", root);
-        Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
-        Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
-        Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
-        Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
     }
 
     // ---- building a scene ----

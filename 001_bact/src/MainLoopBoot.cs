@@ -33,6 +33,7 @@ public class MainLoopBoot : MonoBehaviour
         dq_mainchara.StaticInit();
         dq_church.StaticInit();
 
+        GameDeltaFrame.Init();
         mloop.BootLoopNo = debugStart ? DQLOOP.MAIN : DQLOOP.TITLE;
         mloop.MainLoop_Start();
         if (debugStart)
@@ -40,6 +41,27 @@ public class MainLoopBoot : MonoBehaviour
             main.instance.TestSettings();
         }
         yield return StartCoroutine(mloop.MainLoop_Update());
+    }
+
+    /// <summary>Once a frame, before the main loop's step: the frame's time against 30 fps, the play time, the loads.</summary>
+    private void Update()
+    {
+        GameDeltaFrame.Step();
+        mloop.VSyncCallBack();
+        if (UnityMain.instance != null)
+        {
+            App.unityMain.LoadUpdate();     // the maps and characters being loaded
+        }
+    }
+
+    /// <summary>After the main loop's step: the maps and characters follow the game's state.</summary>
+    private void LateUpdate()
+    {
+        if (UnityMain.instance != null)
+        {
+            App.unityMain.PostUpdate();
+            App.unityMain.mapManager.OnLateUpdate();
+        }
     }
 
     private void OnApplicationQuit()

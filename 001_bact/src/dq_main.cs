@@ -48,7 +48,6 @@ public static class dq_main
 
 	private static MAIN_DRAW_INFO		MainDrawInfo = new MAIN_DRAW_INFO();
 	private static CEffectScriptMan		DqFootEffect = new CEffectScriptMan();
-	private static MoveCheckInfo		CtrlMoveInfo = new MoveCheckInfo();
 	private static mgCStack[]			SndTempStack = { new mgCStack(), new mgCStack() };
 	private static MAINCHECK_BOOTTASK	NowBootTask = new MAINCHECK_BOOTTASK();
 	private static IEnumerator			MenuInit;
@@ -98,6 +97,23 @@ public static class dq_main
 		scene.SetNowMapNo(arg.MapNo);
 		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
+		App.unityMain.Init();	// as the title starts it (its exit ended it)
+		IEnumerator map_load = scene.LoadMap(arg.MapNo);
+		while (map_load.MoveNext()) {
+			yield return null;
+		}
+		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
+		// title makes its own), then the map's sound set and BGM.
+		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
+		dq_sound.InitAllSound();
+		CStrmManager strm = mloop.GetStrmManager();
+		strm.Initialize();
+		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
+		scene.CreateStreamBGM();
+		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
+		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
+		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -131,6 +147,10 @@ public static class dq_main
 
 		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
+		// The map's event program, and the scene's message windows on the field's message window.
+		FileBytePtr script = (FileBytePtr)default(BytePtr);
+		App.mainEvent.SetEventScript(file.LoadFile2(dq_mapjump.GetMapScriptPath(arg.MapName), ref script) ? script.bytes : null);
+		scene.AssignMessages(MessageWindowManager.Instance.Controller);
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
 		// through the task queue like any other.
 		if (0 < arg.EventNo) {
@@ -187,6 +207,7 @@ public static class dq_main
 						while (it.MoveNext()) {
 							yield return null;
 						}
+						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
 						// エンカウント
 						btl_cmn.DebugEncount();
 						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && StepEncount(scene) && btl_cmn.RandomEncount()) {
@@ -246,7 +267,7 @@ public static class dq_main
 			}
 			dq_step.dqMainStep(scene);	// steps the thrown objects too
 			dq_draw.dqMainDraw(scene);
-			yield return null;
+			yield return 0;		// the frame's end: the mode's sound step runs, then the loop again
 		}
 	}
 
@@ -257,6 +278,10 @@ public static class dq_main
 		}
 		mloop.PlayTimeCount(false);
 		StartupNGUI.ShutdownOnGameMain();
+		IEnumerator unity_exit = App.unityMain.Exit();	// the map and its scene go, as the title's exit
+		while (unity_exit.MoveNext()) {
+			yield return null;
+		}
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
 		MainLoopMode = LM.LM_WALK;
@@ -350,9 +375,9 @@ public static class dq_main
 		if (!IsWalkLoop() || 0 < ProhibitCmdOpen || !dq_menu.IsEnableCmdOpen()) {
 			return;
 		}
-		TouchGameUtility.fieldMenuOpened = true;
 		OpenMenu(DQ_CMD.DQ_CMD_FIELD, LM.LM_MENU);
 		if (FieldGUIManager.GUIMenu != null) {
+			TouchGameUtility.fieldMenuOpened = true;
 			FieldGUIManager.GUIMenu.Open();		// the touch menu's top screen
 		}
 	}
@@ -472,9 +497,13 @@ public static class dq_main
 		return DqFootEffect;
 	}
 
+	/// <summary>
+	/// The control character's move record: the walk fills it, the encounter, environment sound
+	/// and gangway checks read it (one record, main_ctrl_info's).
+	/// </summary>
 	public static MoveCheckInfo GetCtrlMoveInfo()
 	{
-		return CtrlMoveInfo;
+		return dq_ctrl.main_ctrl_info.g_MoveInfo;
 	}
 
 	public static CWindowManager GetMainMesWindowMan()
@@ -548,8 +577,17 @@ public static class dq_main
 	public static void LoadBaseDataFile2(dqCScene scene, BytePtr read_buff, mgCStack stack, BASEDATA kind)
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
+		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		itemdata.LoadItemListFile((FileBytePtr)read_buff);
+		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
+		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
+		dq_renkin.LoadRenkinRecipeInfo((FileBytePtr)read_buff, stack);
+		FileBytePtr enc_pack = (FileBytePtr)read_buff;
+		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
+			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
+		}
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}
