@@ -233,6 +233,7 @@ public static partial class Program
         Add(boot, "App");
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot");
+        Add(boot, "QuitDialogFlow");
     }
 
     // ---- building a scene ----
