@@ -4,8 +4,9 @@
 // given on the command line, and runs the engine stand-in's frame loop until the game quits or the
 // frame count runs out. The log goes to the console.
 //
-//   Host [frames] [--touch FRAME:X,Y]... [--key FRAME:KEYCODE]...
-// With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start).
+//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]...
+// With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start),
+// then the adventure logs and a new adventure.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +23,7 @@ public static partial class Program
         { "DQTitle", DQTitle },
         { "Refresh", Refresh },
         { "ResidentUI", ResidentUI },
-        { "Title", TitleGUI },
+        { "Title", SceneTitle },
     };
 
     public static int Main(string[] args)
@@ -38,6 +39,15 @@ public static partial class Program
                 string[] xy = at[1].Split(',');
                 touches[int.Parse(at[0])] = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
             }
+            else if (args[i] == "--drag" && i + 1 < args.Length)
+            {
+                // FRAME:X,Y-X2,Y2:FRAMES: held from FRAME for FRAMES frames, moving evenly from the first point to the second.
+                string[] at = args[++i].Split(':');
+                float[] xy = Array.ConvertAll(at[1].Split(',', '-'), float.Parse);
+                int from = int.Parse(at[0]), count = int.Parse(at[2]);
+                for (int k = 0; k < count; k++)
+                    touches[from + k] = Vector2.Lerp(new Vector2(xy[0], xy[1]), new Vector2(xy[2], xy[3]), count > 1 ? k / (count - 1f) : 0f);
+            }
             else if (args[i] == "--key" && i + 1 < args.Length)
             {
                 string[] at = args[++i].Split(':');
@@ -49,8 +59,13 @@ public static partial class Program
             }
         }
         // With no input given, the default script: a tap in the middle of the screen once the title
-        // waits for it (New Game when there is no save).
-        if (touches.Count == 0 && keys.Count == 0) touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        // waits for it, then the top menu's adventure logs and their new adventure.
+        if (touches.Count == 0 && keys.Count == 0)
+        {
+            touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            touches[TitleTapFrame + 10] = TitleAdventure;
+            touches[TitleTapFrame + 20] = TitleNewGame;
+        }
         return Run(frames, touches, keys);
     }
 
@@ -242,19 +257,10 @@ public static partial class Program
         Add(balloons, "BalloonManager", ("target", templates));
         GameObject padWindowObj = Obj("VirtualPadWindow", root);
         Component pad = Add(Obj("VirtualPadDir8", padWindowObj), "VirtualPadDir8");
+        FieldPad(pad.gameObject);
         Component padWindow = Add(padWindowObj, "VirtualPadWindow", ("Pad", pad));
         Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow));
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
-    }
-
-    /// <summary>The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager) and the screen-wide tap button.</summary>
-    private static void TitleGUI()
-    {
-        GameObject root = UIRoot("UI Root (Title)");
-        GameObject flowObj = Obj("iTitleUI", root, false);
-        UIButtonInvoke tap = Button("TapToStart", flowObj, Vector3.zero, new Vector3(Screen.width, Screen.height, 1f));
-        Component flow = Add(flowObj, "iTitleUI", ("tapToStartButton", tap));
-        Add(Obj("TitleGUIManager", root), "TitleGUIManager", ("titlePrefabPath", "UI/Title/TitleBG"), ("titleUI", flow));
     }
 
     // ---- building a scene ----
