@@ -4,7 +4,8 @@
 // given on the command line, and runs the engine stand-in's frame loop until the game quits or the
 // frame count runs out. The log goes to the console.
 //
-//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]...
+//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]... [--scene NAME]
+// --scene starts from that scene instead of the startup screen (the developer scenes: Scenes.Dev.cs).
 // With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start),
 // then the adventure logs and a new adventure.
 using System;
@@ -24,6 +25,8 @@ public static partial class Program
         { "Refresh", Refresh },
         { "ResidentUI", ResidentUI },
         { "Title", SceneTitle },
+        { "DebugStart", DevDebugStart },
+        { "DebugMain", DevDebugMain },
         { "Battle", SceneBattle },
     };
 
@@ -49,6 +52,10 @@ public static partial class Program
                 for (int k = 0; k < count; k++)
                     touches[from + k] = Vector2.Lerp(new Vector2(xy[0], xy[1]), new Vector2(xy[2], xy[3]), count > 1 ? k / (count - 1f) : 0f);
             }
+            else if (args[i] == "--scene" && i + 1 < args.Length)
+            {
+                StartScene = args[++i];
+            }
             else if (args[i] == "--key" && i + 1 < args.Length)
             {
                 string[] at = args[++i].Split(':');
@@ -61,7 +68,7 @@ public static partial class Program
         }
         // With no input given, the default script: a tap in the middle of the screen once the title
         // waits for it, then the top menu's adventure logs and their new adventure.
-        if (touches.Count == 0 && keys.Count == 0)
+        if (touches.Count == 0 && keys.Count == 0 && StartScene == "Startup")
         {
             touches[TitleTapFrame] = new Vector2(Screen.width / 2f, Screen.height / 2f);
             touches[TitleTapFrame + 10] = TitleAdventure;
@@ -69,6 +76,9 @@ public static partial class Program
         }
         return Run(frames, touches, keys);
     }
+
+    /// <summary>The scene the program starts from.</summary>
+    public static string StartScene = "Startup";
 
     /// <summary>The frame of the default script's tap: the title screen is up and waiting by then.</summary>
     public const int TitleTapFrame = 200;
@@ -113,7 +123,7 @@ public static partial class Program
     private static int RunFrames(int frames, Dictionary<int, Vector2> touches, Dictionary<int, KeyCode> keys)
     {
         RegisterScenes();
-        Application.LoadLevel("Startup");
+        Application.LoadLevel(StartScene);
 
         Vector2 pointer = Vector2.zero;
         string loopMode = null;

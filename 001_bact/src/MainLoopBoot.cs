@@ -7,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public class MainLoopBoot : MonoBehaviour
 {
+    /// <summary>The mode the loop starts in without a debug start map (the debug scene: DBG_MENU).</summary>
+    public DQLOOP bootLoopNo = DQLOOP.TITLE;
+
     private void Awake()
     {
         // The title mode reloads "DQTitle": the boot object already running the loop stays across
@@ -34,11 +37,19 @@ public class MainLoopBoot : MonoBehaviour
         dq_church.StaticInit();
 
         GameDeltaFrame.Init();
-        mloop.BootLoopNo = debugStart ? DQLOOP.MAIN : DQLOOP.TITLE;
+        mloop.BootLoopNo = debugStart ? DQLOOP.MAIN : bootLoopNo;
         mloop.MainLoop_Start();
         if (debugStart)
         {
+            DebugSetting.AppSettings();
             main.instance.TestSettings();
+            // What the title would have set up before the main mode: the cameras, the resident UI,
+            // then the main mode's own scene ("Refresh").
+            App.cameraManager.Init(true);
+            IEnumerator it = App.LoadResidentUI();
+            while (it.MoveNext()) { yield return null; }
+            App.LoadLevel("Refresh");
+            yield return null;
         }
         yield return StartCoroutine(mloop.MainLoop_Update());
     }

@@ -110,6 +110,12 @@ namespace UnityEngine
                 if (t != null && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
             }
             if (found == null)
+            {
+                // An assembly the program references but has not used yet (NGUI before any of its
+                // classes ran) is not loaded: load them first.
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (AssemblyName r in a.GetReferencedAssemblies())
+                        try { Assembly.Load(r); } catch (Exception) { }
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
                     Type[] types;
@@ -118,6 +124,7 @@ namespace UnityEngine
                         if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
                     if (found != null) break;
                 }
+            }
             if (found != null) s_Types[name] = found;
             return found;
         }
