@@ -103,7 +103,7 @@ public static class dq_main
 			yield return null;
 		}
 		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
-		// title makes its own), then the map's sound set and BGM.
+		// title makes its own).
 		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
 		dq_sound.InitAllSound();
 		CStrmManager strm = mloop.GetStrmManager();
@@ -113,7 +113,6 @@ public static class dq_main
 		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
 		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
 		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
-		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -144,6 +143,7 @@ public static class dq_main
 			scene.PresetSoundBgmNoID(arg.BgmNo);
 			SaveData.SuspendData.Initialize();
 		}
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());	// the map's sound set and BGM
 
 		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
