@@ -11,7 +11,7 @@ public class BattleGUIMain : MonoBehaviour
 	// モンスターを指すカーソル
 	public BattleMonsterSelecter monsterSelecter;
 
-	// このシーンでコマンドメニューを始めたか
+	// このターンのコマンドメニューを始めたか
 	private bool commandMenuStarted = false;
 
 	private void Awake()
@@ -37,6 +37,12 @@ public class BattleGUIMain : MonoBehaviour
 	{
 		commandMenuStarted = true;
 		BattleTopMenu_V2.Get().StartMenu();
+	}
+
+	// ターンが終わった：次のターンにコマンドメニューを始め直す
+	public void CommandMenuEnd()
+	{
+		commandMenuStarted = false;
 	}
 
 	// モンスター groupId の groupListId 番目にカーソルを合わせる（範囲 range は攻撃の届く広さ）

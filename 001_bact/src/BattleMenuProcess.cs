@@ -109,6 +109,7 @@ public class BattleMenuProcess
 				continue;
 			}
 			cmd.command = cmd.operation == BattleTactics.MeireiSasero ? BattleCommand.Attack : BattleCommand.Strategy;
+			cmd.subject = (int)cmd.operation;
 			cmd.isSetted = true;
 		}
 	}
@@ -157,7 +158,7 @@ public class BattleMenuProcess
 			return;
 		}
 		playerMoves[order].operation = tactics;
-		Decide(order, BattleCommand.Strategy, 0, GROUP_ID.NONE, -1);
+		Decide(order, BattleCommand.Strategy, (int)tactics, GROUP_ID.NONE, -1);
 	}
 
 	/// <summary>Notes the equipment slot changed from the item menu (changing equipment takes no turn).</summary>

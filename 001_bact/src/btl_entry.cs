@@ -10,8 +10,7 @@ public static class btl_entry
 	/// <summary>
 	/// LM_DQ_PRE_BATTLE: the party from the save data, the monsters of the ordered list (a
 	/// random battle: the list the encounter tile drew), each group in its own monster group.
-	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no command input is
-	/// open; each member's action is the party AI's choice (CPlayerAI2) when its turn comes.
+	/// Then the battle's command menu opens (DQ_CMD_BATTLE, its first turn).
 	/// </summary>
 	public static void BattleInit()
 	{
@@ -21,15 +20,6 @@ public static class btl_entry
 		}
 		dq_battle.BtlResult.Initialize();
 		dq_battle.InitBtlPartyParam(dq_main.SaveData, man);
-		CUserData user = dq_main.SaveData.UserData;
-		for (int i = 0; i < CBattleCharaMan.PARTY_SCENE_NUM; i++) {
-			BTL_CHARA_INFO hero = man.GetCharaInfoPtrScene(i);
-			if (hero != null) {
-				int tactics = user.GetTactics(i);
-				hero.ai_params.playerAIType = tactics == (int)PLAYER_AI_TYPE.MAKASERU ? PLAYER_AI_TYPE.GANGAN : (PLAYER_AI_TYPE)tactics;
-			}
-		}
-
 		// A random battle draws its monsters from the encounter tile (as the arena's DecideBtlLoad
 		// does); an ordered one (event, scout, debug) brings its own list.
 		ENCOUNT_MONSTER_LIST list = dq_battle.get_encount_list();
@@ -72,21 +62,39 @@ public static class btl_entry
 		dq_battle.btlMainInfo.round = 0;
 		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root).
 		UnityEngine.Application.LoadLevelAdditive(App.GUIScene.Battle.ToString());
+		commandInit = dq_menu.DQCommandInit(DQ_CMD.DQ_CMD_BATTLE);
 	}
 
+	// The command menu's init, run over the first frames of the battle.
+	static System.Collections.IEnumerator commandInit;
+
 	/// <summary>
-	/// LM_DQ_BATTLE, once a frame: one round. True while the battle goes on; when it is decided
+	/// LM_DQ_BATTLE, once a frame: the command menu's input (DQCommandKey) until the party has
+	/// chosen (a turn's end), then the round. True while the battle goes on; when it is decided
 	/// (MakeDQActionTable has then written the party back and made the victory or defeat step)
 	/// the battle flag is cleared and false is returned.
 	/// </summary>
 	public static bool BattleMain()
 	{
-		btl_playdata.InitDQActionTable();
+		if (commandInit != null) {
+			if (commandInit.MoveNext()) {
+				return true;
+			}
+			commandInit = null;
+		}
+		if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
+			return true;
+		}
 		btl_playdata.MakeDQActionTable();
 		dq_battle.btlMainInfo.round++;
 		if ((int)dq_battle.BtlResult.GetResultCode() <= 0) {
+			// The next turn's commands.
+			battle_cmd.DQCommandBattleTurnInit();
+			BattleGUIMenu.Get().SetNextTurn();
+			BattleGUIMain.Instance.CommandMenuEnd();
 			return true;
 		}
+		dq_menu.DQCommandExit();
 		dq_battle.monsterAI.endBattle();
 		btl_cmn.PreCheckSymbolEncount();
 		if (BattleGUIMain.Instance != null) {
