@@ -72,6 +72,7 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 		MoveRecorder.Initialize();
 		MainDrawInfo.MainOffBit = 0;
+		place_mons.InitPlaceMonster();
 	}
 
 	//==================================================================
@@ -102,6 +103,8 @@ public static class dq_main
 		while (map_load.MoveNext()) {
 			yield return null;
 		}
+		// The field monsters placed on the map (the placement table; their characters in the extra slots).
+		place_mons.LoadPlaceMonsterInfo(scene.GetReadBufferEasy(), new mgCStack[] { scene.GetStack(1), scene.GetStack(1) }, 0, dq_scene.SCN_EXT_CHARA_TOP);
 		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
 		// title makes its own), then the map's sound set and BGM.
 		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
@@ -202,12 +205,24 @@ public static class dq_main
 						if (btl_cmn.EventEncount()) {
 							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
 						}
+					} else if (MainCtrlMode == CM.CM_SHIP) {
+						ship_ctrl2.ShipCtrl_2(scene, mloop.GetMainPadCtrl());		// the ship's own control
+					} else if (MainCtrlMode == CM.CM_TAKA) {
+						worldview_2.BirdControl_2(scene, false);				// the bird's
 					} else {
+						// The pad and the small figure (the walk control runs its topo view).
 						IEnumerator it = dq_ctrl.dqMainCtrl(scene, mloop.GetMainPadCtrl());
 						while (it.MoveNext()) {
 							yield return null;
 						}
 						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
+						// The field monsters: loaded near the hero, stepped; touching one starts its battle.
+						place_mons.LoadingPlaceMonster(scene, scene.GetNowMapNo());
+						place_mons.StepPlaceMonster(scene);
+						ENCOUNT_MONSTER_LIST place_list;
+						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && place_mons.CheckPlaceMonsterBattle(scene, out place_list)) {
+							btl_cmn.ScoutEncount(place_list);
+						}
 						// エンカウント
 						btl_cmn.DebugEncount();
 						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && StepEncount(scene) && btl_cmn.RandomEncount()) {
@@ -351,6 +366,12 @@ public static class dq_main
 			return;
 		}
 		SetMainCtrlMode(CM.CM_PAD);
+		if (ret == SPT_DEF.RET_TOPO_START) {
+			topo_ctrl.InitTopoCtrl(scene);	// the event makes the hero the small figure
+			SetMainCtrlMode(CM.CM_TOPO);
+		} else if (ret == SPT_DEF.RET_TOPO_END) {
+			topo_ctrl.EndTopCtrl(scene);
+		}
 		if (17 <= ret && ret <= 19) {
 			ExitDQMainLoop = true;
 		}
