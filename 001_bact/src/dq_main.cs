@@ -106,7 +106,7 @@ public static class dq_main
 		// The field monsters placed on the map (the placement table; their characters in the extra slots).
 		place_mons.LoadPlaceMonsterInfo(scene.GetReadBufferEasy(), new mgCStack[] { scene.GetStack(1), scene.GetStack(1) }, 0, dq_scene.SCN_EXT_CHARA_TOP);
 		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
-		// title makes its own), then the map's sound set and BGM.
+		// title makes its own).
 		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
 		dq_sound.InitAllSound();
 		CStrmManager strm = mloop.GetStrmManager();
@@ -116,7 +116,6 @@ public static class dq_main
 		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
 		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
 		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
-		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -147,13 +146,16 @@ public static class dq_main
 			scene.PresetSoundBgmNoID(arg.BgmNo);
 			SaveData.SuspendData.Initialize();
 		}
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());	// the map's sound set and BGM
 
 		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
-		// The map's event program, and the scene's message windows on the field's message window.
+		// The map's event program, and the scene's message windows on the field's message window (the resident UI's).
 		FileBytePtr script = (FileBytePtr)default(BytePtr);
 		App.mainEvent.SetEventScript(file.LoadFile2(dq_mapjump.GetMapScriptPath(arg.MapName), ref script) ? script.bytes : null);
-		scene.AssignMessages(MessageWindowManager.Instance.Controller);
+		if (MessageWindowManager.Instance) {
+			scene.AssignMessages(MessageWindowManager.Instance.Controller);
+		}
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
 		// through the task queue like any other.
 		if (0 < arg.EventNo) {
@@ -601,6 +603,7 @@ public static class dq_main
 		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
