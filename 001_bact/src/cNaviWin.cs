@@ -148,6 +148,22 @@ public static class cNaviWin
 		}
 	}
 
+	/// <summary>
+	/// The villager the talk picked (navi_talk NPC) is talked to: his talk program (spt_progno) of the
+	/// map's event program is booted, and he is the last one talked to.
+	/// </summary>
+	public static void TalkVillager(dqCScene scene)
+	{
+		sNaviInfo inf;
+		GetNaviInfo(out inf, press_num);
+		navi_talk = Talk.None;
+		CVillage_load_stateinfo vill = scene.VillagerMan.GetVillagerInfoCharaID(inf.npc_id);
+		if (vill) {
+			dq_main.LastTalkNPCID = (short)inf.npc_id;
+			dq_main.EvBoot.SetBootTask(1, vill.spt_progno);
+		}
+	}
+
 	/// <summary>Hides (false) or shows the speech balloons over the targets.</summary>
 	public static void BalloonReset(bool show)
 	{

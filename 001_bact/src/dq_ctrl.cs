@@ -645,6 +645,11 @@ public static class dq_ctrl
         Vector3 fc_check_pos = chara_pos;
         CSceneEventData[] pEdata = m_EventData;
         int mode = 0;
+        // The talk button (the pad's A) sets the navigation acting on what is in reach.
+        if (pad.Btn((int)PAD_BIT.A_TRG))
+        {
+            cNaviWin.navi_action = 1;
+        }
         // The rest of the frame handles navigation and events. It runs only while navi_action is
         // 1, and otherwise any pending talk is cleared.
         if (cNaviWin.navi_action != 1)

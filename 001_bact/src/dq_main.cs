@@ -197,6 +197,9 @@ public static class dq_main
 						while (it.MoveNext()) {
 							yield return null;
 						}
+						if (cNaviWin.navi_talk == cNaviWin.Talk.NPC) {
+							cNaviWin.TalkVillager(scene);
+						}
 						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
 						// エンカウント
 						btl_cmn.DebugEncount();
