@@ -1,16 +1,17 @@
 /// <summary>
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
-/// battle up from the save data and the encounter list, runs one round a frame through
+/// battle up from the save data and the encounter list (an event battle: its group), loads the
+/// battle UI scene over the field, runs one round a frame through
 /// btl_playdata.MakeDQActionTable until the round's result decides the battle, then hands the
-/// field back through btl_cmn.
+/// field back through btl_cmn and drops the battle UI.
 /// </summary>
 public static class btl_entry
 {
 	/// <summary>
 	/// LM_DQ_PRE_BATTLE: the party from the save data, the monsters of the ordered list (a
 	/// random battle: the list the encounter tile drew), each group in its own monster group.
-	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no battle UI is loaded
-	/// (see EnterCommands for a game without the player AI's data).
+	/// Members with no automatic tactic fight as "ガンガンいこうぜ" while no command input is
+	/// open; each member's action is the party AI's choice (CPlayerAI2) when its turn comes.
 	/// </summary>
 	public static void BattleInit()
 	{
@@ -37,10 +38,24 @@ public static class btl_entry
 			dq_battle.EncountMonsters.executeEncountProcess();
 			list = dq_battle.EncountMonsters.getMonsterList();
 		}
+		// An event battle fights the group its event names (the event battle table's units);
+		// the others the list's groups. Units of one kind stand in one monster group.
+		var groups = new System.Collections.Generic.List<int[]>();
+		if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.EVENT) {
+			BTL_EVENT_BATTLE_INFO ev = dq_battle_data.btlEventInfo.Search(dq_ctrl_ext.GetEventBattleMonsterGroupID());
+			for (int u = 0; ev != null && u < ev.unit_num && u < BTL_EVENT_BATTLE_INFO.UNIT_MAX; u++) {
+				int[] group = groups.Find(gr => gr[0] == ev.unit_id[u]);
+				if (group != null) group[1]++; else groups.Add(new[] { ev.unit_id[u], 1 });
+			}
+		} else {
+			for (int g = 0; g < list.groupCount; g++) {
+				groups.Add(new[] { dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(list.info[g].monsterID), list.info[g].monsterCount });
+			}
+		}
 		// The only monster stats the code holds are the monster team table's (the enemy row).
-		for (int g = 0; g < list.groupCount && g < 4; g++) {
-			int unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(list.info[g].monsterID);
-			for (int n = 0; n < list.info[g].monsterCount; n++) {
+		for (int g = 0; g < groups.Count && g < 4; g++) {
+			int unit_id = groups[g][0];
+			for (int n = 0; n < groups[g][1]; n++) {
 				int sub_id = man.GetFreeSubIDForMonster(unit_id, SUBID_CONTROL_MODE_E.SUBID_CONTROL_MODE_NORMAL);
 				BTL_CHARA_INFO mons = btl_monsterteam.RegistBattleCharaInfo(man, dq_battle_data.btlMonsterID, dq_battle_data.btlMonsterParam,
 					unit_id, man.GetFreeSceneIDForMonster(), GROUP_ID.MONSTER_A + g, n, TEAM_MONS_TYPE_E.TEAM_MONS_TYPE_ENEMY);
@@ -55,6 +70,8 @@ public static class btl_entry
 		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 		dq_battle.BtlMess.Initialize(0);
 		dq_battle.btlMainInfo.round = 0;
+		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root).
+		UnityEngine.Application.LoadLevelAdditive(App.GUIScene.Battle.ToString());
 	}
 
 	/// <summary>
@@ -64,7 +81,6 @@ public static class btl_entry
 	/// </summary>
 	public static bool BattleMain()
 	{
-		EnterCommands();
 		btl_playdata.InitDQActionTable();
 		btl_playdata.MakeDQActionTable();
 		dq_battle.btlMainInfo.round++;
@@ -73,42 +89,9 @@ public static class btl_entry
 		}
 		dq_battle.monsterAI.endBattle();
 		btl_cmn.PreCheckSymbolEncount();
+		if (BattleGUIMain.Instance != null) {
+			UnityEngine.Object.Destroy(BattleGUIMain.Instance.gameObject);
+		}
 		return false;
-	}
-
-	/// <summary>
-	/// The player's commands while no battle UI is loaded: the members fight by their tactic
-	/// through the player AI; without the player AI's data (it then picks nothing) each living
-	/// member enters "たたかう" on the first monster group still standing, as the battle menu's
-	/// attack command does.
-	/// </summary>
-	static void EnterCommands()
-	{
-		if (!!playerai_data.PlayerAIFile.file) {
-			return;
-		}
-		CBattleCharaMan man = dq_battle.btlChrMan;
-		GROUP_ID target = GROUP_ID.MONSTERS1;
-		while (target < GROUP_ID.MONSTERS4 && man.GetAliveNumInGroup(target) <= 0) {
-			target++;
-		}
-		CUserData user = dq_main.SaveData.UserData;
-		for (int order = 0; order < user_param.CheckNowPartyExistNum(); order++) {
-			BTL_CHARA_INFO hero = man.GetCharaInfoPtrScene(user.GetPartyOrder(order));
-			if (hero == null || !hero.IsAlive()) {
-				continue;
-			}
-			BTL_AI_PARAM ai = hero.ai_params;
-			ai.playerAIType = PLAYER_AI_TYPE.NULL;
-			ai.action_id = BattleUtility.GetAttackActionID(order);
-			ai.p_action_data = dq_battle.monsterAI.getActionDataPtr(ai.action_id);
-			ai.direction = TARGET_DIR.ENEMY;
-			ai.range = ai.p_action_data != null ? ai.p_action_data.range : TARGET_RANGE.NONE;
-			ai.target_group_id = target;
-			ai.target_group_list_id = 0;
-			ai.action_count = 0;
-			ai.action_count_max = 1;
-			ai.action_deny_metamorphose = false;
-		}
 	}
 }

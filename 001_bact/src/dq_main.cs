@@ -102,6 +102,17 @@ public static class dq_main
 		while (map_load.MoveNext()) {
 			yield return null;
 		}
+		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
+		// title makes its own).
+		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
+		dq_sound.InitAllSound();
+		CStrmManager strm = mloop.GetStrmManager();
+		strm.Initialize();
+		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
+		scene.CreateStreamBGM();
+		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
+		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
+		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -132,6 +143,7 @@ public static class dq_main
 			scene.PresetSoundBgmNoID(arg.BgmNo);
 			SaveData.SuspendData.Initialize();
 		}
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());	// the map's sound set and BGM
 
 		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
@@ -260,7 +272,7 @@ public static class dq_main
 			}
 			dq_step.dqMainStep(scene);	// steps the thrown objects too
 			dq_draw.dqMainDraw(scene);
-			yield return null;
+			yield return 0;		// the frame's end: the mode's sound step runs, then the loop again
 		}
 	}
 
@@ -573,6 +585,7 @@ public static class dq_main
 		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
@@ -581,6 +594,7 @@ public static class dq_main
 		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
 			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
 		}
+		ScriptFunc.LoadTreasureList((FileBytePtr)read_buff, stack);	// the chests' and pots' contents by their part ids
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. The host calls Step() once a frame; it advances Time, loads a pending level,
-// calls Start/Update/LateUpdate (then OnGUI once) on the behaviours, resumes coroutines and Invoke calls, and destroys what Destroy queued.
+// calls Start/Update/LateUpdate (then the cameras' OnPreRender/OnPostRender, then OnGUI once) on the behaviours, resumes coroutines and Invoke calls, and destroys what Destroy queued.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +24,10 @@ namespace UnityEngine
 
         /// <summary>Seconds a frame lasts when Step() is called without a time; Application.targetFrameRate sets it when positive.</summary>
         public static float FrameTime = 1f / 30f;
+
+        /// <summary>The project's script execution order: behaviours of a class named here run after (greater) or before
+        /// (less) the others, which are 0 and keep their creation order.</summary>
+        public static readonly Dictionary<string, int> ExecutionOrder = new Dictionary<string, int>();
 
         /// <summary>True while the host drives the loop (Application.isPlaying).</summary>
         public static bool Running { get; set; }
@@ -59,10 +63,27 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            RenderCameras();
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, "OnGUI");
             RunCoroutines(true);
             RunDestroyQueue();
+        }
+
+        /// <summary>
+        /// The cameras draw, the lowest depth first (nothing is drawn): the behaviours on each camera's
+        /// object hear OnPreRender before and OnPostRender after.
+        /// </summary>
+        private static void RenderCameras()
+        {
+            List<Camera> cameras = new List<Camera>(Camera.allCameras);
+            cameras.Sort((a, b) => a.depth.CompareTo(b.depth));
+            foreach (Camera cam in cameras)
+            {
+                foreach (string message in new[] { "OnPreRender", "OnPostRender" })
+                    foreach (MonoBehaviour mb in cam.GetComponents<MonoBehaviour>())
+                        if (mb.m_Started && mb.isActiveAndEnabled) Call(mb, message);
+            }
         }
 
         /// <summary>Forgets every object, behaviour, coroutine and pending call, and sets the clock to zero (a fresh start for a host or a test).</summary>
@@ -97,7 +118,10 @@ namespace UnityEngine
         private static IEnumerable<MonoBehaviour> Live()
         {
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            MonoBehaviour[] live = s_Behaviours.ToArray();
+            if (ExecutionOrder.Count > 0)
+                live = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(live, b => ExecutionOrder.TryGetValue(b.GetType().Name, out int order) ? order : 0));
+            foreach (MonoBehaviour mb in live)
                 if (!mb.m_Destroyed && mb.m_GameObject != null) yield return mb;
         }
 
