@@ -217,6 +217,9 @@ public static class dq_main
 						while (it.MoveNext()) {
 							yield return null;
 						}
+						if (cNaviWin.navi_talk == cNaviWin.Talk.NPC) {
+							cNaviWin.TalkVillager(scene);
+						}
 						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
 						// The field monsters: loaded near the hero, stepped; touching one starts its battle.
 						place_mons.LoadingPlaceMonster(scene, scene.GetNowMapNo());
