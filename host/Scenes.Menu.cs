@@ -36,9 +36,12 @@ public static partial class Program
         // PressMagic, PressStrength, PressChange, PressRearrangement, PressRecord, PressAlchemyPot
         // and PressSetting start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
-            (null, null), (null, null), (null, null), (top, "PressStrategy")));
+            (null, null), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (null, null), (null, null), (null, null), (top, "PressHpFull")));
+            (null, null), (null, null), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle")));
+        // The suspend save (top window) and the way back to the title (tactics window).
+        Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
+        Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");
     }
 
     /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>

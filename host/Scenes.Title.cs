@@ -1,5 +1,6 @@
 // The title GUI scene (App.GUIScene.Title): the title manager, its flow (opened by the manager),
-// the screen-wide tap button, the top menu and the adventure logs.
+// the screen-wide tap button, the top menu, the adventure logs and the communication screen (layouts under
+// data/Resources/UI/Title).
 using UnityEngine;
 
 public static partial class Program
@@ -27,8 +28,21 @@ public static partial class Program
         for (int i = 0; i < slots.Length; i++) slots[i] = TitleButton("Slot" + (i + 1), adventureMenu, TitleSlots[i]);
         UIButtonInvoke create = TitleButton("Create", adventureMenu, TitleNewGame);
 
+        // The communication screen: its window made from its layout, the back button and the code keyboard made when used.
+        var communicationWindow = (GUIWindow)Window(root, "CommunicationWindow", "UI/Title/Communication");
+        FromLayout(communicationWindow);
+        Component back = Window(root, "iBackBtnWindow", "UI/Title/BackButton");
+        object backInvoke = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
+        Set(backInvoke, "target", back);
+        Set(backInvoke, "invoke", "PressBackBtn");
+        Set(back, "invokeInf", new object[] { backInvoke });
+        Component keyboard = Window(root, "AlphabetInputWindow", "UI/Title/AlphabetInput");
+        Set(back, "IgnoreRootTrs", false);     // made out of sight (their layouts' places), moved in when used
+        Set(keyboard, "IgnoreRootTrs", false);
+
         Component flow = Add(flowObj, "iTitleUI", ("tapToStartButton", tap), ("topMenu", topMenu), ("beginInterruptButton", resume),
-            ("adventureMenu", adventureMenu), ("slotButtons", slots));
+            ("adventureMenu", adventureMenu), ("slotButtons", slots),
+            ("communicationWindow", communicationWindow), ("backBtnWindow", back), ("alphabetInputWindow", keyboard));
         Invoke(resume, flow, "PressBeginInterrupt");
         Invoke(adventure, flow, "PressAdventureContinue");
         Invoke(communication, flow, "PressCommunication");

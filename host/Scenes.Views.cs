@@ -55,7 +55,11 @@ public static partial class Program
     /// </summary>
     private static void Refresh()
     {
+        // The field's UI root is kept across loads (FieldNGUI): one that still stands (back to the title) is not made
+        // twice; the title's GUI load tears it down.
+        if (FieldNGUI.Validate) return;
         GameObject root = UIRoot("UI Root (Field)");
+        Add(Obj("BackGroundUI", root), "BackGroundUI");    // torn down with the root (FieldNGUI.Destroy)
         Obj("MessageWindowRoot", root);
         GameObject balloonCamera = Obj("BalloonCamera", root);
         balloonCamera.AddComponent<Camera>().orthographic = true;

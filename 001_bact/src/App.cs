@@ -76,7 +76,8 @@ public class App : MonoBehaviour
 	public static void DestroyGUI()
 	{
 		if (GUIRoot != null) {
-			Object.Destroy(GUIRoot.gameObject);
+			// The root tears down what it set up (the message window's place, the background UI).
+			((INGUIRoot)GUIRoot).Destroy();
 			GUIRoot = null;
 		}
 		loadedGUIScene = GUIScene.None;

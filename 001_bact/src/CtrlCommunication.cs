@@ -127,6 +127,8 @@ public class CtrlCommunication
 	public void Init()
 	{
 		this.m_communicationWindow.Init();
+		// The cloud backup's client lives as long as this screen (Term destroys it).
+		this.m_cloudWrapper = this.m_communicationWindow.gameObject.AddComponent<CloudWrapper>();
 		this.m_campaignWrapper.Init();
 		string libVersion = this.m_campaignWrapper.GetLibVersion();
 		if (libVersion != null)

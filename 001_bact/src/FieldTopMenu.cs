@@ -98,6 +98,7 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 				strategyWindowControl.CreateStart();
 				strategyWindowControl.SetUpAddButton((int)StrategyTopMenuWindow.Button.NumMax, StrategyAddButtons);
 				strategyWindowControl.SetUpSettingButton(StrategySettingInvoke);
+				strategyWindowControl.SetUpReturnToTitleButton((int)StrategyTopMenuWindow.Button.Num);
 			}
 			SetNextStatus(FieldTopMenuStatus.Begin);
 			break;
@@ -185,6 +186,11 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		strategyWindowControl.MoveWindow(true);
 	}
 
+	private void PressSuspendSave()
+	{
+		StartSubMenu(windowControl, FieldSuspend.Get());
+	}
+
 	// ---- the tactics window's buttons ----
 
 	private void PressChange()
@@ -210,6 +216,11 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	private void PressAlchemyPot()
 	{
 		StartSubMenu(strategyWindowControl, FieldAlchemyPot.Get());
+	}
+
+	private void PressReturnTitle()
+	{
+		StartSubMenu(strategyWindowControl, FieldReturnTitle.Get());
 	}
 
 	private void PressSetting()

@@ -84,6 +84,11 @@ public static class dq_title
 
         {
             SaveCommonProcess.Initialize();
+            // The save files the title and the cloud backup expect (empty on a fresh install).
+            if (!SaveDataAccessor.is_created())
+            {
+                SaveDataAccessor.create();
+            }
         }
 
         // シーンのリフレッシュ

@@ -5,7 +5,8 @@ using UnityEngine;
 /// suspend slot holds one, the adventure logs, the communication screen), then the adventure logs
 /// (one button per used slot 1-3, and a new adventure). A chosen log or the suspend slot is loaded
 /// into dq_main.SaveData before the flow hands TitleGUIManager.ReturnCord over (LOAD, else NEW) and
-/// destroys itself; dq_title waits for Get() to turn null.
+/// destroys itself; dq_title waits for Get() to turn null. The communication screen (campaign codes,
+/// cloud backup) is CtrlCommunication's; it hands back to the top menu.
 /// </summary>
 public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>
 {
@@ -16,8 +17,9 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>
 	public GameObject adventureMenu;			// 冒険の書の選択
 	public UIButtonInvoke[] slotButtons;		// 冒険の書1-3 (eAdventurePressBtn.Button01-03)
 
-	public CommunicationWindow communicationWindow;
+	public CommunicationWindow communicationWindow;	// 通信する
 	public iBackBtnWindow backBtnWindow;
+	public AlphabetInputWindow alphabetInputWindow;		// コード入力のキーボード
 
 	private eTitlePressBtn mPressBtn;
 	private eAdventurePressBtn mAdventureBtn = eAdventurePressBtn.None;
@@ -107,9 +109,16 @@ public class iTitleUI : StateFlowBaseTemplate<iTitleUI, eTitleUIStatus>
 			break;
 
 		case eTitleUIStatus.InitCommunication:
-			if (mCtrlCommunication == null) {
-				mCtrlCommunication = new CtrlCommunication(communicationWindow, backBtnWindow);
+			// The back button's window is made first (once).
+			if (!backBtnWindow.IsCreateWindow) {
+				backBtnWindow.Load();
+				if (backBtnWindow.IsLoaded) {
+					backBtnWindow.CreateStart();
+				}
+				break;
 			}
+			mCtrlCommunication = new CtrlCommunication(communicationWindow, backBtnWindow);
+			mCtrlCommunication.SetAlphabetInputWindow(alphabetInputWindow);
 			mCtrlCommunication.Init();
 			base.SetNextStatus(eTitleUIStatus.UpdateCommunication);
 			break;
