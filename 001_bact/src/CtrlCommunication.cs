@@ -658,12 +658,12 @@ public class CtrlCommunication
 		return false;
 	}
 	/// <summary>
-	/// Besides moving the window out, this unlocks input under this class's full name, as
-	/// InputCodeTerm and CloudMenuTerm also do.
+	/// Besides moving the window out, this frees the input lock the back button's press took (under
+	/// the back button window's type name), as InputCodeTerm and CloudMenuTerm also do.
 	/// </summary>
 	private bool StatusGetCodeDispTerm()
 	{
-		UICamera.UnlockInput(base.GetType().FullName);
+		UICamera.UnlockInput(this.m_backBtnWindow.GetType().FullName);
 		this.m_communicationWindow.MoveOutWindowAll();
 		this.m_currentStatus = this.m_nextStatus;
 		this.m_nextStatus = CtrlCommunication.eStatus.None;
@@ -721,7 +721,7 @@ public class CtrlCommunication
 	}
 	private bool StatusInputCodeTerm()
 	{
-		UICamera.UnlockInput(base.GetType().FullName);
+		UICamera.UnlockInput(this.m_backBtnWindow.GetType().FullName);
 		this.m_codeInput.Close();
 		this.m_alphabetInputWindow.MoveWindow(false);
 		this.m_currentStatus = this.m_nextStatus;
@@ -1025,7 +1025,7 @@ public class CtrlCommunication
 	private bool StatusCloudMenuTerm()
 	{
 		this.m_communicationWindow.MoveOutWindowAll();
-		UICamera.UnlockInput(base.GetType().FullName);
+		UICamera.UnlockInput(this.m_backBtnWindow.GetType().FullName);
 		this.m_communicationWindow.SetCloudMenuCommonWindow(false, this.m_bCanConnectServer);
 		this.m_currentStatus = this.m_nextStatus;
 		this.m_nextStatus = CtrlCommunication.eStatus.None;
