@@ -274,8 +274,13 @@ public class FieldGUIManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The pad size chosen in the settings screen: kept in the save's UI options (which the settings
+	/// screen's cursor starts from) and given to the pad's window.
+	/// </summary>
 	public void SetVirtualPadSize(VirtualPadWindow.VirtualPadSize size)
 	{
+		dq_main.SaveData.UiOption.PadSize = (int)size;
 		if (_joyWindow != null)
 		{
 			_joyWindow.PadSize = size;
