@@ -1,0 +1,29 @@
+using StandIns;
+using UnityEngine;
+using Xunit;
+
+// The developer starts and the sound, through the host's scenes started by name (--scene).
+public class SoundJobTests
+{
+    private static void Start(string scene, string mode)
+    {
+        Program.RegisterScenes();
+        Application.LoadLevel(scene);
+        GameHost.Step();                     // the scene wakes: the main loop boots (its first mode's init follows)
+        for (int i = 0; i < 200 && (mloop.boot || Program.LoopMode() != mode); i++) GameHost.Step();
+        Assert.Equal(mode, Program.LoopMode());
+    }
+
+    // The debug start (main's dbgStartMap) reaches the field at its map, whose sound set's BGM
+    // plays in the sound library: its bank registered, its sound playing.
+    [Fact]
+    public void DebugStartWalksItsMapWithTheMapsBgm()
+    {
+        Start("DebugStart", "MAIN (LM_WALK, CM_PAD)");
+        for (int i = 0; i < 100 && SdSoundLibrary.PlayingBanks().Count == 0; i++) GameHost.Step();
+        dqCScene scene = dq_main.GetActiveScene();
+        Assert.Equal(dq_mapinfo.SearchMapNo("e01"), scene.GetNowMapNo());
+        Assert.Equal(dq_sound.GetSoundSetBgmNo(dq_mapinfo.GetMapSndDataID(scene.GetNowMapNo())), scene.GetBgmNo());
+        Assert.Single(SdSoundLibrary.PlayingBanks());
+    }
+}
