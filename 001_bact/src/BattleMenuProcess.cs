@@ -237,8 +237,9 @@ public class BattleMenuProcess
 	/// <summary>The monster targets follow the party's weapons again (after a change of equipment).</summary>
 	public void UpdateShowMonster()
 	{
-		if (enemySelectManager != null) {
+		if (enemySelectManager != null && changedEquip != EQUIP_ITEM.EQUIP_ITEM_NUM) {
 			enemySelectManager.UpdatePlayerAttackAttribute();
+			changedEquip = EQUIP_ITEM.EQUIP_ITEM_NUM;
 		}
 	}
 
