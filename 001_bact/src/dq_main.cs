@@ -182,6 +182,7 @@ public static class dq_main
 				yield break;
 			}
 
+			dq_mes.StepMessageClip();	// the message windows' scroll, as the title's frame steps it
 			if (0 < ProhibitCmdFrame) {
 				ProhibitCmdFrame--;
 			}

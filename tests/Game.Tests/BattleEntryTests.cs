@@ -33,6 +33,32 @@ public class BattleEntryTests
         Assert.NotNull(AfterBattle.Get());
     }
 
+    // Each turn the battle's command menu (DQ_CMD_BATTLE) opens its top menu and waits: the round
+    // is fought once the fight button is tapped; the run button flees back to the field.
+    [Fact]
+    public void TheTopMenuWaitsForTheTappedFightOrRun()
+    {
+        OnTheField();
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        Assert.Equal(DQ_CMD.DQ_CMD_BATTLE, dq_menu.menu_info.mode);
+        Press(0);
+        Assert.Equal(0, dq_battle.btlMainInfo.round);
+        for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
+        Assert.Equal(1, dq_battle.btlMainInfo.round);
+        // The hero, on the new game's automatic tactic, took the party AI's choice: it attacked the monster (30 HP).
+        Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
+
+        Press(1);
+        for (int i = 0; i < 100 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(2, dq_battle.btlMainInfo.round);
+        Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+        GameHost.Step();
+        Assert.Null(BattleGUIMain.Instance);
+    }
+
     // A scout encounter (btl_cmn's entry for an ordered battle): count of the monster id.
     static void Scout(int monsterId, int count)
     {
@@ -44,9 +70,29 @@ public class BattleEntryTests
         IntoTheBattle();
     }
 
+    static BattleTopMenu_V2 Top { get { return BattleTopMenu_V2.Get(); } }
+
+    // The top menu waits for the party's command: its run button has slid in (fight: setInvokeList 0, run: 1).
+    static bool TopMenuWaits()
+    {
+        return Top != null && Top.windowControl.IsCreateWindow && !Top.IsDecideCommand
+            && Top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f;
+    }
+
+    static void Press(int button)
+    {
+        for (int i = 0; i < 100 && !TopMenuWaits(); i++) GameHost.Step();
+        Assert.True(TopMenuWaits());
+        GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
+    }
+
+    // Each turn the top menu's fight is tapped (each member acts by its tactics) until the field is back.
     static void RunToTheField()
     {
-        for (int i = 0; i < 300 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
+            if (TopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else GameHost.Step();
+        }
         Assert.True(dq_main.IsWalkLoop());
         Assert.False(btl_cmn.IsRunBattle());
         GameHost.Step();
@@ -66,11 +112,12 @@ public class BattleEntryTests
         uint exp = User.GetUnitParamCharaID(0).GetExp();
         Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
         TheBattleUIIsIn();
-        // The first round: the hero, on the new game's automatic tactic, took the party AI's choice.
+        Press(0);
+        for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
+        // The first round: the hero, on the new game's automatic tactic, took the party AI's choice (the attack).
         BTL_AI_PARAM hero = dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params;
         Assert.NotEqual(PLAYER_AI_TYPE.NULL, hero.playerAIType);
-        Assert.Equal(ACTION_LIST_E.ATTACK, hero.action_id);
-        Assert.Equal(GROUP_ID.MONSTER_A, hero.target_group_id);
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         RunToTheField();
 
