@@ -15,8 +15,26 @@ public static partial class Program
         GameObject input = Obj("GameInputManager", root);
         Add(input, "GameInputManager", ("settingInputEvent", Add(input, "BattleInputEvent")));
 
+        GameObject cmdObj = Obj("BattleCommandMenu_V2", root);
+        Component cmd = Add(cmdObj, "BattleCommandMenu_V2");
+
+        // The monster target buttons (one per monster group, screen (180 + 200 * n, 420)): a tap
+        // marks one, a tap on the marked one decides it (the command menu's DecideMonster); the
+        // target selection starts with the first marked.
         GameObject menuObj = Obj("BattleGUIMenu", root);
-        Add(menuObj, "BattleGUIMenu", ("enemySelectManager", Add(menuObj, "EnemySelectManager")));
+        GameObject monsters = Obj("MonsterButtons", menuObj);
+        var buttons = new object[4];
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            GameObject button = Obj("Monster" + i, monsters);
+            button.transform.localPosition = new Vector3(-300f + 200f * i, 100f, 0f);
+            button.AddComponent<BoxCollider>().size = new Vector3(180f, 160f, 1f);
+            buttons[i] = Add(button, "UIRadioButton");
+            Add(button, "UITwiceTapMonster");
+        }
+        Component panel = Add(monsters, "UIAreaItemPanelRadioButton", ("listItems", buttons),
+            ("twiceTapScriptWithMethodToInvoke", cmd), ("twiceTapMethodToInvoke", "DecideMonster"));
+        Add(menuObj, "BattleGUIMenu", ("enemySelectManager", Add(menuObj, "EnemySelectManager", ("areaItemPanel", panel))));
 
         GameObject namesObj = Obj("BattleMonsterName", root);
         Add(namesObj, "BattleMonsterName", ("windowControl", BattleWindow(namesObj, "BattleMonsterNameWindow", "UI/Battle/MonsterName")));
@@ -30,8 +48,12 @@ public static partial class Program
         Set(top, "characterTab", BattleWindow(topObj, "CharacterTabWindow", "UI/Field/CharacterTab"));
         Set(top, "battleLoadWindow", BattleWindow(topObj, "BattleLoadWindow", string.Empty));
 
-        GameObject cmdObj = Obj("BattleCommandMenu_V2", root);
-        Add(cmdObj, "BattleCommandMenu_V2");
+        // The command menu: a member's commands (attack, defend; the other buttons' screens are not
+        // here), the monster target window and the title bar.
+        Set(cmd, "windowControl", BattleWindow(cmdObj, "BattleCommandMenu_V2_Window", "UI/Battle/CommandMenu",
+            (null, null), (cmd, "PressAttack"), (null, null), (cmd, "PressDefence")));
+        Set(cmd, "monsterSelectWindow", BattleWindow(cmdObj, "MonsterSelectWindow", "UI/Battle/MonsterSelect"));
+        Set(cmd, "titleScreen", BattleWindow(cmdObj, "CommonTitleScreen", "UI/Field/CommonTitleBar"));
 
         Add(Obj("AfterBattle", root), "AfterBattle");
     }
@@ -45,7 +67,7 @@ public static partial class Program
         {
             object info = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
             Set(info, "target", invokes[i].target);
-            Set(info, "invoke", invokes[i].method);
+            Set(info, "invoke", invokes[i].method ?? string.Empty);
             inf[i] = info;
         }
         return Add(go, type, ("windowPrefabFilename", prefab), ("linkParentPoint", go), ("IgnoreRootTrs", false), ("invokeInf", inf));

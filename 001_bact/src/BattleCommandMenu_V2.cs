@@ -48,6 +48,128 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 	}
 
 	/// <summary>The members giving commands this turn: num of them from party order begin.</summary>
+	readonly BattleCommandMenuAttackRoutine attackRoutine = new BattleCommandMenuAttackRoutine();
+
+	/// <summary>Commands for the members from beginPlayer on (the top menu's member button): the window for the first.</summary>
+	public override void StartMenu()
+	{
+		BattleGUIMenu.Get().SetStateFlow(gameObject.name, this, BackButton, CloseButton, BringInBack);
+		Begin();
+	}
+
+	public override void Begin()
+	{
+		base.Begin();
+		windowControl.Load();
+		monsterSelectWindow.Load();
+		titleScreen.Load();
+		oldStatus = BattleCommandMenu_V2Status.None;
+		currentStatus = BattleCommandMenu_V2Status.Init;
+		updateStatus = true;
+		EnableUIPanel(true);
+	}
+
+	protected override void UpdateStatus()
+	{
+		switch (currentStatus) {
+		case BattleCommandMenu_V2Status.Init:
+			if (!windowControl.IsLoaded || !monsterSelectWindow.IsLoaded || !titleScreen.IsLoaded) {
+				return;
+			}
+			if (!windowControl.IsCreateWindow) {
+				windowControl.CreateStart();
+			}
+			if (!monsterSelectWindow.IsCreateWindow) {
+				monsterSelectWindow.CreateStart();
+			}
+			if (!titleScreen.IsCreateWindow) {
+				titleScreen.CreateStart();
+			}
+			SetNextStatus(BattleCommandMenu_V2Status.Begin);
+			break;
+		case BattleCommandMenu_V2Status.Begin:
+			windowControl.SetCharacterSymbolColor(targetPlayerOrder);
+			windowControl.ResetCommandMenuBrightness();
+			windowControl.MoveWindow(true);
+			SetNextStatus(BattleCommandMenu_V2Status.WaitCommand);
+			break;
+		case BattleCommandMenu_V2Status.End:
+			updateStatus = false;
+			break;
+		}
+		ChangeNextStatus();
+	}
+
+	// たたかう: the monster is chosen next (the monster buttons' second tap, DecideMonster)
+	private void PressAttack()
+	{
+		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
+			return;
+		}
+		BattleGUIMenu.Get().Process.BattleCommandAttackEnemy(attackRoutine.AttackActionMoveWindow, null);
+		SetNextStatus(BattleCommandMenu_V2Status.SelectMonster);
+	}
+
+	// ぼうぎょ
+	private void PressDefence()
+	{
+		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
+			return;
+		}
+		BattleGUIMenu.Get().Process.SetGuard();
+		NextPlayer();
+	}
+
+	private void WhenFinishMonsterSelect()
+	{
+	}
+
+	// The monster buttons' decide (EnemySelectManager's area panel: a tap marks a button, a tap on the
+	// marked one decides; the selection starts with the first marked): button n is monster group n.
+	private void DecideMonster()
+	{
+		UIAreaItemPanelRadioButton monsters = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel;
+		monsters.ResetAlreadyTwiceTaped();
+		if (currentStatus != BattleCommandMenu_V2Status.SelectMonster) {
+			return;
+		}
+		BattleMenuProcess process = BattleGUIMenu.Get().Process;
+		process.SetAttack(GROUP_ID.ENEMY01 + monsters.selectBtnIndex, -1);
+		process.EndProcess();
+		if (IsLastPlayer()) {
+			attackRoutine.WhenAttackDecideLastPlayer();
+		} else {
+			attackRoutine.WhenAttackDecide();
+		}
+		NextPlayer();
+	}
+
+	bool IsLastPlayer()
+	{
+		for (int order = targetPlayerOrder + 1; order < beginPlayer + playerNum; order++) {
+			if (BattleGUIMain.CanAction(order)) {
+				return false;
+			}
+		}
+		return true;
+	}
+
+	// The next member who can act, or back to the top menu after the last.
+	void NextPlayer()
+	{
+		if (!IsLastPlayer()) {
+			do {
+				targetPlayerOrder++;
+			} while (!BattleGUIMain.CanAction(targetPlayerOrder));
+			SetNextStatus(BattleCommandMenu_V2Status.Begin);
+			return;
+		}
+		windowControl.MoveWindow(false);
+		BattleGUIMenu.Get().BackStateFlow();
+		BattleTopMenu_V2.Get().EndPlayerBattleCommand();
+		SetNextStatus(BattleCommandMenu_V2Status.End);
+	}
+
 	public void SetPlayerIndex(int begin, int num)
 	{
 		beginPlayer = begin;

@@ -1,5 +1,10 @@
-/// <summary>States of the battle command menu flow (BattleCommandMenu_V2); it runs in its first state.</summary>
+/// <summary>States of the battle command menu flow (BattleCommandMenu_V2): idle, its windows made, each member's commands, the monster chosen.</summary>
 public enum BattleCommandMenu_V2Status
 {
 	None,
+	Init,
+	Begin,
+	WaitCommand,
+	SelectMonster,
+	End,
 }

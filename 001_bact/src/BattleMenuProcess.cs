@@ -135,6 +135,17 @@ public class BattleMenuProcess
 		cmd.isSetted = true;
 	}
 
+	/// <summary>The attack on the monster group chosen (list id -1: its first standing).</summary>
+	public void SetAttack(GROUP_ID group, short group_list)
+	{
+		Decide(CurrentOrder(), BattleCommand.Attack, 0, group, group_list);
+	}
+
+	public void SetGuard()
+	{
+		Decide(CurrentOrder(), BattleCommand.Guard, 0, GROUP_ID.NONE, -1);
+	}
+
 	public void SetUseMagic(ACTION_LIST_E use, GROUP_ID group, short group_list)
 	{
 		Decide(CurrentOrder(), BattleCommand.Spell, (int)use, group, group_list);
@@ -185,6 +196,11 @@ public class BattleMenuProcess
 		attackProcess.SetProcessMoveWindowDelegate(move_window);
 		attackProcess.SetWhenActionEndDelegate(when_end);
 		attackProcess.Begin(CurrentOrder());
+	}
+
+	public void BattleCommandAttackEnemy(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate move_window, BattleMenuBaseProcess.WhenProcessEndDelegate when_end)
+	{
+		StartSelect(BattleCommand.Attack, move_window, when_end);
 	}
 
 	public void BattleCommandMagicAttackEnemy(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate move_window, BattleMenuBaseProcess.WhenProcessEndDelegate when_end)

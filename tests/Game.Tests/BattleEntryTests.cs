@@ -99,6 +99,40 @@ public class BattleEntryTests
         Assert.Null(BattleGUIMain.Instance);
     }
 
+    // The members' own commands: the hero's button on the top menu opens the command menu for the
+    // hero and the members after it; for each, attack, then the monster: the target selection
+    // starts with the first monster group's button marked, a tap on it decides it. Back on the top
+    // menu, fight: the hero attacks that monster by the command (no tactic this turn).
+    [Fact]
+    public void TheHeroAttacksTheTappedMonster()
+    {
+        OnTheField();
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        for (int i = 0; i < 100 && !TopMenuWaits(); i++) GameHost.Step();
+        GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
+        BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+        GameObject monster = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject;
+        for (int member = 0; member < 4 && !TopMenuWaits(); member++)
+        {
+            GameHost.Step(30);
+            Assert.Equal(member, cmd.targetPlayerOrder);
+            GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[1].gameObject);   // attack
+            GameHost.Step(30);
+            GameHost.Tap(monster);
+            Assert.Equal(BattleCommand.Attack, BattleGUIMenu.Get().Process.GetPlayerMoves(member).command);
+            Assert.Equal(GROUP_ID.ENEMY01, BattleGUIMenu.Get().Process.GetPlayerMoves(member).targetGroupId);
+            GameHost.Step(30);
+        }
+
+        Press(0);
+        for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
+        Assert.Equal(PLAYER_AI_TYPE.NULL, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.playerAIType);
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
+
+        RunToTheField();
+    }
+
     // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
     // (bin/playerai02.bin), the party wins, each living member gets the
     // 300 exp (a level up or more by the shipped exp table), the gold is paid, the field comes back.
