@@ -27,21 +27,28 @@ public static partial class Program
         GameObject barObj = Obj("CommonTitleBar", menuObj);
         Add(barObj, "CommonTitleBar", ("titleWindow", MenuWindow(barObj, "CommonTitleScreen", "CommonTitleBar")));
 
-        // The top screen: its window's buttons (items, spells, status, tactics) and the tactics
-        // window's (tactics, marching order, equip, HP full, record of battle, skill points,
-        // alchemy pot, monster team; then the settings button).
+        // The top screen: its window's buttons (items, spells, status, tactics, talk, suspend save)
+        // and the tactics window's, one entry each (tactics, marching order, equip, HP full, record
+        // of battle, skill points, alchemy pot, monster team, return to title, settings).
         GameObject topObj = Obj("FieldTopMenu", menuObj);
         Component top = Add(topObj, "FieldTopMenu");
         // Only the buttons whose screens the scene holds are wired (FieldTopMenu's PressTool,
-        // PressMagic, PressStrength, PressChange, PressRearrangement, PressRecord, PressAlchemyPot
+        // PressMagic, PressStrength, PressChange, PressRecord, PressAlchemyPot
         // and PressSetting start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (null, null), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (null, null), (null, null), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle")));
+            (null, null), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"), (null, null)));
         // The suspend save (top window) and the way back to the title (tactics window).
         Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
         Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");
+
+        // Marching order: a member panel puts the member next in the order, a chosen face takes it back out.
+        GameObject orderObj = Obj("StrategyRearrangement", menuObj);
+        Component order = Add(orderObj, "StrategyRearrangement");
+        Set(order, "windowControl", MenuWindow(orderObj, "StrategyRearrangementWindow", "StrategyRearrangement",
+            (order, "PressIndex0"), (order, "PressIndex1"), (order, "PressIndex2"), (order, "PressIndex3"),
+            (order, "PressRestoreIdx0"), (order, "PressRestoreIdx0"), (order, "PressRestoreIdx0"), (order, "PressRestoreIdx0")));
     }
 
     /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>

@@ -60,10 +60,14 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	/// </summary>
 	public override void StartMenu()
 	{
-		// The character tabs with the back and close buttons stay under every screen of the menu.
+		// The character tabs with the back and close buttons, and the screens' title bar, stay
+		// under every screen of the menu.
 		FieldCharacterTab tab = FieldCharacterTab.Get();
 		FieldGUIManager.GUIMenu.SetStateFlow(tab.GetType().FullName, tab, tab.BackButton, tab.CloseButton, tab.BringInBack);
 		tab.Begin();
+		CommonTitleBar bar = CommonTitleBar.Get();
+		FieldGUIManager.GUIMenu.SetStateFlow(bar.GetType().FullName, bar, bar.BackButton, bar.CloseButton, bar.BringInBack);
+		bar.Begin();
 		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
 		Begin();
 	}

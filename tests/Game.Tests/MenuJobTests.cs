@@ -11,11 +11,13 @@ public class MenuJobTests
     // Screen positions (pixels, origin bottom left).
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
+    static readonly Vector2 MarchingOrder = new Vector2(580, 505);
 
     [Fact]
     public void TopMenuOpensTheTacticsWindowBackReturnsAndCloseWalks()
     {
         GameHost.Field();
+        int exceptions = GameHost.Exceptions;
         GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));   // the command button
         GameHost.Step(30);
         Assert.True(dq_main.IsMenuMode(0));
@@ -26,7 +28,13 @@ public class MenuJobTests
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(BackOrClose);           // back
+        GameHost.Tap(MarchingOrder);         // a party of one: the screen says so
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyRearrangement).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);           // back to the tactics window
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);           // back to the top
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.True(dq_main.IsMenuMode(0));
@@ -36,5 +44,6 @@ public class MenuJobTests
         GameHost.Step(60);
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+        Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
