@@ -759,9 +759,7 @@ public class CMessage : CppClass
 		}
 		else if (Control is MessageWindowControl win && !win.IsOpened() && m_State == TEXT_STATE_TALKING)
 		{
-			// The field's message window opens on the message's pages (in its upper place) and pages
-			// them by taps.
-			win.SetPos(MessageWindow.GetPosFromPosition(MessageWindow.Position.Upper));
+			// The field's message window opens on the message's pages and pages them by taps.
 			win.Open(m_Pages.GetRange(m_SentPages, m_Pages.Count - m_SentPages).ToArray(), MessageWindow.Style.MessageClick, this);
 		}
 		else if (Control != null)

@@ -11,7 +11,6 @@ public class EventsJobTests
 {
     private static MessageWindow Window { get { return MessageWindowManager.Instance.WindowControl; } }
 
-    private static GameObject WindowCollider { get { return Window.windowPrefabTag.setInvokeList[0].gameObject; } }
 
     /// <summary>New Game's opening event (e01's program is loaded), up to its first message.</summary>
     private static void Opening()
@@ -49,9 +48,9 @@ public class EventsJobTests
         Opening();
         // Message 1000 with its string and value tags filled by the event (Alice, 30): three lines a page.
         Assert.Equal("1000 Alice 30\n1000\n1000", Window.targetMessageArea.text);
-        GameHost.Tap(WindowCollider);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
         Assert.Equal("1000", Window.targetMessageArea.text);
-        GameHost.Tap(WindowCollider);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
         for (int i = 0; i < 30 && MessageWindowManager.IsOpened(); i++) GameHost.Step();
         Assert.False(MessageWindowManager.IsOpened());        // the event closed it after the last page
         Walk();
@@ -61,8 +60,8 @@ public class EventsJobTests
     public void ChoiceReturnsTheTappedIndexToTheScript()
     {
         Opening();
-        GameHost.Tap(WindowCollider);
-        GameHost.Tap(WindowCollider);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
         iSelect3overWindow choice = ChoiceWindow();
         ListItemTag third = choice.windowPrefabTag.areaItemPanelList[0].listItems[2].GetComponent<ListItemTag>();
         Assert.Equal("1001-3", third.textList[0].text);

@@ -22,6 +22,8 @@ public static class GameHost
         System.IO.File.WriteAllBytes(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb", new byte[] { 1 });
         Program.RegisterScenes();
         Application.LoadLevel("Startup");
+        // A reboot: the game holds its resident UI as loaded for good (App.isLoadedResidentUI), the fresh engine has not.
+        if (App.isLoadedResidentUI) Application.LoadLevelAdditive("ResidentUI");
         for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
         Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         Step(8);
@@ -50,11 +52,17 @@ public static class GameHost
         {
             GUIMap map = UnityEngine.Object.FindObjectOfType<GUIMap>();
             iSelect3overUI choice = StateFlowBaseTemplate<iSelect3overUI, eSelect3overUIStatus>.Get();
-            if (MessageWindowManager.IsOpened()) Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            if (MessageWindowManager.IsOpened()) Tap(MessageWindowTapPoint());
             else if (choice != null && choice.GetComponentInChildren<DescriptionTag>() != null) Tap(choice.GetComponentInChildren<DescriptionTag>().setInvokeList[0].gameObject);
             else if (map != null && map.mapCommon.IsThereCloseButton()) Tap(map.closeBtn.gameObject);
             else Step();
         }
+    }
+
+    /// <summary>Where a user taps the open message window: its right half (the field's map lies under the screen's middle).</summary>
+    public static Vector2 MessageWindowTapPoint()
+    {
+        return ScreenPoint(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject) + new Vector2(200f, 0f);
     }
 
     /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>
