@@ -13,8 +13,8 @@ public static class GameHost
     /// <summary>The game on the field, walking under the pad: started once, again only after another test reset the engine.</summary>
     public static void Field()
     {
-        // Still this fixture's field (a test that booted the main mode its own way or reset the engine leaves another).
-        if (s_Marker && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
+        // Still this fixture's field in the running engine (a test that booted the main mode its own way or reset the engine leaves another).
+        if (s_Marker && Array.IndexOf(EngineLoop.Roots(), s_Marker) >= 0 && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
         if (s_Errors == null) Console.SetError(s_Errors = new ExceptionCounter(Console.Error));
         // The expansion file the downloader leaves on the device (the host's data holds it): the startup screen then goes on to the title.
         string obb = GooglePlayDownloader.GetExpansionFilePath();
