@@ -38,7 +38,8 @@ public static partial class Program
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (null, null), (null, null), (null, null), (top, "PressStrategy")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (null, null), (null, null), (null, null), (top, "PressHpFull")));
+            (null, null), (null, null), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null),
+            (null, null), (null, null)));     // one a Button, then return to title and settings (FieldTopMenu.StrategySettingInvoke)
     }
 
     /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>

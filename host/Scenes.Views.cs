@@ -49,14 +49,16 @@ public static partial class Program
 
     /// <summary>
     /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the message window's
-    /// place, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
+    /// place, the maps' conversion camera, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
     /// command button and the minimap, camera control), the touch menu (FieldGUIMenu and its top screen), the clock,
     /// battery and money (CommonOther), and the field UI manager holding them.
     /// </summary>
     private static void Refresh()
     {
-        GameObject root = UIRoot("UI Root (Field)");
+        GameObject root = UIRoot("FieldNGUI");
         Obj("MessageWindowRoot", root);
+        // The camera the maps convert world places to map places with (found as /FieldNGUI/ConvMapPosCamera).
+        Obj("ConvMapPosCamera", root).AddComponent<Camera>().orthographic = true;
         GameObject balloonCamera = Obj("BalloonCamera", root);
         balloonCamera.AddComponent<Camera>().orthographic = true;
         GameObject balloons = Obj("BalloonManager", root);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class GameHost
 {
-    private static GameObject s_Marker;
+    private static GameObject s_Marker, s_Resident, s_FieldRoot;
 
     /// <summary>The game on the field, walking under the pad: started once, again only after another test reset the engine.</summary>
     public static void Field()
@@ -16,11 +16,18 @@ public static class GameHost
         // Still this fixture's field (a test that booted the main mode its own way or reset the engine leaves another).
         if (s_Marker && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
         if (s_Errors == null) Console.SetError(s_Errors = new ExceptionCounter(Console.Error));
+        // What the last boot made (another test may have reset the engine under it) is destroyed, as the player
+        // destroys its objects when it quits, so the game's objects let go of them; the resident UI, which the game
+        // loads once, is loaded again.
+        bool again = s_Resident != null;
+        foreach (GameObject old in new[] { s_Resident, s_FieldRoot })
+            if (old != null) UnityEngine.Object.DestroyImmediate(old);
         // The expansion file the downloader leaves on the device (the host's data holds it): the startup screen then goes on to the title.
         string obb = GooglePlayDownloader.GetExpansionFilePath();
         System.IO.Directory.CreateDirectory(obb);
         System.IO.File.WriteAllBytes(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb", new byte[] { 1 });
         Program.RegisterScenes();
+        if (again) Application.LoadLevel("ResidentUI");
         Application.LoadLevel("Startup");
         for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
         Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
@@ -28,12 +35,46 @@ public static class GameHost
         Tap(Program.TitleAdventure);
         Step(8);
         Tap(Program.TitleNewGame);
-        // Walking: the main mode's init is done and its loop runs (it yields a frame at a time).
-        for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
+        // Walking: the main mode runs, the new game's opening event played through, the field's UI has made its windows.
+        for (int i = 0; i < 300 && Program.LoopMode() == null; i++) Step();
+        PlayToTheWalk();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
-        Step(30);                                           // the field's UI makes its windows
+        System.IO.File.Delete(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb");
+        s_Resident = MessageWindowManager.Instance.transform.root.gameObject;
+        s_FieldRoot = FieldGUIManager.Get().transform.root.gameObject;
         s_Marker = new GameObject("GameHost marker");
         UnityEngine.Object.DontDestroyOnLoad(s_Marker);
+    }
+
+    /// <summary>
+    /// Taps through what an event waits on until the game walks under the pad, as a user does: the message window
+    /// (a tap pages it), a choice (the first, tapped twice), the map screen (its close button).
+    /// </summary>
+    public static void PlayToTheWalk()
+    {
+        // Walking for a second on end: an event the main mode boots starts within a few frames of its walk.
+        for (int i = 0, walking = 0; i < 3000 && walking < 30; i++)
+        {
+            Step();
+            walking = dq_main.IsWalkLoop() ? walking + 1 : 0;
+            if (i % 5 != 0) continue;
+            iSelect3overUI choice = StateFlowBaseTemplate<iSelect3overUI, eSelect3overUIStatus>.Get();
+            GUIMap map = (GUIMap)UnityEngine.Object.FindObjectOfType(typeof(GUIMap));
+            if (MessageWindowManager.IsOpened() && MessageWindowManager.Instance.WindowControl.IsDrawAllText())
+            {
+                Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            }
+            else if (choice != null && choice.mSelect3overWindow.IsCreateWindow)
+            {
+                GameObject first = choice.mSelect3overWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].gameObject;
+                Tap(first);
+                Tap(first);
+            }
+            else if (map != null && map.closeBtn != null && map.closeBtn.gameObject.activeInHierarchy)
+            {
+                Tap(map.closeBtn.gameObject);
+            }
+        }
     }
 
     /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>
