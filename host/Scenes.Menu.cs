@@ -36,10 +36,13 @@ public static partial class Program
         // PressMagic, PressStrength, PressChange, PressRearrangement, PressRecord, PressAlchemyPot
         // and PressSetting start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
-            (null, null), (null, null), (null, null), (top, "PressStrategy")));
+            (null, null), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (null, null), (null, null), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null),
-            (null, null), (null, null)));     // one a Button, then return to title and settings (FieldTopMenu.StrategySettingInvoke)
+            (null, null), (null, null), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
+            (null, null)));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
+        // The suspend save (top window) and the way back to the title (tactics window).
+        Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
+        Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");
     }
 
     /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>

@@ -72,6 +72,7 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 		MoveRecorder.Initialize();
 		MainDrawInfo.MainOffBit = 0;
+		place_mons.InitPlaceMonster();
 	}
 
 	//==================================================================
@@ -102,8 +103,10 @@ public static class dq_main
 		while (map_load.MoveNext()) {
 			yield return null;
 		}
+		// The field monsters placed on the map (the placement table; their characters in the extra slots).
+		place_mons.LoadPlaceMonsterInfo(scene.GetReadBufferEasy(), new mgCStack[] { scene.GetStack(1), scene.GetStack(1) }, 0, dq_scene.SCN_EXT_CHARA_TOP);
 		// The sound: its tables and the system sounds, the scene's BGM stream and the ME stream (as the
-		// title makes its own), then the map's sound set and BGM.
+		// title makes its own).
 		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
 		dq_sound.InitAllSound();
 		CStrmManager strm = mloop.GetStrmManager();
@@ -113,7 +116,6 @@ public static class dq_main
 		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
 		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
 		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
-		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());
 		ScriptFunc.InitPartyTalk();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
@@ -144,13 +146,16 @@ public static class dq_main
 			scene.PresetSoundBgmNoID(arg.BgmNo);
 			SaveData.SuspendData.Initialize();
 		}
+		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());	// the map's sound set and BGM
 
 		StartupNGUI.StartupOnGameMain();
 		App.mainEvent.InitEvent(scene);
-		// The map's event program, and the scene's message windows on the field's message window.
+		// The map's event program, and the scene's message windows on the field's message window (the resident UI's).
 		FileBytePtr script = (FileBytePtr)default(BytePtr);
 		App.mainEvent.SetEventScript(file.LoadFile2(dq_mapjump.GetMapScriptPath(arg.MapName), ref script) ? script.bytes : null);
-		scene.AssignMessages(MessageWindowManager.Instance.Controller);
+		if (MessageWindowManager.Instance) {
+			scene.AssignMessages(MessageWindowManager.Instance.Controller);
+		}
 		// The first event of the mode (a new game's opening, a resumed map's entry event) is booted
 		// through the task queue like any other.
 		if (0 < arg.EventNo) {
@@ -202,12 +207,27 @@ public static class dq_main
 						if (btl_cmn.EventEncount()) {
 							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
 						}
+					} else if (MainCtrlMode == CM.CM_SHIP) {
+						ship_ctrl2.ShipCtrl_2(scene, mloop.GetMainPadCtrl());		// the ship's own control
+					} else if (MainCtrlMode == CM.CM_TAKA) {
+						worldview_2.BirdControl_2(scene, false);				// the bird's
 					} else {
+						// The pad and the small figure (the walk control runs its topo view).
 						IEnumerator it = dq_ctrl.dqMainCtrl(scene, mloop.GetMainPadCtrl());
 						while (it.MoveNext()) {
 							yield return null;
 						}
+						if (cNaviWin.navi_talk == cNaviWin.Talk.NPC) {
+							cNaviWin.TalkVillager(scene);
+						}
 						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
+						// The field monsters: loaded near the hero, stepped; touching one starts its battle.
+						place_mons.LoadingPlaceMonster(scene, scene.GetNowMapNo());
+						place_mons.StepPlaceMonster(scene);
+						ENCOUNT_MONSTER_LIST place_list;
+						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && place_mons.CheckPlaceMonsterBattle(scene, out place_list)) {
+							btl_cmn.ScoutEncount(place_list);
+						}
 						// エンカウント
 						btl_cmn.DebugEncount();
 						if (!btl_cmn.IsRunBattle() && MainCtrlMode == CM.CM_PAD && StepEncount(scene) && btl_cmn.RandomEncount()) {
@@ -351,6 +371,12 @@ public static class dq_main
 			return;
 		}
 		SetMainCtrlMode(CM.CM_PAD);
+		if (ret == SPT_DEF.RET_TOPO_START) {
+			topo_ctrl.InitTopoCtrl(scene);	// the event makes the hero the small figure
+			SetMainCtrlMode(CM.CM_TOPO);
+		} else if (ret == SPT_DEF.RET_TOPO_END) {
+			topo_ctrl.EndTopCtrl(scene);
+		}
 		if (17 <= ret && ret <= 19) {
 			ExitDQMainLoop = true;
 		}
@@ -580,6 +606,7 @@ public static class dq_main
 		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
+		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
@@ -588,6 +615,7 @@ public static class dq_main
 		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref enc_pack)) {
 			dq_battle.EncountMonsters.Load(enc_pack);	// the encounter table (TileData_10.bin) of the battle pack
 		}
+		ScriptFunc.LoadTreasureList((FileBytePtr)read_buff, stack);	// the chests' and pots' contents by their part ids
 		if (kind != BASEDATA.TITLE) {
 			npcload.InitVillagerSceneData(scene);
 		}

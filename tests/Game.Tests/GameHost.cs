@@ -14,7 +14,7 @@ public static class GameHost
     public static void Field()
     {
         // Still this fixture's field (a test that booted the main mode its own way or reset the engine leaves another).
-        if (s_Marker && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
+        if (s_Marker && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
         if (s_Errors == null) Console.SetError(s_Errors = new ExceptionCounter(Console.Error));
         // What the last boot made (another test may have reset the engine under it) is destroyed, as the player
         // destroys its objects when it quits, so the game's objects let go of them; the resident UI, which the game
@@ -35,9 +35,12 @@ public static class GameHost
         Tap(Program.TitleAdventure);
         Step(8);
         Tap(Program.TitleNewGame);
-        // Walking: the main mode runs, the new game's opening event played through, the field's UI has made its windows.
-        for (int i = 0; i < 300 && Program.LoopMode() == null; i++) Step();
-        PlayToTheWalk();
+        for (int i = 0; i < 300 && Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)"; i++) Step();
+        // New Game's opening event (the map's event 1000), played through as a user taps it.
+        for (int i = 0; i < 30 && dq_main.GetMainCtrlMode() != CM.CM_EVENT; i++) Step();
+        PlayEvent();
+        // Walking: the main mode's init is done and its loop runs (it yields a frame at a time).
+        for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         System.IO.File.Delete(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb");
         s_Resident = MessageWindowManager.Instance.transform.root.gameObject;
@@ -47,33 +50,19 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Taps through what an event waits on until the game walks under the pad, as a user does: the message window
-    /// (a tap pages it), a choice (the first, tapped twice), the map screen (its close button).
+    /// Plays the running event through as a user does, until the field walks under the pad (or until holds): taps its
+    /// message window (pages, closes), takes a choice window's marked choice (its decide button), closes the map screen.
     /// </summary>
-    public static void PlayToTheWalk()
+    public static void PlayEvent(Func<bool> until = null)
     {
-        // Walking for a second on end: an event the main mode boots starts within a few frames of its walk.
-        for (int i = 0, walking = 0; i < 3000 && walking < 30; i++)
+        for (int i = 0; i < 3000 && !(until != null ? until() : dq_main.IsWalkLoop()); i++)
         {
-            Step();
-            walking = dq_main.IsWalkLoop() ? walking + 1 : 0;
-            if (i % 5 != 0) continue;
+            GUIMap map = UnityEngine.Object.FindObjectOfType<GUIMap>();
             iSelect3overUI choice = StateFlowBaseTemplate<iSelect3overUI, eSelect3overUIStatus>.Get();
-            GUIMap map = (GUIMap)UnityEngine.Object.FindObjectOfType(typeof(GUIMap));
-            if (MessageWindowManager.IsOpened() && MessageWindowManager.Instance.WindowControl.IsDrawAllText())
-            {
-                Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject);
-            }
-            else if (choice != null && choice.mSelect3overWindow.IsCreateWindow)
-            {
-                GameObject first = choice.mSelect3overWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].gameObject;
-                Tap(first);
-                Tap(first);
-            }
-            else if (map != null && map.closeBtn != null && map.closeBtn.gameObject.activeInHierarchy)
-            {
-                Tap(map.closeBtn.gameObject);
-            }
+            if (MessageWindowManager.IsOpened()) Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else if (choice != null && choice.GetComponentInChildren<DescriptionTag>() != null) Tap(choice.GetComponentInChildren<DescriptionTag>().setInvokeList[0].gameObject);
+            else if (map != null && map.mapCommon.IsThereCloseButton()) Tap(map.closeBtn.gameObject);
+            else Step();
         }
     }
 
