@@ -285,6 +285,7 @@ public static partial class Program
         cam.orthographic = true;
         cam.orthographicSize = Screen.height / 2f;
         cam.depth = 1f;                                     // drawn (and touched) over the scene's cameras
+        cam.cullingMask = 1;                                // the UI's layer (0) only: not the map's colliders (layers 22-26)
         camObj.AddComponent<UICamera>();
         return root;
     }
