@@ -73,11 +73,20 @@ public class PlatformTests : IDisposable
     [Fact]
     public void CampaignServerUnreachableWithoutItsFile()
     {
-        CCampaignWrapper wrapper = new CCampaignWrapper();
-        wrapper.Init();
-        wrapper.StartGetCampaignInfo();
-        Assert.Null(wrapper.GetCampaignInfo());
-        Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NETWORK, wrapper.GetError());
+        // The shipped data holds a campaign file: this device's setting names one that is not there.
+        Environment.SetEnvironmentVariable("CAMPAIGN_FILE", "no-campaign.json");
+        try
+        {
+            CCampaignWrapper wrapper = new CCampaignWrapper();
+            wrapper.Init();
+            wrapper.StartGetCampaignInfo();
+            Assert.Null(wrapper.GetCampaignInfo());
+            Assert.Equal(CCampaignWrapper.Campaign_Error.CAMPAIGN_ERROR_NETWORK, wrapper.GetError());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("CAMPAIGN_FILE", null);
+        }
     }
 
     // The battery window with its nine tweens, shown once at the given device reading.
