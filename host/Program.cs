@@ -27,6 +27,17 @@ public static partial class Program
         { "Title", SceneTitle },
         { "DebugStart", DevDebugStart },
         { "DebugMain", DevDebugMain },
+        { "SALTMake", DevSALTMake },
+        { "gbase01", DevGbase01 },
+        { "gbase03", DevGbase03 },
+        { "callDllTest", DevCallDllTest },
+        { "FileIOTest", DevFileIOTest },
+        { "TestCloud", DevTestCloud },
+        { "CampaignTest", DevCampaignTest },
+        { "ToggleReflection", DevToggleReflection },
+        { "MyPrefabTest", DevMyPrefabTest },
+        { "LocalizationTest", DevLocalizationTest },
+        { "FontReplaceTest", DevFontReplaceTest },
         { "Battle", SceneBattle },
     };
 

@@ -23,4 +23,66 @@ public static partial class Program
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot", ("bootLoopNo", DQLOOP.DBG_MENU));
     }
+
+    // ---- the developers' test scenes: one object with the script, and what its code looks up ----
+
+    private static void DevSALTMake() { Add(Obj("SALTMake"), "SALTMake"); }
+
+    private static void DevGbase01() { Add(Obj("gbase01"), "gbase01"); }
+
+    private static void DevGbase03() { Add(Obj("gbase03"), "gbase03"); }
+
+    private static void DevCallDllTest() { Add(Obj("callDllTest"), "callDllTest"); }
+
+    private static void DevFileIOTest() { Add(Obj("FileIOTest"), "FileIOTest"); }
+
+    private static void DevTestCloud() { Add(Obj("TestCloud"), "TestCloud"); }
+
+    /// <summary>The campaign test: its title text ("TestTitle") and the campaign library's wrapper beside the script.</summary>
+    private static void DevCampaignTest()
+    {
+        Obj("TestTitle").AddComponent<GUIText>().text = "CampaignTest";
+        GameObject test = Obj("CampaignTest");
+        Add(test, "CampaignWrapper");
+        Add(test, "CampaignTest");
+    }
+
+    /// <summary>A tap shows or hides the mirror's renderer.</summary>
+    private static void DevToggleReflection()
+    {
+        Obj("Mirror").AddComponent<MeshRenderer>();
+        Add(Obj("ToggleReflection"), "ToggleReflection");
+    }
+
+    /// <summary>The script makes a copy of its prefab.</summary>
+    private static void DevMyPrefabTest()
+    {
+        GameObject test = Obj("MyPrefabTest");
+        Add(test, "MyPrefabTest", ("m_prefab", Obj("Prefab", test, false)));
+    }
+
+    /// <summary>The NGUI board "UI Root (2D)/Camera/Anchor/Panel" the language and font tests look in.</summary>
+    private static GameObject DevPanel()
+    {
+        GameObject root = UIRoot("UI Root (2D)");
+        return Obj("Panel", Obj("Anchor", root.transform.Find("Camera").gameObject));
+    }
+
+    /// <summary>The button switches Localization to its next language (the tables under data/Resources/Dev/Localization).</summary>
+    private static void DevLocalizationTest()
+    {
+        Button("Button", DevPanel(), Vector3.zero, new Vector3(200f, 60f, 1f));
+        Localization localization = Obj("Localization").AddComponent<Localization>();
+        localization.languages = new[] { Resources.Load<TextAsset>("Dev/Localization/English"), Resources.Load<TextAsset>("Dev/Localization/Japanese") };
+        localization.currentLanguage = "English";
+        Add(Obj("LocalizationTest"), "LocalizationTest");
+    }
+
+    /// <summary>The right button switches the label's font to the replacement and back.</summary>
+    private static void DevFontReplaceTest()
+    {
+        UILabel label = Obj("Label", DevPanel()).AddComponent<UILabel>();
+        label.font = Obj("Font").AddComponent<UIFont>();
+        Add(Obj("FontReplaceTest"), "FontReplaceTest", ("_replaceFont", Obj("ReplaceFont").AddComponent<UIFont>()));
+    }
 }

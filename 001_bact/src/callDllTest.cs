@@ -6,14 +6,8 @@ public class callDllTest : MonoBehaviour {
 	public int countVal;
 
 
-#if UNITY_IPHONE
-	//Unity-iPhone/Plugin/Source/PluginTest/PluginTest.mm
-    [DllImport ("__Internal", EntryPoint="DllTestFunc")]
-#else
-	//UnityWin/DllCallWrapper/
-    [DllImport ("DllCallWrapper", EntryPoint="DllTestFunc")]
-#endif
-	private static extern int DllTestFunc();
+	// The native library DllCallWrapper is stood in by StandIns.DllCallWrapper.
+	private static int DllTestFunc() { return StandIns.DllCallWrapper.DllTestFunc(); }
 
 	// Update is called once per frame
 	void Update () {
