@@ -31,6 +31,7 @@ public class CameraManager : MonoBehaviour
 	{
 		if (menuCamera == null)		{ menuCamera = MakeCamera("MenuCamera"); }
 		if (menuBgCamera == null)	{ menuBgCamera = MakeCamera("MenuBgCamera"); menuBgCamera.gameObject.AddComponent<UICamera>(); }
+		GetUnityCamera(CameraID.MAIN);		// the normal camera the picture is drawn with
 		if (eventCamera == null)	{ eventCamera = GetUnityCamera(CameraID.EVENT); }
 		if (reset) {
 			foreach (Camera c in cameras.Values) {

@@ -2,9 +2,13 @@
 // library that keeps the banks and sounds the game makes, their volume, pause and start time.
 // Nothing is played on this machine; each bank added or removed and each sound started, paused or
 // stopped is logged ("SdSound: ..."), with how many banks there are and how many sounds play.
+// A bank's data in its plainest form is a text whose first line is its name and, for a sound that
+// ends by itself (a jingle), its length in milliseconds ("BG_063 2000"); without one it plays on.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Text;
 
 namespace StandIns
 {
@@ -17,10 +21,12 @@ namespace StandIns
             public bool started;
             public bool paused;
             public Stopwatch clock = new Stopwatch();
+            public int length;
         }
 
         private static readonly object gate = new object();
         private static readonly HashSet<int> banks = new HashSet<int>();
+        private static readonly Dictionary<int, int> bankLength = new Dictionary<int, int>();
         private static readonly Dictionary<int, Sound> sounds = new Dictionary<int, Sound>();
         private static int lastBankID;
         private static int lastSoundID = -1;
@@ -35,7 +41,11 @@ namespace StandIns
             lock (gate)
             {
                 List<int> playing = new List<int>();
-                foreach (Sound s in sounds.Values) if (s.started && !s.paused) playing.Add(s.bankID);
+                foreach (int id in new List<int>(sounds.Keys))
+                {
+                    Sound s = Find(id);
+                    if (s != null && s.started && !s.paused) playing.Add(s.bankID);
+                }
                 return playing;
             }
         }
@@ -76,6 +86,7 @@ namespace StandIns
             {
                 if (!initialized || scdBin == IntPtr.Zero) return -1;
                 banks.Add(++lastBankID);
+                bankLength[lastBankID] = HeaderLength(scdBin);
             }
             Log("bank " + lastBankID + " added");
             return lastBankID;
@@ -100,15 +111,38 @@ namespace StandIns
             lock (gate)
             {
                 if (!banks.Contains(bankID)) return -1;
-                sounds[++lastSoundID] = new Sound { bankID = bankID };
+                sounds[++lastSoundID] = new Sound { bankID = bankID, length = bankLength[bankID] };
                 return lastSoundID;
             }
+        }
+
+        /// <summary>The length in the bank's first line (its last word, in milliseconds), 0 for none.</summary>
+        private static int HeaderLength(IntPtr data)
+        {
+            StringBuilder line = new StringBuilder();
+            for (int i = 0; i < 64; i++)
+            {
+                byte b = Marshal.ReadByte(data, i);
+                if (b == 0 || b == (byte)'\n') break;
+                line.Append((char)b);
+            }
+            string[] words = line.ToString().Trim().Split(' ');
+            int length;
+            return words.Length > 1 && int.TryParse(words[words.Length - 1], out length) ? length : 0;
         }
 
         private static Sound Find(int soundID)
         {
             Sound s;
-            return sounds.TryGetValue(soundID, out s) ? s : null;
+            if (!sounds.TryGetValue(soundID, out s)) return null;
+            // A sound with a length ends once it has played that long.
+            if (s.length > 0 && s.clock.ElapsedMilliseconds >= s.length)
+            {
+                sounds.Remove(soundID);
+                Log("sound " + soundID + " ends");
+                return null;
+            }
+            return s;
         }
 
         public static int SdSoundSystem_SoundCtrl_Start(int soundID, int offsetTimeMSec)
