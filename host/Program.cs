@@ -180,6 +180,8 @@ public static partial class Program
     public static void RegisterScenes()
     {
         EngineLoop.Reset();
+        // The project's script execution order: the message window's control takes a tap after the screens read it.
+        EngineLoop.ExecutionOrder["MessageWindowControl"] = 100;
         SceneRegistry.Clear();
         foreach (KeyValuePair<string, Action> scene in Scenes)
         {
@@ -252,6 +254,7 @@ public static partial class Program
         Add(boot, "App");
         Add(boot, "CameraManager");
         Add(boot, "MainLoopBoot");
+        Add(boot, "QuitDialogFlow");
     }
 
     // ---- building a scene ----
@@ -292,6 +295,7 @@ public static partial class Program
         Camera cam = camObj.AddComponent<Camera>();
         cam.orthographic = true;
         cam.orthographicSize = Screen.height / 2f;
+        cam.depth = 1f;                                     // drawn (and touched) over the scene's cameras
         camObj.AddComponent<UICamera>();
         return root;
     }
