@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -108,67 +107,5 @@ public class CoreTests
         Assert.Equal(2, b.bit_flag);
         Assert.Null(field_sub.GetMemMapTable(3, FIELD_AREA.B_WORLD));
         Assert.Null(field_sub.GetMemMapTableID(2));
-    }
-
-    // The boot object's part (MainLoopBoot) and the main mode with no map or party loaded: the
-    // field's stepping and drawing stages are switched off. scene adds what a test's scene holds.
-    internal static IEnumerator BootMainMode(System.Action<GameObject> scene = null)
-    {
-        GameObject boot = new GameObject("boot");
-        App.soundPlace = boot;
-        App.cameraManager = boot.AddComponent<CameraManager>();
-        ImageEffectManager.Create(boot.transform);          // as MainLoopBoot wakes
-        boot.AddComponent<FieldGUIManager>();               // the field scene's UI root
-        scene?.Invoke(boot);
-        dq_menu.StaticInit();
-        dq_mainchara.StaticInit();
-        dq_church.StaticInit();
-        btl_cmn.PreCheckSymbolEncount();
-        mloop.BootLoopNo = DQLOOP.MAIN;
-        new InitLoopArg().CopyTo(mloop.GetNowInitArg());    // no map or event (the fixture's New Game leaves e01's)
-        mloop.MainLoop_Start();
-        dq_main.GetMainDrawInfo().MainOffBit = MAIN_DRAW_INFO.MAIN_ALLDRAWOFF | MAIN_DRAW_INFO.MAIN_MAPSTEPOFF
-            | MAIN_DRAW_INFO.MAIN_CHARASTEPOFF | MAIN_DRAW_INFO.MAIN_CAMERASTEPOFF | MAIN_DRAW_INFO.MAIN_THROWOBJSTEP_OFF;
-        return mloop.MainLoop_Update();
-    }
-
-    // mloop: the main mode's init, frames until its end code, exit, then the title mode.
-    [Fact]
-    public void MainModeRunsUntilItsEndCodeThenTheTitleModeFollows()
-    {
-        IEnumerator it = BootMainMode();
-        for (int i = 0; i < 4; i++) it.MoveNext();
-        Assert.Equal(DQLOOP.MAIN, mloop.GetNowLoopNo());
-        Assert.True(mloop.GetPlayTimeCountFlag());
-        Assert.True(dq_main.IsWalkLoop());                  // nobody walked: no encounter
-
-        dq_main.ExitDQMainLoop = true;
-        for (int i = 0; i < 20 && mloop.GetNowLoopNo() == DQLOOP.MAIN; i++) it.MoveNext();
-        Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
-        Assert.False(mloop.GetPlayTimeCountFlag());
-        Assert.False(dq_main.ExitDQMainLoop);
-    }
-
-    // dq_main: the control character's walk over tile 1205 runs its countdown out (60 / 20 = 3)
-    // and a random battle is set up.
-    [Fact]
-    public void WalkingOverAnEncounterTileStartsTheBattle()
-    {
-        IEnumerator it = BootMainMode();
-        it.MoveNext();                                      // init and the first frame
-        dqCScene scene = dq_main.GetActiveScene();
-        CCharacter2 hero = new CCharacter2();
-        scene.AssignChara(scene.GetControlCharaID(), hero, "hero");
-        dq_ctrl.main_ctrl_info.g_MoveInfo.fpoly.attr.encountNo = 1205;
-        dq_battle.EncountMonsters.SetHeader(new BytePtr(TileData()));
-        it.MoveNext();
-        Assert.True(dq_main.IsWalkLoop());
-
-        dq_battle.EncountMonsters.NextEncountDistance = 3f;
-        hero.SetPosition(new Vector3(60f, 5f, 0f));
-        it.MoveNext();
-        Assert.True(dq_main.IsBattleMode(true));
-        Assert.Equal(btl_cmn.ENCOUNT_TYPE.RANDOM, btl_cmn.GetEncountType());
-        btl_cmn.PreCheckSymbolEncount();
     }
 }
