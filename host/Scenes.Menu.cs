@@ -38,7 +38,8 @@ public static partial class Program
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (null, null), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (null, null), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"), (null, null)));
+            (null, null), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
+            (null, null)));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
         // The suspend save (top window) and the way back to the title (tactics window).
         Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
         Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");

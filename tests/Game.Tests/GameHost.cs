@@ -8,20 +8,29 @@ using UnityEngine;
 /// </summary>
 public static class GameHost
 {
-    private static GameObject s_Marker;
+    private static GameObject s_Marker, s_Resident, s_FieldRoot;
 
     /// <summary>The game on the field, walking under the pad: started once, again only after another test reset the engine.</summary>
     public static void Field()
     {
-        // Still this fixture's field (a test that booted the main mode its own way or reset the engine leaves another).
-        if (s_Marker && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
+        // Still this fixture's field in the running engine (a test that booted the main mode its own way or reset the engine leaves another).
+        if (s_Marker && Array.IndexOf(EngineLoop.Roots(), s_Marker) >= 0 && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
         if (s_Errors == null) Console.SetError(s_Errors = new ExceptionCounter(Console.Error));
+        // What the last boot made (another test may have reset the engine under it) is destroyed, as the player
+        // destroys its objects when it quits, so the game's objects let go of them; the resident UI, which the game
+        // loads once, is loaded again.
+        bool again = s_Resident != null;
+        foreach (GameObject old in new[] { s_Resident, s_FieldRoot })
+            if (old != null) UnityEngine.Object.DestroyImmediate(old);
         // The expansion file the downloader leaves on the device (the host's data holds it): the startup screen then goes on to the title.
         string obb = GooglePlayDownloader.GetExpansionFilePath();
         System.IO.Directory.CreateDirectory(obb);
         System.IO.File.WriteAllBytes(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb", new byte[] { 1 });
         Program.RegisterScenes();
+        if (again) Application.LoadLevel("ResidentUI");
         Application.LoadLevel("Startup");
+        // A reboot: the game holds its resident UI as loaded for good (App.isLoadedResidentUI), the fresh engine has not.
+        if (App.isLoadedResidentUI) Application.LoadLevelAdditive("ResidentUI");
         for (int frame = 0; frame < Program.TitleTapFrame; frame++) Step();
         Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         Step(8);
@@ -35,7 +44,9 @@ public static class GameHost
         // Walking: the main mode's init is done and its loop runs (it yields a frame at a time).
         for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
-        Step(30);                                           // the field's UI makes its windows
+        System.IO.File.Delete(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb");
+        s_Resident = MessageWindowManager.Instance.transform.root.gameObject;
+        s_FieldRoot = FieldGUIManager.Get().transform.root.gameObject;
         s_Marker = new GameObject("GameHost marker");
         UnityEngine.Object.DontDestroyOnLoad(s_Marker);
     }
@@ -50,11 +61,17 @@ public static class GameHost
         {
             GUIMap map = UnityEngine.Object.FindObjectOfType<GUIMap>();
             iSelect3overUI choice = StateFlowBaseTemplate<iSelect3overUI, eSelect3overUIStatus>.Get();
-            if (MessageWindowManager.IsOpened()) Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            if (MessageWindowManager.IsOpened()) Tap(MessageWindowTapPoint());
             else if (choice != null && choice.GetComponentInChildren<DescriptionTag>() != null) Tap(choice.GetComponentInChildren<DescriptionTag>().setInvokeList[0].gameObject);
             else if (map != null && map.mapCommon.IsThereCloseButton()) Tap(map.closeBtn.gameObject);
             else Step();
         }
+    }
+
+    /// <summary>Where a user taps the open message window: its right half (the field's map lies under the screen's middle).</summary>
+    public static Vector2 MessageWindowTapPoint()
+    {
+        return ScreenPoint(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[0].gameObject) + new Vector2(200f, 0f);
     }
 
     /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>
