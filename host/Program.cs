@@ -169,8 +169,7 @@ public static partial class Program
     public static void RegisterScenes()
     {
         EngineLoop.Reset();
-        // The project's script execution order: the message window's control takes a tap after the screens read it.
-        EngineLoop.ExecutionOrder["MessageWindowControl"] = 100;
+        TownsExecutionOrder();
         SceneRegistry.Clear();
         foreach (KeyValuePair<string, Action> scene in Scenes)
         {

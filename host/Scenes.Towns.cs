@@ -1,0 +1,14 @@
+// The town services' part of the host: the project's script execution order for their screens.
+using UnityEngine;
+
+public static partial class Program
+{
+    /// <summary>The project's script execution order: the UI camera sends the frame's taps first, and the town screens read the
+    /// message window's answer before its control takes the tap.</summary>
+    private static void TownsExecutionOrder()
+    {
+        EngineLoop.ExecutionOrder["UICamera"] = -200;
+        foreach (string screen in new[] { "iInnUI", "iShopUI", "ChurchUI", "iBankUI", "iCoinUI" })
+            EngineLoop.ExecutionOrder[screen] = -100;
+    }
+}
