@@ -49,14 +49,20 @@ public static partial class Program
 
     /// <summary>
     /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the message window's
-    /// place, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
+    /// place, the maps' conversion camera, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
     /// command button and the minimap, camera control), the touch menu (FieldGUIMenu and its top screen), the clock,
     /// battery and money (CommonOther), and the field UI manager holding them.
     /// </summary>
     private static void Refresh()
     {
-        GameObject root = UIRoot("UI Root (Field)");
+        // The field's UI root is kept across loads (FieldNGUI): one that still stands (back to the title) is not made
+        // twice; the title's GUI load tears it down.
+        if (FieldNGUI.Validate) return;
+        GameObject root = UIRoot("FieldNGUI");
+        Add(Obj("BackGroundUI", root), "BackGroundUI");    // torn down with the root (FieldNGUI.Destroy)
         Obj("MessageWindowRoot", root);
+        // The camera the maps convert world places to map places with (found as /FieldNGUI/ConvMapPosCamera).
+        Obj("ConvMapPosCamera", root).AddComponent<Camera>().orthographic = true;
         GameObject balloonCamera = Obj("BalloonCamera", root);
         balloonCamera.AddComponent<Camera>().orthographic = true;
         GameObject balloons = Obj("BalloonManager", root);
