@@ -270,6 +270,10 @@ public static class dq_main
 						MainLoopMode = LM.LM_DQ_BATTLE;
 					} else {
 						btl_cmn.PostEncount();
+						// A placed monster's battle takes it off the field; one escaped from moves elsewhere.
+						if (place_mons.EndPlaceMonsterBattle(scene, btl_ext_func.GetBattleResult() == BTL_ROUND_RESULT.ESCAPE ? (int)EvBtlData.BTL_ESCAPE : (int)EvBtlData.BTL_WIN) == 1) {
+							place_mons.ChangeFieldMonsterPlace();
+						}
 						MainLoopMode = LM.LM_WALK;
 					}
 					break;

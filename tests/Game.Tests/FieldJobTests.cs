@@ -13,14 +13,14 @@ public class FieldJobTests
     /// <summary>
     /// A press on the pad held for the frames (while until holds), then released: its offset from
     /// the centre each frame sends the hero along the game's x axis (+1 or -1), as the walk turns
-    /// the pad by the camera's angle.
+    /// the pad by the camera's angle (alongZ: +1 sends him to the game's -z).
     /// </summary>
-    private static void Walk(float alongX, int frames, System.Func<bool> until = null)
+    private static void Walk(float alongX, int frames, System.Func<bool> until = null, float alongZ = 0f)
     {
         for (int i = 0; i < frames && (until == null || until()); i++)
         {
             float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
-            Vector2 offset = new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX);
+            Vector2 offset = new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX) + new Vector2(Mathf.Sin(a), Mathf.Cos(a)) * (100f * alongZ);
             Input.FeedMouse(Pad + offset, 0, true);
             EngineLoop.Step();
         }
@@ -83,5 +83,27 @@ public class FieldJobTests
         // The battle runs (the battle's tables) and the walk resumes.
         for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at the game's z -100, its
+    // model chara/m500.chr by bin/btl_monster_id_6.bin) stands there; the hero walks to the game's -z
+    // into it and its battle starts; afterwards the walk resumes without it.
+    [Fact]
+    public void TouchingTheFieldMonsterStartsItsBattle()
+    {
+        GameHost.Field();
+        dqCScene scene = dq_main.GetActiveScene();
+        GameHost.Step(5);
+        CCharacter2 monster = scene.GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
+        Assert.True(monster, "the placed monster is loaded");
+        Assert.Equal(-100f, monster.GetPosition().z, 0);
+        Vector3 start = Hero.GetPosition();
+        Walk(0f, 400, () => dq_main.MainLoopMode == LM.LM_WALK, 1f);
+        Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode() + " at " + Hero.GetPosition() + " from " + start);
+        Assert.True(Hero.GetPosition().z < -40f, "at the monster: " + Hero.GetPosition() + " from " + start);
+        Assert.Equal(0, dq_ctrl.main_ctrl_info.GetEncountTileNo());
+        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+        Walk(0f, 60, null, 1f);
     }
 }
