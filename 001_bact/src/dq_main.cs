@@ -202,15 +202,60 @@ public static class dq_main
 				case LM.LM_RIDEOBJ_LOOP:
 				case LM.LM_RIDEOBJ_SEQ:
 					if (MainCtrlMode == CM.CM_EVENT) {
-						StepEvent(scene);
+						int ev_ret = StepEvent(scene);
 						// A battle the event asked for (RunDqEventBattle) is picked up here.
 						if (btl_cmn.EventEncount()) {
 							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
 						}
+						if (ev_ret == SPT_DEF.RET_GOTO_SHIP) {
+							// _GOTO_SHIP: onto the ship at the point it named (the ship's world, the ship built and begun).
+							IEnumerator ship = dq_main_mapjump.MapJumpToShipWorld_2(scene, true, null);
+							while (ship.MoveNext()) {
+								yield return null;
+							}
+							SetMainCtrlMode(CM.CM_SHIP);
+						} else if (ev_ret == SPT_DEF.RET_GOTO_BIRD) {
+							// Onto the bird: its data built, the flight begun from this map.
+							IEnumerator bird = worldview_2.BirdBaseDataBuild(scene, scene.GetStack(1));
+							while (bird.MoveNext()) {
+								yield return null;
+							}
+							bird = worldview_2.BirdBegin(scene, scene.GetNowMapNo());
+							while (bird.MoveNext()) {
+								yield return null;
+							}
+							SetMainCtrlMode(CM.CM_TAKA);
+						}
 					} else if (MainCtrlMode == CM.CM_SHIP) {
-						ship_ctrl2.ShipCtrl_2(scene, mloop.GetMainPadCtrl());		// the ship's own control
+						// The ship's own control; once its landing's fade is done (1: onto the field, 2: into the
+						// map the landing point names) the ship goes and the party walks from the landing point.
+						int ship_ret = ship_ctrl2.ShipCtrl_2(scene, mloop.GetMainPadCtrl());
+						if (ship_ret != 0) {
+							ship_ctrl2.ShipCtrlEnd_2(scene);
+							string land_block;
+							if (ship_ret == 2 && ship_ctrl2.GetShipMapjumpMapNo_2(out land_block)) {
+								int land_map = dq_mapinfo.SearchMapNo(land_block.Substring(10));
+								scene.SetNowMapNo(land_map);
+								dq_mapjump.SetMainMapNo(land_map);
+								IEnumerator land = scene.LoadMap(land_map);
+								while (land.MoveNext()) {
+									yield return null;
+								}
+							}
+							Land(scene, ship_ctrl2.GetShipFuncPosition());
+						}
 					} else if (MainCtrlMode == CM.CM_TAKA) {
-						worldview_2.BirdControl_2(scene, false);				// the bird's
+						// The bird's; 1 when it leaves the flight (its landing's fade done): the party walks from the
+						// function point it landed at.
+						if (worldview_2.BirdControl_2(scene, false) == 1) {
+							string bird_func;
+							Vector3 bird_pos;
+							worldview_2.GetMapJumpBirdFunction(out bird_func, out bird_pos);
+							worldview_2.BirdDataDelete(scene);
+							worldview_2.BirdInitialize_2();
+							scene.ResetActive(SCNID.CHARA, 32);
+							Land(scene, bird_pos);
+						}
 					} else {
 						// The pad and the small figure (the walk control runs its topo view).
 						IEnumerator it = dq_ctrl.dqMainCtrl(scene, mloop.GetMainPadCtrl());
@@ -363,16 +408,16 @@ public static class dq_main
 	/// Steps the running event; when it ends, control goes back to the pad. 17..19 leave the game
 	/// (title, new game, retry).
 	/// </summary>
-	private static void StepEvent(dqCScene scene)
+	private static int StepEvent(dqCScene scene)
 	{
 		int ret = App.mainEvent.EventLoop();
 		if (ret == 0) {
-			return;
+			return ret;
 		}
 		if (ret == 2) {
 			// The event asked for a menu (_GOTO_MENU); the event goes on when it closes.
 			OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
-			return;
+			return ret;
 		}
 		SetMainCtrlMode(CM.CM_PAD);
 		if (ret == SPT_DEF.RET_TOPO_START) {
@@ -384,6 +429,22 @@ public static class dq_main
 		if (17 <= ret && ret <= 19) {
 			ExitDQMainLoop = true;
 		}
+		return ret;
+	}
+
+	/// <summary>
+	/// The end of a ride (ship, bird): the party (slots 0..3, the hero in control) walks from pos
+	/// under the pad, the screen fading back in.
+	/// </summary>
+	private static void Land(dqCScene scene, Vector3 pos)
+	{
+		scene.SetControlCharaID(0);
+		for (int i = 0; i < 4; i++) {
+			scene.SetActive(SCNID.CHARA, i);
+		}
+		scene.GetControlChara().SetPosition(pos);
+		SetMainCtrlMode(CM.CM_PAD);
+		scene.FadeIn(30);
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public static class dq_main_mapjump
 
 	/// <summary>
 	/// Puts the party on the world field at the ship (its saved position): fades out when fade is
-	/// set, loads the field block there, leaves any interior and fades back in.
+	/// set, loads the field block there, leaves any interior, builds and begins the ship and fades back in.
 	/// </summary>
 	public static IEnumerator MapJumpToShipWorld_2(dqCScene scene, bool fade, InitLoopArg arg)
 	{
@@ -35,6 +35,15 @@ public static class dq_main_mapjump
 			yield return null;
 		}
 		dq_mapjump.SetSubMapNo(-1);
+		// The ship: its models built, its control begun at its point (ship_ctrl2's order of points).
+		it = ship_ctrl2.ShipBaseDataBuild(scene, scene.GetStack(1));
+		while (it.MoveNext()) {
+			yield return null;
+		}
+		it = ship_ctrl2.ShipCtrlBegin_2(scene, null);
+		while (it.MoveNext()) {
+			yield return null;
+		}
 		if (fade) {
 			scene.FadeIn(FADE_FRAME);
 		}

@@ -104,6 +104,6 @@ public class FieldJobTests
         Assert.Equal(0, dq_ctrl.main_ctrl_info.GetEncountTileNo());
         for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
-        Walk(0f, 60, null, 1f);
+        Walk(0f, 60, null, -1f);
     }
 }
