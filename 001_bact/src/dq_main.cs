@@ -19,6 +19,7 @@ public static class dq_main
 	public static LM		MainLoopMode = LM.LM_WALK;
 	public static bool		ExitDQMainLoop;			// trueでタイトルへ
 	public static short		LastTalkNPCID = -1;
+	private static InitLoopArg	JumpArg;	// the map a jump goes to (the main mode's next start)
 	public static int		DarkWolfenFlag;
 	public static short		dbg_field_jump_oldmapno = -1;
 
@@ -177,7 +178,8 @@ public static class dq_main
 		while (true)
 		{
 			if (ExitDQMainLoop) {
-				mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
+				mloop.NextLoop(JumpArg != null ? DQLOOP.MAIN : DQLOOP.TITLE, JumpArg ?? new InitLoopArg());
+				JumpArg = null;
 				yield return 1;
 				yield break;
 			}
@@ -378,6 +380,16 @@ public static class dq_main
 			topo_ctrl.EndTopCtrl(scene);
 		}
 		if (17 <= ret && ret <= 19) {
+			ExitDQMainLoop = true;
+		}
+		if (ret == 7 || ret == 8) {
+			// A map jump (_MAP_JUMP): the main mode again on the map the event named, booting its start event.
+			JumpArg = new InitLoopArg();
+			JumpArg.MapName = App.mainEvent.in_name;
+			JumpArg.MapNo = dq_mapinfo.SearchMapNo(JumpArg.MapName);
+			JumpArg.EventNo = App.mainEvent.in_start_event;
+			JumpArg.EnvTime = scene.GetTime();
+			App.mainEvent.in_start_event = -1;
 			ExitDQMainLoop = true;
 		}
 	}

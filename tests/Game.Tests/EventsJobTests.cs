@@ -91,4 +91,21 @@ public class EventsJobTests
         Assert.True(dq_main.IsWalkLoop());
         GameHost.Step(30);
     }
+
+    [Fact]
+    public void MapJumpStartsTheMainModeAgainOnTheNamedMapWithItsStartEvent()
+    {
+        GameHost.Field();
+        int errors = GameHost.Exceptions;
+        // e01's event 1100 jumps to e01 (_MAP_JUMP), start event 1101.
+        dq_main.EvBoot.SetBootTask(1, 1100);
+        for (int i = 0; i < 600 && mloop.GetNowInitArg().EventNo != 1101; i++) GameHost.Step();
+        Assert.Equal(1101, mloop.GetNowInitArg().EventNo);
+        Assert.Equal("e01", mloop.GetNowInitArg().MapName);
+        for (int i = 0; i < 600 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.True(App.mainEvent.CheckEventProgram(1101));     // the map's program loaded again
+        Assert.Equal(errors, GameHost.Exceptions);
+        GameHost.Step(30);
+    }
 }
