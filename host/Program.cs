@@ -27,6 +27,17 @@ public static partial class Program
         { "Title", SceneTitle },
         { "DebugStart", DevDebugStart },
         { "DebugMain", DevDebugMain },
+        { "SALTMake", DevSALTMake },
+        { "gbase01", DevGbase01 },
+        { "gbase03", DevGbase03 },
+        { "callDllTest", DevCallDllTest },
+        { "FileIOTest", DevFileIOTest },
+        { "TestCloud", DevTestCloud },
+        { "CampaignTest", DevCampaignTest },
+        { "ToggleReflection", DevToggleReflection },
+        { "MyPrefabTest", DevMyPrefabTest },
+        { "LocalizationTest", DevLocalizationTest },
+        { "FontReplaceTest", DevFontReplaceTest },
         { "Battle", SceneBattle },
     };
 
@@ -169,8 +180,7 @@ public static partial class Program
     public static void RegisterScenes()
     {
         EngineLoop.Reset();
-        // The project's script execution order: the message window's control takes a tap after the screens read it.
-        EngineLoop.ExecutionOrder["MessageWindowControl"] = 100;
+        TownsExecutionOrder();
         SceneRegistry.Clear();
         foreach (KeyValuePair<string, Action> scene in Scenes)
         {
@@ -285,6 +295,7 @@ public static partial class Program
         cam.orthographic = true;
         cam.orthographicSize = Screen.height / 2f;
         cam.depth = 1f;                                     // drawn (and touched) over the scene's cameras
+        cam.cullingMask = 1;                                // the UI's layer (0) only: not the map's colliders (layers 22-26)
         camObj.AddComponent<UICamera>();
         return root;
     }
