@@ -1,9 +1,10 @@
 /// <summary>
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
 /// battle up from the save data and the encounter list (an event battle: its group), loads the
-/// battle UI scene over the field, runs one round a frame through
-/// btl_playdata.MakeDQActionTable until the round's result decides the battle, then hands the
-/// field back through btl_cmn and drops the battle UI.
+/// battle UI scene over the field and opens the battle's command menu; each turn, once the
+/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable until the
+/// round's result decides the battle, then closes the menu, hands the field back through btl_cmn
+/// and drops the battle UI.
 /// </summary>
 public static class btl_entry
 {
