@@ -766,6 +766,7 @@ public class MessageWindowControl : MonoBehaviour, IMessageControl {
 			
 		case Transition.FixedOpen:
 			SetScale(1.0f);
+			SetPos(Vector3.zero);	// back from off screen (where the last close left it) to its place
 			break;
 
 		case Transition.FixedClose:

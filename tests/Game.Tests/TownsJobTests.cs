@@ -16,13 +16,13 @@ public class TownsJobTests
         dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
     }
 
-    // An object of the UI by its path under the roots that hold it (null until it is up).
+    // An object of the UI by its path under the screens' root or the message window (null until it is up).
     private static GameObject Ui(string path)
     {
-        foreach (string root in new[] { "ResidentUI/SubMenuRoot/", "UI Root (Field)/MessageWindowRoot/MessageWindow/MessageWindow/" })
+        foreach (GameObject root in new[] { SubMenuPrefabs.Instance.innRoot, MessageWindowManager.Instance._window.windowInstance })
         {
-            GameObject go = GameObject.Find(root + path);
-            if (go != null && go.activeInHierarchy) return go;
+            Transform found = root != null ? root.transform.Find(path) : null;
+            if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
         }
         return null;
     }
