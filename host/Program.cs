@@ -38,6 +38,9 @@ public static partial class Program
         { "MyPrefabTest", DevMyPrefabTest },
         { "LocalizationTest", DevLocalizationTest },
         { "FontReplaceTest", DevFontReplaceTest },
+        { "PerformanceCounter", DevPerformanceCounter },
+        { "RenderQueueChanger", DevRenderQueueChanger },
+        { "MakeCaptureTexture", DevMakeCaptureTexture },
         { "Battle", SceneBattle },
     };
 

@@ -85,4 +85,28 @@ public static partial class Program
         label.font = Obj("Font").AddComponent<UIFont>();
         Add(Obj("FontReplaceTest"), "FontReplaceTest", ("_replaceFont", Obj("ReplaceFont").AddComponent<UIFont>()));
     }
+
+    /// <summary>The frame-rate and memory counter writes into its GUIText.</summary>
+    private static void DevPerformanceCounter()
+    {
+        GameObject counter = Obj("PerformanceCounter");
+        counter.AddComponent<GUIText>();
+        Add(counter, "PerformanceCounter");
+    }
+
+    /// <summary>Each setting's material takes its render queue.</summary>
+    private static void DevRenderQueueChanger()
+    {
+        Add(Obj("RenderQueueChanger"), "RenderQueueChanger", ("queueSettings", new object[] {
+            new RenderQueueChanger.Setting { material = new Material(Shader.Find("Diffuse")), queue = 3100 } }));
+    }
+
+    /// <summary>The capture copies the main camera (the scene's, tagged MainCamera) onto the background's renderer.</summary>
+    private static void DevMakeCaptureTexture()
+    {
+        GameObject cam = Obj("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        Add(Obj("MakeCaptureTexture"), "MakeCaptureTexture", ("bgRenderer", Obj("Background").AddComponent<MeshRenderer>()));
+    }
 }
