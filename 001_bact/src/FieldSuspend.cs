@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The field menu's suspend save: writes where the game stands (map, place, facing, the building
-/// it is in, its music) into the suspend slot with the save jingle, then asks whether to go on:
+/// it is in, its music) into the suspend slot, then asks whether to go on:
 /// Yes closes the menu back to the walk, No fades out to the title. The title's resume loads it.
 /// </summary>
 public class FieldSuspend : StateFieldFlowBase<FieldSuspend, FieldSuspendStatus> {
@@ -54,15 +54,12 @@ public class FieldSuspend : StateFieldFlowBase<FieldSuspend, FieldSuspendStatus>
 
 		case FieldSuspendStatus.InitSuspendSave:
 			StoreSuspendData();
-			mcsave.MCSoundPlay(0);
 			SaveCommonProcess.StartSave(eSaveCommonProcess.SuspendSlot, eAutoSaveType.None, 0, true, true, 0);
 			SetNextStatus(FieldSuspendStatus.WaitSuspendSave);
 			break;
 
 		case FieldSuspendStatus.WaitSuspendSave:
-			mcsave.MCSoundStep();
-			if (!SaveCommonProcess.UpdateSave() && mcsave.MCSoundEndCheck()) {
-				mcsave.MCSoundEnd();
+			if (!SaveCommonProcess.UpdateSave()) {
 				SaveCommonProcess.EndSave();
 				SetNextStatus(FieldSuspendStatus.TermSuspendSave);
 			}

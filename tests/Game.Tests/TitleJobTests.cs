@@ -99,7 +99,9 @@ public class TitleJobTests
         GameHost.Tap(Program.TitleAdventure);
         GameHost.Step(8);
         GameHost.Tap(Program.TitleNewGame);
-        GameHost.Field();
+        for (int i = 0; i < 400 && !(Program.LoopMode() == Walking && mloop.loopInterrupt); i++) GameHost.Step();
+        GameHost.Step(30);
+        Assert.Equal(Walking, Program.LoopMode());
     }
 
     private static void OpenMenu()
@@ -111,7 +113,9 @@ public class TitleJobTests
     // The yes of the message window's two choices.
     private static void AnswerYes()
     {
-        for (int i = 0; i < 200 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        // The save jingle runs on the real clock (mcsave: 0.8 s, then 3.03 s).
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < 10 && !MessageWindowManager.IsOpened()) GameHost.Step();
         GameHost.Step(10);
         GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[1].gameObject);
     }
