@@ -109,6 +109,7 @@ public class BattleMenuProcess
 				continue;
 			}
 			cmd.command = cmd.operation == BattleTactics.MeireiSasero ? BattleCommand.Attack : BattleCommand.Strategy;
+			cmd.subject = (int)cmd.operation;
 			cmd.isSetted = true;
 		}
 	}
@@ -157,7 +158,7 @@ public class BattleMenuProcess
 			return;
 		}
 		playerMoves[order].operation = tactics;
-		Decide(order, BattleCommand.Strategy, 0, GROUP_ID.NONE, -1);
+		Decide(order, BattleCommand.Strategy, (int)tactics, GROUP_ID.NONE, -1);
 	}
 
 	/// <summary>Notes the equipment slot changed from the item menu (changing equipment takes no turn).</summary>
@@ -236,8 +237,9 @@ public class BattleMenuProcess
 	/// <summary>The monster targets follow the party's weapons again (after a change of equipment).</summary>
 	public void UpdateShowMonster()
 	{
-		if (enemySelectManager != null) {
+		if (enemySelectManager != null && changedEquip != EQUIP_ITEM.EQUIP_ITEM_NUM) {
 			enemySelectManager.UpdatePlayerAttackAttribute();
+			changedEquip = EQUIP_ITEM.EQUIP_ITEM_NUM;
 		}
 	}
 

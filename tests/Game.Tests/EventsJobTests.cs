@@ -11,7 +11,6 @@ public class EventsJobTests
 {
     private static MessageWindow Window { get { return MessageWindowManager.Instance.WindowControl; } }
 
-    private static GameObject WindowCollider { get { return Window.windowPrefabTag.setInvokeList[0].gameObject; } }
 
     /// <summary>New Game's opening event (e01's program is loaded), up to its first message.</summary>
     private static void Opening()
@@ -49,9 +48,9 @@ public class EventsJobTests
         Opening();
         // Message 1000 with its string and value tags filled by the event (Alice, 30): three lines a page.
         Assert.Equal("1000 Alice 30\n1000\n1000", Window.targetMessageArea.text);
-        GameHost.Tap(WindowCollider);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
         Assert.Equal("1000", Window.targetMessageArea.text);
-        GameHost.Tap(WindowCollider);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
         for (int i = 0; i < 30 && MessageWindowManager.IsOpened(); i++) GameHost.Step();
         Assert.False(MessageWindowManager.IsOpened());        // the event closed it after the last page
         Walk();
@@ -61,8 +60,8 @@ public class EventsJobTests
     public void ChoiceReturnsTheTappedIndexToTheScript()
     {
         Opening();
-        GameHost.Tap(WindowCollider);
-        GameHost.Tap(WindowCollider);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
         iSelect3overWindow choice = ChoiceWindow();
         ListItemTag third = choice.windowPrefabTag.areaItemPanelList[0].listItems[2].GetComponent<ListItemTag>();
         Assert.Equal("1001-3", third.textList[0].text);
@@ -90,6 +89,23 @@ public class EventsJobTests
         // The menu mode ends with the map screen and the event goes on to its end: walking under the pad.
         for (int i = 0; i < 30 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
         Assert.True(dq_main.IsWalkLoop());
+        GameHost.Step(30);
+    }
+
+    [Fact]
+    public void MapJumpStartsTheMainModeAgainOnTheNamedMapWithItsStartEvent()
+    {
+        GameHost.Field();
+        int errors = GameHost.Exceptions;
+        // e01's event 1100 jumps to e01 (_MAP_JUMP), start event 1101.
+        dq_main.EvBoot.SetBootTask(1, 1100);
+        for (int i = 0; i < 600 && mloop.GetNowInitArg().EventNo != 1101; i++) GameHost.Step();
+        Assert.Equal(1101, mloop.GetNowInitArg().EventNo);
+        Assert.Equal("e01", mloop.GetNowInitArg().MapName);
+        for (int i = 0; i < 600 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.True(App.mainEvent.CheckEventProgram(1101));     // the map's program loaded again
+        Assert.Equal(errors, GameHost.Exceptions);
         GameHost.Step(30);
     }
 }
