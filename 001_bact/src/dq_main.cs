@@ -373,6 +373,9 @@ public static class dq_main
 			NowBootTask.func_exe(arg);
 		}
 		if (NowBootTask.type == 1) {
+			if (NowBootTask.use_eventdata) {
+				scene.GetEventData().CopyFrom(NowBootTask.evdata);	// the point that booted it (a chest's treasure name)
+			}
 			SetMainCtrlMode(CM.CM_EVENT);
 			// An event the loaded script does not hold (-1: none run) leaves the control with the pad.
 			if (App.mainEvent.RunEvent(NowBootTask.main_val, scene) == -1) {
