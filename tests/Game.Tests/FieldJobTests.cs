@@ -80,14 +80,27 @@ public class FieldJobTests
         Walk(-1f, 400, () => dq_main.MainLoopMode == LM.LM_WALK);
         Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode());
         Assert.Equal(101, dq_ctrl.main_ctrl_info.GetEncountTileNo());
-        // The battle runs (the battle's tables) and the walk resumes.
-        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        // The battle runs (the battle's tables, fight tapped each round) and the walk resumes.
+        BattleToTheField(0);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
-    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at the game's z -100, its
-    // model chara/m500.chr by bin/btl_monster_id_6.bin) stands there; the hero walks to the game's -z
-    // into it and its battle starts; afterwards the walk resumes without it.
+    // The battle's top menu: its button (0 fight, 1 run) tapped each time it waits, until the walk is back.
+    private static void BattleToTheField(int button)
+    {
+        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
+            BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
+            if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
+                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
+                GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
+            else GameHost.Step();
+        }
+        GameHost.Step();
+    }
+
+    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at one of its two places, the
+    // game's z -100 or +100; its model chara/m500.chr by bin/btl_monster_id_6.bin) stands there; the
+    // hero walks into it and its battle starts; after it the walk resumes.
     [Fact]
     public void TouchingTheFieldMonsterStartsItsBattle()
     {
@@ -96,14 +109,20 @@ public class FieldJobTests
         GameHost.Step(5);
         CCharacter2 monster = scene.GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
         Assert.True(monster, "the placed monster is loaded");
-        Assert.Equal(-100f, monster.GetPosition().z, 0);
-        Vector3 start = Hero.GetPosition();
-        Walk(0f, 400, () => dq_main.MainLoopMode == LM.LM_WALK, 1f);
-        Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode() + " at " + Hero.GetPosition() + " from " + start);
-        Assert.True(Hero.GetPosition().z < -40f, "at the monster: " + Hero.GetPosition() + " from " + start);
+        float at = monster.GetPosition().z;
+        Assert.Equal(100f, Mathf.Abs(at), 0);
+        // To the monster's x (0) from where the last test left him (a battle on the way off the encounter tile fought through).
+        for (int i = 0; i < 5 && Mathf.Abs(Hero.GetPosition().x) > 8f; i++) {
+            Walk(-Mathf.Sign(Hero.GetPosition().x), 300, () => Mathf.Abs(Hero.GetPosition().x) > 8f && dq_main.MainLoopMode == LM.LM_WALK);
+            BattleToTheField(0);
+        }
+        Walk(0f, 400, () => dq_main.MainLoopMode == LM.LM_WALK, -Mathf.Sign(at));
+        Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode() + " at " + Hero.GetPosition());
+        Assert.True(Mathf.Abs(Hero.GetPosition().z) > 40f, "at the monster: " + Hero.GetPosition());
         Assert.Equal(0, dq_ctrl.main_ctrl_info.GetEncountTileNo());
-        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        BattleToTheField(0);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
-        Walk(0f, 60, null, -1f);
+        Walk(0f, 60, null, Mathf.Sign(at));                            // away from its place
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 }
