@@ -474,8 +474,8 @@ public class dqCScene : CScene
 
 	public void AssignVillager(mgCStack st)
 	{
+		// The build stack only: the villagers' table (made once, npcload.AssignVillagerStack) keeps the placed ones.
 		villager_stack = st;
-		VillagerMan.AssignMemory(st);
 	}
 
 	/// <summary>
@@ -566,7 +566,13 @@ public class dqCScene : CScene
 	public void StepVillagerScript()
 	{
 		if (!npc_script_pause) {
-			npcload.StepVillagerScript(this);
+			// Each villager's own script (npcload.StepVillagerScript calls this one).
+			for (int i = 0; i < VillagerMan.GetVillagerNum(); i++) {
+				CVillage_load_stateinfo vill = VillagerMan.GetVillagerInfo(i);
+				if (vill && !vill.IsPauseScript()) {
+					vill.script.Step();
+				}
+			}
 		}
 	}
 

@@ -108,4 +108,21 @@ public class EventsJobTests
         Assert.Equal(errors, GameHost.Exceptions);
         GameHost.Step(30);
     }
+
+    [Fact]
+    public void StartEventPlacesTheVillagerFromTheMapsDisposition()
+    {
+        GameHost.Field();
+        // e01's start event 1101: story progress 1, the villagers of event/villager/disposition/e01.cfg, their loading on.
+        dq_main.EvBoot.SetBootTask(1, 1101);
+        for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && npcload.NpcLoadInfo.exeflag); i++) GameHost.Step();
+        dqCScene scene = dq_main.GetActiveScene();
+        Assert.Equal(1, scene.VillagerMan.GetVillagerNum());
+        CVillage_load_stateinfo vill = scene.VillagerMan.GetVillagerInfo(0);
+        Assert.Equal(10, vill.vls_unique_id);
+        Assert.Equal(1102, vill.spt_progno);                  // his talk: e01's program 1102
+        Assert.True(App.mainEvent.CheckEventProgram(vill.spt_progno));
+        GameHost.Step(30);                                     // the villagers' scripts step with the walk
+        Assert.True(dq_main.IsWalkLoop());
+    }
 }
