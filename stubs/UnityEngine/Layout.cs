@@ -61,7 +61,13 @@ namespace UnityEngine
                 if (level > stack.Count || (level == 0 && root != null)) throw Error(file, n, "an object out of place");
                 GameObject go = GameObject.CreateAsset(Unquote(tokens[0]));
                 if (level == 0) root = go;
-                else go.transform.parent = stack[level - 1].transform;
+                else
+                {
+                    go.transform.parent = stack[level - 1].transform;
+                    go.transform.localPosition = Vector3.zero;     // a prefab's child stands where its flags say, else at its parent
+                    go.transform.localRotation = Quaternion.identity;
+                    go.transform.localScale = Vector3.one;
+                }
                 stack.RemoveRange(level, stack.Count - level);
                 stack.Add(go);
                 for (int i = 1; i < tokens.Count; i++)
