@@ -6,6 +6,7 @@ using Xunit;
 /// battle tables (data/StreamingAssets/Data/bin_ext, btl): started from the field through btl_cmn,
 /// as the main loop starts one, run to their end, back to the walk.
 /// </summary>
+[Collection(GameHostCollection.Name)]
 public class BattleEntryTests
 {
     static CUserData User { get { return dq_main.SaveData.UserData; } }

@@ -7,6 +7,7 @@ using Xunit;
 /// screen. The fixture's start has played it through as a user taps it; each test boots it once more from the walk (as
 /// New Game boots it) and leaves the field walking.
 /// </summary>
+[Collection(GameHostCollection.Name)]
 public class EventsJobTests
 {
     private static MessageWindow Window { get { return MessageWindowManager.Instance.WindowControl; } }

@@ -5,6 +5,7 @@ using Xunit;
 /// The field from the start's New Game on map e01 (data/.../map/e01: a floor, an encounter tile on
 /// its +x side, walls round it): the map load, walking under the pad, an encounter.
 /// </summary>
+[Collection(GameHostCollection.Name)]
 public class FieldJobTests
 {
     /// <summary>The pad's centre on the screen (the host's field scene puts it at the lower left).</summary>

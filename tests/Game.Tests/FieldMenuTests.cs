@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 
+[Collection(GameHostCollection.Name)]
 public class FieldMenuTests
 {
     // The command button, tapped where the field's button panel shows it, opens the field command

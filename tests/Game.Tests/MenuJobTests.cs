@@ -6,6 +6,7 @@ using Xunit;
 /// menu with the touch menu on its top screen; the top screen's buttons, the back and the close
 /// buttons are tapped where the layouts under data/Resources/UI/Field place them.
 /// </summary>
+[Collection(GameHostCollection.Name)]
 public class MenuJobTests
 {
     // Screen positions (pixels, origin bottom left).

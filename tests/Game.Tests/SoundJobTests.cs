@@ -2,7 +2,8 @@ using StandIns;
 using UnityEngine;
 using Xunit;
 
-// The developer starts and the sound, through the host's scenes started by name (--scene).
+// The developer starts and the sound, through the host's scenes started by name (--scene); it starts its own game,
+// before the tests that share GameHost's.
 public class SoundJobTests
 {
     private static void Start(string scene, string mode)

@@ -6,6 +6,7 @@ using Xunit;
 /// tapped where their windows show them, the title's where host/Scenes.Title.cs places them, the communication
 /// screen's where data/Resources/UI/Title/Communication.layout does.
 /// </summary>
+[Collection(GameHostCollection.Name)]
 public class TitleJobTests
 {
     private const string Walking = "MAIN (LM_WALK, CM_PAD)";

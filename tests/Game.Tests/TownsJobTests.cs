@@ -7,6 +7,7 @@ using Xunit;
 /// and its values into dq_menu.DQCmdArg, then the menu for it, as dq_main.StepEvent opens it), and
 /// driven by taps on their screens and the message window until the walk goes on.
 /// </summary>
+[Collection(GameHostCollection.Name)]
 public class TownsJobTests
 {
     private static void GotoMenu(DQ_CMD mode, params int[] values)
