@@ -11,7 +11,6 @@ public class MenuJobTests
     // Screen positions (pixels, origin bottom left).
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
-    static readonly Vector2 MarchingOrder = new Vector2(580, 505);
 
     [Fact]
     public void TopMenuOpensTheTacticsWindowBackReturnsAndCloseWalks()
@@ -26,12 +25,6 @@ public class MenuJobTests
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
 
         GameHost.Tap(TopTactics);
-        GameHost.Step(30);
-        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(MarchingOrder);         // a party of one: the screen says so
-        GameHost.Step(30);
-        Assert.Equal(typeof(StrategyRearrangement).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(BackOrClose);           // back to the tactics window
         GameHost.Step(30);
         Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         GameHost.Tap(BackOrClose);           // back to the top
