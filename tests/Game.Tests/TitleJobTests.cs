@@ -32,9 +32,9 @@ public class TitleJobTests
         GameHost.Step(3);
         Assert.True(Application.QuitRequested);
 
-        // The next start is a new process on a device: no dialog holds the input any more.
+        // The next start (GameHost.Field boots again after a quit) is a new process on a device: no dialog holds the
+        // input any more.
         UICamera.SystemUnlockInput(UICamera.SystemBlock.QuitDialog);
-        GameHost.Field();
     }
 
     [Fact(Skip = "After the opening event the message window opens its yes/no out of screen (MessageWindow at OutOfScreen), so the answer cannot be tapped; passes when New Game starts no event")]
