@@ -116,7 +116,7 @@ public static partial class Program
     }
 
     /// <summary>The engine logs an exception a behaviour throws and goes on (Debug.LogException): the host counts them.</summary>
-    private sealed class ExceptionCounter : TextWriter
+    public sealed class ExceptionCounter : TextWriter
     {
         private readonly TextWriter m_Inner;
         public int Exceptions;

@@ -23,7 +23,7 @@ public static class GameHost
     {
         // Still this fixture's field in the running engine (a test that booted the main mode its own way or reset the engine leaves another).
         if (s_Marker && Array.IndexOf(EngineLoop.Roots(), s_Marker) >= 0 && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
-        if (s_Errors == null) Console.SetError(s_Errors = new ExceptionCounter(Console.Error));
+        if (s_Errors == null) Console.SetError(s_Errors = new Program.ExceptionCounter(Console.Error));
         // What the last boot made (another test may have reset the engine under it) is destroyed, as the player
         // destroys its objects when it quits, so the game's objects let go of them; the resident UI, which the game
         // loads once, is loaded again.
@@ -85,25 +85,7 @@ public static class GameHost
     /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>
     public static int Exceptions { get { return s_Errors != null ? s_Errors.Exceptions : 0; } }
 
-    private static ExceptionCounter s_Errors;
-
-    private sealed class ExceptionCounter : System.IO.TextWriter
-    {
-        private readonly System.IO.TextWriter m_Inner;
-        public int Exceptions;
-
-        public ExceptionCounter(System.IO.TextWriter inner) { m_Inner = inner; }
-
-        public override System.Text.Encoding Encoding { get { return m_Inner.Encoding; } }
-
-        public override void Write(char value) { m_Inner.Write(value); }
-
-        public override void WriteLine(string value)
-        {
-            if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal)) Exceptions++;
-            m_Inner.WriteLine(value);
-        }
-    }
+    private static Program.ExceptionCounter s_Errors;
 
     /// <summary>The screen point (pixels, origin bottom left) of a UI object: the UI roots' cameras look at the z = 0 plane one unit to a pixel from the screen's middle.</summary>
     public static Vector2 ScreenPoint(GameObject ui)
