@@ -1,13 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
-using Xunit.Sdk;
-
-[assembly: TestCollectionOrderer("GameHostLast", "Game.Tests")]
-[assembly: TestCaseOrderer("GameHostOrder", "Game.Tests")]
 
 /// <summary>
 /// The shared fixture: the host's scenes and the shipped data, started as README's start command
@@ -136,32 +129,11 @@ public static class GameHost
 }
 
 /// <summary>
-/// The tests that drive the game through GameHost share its one running game: they run together, after the others
-/// (whose engine resets and hand-made objects would otherwise come between them, and which the running game's state
-/// would otherwise reach).
+/// The tests that drive the game through GameHost share its one running game: they run together, one class in a
+/// process of its own (tests/run finds them by this collection).
 /// </summary>
 [CollectionDefinition(Name)]
 public class GameHostCollection
 {
     public const string Name = "GameHost";
-}
-
-public class GameHostLast : ITestCollectionOrderer
-{
-    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
-    {
-        return testCollections.OrderBy(c => c.DisplayName == GameHostCollection.Name ? 1 : 0).ThenBy(c => c.DisplayName, StringComparer.Ordinal);
-    }
-}
-
-/// <summary>The shared game's tests in the order a player goes: the services, the field's menus, events, walking, battles, the way back to the title.</summary>
-public class GameHostOrder : ITestCaseOrderer
-{
-    private static readonly string[] Classes = { "FieldMenuTests", "MenuJobTests", "EventsJobTests", "TownsJobTests", "FieldJobTests", "BattleEntryTests", "TitleJobTests" };
-
-    public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
-    {
-        return testCases.OrderBy(t => Array.IndexOf(Classes, t.TestMethod.TestClass.Class.Name))
-            .ThenBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
-    }
 }
