@@ -55,7 +55,6 @@ public static partial class Program
     /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>
     private static Component MenuWindow(GameObject parent, string type, string prefab, params (Component target, string method)[] invokes)
     {
-        GameObject go = Obj(type, parent);
         var inf = new object[invokes.Length];
         for (int i = 0; i < invokes.Length; i++)
         {
@@ -64,6 +63,9 @@ public static partial class Program
             Set(info, "invoke", invokes[i].method ?? string.Empty);
             inf[i] = info;
         }
-        return Add(go, type, ("windowPrefabFilename", "UI/Field/" + prefab), ("linkParentPoint", go), ("IgnoreRootTrs", false), ("invokeInf", inf));
+        Component window = Window(parent, type, "UI/Field/" + prefab);
+        Set(window, "IgnoreRootTrs", false);
+        Set(window, "invokeInf", inf);
+        return window;
     }
 }
