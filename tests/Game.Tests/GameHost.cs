@@ -9,13 +9,11 @@ using Xunit;
 /// </summary>
 public static class GameHost
 {
-    private static GameObject s_Marker, s_Resident, s_FieldRoot;
+    private static GameObject s_Resident, s_FieldRoot;
 
-    /// <summary>The game on the field, walking under the pad: started once, again only after another test reset the engine.</summary>
+    /// <summary>The game on the field, walking under the pad: started anew for each test, so no test finds the hero where another left him.</summary>
     public static void Field()
     {
-        // Still this fixture's field in the running engine (a test that booted the main mode its own way or reset the engine leaves another).
-        if (s_Marker && Array.IndexOf(EngineLoop.Roots(), s_Marker) >= 0 && !Application.QuitRequested && dq_main.IsWalkLoop() && FieldGUIManager.Controller != null && FieldGUIManager.Controller.IsLoaded) return;
         if (s_Errors == null) Console.SetError(s_Errors = new Program.ExceptionCounter(Console.Error));
         // What the last boot made (another test may have reset the engine under it) is destroyed, as the player
         // destroys its objects when it quits, so the game's objects let go of them; the resident UI, which the game
@@ -48,8 +46,6 @@ public static class GameHost
         System.IO.File.Delete(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb");
         s_Resident = MessageWindowManager.Instance.transform.root.gameObject;
         s_FieldRoot = FieldGUIManager.Get().transform.root.gameObject;
-        s_Marker = new GameObject("GameHost marker");
-        UnityEngine.Object.DontDestroyOnLoad(s_Marker);
     }
 
     /// <summary>
