@@ -36,6 +36,11 @@ public static class place_mons
     public static void InitPlaceMonster()
     {
         FieldCharaMan.Initialize();
+        // At boot (and a soft reset) no monster stands: a slot the last map's monster held is free again.
+        for (int i = 0; i < FIELD_CHARA_NUM; ++i)
+        {
+            FieldCharaMan.field_chara_table[i].InitA();
+        }
         place_mons_data.InitFieldPlaceMonster();
 	}
 

@@ -99,24 +99,19 @@ public class FieldJobTests
         GameHost.Step();
     }
 
-    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at one of its two places, the
-    // game's z -100 or +100; its model chara/m500.chr by bin/btl_monster_id_6.bin) stands there; the
-    // hero walks into it and its battle starts; after it the walk resumes.
-    [Fact(Skip = "Depends on the place drawn at random on map entry and on where the test before left the hero")]
+    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at one of its two places, drawn
+    // on entry: the game's z -100 or +100; its model chara/m500.chr by bin/btl_monster_id_6.bin) stands
+    // there; the hero walks from the start (0,0,0) into it, wherever it was drawn, and its battle starts;
+    // after it the walk resumes.
+    [Fact]
     public void TouchingTheFieldMonsterStartsItsBattle()
     {
         GameHost.Field();
-        dqCScene scene = dq_main.GetActiveScene();
         GameHost.Step(5);
-        CCharacter2 monster = scene.GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
+        CCharacter2 monster = dq_main.GetActiveScene().GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
         Assert.True(monster, "the placed monster is loaded");
         float at = monster.GetPosition().z;
         Assert.Equal(100f, Mathf.Abs(at), 0);
-        // To the monster's x (0) from where the last test left him (a battle on the way off the encounter tile fought through).
-        for (int i = 0; i < 5 && Mathf.Abs(Hero.GetPosition().x) > 8f; i++) {
-            Walk(-Mathf.Sign(Hero.GetPosition().x), 300, () => Mathf.Abs(Hero.GetPosition().x) > 8f && dq_main.MainLoopMode == LM.LM_WALK);
-            BattleToTheField(0);
-        }
         Walk(0f, 400, () => dq_main.MainLoopMode == LM.LM_WALK, -Mathf.Sign(at));
         Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode() + " at " + Hero.GetPosition());
         Assert.True(Mathf.Abs(Hero.GetPosition().z) > 40f, "at the monster: " + Hero.GetPosition());
