@@ -643,6 +643,7 @@ public static class dq_ctrl
         }
         ride_obj.KillerPanterhCam(camera, chara_velo);
         Vector3 fc_check_pos = chara_pos;
+        GetFuncEvents(scene, fc_check_pos);
         CSceneEventData[] pEdata = m_EventData;
         int mode = 0;
         // The talk button (the pad's A) sets the navigation acting on what is in reach.
@@ -2879,6 +2880,36 @@ public static class dq_ctrl
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The event points in reach of pos on the active maps (CMap.GetEvents, action 1): those the talk
+    /// button acts on fill m_EventData nearest first (the rest emptied); an automatic one in reach is
+    /// raised by the check itself (cNaviWin.auto_event).
+    /// </summary>
+    private static void GetFuncEvents(dqCScene scene, Vector3 pos)
+    {
+        CMap[] maps = new CMap[xscene.SCN_MAP_NUM];
+        int map_num = scene.GetActiveMap(maps, maps.Length);
+        CFuncPoint[] fp = new CFuncPoint[m_EventData.Length];
+        MapEventInfo[] info = new MapEventInfo[m_EventData.Length];
+        int num = 0;
+        for (int i = 0; i < m_EventData.Length; i++)
+        {
+            m_EventData[i].SetFuncPoint(null);
+        }
+        for (int i = 0; i < map_num && num < m_EventData.Length; i++)
+        {
+            int n = maps[i].GetEvents(pos, 1, fp, info, m_EventData.Length - num);
+            for (int j = 0; j < n; j++, num++)
+            {
+                m_EventData[num].SetFuncPoint(fp[j]);
+                m_EventData[num].param = (CFuncEventData)(object)fp[j].event_data.ShallowCopy();
+                m_EventData[num].info = info[j];
+                m_EventData[num].m_distance = mg_calc.mgDistVector((Vector3)info[j].mat.GetColumn(3), pos);
+            }
+        }
+        System.Array.Sort(m_EventData, 0, num);
     }
 
     /// <summary>
