@@ -86,6 +86,19 @@ public class FieldJobTests
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
+    // e01's program 1200 plays the movie TOPO (_LOAD_MOVIE; mv/TOPO.ogv: 2 s): the event runs for the movie's length, then the walk resumes.
+    [Fact]
+    public void TheMoviePlaysForItsLength()
+    {
+        GameHost.Field();
+        float start = Time.time;
+        dq_main.EvBoot.SetBootTask(1, 1200);
+        for (int i = 0; i < 5 && dq_main.IsWalkLoop(); i++) GameHost.Step();
+        for (int i = 0; i < 600 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.InRange(Time.time - start, 2f, 2.5f);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
     // The battle's top menu: its button (0 fight, 1 run) tapped each time it waits, until the walk is back.
     private static void BattleToTheField(int button)
     {
