@@ -66,9 +66,7 @@ public static partial class Program
         GameObject balloonCamera = Obj("BalloonCamera", root);
         balloonCamera.AddComponent<Camera>().orthographic = true;
         GameObject balloons = Obj("BalloonManager", root);
-        var templates = new object[4];
-        for (int i = 0; i < templates.Length; i++) templates[i] = Obj("Balloon" + i, balloons, false);
-        Add(balloons, "BalloonManager", ("target", templates));
+        Add(balloons, "BalloonManager", ("target", FieldBalloons(balloons, out Component balloonControl)));   // (Scenes.Field.cs)
 
         // The pad with its touch area (Scenes.Field.cs).
         GameObject padWindowObj = Obj("VirtualPadWindow", root);
@@ -93,7 +91,7 @@ public static partial class Program
             ("batteryWindow", Window(otherObj, "CommonBattery", "UI/Common/Battery")),
             ("moneyWindow", Window(otherObj, "iMoneyWindow", "UI/Common/Money")));
 
-        Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("controller", controller));
+        Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("controller", controller), ("balloon", balloonControl));
         FieldMenu(root, guiManager);    // the touch menu and its screens (Scenes.Menu.cs)
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
         s_LogObjects = root;

@@ -91,7 +91,7 @@ public static class cNaviWin
 				inf.kind = eNaviKind.DOOR;	// function points take the first kind
 				inf.obj_type = NAVI_TYPE.NT_EVENT;
 				inf.edata = edata[i];
-				inf.pos = pos;
+				inf.pos = edata[i].info.mat.GetColumn(3);	// the point's place
 				if (press_num < 0) {
 					press_num = navi_num;
 				}
@@ -99,10 +99,60 @@ public static class cNaviWin
 			}
 		}
 		naviwinActStat = 0;
+		ShowBalloons();
+		bool tapped = balloon_pressed;
+		balloon_pressed = false;
 		if (use != 0 || press_num < 0) {
 			return 0;
 		}
+		// A tap on a target's balloon picks it (3); else the talk button the nearest (1).
+		if (tapped && FieldGUIManager.GUIBalloon.pressIndex < navi_num) {
+			press_num = FieldGUIManager.GUIBalloon.pressIndex;
+			return 3;
+		}
 		return mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) ? 1 : 0;
+	}
+
+	private static bool balloon_pressed;
+
+	/// <summary>
+	/// A balloon over each target in reach (balloon slot = target number; over the target's place as the
+	/// scene's active camera sees it), the other slots hidden, all while the balloons are off (BalloonReset);
+	/// a tap on one (its press delegate) picks its target at the next update.
+	/// </summary>
+	private static void ShowBalloons()
+	{
+		TalkBalloonControl bal = FieldGUIManager.GUIBalloon;
+		if (bal == null) {
+			return;
+		}
+		dqCScene scene = dq_main.GetActiveScene();
+		CCameraControl cam = scene ? scene.GetActiveCamera() : null;
+		for (int i = 0; i < NAVI_MAX; i++) {
+			bool show = balloon && i < navi_num && cam != null;
+			if (show && !bal.IsDisplay(i)) {
+				bal.SetDisplayType(navi[i].kind == eNaviKind.NPC ? BalloonType.Talk : BalloonType.Other, i);
+				bal.SetPressDelegate(PressBalloon, i);
+				bal.EnableDisplay(true, i);
+			} else if (!show && bal.IsDisplay(i)) {
+				bal.EnableDisplay(false, i);
+			}
+			if (show) {
+				// The place (30 over it) as the camera sees it from its position towards its reference, in
+				// the engine camera's field of view, on the screen (origin at its middle).
+				Vector3 eye = cam.GetPos();
+				Vector3 dir = (cam.GetRef() - eye).normalized;
+				Vector3 right = Vector3.Cross(Vector3.up, dir).normalized;
+				Vector3 d = navi[i].pos + new Vector3(0f, 30f, 0f) - eye;
+				float f = Screen.height / 2f / Mathf.Tan(App.cameraManager.GetActiveUnityCamera().fieldOfView * Mathf.Deg2Rad / 2f) / Mathf.Max(Vector3.Dot(d, dir), 1f);
+				bal.SetPosition(new Vector3(Vector3.Dot(d, right) * f, Vector3.Dot(d, Vector3.Cross(dir, right)) * f, 0f), i);
+			}
+		}
+	}
+
+	private static void PressBalloon()
+	{
+		balloon_pressed = true;
 	}
 
 	/// <summary>During party talk only the talk button counts: 1 when it is pressed.</summary>
@@ -129,6 +179,7 @@ public static class cNaviWin
 		navi_num = 0;
 		press_num = -1;
 		naviwinActStat = 0;
+		ShowBalloons();
 		if (all) {
 			navi_talk = Talk.None;
 			navi_action = 0;

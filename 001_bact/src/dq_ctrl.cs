@@ -646,11 +646,9 @@ public static class dq_ctrl
         GetFuncEvents(scene, fc_check_pos);
         CSceneEventData[] pEdata = m_EventData;
         int mode = 0;
-        // The talk button (the pad's A) sets the navigation acting on what is in reach.
-        if (pad.Btn((int)PAD_BIT.A_TRG))
-        {
-            cNaviWin.navi_action = 1;
-        }
+        // The walk control runs: the navigation acts on what is in reach (a balloon over each; a tap on
+        // one or the talk button picks).
+        cNaviWin.navi_action = 1;
         // The rest of the frame handles navigation and events. It runs only while navi_action is
         // 1, and otherwise any pending talk is cleared.
         if (cNaviWin.navi_action != 1)

@@ -99,6 +99,28 @@ public class FieldJobTests
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
+    // The chest (e01.map: at (100,0,60), its event point t_box: program 800, treasure e01_ibox0 = item 1): next
+    // to it, a balloon stands over it; a tap on the balloon runs e01's program 800, which puts the item in the
+    // bag and closes the chest (no balloon after, so it gives it once).
+    [Fact]
+    public void TappingTheChestsBalloonPutsItsItemInTheBag()
+    {
+        GameHost.Field();
+        CUserData bag = dq_main.SaveData.UserData;
+        int had = bag.IsHaveItem(1);
+        Walk(1f, 300, () => Hero.GetPosition().x < 98f);
+        Walk(0f, 300, () => Hero.GetPosition().z < 56f, -1f);
+        TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
+        Assert.True(balloons.IsDisplay(0), "the balloon over the chest, hero at " + Hero.GetPosition());
+        Vector3 at = balloons.GetPosition(0);
+        GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
+        GameHost.PlayEvent();
+        GameHost.Step(5);
+        Assert.Equal(had + 1, bag.IsHaveItem(1));
+        Assert.False(balloons.IsDisplay(0));
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
     // The battle's top menu: its button (0 fight, 1 run) tapped each time it waits, until the walk is back.
     private static void BattleToTheField(int button)
     {
