@@ -111,6 +111,11 @@ public class CGamePad : CppClass
 				pad.button |= 32;	//メッセージ送り
 			}
 		}
+		// The field pad's centre button is the pad's A (talk, check).
+		if (FieldGUIManager.GUIPad != null && FieldGUIManager.GUIPad.isPressCenter)
+		{
+			pad.button |= 1;
+		}
 	}
 	
 	public void	Step(int s = 0)

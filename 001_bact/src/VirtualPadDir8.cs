@@ -119,6 +119,8 @@ public class VirtualPadDir8 : MonoBehaviour
 	/// <summary>
 	/// A press on the pad takes it: the centre on the screen is where its UI root's camera shows it,
 	/// and the touch's offset from there (over the radius, at most 1) is the direction until release.
+	/// A press within a quarter of the radius from the centre is the centre button's (the game pad's
+	/// A: talk, check) while it is on, until it is released or dragged out of it onto the stick.
 	/// </summary>
 	private void OnPress(bool pressed)
 	{
@@ -126,6 +128,7 @@ public class VirtualPadDir8 : MonoBehaviour
 		{
 			direction = Vector2.zero;
 			isOperating = false;
+			isPressCenter = false;
 			return;
 		}
 		m_Center = UICamera.lastTouchPosition;
@@ -134,12 +137,15 @@ public class VirtualPadDir8 : MonoBehaviour
 		{
 			m_Center = ui.GetComponent<Camera>().WorldToScreenPoint(transform.position);
 		}
-		isOperating = true;
+		isPressCenter = m_CenterEnable && (UICamera.lastTouchPosition - m_Center).magnitude < radius / 4f;
+		isOperating = !isPressCenter;
 		SetDirection(UICamera.lastTouchPosition);
 	}
 
 	private void OnDrag(Vector2 delta)
 	{
+		isOperating |= isPressCenter && (UICamera.lastTouchPosition - m_Center).magnitude >= radius / 4f;
+		isPressCenter &= !isOperating;
 		if (isOperating)
 		{
 			SetDirection(UICamera.lastTouchPosition);

@@ -479,7 +479,7 @@ public class dqCScene : CScene
 	}
 
 	/// <summary>
-	/// Builds villager unique_id from its loaded file into its NPC slot.
+	/// Builds villager unique_id from its loaded file into its NPC slot (opt 1: shown at once).
 	/// </summary>
 	public bool BuildVillager(int unique_id, FileBytePtr adr, mgCStack st, int opt, int chara_type)
 	{
@@ -492,6 +492,7 @@ public class dqCScene : CScene
 		}
 		SetType(SCNID.CHARA, id, chara_type == 0 ? SCN_TYPE.NPC : SCN_TYPE.CHARA);
 		SetActive(SCNID.CHARA, id);
+		npcload.BuildNPCSub(this, VillagerMan.GetVillagerInfoUniqueID(unique_id), st, opt);	// placed, his talk and model record
 		return true;
 	}
 
@@ -521,19 +522,31 @@ public class dqCScene : CScene
 	}
 
 	/// <summary>
-	/// Sorts the NPC slot numbers in order by distance to the control character (nearest first).
+	/// The villagers by their distance to the control character (one not built yet counts at his
+	/// place): npcload's distance table and order (their NPC slots, nearest first, -1 after the
+	/// last); the config's near count nearest are near (dist_next 0), the others far (1).
 	/// </summary>
 	public void CheckVillagerDistanceOrder(int[] order, int num)
 	{
 		CCharacter2 me = GetControlChara();
 		Vector3 p = me ? me.GetPosition() : Vector3.zero;
-		float[] dist = new float[num];
-		for (int i = 0; i < num; i++) {
-			order[i] = dq_scene.SCN_NPC_TOP_ID + i;
-			CCharacter2 c = GetCharacter(order[i]);
-			dist[i] = c ? (c.GetPosition() - p).sqrMagnitude : float.MaxValue;
+		int n = 0;
+		for (int i = 0; i < VillagerMan.GetVillagerNum() && n < num; i++) {
+			CVillage_load_stateinfo vill = VillagerMan.GetVillagerInfo(i);
+			if (!vill || vill.GetCharaID() < 0) {
+				continue;
+			}
+			CCharacter2 c = GetCharacter(vill.GetCharaID());
+			npcload.l_distsort_tbl[n].chara_id = vill.GetCharaID();
+			npcload.l_distsort_tbl[n++].dist = ((c ? c.GetPosition() : vill.m_pos) - p).magnitude;
 		}
-		System.Array.Sort(dist, order, 0, num);
+		System.Array.Sort(npcload.l_distsort_tbl, 0, n);
+		for (int i = 0; i < num; i++) {
+			order[i] = i < n ? npcload.l_distsort_tbl[i].chara_id : -1;
+			if (i < n) {
+				VillagerMan.GetVillagerInfoCharaID(order[i]).dist_next = (sbyte)(i < npcload.VillageConfig.near_num ? 0 : 1);
+			}
+		}
 	}
 
 	/// <summary>
@@ -551,9 +564,38 @@ public class dqCScene : CScene
 		return used;
 	}
 
+	/// <summary>
+	/// The background load: the villagers' distances are checked; once the background reads are
+	/// done (npcload.PauseVillageLoad starts them, releasing the models read before), a near plain
+	/// villager (type 0) without a built model is read and built into a free near-model slot.
+	/// </summary>
 	public void LoadBGVillager()
 	{
 		VillagerMan.InitSubNpcInfo();
+		CheckVillagerDistanceOrder(new int[dq_scene.SCN_NPC_NUM], dq_scene.SCN_NPC_NUM);
+		if (npcload.NpcLoadInfo.nowload && @file.ReadBGSync()) {
+			return;
+		}
+		npcload.NpcLoadInfo.nowload = false;
+		for (int i = 0; i < VillagerMan.GetVillagerNum(); i++) {
+			CVillage_load_stateinfo vill = VillagerMan.GetVillagerInfo(i);
+			if (!vill || vill.IsCharaType() != 0 || !vill.model_info || vill.GetCharaID() < 0 || vill.dist_next != 0
+				|| vill_manager.SearchVillageModelInfo(vill.vls_unique_id) != null) {
+				continue;
+			}
+			vill.dist_now = vill.dist_next;
+			VILLAGE_MEM_DATA mem = npcload.SearchVillagerBuildStackSpaceDist(vill.dist_now);
+			FileBytePtr buffer = new BytePtr(new byte[32768]);
+			if (!mem || !file.LoadFile2(vill.model_info.path, ref buffer)) {
+				continue;
+			}
+			CCharacter2 chara = mg_memory.NEW<CCharacter2>(mem.stack);
+			AssignChara(vill.GetCharaID(), chara, null);
+			SetStatus(SCNID.CHARA, vill.GetCharaID(), SCN_ST.ASSIGN);
+			chara.Initialize(true);
+			BuildVillager(vill.vls_unique_id, buffer, mem.stack, 1, 0);
+			mem.chara_id = (short)vill.GetCharaID();
+		}
 	}
 
 	public void StepVillager()

@@ -1762,12 +1762,19 @@ public static class npcload
 			vInfo.chara_type = 2;
 			vInfo.vls_chara_id = vInfo.vls_unique_id;
 		}
+		else
+		{
+			// Others take the villager slot of their entry (64 + entry number), as the party NPCs do.
+			vInfo.vls_chara_id = dq_scene.SCN_NPC_TOP_ID + npcload.VillageScene.VillagerMan.GetVillagerNum() - 1;
+		}
 		vInfo.model_no = (short)modelNo;
 		vInfo.model_info = npcload.GetVillageModelTableInfo(modelNo);
 		vInfo.init_pos[0] = pos.x;
 		vInfo.init_pos[1] = pos.y;
 		vInfo.init_pos[2] = pos.z;
 		vInfo.init_rot = rot.y;
+		vInfo.m_pos = pos;			// where he is built (his base until his script moves him)
+		vInfo.m_rot = rot.y;
 		vInfo.spt_progno = (short)spt_progno;
 		vInfo.rot_head = rot_head;
 		vInfo.autotalk_r = autotalk_r;

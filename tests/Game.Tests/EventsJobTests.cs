@@ -126,4 +126,18 @@ public class EventsJobTests
         GameHost.Step(30);                                     // the villagers' scripts step with the walk
         Assert.True(dq_main.IsWalkLoop());
     }
+
+    [Fact]
+    public void TappingThePadsCentreBesideTheVillagerRunsHisTalk()
+    {
+        GameHost.Field();
+        // e01's start event 1101 places villager 10 at (20,0,0); the background load builds him near the hero (at 0,0,0).
+        dq_main.EvBoot.SetBootTask(1, 1101);
+        for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && dq_main.GetActiveScene().IsActive(SCNID.CHARA, 64)); i++) GameHost.Step();
+        Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(64).GetPosition().x);
+        GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre button: talk
+        for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
+        Assert.Equal(64, dq_main.LastTalkNPCID);              // his talk program (1102) booted
+        Walk();
+    }
 }
