@@ -435,8 +435,8 @@ public static class dq_main
 		if (17 <= ret && ret <= 19) {
 			ExitDQMainLoop = true;
 		}
-		if (ret == 7 || ret == 8) {
-			// A map jump (_MAP_JUMP): the main mode again on the map the event named, booting its start event.
+		if (ret == SPT_DEF.RET_GOTO_INTERIOR || ret == 7 || ret == 8) {
+			// A map jump (_MAP_JUMP, _GOTO_INTERIOR, _GOTO_OUTSIDE): the main mode again on the map the event named, booting its start event.
 			JumpArg = new InitLoopArg();
 			JumpArg.MapName = App.mainEvent.in_name;
 			JumpArg.MapNo = dq_mapinfo.SearchMapNo(JumpArg.MapName);
