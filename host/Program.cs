@@ -184,6 +184,7 @@ public static partial class Program
     {
         EngineLoop.Reset();
         TownsExecutionOrder();
+        TitleExecutionOrder();
         SceneRegistry.Clear();
         foreach (KeyValuePair<string, Action> scene in Scenes)
         {

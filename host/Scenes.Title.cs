@@ -51,6 +51,13 @@ public static partial class Program
         Add(Obj("TitleGUIManager", root), "TitleGUIManager", ("titlePrefabPath", "UI/Title/TitleBG"), ("titleUI", flow));
     }
 
+    /// <summary>The project's script execution order: the field menu's save screens read the message window's answer before its control takes the tap.</summary>
+    private static void TitleExecutionOrder()
+    {
+        foreach (string screen in new[] { "FieldSuspend", "FieldReturnTitle", "EndingSaveUI" })
+            EngineLoop.ExecutionOrder[screen] = -100;
+    }
+
     private static UIButtonInvoke TitleButton(string name, GameObject parent, Vector2 at)
     {
         return Button(name, parent, new Vector3(at.x - Screen.width / 2f, at.y - Screen.height / 2f, 0f), new Vector3(300f, 80f, 1f));

@@ -18,7 +18,6 @@ public static class GameHost
         // What the last boot made (another test may have reset the engine under it) is destroyed, as the player
         // destroys its objects when it quits, so the game's objects let go of them; the resident UI, which the game
         // loads once, is loaded again.
-        bool again = s_Resident != null;
         foreach (GameObject old in new[] { s_Resident, s_FieldRoot })
             if (old != null) UnityEngine.Object.DestroyImmediate(old);
         // The expansion file the downloader leaves on the device (the host's data holds it): the startup screen then goes on to the title.
@@ -26,7 +25,6 @@ public static class GameHost
         System.IO.Directory.CreateDirectory(obb);
         System.IO.File.WriteAllBytes(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb", new byte[] { 1 });
         Program.RegisterScenes();
-        if (again) Application.LoadLevel("ResidentUI");
         Application.LoadLevel("Startup");
         // A reboot: the game holds its resident UI as loaded for good (App.isLoadedResidentUI), the fresh engine has not.
         if (App.isLoadedResidentUI) Application.LoadLevelAdditive("ResidentUI");

@@ -1,0 +1,34 @@
+using UnityEngine;
+using Xunit;
+using static TitleTaps;
+
+/// <summary>The suspend save and its resume from the title (issue 17; see TitleJobTests).</summary>
+[Collection(GameHostCollection.Name)]
+public class TitleSuspendJobTests
+{
+    [Fact]
+    public void SuspendSaveThenBackToTheTitleResumesWhereItStopped()
+    {
+        GameHost.Field();
+        GameHost.Step(60);                      // some play time
+        Vector3 at = mloop.GetMainScene().GetControlChara().GetPosition();
+
+        OpenMenu();
+        GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
+        AnswerYes();                            // go on playing
+        GameHost.Step(60);
+        Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.SuspendSlot));
+        Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
+
+        BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleResume);
+        for (int i = 0; i < 400 && !(Program.LoopMode() == TitleJobTests.Walking && mloop.loopInterrupt); i++) GameHost.Step();
+        Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
+        Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
+        Assert.True(dq_main.SaveData.PlayTimeSec > 0);
+        Assert.False(dq_main.SaveData.SuspendData.SuspendFlag);   // used up
+        GameHost.Step(30);
+    }
+}
