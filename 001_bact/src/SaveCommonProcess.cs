@@ -56,9 +56,10 @@ public static class SaveCommonProcess
 	{
 		if (step == SaveStep.Request)
 		{
-			// The play time so far goes into the save; the session's count starts again from it.
+			// The play time so far (the session's count starts again from it) and the map the game is on (Continue starts there) go into the save.
 			dq_main.SaveData.PlayTimeSec += mloop.GetPlayTimeSec();
 			mloop.InitPlayTime();
+			dq_main.SaveData.SaveMapNo = dq_mapjump.GetMainMapNo();
 			// The slot's clear-data backup, when it keeps one, is the same game state.
 			if (!SaveDataAccessor.ForNormal.save(saveSlot, dq_main.SaveData, dq_main.SaveData))
 			{
