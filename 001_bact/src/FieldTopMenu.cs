@@ -60,11 +60,14 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	/// </summary>
 	public override void StartMenu()
 	{
-		// The character tabs with the back and close buttons, and the screens' title bar, stay
-		// under every screen of the menu.
+		// The character tabs with the back and close buttons, the screens' title bar, and the
+		// clock, battery and gold (CommonOther) stay under every screen of the menu.
 		FieldCharacterTab tab = FieldCharacterTab.Get();
 		FieldGUIManager.GUIMenu.SetStateFlow(tab.GetType().FullName, tab, tab.BackButton, tab.CloseButton, tab.BringInBack);
 		tab.Begin();
+		CommonOther other = CommonOther.Get();
+		FieldGUIManager.GUIMenu.SetStateFlow(other.GetType().FullName, other, other.BackButton, other.CloseButton, other.BringInBack);
+		other.Begin();
 		CommonTitleBar bar = CommonTitleBar.Get();
 		FieldGUIManager.GUIMenu.SetStateFlow(bar.GetType().FullName, bar, bar.BackButton, bar.CloseButton, bar.BringInBack);
 		bar.Begin();

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+using Xunit;
+using static TitleTaps;
+
+/// <summary>The field menu's clock, battery and gold (CommonOther; issue 17, see TitleJobTests).</summary>
+[Collection(GameHostCollection.Name)]
+public class TitleHudJobTests
+{
+    // The device stand-in's battery at 0.5 (three bars of five) and the clock, shown when the menu opens.
+    [Fact]
+    public void TheMenuShowsTheBatteryLevelAndTheTime()
+    {
+        Environment.SetEnvironmentVariable("BATTERY_LEVEL", "0.5");
+        try
+        {
+            GameHost.Field();
+            OpenMenu();
+            GameHost.Step(30);
+            Assert.Equal(DateTime.Now.ToString("HH:mm"), Find("CurrentTime/Time").GetComponent<UILabel>().text);
+            Assert.Equal(Vector3.one, Find("Battery/Bar3").transform.localScale);
+            Assert.Equal(new Vector3(0, 1, 1), Find("Battery/Bar4").transform.localScale);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("BATTERY_LEVEL", null);
+        }
+    }
+}
