@@ -4,8 +4,17 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class UiTests
+public class UiTests : IDisposable
 {
+    // The shipped data files a test wrote over, with their bytes, put back after it (the tests that drive the game read them).
+    private readonly System.Collections.Generic.Dictionary<string, byte[]> m_Shipped = new System.Collections.Generic.Dictionary<string, byte[]>();
+
+    public void Dispose()
+    {
+        foreach (var file in m_Shipped)
+            if (file.Value != null) File.WriteAllBytes(file.Key, file.Value); else File.Delete(file.Key);
+    }
+
     // The shop's "how many" picker as IncDecWindow wires it: the counter's value goes to the
     // display part, which reports count x price.
     private static IncDecButton Picker(int price, int[] total)
@@ -74,15 +83,17 @@ public class UiTests
     }
 
     // A game data file where the game reads it (Data/bin_ext in the streaming assets).
-    private static void DataFile(string name, Action<BinaryWriter> write)
+    private void DataFile(string name, Action<BinaryWriter> write)
     {
         string dir = Path.Combine(Application.streamingAssetsPath, "Data", "bin_ext");
         Directory.CreateDirectory(dir);
-        using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, name)))) write(w);
+        string path = Path.Combine(dir, name);
+        if (!m_Shipped.ContainsKey(path)) m_Shipped[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
+        using (BinaryWriter w = new BinaryWriter(File.Create(path))) write(w);
     }
 
     // The item list (itemdat2.bin) with ordinary items: number, price, number in the record of battle, place in reading order; loaded by the game.
-    private static void ItemData(params (short no, int price, short record, short reading)[] items)
+    private void ItemData(params (short no, int price, short record, short reading)[] items)
     {
         DataFile("itemdat2.bin", w =>
         {
@@ -122,7 +133,7 @@ public class UiTests
     }
 
     // Item 5, an ordinary item at 8 gold; shop 1 sells it at 75% (the game's data files, read by its loaders).
-    private static void Shop()
+    private void Shop()
     {
         ItemData((5, 8, 1, 1));
         DataFile("shoplist1.bin", w =>
