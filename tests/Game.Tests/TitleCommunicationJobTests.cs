@@ -10,6 +10,7 @@ public class TitleCommunicationJobTests
     public void CommunicationListsTheCampaignsAndTheCloudBackupSavesAndRestores()
     {
         GameHost.Field();
+        int exceptions = GameHost.Exceptions;
         BackToTitle();
         GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         GameHost.Step(8);
@@ -45,6 +46,7 @@ public class TitleCommunicationJobTests
         for (int i = 0; i < 400 && dq_main.GetMainCtrlMode() != CM.CM_EVENT; i++) GameHost.Step();
         GameHost.PlayEvent();                   // the opening event
         Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
+        Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
     // The cloud menu's save or load, confirmed, until the result shows.

@@ -15,11 +15,13 @@ public class TitleHudJobTests
         try
         {
             GameHost.Field();
+            int exceptions = GameHost.Exceptions;
             OpenMenu();
             GameHost.Step(30);
             Assert.Equal(DateTime.Now.ToString("HH:mm"), Find("CurrentTime/Time").GetComponent<UILabel>().text);
             Assert.Equal(Vector3.one, Find("Battery/Bar3").transform.localScale);
             Assert.Equal(new Vector3(0, 1, 1), Find("Battery/Bar4").transform.localScale);
+            Assert.Equal(exceptions, GameHost.Exceptions);
         }
         finally
         {

@@ -17,6 +17,7 @@ public class TitleJobTests
     public void EscapeOnTheFieldOpensTheQuitDialogNoClosesItYesQuits()
     {
         GameHost.Field();
+        int exceptions = GameHost.Exceptions;
         GameHost.Key(KeyCode.Escape);
         GameHost.Step(3);
         Assert.Single(QuitDialogAPI.windowIDHash);
@@ -33,6 +34,7 @@ public class TitleJobTests
         GameHost.Key(KeyCode.Y);
         GameHost.Step(3);
         Assert.True(Application.QuitRequested);
+        Assert.Equal(exceptions, GameHost.Exceptions);
 
         // The next start (GameHost.Field boots again after a quit) is a new process on a device: no dialog holds the
         // input any more.
@@ -54,7 +56,7 @@ internal static class TitleTaps
     // The yes of the message window's two choices.
     internal static void AnswerYes()
     {
-        // The save jingle runs on the real clock (mcsave: 0.8 s, then 3.03 s).
+        // Waits on the real clock, as a save with its jingle (mcsave: 0.8 s, then 3.03 s) takes.
         var clock = System.Diagnostics.Stopwatch.StartNew();
         while (clock.Elapsed.TotalSeconds < 10 && !MessageWindowManager.IsOpened()) GameHost.Step();
         GameHost.Step(10);

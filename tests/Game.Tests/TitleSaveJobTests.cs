@@ -12,6 +12,7 @@ public class TitleSaveJobTests
     public void EndingSaveIntoLog1ThenContinueWithIt()
     {
         GameHost.Field();
+        int exceptions = GameHost.Exceptions;
         GameHost.Step(60);
         dq_main.SaveData.UserData.Money = 1234;
         dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
@@ -35,6 +36,7 @@ public class TitleSaveJobTests
         Assert.Equal(dq_mapinfo.SearchMapNo("c03i02"), dq_mapjump.GetMainMapNo());
         Assert.Equal(1234, dq_main.SaveData.UserData.Money);
         Assert.Equal(played, dq_main.SaveData.PlayTimeSec);
+        Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
     // Waits for the message window to ask, then taps one of its buttons (setInvokeList: window, 2 buttons, 3 buttons).

@@ -10,6 +10,7 @@ public class TitleSuspendJobTests
     public void SuspendSaveThenBackToTheTitleResumesWhereItStopped()
     {
         GameHost.Field();
+        int exceptions = GameHost.Exceptions;
         GameHost.Step(60);                      // some play time
         Vector3 at = mloop.GetMainScene().GetControlChara().GetPosition();
 
@@ -29,6 +30,7 @@ public class TitleSuspendJobTests
         Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
         Assert.True(dq_main.SaveData.PlayTimeSec > 0);
         Assert.False(dq_main.SaveData.SuspendData.SuspendFlag);   // used up
+        Assert.Equal(exceptions, GameHost.Exceptions);
         GameHost.Step(30);
     }
 }
