@@ -43,8 +43,10 @@ public class PlatformTests : IDisposable
     [Fact]
     public void CampaignCodeIsCheckedAgainstTheServerFile()
     {
-        string file = Path.Combine(UnityEngine.Application.dataPath, "campaign.json");
+        // This device's setting names a campaign file of the test's own (the shipped data's campaign.json stays).
+        string file = Path.Combine(UnityEngine.Application.dataPath, "test-campaign.json");
         Directory.CreateDirectory(UnityEngine.Application.dataPath);
+        Environment.SetEnvironmentVariable("CAMPAIGN_FILE", file);
         File.WriteAllText(file, "{\"campaigns\":[{\"id\":\"AB12\",\"name\":\"Spring\",\"type\":0," +
             "\"start\":\"2000-01-01T00:00:00\",\"end\":\"2999-12-31T23:59:59\"," +
             "\"authCodes\":[{\"code\":\"AB12CDEF\",\"item\":\"{\\\"item\\\":2,\\\"num\\\":30}\"}]}]}");
@@ -67,6 +69,7 @@ public class PlatformTests : IDisposable
         finally
         {
             File.Delete(file);
+            Environment.SetEnvironmentVariable("CAMPAIGN_FILE", null);
         }
     }
 
