@@ -76,6 +76,28 @@ internal static class TitleTaps
         GameHost.Step(10);
     }
 
+    // The ending's save screen, opened as the ending event's _GOTO_MENU opens it: adventure log 1 (overwritten when
+    // used), written; until the walk goes on.
+    internal static void EndingSaveIntoLog1()
+    {
+        dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
+        AnswerWith(3);                          // the three-way choice's left: log 1
+        if (MessageWindowManager.Instance.WindowControl.WindowStyle == MessageWindow.Style.MessageWithSelect2)
+            AnswerWith(1);                      // overwrite it
+        AnswerWith(0);                          // written
+        for (int i = 0; i < 300 && Program.LoopMode() != TitleJobTests.Walking; i++) GameHost.Step();
+    }
+
+    // Waits for the message window to ask, then taps one of its buttons (setInvokeList: window, 2 buttons, 3 buttons).
+    private static void AnswerWith(int button)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();     // the save jingle runs on the real clock
+        while (clock.Elapsed.TotalSeconds < 10 && !MessageWindowManager.IsOpened()) GameHost.Step();
+        GameHost.Step(10);
+        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[button].gameObject);
+        GameHost.Step(3);
+    }
+
     // An active object by the end of its path.
     internal static GameObject Find(string path)
     {

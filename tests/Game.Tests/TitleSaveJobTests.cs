@@ -15,12 +15,7 @@ public class TitleSaveJobTests
         int exceptions = GameHost.Exceptions;
         GameHost.Step(60);
         dq_main.SaveData.UserData.Money = 1234;
-        dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
-        AnswerWith(3);                          // the three-way choice's left: log 1
-        if (MessageWindowManager.Instance.WindowControl.WindowStyle == MessageWindow.Style.MessageWithSelect2)
-            AnswerWith(1);                      // overwrite it
-        AnswerWith(0);                          // written
-        for (int i = 0; i < 300 && Program.LoopMode() != TitleJobTests.Walking; i++) GameHost.Step();
+        EndingSaveIntoLog1();
         ulong played = dq_main.SaveData.PlayTimeSec;
         Assert.True(played > 0);
         dq_main.SaveData.UserData.Money = 5;
@@ -37,15 +32,5 @@ public class TitleSaveJobTests
         Assert.Equal(1234, dq_main.SaveData.UserData.Money);
         Assert.Equal(played, dq_main.SaveData.PlayTimeSec);
         Assert.Equal(exceptions, GameHost.Exceptions);
-    }
-
-    // Waits for the message window to ask, then taps one of its buttons (setInvokeList: window, 2 buttons, 3 buttons).
-    private static void AnswerWith(int button)
-    {
-        var clock = System.Diagnostics.Stopwatch.StartNew();     // the save jingle runs on the real clock
-        while (clock.Elapsed.TotalSeconds < 10 && !MessageWindowManager.IsOpened()) GameHost.Step();
-        GameHost.Step(10);
-        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[button].gameObject);
-        GameHost.Step(3);
     }
 }

@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+using static TitleTaps;
+
+/// <summary>The title's communication screen takes a campaign code on its keyboard (issue 17; see TitleJobTests).</summary>
+[Collection(GameHostCollection.Name)]
+public class TitleCampaignJobTests
+{
+    // The new game saved into adventure log 1 (which then has used no code); a code of no campaign of
+    // data/campaign.json is refused and asked again; the spring campaign's code grants its three herbs (item 2) to log 1.
+    [Fact]
+    public void AWrongCodeIsRefusedTheRightOneGrantsItsItems()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        EndingSaveIntoLog1();
+        BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleCommunication);
+        GameHost.Step(40);
+
+        GameHost.Tap(Find("Common/Top/TopMenu/Input"));
+        GameHost.Step(30);
+        Type("SPRGABCDEFGHJKLZ");
+        Assert.Equal("65328", Message());       // wrong: enter it again?
+        GameHost.Tap(Find("Common/YesNo/Yes"));
+        GameHost.Step(30);
+        GameHost.Tap(Find("KeyBoard/Clear"));
+        Type("SPRGABCDEFGHJKLM");
+        Assert.EndsWith("x3", Find("SelectData/Items").GetComponent<UILabel>().text);
+        GameHost.Tap(Find("SelectData/Decide"));   // log 1
+        GameHost.Step(30);
+        GameHost.Tap(Find("Common/YesNo/Yes"));
+        GameHost.Step(60);
+        Assert.Equal("65326", Message());       // granted
+        Assert.True(dq_main.SaveData.Load(eSaveCommonProcess.Slot01, null));
+        Assert.Equal(3, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(GameConst.HUKURO_ID, 2));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The code's letters on the keyboard, then done; until the server's answer shows.
+    private static void Type(string code)
+    {
+        foreach (char c in code)
+        {
+            GameHost.Tap(Find("KeyBoard/Alphabet/" + c));
+            GameHost.Step(2);
+        }
+        GameHost.Tap(Find("AlphabetInput/Done"));
+        GameHost.Step(60);
+    }
+
+    private static string Message()
+    {
+        return Find("Communication/Common/Message").GetComponent<UILabel>().text;
+    }
+}
