@@ -17,6 +17,7 @@ public class TitleJobTests
     public void EscapeOnTheFieldOpensTheQuitDialogNoClosesItYesQuits()
     {
         GameHost.Field();
+        int exceptions = GameHost.Exceptions;
         GameHost.Key(KeyCode.Escape);
         GameHost.Step(3);
         Assert.Single(QuitDialogAPI.windowIDHash);
@@ -33,6 +34,7 @@ public class TitleJobTests
         GameHost.Key(KeyCode.Y);
         GameHost.Step(3);
         Assert.True(Application.QuitRequested);
+        Assert.Equal(exceptions, GameHost.Exceptions);
 
         // The next start (GameHost.Field boots again after a quit) is a new process on a device: no dialog holds the
         // input any more.
@@ -54,7 +56,7 @@ internal static class TitleTaps
     // The yes of the message window's two choices.
     internal static void AnswerYes()
     {
-        // The save jingle runs on the real clock (mcsave: 0.8 s, then 3.03 s).
+        // Waits on the real clock, as a save with its jingle (mcsave: 0.8 s, then 3.03 s) takes.
         var clock = System.Diagnostics.Stopwatch.StartNew();
         while (clock.Elapsed.TotalSeconds < 10 && !MessageWindowManager.IsOpened()) GameHost.Step();
         GameHost.Step(10);
@@ -72,6 +74,28 @@ internal static class TitleTaps
         for (int i = 0; i < 600 && !(Program.LoopMode() == "TITLE" && Find("iTitleUI/TapToStart") != null); i++) GameHost.Step();
         Assert.Equal("TITLE", Program.LoopMode());
         GameHost.Step(10);
+    }
+
+    // The ending's save screen, opened as the ending event's _GOTO_MENU opens it: adventure log 1 (overwritten when
+    // used), written; until the walk goes on.
+    internal static void EndingSaveIntoLog1()
+    {
+        dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
+        AnswerWith(3);                          // the three-way choice's left: log 1
+        if (MessageWindowManager.Instance.WindowControl.WindowStyle == MessageWindow.Style.MessageWithSelect2)
+            AnswerWith(1);                      // overwrite it
+        AnswerWith(0);                          // written
+        for (int i = 0; i < 300 && Program.LoopMode() != TitleJobTests.Walking; i++) GameHost.Step();
+    }
+
+    // Waits for the message window to ask, then taps one of its buttons (setInvokeList: window, 2 buttons, 3 buttons).
+    private static void AnswerWith(int button)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();     // the save jingle runs on the real clock
+        while (clock.Elapsed.TotalSeconds < 10 && !MessageWindowManager.IsOpened()) GameHost.Step();
+        GameHost.Step(10);
+        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[button].gameObject);
+        GameHost.Step(3);
     }
 
     // An active object by the end of its path.
