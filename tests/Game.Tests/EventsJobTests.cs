@@ -127,17 +127,39 @@ public class EventsJobTests
         Assert.True(dq_main.IsWalkLoop());
     }
 
-    [Fact]
-    public void TappingThePadsCentreBesideTheVillagerRunsHisTalk()
+    /// <summary>e01's start event 1101 places villager 10 at (20,0,0): the background load builds him there, near the hero (at 0,0,0).</summary>
+    private static void VillagerPlaced()
     {
         GameHost.Field();
-        // e01's start event 1101 places villager 10 at (20,0,0); the background load builds him near the hero (at 0,0,0).
         dq_main.EvBoot.SetBootTask(1, 1101);
         for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && dq_main.GetActiveScene().IsActive(SCNID.CHARA, 64)); i++) GameHost.Step();
         Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(64).GetPosition().x);
-        GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre button: talk
+        Assert.Equal(-1, dq_main.LastTalkNPCID);
+    }
+
+    [Fact]
+    public void WalkingToTheVillagerAndTappingHisBalloonRunsHisTalk()
+    {
+        VillagerPlaced();
+        // A step on the pad (a talk waits for a move since the last one), then a tap on the balloon over him.
+        for (int i = 0; i < 3; i++) { Input.FeedMouse(new Vector3(150f, 200f, 0f), 0, true); EngineLoop.Step(); }
+        GameHost.Step(5);
+        TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
+        Assert.True(balloons.IsDisplay(0));
+        Vector3 at = balloons.GetPosition(0);
+        GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
         for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
         Assert.Equal(64, dq_main.LastTalkNPCID);              // his talk program (1102) booted
+        Walk();
+    }
+
+    [Fact]
+    public void ThePadsCentreIsTheTalkButton()
+    {
+        VillagerPlaced();
+        GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre: the game pad's A, the nearest target
+        for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
+        Assert.Equal(64, dq_main.LastTalkNPCID);
         Walk();
     }
 }
