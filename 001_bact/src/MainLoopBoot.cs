@@ -44,11 +44,13 @@ public class MainLoopBoot : MonoBehaviour
             DebugSetting.AppSettings();
             main.instance.TestSettings();
             // What the title would have set up before the main mode: the cameras, the base data, the
-            // resident UI, then the main mode's own scene ("Refresh").
+            // menus, the resident UI, then the main mode's own scene ("Refresh").
             App.cameraManager.Init(true);
             mgCStack stack = new mgCStack();
             stack.SetBuffer(new BytePtr(new byte[65536 * 16]), 65536);
             dq_main.LoadBaseDataFile2(mloop.GetMainScene(), new BytePtr(new byte[200000]), stack, BASEDATA.TITLE);
+            dq_menu.GetCmdArgInfo().Initialize();
+            dq_menu.DQCommandLoad(stack, (int)DQ_TEXTURE2D.MENU, DQMES_BANK.CMD_MENU, DQ_PALETTE2D.MENU);
             IEnumerator it = App.LoadResidentUI();
             while (it.MoveNext()) { yield return null; }
             App.LoadLevel("Refresh");
