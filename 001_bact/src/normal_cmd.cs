@@ -698,9 +698,8 @@ public static class normal_cmd
                             switch ((ACTION_LIST_E)spell_action_id)
                             {
                                 case ACTION_LIST_E.TOHEROSU_SEISUI_SUCCESS_MSG:
-                                    // Steps 0x0a and 0x14 only restore the UI and finish; the
-                                    // effect functions are reset here but never stepped in this
-                                    // method.
+                                    // Steps 0x0a and 0x14 run the spell's screen effect to its
+                                    // end, then restore the UI and finish.
                                     _prog_ACTION_AFTER_MES = 0x0a;
                                     _toherosu_effect(1);
                                     break;
@@ -729,12 +728,16 @@ public static class normal_cmd
                 break;
             case 0x0a:
                 {
+                    if (_toherosu_effect(0x00) == 0x00)
+                        break;
                     if (FieldGUIManager.Get() != null)
                         FieldGUIManager.Get().EVM_FIELD_RESTORE_UI();
                     return 0x01;
                 }
             case 0x14:
                 {
+                    if (_shinobi_bashiri_effect(0x00) == 0x00)
+                        break;
                     if (FieldGUIManager.Get() != null)
                         FieldGUIManager.Get().EVM_FIELD_RESTORE_UI();
                     return 0x01;
