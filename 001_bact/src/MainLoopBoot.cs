@@ -39,12 +39,16 @@ public class MainLoopBoot : MonoBehaviour
         GameDeltaFrame.Init();
         mloop.BootLoopNo = debugStart ? DQLOOP.MAIN : bootLoopNo;
         mloop.MainLoop_Start();
-        if (debugStart)
+        if (debugStart || bootLoopNo == DQLOOP.DBG_MENU)
         {
-            DebugSetting.AppSettings();
-            main.instance.TestSettings();
-            // What the title would have set up before the main mode: the cameras, the base data, the
-            // menus, the resident UI, then the main mode's own scene ("Refresh").
+            if (debugStart)
+            {
+                DebugSetting.AppSettings();
+                main.instance.TestSettings();
+            }
+            // What the title would have set up before the main mode or the debug menu (a command menu):
+            // the cameras, the base data, the menus, the resident UI; for the main mode then its own
+            // scene ("Refresh").
             App.cameraManager.Init(true);
             mgCStack stack = new mgCStack();
             stack.SetBuffer(new BytePtr(new byte[65536 * 16]), 65536);
@@ -53,6 +57,9 @@ public class MainLoopBoot : MonoBehaviour
             dq_menu.DQCommandLoad(stack, (int)DQ_TEXTURE2D.MENU, DQMES_BANK.CMD_MENU, DQ_PALETTE2D.MENU);
             IEnumerator it = App.LoadResidentUI();
             while (it.MoveNext()) { yield return null; }
+        }
+        if (debugStart)
+        {
             App.LoadLevel("Refresh");
             yield return null;
         }

@@ -12,7 +12,23 @@ public static class dbgloop {
 	public static IEnumerator dq_debugmenu_init(InitLoopArg arg) {
 		Exit = false;
 		App.cameraManager.Init(true);
-		yield break;
+		// The debug menu: its command menu (DQ_CMD_DEBUGMENU).
+		IEnumerator it = dq_menu.DQCommandInit(DQ_CMD.DQ_CMD_DEBUGMENU);
+		while (it.MoveNext()) {
+			yield return null;
+		}
+	}
+
+	/// <summary>
+	/// The debug menu's keys (dq_menu's key table, DQ_CMD_DEBUGMENU): a tap decides, the menu ends and
+	/// the loop goes on to the title.
+	/// </summary>
+	public static int dq_debugmenu_key(int skey, int pkey) {
+		if (!Input.GetMouseButtonDown(0)) {
+			return (int)DQ_CMDLOOP.DQ_CMDLOOP_CONTINUE;
+		}
+		mloop.NextLoop(DQLOOP.TITLE, new InitLoopArg());
+		return (int)DQ_CMDLOOP.DQ_CMDLOOP_END;
 	}
 
 	public static IEnumerator dq_debugmenu_exit() {
@@ -26,7 +42,11 @@ public static class dbgloop {
 	}
 
 	public static IEnumerator dq_debugmenu_loop() {
-		// Yields 1 once Exit is set and 0 otherwise, one value per call.
+		// The menu's keys until it ends, which sets Exit; yields 1 once Exit is set and 0 otherwise.
+		if (!Exit && dq_menu.DQCommandKey() == DQ_CMDLOOP.DQ_CMDLOOP_END) {
+			dq_menu.DQCommandExit();
+			Exit = true;
+		}
 		yield return (Exit ? 1 : 0);
 	}
 }

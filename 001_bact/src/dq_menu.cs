@@ -136,7 +136,7 @@ public static partial class dq_menu
 		new DQCMDKEY(shop_cmd.CasinoCoinExchngKey2),
 		new DQCMDKEY(dq_shop.KeyMedalExchangeQueen),
 		new DQCMDKEY(guidmap.GuidMapKey),
-		null,
+		new DQCMDKEY(dbgloop.dq_debugmenu_key),
 		new DQCMDKEY(dq_shop.KeyFusionItemSellSystem),
 		new DQCMDKEY(mos_team_arange.MonsTeamJoinKey),
 		null,

@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+// The developer scenes, started from the host by name (--scene) as SoundJobTests starts them; in a process of
+// its own (tests/run), as the title the debug menu goes on to leaves the game's statics as a title leaves them.
+[Collection(GameHostCollection.Name)]
+public class DevJobTests
+{
+    // The debug scene boots the main loop into the debug menu mode, which opens its command menu
+    // (DQ_CMD_DEBUGMENU) and keeps it open; a tap decides, the menu ends and the loop goes on to the title.
+    [Fact]
+    public void DebugMenuOpensAndATapExitsToTheTitle()
+    {
+        Program.RegisterScenes();
+        Application.LoadLevel("DebugMain");
+        for (int i = 0; i < 100 && dq_menu.menu_info.mode != DQ_CMD.DQ_CMD_DEBUGMENU; i++) GameHost.Step();
+        GameHost.Step(10);
+        Assert.Equal(DQLOOP.DBG_MENU, mloop.GetNowLoopNo());
+        Assert.Equal(DQ_CMD.DQ_CMD_DEBUGMENU, dq_menu.menu_info.mode);
+
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        for (int i = 0; i < 100 && mloop.GetNowLoopNo() != DQLOOP.TITLE; i++) GameHost.Step();
+        Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+        Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
+    }
+}
