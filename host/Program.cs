@@ -41,6 +41,8 @@ public static partial class Program
         { "PerformanceCounter", DevPerformanceCounter },
         { "RenderQueueChanger", DevRenderQueueChanger },
         { "MakeCaptureTexture", DevMakeCaptureTexture },
+        { "SeaTextureScroll", DevSeaTextureScroll }, { "SeaStressTest1", DevSeaStressTest1 },
+        { "AnimateFace", DevAnimateFace }, { "CapturedWidgetTest", DevCapturedWidgetTest },
         { "Battle", SceneBattle },
     };
 

@@ -109,4 +109,43 @@ public static partial class Program
         cam.AddComponent<Camera>();
         Add(Obj("MakeCaptureTexture"), "MakeCaptureTexture", ("bgRenderer", Obj("Background").AddComponent<MeshRenderer>()));
     }
+
+    /// <summary>A material of the scene's (its instance is named "NAME (Instance)"), with its texture.</summary>
+    private static Material DevMaterial(string name, Texture texture = null)
+    {
+        Material m = new Material(Shader.Find("Diffuse")) { name = name };
+        if (texture != null) m.mainTexture = texture;
+        return m;
+    }
+
+    /// <summary>The sea: its renderer's materials noIcon (its texture painted anew) and SeaTextureScroll (the painting pass); a tap stops or goes on.</summary>
+    private static GameObject DevSea(string name)
+    {
+        GameObject sea = Obj(name);
+        Obj("Sea", sea).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("noIcon", new Texture2D(64, 64)), DevMaterial("SeaTextureScroll") };
+        return sea;
+    }
+
+    private static void DevSeaTextureScroll() { Add(DevSea("SeaTextureScroll"), "SeaTextureScroll"); }
+
+    private static void DevSeaStressTest1() { Add(DevSea("SeaStressTest1"), "SeaStressTest1"); }
+
+    /// <summary>The face: its renderer's material Polygon (a 128 x 128 texture) takes the eyes and mouth of Resources/face_animation.</summary>
+    private static void DevAnimateFace()
+    {
+        GameObject face = Obj("AnimateFace");
+        Obj("Face", face).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("Polygon", new Texture2D(128, 128)) };
+        Add(face, "AnimateFace");
+    }
+
+    /// <summary>The main camera (with a cube and a sphere) is rendered once into the panel's CapturedTexture.</summary>
+    private static void DevCapturedWidgetTest()
+    {
+        GameObject cam = Obj("Main Camera", Obj("GameObject"));
+        cam.AddComponent<Camera>();
+        Obj("Cube", cam).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("Cube") };
+        Obj("Sphere", cam).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("Sphere") };
+        Obj("CapturedTexture", Obj("Panel")).AddComponent<UITexture>().material = DevMaterial("CapturedTexture");
+        Add(Obj("CapturedWidgetTest"), "CapturedWidgetTest");
+    }
 }
