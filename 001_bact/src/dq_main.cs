@@ -356,6 +356,7 @@ public static class dq_main
 		}
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
+		mloop.GetStrmManager().Finish();	// the BGM and ME streams the init made go, as the title's exit lets its own go
 		MainLoopMode = LM.LM_WALK;
 		MainCtrlMode = CM.CM_PAD;
 		ExitDQMainLoop = false;
