@@ -27,6 +27,7 @@ public static partial class Program
         { "Title", SceneTitle },
         { "DebugStart", DevDebugStart },
         { "DebugMain", DevDebugMain },
+        { "TestGPDownload", DevTestGPDownload },
         { "SALTMake", DevSALTMake },
         { "gbase01", DevGbase01 },
         { "gbase03", DevGbase03 },

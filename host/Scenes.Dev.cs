@@ -14,6 +14,9 @@ public static partial class Program
         Add(boot, "MainLoopBoot");
     }
 
+    /// <summary>The developers' downloader scene: once the expansion files are there (or none are used) it loads the debug scene.</summary>
+    private static void DevTestGPDownload() { Add(Obj("TestGPDownload"), "TestGPDownload"); }
+
     /// <summary>The debug scene: the main loop boots into the debug menu.</summary>
     private static void DevDebugMain()
     {

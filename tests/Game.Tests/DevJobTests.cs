@@ -6,13 +6,14 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class DevJobTests
 {
-    // The debug scene boots the main loop into the debug menu mode, which opens its command menu
-    // (DQ_CMD_DEBUGMENU) and keeps it open; a tap decides, the menu ends and the loop goes on to the title.
+    // The developers' downloader scene loads the debug scene, whose boot starts the main loop in the debug menu
+    // mode, which opens its command menu (DQ_CMD_DEBUGMENU) and keeps it open; a tap decides, the menu ends and
+    // the loop goes on to the title.
     [Fact]
     public void DebugMenuOpensAndATapExitsToTheTitle()
     {
         Program.RegisterScenes();
-        Application.LoadLevel("DebugMain");
+        Application.LoadLevel("TestGPDownload");
         for (int i = 0; i < 100 && dq_menu.menu_info.mode != DQ_CMD.DQ_CMD_DEBUGMENU; i++) GameHost.Step();
         GameHost.Step(10);
         Assert.Equal(DQLOOP.DBG_MENU, mloop.GetNowLoopNo());
