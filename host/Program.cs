@@ -34,6 +34,7 @@ public static partial class Program
         { "callDllTest", DevCallDllTest },
         { "FileIOTest", DevFileIOTest },
         { "TestCloud", DevTestCloud },
+        { "TestTouch", DevTestTouch }, { "TestObb", DevTestObb }, { "DrawTouchInput", DevDrawTouchInput }, { "MobileKeyboardTester", DevMobileKeyboardTester },
         { "CampaignTest", DevCampaignTest },
         { "ToggleReflection", DevToggleReflection },
         { "MyPrefabTest", DevMyPrefabTest },

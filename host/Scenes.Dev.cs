@@ -41,6 +41,19 @@ public static partial class Program
 
     private static void DevTestCloud() { Add(Obj("TestCloud"), "TestCloud"); }
 
+    private static void DevTestTouch() { Add(Obj("TestTouch"), "TestTouch"); }
+
+    private static void DevTestObb() { Add(Obj("TestObb"), "TestObb"); }
+
+    private static void DevDrawTouchInput() { Add(Obj("DrawTouchInput"), "DrawTouchInput"); }
+
+    /// <summary>The keyboard's text goes into the panel's labels Result (done) and Typing (while typed).</summary>
+    private static void DevMobileKeyboardTester()
+    {
+        GameObject panel = DevPanel();
+        Add(Obj("MobileKeyboardTester"), "MobileKeyboardTester", ("Result", Obj("Result", panel).AddComponent<UILabel>()), ("Typing", Obj("Typing", panel).AddComponent<UILabel>()));
+    }
+
     /// <summary>The campaign test: its title text ("TestTitle") and the campaign library's wrapper beside the script.</summary>
     private static void DevCampaignTest()
     {
