@@ -34,7 +34,7 @@ public static partial class Program
         { "callDllTest", DevCallDllTest },
         { "FileIOTest", DevFileIOTest },
         { "TestCloud", DevTestCloud },
-        { "TestTouch", DevTestTouch }, { "TestObb", DevTestObb }, { "DrawTouchInput", DevDrawTouchInput }, { "MobileKeyboardTester", DevMobileKeyboardTester },
+        { "TestTouch", DevTestTouch }, { "TestObb", DevTestObb }, { "DrawTouchInput", DevDrawTouchInput }, { "Performance", DevPerformance }, { "MobileKeyboardTester", DevMobileKeyboardTester },
         { "CampaignTest", DevCampaignTest },
         { "ToggleReflection", DevToggleReflection },
         { "MyPrefabTest", DevMyPrefabTest },

@@ -47,6 +47,8 @@ public static partial class Program
 
     private static void DevDrawTouchInput() { Add(Obj("DrawTouchInput"), "DrawTouchInput"); }
 
+    private static void DevPerformance() { Add(Obj("Performance"), "Performance"); }
+
     /// <summary>The keyboard's text goes into the panel's labels Result (done) and Typing (while typed).</summary>
     private static void DevMobileKeyboardTester()
     {
