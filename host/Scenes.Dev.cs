@@ -14,6 +14,9 @@ public static partial class Program
         Add(boot, "MainLoopBoot");
     }
 
+    /// <summary>The developers' downloader scene: once the expansion files are there (or none are used) it loads the debug scene.</summary>
+    private static void DevTestGPDownload() { Add(Obj("TestGPDownload"), "TestGPDownload"); }
+
     /// <summary>The debug scene: the main loop boots into the debug menu.</summary>
     private static void DevDebugMain()
     {
@@ -37,6 +40,21 @@ public static partial class Program
     private static void DevFileIOTest() { Add(Obj("FileIOTest"), "FileIOTest"); }
 
     private static void DevTestCloud() { Add(Obj("TestCloud"), "TestCloud"); }
+
+    private static void DevTestTouch() { Add(Obj("TestTouch"), "TestTouch"); }
+
+    private static void DevTestObb() { Add(Obj("TestObb"), "TestObb"); }
+
+    private static void DevDrawTouchInput() { Add(Obj("DrawTouchInput"), "DrawTouchInput"); }
+
+    private static void DevPerformance() { Add(Obj("Performance"), "Performance"); }
+
+    /// <summary>The keyboard's text goes into the panel's labels Result (done) and Typing (while typed).</summary>
+    private static void DevMobileKeyboardTester()
+    {
+        GameObject panel = DevPanel();
+        Add(Obj("MobileKeyboardTester"), "MobileKeyboardTester", ("Result", Obj("Result", panel).AddComponent<UILabel>()), ("Typing", Obj("Typing", panel).AddComponent<UILabel>()));
+    }
 
     /// <summary>The campaign test: its title text ("TestTitle") and the campaign library's wrapper beside the script.</summary>
     private static void DevCampaignTest()
@@ -108,5 +126,44 @@ public static partial class Program
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         Add(Obj("MakeCaptureTexture"), "MakeCaptureTexture", ("bgRenderer", Obj("Background").AddComponent<MeshRenderer>()));
+    }
+
+    /// <summary>A material of the scene's (its instance is named "NAME (Instance)"), with its texture.</summary>
+    private static Material DevMaterial(string name, Texture texture = null)
+    {
+        Material m = new Material(Shader.Find("Diffuse")) { name = name };
+        if (texture != null) m.mainTexture = texture;
+        return m;
+    }
+
+    /// <summary>The sea: its renderer's materials noIcon (its texture painted anew) and SeaTextureScroll (the painting pass); a tap stops or goes on.</summary>
+    private static GameObject DevSea(string name)
+    {
+        GameObject sea = Obj(name);
+        Obj("Sea", sea).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("noIcon", new Texture2D(64, 64)), DevMaterial("SeaTextureScroll") };
+        return sea;
+    }
+
+    private static void DevSeaTextureScroll() { Add(DevSea("SeaTextureScroll"), "SeaTextureScroll"); }
+
+    private static void DevSeaStressTest1() { Add(DevSea("SeaStressTest1"), "SeaStressTest1"); }
+
+    /// <summary>The face: its renderer's material Polygon (a 128 x 128 texture) takes the eyes and mouth of Resources/face_animation.</summary>
+    private static void DevAnimateFace()
+    {
+        GameObject face = Obj("AnimateFace");
+        Obj("Face", face).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("Polygon", new Texture2D(128, 128)) };
+        Add(face, "AnimateFace");
+    }
+
+    /// <summary>The main camera (with a cube and a sphere) is rendered once into the panel's CapturedTexture.</summary>
+    private static void DevCapturedWidgetTest()
+    {
+        GameObject cam = Obj("Main Camera", Obj("GameObject"));
+        cam.AddComponent<Camera>();
+        Obj("Cube", cam).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("Cube") };
+        Obj("Sphere", cam).AddComponent<MeshRenderer>().sharedMaterials = new[] { DevMaterial("Sphere") };
+        Obj("CapturedTexture", Obj("Panel")).AddComponent<UITexture>().material = DevMaterial("CapturedTexture");
+        Add(Obj("CapturedWidgetTest"), "CapturedWidgetTest");
     }
 }
