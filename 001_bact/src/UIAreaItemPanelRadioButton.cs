@@ -93,6 +93,7 @@ public class UIAreaItemPanelRadioButton : MonoBehaviour
 		{
 			selectBtnIndex = index;
 			isTouched = true;
+			alreadyTwiceTaped = false;
 			item.Value = true;
 			CallActive(index);
 		}
@@ -198,6 +199,7 @@ public class UIAreaItemPanelRadioButton : MonoBehaviour
 	public void ResetNowTouchButtonFromOutside(bool clearValue)
 	{
 		isTouched = false;
+		alreadyTwiceTaped = false;
 		if (clearValue)
 		{
 			foreach (UIRadioButton item in listItems)
