@@ -76,4 +76,57 @@ public class TownsJobTests
         Assert.Equal(10, user.Money);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // A screen's object by its path under the sub-menu screens' root, on screen and taking taps.
+    private static bool Up(string path)
+    {
+        Transform t = SubMenuPrefabs.Instance.shopRoot.transform.Find(path);
+        return t != null && t.gameObject.activeInHierarchy && t.position.y > -500f && t.GetComponent<BoxCollider>().enabled;
+    }
+
+    private static GameObject Obj(string path)
+    {
+        return SubMenuPrefabs.Instance.shopRoot.transform.Find(path).gameObject;
+    }
+
+    // Runs the screen until done, tapping yes to a question, else the first of the objects that is up, else the message
+    // window (the gold counts up in real time, so frames take a little of it).
+    private static void Drive(Func<bool> done, params string[] taps)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            string tap = Array.Find(taps, Up);
+            if (i % 10 != 9) { GameHost.Step(); System.Threading.Thread.Sleep(2); }
+            else if (MessageWindowManager.IsOpened() && Ui(Yes) != null) GameHost.Tap(Ui(Yes));
+            else if (tap != null) GameHost.Tap(Obj(tap));
+            else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+        }
+        Assert.True(done());
+    }
+
+    // Shop 1 (shoplist1.bin) sells items 1 (8 G) and 2 (10 G) ... and 11 (1500 G). With 100 G: item 11 tapped twice is
+    // refused, items 1 and 2 are bought for the hero (one each), item 1 is sold back for 6 G.
+    [Fact]
+    public void ShopBuysTwoRefusesTheDearOneAndSells()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 100;
+        GotoMenu(DQ_CMD.DQ_CMD_SHOP, 1);
+        const string goods = "Shop/Buy/ShopBuy/List/Page/Row";
+        Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu/Buy");
+        GameHost.Tap(Obj(goods + "5"));
+        GameHost.Tap(Obj(goods + "5"));
+        GameHost.Step(30);
+        Assert.False(Up("Shop/IncDec/ShopIncDec/Decide"));
+        foreach (int row in new[] { 0, 1 })
+            Drive(() => user.Money == (row == 0 ? 92 : 82), goods + row, "Shop/IncDec/ShopIncDec/Decide", "Shop/CharaSelect/ShopCharaSelect/Faces/Face0");
+        Drive(() => Up("Shop/TopMenu/ShopTopMenu/Sell"), "Shop/BackClose/ShopBackClose/Back");
+        Drive(() => user.Money == 88, "Shop/TopMenu/ShopTopMenu/Sell", "Shop/Sell/ShopSell/List/Page0/Row0");
+        Drive(Closed, "Shop/BackClose/ShopBackClose/Close");
+        USER_PERSON_ITEM_DATA[] held = user.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0));
+        Assert.True(Array.Exists(held, item => item.item_no == 2) && !Array.Exists(held, item => item.item_no == 1));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
