@@ -129,4 +129,38 @@ public class TownsJobTests
         Assert.True(Array.Exists(held, item => item.item_no == 2) && !Array.Exists(held, item => item.item_no == 1));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The bank with 100 G in hand and none banked: 30 deposited (one visit); 40 withdrawn is refused (the pad's fix stays
+    // off), then 20 withdrawn (a second visit).
+    [Fact]
+    public void BankDepositsWithdrawsAndRefusesAnOverdraw()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 100;
+        user.BankMoney = 0;
+        const string pad = "Bank/Colculator/BankColculator/";
+        GotoMenu(DQ_CMD.DQ_CMD_BANK);
+        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu/Deposit");
+        GameHost.Step(20);
+        GameHost.Tap(Obj(pad + "Key3"));
+        GameHost.Tap(Obj(pad + "Key0"));
+        Drive(() => user.BankMoney == 30, pad + "Fix");
+        Drive(Closed);
+
+        GotoMenu(DQ_CMD.DQ_CMD_BANK);
+        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu/Withdraw");
+        GameHost.Step(20);
+        GameHost.Tap(Obj(pad + "Key4"));
+        GameHost.Tap(Obj(pad + "Key0"));
+        Assert.False(Up(pad + "Fix"));
+        GameHost.Tap(Obj(pad + "Clear"));
+        GameHost.Tap(Obj(pad + "Key2"));
+        GameHost.Tap(Obj(pad + "Key0"));
+        Drive(() => user.BankMoney == 10, pad + "Fix");
+        Drive(Closed);
+        Assert.Equal(90, user.Money);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
