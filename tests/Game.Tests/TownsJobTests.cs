@@ -77,20 +77,23 @@ public class TownsJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // A screen's object by its path under the sub-menu screens' root, on screen and taking taps.
-    private static bool Up(string path)
-    {
-        Transform t = SubMenuPrefabs.Instance.shopRoot.transform.Find(path);
-        return t != null && t.gameObject.activeInHierarchy && t.position.y > -500f && t.GetComponent<BoxCollider>().enabled;
-    }
-
+    // An object by its path under the sub-menu screens' root (or the field menu's, under the field's UI root).
     private static GameObject Obj(string path)
     {
-        return SubMenuPrefabs.Instance.shopRoot.transform.Find(path).gameObject;
+        Transform root = path.StartsWith("FieldMenu/") ? FieldGUIManager.Get().transform.root : SubMenuPrefabs.Instance.shopRoot.transform;
+        Transform found = root.Find(path);
+        return found != null ? found.gameObject : null;
     }
 
-    // Runs the screen until done, tapping yes to a question, else the first of the objects that is up, else the message
-    // window (the gold counts up in real time, so frames take a little of it).
+    // The object is on screen and takes taps.
+    private static bool Up(string path)
+    {
+        GameObject o = Obj(path);
+        return o != null && o.activeInHierarchy && o.transform.position.y > -500f && o.GetComponent<BoxCollider>().enabled;
+    }
+
+    // Runs the screen until done, tapping yes to a question, else the first of the objects that is up or the message window
+    // by turns (the gold counts up in real time, so frames take a little of it).
     private static void Drive(Func<bool> done, params string[] taps)
     {
         for (int i = 0; i < 600 && !done(); i++)
@@ -98,7 +101,7 @@ public class TownsJobTests
             string tap = Array.Find(taps, Up);
             if (i % 10 != 9) { GameHost.Step(); System.Threading.Thread.Sleep(2); }
             else if (MessageWindowManager.IsOpened() && Ui(Yes) != null) GameHost.Tap(Ui(Yes));
-            else if (tap != null) GameHost.Tap(Obj(tap));
+            else if (tap != null && (i / 10 % 2 == 0 || !MessageWindowManager.IsOpened())) GameHost.Tap(Obj(tap));
             else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
         }
         Assert.True(done());
@@ -114,17 +117,17 @@ public class TownsJobTests
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 100;
         GotoMenu(DQ_CMD.DQ_CMD_SHOP, 1);
-        const string goods = "Shop/Buy/ShopBuy/List/Page/Row";
-        Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu/Buy");
+        const string goods = "Shop/Buy/ShopBuy(Clone)/List/Page/Row";
+        Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu(Clone)/Buy");
         GameHost.Tap(Obj(goods + "5"));
         GameHost.Tap(Obj(goods + "5"));
         GameHost.Step(30);
-        Assert.False(Up("Shop/IncDec/ShopIncDec/Decide"));
+        Assert.False(Up("Shop/IncDec/ShopIncDec(Clone)/Decide"));
         foreach (int row in new[] { 0, 1 })
-            Drive(() => user.Money == (row == 0 ? 92 : 82), goods + row, "Shop/IncDec/ShopIncDec/Decide", "Shop/CharaSelect/ShopCharaSelect/Faces/Face0");
-        Drive(() => Up("Shop/TopMenu/ShopTopMenu/Sell"), "Shop/BackClose/ShopBackClose/Back");
-        Drive(() => user.Money == 88, "Shop/TopMenu/ShopTopMenu/Sell", "Shop/Sell/ShopSell/List/Page0/Row0");
-        Drive(Closed, "Shop/BackClose/ShopBackClose/Close");
+            Drive(() => user.Money == (row == 0 ? 92 : 82), goods + row, "Shop/IncDec/ShopIncDec(Clone)/Decide", "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0");
+        Drive(() => Up("Shop/TopMenu/ShopTopMenu(Clone)/Sell"), "Shop/BackClose/ShopBackClose(Clone)/Back");
+        Drive(() => user.Money == 88, "Shop/TopMenu/ShopTopMenu(Clone)/Sell", "Shop/Sell/ShopSell(Clone)/List/Page0/Row0");
+        Drive(Closed, "Shop/BackClose/ShopBackClose(Clone)/Close");
         USER_PERSON_ITEM_DATA[] held = user.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0));
         Assert.True(Array.Exists(held, item => item.item_no == 2) && !Array.Exists(held, item => item.item_no == 1));
         Assert.Equal(exceptions, GameHost.Exceptions);
@@ -140,9 +143,9 @@ public class TownsJobTests
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 100;
         user.BankMoney = 0;
-        const string pad = "Bank/Colculator/BankColculator/";
+        const string pad = "Bank/Colculator/BankColculator(Clone)/";
         GotoMenu(DQ_CMD.DQ_CMD_BANK);
-        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu/Deposit");
+        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu(Clone)/Deposit");
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key3"));
         GameHost.Tap(Obj(pad + "Key0"));
@@ -150,7 +153,7 @@ public class TownsJobTests
         Drive(Closed);
 
         GotoMenu(DQ_CMD.DQ_CMD_BANK);
-        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu/Withdraw");
+        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu(Clone)/Withdraw");
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key4"));
         GameHost.Tap(Obj(pad + "Key0"));
@@ -162,5 +165,41 @@ public class TownsJobTests
         Drive(Closed);
         Assert.Equal(90, user.Money);
         Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The church (priest 1): a prayer records adventure log 3; the poisoned hero (20 HP) cured for 10 G; the hero, down,
+    // revived for 10 G a level.
+    [Fact]
+    public void ChurchSavesCuresAndRevives()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        DQ_PERSON_STATUS_PARAM hero = user.GetUnitParamCharaID(user.GetPartyOrder(0));
+        user.Money = 100;
+        SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);
+        const string menu = "Church/TopMenu/ChurchTopMenu(Clone)/", who = "Church/Treat/ChurchTreat(Clone)/Char1";
+        GotoMenu(DQ_CMD.DQ_CMD_CHURCH, 1);
+        Drive(() => SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03), menu + "Pray", "Church/Pray/ChurchPray(Clone)/Save3");
+
+        hero.SetHpMax(20);
+        hero.SetHp(20, 0);
+        hero.SetStatusInfo(1L << (int)ACTION_STATUS_E.POISON, 1);
+        Drive(() => user.Money == 90, menu + "Poison", who);
+        Assert.Equal(0, hero.CheckStatusInfo(1L << (int)ACTION_STATUS_E.POISON));
+        // The message, then back to the menu (the cure's screen hides its back button: the device's back key).
+        for (int i = 0; i < 60 && !Up(menu + "Death"); i++)
+        {
+            if (i % 2 == 0) GameHost.Tap(GameHost.MessageWindowTapPoint()); else GameHost.Key(KeyCode.Escape);
+            GameHost.Step(5);
+        }
+
+        hero.SetHp(0, 0);
+        hero.SetStatusInfo(1L << (int)ACTION_STATUS_E.DEAD, 1);
+        Drive(() => hero.GetHp() > 0, menu + "Death", who);
+        Assert.Equal(90 - 10 * hero.GetLevel(), user.Money);
+        Drive(Closed, "FieldMenu/FieldCharacterTab/FieldBackCloseButtonWindow/BackCloseButton(Clone)/Close");
+        Assert.Equal(exceptions, GameHost.Exceptions);
+        SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);    // the other tests' title finds no log of this one
     }
 }

@@ -4,8 +4,19 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class UiTests
+public class UiTests : IDisposable
 {
+    // The shipped game data files a test wrote over (null: none was there), put back after it: the tests that drive the
+    // start read them.
+    private static readonly System.Collections.Generic.Dictionary<string, byte[]> s_Shipped = new System.Collections.Generic.Dictionary<string, byte[]>();
+
+    public void Dispose()
+    {
+        foreach (var file in s_Shipped)
+            if (file.Value != null) File.WriteAllBytes(file.Key, file.Value); else File.Delete(file.Key);
+        s_Shipped.Clear();
+    }
+
     // The shop's "how many" picker as IncDecWindow wires it: the counter's value goes to the
     // display part, which reports count x price.
     private static IncDecButton Picker(int price, int[] total)
@@ -78,7 +89,9 @@ public class UiTests
     {
         string dir = Path.Combine(Application.streamingAssetsPath, "Data", "bin_ext");
         Directory.CreateDirectory(dir);
-        using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, name)))) write(w);
+        string path = Path.Combine(dir, name);
+        if (!s_Shipped.ContainsKey(path)) s_Shipped[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
+        using (BinaryWriter w = new BinaryWriter(File.Create(path))) write(w);
     }
 
     // The item list (itemdat2.bin) with ordinary items: number, price, number in the record of battle, place in reading order; loaded by the game.
