@@ -202,4 +202,21 @@ public class TownsJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);    // the other tests' title finds no log of this one
     }
+
+    // The prize exchange reads the casino list (casinolist1.bin: item 3 for 10 coins, 50 for 100, 4 for 20): with 100
+    // coins, item 3 is taken for the hero for 10 coins.
+    [Fact]
+    public void PrizeTakenForCoins()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dq_main.SaveData.CasinoData.Coin = 100;
+        GotoMenu(DQ_CMD.DQ_CMD_CASINO_SHOP, 1);
+        Drive(() => dq_main.SaveData.CasinoData.Coin == 90, "Shop/Buy/ShopBuy(Clone)/List/Page/Row0", "Shop/IncDec/ShopIncDec(Clone)/Decide",
+            "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0");
+        Drive(Closed, "Shop/Close/CloseButton(Clone)");
+        CUserData user = dq_main.SaveData.UserData;
+        Assert.Contains(user.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0)), item => item.item_no == 3);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
