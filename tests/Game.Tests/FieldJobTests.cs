@@ -86,6 +86,41 @@ public class FieldJobTests
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
+    // e01's program 1200 plays the movie TOPO (_LOAD_MOVIE; mv/TOPO.ogv: 2 s): the event runs for the movie's length, then the walk resumes.
+    [Fact]
+    public void TheMoviePlaysForItsLength()
+    {
+        GameHost.Field();
+        float start = Time.time;
+        dq_main.EvBoot.SetBootTask(1, 1200);
+        for (int i = 0; i < 5 && dq_main.IsWalkLoop(); i++) GameHost.Step();
+        for (int i = 0; i < 600 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        Assert.InRange(Time.time - start, 2f, 2.5f);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // The chest (e01.map: at (100,0,60), its event point t_box: program 800, treasure e01_ibox0 = item 1): next
+    // to it, a balloon stands over it; a tap on the balloon runs e01's program 800, which puts the item in the
+    // bag and closes the chest (no balloon after, so it gives it once).
+    [Fact]
+    public void TappingTheChestsBalloonPutsItsItemInTheBag()
+    {
+        GameHost.Field();
+        CUserData bag = dq_main.SaveData.UserData;
+        int had = bag.IsHaveItem(1);
+        Walk(1f, 300, () => Hero.GetPosition().x < 98f);
+        Walk(0f, 300, () => Hero.GetPosition().z < 56f, -1f);
+        TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
+        Assert.True(balloons.IsDisplay(0), "the balloon over the chest, hero at " + Hero.GetPosition());
+        Vector3 at = balloons.GetPosition(0);
+        GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
+        GameHost.PlayEvent();
+        GameHost.Step(5);
+        Assert.Equal(had + 1, bag.IsHaveItem(1));
+        Assert.False(balloons.IsDisplay(0));
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
     // The battle's top menu: its button (0 fight, 1 run) tapped each time it waits, until the walk is back.
     private static void BattleToTheField(int button)
     {
@@ -99,24 +134,19 @@ public class FieldJobTests
         GameHost.Step();
     }
 
-    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at one of its two places, the
-    // game's z -100 or +100; its model chara/m500.chr by bin/btl_monster_id_6.bin) stands there; the
-    // hero walks into it and its battle starts; after it the walk resumes.
-    [Fact(Skip = "Depends on the place drawn at random on map entry and on where the test before left the hero")]
+    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at one of its two places, drawn
+    // on entry: the game's z -100 or +100; its model chara/m500.chr by bin/btl_monster_id_6.bin) stands
+    // there; the hero walks from the start (0,0,0) into it, wherever it was drawn, and its battle starts;
+    // after it the walk resumes.
+    [Fact]
     public void TouchingTheFieldMonsterStartsItsBattle()
     {
         GameHost.Field();
-        dqCScene scene = dq_main.GetActiveScene();
         GameHost.Step(5);
-        CCharacter2 monster = scene.GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
+        CCharacter2 monster = dq_main.GetActiveScene().GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
         Assert.True(monster, "the placed monster is loaded");
         float at = monster.GetPosition().z;
         Assert.Equal(100f, Mathf.Abs(at), 0);
-        // To the monster's x (0) from where the last test left him (a battle on the way off the encounter tile fought through).
-        for (int i = 0; i < 5 && Mathf.Abs(Hero.GetPosition().x) > 8f; i++) {
-            Walk(-Mathf.Sign(Hero.GetPosition().x), 300, () => Mathf.Abs(Hero.GetPosition().x) > 8f && dq_main.MainLoopMode == LM.LM_WALK);
-            BattleToTheField(0);
-        }
         Walk(0f, 400, () => dq_main.MainLoopMode == LM.LM_WALK, -Mathf.Sign(at));
         Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode() + " at " + Hero.GetPosition());
         Assert.True(Mathf.Abs(Hero.GetPosition().z) > 40f, "at the monster: " + Hero.GetPosition());
