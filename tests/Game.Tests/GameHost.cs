@@ -43,7 +43,6 @@ public static class GameHost
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         System.IO.File.Delete(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb");
         s_Resident = MessageWindowManager.Instance.transform.root.gameObject;
-        MessageWindowUtility.GetCMessage().SetControl(MessageWindowManager.Instance.Controller);    // its shared message keeps the first boot's window
         s_FieldRoot = FieldGUIManager.Get().transform.root.gameObject;
     }
 

@@ -116,7 +116,6 @@ public class TownsJobTests
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 100;
-        user.PartyItemData.InitItemList(GUIUtility.GetUnitIDByOrder(0));    // empty hands (the rebooted game keeps the last save)
         GotoMenu(DQ_CMD.DQ_CMD_SHOP, 1);
         const string goods = "Shop/Buy/ShopBuy(Clone)/List/Page/Row";
         Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu(Clone)/Buy");
@@ -211,14 +210,12 @@ public class TownsJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CUserData user = dq_main.SaveData.UserData;
         dq_main.SaveData.CasinoData.Coin = 100;
-        user.PartyItemData.InitItemList(GUIUtility.GetUnitIDByOrder(0));    // empty hands (the rebooted game keeps the last save)
         GotoMenu(DQ_CMD.DQ_CMD_CASINO_SHOP, 1);
         Drive(() => dq_main.SaveData.CasinoData.Coin == 90, "Shop/Buy/ShopBuy(Clone)/List/Page/Row0", "Shop/IncDec/ShopIncDec(Clone)/Decide",
             "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0");
         Drive(Closed, "Shop/Close/CloseButton(Clone)");
-        Assert.Contains(user.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0)), item => item.item_no == 3);
+        Assert.Contains(dq_main.SaveData.UserData.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0)), item => item.item_no == 3);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
