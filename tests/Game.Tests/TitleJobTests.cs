@@ -98,7 +98,7 @@ internal static class TitleTaps
         GameHost.Step(3);
     }
 
-    // An active object by the end of its path.
+    // An active object by the end of its path (a window's instance keeps the engine's "(Clone)" in its name).
     internal static GameObject Find(string path)
     {
         foreach (Transform t in Object.FindObjectsOfType<Transform>())
@@ -108,6 +108,6 @@ internal static class TitleTaps
 
     private static string PathOf(Transform t)
     {
-        return t.parent ? PathOf(t.parent) + "/" + t.name : t.name;
+        return (t.parent ? PathOf(t.parent) + "/" : "") + t.name.Replace("(Clone)", "");
     }
 }
