@@ -34,8 +34,8 @@ public class CPadControl : CppClass
 	}
 
 	/// <summary>
-	/// Button number no: 0..15 held, 16..31 pressed this frame, 32..47 released this frame.
-	/// Other numbers are never on.
+	/// Button number no: 0..15 held, 16..31 pressed this frame, 32..47 released this frame;
+	/// pad_def's sub command buttons (48..) on the frame FieldMenuCommand delivers one.
 	/// </summary>
 	public bool Btn(int no)
 	{
@@ -48,6 +48,9 @@ public class CPadControl : CppClass
 		case 0:	return pad.On(bit);
 		case 1:	return pad.Down(bit);
 		case 2:	return pad.Up(bit);
+		}
+		if (FieldMenuCommand.Get() != null) {
+			return FieldMenuCommand.Get().IsPressed(no);
 		}
 		return false;
 	}

@@ -3,18 +3,22 @@ using UnityEngine;
 
 /// <summary>
 /// Commands the field menu screens send to the menu driver: each Send records the command (what,
-/// by whom, on whom) in order with its button, and the driver's key handlers read the oldest with
-/// GetCurrentCommand and drop it with SendRemoveCommand.
+/// by whom, on whom) in order with its button. The oldest is its button's press (CPadControl.Btn)
+/// for one frame; the driver's key handlers read it with GetCurrentCommand and drop it with
+/// SendRemoveCommand, or it goes once its frame is over.
 /// </summary>
 public class FieldMenuCommand : MonoBehaviour
 {
-	// メインコマンド
+	// メインコマンド (normal_cmd.field_main_jump_table の位置)
 	public enum Main
 	{
 		None = 0,
+		Tool,
 		Magic,
-		TalkParty,
+		Strength,
+		Strategy,
 		HpFull,
+		TalkParty,
 	}
 
 	// サブコマンド (装備選択の位置の値にもなる)
@@ -78,6 +82,8 @@ public class FieldMenuCommand : MonoBehaviour
 
 	private List<RecordMenuCommand> commands = new List<RecordMenuCommand>();
 	private int nextUniqueId = 1;
+	private int pressedId;
+	private int pressedFrame = -1;
 
 	public static FieldMenuCommand Get()
 	{
@@ -136,9 +142,34 @@ public class FieldMenuCommand : MonoBehaviour
 		Record(button, new MCParam());
 	}
 
+	/// <summary>True on the frame the oldest command, with this button, is pressed.</summary>
+	public bool IsPressed(int button)
+	{
+		DropPressed();
+		if (commands.Count == 0 || commands[0].button != button)
+		{
+			return false;
+		}
+		if (pressedId != commands[0].uniqueId)
+		{
+			pressedId = commands[0].uniqueId;
+			pressedFrame = Time.frameCount;
+		}
+		return true;
+	}
+
+	private void DropPressed()
+	{
+		if (commands.Count > 0 && commands[0].uniqueId == pressedId && pressedFrame != Time.frameCount)
+		{
+			commands.RemoveAt(0);
+		}
+	}
+
 	// 一番古いコマンド (無ければ null)
 	public void GetCurrentCommand(ref RecordMenuCommand command)
 	{
+		DropPressed();
 		command = (commands.Count > 0) ? commands[0] : null;
 	}
 

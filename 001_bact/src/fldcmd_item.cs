@@ -100,10 +100,12 @@ public static class fldcmd_item
 		return _KEY_FIELD_CMD_MAIN_INIT(callarg, pPman);
 	}
 
-	/// <summary>Opens the key normal_cmd.field_main_jump_table names for the chosen category.</summary>
+	/// <summary>Opens the key normal_cmd.field_main_jump_table names for the main command sent.</summary>
 	public static int _KEY_FIELD_CMD_MAIN_OK_2(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
 	{
-		int x = callarg.p_now.GetCrdX();
+		FieldMenuCommand.RecordMenuCommand r_cmd = null;
+		FieldMenuCommand.Get().GetCurrentCommand(ref r_cmd);
+		int x = (int)r_cmd.param.command.mainCmd;
 		if (x < 0 || normal_cmd.field_main_jump_table.Length <= x) return 1;
 		string key = normal_cmd.field_main_jump_table[x];
 		if (string.IsNullOrEmpty(key)) return 1;
