@@ -32,17 +32,23 @@ public static partial class Program
         // of battle, skill points, alchemy pot, monster team, return to title, settings).
         GameObject topObj = Obj("FieldTopMenu", menuObj);
         Component top = Add(topObj, "FieldTopMenu");
-        // Only the buttons whose screens the scene holds are wired (FieldTopMenu's PressTool,
+        // Only the buttons whose screens the scene holds are wired (FieldTopMenu's
         // PressMagic, PressStrength, PressChange, PressRecord, PressAlchemyPot
         // and PressSetting start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
-            (null, null), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
+            (top, "PressTool"), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
             (null, null), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
             (null, null)));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
         // The suspend save (top window) and the way back to the title (tactics window).
         Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
         Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");
+
+        // The item screen: the bag's list with its item type tabs.
+        GameObject toolObj = Obj("FieldTool", menuObj);
+        Component toolWindow = MenuWindow(toolObj, "FieldToolCommonItemWindows", "ToolItem");
+        Set(toolWindow, "tabCtrl", Add(toolObj, "FieldToolCommonItemWindowsTabCtrl"));
+        Add(toolObj, "FieldTool", ("panelTop", toolWindow));
 
         // Marching order: a member panel puts the member next in the order, a chosen face takes it back out.
         GameObject orderObj = Obj("StrategyRearrangement", menuObj);

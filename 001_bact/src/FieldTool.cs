@@ -1,10 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// State flow of the field menu's item (tool) screen. The item window's buttons ask for a
-/// sub command (use, pass, equip, remove, sort) with InvokeFieldTool; an event the menu drives
-/// (such as the memo) parks the flow in DriveEvent until it has ended. Each frame the requested
-/// status is applied.
+/// State flow of the field menu's item (tool) screen: the party bag's list (panelTop), opened on
+/// the legacy item board (k_fld_itemsel). The item window's buttons ask for a sub command (use,
+/// pass, equip, remove, sort) with InvokeFieldTool; the flow sends the chosen item, then the sub
+/// command (and its target) through FieldMenuCommand, and waits for the board's key to come back
+/// before it shows the list again. An event the menu drives (such as the memo) parks the flow in
+/// DriveEvent until it has ended. Each frame the requested status is applied.
 /// </summary>
 public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 {
@@ -17,9 +19,135 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		InitInstance(this);
 	}
 
+	public override void StartMenu()
+	{
+		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
+		Begin();
+	}
+
+	public override void Begin()
+	{
+		base.Begin();
+		LockInputFieldFlow();
+		panelTop.Load();
+		oldStatus = FieldToolStatus.Idling;
+		currentStatus = FieldToolStatus.Init;
+		updateStatus = true;
+		EnableUIPanel(true);
+	}
+
+	public override void End()
+	{
+		base.End();
+		updateStatus = false;
+	}
+
 	protected override void UpdateStatus()
 	{
+		switch (currentStatus)
+		{
+		case FieldToolStatus.Init:
+			if (!panelTop.IsLoaded)
+			{
+				return;
+			}
+			if (!panelTop.IsCreateWindow)
+			{
+				panelTop.CreateStart();
+			}
+			SetNextStatus(FieldToolStatus.Begin);
+			break;
+		case FieldToolStatus.Begin:
+			if (panelTop.IsCreateWindow)
+			{
+				panelTop.Init();
+				panelTop.ChangeList(GameConst.HUKURO_ID);
+				CommonTitleBar.Get().GetBar().EnableCommonTitleBar(true);
+				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61001);
+				panelTop.MoveWindow(true);
+				SetNextStatus(FieldToolStatus.SyncWaitCommand);
+			}
+			break;
+		case FieldToolStatus.SyncWaitCommand:
+			// The top menu's command opens the board.
+			if (WaitFlowSync(GetTargetActiveKey()))
+			{
+				UnlockInputFieldFlow();
+				SetNextStatus(FieldToolStatus.WaitCommand);
+			}
+			break;
+		case FieldToolStatus.WaitUseCmd:
+			// The member the item is used on: the window's face panel.
+			panelTop.ShowCharacterWindow(true);
+			SetNextStatus(FieldToolStatus.UseCmdTargetSelect);
+			break;
+		case FieldToolStatus.UseCmd:
+			panelTop.ShowCharacterWindow(false);
+			SendItemCommand(FieldMenuCommand.Sub.Use, panelTop.partyPlayerTargetSelector.GetSelectedPlayer());
+			SetNextStatus(FieldToolStatus.WaitSyncFlow);
+			break;
+		case FieldToolStatus.Sort:
+			SendItemCommand(FieldMenuCommand.Sub.Sort, 0);
+			panelTop.SortedItem();
+			SetNextStatus(FieldToolStatus.WaitSyncFlow);
+			break;
+		case FieldToolStatus.WaitSyncFlow:
+			// The board's key is back once the command has run: the list shows the bag as it is now.
+			if (dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
+			{
+				panelTop.SetItemList(GameConst.HUKURO_ID);
+				SetNextStatus(FieldToolStatus.WaitCommand);
+			}
+			break;
+		}
 		ChangeNextStatus();
+	}
+
+	protected override string GetTargetActiveKey()
+	{
+		return "k_fld_itemsel";
+	}
+
+	/// <summary>
+	/// The selected bag item (the board's OK), then the sub command on the member at order index to.
+	/// </summary>
+	private void SendItemCommand(FieldMenuCommand.Sub sub, int to)
+	{
+		FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Tool;
+		param.actionCmd.subCmd = sub;
+		param.actionCmd.objectIndex = panelTop.GetSelectedCarryItemID();
+		param.actionCmd.fromOrderIndex = GameConst.HUKURO_ID;
+		param.actionCmd.toOrderIndex = to;
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+	}
+
+	public override void BackButton()
+	{
+		if (currentStatus != FieldToolStatus.WaitCommand)
+		{
+			return;
+		}
+		FieldMenuCommand.Get().SendBtnCmdCancel2();
+		panelTop.MoveWindowAndDisablePanel(false);
+		FieldGUIManager.GUIMenu.BackStateFlow();
+		SetNextStatus(FieldToolStatus.End);
+	}
+
+	protected override void Quit()
+	{
+		currentStatus = FieldToolStatus.End;
+		if (panelTop.IsCreateWindow)
+		{
+			panelTop.MoveWindowAndDestroy();
+		}
+	}
+
+	public override void BringInBack(int type)
+	{
+		panelTop.MoveWindow(true);
 	}
 
 	/// <summary>

@@ -175,6 +175,7 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	private void PressTool()
 	{
 		StartSubMenu(windowControl, FieldTool.Get());
+		SendMainCommand(FieldMenuCommand.Main.Tool);
 	}
 
 	private void PressStrength()

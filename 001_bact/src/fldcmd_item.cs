@@ -211,21 +211,30 @@ public static class fldcmd_item
 		return _KEY_FIELD_CMD_ITEMSEL_KEYINIT_RESET(callarg, pPman);
 	}
 
-	/// <summary>Picks the item under the cursor and opens the member's or the bag's commands.</summary>
+	/// <summary>
+	/// Picks the item the touch window sent (its number, held by the member at the from order or
+	/// the bag) and opens the member's or the bag's commands.
+	/// </summary>
 	public static int _KEY_FIELD_CMD_ITEMSEL_OK_2(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
 	{
-		int idx = board_index(callarg.p_now);
-		if (idx < 0 || g_PickUpListNum <= idx || g_PickUpList[idx].item_no <= 0) return 1;
+		FieldMenuCommand.RecordMenuCommand r_cmd = null;
+		FieldMenuCommand.Get().GetCurrentCommand(ref r_cmd);
+		itemcmd_chara_id = order_to_unit(r_cmd.param.actionCmd.fromOrderIndex);
+		g_PickUpListNum = dq_main.SaveData.UserData.GetPersonItemInfo(itemcmd_chara_id, ref g_PickUpList, PICKUP_LIST_MAX);
+		int idx = 0;
+		while (idx < g_PickUpListNum && g_PickUpList[idx].item_no != r_cmd.param.actionCmd.objectIndex) idx++;
+		if (g_PickUpListNum <= idx || g_PickUpList[idx].item_no <= 0) return 1;
 		g_PickUpList[idx].CopyTo(itemcmd_item);
 		callarg.pCtrlIF.SetActiveKey(itemcmd_chara_id == GameConst.HUKURO_ID ? "k_fld_item_hukurocmd_select" : "k_fld_itemcmd", true);
 		return 1;
 	}
 
+	/// <summary>The board was opened from the main commands: back goes there.</summary>
 	public static int _KEY_FIELD_CMD_ITEMSEL_CANCEL_2(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
 	{
 		fieldcmd_util.UpdateDrawFieldItemWindowAnime(false);
 		pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_ITEMBORAD_ACTIVEWAKU, false);
-		callarg.pCtrlIF.SetActiveKey("k_fld_item_main", false);
+		normal_cmd.ReturnFieldMainKey();
 		return 1;
 	}
 
@@ -247,7 +256,7 @@ public static class fldcmd_item
 		{
 			case FieldMenuCommand.Sub.Use:
 				itemcmd_target_id = order_to_unit(r_cmd.param.actionCmd.toOrderIndex);
-				callarg.pCtrlIF.SetActiveKey("k_fld_itemcmd_target_sel", true);
+				callarg.pCtrlIF.SetActiveKey("k_fld_itemcmd_use", true);
 				break;
 			case FieldMenuCommand.Sub.Transfer:
 				callarg.pCtrlIF.SetActiveKey("k_fld_itemcmd_transfer", true);
