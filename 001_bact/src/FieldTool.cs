@@ -14,6 +14,9 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 
 	public FieldMenuPartySelectWindow partySelect;
 
+	// The sub command asked for on the item window (use or pass wait for the member chosen).
+	private FieldMenuCommand.Sub requestSub;
+
 	private void Awake()
 	{
 		InitInstance(this);
@@ -77,17 +80,20 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			}
 			break;
 		case FieldToolStatus.WaitUseCmd:
-			// The member the item is used on: the window's face panel.
+		case FieldToolStatus.PassLoad:
+			// The member the item is used on or passed to: the window's face panel.
 			panelTop.ShowCharacterWindow(true);
 			SetNextStatus(FieldToolStatus.UseCmdTargetSelect);
 			break;
 		case FieldToolStatus.UseCmd:
+			// Use: the item, then the use on the member; pass: the item, the pass, the receiver.
 			panelTop.ShowCharacterWindow(false);
-			SendItemCommand(FieldMenuCommand.Sub.Use, panelTop.partyPlayerTargetSelector.GetSelectedPlayer());
+			SendItemCommand(requestSub, panelTop.partyPlayerTargetSelector.GetSelectedPlayer(), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.Sort:
-			SendItemCommand(FieldMenuCommand.Sub.Sort, 0);
+			// The item, the sort, then the kind of sort (the board's first).
+			SendItemCommand(FieldMenuCommand.Sub.Sort, 0, 3);
 			panelTop.SortedItem();
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
@@ -109,9 +115,10 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 	}
 
 	/// <summary>
-	/// The selected bag item (the board's OK), then the sub command on the member at order index to.
+	/// The selected bag item (the board's OK), then the sub command on the member at order index to,
+	/// and the steps after it: count commands in all.
 	/// </summary>
-	private void SendItemCommand(FieldMenuCommand.Sub sub, int to)
+	private void SendItemCommand(FieldMenuCommand.Sub sub, int to, int count)
 	{
 		FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
 		param.type = FieldMenuCommand.MCType.Action;
@@ -120,8 +127,10 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		param.actionCmd.objectIndex = panelTop.GetSelectedCarryItemID();
 		param.actionCmd.fromOrderIndex = GameConst.HUKURO_ID;
 		param.actionCmd.toOrderIndex = to;
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
-		FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		for (int i = 0; i < count; i++)
+		{
+			FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		}
 	}
 
 	public override void BackButton()
@@ -155,6 +164,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 	/// </summary>
 	public void InvokeFieldTool(FieldMenuCommand.Sub sub)
 	{
+		requestSub = sub;
 		switch (sub)
 		{
 		case FieldMenuCommand.Sub.Use:

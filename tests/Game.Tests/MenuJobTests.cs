@@ -10,7 +10,9 @@ using Xunit;
 public class MenuJobTests
 {
     // Screen positions (pixels, origin bottom left).
+    static readonly Vector2 TopItems = new Vector2(820, 560);
     static readonly Vector2 TopTactics = new Vector2(820, 380);
+    static readonly Vector2 ItemSort = new Vector2(260, 70);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
 
     [Fact]
@@ -38,6 +40,39 @@ public class MenuJobTests
         GameHost.Step(60);
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The items button opens the bag's list on the legacy item board; the sort button sorts the bag
+    // through the board's sort keys (item 3 then 1: sorted, 1 comes first); back returns to the
+    // top menu and its keys, close to the walk.
+    [Fact]
+    public void ItemsButtonOpensTheBagWhoseSortSortsAndBackReturns()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
+        items.GetItem(GameConst.HUKURO_ID, 3, 1);
+        items.GetItem(GameConst.HUKURO_ID, 1, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+
+        GameHost.Tap(ItemSort);
+        GameHost.Step(30);
+        Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
+        Assert.Equal(3, items.GetItemAdrHukuro()[1].item_no);
+
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
