@@ -33,10 +33,10 @@ public static partial class Program
         GameObject topObj = Obj("FieldTopMenu", menuObj);
         Component top = Add(topObj, "FieldTopMenu");
         // Only the buttons whose screens the scene holds are wired (FieldTopMenu's
-        // PressMagic, PressStrength, PressChange, PressRecord, PressAlchemyPot
+        // PressChange, PressRecord, PressAlchemyPot
         // and PressSetting start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
-            (top, "PressTool"), (null, null), (null, null), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
+            (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
             (null, null), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
             (null, null)));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
@@ -49,6 +49,16 @@ public static partial class Program
         Component toolWindow = MenuWindow(toolObj, "FieldToolCommonItemWindows", "ToolItem");
         Set(toolWindow, "tabCtrl", Add(toolObj, "FieldToolCommonItemWindowsTabCtrl"));
         Add(toolObj, "FieldTool", ("panelTop", toolWindow));
+
+        // The spell screen: the member's spell list; the member choice and the travel spell's
+        // destinations are made only when a spell needs them (their prefabs are not here yet).
+        GameObject magicObj = Obj("FieldMagic", menuObj);
+        Add(magicObj, "FieldMagic", ("panelTop", MenuWindow(magicObj, "FieldMagicTopWindow", "MagicTop")),
+            ("partySelect", MenuWindow(magicObj, "FieldMenuPartySelectWindow", "PartySelect")),
+            ("magicRulaWindow", MenuWindow(magicObj, "FieldMagcLuraWindow", "MagicRula")));
+
+        // The status screen: the members' status on the character tabs.
+        Add(Obj("FieldStrength", menuObj), "FieldStrength");
 
         // Marching order: a member panel puts the member next in the order, a chosen face takes it back out.
         GameObject orderObj = Obj("StrategyRearrangement", menuObj);

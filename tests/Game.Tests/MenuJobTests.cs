@@ -11,6 +11,8 @@ public class MenuJobTests
 {
     // Screen positions (pixels, origin bottom left).
     static readonly Vector2 TopItems = new Vector2(820, 560);
+    static readonly Vector2 TopSpells = new Vector2(820, 500);
+    static readonly Vector2 TopStatus = new Vector2(820, 440);
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 ItemSort = new Vector2(260, 70);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
@@ -73,6 +75,33 @@ public class MenuJobTests
         GameHost.Tap(BackOrClose);
         GameHost.Step(60);
         Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The spells button opens the spell screen on the legacy spell keys, the status button the
+    // status screen; back from each returns to the top menu and its keys.
+    [Fact]
+    public void SpellsAndStatusOpenAndBackReturns()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopSpells);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldMagic).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
+
+        GameHost.Tap(TopStatus);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldStrength).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
