@@ -33,12 +33,12 @@ public static partial class Program
         GameObject topObj = Obj("FieldTopMenu", menuObj);
         Component top = Add(topObj, "FieldTopMenu");
         // Only the buttons whose screens the scene holds are wired (FieldTopMenu's
-        // PressChange, PressRecord, PressAlchemyPot
+        // PressRecord, PressAlchemyPot
         // and PressSetting start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (null, null), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
+            (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
             (null, null)));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
         // The suspend save (top window) and the way back to the title (tactics window).
         Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
@@ -59,6 +59,13 @@ public static partial class Program
 
         // The status screen: the members' status on the character tabs.
         Add(Obj("FieldStrength", menuObj), "FieldStrength");
+
+        // Tactics: a member's row (or all) opens the tactics list, whose decision ends in PressDecide.
+        GameObject changeObj = Obj("StrategyChange", menuObj);
+        Component change = Add(changeObj, "StrategyChange");
+        Set(change, "windowControl", MenuWindow(changeObj, "StrategyChangeTopWindow", "StrategyChangeTop",
+            (change, "PressChangeOfIndex0"), (change, "PressChangeOfIndex1"), (change, "PressChangeOfIndex2"), (change, "PressChangeOfIndex3"), (change, "PressChangeOfAll")));
+        Set(change, "changeWindowControl", MenuWindow(changeObj, "StrategyChangeWindow", "StrategyChange", (change, "PressDecide")));
 
         // Marching order: a member panel puts the member next in the order, a chosen face takes it back out.
         GameObject orderObj = Obj("StrategyRearrangement", menuObj);

@@ -9,11 +9,11 @@ public enum StrategyChangeStatus
 	WaitCommand,
 	BeginChangeOfOne,
 	ChangeOfOne,
-	End,
 	EndChangeOfOne,
 	BeginChangeOfAll,
 	ChangeOfAll,
 	EndChangeOfAll,
+	End,
 	Finish,
 	Exit
 }

@@ -15,6 +15,8 @@ public class MenuJobTests
     static readonly Vector2 TopStatus = new Vector2(820, 440);
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 ItemSort = new Vector2(260, 70);
+    static readonly Vector2 TacticsChange = new Vector2(580, 560);
+    static readonly Vector2 TacticsOrder = new Vector2(580, 505);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
 
     [Fact]
@@ -99,6 +101,47 @@ public class MenuJobTests
         GameHost.Tap(TopStatus);
         GameHost.Step(30);
         Assert.Equal(typeof(FieldStrength).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // Tactics: the hero's row, then a second tap on the list's second tactics (61602) writes it to
+    // the save's tactics; back returns to the tactics window. The marching order's back returns
+    // there too, and back again to the top menu.
+    [Fact]
+    public void TacticsChangeReachesTheSaveAndMarchingOrderBackReturns()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        int before = user.GetTactics(0);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopTactics);
+        GameHost.Step(30);
+        GameHost.Tap(TacticsChange);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyChange).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(380, 500));    // the hero's row
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 400));    // the second tactics, tapped twice
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(260, 400));
+        GameHost.Step(30);
+        Assert.NotEqual(before, user.GetTactics(0));
+        Assert.Equal((int)GUIUtility.GetTacticsByOrder(0), user.GetTactics(0));
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+
+        GameHost.Tap(TacticsOrder);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyRearrangement).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         GameHost.Tap(BackOrClose);
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
