@@ -98,8 +98,10 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.WaitSyncFlow:
-			// The board's key is back once the command has run: the list shows the bag as it is now.
-			if (dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
+			// The board's key is back once the commands have run: the list shows the bag as it is now.
+			FieldMenuCommand.RecordMenuCommand pending = null;
+			FieldMenuCommand.Get().GetCurrentCommand(ref pending);
+			if (pending == null && dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
 			{
 				panelTop.SetItemList(GameConst.HUKURO_ID);
 				SetNextStatus(FieldToolStatus.WaitCommand);

@@ -15,6 +15,8 @@ public class MenuJobTests
     static readonly Vector2 TopStatus = new Vector2(820, 440);
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 ItemSort = new Vector2(260, 70);
+    static readonly Vector2 ItemPass = new Vector2(760, 300);
+    static readonly Vector2 HeroFace = new Vector2(560, 70);
     static readonly Vector2 TacticsChange = new Vector2(580, 560);
     static readonly Vector2 TacticsOrder = new Vector2(580, 505);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
@@ -48,10 +50,11 @@ public class MenuJobTests
     }
 
     // The items button opens the bag's list on the legacy item board; the sort button sorts the bag
-    // through the board's sort keys (item 3 then 1: sorted, 1 comes first); back returns to the
-    // top menu and its keys, close to the walk.
+    // through the board's sort keys (item 3 then 1: sorted, 1 comes first), the pass button hands
+    // the selected item to the member whose face is tapped; back returns to the top menu and its
+    // keys, close to the walk.
     [Fact]
-    public void ItemsButtonOpensTheBagWhoseSortSortsAndBackReturns()
+    public void ItemsButtonOpensTheBagWhoseSortAndPassWorkAndBackReturns()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
@@ -69,6 +72,17 @@ public class MenuJobTests
         GameHost.Step(30);
         Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
         Assert.Equal(3, items.GetItemAdrHukuro()[1].item_no);
+
+        GameHost.Tap(new Vector2(260, 460));     // item 1, pass, to the hero's face (tapped twice)
+        GameHost.Step(10);
+        GameHost.Tap(ItemPass);
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(30);
+        Assert.Equal(3, items.GetItemAdrHukuro()[0].item_no);
+        Assert.Equal(1, items.GetItemCount(0));
 
         GameHost.Tap(BackOrClose);
         GameHost.Step(30);
