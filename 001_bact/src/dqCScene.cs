@@ -1015,8 +1015,10 @@ public class dqCScene : CScene
 	public int GetPresetSoundBgmNo()		{ return preset_bgm_no; }
 	public void CancelPresetSndID()			{ preset_bgm_no = -1; preset_sound_set = -1; }
 
+	/// <summary>Whether BGM no loads now; a cancelled load keeps no as the scene's BGM (an event's _LOAD_BGM loads it).</summary>
 	public bool PreLoadBGMFile(int no)
 	{
+		if (!bgm_load_enable && 0 <= no) { SetBgmNo(no); }
 		return bgm_load_enable && 0 <= no;
 	}
 
@@ -1027,12 +1029,7 @@ public class dqCScene : CScene
 
 	public bool LoadBGMPackTrue(int no, BytePtr buf, bool play)
 	{
-		if (!bgm_load_enable || no < 0) {
-			return false;
-		}
-		SetBgmNo(no);
-		if (play) { PlayBGM(0, -1); }
-		return true;
+		return OpenStreamBGM(no, play);
 	}
 
 	public bool IsFieldBGMExist(int map_no)
