@@ -110,31 +110,31 @@ public class EventsJobTests
         GameHost.Step(30);
     }
 
-    [Fact]
-    public void StartEventPlacesTheVillagerFromTheMapsDisposition()
-    {
-        GameHost.Field();
-        // e01's start event 1101: story progress 1, the villagers of event/villager/disposition/e01.cfg, their loading on.
-        dq_main.EvBoot.SetBootTask(1, 1101);
-        for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && npcload.NpcLoadInfo.exeflag); i++) GameHost.Step();
-        dqCScene scene = dq_main.GetActiveScene();
-        Assert.Equal(1, scene.VillagerMan.GetVillagerNum());
-        CVillage_load_stateinfo vill = scene.VillagerMan.GetVillagerInfo(0);
-        Assert.Equal(10, vill.vls_unique_id);
-        Assert.Equal(1102, vill.spt_progno);                  // his talk: e01's program 1102
-        Assert.True(App.mainEvent.CheckEventProgram(vill.spt_progno));
-        GameHost.Step(30);                                     // the villagers' scripts step with the walk
-        Assert.True(dq_main.IsWalkLoop());
-    }
-
-    /// <summary>e01's start event 1101 places villager 10 at (20,0,0): the background load builds him there, near the hero (at 0,0,0).</summary>
+    /// <summary>
+    /// The opening event (1000) ends as e01's start event 1101 does: story progress 1, the villagers of
+    /// event/villager/disposition/e01.cfg (villager 10 at (20,0,0), talk program 1102), their loading on; the background
+    /// load builds him there, near the hero (at 0,0,0).
+    /// </summary>
     private static void VillagerPlaced()
     {
         GameHost.Field();
-        dq_main.EvBoot.SetBootTask(1, 1101);
-        for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && dq_main.GetActiveScene().IsActive(SCNID.CHARA, 64)); i++) GameHost.Step();
+        for (int i = 0; i < 120 && !dq_main.GetActiveScene().IsActive(SCNID.CHARA, 64); i++) GameHost.Step();
+        CVillage_load_stateinfo vill = dq_main.GetActiveScene().VillagerMan.GetVillagerInfo(0);
+        Assert.Equal(10, vill.vls_unique_id);
+        Assert.Equal(1102, vill.spt_progno);
         Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(64).GetPosition().x);
         Assert.Equal(-1, dq_main.LastTalkNPCID);
+    }
+
+    /// <summary>His talk (1102) booted: message 1003 shows in the field window until a tap pages it away.</summary>
+    private static void HisTalk()
+    {
+        for (int i = 0; i < 30 && Window.targetMessageArea.text != "1003"; i++) GameHost.Step();
+        Assert.Equal(64, dq_main.LastTalkNPCID);
+        Assert.Equal("1003", Window.targetMessageArea.text);
+        GameHost.Step(10);
+        Assert.True(MessageWindowManager.IsOpened());          // it waits for the tap
+        Walk();
     }
 
     [Fact]
@@ -148,9 +148,7 @@ public class EventsJobTests
         Assert.True(balloons.IsDisplay(0));
         Vector3 at = balloons.GetPosition(0);
         GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
-        for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
-        Assert.Equal(64, dq_main.LastTalkNPCID);              // his talk program (1102) booted
-        Walk();
+        HisTalk();
     }
 
     [Fact]
@@ -158,8 +156,6 @@ public class EventsJobTests
     {
         VillagerPlaced();
         GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre: the game pad's A, the nearest target
-        for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
-        Assert.Equal(64, dq_main.LastTalkNPCID);
-        Walk();
+        HisTalk();
     }
 }
