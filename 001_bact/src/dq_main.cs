@@ -118,6 +118,7 @@ public static class dq_main
 		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
 		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
 		ScriptFunc.InitPartyTalk();
+		ScriptFunc.InitPartyTalkEnable();
 		dq_ctrl.dqMainControlInit(scene);
 		dq_ctrl.main_ctrl_info.Initialize();
 		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
@@ -127,7 +128,9 @@ public static class dq_main
 		// built from the main characters' pack.
 		for (int i = 0; i < 4; i++) {
 			if (!scene.GetCharacter(i)) {
-				scene.AssignChara(i, new CCharacter2(), "mainchara" + i);
+				CCharacter2 member = new CCharacter2();
+				member.Initialize(true);	// as the coffins' are made (a member without a model still has its tables)
+				scene.AssignChara(i, member, "mainchara" + i);
 			}
 		}
 		IEnumerator load = dq_mainchara.LoadMainChara(scene, scene.GetStack(1));
@@ -267,6 +270,8 @@ public static class dq_main
 						}
 						if (cNaviWin.navi_talk == cNaviWin.Talk.NPC) {
 							cNaviWin.TalkVillager(scene);
+						} else if (cNaviWin.GetPressNum() < 0 && mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) && dq_menu.IsCheckPartyTalkEnable() && partytalk.CheckPartyTalk(scene) != 0) {
+							MainLoopMode = LM.LM_PRE_LOAD_PARTYTALK;	// the talk button with nobody in reach: the party chat
 						}
 						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());
 						// The field monsters: loaded near the hero, stepped; touching one starts its battle.
@@ -284,6 +289,29 @@ public static class dq_main
 						if (btl_cmn.IsRunBattle()) {
 							MainLoopMode = LM.LM_DQ_PRE_BATTLE;
 						}
+					}
+					break;
+
+				case LM.LM_PRE_LOAD_PARTYTALK:
+					// The party chat's files read, the party placed around the hero; then its control.
+					partytalk.PreLoadPartyTalk(scene);
+					IEnumerator ptalk = partytalk.StartPartyTalk(scene);
+					while (ptalk.MoveNext()) {
+						yield return null;
+					}
+					partytalk.ReadyPartyTalk = true;
+					MainLoopMode = LM.LM_PARTYTALK;
+					break;
+
+				case LM.LM_PARTYTALK:
+					IEnumerator pctrl = dq_ctrl.dqMainCtrl(scene, mloop.GetMainPadCtrl());
+					while (pctrl.MoveNext()) {
+						yield return null;
+					}
+					if (mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG)) {	// the talk button again ends it
+						partytalk.ReadyPartyTalk = false;
+						partytalk.EndPartyTalk(scene);
+						MainLoopMode = LM.LM_WALK;
 					}
 					break;
 

@@ -158,4 +158,27 @@ public class EventsJobTests
         GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre: the game pad's A, the nearest target
         HisTalk();
     }
+
+    [Fact]
+    public void TheTalkButtonWithNobodyInReachStartsThePartyChatBesideTheCompanion()
+    {
+        GameHost.Field();
+        // The opening event's companion (_JOIN_PARTY_CHARA 1): the party is two.
+        Assert.True(dq_main.SaveData.UserData.CheckCharaNowParty(1));
+        // Down and right on the pad, away from the villager, then the pad's centre: nobody in reach, the party chat.
+        for (int i = 0; i < 40; i++) { Input.FeedMouse(new Vector3(50f, 150f, 0f), 0, true); EngineLoop.Step(); }
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(150f, 150f));
+        for (int i = 0; i < 60 && dq_main.MainLoopMode != LM.LM_PARTYTALK; i++) GameHost.Step();
+        Assert.Equal(LM.LM_PARTYTALK, dq_main.MainLoopMode);
+        Assert.True(partytalk.IsPartyTalkMode());
+        dqCScene scene = dq_main.GetActiveScene();
+        Assert.Equal(CameraID.PARTY, scene.GetActiveCameraID());
+        float apart = (scene.GetCharacter(1).GetPosition() - scene.GetControlChara().GetPosition()).magnitude;
+        Assert.InRange(apart, 10f, 50f);                        // the companion stands beside the hero, facing him
+        GameHost.Tap(new Vector2(150f, 150f));                 // the talk button again ends it
+        GameHost.Step(5);
+        Assert.False(partytalk.IsPartyTalkMode());
+        Walk();
+    }
 }
