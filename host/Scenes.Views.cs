@@ -84,6 +84,7 @@ public static partial class Program
             ("lowerCameraPanel", Window(cameraObj, "CameraLowerPanelWindow", "UI/Field/CameraLowerPanel")));
         Component controller = Add(controllerObj, "FieldController",
             ("_autoPanelWindow", autoPanel), ("_buttonPanelWindow", buttonPanel), ("_cameraControl", cameraControl));
+        FieldAccompaniedNPC(root);      // the accompanying NPC's talk button (Scenes.Events.cs)
 
         GameObject otherObj = Obj("CommonOther", root);
         Add(otherObj, "CommonOther",

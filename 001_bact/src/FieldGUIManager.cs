@@ -119,6 +119,11 @@ public class FieldGUIManager : MonoBehaviour
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
+			// The accompanying NPC's talk button comes with the controls (shown while an NPC goes with the party).
+			if (StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get() != null)
+			{
+				StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get().StartMenu();
+			}
 		}
 		isInitControl = true;
 	}

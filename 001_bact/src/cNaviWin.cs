@@ -215,6 +215,20 @@ public static class cNaviWin
 		}
 	}
 
+	/// <summary>
+	/// The accompanying NPC (the scene's first party NPC) the talk button picked (navi_talk AccompaniedNPC) is talked to
+	/// as a villager: his talk program is booted, and he is the last one talked to.
+	/// </summary>
+	public static void TalkAccompaniedNPC(dqCScene scene)
+	{
+		navi_talk = Talk.None;
+		CVillage_load_stateinfo vill = scene.VillagerMan.GetVillagerInfoUniqueID(scene.GetPartyNPCID(0));
+		if (vill) {
+			dq_main.LastTalkNPCID = (short)vill.vls_chara_id;
+			dq_main.EvBoot.SetBootTask(1, vill.spt_progno);
+		}
+	}
+
 	/// <summary>Hides (false) or shows the speech balloons over the targets.</summary>
 	public static void BalloonReset(bool show)
 	{

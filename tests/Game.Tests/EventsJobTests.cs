@@ -115,22 +115,23 @@ public class EventsJobTests
     /// event/villager/disposition/e01.cfg (villager 10 at (20,0,0), talk program 1102), their loading on; the background
     /// load builds him there, near the hero (at 0,0,0).
     /// </summary>
-    private static void VillagerPlaced()
+    private static int VillagerPlaced()
     {
         GameHost.Field();
-        for (int i = 0; i < 120 && !dq_main.GetActiveScene().IsActive(SCNID.CHARA, 64); i++) GameHost.Step();
-        CVillage_load_stateinfo vill = dq_main.GetActiveScene().VillagerMan.GetVillagerInfo(0);
-        Assert.Equal(10, vill.vls_unique_id);
+        CVillage_load_stateinfo vill = dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(10);
         Assert.Equal(1102, vill.spt_progno);
-        Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(64).GetPosition().x);
+        int id = vill.vls_chara_id;
+        for (int i = 0; i < 120 && !dq_main.GetActiveScene().IsActive(SCNID.CHARA, id); i++) GameHost.Step();
+        Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(id).GetPosition().x);
         Assert.Equal(-1, dq_main.LastTalkNPCID);
+        return id;
     }
 
     /// <summary>His talk (1102) booted: message 1003 shows in the field window until a tap pages it away.</summary>
-    private static void HisTalk()
+    private static void HisTalk(int id)
     {
         for (int i = 0; i < 30 && Window.targetMessageArea.text != "1003"; i++) GameHost.Step();
-        Assert.Equal(64, dq_main.LastTalkNPCID);
+        Assert.Equal(id, dq_main.LastTalkNPCID);
         Assert.Equal("1003", Window.targetMessageArea.text);
         GameHost.Step(10);
         Assert.True(MessageWindowManager.IsOpened());          // it waits for the tap
@@ -140,23 +141,23 @@ public class EventsJobTests
     [Fact]
     public void WalkingToTheVillagerAndTappingHisBalloonRunsHisTalk()
     {
-        VillagerPlaced();
+        int id = VillagerPlaced();
         // A step on the pad (a talk waits for a move since the last one), then a tap on the balloon over him.
-        for (int i = 0; i < 3; i++) { Input.FeedMouse(new Vector3(150f, 200f, 0f), 0, true); EngineLoop.Step(); }
+        for (int i = 0; i < 6; i++) { Input.FeedMouse(new Vector3(150f, 200f, 0f), 0, true); EngineLoop.Step(); }
         GameHost.Step(5);
         TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
         Assert.True(balloons.IsDisplay(0));
         Vector3 at = balloons.GetPosition(0);
         GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
-        HisTalk();
+        HisTalk(id);
     }
 
     [Fact]
     public void ThePadsCentreIsTheTalkButton()
     {
-        VillagerPlaced();
+        int id = VillagerPlaced();
         GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre: the game pad's A, the nearest target
-        HisTalk();
+        HisTalk(id);
     }
 
     [Fact]
@@ -179,6 +180,22 @@ public class EventsJobTests
         GameHost.Tap(new Vector2(150f, 150f));                 // the talk button again ends it
         GameHost.Step(5);
         Assert.False(partytalk.IsPartyTalkMode());
+        Walk();
+    }
+
+    [Fact]
+    public void TheAccompanyingNPCsButtonTalksToHim()
+    {
+        GameHost.Field();
+        // The opening event's _SET_PARTY_NPCID 50: he goes with the party (his entry first among the villagers), and the
+        // talk button that comes with the field controls shows for him.
+        AccompaniedNPC flow = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
+        for (int i = 0; i < 60 && !flow.IsVisibleNPCTalkButton(); i++) GameHost.Step();
+        Assert.True(flow.IsVisibleNPCTalkButton());
+        GameHost.Step(20);                                     // moved in at the right
+        GameHost.Tap(flow.currentWindow.windowInstance);
+        for (int i = 0; i < 30 && dq_main.LastTalkNPCID == -1; i++) GameHost.Step();
+        Assert.Equal(dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(50).vls_chara_id, dq_main.LastTalkNPCID);
         Walk();
     }
 }
