@@ -181,7 +181,6 @@ public class GUIWindow : MonoBehaviour
 	protected void CreateFormPrefab(GameObject parent, GameObject prefab)
 	{
 		windowInstance = (GameObject)Object.Instantiate(prefab);
-		windowInstance.name = prefab.name;
 		AttachInstance(parent);
 		windowPrefabTag = windowInstance.GetComponent<PrefabTag>();
 		if (windowPrefabTag == null)

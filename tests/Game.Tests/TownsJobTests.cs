@@ -117,17 +117,17 @@ public class TownsJobTests
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 100;
         GotoMenu(DQ_CMD.DQ_CMD_SHOP, 1);
-        const string goods = "Shop/Buy/ShopBuy/List/Page/Row";
-        Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu/Buy");
+        const string goods = "Shop/Buy/ShopBuy(Clone)/List/Page/Row";
+        Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu(Clone)/Buy");
         GameHost.Tap(Obj(goods + "5"));
         GameHost.Tap(Obj(goods + "5"));
         GameHost.Step(30);
-        Assert.False(Up("Shop/IncDec/ShopIncDec/Decide"));
+        Assert.False(Up("Shop/IncDec/ShopIncDec(Clone)/Decide"));
         foreach (int row in new[] { 0, 1 })
-            Drive(() => user.Money == (row == 0 ? 92 : 82), goods + row, "Shop/IncDec/ShopIncDec/Decide", "Shop/CharaSelect/ShopCharaSelect/Faces/Face0");
-        Drive(() => Up("Shop/TopMenu/ShopTopMenu/Sell"), "Shop/BackClose/ShopBackClose/Back");
-        Drive(() => user.Money == 88, "Shop/TopMenu/ShopTopMenu/Sell", "Shop/Sell/ShopSell/List/Page0/Row0");
-        Drive(Closed, "Shop/BackClose/ShopBackClose/Close");
+            Drive(() => user.Money == (row == 0 ? 92 : 82), goods + row, "Shop/IncDec/ShopIncDec(Clone)/Decide", "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0");
+        Drive(() => Up("Shop/TopMenu/ShopTopMenu(Clone)/Sell"), "Shop/BackClose/ShopBackClose(Clone)/Back");
+        Drive(() => user.Money == 88, "Shop/TopMenu/ShopTopMenu(Clone)/Sell", "Shop/Sell/ShopSell(Clone)/List/Page0/Row0");
+        Drive(Closed, "Shop/BackClose/ShopBackClose(Clone)/Close");
         USER_PERSON_ITEM_DATA[] held = user.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0));
         Assert.True(Array.Exists(held, item => item.item_no == 2) && !Array.Exists(held, item => item.item_no == 1));
         Assert.Equal(exceptions, GameHost.Exceptions);
@@ -143,9 +143,9 @@ public class TownsJobTests
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 100;
         user.BankMoney = 0;
-        const string pad = "Bank/Colculator/BankColculator/";
+        const string pad = "Bank/Colculator/BankColculator(Clone)/";
         GotoMenu(DQ_CMD.DQ_CMD_BANK);
-        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu/Deposit");
+        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu(Clone)/Deposit");
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key3"));
         GameHost.Tap(Obj(pad + "Key0"));
@@ -153,7 +153,7 @@ public class TownsJobTests
         Drive(Closed);
 
         GotoMenu(DQ_CMD.DQ_CMD_BANK);
-        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu/Withdraw");
+        Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu(Clone)/Withdraw");
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key4"));
         GameHost.Tap(Obj(pad + "Key0"));
@@ -178,9 +178,9 @@ public class TownsJobTests
         DQ_PERSON_STATUS_PARAM hero = user.GetUnitParamCharaID(user.GetPartyOrder(0));
         user.Money = 100;
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);
-        const string menu = "Church/TopMenu/ChurchTopMenu/", who = "Church/Treat/ChurchTreat/Char1";
+        const string menu = "Church/TopMenu/ChurchTopMenu(Clone)/", who = "Church/Treat/ChurchTreat(Clone)/Char1";
         GotoMenu(DQ_CMD.DQ_CMD_CHURCH, 1);
-        Drive(() => SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03), menu + "Pray", "Church/Pray/ChurchPray/Save3");
+        Drive(() => SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03), menu + "Pray", "Church/Pray/ChurchPray(Clone)/Save3");
 
         hero.SetHpMax(20);
         hero.SetHp(20, 0);
@@ -198,7 +198,7 @@ public class TownsJobTests
         hero.SetStatusInfo(1L << (int)ACTION_STATUS_E.DEAD, 1);
         Drive(() => hero.GetHp() > 0, menu + "Death", who);
         Assert.Equal(90 - 10 * hero.GetLevel(), user.Money);
-        Drive(Closed, "FieldMenu/FieldCharacterTab/FieldBackCloseButtonWindow/BackCloseButton/Close");
+        Drive(Closed, "FieldMenu/FieldCharacterTab/FieldBackCloseButtonWindow/BackCloseButton(Clone)/Close");
         Assert.Equal(exceptions, GameHost.Exceptions);
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);    // the other tests' title finds no log of this one
     }
@@ -212,9 +212,9 @@ public class TownsJobTests
         int exceptions = GameHost.Exceptions;
         dq_main.SaveData.CasinoData.Coin = 100;
         GotoMenu(DQ_CMD.DQ_CMD_CASINO_SHOP, 1);
-        Drive(() => dq_main.SaveData.CasinoData.Coin == 90, "Shop/Buy/ShopBuy/List/Page/Row0", "Shop/IncDec/ShopIncDec/Decide",
-            "Shop/CharaSelect/ShopCharaSelect/Faces/Face0");
-        Drive(Closed, "Shop/Close/CloseButton");
+        Drive(() => dq_main.SaveData.CasinoData.Coin == 90, "Shop/Buy/ShopBuy(Clone)/List/Page/Row0", "Shop/IncDec/ShopIncDec(Clone)/Decide",
+            "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0");
+        Drive(Closed, "Shop/Close/CloseButton(Clone)");
         Assert.Contains(dq_main.SaveData.UserData.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0)), item => item.item_no == 3);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
