@@ -2,11 +2,13 @@ using StandIns;
 using UnityEngine;
 using Xunit;
 
-// The developer starts and the sound, through the host's scenes started by name (--scene); it starts its own game,
-// before the tests that share GameHost's.
+// The sound jobs, each from a developer start of the host's (--scene), in a process of its own (tests/run): the
+// game's sound streams and the sound library keep their state across a second boot in one process.
+[Collection(GameHostCollection.Name)]
 public class SoundJobTests
 {
-    private static void Start(string scene, string mode)
+    /// <summary>Starts the host's scene by name and steps until the main loop runs in mode.</summary>
+    internal static void Start(string scene, string mode)
     {
         Program.RegisterScenes();
         Application.LoadLevel(scene);
