@@ -138,11 +138,12 @@ public class EventsJobTests
         Walk();
     }
 
-    [Fact(Skip = "Passes after another test in the same process, not in a process of its own (the hero does not take the pad's step); being traced")]
+    [Fact]
     public void WalkingToTheVillagerAndTappingHisBalloonRunsHisTalk()
     {
         int id = VillagerPlaced();
-        // A step on the pad (a talk waits for a move since the last one), then a tap on the balloon over him.
+        // A step on the pad (a talk waits for a move since the last one; the hero starts on its fourth frame), then a tap on
+        // the balloon over him.
         for (int i = 0; i < 6; i++) { Input.FeedMouse(new Vector3(150f, 200f, 0f), 0, true); EngineLoop.Step(); }
         GameHost.Step(5);
         TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
