@@ -110,56 +110,93 @@ public class EventsJobTests
         GameHost.Step(30);
     }
 
-    [Fact]
-    public void StartEventPlacesTheVillagerFromTheMapsDisposition()
+    /// <summary>
+    /// The opening event (1000) ends as e01's start event 1101 does: story progress 1, the villagers of
+    /// event/villager/disposition/e01.cfg (villager 10 at (20,0,0), talk program 1102), their loading on; the background
+    /// load builds him there, near the hero (at 0,0,0).
+    /// </summary>
+    private static int VillagerPlaced()
     {
         GameHost.Field();
-        // e01's start event 1101: story progress 1, the villagers of event/villager/disposition/e01.cfg, their loading on.
-        dq_main.EvBoot.SetBootTask(1, 1101);
-        for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && npcload.NpcLoadInfo.exeflag); i++) GameHost.Step();
-        dqCScene scene = dq_main.GetActiveScene();
-        Assert.Equal(1, scene.VillagerMan.GetVillagerNum());
-        CVillage_load_stateinfo vill = scene.VillagerMan.GetVillagerInfo(0);
-        Assert.Equal(10, vill.vls_unique_id);
-        Assert.Equal(1102, vill.spt_progno);                  // his talk: e01's program 1102
-        Assert.True(App.mainEvent.CheckEventProgram(vill.spt_progno));
-        GameHost.Step(30);                                     // the villagers' scripts step with the walk
-        Assert.True(dq_main.IsWalkLoop());
-    }
-
-    /// <summary>e01's start event 1101 places villager 10 at (20,0,0): the background load builds him there, near the hero (at 0,0,0).</summary>
-    private static void VillagerPlaced()
-    {
-        GameHost.Field();
-        dq_main.EvBoot.SetBootTask(1, 1101);
-        for (int i = 0; i < 120 && !(dq_main.IsWalkLoop() && dq_main.GetActiveScene().IsActive(SCNID.CHARA, 64)); i++) GameHost.Step();
-        Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(64).GetPosition().x);
+        CVillage_load_stateinfo vill = dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(10);
+        Assert.Equal(1102, vill.spt_progno);
+        int id = vill.vls_chara_id;
+        for (int i = 0; i < 120 && !dq_main.GetActiveScene().IsActive(SCNID.CHARA, id); i++) GameHost.Step();
+        Assert.Equal(20f, dq_main.GetActiveScene().GetCharacter(id).GetPosition().x);
         Assert.Equal(-1, dq_main.LastTalkNPCID);
+        return id;
     }
 
-    [Fact(Skip = "Passes after another test in the same process, not in a process of its own (the hero does not take the pad's step); being traced")]
+    /// <summary>His talk (1102) booted: message 1003 shows in the field window until a tap pages it away.</summary>
+    private static void HisTalk(int id)
+    {
+        for (int i = 0; i < 30 && Window.targetMessageArea.text != "1003"; i++) GameHost.Step();
+        Assert.Equal(id, dq_main.LastTalkNPCID);
+        Assert.Equal("1003", Window.targetMessageArea.text);
+        GameHost.Step(10);
+        Assert.True(MessageWindowManager.IsOpened());          // it waits for the tap
+        Walk();
+    }
+
+    [Fact]
     public void WalkingToTheVillagerAndTappingHisBalloonRunsHisTalk()
     {
-        VillagerPlaced();
-        // A step on the pad (a talk waits for a move since the last one), then a tap on the balloon over him.
-        for (int i = 0; i < 3; i++) { Input.FeedMouse(new Vector3(150f, 200f, 0f), 0, true); EngineLoop.Step(); }
+        int id = VillagerPlaced();
+        // A step on the pad (a talk waits for a move since the last one; the hero starts on its fourth frame), then a tap on
+        // the balloon over him.
+        for (int i = 0; i < 6; i++) { Input.FeedMouse(new Vector3(150f, 200f, 0f), 0, true); EngineLoop.Step(); }
         GameHost.Step(5);
         TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
         Assert.True(balloons.IsDisplay(0));
         Vector3 at = balloons.GetPosition(0);
         GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
-        for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
-        Assert.Equal(64, dq_main.LastTalkNPCID);              // his talk program (1102) booted
-        Walk();
+        HisTalk(id);
     }
 
     [Fact]
     public void ThePadsCentreIsTheTalkButton()
     {
-        VillagerPlaced();
+        int id = VillagerPlaced();
         GameHost.Tap(new Vector2(150f, 150f));                 // the pad's centre: the game pad's A, the nearest target
-        for (int i = 0; i < 30 && dq_main.LastTalkNPCID != 64; i++) GameHost.Step();
-        Assert.Equal(64, dq_main.LastTalkNPCID);
+        HisTalk(id);
+    }
+
+    [Fact]
+    public void TheTalkButtonWithNobodyInReachStartsThePartyChatBesideTheCompanion()
+    {
+        GameHost.Field();
+        // The opening event's companion (_JOIN_PARTY_CHARA 1): the party is two.
+        Assert.True(dq_main.SaveData.UserData.CheckCharaNowParty(1));
+        // Down and right on the pad, away from the villager, then the pad's centre: nobody in reach, the party chat.
+        for (int i = 0; i < 40; i++) { Input.FeedMouse(new Vector3(50f, 150f, 0f), 0, true); EngineLoop.Step(); }
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(150f, 150f));
+        for (int i = 0; i < 60 && dq_main.MainLoopMode != LM.LM_PARTYTALK; i++) GameHost.Step();
+        Assert.Equal(LM.LM_PARTYTALK, dq_main.MainLoopMode);
+        Assert.True(partytalk.IsPartyTalkMode());
+        dqCScene scene = dq_main.GetActiveScene();
+        Assert.Equal(CameraID.PARTY, scene.GetActiveCameraID());
+        float apart = (scene.GetCharacter(1).GetPosition() - scene.GetControlChara().GetPosition()).magnitude;
+        Assert.InRange(apart, 10f, 50f);                        // the companion stands beside the hero, facing him
+        GameHost.Tap(new Vector2(150f, 150f));                 // the talk button again ends it
+        GameHost.Step(5);
+        Assert.False(partytalk.IsPartyTalkMode());
+        Walk();
+    }
+
+    [Fact]
+    public void TheAccompanyingNPCsButtonTalksToHim()
+    {
+        GameHost.Field();
+        // The opening event's _SET_PARTY_NPCID 50: he goes with the party (his entry first among the villagers), and the
+        // talk button that comes with the field controls shows for him.
+        AccompaniedNPC flow = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
+        for (int i = 0; i < 60 && !flow.IsVisibleNPCTalkButton(); i++) GameHost.Step();
+        Assert.True(flow.IsVisibleNPCTalkButton());
+        GameHost.Step(20);                                     // moved in at the right
+        GameHost.Tap(flow.currentWindow.windowInstance);
+        for (int i = 0; i < 30 && dq_main.LastTalkNPCID == -1; i++) GameHost.Step();
+        Assert.Equal(dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(50).vls_chara_id, dq_main.LastTalkNPCID);
         Walk();
     }
 }
