@@ -36,7 +36,7 @@ public class BattleEntryTests
 
     // Each turn the battle's command menu (DQ_CMD_BATTLE) opens its top menu and waits: the round
     // is fought once the fight button is tapped; the run button flees back to the field.
-    [Fact(Skip = "Fails since the merge of the field, title and sound work: Run does not bring the field back; to be traced")]
+    [Fact]
     public void TheTopMenuWaitsForTheTappedFightOrRun()
     {
         OnTheField();
@@ -137,7 +137,7 @@ public class BattleEntryTests
     // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
     // (bin/playerai02.bin), the party wins, each living member gets the
     // 300 exp (a level up or more by the shipped exp table), the gold is paid, the field comes back.
-    [Fact(Skip = "Fails since the merge of the field, title and sound work: the party loses to monster 2; to be traced")]
+    [Fact]
     public void VictoryGivesExpALevelUpAndGold()
     {
         OnTheField();
