@@ -243,6 +243,7 @@ public static partial class Program
         foreach (string name in new[] { "FontX32_KAN_Font", "FontX32_HAN_Font", "FontX32_KOR_Font" })
             Obj(name).AddComponent<UIFont>();
         Add(Obj("iDownloadUI"), "iDownloadUI", ("mDownloadWindow", window));
+        Add(Obj("DebugSettings"), "DebugSettings");   // the frame rate (30) the sound streams' fades read at their start
         // The loading indicator's prefab (Resources "Common/LoadingSlime"), which the screen makes
         // as it ends: the engine's resources hold it.
         Resources.Load<GameObject>("Common/LoadingSlime");

@@ -2,7 +2,7 @@
 // UI's head (BattleGUIMain), the touch menu (BattleGUIMenu, its process and the monster target
 // selection), the monster names, the top menu (each member's command, fight, run) with the
 // character tabs, the command menu, and the after-battle results (AfterBattle), which the
-// victory's messages fill. Each window's prefab is data/Resources/UI/Battle/<Name>.layout (the
+// victory's messages fill and the battle's end starts. Each window's prefab is data/Resources/UI/Battle/<Name>.layout (the
 // character tabs: the field's).
 using UnityEngine;
 
@@ -55,7 +55,15 @@ public static partial class Program
         Set(cmd, "monsterSelectWindow", BattleWindow(cmdObj, "MonsterSelectWindow", "UI/Battle/MonsterSelect"));
         Set(cmd, "titleScreen", BattleWindow(cmdObj, "CommonTitleScreen", "UI/Field/CommonTitleBar"));
 
-        Add(Obj("AfterBattle", root), "AfterBattle");
+        // The after-battle results: the level-up window (a member's stats before and after); the skill point,
+        // monster team, single status and close windows open only for skill points and a recruited monster (no
+        // screens here).
+        GameObject afterObj = Obj("AfterBattle", root);
+        Add(afterObj, "AfterBattle", ("_levelUpWindow", BattleWindow(afterObj, "AfterBattleLevelUpWindow", "UI/Battle/LevelUp")),
+            ("_skillDivideUpWindow", BattleWindow(afterObj, "StrategySkillDivideUpWindow", string.Empty)),
+            ("_teamMonsterWindow", BattleWindow(afterObj, "TeamMonsterWindow", string.Empty)),
+            ("_singleStatusWindow", BattleWindow(afterObj, "SingleStatusWindow", string.Empty)),
+            ("_closeButtonWindow", BattleWindow(afterObj, "BattleCloseButtonWindow", string.Empty)));
     }
 
     /// <summary>A window of the battle UI: its prefab, made under its flow's object, and its buttons' calls in order.</summary>

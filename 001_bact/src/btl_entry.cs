@@ -61,7 +61,9 @@ public static class btl_entry
 		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 		dq_battle.BtlMess.Initialize(0);
 		dq_battle.btlMainInfo.round = 0;
-		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root).
+		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
+		// manager takes the input until the battle's end.
+		fieldInput = GameInputManager.Get();
 		UnityEngine.Application.LoadLevelAdditive(App.GUIScene.Battle.ToString());
 		commandInit = dq_menu.DQCommandInit(DQ_CMD.DQ_CMD_BATTLE);
 	}
@@ -83,6 +85,9 @@ public static class btl_entry
 			}
 			commandInit = null;
 		}
+		if (results != null) {
+			return !results.IsExit() || EndBattle();
+		}
 		if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
 			return true;
 		}
@@ -97,7 +102,33 @@ public static class btl_entry
 		}
 		dq_menu.DQCommandExit();
 		dq_battle.monsterAI.endBattle();
+		// A victory's or an escape's results (the lists the round's end filled) are shown before the field comes
+		// back; the field's BGM has played on through the battle, so the level up's jingle need not wait for it.
+		BTL_ROUND_RESULT code = dq_battle.BtlResult.GetResultCode();
+		if (code == BTL_ROUND_RESULT.WIN || code == BTL_ROUND_RESULT.ESCAPE) {
+			results = AfterBattle.Get();
+			results.CheckLastMessagePhase();
+			results.SetStartBGM(true);
+			results.StartMenu();
+			return true;
+		}
+		return EndBattle();
+	}
+
+	// The after-battle results running, until they exit.
+	static AfterBattle results;
+
+	// The field's input manager, which the battle UI's replaces while it stands.
+	static GameInputManager fieldInput;
+
+	// The battle flag is cleared, the battle UI goes and the field comes back, with its input manager and event.
+	static bool EndBattle()
+	{
+		results = null;
 		btl_cmn.PreCheckSymbolEncount();
+		GameInputManager.inputManager = fieldInput;
+		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
+		UICamera.genericEventHandler = fieldInput.gameObject;
 		if (BattleGUIMain.Instance != null) {
 			UnityEngine.Object.Destroy(BattleGUIMain.Instance.gameObject);
 		}

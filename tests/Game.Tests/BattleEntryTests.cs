@@ -87,17 +87,31 @@ public class BattleEntryTests
         GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
     }
 
-    // Each turn the top menu's fight is tapped (each member acts by its tactics) until the field is back.
+    // Each turn the top menu's fight is tapped (each member acts by its tactics), and the message window's pages
+    // (the results) are tapped on until the field is back; the pages seen are kept.
+    static readonly System.Collections.Generic.List<string> Pages = new System.Collections.Generic.List<string>();
+
     static void RunToTheField()
     {
+        Pages.Clear();
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
             if (TopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else if (MessageWindowManager.IsOpened()) {
+                GameHost.Step(10);      // the page is typed out
+                Pages.Add(MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
+                AfterBattleLevelUpWindow levelUp = AfterBattle.Get() != null ? AfterBattle.Get()._levelUpWindow : null;
+                if (levelUp != null && levelUp.IsCreateWindow && levelUp.windowPrefabTag.transform.localPosition.x == 0f) Pages.Add("level-up window: " + levelUp.windowPrefabTag.prefabChildList[1].textList[0].text);
+                GameHost.Tap(GameHost.MessageWindowTapPoint());
+            }
             else GameHost.Step();
         }
         Assert.True(dq_main.IsWalkLoop());
         Assert.False(btl_cmn.IsRunBattle());
         GameHost.Step();
         Assert.Null(BattleGUIMain.Instance);
+        // The field's input manager takes the input again (the battle UI's went with it).
+        Assert.True(GameInputManager.Get());
+        Assert.Same(GameInputManager.Get().gameObject, UICamera.genericEventHandler);
     }
 
     // The members' own commands: the hero's button on the top menu opens the command menu for the
@@ -136,7 +150,8 @@ public class BattleEntryTests
 
     // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
     // (bin/playerai02.bin), the party wins, each living member gets the
-    // 300 exp (a level up or more by the shipped exp table), the gold is paid, the field comes back.
+    // 300 exp (a level up or more by the shipped exp table), the gold is paid; the after-battle
+    // results show them, then the field comes back.
     [Fact]
     public void VictoryGivesExpALevelUpAndGold()
     {
@@ -155,6 +170,10 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         RunToTheField();
+        // The results, page by page: the exp (130: more than one member got it), then for each member who levelled
+        // up its levels (20: more than one), its level-up window sliding in with its stats (max HP's label
+        // 62211) and the stats' message (30); the gold (13).
+        Assert.Equal(new[] { "130", "20", "30", "level-up window: 62211", "20", "30", "level-up window: 62211", "13" }, Pages);
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);

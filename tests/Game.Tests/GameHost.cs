@@ -44,6 +44,8 @@ public static class GameHost
         for (int i = 0; i < 300 && !(Program.LoopMode() == "MAIN (LM_WALK, CM_PAD)" && mloop.loopInterrupt); i++) Step();
         if (Program.LoopMode() != "MAIN (LM_WALK, CM_PAD)") throw new InvalidOperationException("the start did not reach the field: " + Program.LoopMode());
         System.IO.File.Delete(obb + "/main.1." + System.IO.Path.GetFileName(obb) + ".obb");
+        // The shared message (MessageWindowUtility's, bound to the window the game's first boot loaded) to this boot's window.
+        MessageWindowUtility.GetCMessage().SetControl(MessageWindowManager.Instance.Controller);
         s_Resident = MessageWindowManager.Instance.transform.root.gameObject;
         s_FieldRoot = FieldGUIManager.Get().transform.root.gameObject;
     }
