@@ -61,6 +61,11 @@ public static class btl_entry
 		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 		dq_battle.BtlMess.Initialize(0);
 		dq_battle.btlMainInfo.round = 0;
+		// The monsters' appearance, in the message window before the first turn's commands.
+		dq_battle.BtlMess.RoundInit();
+		dq_battle.BtlMess.MakeMsgAppear(btl_cmn.GetFirstAttack(), dq_battle.btlMainInfo.boss_flag);
+		dq_battle.BtlMess.StepNext(1);
+		appear = true;
 		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
 		// manager takes the input until the battle's end.
 		fieldInput = GameInputManager.Get();
@@ -79,6 +84,12 @@ public static class btl_entry
 	/// </summary>
 	public static bool BattleMain()
 	{
+		if (appear) {
+			if (PlayMessages()) {
+				return true;
+			}
+			appear = false;
+		}
 		if (commandInit != null) {
 			if (commandInit.MoveNext()) {
 				return true;
@@ -88,11 +99,20 @@ public static class btl_entry
 		if (results != null) {
 			return !results.IsExit() || EndBattle();
 		}
-		if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
+		if (!messages) {
+			if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
+				return true;
+			}
+			btl_playdata.MakeDQActionTable();
+			dq_battle.btlMainInfo.round++;
+			// The round's messages (MakeEnd left them at their start).
+			dq_battle.BtlMess.StepNext(1);
+			messages = true;
+		}
+		if (PlayMessages()) {
 			return true;
 		}
-		btl_playdata.MakeDQActionTable();
-		dq_battle.btlMainInfo.round++;
+		messages = false;
 		if ((int)dq_battle.BtlResult.GetResultCode() <= 0) {
 			// The next turn's commands.
 			battle_cmd.DQCommandBattleTurnInit();
@@ -113,6 +133,36 @@ public static class btl_entry
 			return true;
 		}
 		return EndBattle();
+	}
+
+	// The appearance's or the round's messages are playing.
+	static bool appear, messages;
+
+	/// <summary>
+	/// The appearance's or the round's messages in the message window, one after another as the
+	/// play sequences step them (CBtlPlaySeq.MessageLoop: the next once the window is idle); the
+	/// last, when it waits for a key, stays until the player has tapped through its window. True until all
+	/// have played; their window then closes before the commands (or the results) come.
+	/// </summary>
+	static bool PlayMessages()
+	{
+		CBtlMessage mess = dq_battle.BtlMess;
+		mess.Step();
+		mess.Draw();
+		if (mess.IsBusy()) {
+			return true;
+		}
+		bool end = mess.GetPlayState() == CBtlMessage.MESPLAY.END;
+		if (!end && !mess.IsLastMessage()) {
+			mess.StepNext(1);
+			return true;
+		}
+		if (!end && mess.GetMesListNow().wait_cord == BTLMES_WAIT.KEY && MessageWindowManager.IsOpened() && !MessageWindowManager.Instance.Controller.IsDrawFinished()) {
+			return true;
+		}
+		mess.RoundEnd(true);
+		MessageWindowUtility.Close(false);
+		return false;
 	}
 
 	// The after-battle results running, until they exit.

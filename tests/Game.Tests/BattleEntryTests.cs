@@ -42,8 +42,11 @@ public class BattleEntryTests
         OnTheField();
         Scout(2, 1);
         TheBattleUIIsIn();
-        Assert.Equal(DQ_CMD.DQ_CMD_BATTLE, dq_menu.menu_info.mode);
+        // The monsters' appearance (message 1) plays in the message window before the turn's commands.
+        GameHost.Step(10);
+        Assert.Equal("1", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
         Press(0);
+        Assert.Equal(DQ_CMD.DQ_CMD_BATTLE, dq_menu.menu_info.mode);
         Assert.Equal(0, dq_battle.btlMainInfo.round);
         for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
         Assert.Equal(1, dq_battle.btlMainInfo.round);
@@ -80,15 +83,24 @@ public class BattleEntryTests
             && Top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f;
     }
 
+    // The messages before the turn (the monsters' appearance, the last round's) are tapped on until the top menu waits.
+    static void UntilTheTopMenuWaits()
+    {
+        for (int i = 0; i < 100 && !TopMenuWaits(); i++) {
+            if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+            else GameHost.Step();
+        }
+        Assert.True(TopMenuWaits());
+    }
+
     static void Press(int button)
     {
-        for (int i = 0; i < 100 && !TopMenuWaits(); i++) GameHost.Step();
-        Assert.True(TopMenuWaits());
+        UntilTheTopMenuWaits();
         GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
     }
 
     // Each turn the top menu's fight is tapped (each member acts by its tactics), and the message window's pages
-    // (the results) are tapped on until the field is back; the pages seen are kept.
+    // (the battle's messages, the results) are tapped on until the field is back; the pages seen are kept.
     static readonly System.Collections.Generic.List<string> Pages = new System.Collections.Generic.List<string>();
 
     static void RunToTheField()
@@ -124,7 +136,7 @@ public class BattleEntryTests
         OnTheField();
         Scout(2, 1);
         TheBattleUIIsIn();
-        for (int i = 0; i < 100 && !TopMenuWaits(); i++) GameHost.Step();
+        UntilTheTopMenuWaits();
         GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
         BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
         GameObject monster = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject;
@@ -170,10 +182,10 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         RunToTheField();
-        // The results, page by page: the exp (130: more than one member got it), then for each member who levelled
+        // The round's victory line (311: the monster is dead), then the results, page by page: the exp (130: more than one member got it), then for each member who levelled
         // up its levels (20: more than one), its level-up window sliding in with its stats (max HP's label
         // 62211) and the stats' message (30); the gold (13).
-        Assert.Equal(new[] { "130", "20", "30", "level-up window: 62211", "20", "30", "level-up window: 62211", "13" }, Pages);
+        Assert.Equal(new[] { "311", "130", "20", "30", "level-up window: 62211", "20", "30", "level-up window: 62211", "13" }, Pages);
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);

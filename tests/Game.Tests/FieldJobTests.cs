@@ -86,7 +86,8 @@ public class FieldJobTests
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 
-    // The battle's top menu: its button (0 fight, 1 run) tapped each time it waits, until the walk is back.
+    // The battle's top menu: its button (0 fight, 1 run) tapped each time it waits (and the message window when it
+    // shows), until the walk is back.
     private static void BattleToTheField(int button)
     {
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
@@ -94,6 +95,7 @@ public class FieldJobTests
             if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
                 && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
                 GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
+            else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());   // the battle's messages
             else GameHost.Step();
         }
         GameHost.Step();
