@@ -154,6 +154,10 @@ public static class btl_entry
 		}
 		bool end = mess.GetPlayState() == CBtlMessage.MESPLAY.END;
 		if (!end && !mess.IsLastMessage()) {
+			// A window the player has tapped through goes, so the next line opens one anew.
+			if (MessageWindowManager.Instance.Controller.IsDrawFinished()) {
+				MessageWindowUtility.Close(false);
+			}
 			mess.StepNext(1);
 			return true;
 		}

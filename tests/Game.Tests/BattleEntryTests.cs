@@ -55,12 +55,9 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         Press(1);
-        for (int i = 0; i < 100 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
-        Assert.True(dq_main.IsWalkLoop());
+        RunToTheField();
         Assert.Equal(2, dq_battle.btlMainInfo.round);
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
-        GameHost.Step();
-        Assert.Null(BattleGUIMain.Instance);
     }
 
     // A scout encounter (btl_cmn's entry for an ordered battle): count of the monster id.
@@ -182,10 +179,13 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         RunToTheField();
-        // The round's victory line (311: the monster is dead), then the results, page by page: the exp (130: more than one member got it), then for each member who levelled
-        // up its levels (20: more than one), its level-up window sliding in with its stats (max HP's label
-        // 62211) and the stats' message (30); the gold (13).
-        Assert.Equal(new[] { "311", "130", "20", "30", "level-up window: 62211", "20", "30", "level-up window: 62211", "13" }, Pages);
+        // The rounds' lines (100: an attack), the victory line (311: the monster is dead), then the results, page
+        // by page: the exp (130: more than one member got it), then for each member who levelled up its levels (20:
+        // more than one), its level-up window sliding in with its stats (max HP's label 62211) and the stats'
+        // message (30); the gold (13).
+        Assert.Contains("100", Pages);
+        Assert.Equal(new[] { "311", "130", "20", "30", "level-up window: 62211", "20", "30", "level-up window: 62211", "13" },
+            System.Linq.Enumerable.SkipWhile(Pages, page => page != "311"));
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);
