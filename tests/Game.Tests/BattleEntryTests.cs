@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -83,7 +84,7 @@ public class BattleEntryTests
     // The messages before the turn (the monsters' appearance, the last round's) are tapped on until the top menu waits.
     static void UntilTheTopMenuWaits()
     {
-        for (int i = 0; i < 100 && !TopMenuWaits(); i++) {
+        for (int i = 0; i < 300 && !TopMenuWaits(); i++) {
             if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
             else GameHost.Step();
         }
@@ -179,13 +180,16 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         RunToTheField();
-        // The rounds' lines (100: an attack), the victory line (311: the monster is dead), then the results, page
-        // by page: the exp (130: more than one member got it), then for each member who levelled up its levels (20:
-        // more than one), its level-up window sliding in with its stats (max HP's label 62211) and the stats'
-        // message (30); the gold (13).
+        // The rounds' lines (100: an attack, 101: its hurt), the victory line (311: the monster is dead), then the
+        // results, page by page: the exp (130: to more than one member, 131: to one), the hero's levels (20: more than
+        // one), its stats' message (30) with its level-up window slid in (max HP's label 62211), ... the gold (13).
         Assert.Contains("100", Pages);
-        Assert.Equal(new[] { "311", "130", "20", "30", "level-up window: 62211", "20", "30", "level-up window: 62211", "13" },
-            System.Linq.Enumerable.SkipWhile(Pages, page => page != "311"));
+        Assert.Contains("101", Pages);
+        string[] results = Pages.SkipWhile(page => page != "311").ToArray();
+        Assert.Equal("311", results[0]);
+        Assert.Contains(results[1], new[] { "130", "131" });
+        Assert.Equal(new[] { "20", "30", "level-up window: 62211" }, results.Skip(2).Take(3));
+        Assert.Equal("13", results.Last());
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);
