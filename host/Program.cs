@@ -27,12 +27,14 @@ public static partial class Program
         { "Title", SceneTitle },
         { "DebugStart", DevDebugStart },
         { "DebugMain", DevDebugMain },
+        { "TestGPDownload", DevTestGPDownload },
         { "SALTMake", DevSALTMake },
         { "gbase01", DevGbase01 },
         { "gbase03", DevGbase03 },
         { "callDllTest", DevCallDllTest },
         { "FileIOTest", DevFileIOTest },
         { "TestCloud", DevTestCloud },
+        { "TestTouch", DevTestTouch }, { "TestObb", DevTestObb }, { "DrawTouchInput", DevDrawTouchInput }, { "Performance", DevPerformance }, { "MobileKeyboardTester", DevMobileKeyboardTester },
         { "CampaignTest", DevCampaignTest },
         { "ToggleReflection", DevToggleReflection },
         { "MyPrefabTest", DevMyPrefabTest },
@@ -41,6 +43,8 @@ public static partial class Program
         { "PerformanceCounter", DevPerformanceCounter },
         { "RenderQueueChanger", DevRenderQueueChanger },
         { "MakeCaptureTexture", DevMakeCaptureTexture },
+        { "SeaTextureScroll", DevSeaTextureScroll }, { "SeaStressTest1", DevSeaStressTest1 },
+        { "AnimateFace", DevAnimateFace }, { "CapturedWidgetTest", DevCapturedWidgetTest },
         { "Battle", SceneBattle },
     };
 
@@ -184,6 +188,7 @@ public static partial class Program
     {
         EngineLoop.Reset();
         TownsExecutionOrder();
+        TitleExecutionOrder();
         SceneRegistry.Clear();
         foreach (KeyValuePair<string, Action> scene in Scenes)
         {
