@@ -1,10 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// State flow of the field menu's item (tool) screen. The item window's buttons ask for a
-/// sub command (use, pass, equip, remove, sort) with InvokeFieldTool; an event the menu drives
-/// (such as the memo) parks the flow in DriveEvent until it has ended. Each frame the requested
-/// status is applied.
+/// State flow of the field menu's item (tool) screen: the party bag's list (panelTop), opened on
+/// the legacy item board (k_fld_itemsel). The item window's buttons ask for a sub command (use,
+/// pass, equip, remove, sort) with InvokeFieldTool; the flow sends the chosen item, then the sub
+/// command (and its target) through FieldMenuCommand, and waits for the board's key to come back
+/// before it shows the list again. An event the menu drives (such as the memo) parks the flow in
+/// DriveEvent until it has ended. Each frame the requested status is applied.
 /// </summary>
 public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 {
@@ -12,14 +14,151 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 
 	public FieldMenuPartySelectWindow partySelect;
 
+	// The sub command asked for on the item window (use or pass wait for the member chosen).
+	private FieldMenuCommand.Sub requestSub;
+
 	private void Awake()
 	{
 		InitInstance(this);
 	}
 
+	public override void StartMenu()
+	{
+		FieldGUIManager.GUIMenu.SetStateFlow(GetType().FullName, this, BackButton, CloseButton, BringInBack);
+		Begin();
+	}
+
+	public override void Begin()
+	{
+		base.Begin();
+		LockInputFieldFlow();
+		panelTop.Load();
+		oldStatus = FieldToolStatus.Idling;
+		currentStatus = FieldToolStatus.Init;
+		updateStatus = true;
+		EnableUIPanel(true);
+	}
+
+	public override void End()
+	{
+		base.End();
+		updateStatus = false;
+	}
+
 	protected override void UpdateStatus()
 	{
+		switch (currentStatus)
+		{
+		case FieldToolStatus.Init:
+			if (!panelTop.IsLoaded)
+			{
+				return;
+			}
+			if (!panelTop.IsCreateWindow)
+			{
+				panelTop.CreateStart();
+			}
+			SetNextStatus(FieldToolStatus.Begin);
+			break;
+		case FieldToolStatus.Begin:
+			if (panelTop.IsCreateWindow)
+			{
+				panelTop.Init();
+				panelTop.ChangeList(GameConst.HUKURO_ID);
+				CommonTitleBar.Get().GetBar().EnableCommonTitleBar(true);
+				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61001);
+				panelTop.MoveWindow(true);
+				SetNextStatus(FieldToolStatus.SyncWaitCommand);
+			}
+			break;
+		case FieldToolStatus.SyncWaitCommand:
+			// The top menu's command opens the board.
+			if (WaitFlowSync(GetTargetActiveKey()))
+			{
+				UnlockInputFieldFlow();
+				SetNextStatus(FieldToolStatus.WaitCommand);
+			}
+			break;
+		case FieldToolStatus.WaitUseCmd:
+		case FieldToolStatus.PassLoad:
+			// The member the item is used on or passed to: the window's face panel.
+			panelTop.ShowCharacterWindow(true);
+			SetNextStatus(FieldToolStatus.UseCmdTargetSelect);
+			break;
+		case FieldToolStatus.UseCmd:
+			// Use: the item, then the use on the member; pass: the item, the pass, the receiver.
+			panelTop.ShowCharacterWindow(false);
+			SendItemCommand(requestSub, panelTop.partyPlayerTargetSelector.GetSelectedPlayer(), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
+			SetNextStatus(FieldToolStatus.WaitSyncFlow);
+			break;
+		case FieldToolStatus.Sort:
+			// The item, the sort, then the kind of sort (the board's first).
+			SendItemCommand(FieldMenuCommand.Sub.Sort, 0, 3);
+			panelTop.SortedItem();
+			SetNextStatus(FieldToolStatus.WaitSyncFlow);
+			break;
+		case FieldToolStatus.WaitSyncFlow:
+			// The board's key is back once the commands have run: the list shows the bag as it is now.
+			FieldMenuCommand.RecordMenuCommand pending = null;
+			FieldMenuCommand.Get().GetCurrentCommand(ref pending);
+			if (pending == null && dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
+			{
+				panelTop.SetItemList(GameConst.HUKURO_ID);
+				SetNextStatus(FieldToolStatus.WaitCommand);
+			}
+			break;
+		}
 		ChangeNextStatus();
+	}
+
+	protected override string GetTargetActiveKey()
+	{
+		return "k_fld_itemsel";
+	}
+
+	/// <summary>
+	/// The selected bag item (the board's OK), then the sub command on the member at order index to,
+	/// and the steps after it: count commands in all.
+	/// </summary>
+	private void SendItemCommand(FieldMenuCommand.Sub sub, int to, int count)
+	{
+		FieldMenuCommand.MCParam param = new FieldMenuCommand.MCParam();
+		param.type = FieldMenuCommand.MCType.Action;
+		param.actionCmd.mainCmd = FieldMenuCommand.Main.Tool;
+		param.actionCmd.subCmd = sub;
+		param.actionCmd.objectIndex = panelTop.GetSelectedCarryItemID();
+		param.actionCmd.fromOrderIndex = GameConst.HUKURO_ID;
+		param.actionCmd.toOrderIndex = to;
+		for (int i = 0; i < count; i++)
+		{
+			FieldMenuCommand.Get().SendBtnCmdOK2(ref param);
+		}
+	}
+
+	public override void BackButton()
+	{
+		if (currentStatus != FieldToolStatus.WaitCommand)
+		{
+			return;
+		}
+		FieldMenuCommand.Get().SendBtnCmdCancel2();
+		panelTop.MoveWindowAndDisablePanel(false);
+		FieldGUIManager.GUIMenu.BackStateFlow();
+		SetNextStatus(FieldToolStatus.End);
+	}
+
+	protected override void Quit()
+	{
+		currentStatus = FieldToolStatus.End;
+		if (panelTop.IsCreateWindow)
+		{
+			panelTop.MoveWindowAndDestroy();
+		}
+	}
+
+	public override void BringInBack(int type)
+	{
+		panelTop.MoveWindow(true);
 	}
 
 	/// <summary>
@@ -27,6 +166,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 	/// </summary>
 	public void InvokeFieldTool(FieldMenuCommand.Sub sub)
 	{
+		requestSub = sub;
 		switch (sub)
 		{
 		case FieldMenuCommand.Sub.Use:

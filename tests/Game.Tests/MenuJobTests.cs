@@ -10,7 +10,15 @@ using Xunit;
 public class MenuJobTests
 {
     // Screen positions (pixels, origin bottom left).
+    static readonly Vector2 TopItems = new Vector2(820, 560);
+    static readonly Vector2 TopSpells = new Vector2(820, 500);
+    static readonly Vector2 TopStatus = new Vector2(820, 440);
     static readonly Vector2 TopTactics = new Vector2(820, 380);
+    static readonly Vector2 ItemSort = new Vector2(260, 70);
+    static readonly Vector2 ItemPass = new Vector2(760, 300);
+    static readonly Vector2 HeroFace = new Vector2(560, 70);
+    static readonly Vector2 TacticsChange = new Vector2(580, 560);
+    static readonly Vector2 TacticsOrder = new Vector2(580, 505);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
 
     [Fact]
@@ -38,6 +46,119 @@ public class MenuJobTests
         GameHost.Step(60);
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The items button opens the bag's list on the legacy item board; the sort button sorts the bag
+    // through the board's sort keys (item 3 then 1: sorted, 1 comes first), the pass button hands
+    // the selected item to the member whose face is tapped; back returns to the top menu and its
+    // keys, close to the walk.
+    [Fact]
+    public void ItemsButtonOpensTheBagWhoseSortAndPassWorkAndBackReturns()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
+        items.GetItem(GameConst.HUKURO_ID, 3, 1);
+        items.GetItem(GameConst.HUKURO_ID, 1, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+
+        GameHost.Tap(ItemSort);
+        GameHost.Step(30);
+        Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
+        Assert.Equal(3, items.GetItemAdrHukuro()[1].item_no);
+
+        GameHost.Tap(new Vector2(260, 460));     // item 1, pass, to the hero's face (tapped twice)
+        GameHost.Step(10);
+        GameHost.Tap(ItemPass);
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(30);
+        Assert.Equal(3, items.GetItemAdrHukuro()[0].item_no);
+        Assert.Equal(1, items.GetItemCount(0));
+
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The spells button opens the spell screen on the legacy spell keys, the status button the
+    // status screen; back from each returns to the top menu and its keys.
+    [Fact]
+    public void SpellsAndStatusOpenAndBackReturns()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopSpells);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldMagic).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
+
+        GameHost.Tap(TopStatus);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldStrength).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // Tactics: the hero's row, then a second tap on the list's second tactics (61602) writes it to
+    // the save's tactics; back returns to the tactics window. The marching order's back returns
+    // there too, and back again to the top menu.
+    [Fact]
+    public void TacticsChangeReachesTheSaveAndMarchingOrderBackReturns()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        int before = user.GetTactics(0);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopTactics);
+        GameHost.Step(30);
+        GameHost.Tap(TacticsChange);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyChange).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(380, 500));    // the hero's row
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 400));    // the second tactics, tapped twice
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(260, 400));
+        GameHost.Step(30);
+        Assert.NotEqual(before, user.GetTactics(0));
+        Assert.Equal((int)GUIUtility.GetTacticsByOrder(0), user.GetTactics(0));
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+
+        GameHost.Tap(TacticsOrder);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyRearrangement).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
