@@ -2,9 +2,9 @@
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
 /// battle up from the save data and the encounter list (an event battle: its group), loads the
 /// battle UI scene over the field and opens the battle's command menu; each turn, once the
-/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable until the
-/// round's result decides the battle, then closes the menu, hands the field back through btl_cmn
-/// and drops the battle UI.
+/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable and plays its
+/// messages until the round's result decides the battle, then closes the menu, runs the
+/// after-battle results, hands the field back through btl_cmn and drops the battle UI.
 /// </summary>
 public static class btl_entry
 {
@@ -77,9 +77,10 @@ public static class btl_entry
 	static System.Collections.IEnumerator commandInit;
 
 	/// <summary>
-	/// LM_DQ_BATTLE, once a frame: the command menu's input (DQCommandKey) until the party has
-	/// chosen (a turn's end), then the round. True while the battle goes on; when it is decided
-	/// (MakeDQActionTable has then written the party back and made the victory or defeat step)
+	/// LM_DQ_BATTLE, once a frame: the appearance's messages, then the command menu's input
+	/// (DQCommandKey) until the party has chosen (a turn's end), then the round and its messages.
+	/// True while the battle goes on; when it is decided (MakeDQActionTable has then written the
+	/// party back and made the victory or defeat step) a victory's or an escape's results run, then
 	/// the battle flag is cleared and false is returned.
 	/// </summary>
 	public static bool BattleMain()
