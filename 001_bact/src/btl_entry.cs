@@ -2,9 +2,9 @@
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
 /// battle up from the save data and the encounter list (an event battle: its group), loads the
 /// battle UI scene over the field and opens the battle's command menu; each turn, once the
-/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable until the
-/// round's result decides the battle, then closes the menu, hands the field back through btl_cmn
-/// and drops the battle UI.
+/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable and plays its
+/// messages until the round's result decides the battle, then closes the menu, runs the
+/// after-battle results, hands the field back through btl_cmn and drops the battle UI.
 /// </summary>
 public static class btl_entry
 {
@@ -61,7 +61,14 @@ public static class btl_entry
 		dq_battle.monsterAI.beginBattle(btl_cmn.GetFirstAttack(), 0);
 		dq_battle.BtlMess.Initialize(0);
 		dq_battle.btlMainInfo.round = 0;
-		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root).
+		// The monsters' appearance, in the message window before the first turn's commands.
+		dq_battle.BtlMess.RoundInit();
+		dq_battle.BtlMess.MakeMsgAppear(btl_cmn.GetFirstAttack(), dq_battle.btlMainInfo.boss_flag);
+		dq_battle.BtlMess.StepNext(1);
+		appear = true;
+		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
+		// manager takes the input until the battle's end.
+		fieldInput = GameInputManager.Get();
 		UnityEngine.Application.LoadLevelAdditive(App.GUIScene.Battle.ToString());
 		commandInit = dq_menu.DQCommandInit(DQ_CMD.DQ_CMD_BATTLE);
 	}
@@ -70,24 +77,43 @@ public static class btl_entry
 	static System.Collections.IEnumerator commandInit;
 
 	/// <summary>
-	/// LM_DQ_BATTLE, once a frame: the command menu's input (DQCommandKey) until the party has
-	/// chosen (a turn's end), then the round. True while the battle goes on; when it is decided
-	/// (MakeDQActionTable has then written the party back and made the victory or defeat step)
+	/// LM_DQ_BATTLE, once a frame: the appearance's messages, then the command menu's input
+	/// (DQCommandKey) until the party has chosen (a turn's end), then the round and its messages.
+	/// True while the battle goes on; when it is decided (MakeDQActionTable has then written the
+	/// party back and made the victory or defeat step) a victory's or an escape's results run, then
 	/// the battle flag is cleared and false is returned.
 	/// </summary>
 	public static bool BattleMain()
 	{
+		if (appear) {
+			if (PlayMessages()) {
+				return true;
+			}
+			appear = false;
+		}
 		if (commandInit != null) {
 			if (commandInit.MoveNext()) {
 				return true;
 			}
 			commandInit = null;
 		}
-		if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
+		if (results != null) {
+			return !results.IsExit() || EndBattle();
+		}
+		if (!messages) {
+			if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
+				return true;
+			}
+			btl_playdata.MakeDQActionTable();
+			dq_battle.btlMainInfo.round++;
+			// The round's messages (MakeEnd left them at their start).
+			dq_battle.BtlMess.StepNext(1);
+			messages = true;
+		}
+		if (PlayMessages()) {
 			return true;
 		}
-		btl_playdata.MakeDQActionTable();
-		dq_battle.btlMainInfo.round++;
+		messages = false;
 		if ((int)dq_battle.BtlResult.GetResultCode() <= 0) {
 			// The next turn's commands.
 			battle_cmd.DQCommandBattleTurnInit();
@@ -97,7 +123,67 @@ public static class btl_entry
 		}
 		dq_menu.DQCommandExit();
 		dq_battle.monsterAI.endBattle();
+		// A victory's or an escape's results (the lists the round's end filled) are shown before the field comes
+		// back; the field's BGM has played on through the battle, so the level up's jingle need not wait for it.
+		BTL_ROUND_RESULT code = dq_battle.BtlResult.GetResultCode();
+		if (code == BTL_ROUND_RESULT.WIN || code == BTL_ROUND_RESULT.ESCAPE) {
+			results = AfterBattle.Get();
+			results.CheckLastMessagePhase();
+			results.SetStartBGM(true);
+			results.StartMenu();
+			return true;
+		}
+		return EndBattle();
+	}
+
+	// The appearance's or the round's messages are playing.
+	static bool appear, messages;
+
+	/// <summary>
+	/// The appearance's or the round's messages in the message window, one after another as the
+	/// play sequences step them (CBtlPlaySeq.MessageLoop: the next once the window is idle); the
+	/// last, when it waits for a key, stays until the player has tapped through its window. True until all
+	/// have played; their window then closes before the commands (or the results) come.
+	/// </summary>
+	static bool PlayMessages()
+	{
+		CBtlMessage mess = dq_battle.BtlMess;
+		mess.Step();
+		mess.Draw();
+		if (mess.IsBusy()) {
+			return true;
+		}
+		bool end = mess.GetPlayState() == CBtlMessage.MESPLAY.END;
+		if (!end && !mess.IsLastMessage()) {
+			// A window the player has tapped through goes, so the next line opens one anew.
+			if (MessageWindowManager.Instance.Controller.IsDrawFinished()) {
+				MessageWindowUtility.Close(false);
+			}
+			mess.StepNext(1);
+			return true;
+		}
+		if (!end && mess.GetMesListNow().wait_cord == BTLMES_WAIT.KEY && MessageWindowManager.IsOpened() && !MessageWindowManager.Instance.Controller.IsDrawFinished()) {
+			return true;
+		}
+		mess.RoundEnd(true);
+		MessageWindowUtility.Close(false);
+		return false;
+	}
+
+	// The after-battle results running, until they exit.
+	static AfterBattle results;
+
+	// The field's input manager, which the battle UI's replaces while it stands.
+	static GameInputManager fieldInput;
+
+	// The battle flag is cleared, the battle UI goes and the field comes back, with its input manager and event.
+	static bool EndBattle()
+	{
+		results = null;
 		btl_cmn.PreCheckSymbolEncount();
+		GameInputManager.inputManager = fieldInput;
+		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
+		UICamera.genericEventHandler = fieldInput.gameObject;
 		if (BattleGUIMain.Instance != null) {
 			UnityEngine.Object.Destroy(BattleGUIMain.Instance.gameObject);
 		}

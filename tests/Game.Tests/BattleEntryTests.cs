@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,14 +37,17 @@ public class BattleEntryTests
 
     // Each turn the battle's command menu (DQ_CMD_BATTLE) opens its top menu and waits: the round
     // is fought once the fight button is tapped; the run button flees back to the field.
-    [Fact(Skip = "Fails since the merge of the field, title and sound work: Run does not bring the field back; to be traced")]
+    [Fact]
     public void TheTopMenuWaitsForTheTappedFightOrRun()
     {
         OnTheField();
         Scout(2, 1);
         TheBattleUIIsIn();
-        Assert.Equal(DQ_CMD.DQ_CMD_BATTLE, dq_menu.menu_info.mode);
+        // The monsters' appearance (message 1) plays in the message window before the turn's commands.
+        GameHost.Step(10);
+        Assert.Equal("1", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
         Press(0);
+        Assert.Equal(DQ_CMD.DQ_CMD_BATTLE, dq_menu.menu_info.mode);
         Assert.Equal(0, dq_battle.btlMainInfo.round);
         for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
         Assert.Equal(1, dq_battle.btlMainInfo.round);
@@ -52,12 +56,9 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         Press(1);
-        for (int i = 0; i < 100 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
-        Assert.True(dq_main.IsWalkLoop());
+        RunToTheField();
         Assert.Equal(2, dq_battle.btlMainInfo.round);
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
-        GameHost.Step();
-        Assert.Null(BattleGUIMain.Instance);
     }
 
     // A scout encounter (btl_cmn's entry for an ordered battle): count of the monster id.
@@ -80,24 +81,47 @@ public class BattleEntryTests
             && Top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f;
     }
 
+    // The messages before the turn (the monsters' appearance, the last round's) are tapped on until the top menu waits.
+    static void UntilTheTopMenuWaits()
+    {
+        for (int i = 0; i < 300 && !TopMenuWaits(); i++) {
+            if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+            else GameHost.Step();
+        }
+        Assert.True(TopMenuWaits());
+    }
+
     static void Press(int button)
     {
-        for (int i = 0; i < 100 && !TopMenuWaits(); i++) GameHost.Step();
-        Assert.True(TopMenuWaits());
+        UntilTheTopMenuWaits();
         GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
     }
 
-    // Each turn the top menu's fight is tapped (each member acts by its tactics) until the field is back.
+    // Each turn the top menu's fight is tapped (each member acts by its tactics), and the message window's pages
+    // (the battle's messages, the results) are tapped on until the field is back; the pages seen are kept.
+    static readonly System.Collections.Generic.List<string> Pages = new System.Collections.Generic.List<string>();
+
     static void RunToTheField()
     {
+        Pages.Clear();
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
             if (TopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else if (MessageWindowManager.IsOpened()) {
+                GameHost.Step(10);      // the page is typed out
+                Pages.Add(MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
+                AfterBattleLevelUpWindow levelUp = AfterBattle.Get() != null ? AfterBattle.Get()._levelUpWindow : null;
+                if (levelUp != null && levelUp.IsCreateWindow && levelUp.windowPrefabTag.transform.localPosition.x == 0f) Pages.Add("level-up window: " + levelUp.windowPrefabTag.prefabChildList[1].textList[0].text);
+                GameHost.Tap(GameHost.MessageWindowTapPoint());
+            }
             else GameHost.Step();
         }
         Assert.True(dq_main.IsWalkLoop());
         Assert.False(btl_cmn.IsRunBattle());
         GameHost.Step();
         Assert.Null(BattleGUIMain.Instance);
+        // The field's input manager takes the input again (the battle UI's went with it).
+        Assert.True(GameInputManager.Get());
+        Assert.Same(GameInputManager.Get().gameObject, UICamera.genericEventHandler);
     }
 
     // The members' own commands: the hero's button on the top menu opens the command menu for the
@@ -110,7 +134,7 @@ public class BattleEntryTests
         OnTheField();
         Scout(2, 1);
         TheBattleUIIsIn();
-        for (int i = 0; i < 100 && !TopMenuWaits(); i++) GameHost.Step();
+        UntilTheTopMenuWaits();
         GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
         BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
         GameObject monster = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject;
@@ -136,8 +160,9 @@ public class BattleEntryTests
 
     // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
     // (bin/playerai02.bin), the party wins, each living member gets the
-    // 300 exp (a level up or more by the shipped exp table), the gold is paid, the field comes back.
-    [Fact(Skip = "Fails since the merge of the field, title and sound work: the party loses to monster 2; to be traced")]
+    // 300 exp (a level up or more by the shipped exp table), the gold is paid; the after-battle
+    // results show them, then the field comes back.
+    [Fact]
     public void VictoryGivesExpALevelUpAndGold()
     {
         OnTheField();
@@ -155,6 +180,16 @@ public class BattleEntryTests
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
         RunToTheField();
+        // The rounds' lines (100: an attack, 101: its hurt), the victory line (311: the monster is dead), then the
+        // results, page by page: the exp (130: to more than one member, 131: to one), the hero's levels (20: more than
+        // one), its stats' message (30) with its level-up window slid in (max HP's label 62211), ... the gold (13).
+        Assert.Contains("100", Pages);
+        Assert.Contains("101", Pages);
+        string[] results = Pages.SkipWhile(page => page != "311").ToArray();
+        Assert.Equal("311", results[0]);
+        Assert.Contains(results[1], new[] { "130", "131" });
+        Assert.Equal(new[] { "20", "30", "level-up window: 62211" }, results.Skip(2).Take(3));
+        Assert.Equal("13", results.Last());
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);
