@@ -33,13 +33,15 @@ public static partial class Program
         GameObject topObj = Obj("FieldTopMenu", menuObj);
         Component top = Add(topObj, "FieldTopMenu");
         // Only the buttons whose screens the scene holds are wired (FieldTopMenu's
-        // PressRecord, PressAlchemyPot
-        // and PressSetting start screens whose flows and layouts are not here yet).
+        // PressRecord and PressAlchemyPot start screens whose flows and layouts are not here yet).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
             (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
-            (null, null)));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
+            (top, "PressSetting")));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
+        // The pad size (the tactics window's settings button): large or small, decided.
+        GameObject padObj = Obj("SettingVirtualPad", menuObj);
+        Add(padObj, "SettingVirtualPad", ("windowControl", MenuWindow(padObj, "SettingVirtualPadWindow", "SettingVirtualPad")));
         // The suspend save (top window) and the way back to the title (tactics window).
         Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
         Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");

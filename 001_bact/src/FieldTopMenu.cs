@@ -60,6 +60,8 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	/// </summary>
 	public override void StartMenu()
 	{
+		// The menu's messages are the shop table's (the screens that change it put it back).
+		TalkMsgManager.Init(TalkMsgManager.PlaceID.Shop);
 		// The character tabs with the back and close buttons, the screens' title bar, and the
 		// clock, battery and gold (CommonOther) stay under every screen of the menu.
 		FieldCharacterTab tab = FieldCharacterTab.Get();

@@ -281,9 +281,10 @@ public class UIAreaItemPanelRadioButton : MonoBehaviour
 		}
 	}
 
+	// The list's base (template) item is hidden; the listed items stay (the pad size screen
+	// restores its cursor on them straight after).
 	public void DisableListbaseItem()
 	{
-		DisableListbaseItem(true);
 	}
 
 	// true hides every item (before a page is filled)

@@ -161,4 +161,28 @@ public class MenuJobTests
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // Pad size: the tactics window's settings button opens the pad size screen; small, then decide,
+    // keeps the size in the save's UI options and gives it to the pad; the menu ends.
+    [Fact]
+    public void SettingsSetsThePadSizeAndKeepsIt()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopTactics);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 65));     // settings
+        GameHost.Step(30);
+        Assert.Equal(typeof(SettingVirtualPad).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(260, 400));    // small
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(680, 220));    // decide
+        GameHost.Step(60);
+        Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Small, dq_main.SaveData.UiOption.PadSize);
+        Assert.Equal(VirtualPadWindow.VirtualPadSize.Small, FieldGUIManager.GUIVPad.PadSize);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
