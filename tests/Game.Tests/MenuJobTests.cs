@@ -185,4 +185,31 @@ public class MenuJobTests
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // A pass to a member whose twelve slots are full goes to the exchange step (the slot to swap).
+    [Fact]
+    public void PassToAFullMemberGoesToTheExchangeStep()
+    {
+        GameHost.Field();
+        CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
+        for (int i = 0; items.CheckItemSpace(0) >= 0 && i < 12; i++)
+        {
+            items.GetItem(0, 3, 1);
+        }
+        items.GetItem(GameConst.HUKURO_ID, 1, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 460));     // item 1, pass, to the hero's face (tapped twice)
+        GameHost.Step(10);
+        GameHost.Tap(ItemPass);
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(30);
+        Assert.Equal("k_field_itemcmd_transfer_possel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
+    }
 }
