@@ -212,4 +212,34 @@ public class MenuJobTests
         Assert.Equal("k_field_itemcmd_transfer_possel", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
     }
+
+    // The memo: item 369 (the important items' tab), used on the hero, shows the memo's page; a tap
+    // on it closes it and the item screen comes back.
+    [Fact]
+    public void UsingTheMemoShowsItsPage()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(440, 520));     // the important items' tab
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260, 460));
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(600, 300));     // use, on the hero (his face tapped twice)
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(60);
+        Assert.Equal("MorryMemo", FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(480, 320));     // the page closes
+        GameHost.Step(60);
+        Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
