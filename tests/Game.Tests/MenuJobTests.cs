@@ -161,4 +161,85 @@ public class MenuJobTests
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // Pad size: the tactics window's settings button opens the pad size screen; small, then decide,
+    // keeps the size in the save's UI options and gives it to the pad; the menu ends.
+    [Fact]
+    public void SettingsSetsThePadSizeAndKeepsIt()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopTactics);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 65));     // settings
+        GameHost.Step(30);
+        Assert.Equal(typeof(SettingVirtualPad).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(260, 400));    // small
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(680, 220));    // decide
+        GameHost.Step(60);
+        Assert.Equal((int)VirtualPadWindow.VirtualPadSize.Small, dq_main.SaveData.UiOption.PadSize);
+        Assert.Equal(VirtualPadWindow.VirtualPadSize.Small, FieldGUIManager.GUIVPad.PadSize);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // A pass to a member whose twelve slots are full goes to the exchange step (the slot to swap).
+    [Fact]
+    public void PassToAFullMemberGoesToTheExchangeStep()
+    {
+        GameHost.Field();
+        CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
+        for (int i = 0; items.CheckItemSpace(0) >= 0 && i < 12; i++)
+        {
+            items.GetItem(0, 3, 1);
+        }
+        items.GetItem(GameConst.HUKURO_ID, 1, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 460));     // item 1, pass, to the hero's face (tapped twice)
+        GameHost.Step(10);
+        GameHost.Tap(ItemPass);
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(30);
+        Assert.Equal("k_field_itemcmd_transfer_possel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
+    }
+
+    // The memo: item 369 (the important items' tab), used on the hero, shows the memo's page; a tap
+    // on it closes it and the item screen comes back.
+    [Fact]
+    public void UsingTheMemoShowsItsPage()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(440, 520));     // the important items' tab
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260, 460));
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(600, 300));     // use, on the hero (his face tapped twice)
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(60);
+        Assert.Equal("MorryMemo", FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(480, 320));     // the page closes
+        GameHost.Step(60);
+        Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
