@@ -218,4 +218,22 @@ public class TownsJobTests
         Assert.Contains(dq_main.SaveData.UserData.PartyItemData.GetItemAdr(GUIUtility.GetUnitIDByOrder(0)), item => item.item_no == 3);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The coin counter (20 G a coin) with 100 G: 3 coins bought for 60 G (the question's yes on its second page).
+    [Fact]
+    public void CoinsBought()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dq_main.SaveData.UserData.Money = 100;
+        dq_main.SaveData.CasinoData.Coin = 0;
+        const string pad = "Coin/Colculator/CoinColculator(Clone)/";
+        GotoMenu(DQ_CMD.DQ_CMD_CASINO_COIN);
+        Drive(() => Up(pad + "Fix"));
+        GameHost.Step(20);
+        GameHost.Tap(Obj(pad + "Key3"));
+        Drive(() => dq_main.SaveData.CasinoData.Coin == 3, pad + "Fix");
+        Assert.Equal(40, dq_main.SaveData.UserData.Money);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
