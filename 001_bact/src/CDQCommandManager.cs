@@ -635,6 +635,10 @@ public class CDQCommandManager : CWindowManager
 				nameregi.DqNameRegistInit((mgCStack)pCmdEnv.getStack(), ref p_nameregi, nameregi_len, nameregi_maxbyte);
 			}
 			break;
+		case DQ_CMD.DQ_CMD_RENKIN_GAMA:
+			dq_menu.RenkinGamaInit((mgCStack)pCmdEnv.getStack(), pCmdEnv.ext_cmd_texno, 7, dq_menu.DQCmdArg.initvol[0]);
+			break;
+
 		case DQ_CMD.DQ_CMD_KAKUTOUJYO:
 			dq_menu.menuwin_man.InitClipInfo();
 			mos_team_arange.MonsTeamRankInit((mgCStack)pCmdEnv.getStack());

@@ -47,7 +47,7 @@ public static class dq_renkin
     public static CStrmObj gp_RenkinStrm = null;
     public static RENKIN_MATINFO[] pEnableItemList = null;
     public static object pRenkinHintData = null;
-    public static CMenuPartsGroupManager RenkinMenuManager;
+    public static CMenuPartsGroupManager RenkinMenuManager = new CMenuPartsGroupManager();
 
     /// <summary>
     /// Returns 1 when the item can serve as a material at the current alchemy level, and 0

@@ -185,7 +185,7 @@ public static partial class dq_menu
 		magic_list_info = null;
 		menu_back_light = null;
 		_ret_renkin_value = 0;
-		renkin_stack = null;
+		renkin_stack = new mgCStack();
 		change_control_charaPtr = (FileBytePtr)BytePtr.Null;
 	}
 
@@ -953,8 +953,6 @@ public static partial class dq_menu
 	/// </summary>
 	public static void RenkinGamaInit(mgCStack stack, int tex_block, int num, int call)
 	{
-		// renkin_stack is set to null by StaticInit and is not created in this class, so it has to
-		// be assigned before this runs.
 		renkin_stack.SetBuffer(stack.GetAddress(), stack.GetRemain());
 		dq_renkin.gp_DQ_Renkin = new CRENKIN();
 		dq_renkin.gp_DQ_Renkin.Init(renkin_stack, tex_block, num, menuwin_man, GetCmdEnvInfo().GetScene(), call);
