@@ -457,6 +457,7 @@ public static class dq_main
 			return ret;
 		}
 		SetMainCtrlMode(CM.CM_PAD);
+		if (FieldGUIManager.Get() != null) FieldGUIManager.Get().EVM_FIELD_RESTORE_UI();	// back from the event: the field UI its screens left hidden (a service's talk) shows again
 		if (ret == SPT_DEF.RET_TOPO_START) {
 			topo_ctrl.InitTopoCtrl(scene);	// the event makes the hero the small figure
 			SetMainCtrlMode(CM.CM_TOPO);
