@@ -490,6 +490,8 @@ public static class dq_title
             case TITLE_MODE.CREATE:
                 //新規作成
                 TitleScene.BgmLoadCancel();
+                dq_main.SaveData.Initialize();	// a new game starts from a cleared save, its level-1 growth from the tables loaded above
+                user_param.HealPartyAllParamAll(3);	// and at full HP and MP
                 {
                     InitLoopArg nextloop = new InitLoopArg();
                     nextloop.MapNo = dq_mapinfo.SearchMapNo("e01");
