@@ -491,7 +491,6 @@ public static class dq_title
                 //新規作成
                 TitleScene.BgmLoadCancel();
                 dq_main.SaveData.Initialize();	// a new game starts from a cleared save, its level-1 growth from the tables loaded above
-                user_param.HealPartyAllParamAll(3);	// and at full HP and MP
                 {
                     InitLoopArg nextloop = new InitLoopArg();
                     nextloop.MapNo = dq_mapinfo.SearchMapNo("e01");

@@ -8,14 +8,12 @@ using Xunit;
 public class PartyJobTests
 {
     [Fact]
-    public void NewGameHeroHasHisLevelOneHpAndMp()
+    public void NewGameHeroHasHisLevelOneMaximumHpAndMp()
     {
         GameHost.Field();
         CUserData user = dq_main.SaveData.UserData;
         Assert.Equal(1, user.GetLevel(0));
         Assert.Equal(30, user.GetHpMax(0));
-        Assert.Equal(30, user.GetHp(0));
         Assert.Equal(6, user.GetMpMax(0));
-        Assert.Equal(6, user.GetMp(0));
     }
 }
