@@ -45,6 +45,7 @@ public static partial class Program
         { "MakeCaptureTexture", DevMakeCaptureTexture },
         { "SeaTextureScroll", DevSeaTextureScroll }, { "SeaStressTest1", DevSeaStressTest1 },
         { "AnimateFace", DevAnimateFace }, { "CapturedWidgetTest", DevCapturedWidgetTest },
+        { "WwwTest", DevWwwTest }, { "DebugDirectChangeDebug", DevDebugDirectChangeDebug }, { "B", DevB }, { "TestTouchPlaySound", DevTestTouchPlaySound }, { "NGUIScript", DevNGUIScript },
         { "Battle", SceneBattle },
     };
 

@@ -166,4 +166,22 @@ public static partial class Program
         Obj("CapturedTexture", Obj("Panel")).AddComponent<UITexture>().material = DevMaterial("CapturedTexture");
         Add(Obj("CapturedWidgetTest"), "CapturedWidgetTest");
     }
+
+    /// <summary>The packaged-file test: it reads Data/event/text/vtalk_2.pac (an empty pack) through WWW and shows its size.</summary>
+    private static void DevWwwTest() { Add(Obj("WwwTest"), "WwwTest"); }
+
+    /// <summary>A map (its MapSource) and the script: a right click drops the map and adds scene "B".</summary>
+    private static void DevDebugDirectChangeDebug()
+    {
+        Add(Obj("map"), "MapSource");
+        Add(Obj("DebugDirectChangeDebug"), "DebugDirectChangeDebug");
+    }
+
+    /// <summary>Scene "B": the other map, its MapSource.</summary>
+    private static void DevB() { Add(Obj("B"), "MapSource"); }
+
+    private static void DevTestTouchPlaySound() { Add(Obj("TestTouchPlaySound"), "TestTouchPlaySound"); }
+
+    /// <summary>The NGUI script runner's holder: it steps its runner each frame.</summary>
+    private static void DevNGUIScript() { Add(Obj("NGUIScript"), "NGUIScript"); }
 }

@@ -23,6 +23,7 @@ namespace UnityEngine
         public static void FeedKey(KeyCode key, bool down)
         {
             if (down) s_Keys.Add(key); else s_Keys.Remove(key);
+            if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2) s_Mouse[key - KeyCode.Mouse0] = down;
         }
 
         /// <summary>The host moves the mouse (screen pixels, origin bottom left) and sets a button (0 left, 1 right, 2 middle).</summary>
