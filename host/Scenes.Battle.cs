@@ -70,14 +70,6 @@ public static partial class Program
     private static Component BattleWindow(GameObject parent, string type, string prefab, params (Component target, string method)[] invokes)
     {
         GameObject go = Obj(type, parent);
-        var inf = new object[invokes.Length];
-        for (int i = 0; i < invokes.Length; i++)
-        {
-            object info = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
-            Set(info, "target", invokes[i].target);
-            Set(info, "invoke", invokes[i].method ?? string.Empty);
-            inf[i] = info;
-        }
-        return Add(go, type, ("windowPrefabFilename", prefab), ("linkParentPoint", go), ("IgnoreRootTrs", false), ("invokeInf", inf));
+        return Add(go, type, ("windowPrefabFilename", prefab), ("linkParentPoint", go), ("IgnoreRootTrs", false), ("invokeInf", Invokes(invokes)));
     }
 }

@@ -23,10 +23,7 @@ public static partial class Program
         for (int i = 0; i < forms.Length; i++)
         {
             GameObject go = Obj("Balloon" + i, balloons);
-            object tap = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
-            Set(tap, "target", control);
-            Set(tap, "invoke", string.Empty);
-            forms[i] = Add(go, "TalkBalloonWindow", ("windowPrefabFilename", "UI/Field/TalkBalloon"), ("linkParentPoint", go), ("invokeInf", new[] { tap }));
+            forms[i] = Add(go, "TalkBalloonWindow", ("windowPrefabFilename", "UI/Field/TalkBalloon"), ("linkParentPoint", go), ("invokeInf", Invokes((control, null))));
         }
         Set(control, "targetObjectTalkActive", forms[0]);
         Set(control, "targetObjectTalkNormal", forms[1]);

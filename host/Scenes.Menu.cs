@@ -80,17 +80,9 @@ public static partial class Program
     /// <summary>A window of the menu: its prefab, made under its flow's object, and its buttons' calls in order (null: none).</summary>
     private static Component MenuWindow(GameObject parent, string type, string prefab, params (Component target, string method)[] invokes)
     {
-        var inf = new object[invokes.Length];
-        for (int i = 0; i < invokes.Length; i++)
-        {
-            object info = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
-            Set(info, "target", invokes[i].target);
-            Set(info, "invoke", invokes[i].method ?? string.Empty);
-            inf[i] = info;
-        }
         Component window = Window(parent, type, "UI/Field/" + prefab);
         Set(window, "IgnoreRootTrs", false);
-        Set(window, "invokeInf", inf);
+        Set(window, "invokeInf", Invokes(invokes));
         return window;
     }
 }

@@ -32,10 +32,7 @@ public static partial class Program
         var communicationWindow = (GUIWindow)Window(root, "CommunicationWindow", "UI/Title/Communication");
         FromLayout(communicationWindow);
         Component back = Window(root, "iBackBtnWindow", "UI/Title/BackButton");
-        object backInvoke = System.Activator.CreateInstance(GameType("ButtonInvokeInf"));
-        Set(backInvoke, "target", back);
-        Set(backInvoke, "invoke", "PressBackBtn");
-        Set(back, "invokeInf", new object[] { backInvoke });
+        Set(back, "invokeInf", Invokes((back, "PressBackBtn")));
         Component keyboard = Window(root, "AlphabetInputWindow", "UI/Title/AlphabetInput");
         Set(back, "IgnoreRootTrs", false);     // made out of sight (their layouts' places), moved in when used
         Set(keyboard, "IgnoreRootTrs", false);

@@ -40,8 +40,8 @@ public static partial class Program
         MessageWindow window = (MessageWindow)Add(Obj("MessageWindow", managerObj, false), "MessageWindow",
             ("windowPrefabFilename", "UI/Common/MessageWindow"));
         window.linkParentPoint = window.gameObject;
-        window.invokeInf = new[] { "PressWindow", "PressButtonLeft", "PressButtonRight", "PressButtonLeft", "PressButtonCenter", "PressButtonRight" }
-            .Select(method => new ButtonInvokeInf(window, method, 0f)).ToArray();
+        window.invokeInf = Invokes(new[] { "PressWindow", "PressButtonLeft", "PressButtonRight", "PressButtonLeft", "PressButtonCenter", "PressButtonRight" }
+            .Select(method => ((Component)window, method)).ToArray());
         FromLayout(window);
         Component control = Add(managerObj, "MessageWindowControl");
         Add(managerObj, "MessageWindowManager", ("_controller", control), ("_window", window));
@@ -104,6 +104,12 @@ public static partial class Program
     {
         GameObject go = Obj(typeName, parent);
         return Add(go, typeName, ("windowPrefabFilename", prefab ?? string.Empty), ("linkParentPoint", go));
+    }
+
+    /// <summary>A window's buttons' calls in order (a null method: none).</summary>
+    private static ButtonInvokeInf[] Invokes(params (Component target, string method)[] invokes)
+    {
+        return invokes.Select(i => new ButtonInvokeInf((MonoBehaviour)i.target, i.method ?? string.Empty, 0f)).ToArray();
     }
 
     /// <summary>A window the scene holds already made from its prefab's layout.</summary>
