@@ -187,7 +187,7 @@ public class CRecipeCmd : C_LISTMENU
         alert       = false;
 
         m_cursor	= null;
-		m_cursor_true = null;
+		m_cursor_true = new CDQCursor();
 		m_waitcnt = 0;
 		m_wait_type = item_collection.RECIPE_WAIT_TYPE.RECIPE_WAIT_NONE;
 		m_wait_draw_type = item_collection.RECIPE_WAIT_TYPE.RECIPE_WAIT_NONE;
