@@ -398,8 +398,8 @@ public class CtrlAlchemyPotFree {
 
     private void TermMaterialSelectFunc() {
         // UnlockInput returns the lock count still held. Looping until it reaches 0 clears every
-        // lock taken under this name during selection, however many there were.
-        while (UICamera.UnlockInput(GetType().FullName) > 0) { ; }
+        // lock the free window's buttons took under its name during selection, however many there were.
+        while (UICamera.UnlockInput(pFreeWindow.GetType().FullName) > 0) { ; }
 
         pBackCloseBtn.MoveWindow(false);
 

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,74 @@ public class PotJobTests
         GameHost.Step(60);
         Assert.NotNull(dq_renkin.gp_DQ_Renkin);
         Assert.Equal(DQ_CMD.DQ_CMD_RENKIN_GAMA, dq_menu.menu_info.mode);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    private static bool Walking()
+    {
+        return dq_main.IsWalkLoop() && dq_menu.menu_info.mode == DQ_CMD.DQ_CMD_OFF;
+    }
+
+    private static bool InBag(int item)
+    {
+        return Array.Exists(dq_main.SaveData.UserData.PartyItemData.GetItemAdrHukuro(), held => held.item_no == item && held.num > 0);
+    }
+
+    // The message window's two-choice button (Buttons2/Left yes, Buttons2/Right no) when it is up.
+    private static GameObject Choice(string button)
+    {
+        Transform found = MessageWindowManager.Instance._window.windowInstance.transform.Find("Buttons2/" + button);
+        return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
+    }
+
+    // Taps the message window on (its choices: yes while until does not hold, then no) until done; the pot's
+    // brewing waits in real time.
+    private static void Play(Func<bool> done, Func<bool> until = null)
+    {
+        for (int i = 0; i < 3000 && !done(); i++)
+        {
+            if (i % 10 == 9 && MessageWindowManager.IsOpened())
+            {
+                GameObject choice = Choice(until != null && until() ? "Right" : "Left");
+                GameHost.Tap(choice != null ? GameHost.ScreenPoint(choice) : GameHost.MessageWindowTapPoint());
+            }
+            else { GameHost.Step(); System.Threading.Thread.Sleep(5); }
+        }
+        Assert.True(done());
+    }
+
+    // The tactics window's pot button opens the touch pot; free alchemy: items 1 and 2 from the bag (each tapped twice)
+    // into the pot, the alchemy button, yes: item 5 (renkin_recipe5_touch.bin) comes into the bag for them; no more
+    // alchemy: the pot closes to the walk.
+    [Fact]
+    public void TouchPotMakesARecipeFromTheBag()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
+        items.GetItemHukuro(1, 1);
+        items.GetItemHukuro(2, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));    // tactics
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 230));    // the alchemy pot
+        Play(() => AlchemyPotUI.Get() != null && AlchemyPotUI.Get().topWindow.IsOpen && !MessageWindowManager.IsOpened());
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(780, 360));    // free alchemy
+        Play(() => AlchemyPotUI.Get().freeWindow.IsOpen && !MessageWindowManager.IsOpened());
+        GameHost.Step(10);
+        foreach (int row in new[] { 0, 1 })
+        {
+            GameHost.Tap(new Vector2(260, 460 - 60 * row));
+            GameHost.Step(3);
+            GameHost.Tap(new Vector2(260, 460 - 60 * row));
+            GameHost.Step(10);
+        }
+        Assert.Equal(2, CtrlAlchemyPotFree.materialNum);
+        GameHost.Tap(new Vector2(740, 240));    // alchemy
+        Play(Walking, () => InBag(5));
+        Assert.True(InBag(5) && !InBag(1) && !InBag(2));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
