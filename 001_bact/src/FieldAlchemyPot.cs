@@ -142,6 +142,8 @@ public class FieldAlchemyPot :
     {
         base.CloseButton();
         FieldGUIManager.GUIMenu.EventCloseDelegate();
+        // The menu's close calls this flow's CloseButton again; every lock this flow's buttons took goes with it.
+        while (UICamera.UnlockInput(GetType().FullName) > 0) { }
     }
 
     protected override void Quit()

@@ -60,7 +60,7 @@ public class PotJobTests
 
     // The tactics window's pot button opens the touch pot; free alchemy: items 1 and 2 from the bag (each tapped twice)
     // into the pot, the alchemy button, yes: item 5 (renkin_recipe5_touch.bin) comes into the bag for them; no more
-    // alchemy: the pot closes to the walk.
+    // alchemy: the pot closes to the walk, which takes taps again.
     [Fact]
     public void TouchPotMakesARecipeFromTheBag()
     {
@@ -90,6 +90,7 @@ public class PotJobTests
         GameHost.Tap(new Vector2(740, 240));    // alchemy
         Play(Walking, () => InBag(5));
         Assert.True(InBag(5) && !InBag(1) && !InBag(2));
+        Assert.False(UICamera.IsBlockInput());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
