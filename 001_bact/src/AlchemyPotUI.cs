@@ -476,9 +476,9 @@ public class AlchemyPotUI : StateFlowBaseTemplate<AlchemyPotUI, nsAlchemyPot.eAl
 	// ---------------------------------------------------------
 	private void AlchemyPotUIStatusInitTop()
 	{
-		// UnlockInput is called until it returns 0. This clears every input lock held under this
-		// type's name, whatever the number taken by earlier states.
-		while( UICamera.UnlockInput( GetType().FullName ) > 0 ){ }
+		// UnlockInput is called until it returns 0. This clears every input lock the flow's back/close
+		// presses took, whatever the number taken by earlier states.
+		while( UICamera.UnlockInput( typeof(FieldAlchemyPot).FullName ) > 0 ){ }
 		// タブの表示
 		charTab.MoveWindow(false);
 		bagTab.MoveWindow(false);
@@ -690,9 +690,9 @@ public class AlchemyPotUI : StateFlowBaseTemplate<AlchemyPotUI, nsAlchemyPot.eAl
 
 	private void AlchemyPotUIStatusClose()
 	{
-		// All input locks held by this screen are released before the windows close, so the field
-		// does not stay locked after exit.
-		while( UICamera.UnlockInput( GetType().FullName ) > 0 ){ }
+		// All input locks the flow's back/close presses took are released before the windows close, so
+		// the field does not stay locked after exit.
+		while( UICamera.UnlockInput( typeof(FieldAlchemyPot).FullName ) > 0 ){ }
 		// カーソル情報の保存
 		CursorRecordData cursorData = new CursorRecordData();
 		freeWindow.SetCursorRecordData(cursorData);

@@ -322,9 +322,8 @@ public class CtrlAlchemyPotFree {
         // アイテム枠をクリック
         if (StateFlowBaseTemplate<FieldAlchemyPot, FieldAlchemyPotStatus>.Get().PressBtn == PressCommonButton.Back) {
             if (materialNum > 0) {
-                // Releases one lock under this type's name per Back press. TermMaterialSelectFunc
-                // clears any that are left.
-                UICamera.UnlockInput(GetType().FullName);
+                // Releases the lock the Back press took (under the flow's name).
+                UICamera.UnlockInput(typeof(FieldAlchemyPot).FullName);
 
                 // 素材をアイテムテーブルから削除
                 RemoveMaterialAt(materialNum - 1);
@@ -438,7 +437,7 @@ public class CtrlAlchemyPotFree {
 
     private void UpdateCandidateSelectFunc() {
         if (StateFlowBaseTemplate<FieldAlchemyPot, FieldAlchemyPotStatus>.Get().PressBtn == PressCommonButton.Back) {
-            UICamera.UnlockInput(GetType().FullName);
+            UICamera.UnlockInput(typeof(FieldAlchemyPot).FullName);
 
             freeStatus = nsAlchemyPot.eAlchemyPotFreeStatus.InitMaterialSelect;
             pFreeWindow.MoveWindow(true);

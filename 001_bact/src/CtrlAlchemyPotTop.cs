@@ -59,8 +59,8 @@ public class CtrlAlchemyPotTop
 
 	public void TermCommand( )
 	{
-		// The lock key is the full type name, so it must match the key used when input was locked.
-		UICamera.UnlockInput( this.GetType().FullName );
+		// The lock key is the full type name of the flow whose back/close press locked input.
+		UICamera.UnlockInput( typeof(FieldAlchemyPot).FullName );
 		pTopWindow.Close();
 		pBackCloseBtn.MoveWindow( false );
 	}

@@ -58,6 +58,18 @@ public class PotJobTests
         Assert.True(done());
     }
 
+    // The command button, tactics, the pot's button: the touch pot's top menu (recipe or free alchemy) is up.
+    private static void OpenThePot()
+    {
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));    // tactics
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 230));    // the alchemy pot
+        Play(() => AlchemyPotUI.Get() != null && AlchemyPotUI.Get().topWindow.IsOpen && !MessageWindowManager.IsOpened());
+        GameHost.Step(10);
+    }
+
     // The tactics window's pot button opens the touch pot; free alchemy: items 1 and 2 from the bag (each tapped twice)
     // into the pot, the alchemy button, yes: item 5 (renkin_recipe5_touch.bin) comes into the bag for them; no more
     // alchemy: the pot closes to the walk, which takes taps again.
@@ -69,13 +81,7 @@ public class PotJobTests
         CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
         items.GetItemHukuro(1, 1);
         items.GetItemHukuro(2, 1);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(820, 380));    // tactics
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(580, 230));    // the alchemy pot
-        Play(() => AlchemyPotUI.Get() != null && AlchemyPotUI.Get().topWindow.IsOpen && !MessageWindowManager.IsOpened());
-        GameHost.Step(10);
+        OpenThePot();
         GameHost.Tap(new Vector2(780, 360));    // free alchemy
         Play(() => AlchemyPotUI.Get().freeWindow.IsOpen && !MessageWindowManager.IsOpened());
         GameHost.Step(10);
@@ -90,6 +96,21 @@ public class PotJobTests
         GameHost.Tap(new Vector2(740, 240));    // alchemy
         Play(Walking, () => InBag(5));
         Assert.True(InBag(5) && !InBag(1) && !InBag(2));
+        Assert.False(UICamera.IsBlockInput());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The pot's back button on its top menu closes the pot: the tactics window is back and takes taps (the press's lock
+    // is freed under the flow's name).
+    [Fact]
+    public void TouchPotBackReturnsToTheTacticsWindow()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        OpenThePot();
+        GameHost.Tap(new Vector2(900, 600));    // back
+        Play(() => AlchemyPotUI.Get() == null);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.False(UICamera.IsBlockInput());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
