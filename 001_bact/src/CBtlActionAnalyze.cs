@@ -84,6 +84,7 @@ public class CBtlActionAnalyze : CppClass
 	readonly List<BTL_CHARA_INFO> m_order = new List<BTL_CHARA_INFO>();
 	int m_order_pos;
 	bool m_pull_ai;
+	bool m_mantan;
 	bool m_ai_mode;
 	// Damage kept back (reserved) in this action: its total and how many hits.
 	float m_reserve_dmg_total;
@@ -129,16 +130,21 @@ public class CBtlActionAnalyze : CppClass
 		StartParty(man, true);
 	}
 
-	/// <summary>"Mantan" (full recovery from the menu): the party members act once each.</summary>
+	/// <summary>
+	/// "Mantan" (full recovery from the menu): each turn the healer btl_playdata's choice names
+	/// (get_action_mantanPlayer, its cheapest heal) acts, until nobody is hurt or nobody can heal.
+	/// </summary>
 	public void StartMantan(CBattleCharaMan man)
 	{
 		StartParty(man, false);
+		m_mantan = true;
 	}
 
 	void StartParty(CBattleCharaMan man, bool item_only)
 	{
 		m_chara_man = man;
 		m_pull_ai = false;
+		m_mantan = false;
 		m_order.Clear();
 		m_order_pos = 0;
 		BTL_CHARA_INFO[] party = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
@@ -158,8 +164,8 @@ public class CBtlActionAnalyze : CppClass
 	/// <summary>Hands out the next unit to act; false when the round is over. sub takes the next one for a joint action.</summary>
 	public bool GetOrder(BTL_ORDER_INFO order_info, bool sub)
 	{
-		if (m_pull_ai) {
-			BTL_CHARA_INFO next = m_ai.getActionCharacter(sub);
+		if (m_pull_ai || m_mantan) {
+			BTL_CHARA_INFO next = m_mantan ? btl_playdata.get_action_mantanPlayer(m_chara_man) : m_ai.getActionCharacter(sub);
 			order_info.SetCharaInfo(next, sub);
 			return next != null;
 		}
@@ -184,6 +190,7 @@ public class CBtlActionAnalyze : CppClass
 	public void EndOrder()
 	{
 		m_pull_ai = false;
+		m_mantan = false;
 		m_order.Clear();
 		m_order_pos = 0;
 	}

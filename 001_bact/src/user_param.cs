@@ -208,8 +208,8 @@ public static class user_param
 	}
 
 	/// <summary>
-	/// Raises member unit_id to level (growing its parameters one level at a time and learning
-	/// the spells of each level on the way).
+	/// Raises member unit_id to level (growing its parameters one level at a time), then learns
+	/// the spells of every level up to the one reached (those of the level it stood at too).
 	/// </summary>
 	public static void PlayerLevelUp(int unit_id, int level)
 	{
@@ -220,8 +220,8 @@ public static class user_param
 		int[] learned = new int[DQ_AI_PARAM.ACTION_MAX];
 		while (User.GetLevel(unit_id) < level && User.GetLevel(unit_id) < PLAYER_GROW_PARAMDATA.LV_MAX) {
 			User.LevelUp(unit_id, new CUserData.LEVELUP_INFO());
-			CheckUserActMagicTable(unit_id, param, learned, ACTION_TYPE.SPELL);
 		}
+		CheckUserActMagicTable(unit_id, param, learned, ACTION_TYPE.SPELL);
 	}
 
 	//==================================================================

@@ -15,6 +15,7 @@ public class MenuJobTests
     static readonly Vector2 TopStatus = new Vector2(820, 440);
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 ItemSort = new Vector2(260, 70);
+    static readonly Vector2 OrdinaryItemsTab = new Vector2(80, 520);   // the tab is kept from an earlier opening
     static readonly Vector2 ItemPass = new Vector2(760, 300);
     static readonly Vector2 HeroFace = new Vector2(560, 70);
     static readonly Vector2 TacticsChange = new Vector2(580, 560);
@@ -67,6 +68,8 @@ public class MenuJobTests
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(OrdinaryItemsTab);
+        GameHost.Step(10);
 
         GameHost.Tap(ItemSort);
         GameHost.Step(30);
@@ -201,6 +204,8 @@ public class MenuJobTests
         GameHost.Step(30);
         GameHost.Tap(TopItems);
         GameHost.Step(30);
+        GameHost.Tap(OrdinaryItemsTab);
+        GameHost.Step(10);
         GameHost.Tap(new Vector2(260, 460));     // item 1, pass, to the hero's face (tapped twice)
         GameHost.Step(10);
         GameHost.Tap(ItemPass);
@@ -240,6 +245,34 @@ public class MenuJobTests
         GameHost.Step(60);
         Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+    // HP full: after the opening event (the new game's preset and heal) the level-1 hero knows
+    // his field heal spell (HOIMI, learned at level 1 from the tables) at full MP; hurt, the
+    // tactics window's HP full heals him with it and pays its MP (3). Its messages are paged by
+    // taps on the pad's centre.
+    [Fact]
+    public void HpFullHealsAHurtMemberWithASpell()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        Assert.Equal(user.GetMpMax(0), user.GetMp(0));
+        user.AddHp(0, -10);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopTactics);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 395));    // HP full
+        for (int i = 0; i < 3; i++)
+        {
+            GameHost.Step(40);
+            GameHost.Tap(new Vector2(150, 150));
+        }
+        GameHost.Step(30);
+        Assert.Equal(user.GetHpMax(0), user.GetHp(0));
+        Assert.Equal(user.GetMpMax(0) - 3, user.GetMp(0));
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
