@@ -1,8 +1,8 @@
 public enum ACT_PLAY_MODE
 {
 	BTL,
-	KAKUTOJYO,
-	MANTAN,
 	NORMAL,
+	MANTAN,
 	ORDER_PLAY,
+	KAKUTOJYO,
 }

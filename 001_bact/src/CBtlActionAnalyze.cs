@@ -235,6 +235,10 @@ public class CBtlActionAnalyze : CppClass
 		}
 		if (!m_ai_mode) {
 			actor.UseMp(use_mp);
+			// A used item that is spent goes from its holder's list (use_item_who: a member or the bag).
+			if (act.actionType == ACTION_TYPE.ITEM && 0 < actor.sts_param.use_item_no && itemdata.IsItemSpend(actor.sts_param.use_item_no)) {
+				etc_result.UseItem(actor.sts_param.use_item_no, actor.sts_param.use_item_who, actor.sts_param.use_item_pos);
+			}
 		}
 		etc_result.m_ActionFlag = true;
 		m_reserve_dmg_total = 0f;

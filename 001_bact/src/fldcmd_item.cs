@@ -342,13 +342,48 @@ public static class fldcmd_item
 			demo_kimera_failer = !ok && rula_result == 3 && mloop_sub.GetGameShowMode() != eTESTPLAY_MODE.TESTPLAY_TOWN;
 		}
 		pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_CURSOR_BEGIN_ID, false);
+		normal_cmd._msg_exists = false;
 		if (field_use_item.StartFieldItemUse(scene, itemcmd_item.item_no) == 1)
 		{
 			// An event was reserved: it boots once the menu has closed.
 			field_use_item.ReserveEventBoot();
 			dq_menu.GetMenuDriver().Drive((int)dq_menu.DQMENU_BANK_E.DQMENU_BANK_FLD_ENDKEY, true);
 		}
+		else if (0 < itemdata.GetActionNormalID(itemcmd_item.item_no))
+		{
+			use_item_action();
+		}
 		return 1;
+	}
+
+	/// <summary>
+	/// An item with a field action (a herb...): its holder's member (the party's first living one
+	/// for the bag) uses it on the target as the field's action table plays it (the item is spent
+	/// there); usecmd_item_info tells who used which.
+	/// </summary>
+	static void use_item_action()
+	{
+		USECMD_ITEM_INFO uii = normal_cmd.usecmd_item_info;
+		uii.who = (itemcmd_chara_id == GameConst.HUKURO_ID) ? user_param.GetPartyLiveTop() : itemcmd_chara_id;
+		uii.who_exe = itemcmd_chara_id;
+		uii.list_no = itemcmd_item.list_pos;
+		normal_cmd.make_battle_manager();
+		BTL_CHARA_INFO ppci = dq_battle.btlChrMan.GetCharaInfoPtrScene(uii.who);
+		BTL_CHARA_INFO target = dq_battle.btlChrMan.GetCharaInfoPtrScene(itemcmd_target_id);
+		ACTION_LIST_E action_id = (ACTION_LIST_E)itemdata.GetActionNormalID(itemcmd_item.item_no);
+		ACTION_DATA p_ad = dq_menu.getActionData(action_id);
+		if (!p_ad || !ppci || !target)
+		{
+			return;
+		}
+		ppci.ai_params.action_id = action_id;
+		ppci.sts_param.use_item_no = itemcmd_item.item_no;
+		ppci.sts_param.use_item_who = (short)uii.who_exe;
+		ppci.sts_param.use_item_pos = (short)uii.list_no;
+		btl_chrinfo.set_action_default_info(ppci.ai_params, p_ad);
+		ppci.ai_params.target_group_id = GROUP_ID.HEROES;
+		ppci.ai_params.target_group_list_id = target.group_list_id;
+		normal_cmd._msg_exists = normal_cmd.begin_playdata_make(1);
 	}
 
 	/// <summary>Waits for the use to finish, then follows EndFieldItemUse's result.</summary>
@@ -357,6 +392,19 @@ public static class fldcmd_item
 		if (!field_use_item.IsEnableFieldItemUse()) return 1;
 		dqCScene scene = dq_menu.GetCmdEnvInfo().GetScene();
 		if (field_use_item.CheckFieldItemAction(scene) == 0) return 1;
+		if (normal_cmd._msg_exists)
+		{
+			// The use's messages, a key a page.
+			dq_battle.BtlMess.KeyInput();
+			if (!dq_battle.BtlMess.CheckAllEnd())
+			{
+				if (dq_battle.BtlMess.CheckEnd() != 0) dq_battle.BtlMess.StepNext(1);
+				return 1;
+			}
+			dq_battle.BtlMess.RoundEnd(true);
+			normal_cmd._msg_exists = false;
+			fieldcmd_util.UpdateDrawPersonSts();
+		}
 		pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_CURSOR_BEGIN_ID, true);
 		switch (field_use_item.EndFieldItemUse(scene))
 		{

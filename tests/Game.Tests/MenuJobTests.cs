@@ -275,4 +275,36 @@ public class MenuJobTests
         Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+    // Using an ordinary item: a herb (item 1, its field action YAKUSOU) from the bag, used on the
+    // hurt hero (his face tapped twice): he is healed and the herb is spent; its messages are
+    // paged by taps on the pad's centre and the item screen's board comes back.
+    [Fact]
+    public void UsingAHerbHealsTheHeroAndSpendsIt()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        user.PartyItemData.GetItem(GameConst.HUKURO_ID, 1, 1);
+        user.AddHp(0, -10);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(OrdinaryItemsTab);
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260, 460));
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(600, 300));     // use
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(40);
+        GameHost.Tap(new Vector2(150, 150));
+        GameHost.Step(30);
+        Assert.Equal(user.GetHpMax(0), user.GetHp(0));
+        Assert.Equal(0, user.CountNumItemNo(GameConst.HUKURO_ID, 1));
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
