@@ -65,6 +65,9 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			{
 				panelTop.Init();
 				panelTop.ChangeList(GameConst.HUKURO_ID);
+				// A member's tab shows his own items (those he can equip).
+				FieldCharacterTab.Get().characterTab.InputEnabled(true);
+				FieldCharacterTab.Get().characterTab.SetClickDelegate(ChangeHolder);
 				CommonTitleBar.Get().GetBar().EnableCommonTitleBar(true);
 				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61001);
 				panelTop.MoveWindow(true);
@@ -91,6 +94,12 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			SendItemCommand(requestSub, panelTop.partyPlayerTargetSelector.GetSelectedPlayer(), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
+		case FieldToolStatus.Equip:
+		case FieldToolStatus.Remove:
+			// The member's item, then its equip or removal.
+			SendItemCommand(requestSub, 0, 2);
+			SetNextStatus(FieldToolStatus.WaitSyncFlow);
+			break;
 		case FieldToolStatus.Sort:
 			// The item, the sort, then the kind of sort (the board's first).
 			SendItemCommand(FieldMenuCommand.Sub.Sort, 0, 3);
@@ -103,7 +112,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			FieldMenuCommand.Get().GetCurrentCommand(ref pending);
 			if (pending == null && dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
 			{
-				panelTop.SetItemList(GameConst.HUKURO_ID);
+				panelTop.SetItemList(panelTop.ListOrder);
 				SetNextStatus(FieldToolStatus.WaitCommand);
 			}
 			break;
@@ -127,7 +136,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		param.actionCmd.mainCmd = FieldMenuCommand.Main.Tool;
 		param.actionCmd.subCmd = sub;
 		param.actionCmd.objectIndex = panelTop.GetSelectedCarryItemID();
-		param.actionCmd.fromOrderIndex = GameConst.HUKURO_ID;
+		param.actionCmd.fromOrderIndex = panelTop.ListOrder;
 		param.actionCmd.toOrderIndex = to;
 		for (int i = 0; i < count; i++)
 		{
@@ -142,6 +151,8 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			return;
 		}
 		FieldMenuCommand.Get().SendBtnCmdCancel2();
+		FieldCharacterTab.Get().characterTab.InputEnabled(false);
+		FieldCharacterTab.Get().characterTab.SetClickDelegate(null);
 		panelTop.MoveWindowAndDisablePanel(false);
 		FieldGUIManager.GUIMenu.BackStateFlow();
 		SetNextStatus(FieldToolStatus.End);
@@ -184,6 +195,15 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 		case FieldMenuCommand.Sub.Sort:
 			SetNextStatus(FieldToolStatus.Sort);
 			break;
+		}
+	}
+
+	/// <summary>A tap on member index's tab, while a command is awaited: the list shows his items.</summary>
+	private void ChangeHolder(int index)
+	{
+		if (currentStatus == FieldToolStatus.WaitCommand)
+		{
+			panelTop.ChangeList(index);
 		}
 	}
 

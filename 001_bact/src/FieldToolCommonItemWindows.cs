@@ -126,15 +126,23 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		base.SettingItemPanelFirst();
 	}
 
+	/// <summary>The party order of the member whose items the list shows, or the bag's index.</summary>
+	public int ListOrder { get; private set; } = GUIUtility.BAG_INDEX;
+
 	public override void SetItemList(int charIndex)
 	{
 		base.SetCursorRecordData(this.recordLastCursor);
-		// The bag list is split into pages of 6 items for the selected tab's item type.
-		this.listPageData = this.utility.ApplyItemListForBag(this.narrowDownItemBuf, 6, this.tabCtrl.GetTabITEMTYPEInfo(this.SelectTabIndex));
+		this.ListOrder = charIndex;
+		// The bag list is split into pages of 6 items for the selected tab's item type; a member's
+		// list is his twelve places (equipped ones marked), 6 a page.
+		bool bag = GUIUtility.IsBagIndex(charIndex);
+		this.listPageData = bag ? this.utility.ApplyItemListForBag(this.narrowDownItemBuf, 6, this.tabCtrl.GetTabITEMTYPEInfo(this.SelectTabIndex))
+			: this.utility.ApplyItemList(charIndex, 6);
 		base.circularManager.SetLogicalPageNum((int)this.listPageData.totalPageNum);
 		base.circularManager.ResetPageManager(true, true);
 		base.circularManager.InitPageNum(new PageCounter.ControlOtherDelegate(this.SetDispSortItemButton), PageCounter.PageNumberDisp.Text, new PageCounter.IsEnableDispDelegate(this.IsEnableDispPageChanger), new PageCounter.PageCounterActiveObjectDelegate(base.PageCounterActiveObject));
 		PartyBagListPage partyBagListPage = new PartyBagListPage();
+		AbstractGetSetListPage listPage = bag ? (AbstractGetSetListPage)partyBagListPage : new ToolItemListPage();
 		partyBagListPage.SetGUIWindow(this);
 		ToolPartyBagTabedCursorRecordData lastCursorRecordData = base.GetLastCursorRecordData() as ToolPartyBagTabedCursorRecordData;
 		if (!lastCursorRecordData.IsSet())
@@ -206,7 +214,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		}
 		base.ChangeCurrentUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
 		this.itemListItem.SetUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
-		this.isPageNoItem = partyBagListPage.SetUIAreaItemPanelFromListPageData(this.itemListItem.areaItemPanel, this.listPageData, (int)lastCursorRecordData.GetPage(), new AbstractGetSetListPage.SetBlankPage(this.SetNoItemPageForBag));
+		this.isPageNoItem = listPage.SetUIAreaItemPanelFromListPageData(this.itemListItem.areaItemPanel, this.listPageData, (int)lastCursorRecordData.GetPage(), new AbstractGetSetListPage.SetBlankPage(this.SetNoItemPageForBag));
 		this.RestoreCursor((int)lastCursorRecordData.GetCursor());
 		base.circularManager.SetPageNum();
 		this.SetButtonStyle();
@@ -290,7 +298,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 
 	protected override int GetButtonStyle(ref ToolMethod.ButtonType[] setButtons)
 	{
-		int toolButtonStyle = this.toolMethod.GetToolButtonStyle(4, 0, ref setButtons);
+		int toolButtonStyle = this.toolMethod.GetToolButtonStyle(this.ListOrder, base.GetSelectedCarryItemInsideIndex(), ref setButtons);
 		return toolButtonStyle;
 	}
 

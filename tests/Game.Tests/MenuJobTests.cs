@@ -307,4 +307,29 @@ public class MenuJobTests
         Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+    // Equip: the hero's tab shows his own items; his weapon (item 10), then equip (his item's
+    // buttons: use, equip, pass): it is equipped in the save and its row shows the equip icon.
+    [Fact]
+    public void TheHerosTabListsHisItemsAndEquipEquipsAWeapon()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        user.GetItem(0, 10, 1);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(150, 50));      // the hero's tab
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260, 460));     // his weapon
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(680, 220));     // equip
+        GameHost.Step(30);
+        Assert.Equal(user_param.EquipStatus.EQUIP, user.CheckEquipListNo(0, 0));
+        UIAreaItemPanelRadioButton rows = FieldTool.Get().panelTop.windowPrefabTag.areaItemPanelList[0];
+        Assert.Equal(ItemUtility.GetEquipIconName(), rows.listItems[0].GetComponent<ListItemTag>().spriteList[0].spriteName);
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
