@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// State flow of the field menu's item (tool) screen: the party bag's list (panelTop), opened on
-/// the legacy item board (k_fld_itemsel). The item window's buttons ask for a sub command (use,
+/// State flow of the field menu's item (tool) screen: the party bag's list (panelTop; a member's
+/// tab lists his own items instead), opened on the legacy item board (k_fld_itemsel). The item window's buttons ask for a sub command (use,
 /// pass, equip, remove, sort) with InvokeFieldTool; the flow sends the chosen item, then the sub
 /// command (and its target) through FieldMenuCommand, and waits for the board's key to come back
 /// before it shows the list again. An event the menu drives (such as the memo) parks the flow in
