@@ -42,6 +42,18 @@ public class iNameInputWindow : ShopDelayWindow
 		mNameBuff.mnMaxLength = ( nameregi.name_len > 0 ) ? nameregi.name_len : CUserData.PLAYER_NAME_LEN;
 	}
 
+	// キーボード（エリアパネル 0）のキーを押すとそのキーのかなを足す。同じキーを続けて押せるよう押下は残さない
+	protected override void PostCreate()
+	{
+		base.PostCreate();
+		UIAreaItemPanelRadioButton keys = GetAreaPanel( 0 );
+		keys.SetOnceTapDelegate( index =>
+		{
+			InputStr( keys.listItems[ index ].GetComponentInChildren<UILabel>().text, index );
+			keys.ClearTouchInfo();
+		} );
+	}
+
 	public override bool Open( int move_no = 0 )
 	{
 		mPressBtn = eNameInputPressBtn.None;

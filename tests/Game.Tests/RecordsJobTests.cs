@@ -1,0 +1,38 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The record of battle with the monster dictionary, the skill point allotment and the name entry, through the host's
+/// scenes: the field menu's buttons, or a service opened as a town's _GOTO_MENU does, and taps where the layouts under
+/// data/Resources/UI place the buttons.
+/// </summary>
+[Collection(GameHostCollection.Name)]
+public class RecordsJobTests
+{
+    private static void GotoMenu(DQ_CMD mode, params int[] values)
+    {
+        dq_menu.DQCmdArg.callmode = mode;
+        for (int i = 0; i < values.Length; i++) dq_menu.DQCmdArg.initvol[i] = values[i];
+        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
+    }
+
+    // The name command for team 0's name (mode 28, values 0 and 0): the kana keys か (6th) and な (21st) and decide; the
+    // name reaches the save and the command hands back 1 (a name decided) in endvol[0].
+    [Fact]
+    public void KanaNameIsEnteredByTaps()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GotoMenu(DQ_CMD.DQ_CMD_NAMEREGI, 0, 0);
+        GameHost.Step(40);
+        GameHost.Tap(new Vector2(180, 510));
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(180, 360));
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(780, 120));
+        for (int i = 0; i < 200 && dq_menu.menu_info.mode != DQ_CMD.DQ_CMD_OFF; i++) GameHost.Step();
+        Assert.Equal("かな", dq_main.SaveData.MonsterTeam.GetTeamNamePtr(0));
+        Assert.Equal(1, dq_menu.DQCmdArg.endvol[0]);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+}
