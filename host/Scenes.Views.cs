@@ -94,6 +94,7 @@ public static partial class Program
 
         Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("controller", controller), ("balloon", balloonControl));
         FieldMenu(root, guiManager);    // the touch menu and its screens (Scenes.Menu.cs)
+        FieldRecords(root);             // skill points, record of battle (Scenes.Records.cs)
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));
         s_LogObjects = root;
         s_LogFieldAt = Time.frameCount + 30;

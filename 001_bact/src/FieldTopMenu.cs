@@ -223,6 +223,11 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		StartSubMenu(strategyWindowControl, FieldRecordOfBattle.Get());
 	}
 
+	private void PressSkill()
+	{
+		StartSubMenu(strategyWindowControl, StrategySkillDivideUp.Get());
+	}
+
 	private void PressAlchemyPot()
 	{
 		StartSubMenu(strategyWindowControl, FieldAlchemyPot.Get());

@@ -16,6 +16,42 @@ public class RecordsJobTests
         dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
     }
 
+    private static void OpenTacticsWindow()
+    {
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));
+        GameHost.Step(30);
+    }
+
+    // The tactics window's skill button (its sixth row) opens the hero's skill points: plus twice on his first skill
+    // kind and decide put 2 of his 5 unspent points into it in the save; back returns to the tactics window.
+    [Fact]
+    public void SkillPointsAreAllotted()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        SkillUtility.SetRemainSkillPointByOrder(0, 5);
+        OpenTacticsWindow();
+        GameHost.Tap(new Vector2(580, 285));
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategySkillDivideUp).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(600, 400));
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(600, 400));
+        GameHost.Step(5);
+        Assert.Equal(0, user.GetSkillParam(0, 0));
+        GameHost.Tap(new Vector2(780, 120));
+        GameHost.Step(5);
+        Assert.Equal(2, user.GetSkillParam(0, 0));
+        Assert.Equal(3, user.GetRemainSkillPoint(0));
+        GameHost.Tap(new Vector2(900, 600));
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The name command for team 0's name (mode 28, values 0 and 0): the kana keys か (6th) and な (21st) and decide; the
     // name reaches the save and the command hands back 1 (a name decided) in endvol[0].
     [Fact]
