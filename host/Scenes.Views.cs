@@ -59,7 +59,7 @@ public static partial class Program
         // twice; the title's GUI load tears it down.
         if (FieldNGUI.Validate) return;
         GameObject root = UIRoot("FieldNGUI");
-        Add(Obj("BackGroundUI", root), "BackGroundUI");    // torn down with the root (FieldNGUI.Destroy)
+        GameObject bg = Obj("BackGroundUI", root); Add(bg, "BackGroundUI", ("_panel", Obj("Panel", bg, false).AddComponent<UIPanel>()));    // torn down with the root (FieldNGUI.Destroy); its panel shows while a screen has it on
         Obj("MessageWindowRoot", root);
         // The camera the maps convert world places to map places with (found as /FieldNGUI/ConvMapPosCamera).
         Obj("ConvMapPosCamera", root).AddComponent<Camera>().orthographic = true;

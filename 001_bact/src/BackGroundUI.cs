@@ -79,7 +79,9 @@ public class BackGroundUI : GUIDelayWindow
 	{
 		UIDebug.Log("BackGroundUI.Start()");
 
-		// デフォルト画像、パーティチャット画像の読み込みが終了するまで待つ.
+		// デフォルト画像、パーティチャット画像を読み込み、終了するまで待つ.
+		NGUIResource.Instance.Load(DEFAULT_PREFAB_PATH);
+		NGUIResource.Instance.Load(PARTYTALK_PREFAB_PATH);
 		while (!NGUIResource.Instance.IsLoaded(DEFAULT_PREFAB_PATH)) {
 			yield return 0;
 		}

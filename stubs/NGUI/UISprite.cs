@@ -6,10 +6,10 @@ public class UISprite : UIWidget
 	public UIAtlas atlas;
 	public string spriteName;
 
-	/// <summary>The atlas entry named spriteName (null when there is none).</summary>
+	/// <summary>The atlas entry named spriteName (null when there is none); with no name, the atlas's first, as NGUI takes it.</summary>
 	public UIAtlas.Sprite sprite
 	{
-		get { return (atlas != null) ? atlas.GetSprite(spriteName) : null; }
+		get { return (atlas == null) ? null : string.IsNullOrEmpty(spriteName) && atlas.spriteList.Count > 0 ? atlas.spriteList[0] : atlas.GetSprite(spriteName); }
 	}
 
 	/// <summary>Scales the object to the sprite's size in the atlas.</summary>

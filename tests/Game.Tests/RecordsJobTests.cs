@@ -24,6 +24,35 @@ public class RecordsJobTests
         GameHost.Step(30);
     }
 
+    // The record's top page: its entries' labels (present journey), by their path in the page's layout.
+    private static UILabel RecordEntry(int entry)
+    {
+        RecordOfBattleTopWindow top = RecordOfBattleUI.Get().topWindow;
+        return top.windowPrefabTag.transform.Find("Clip/CircularListPageManager/CircularListPage01/Label_Set_Point01/Label" + entry).GetComponent<UILabel>();
+    }
+
+    // The tactics window's record button (its fifth row) opens the record of battle, whose top page lists the record's
+    // entries (play time 61703, ..., the best damage: none yet, 61722); back returns to the tactics window.
+    [Fact]
+    public void RecordOfBattleListsItsEntries()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        OpenTacticsWindow();
+        GameHost.Tap(new Vector2(580, 340));
+        GameHost.Step(40);
+        Assert.Equal(typeof(FieldRecordOfBattle).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(61703, RecordEntry(0).messageId);
+        Assert.Equal(61722, RecordEntry(8).messageId);
+        Assert.NotEqual(string.Empty, RecordEntry(0).text);
+
+        GameHost.Tap(new Vector2(900, 600));
+        GameHost.Step(40);
+        Assert.Null(RecordOfBattleUI.Get());
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The tactics window's skill button (its sixth row) opens the hero's skill points: plus twice on his first skill
     // kind and decide put 2 of his 5 unspent points into it in the save; back returns to the tactics window.
     [Fact]
