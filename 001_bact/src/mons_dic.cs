@@ -1015,6 +1015,8 @@ public static class mons_dic
 
 			list_pos++;
 		}
+		// Every committed slot is a kind of the dictionary, the last one too.
+		SudueMonsterList.mKindsMonster = list_pos;
 		// The initial sort is by id. mSelectSortType was set to the same value above, so the two
 		// start out consistent.
 		CreateSortList( (int)CSudueMonsterList.SORT.SORT_ID_SEQUENCE );

@@ -31,13 +31,22 @@ public class RecordsJobTests
         return top.windowPrefabTag.transform.Find("Clip/CircularListPageManager/CircularListPage01/Label_Set_Point01/Label" + entry).GetComponent<UILabel>();
     }
 
+    // The monster dictionary's list: its first page's row.
+    private static Transform DictionaryRow(int row)
+    {
+        return RecordOfBattleUI.Get().monsterListWindow.windowPrefabTag.transform.Find("Clip/List/Page0/Row" + row);
+    }
+
     // The tactics window's record button (its fifth row) opens the record of battle, whose top page lists the record's
-    // entries (play time 61703, ..., the best damage: none yet, 61722); back returns to the tactics window.
+    // entries (play time 61703, ..., the best damage: none yet, 61722); its monster list button and the dictionary's all
+    // monsters button list the dictionary's monsters (bin_ext/slay_monster_list_3.bin: 101 defeated once, its row taken;
+    // 102 not yet, the line 60160); back returns to the dictionary's top, the record's, then the tactics window.
     [Fact]
     public void RecordOfBattleListsItsEntries()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
+        dq_main.SaveData.BattleData.GetMonsterData(101).kill_num = 1;     // monster 101 defeated once
         OpenTacticsWindow();
         GameHost.Tap(new Vector2(580, 340));
         GameHost.Step(40);
@@ -46,8 +55,20 @@ public class RecordsJobTests
         Assert.Equal(61722, RecordEntry(8).messageId);
         Assert.NotEqual(string.Empty, RecordEntry(0).text);
 
-        GameHost.Tap(new Vector2(900, 600));
+        GameHost.Tap(new Vector2(480, 120));     // the monster dictionary, all monsters
         GameHost.Step(40);
+        GameHost.Tap(new Vector2(300, 580));
+        GameHost.Step(40);
+        Assert.Equal(2, mons_dic.SudueMonsterList.mDispNum);
+        Assert.Equal("_iconMonster", DictionaryRow(0).Find("Icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("60160", DictionaryRow(1).Find("Name").GetComponent<UILabel>().text);
+        Assert.False(DictionaryRow(2).Find("Icon").GetComponent<UISprite>().enabled);
+
+        for (int i = 0; i < 3; i++)              // back to the dictionary's top, the record's, the tactics window
+        {
+            GameHost.Tap(new Vector2(900, 600));
+            GameHost.Step(40);
+        }
         Assert.Null(RecordOfBattleUI.Get());
         Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.Equal(exceptions, GameHost.Exceptions);
