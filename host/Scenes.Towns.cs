@@ -8,7 +8,7 @@ public static partial class Program
     private static void TownsExecutionOrder()
     {
         EngineLoop.ExecutionOrder["UICamera"] = -200;
-        foreach (string screen in new[] { "iInnUI", "iShopUI", "ChurchUI", "iBankUI", "iCoinUI" })
+        foreach (string screen in new[] { "iInnUI", "iShopUI", "ChurchUI", "iBankUI", "iCoinUI", "iBattleLoadReceptionUI" })
             EngineLoop.ExecutionOrder[screen] = -100;
     }
 }

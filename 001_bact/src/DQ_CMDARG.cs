@@ -4,7 +4,8 @@
 /// </summary>
 public class DQ_CMDARG
 {
-	public const int VOL_NUM = 8;
+	// The arena's choice ends with nine monsters in endvol[4]-[12] (mos_team_arange.DecideBtlLoad).
+	public const int VOL_NUM = 13;
 
 	public DQ_CMD			callmode;
 	public int[]			initvol = new int[VOL_NUM];
