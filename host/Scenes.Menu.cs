@@ -37,8 +37,9 @@ public static partial class Program
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (null, null), (top, "PressReturnTitle"),
+            (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
             (top, "PressSetting")));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
+        TeamOrganize(menuObj);     // the monster team (Scenes.Towns.cs)
         // The pad size (the tactics window's settings button): large or small, decided.
         GameObject padObj = Obj("SettingVirtualPad", menuObj);
         Add(padObj, "SettingVirtualPad", ("windowControl", MenuWindow(padObj, "SettingVirtualPadWindow", "SettingVirtualPad")));

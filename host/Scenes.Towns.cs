@@ -11,4 +11,12 @@ public static partial class Program
         foreach (string screen in new[] { "iInnUI", "iShopUI", "ChurchUI", "iBankUI", "iCoinUI", "iBattleLoadReceptionUI" })
             EngineLoop.ExecutionOrder[screen] = -100;
     }
+
+    /// <summary>The field menu's monster team screen (the tactics window's monster team button): the team's details and the stock.</summary>
+    private static void TeamOrganize(GameObject menuObj)
+    {
+        GameObject teamObj = Obj("FieldTeamOrganize", menuObj);
+        Add(teamObj, "FieldTeamOrganize", ("detailsWindow", MenuWindow(teamObj, "TeamDetailsWindow", "TeamDetails")),
+            ("monsterWindow", MenuWindow(teamObj, "TeamMonsterWindow", "TeamMonster")));
+    }
 }

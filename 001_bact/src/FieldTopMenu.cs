@@ -228,6 +228,11 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		StartSubMenu(strategyWindowControl, FieldAlchemyPot.Get());
 	}
 
+	private void PressTeamOrganization()
+	{
+		StartSubMenu(strategyWindowControl, FieldTeamOrganize.Get());
+	}
+
 	private void PressReturnTitle()
 	{
 		StartSubMenu(strategyWindowControl, FieldReturnTitle.Get());

@@ -38,8 +38,8 @@ public class ArenaJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         dq_main.SaveData.UserData.Money = 500;
-        dq_main.SaveData.MonsterTeam.AddStock(1);
-        dq_main.SaveData.MonsterTeam.SetPartyMember(0, 0, 1);
+        dq_main.SaveData.MonsterTeam.AddStock(101);
+        dq_main.SaveData.MonsterTeam.SetPartyMember(0, 0, 101);
         dq_menu.DQCmdArg.callmode = DQ_CMD.DQ_CMD_KAKUTOUJYO;
         dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
         ToTheWalk("BattleLoadReception/RankList/RankList(Clone)/Fix");
@@ -52,6 +52,48 @@ public class ArenaJobTests
         GameHost.Step(5);
         Assert.Equal(LM.LM_DQ_BATTLE, dq_main.MainLoopMode);
         Assert.True(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // Monsters 101 and 102 in stock, no team yet: the command button, tactics, monster team; the team's edit: stock row 0
+    // (101, the first by number) into the team, the edit's end writes it to the save; a second edit takes it out again
+    // by its panel; back returns to the tactics window, close walks on.
+    [Fact]
+    public void MonsterTeamArranged()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CMonsterTeamData team = dq_main.SaveData.MonsterTeam;
+        team.AddStock(101);
+        team.AddStock(102);
+        int[] members = new int[3];
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));    // tactics
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 175));    // monster team
+        GameHost.Step(30);
+        Transform details = FieldTeamOrganize.Get().detailsWindow.windowPrefabTag.transform;
+        GameHost.Tap(details.Find("EditStart").gameObject);
+        GameHost.Step(30);
+        GameHost.Tap(FieldTeamOrganize.Get().monsterWindow.windowPrefabTag.transform.Find("Page/Stock0").gameObject);
+        GameHost.Tap(details.Find("Organize/EditEnd").gameObject);
+        GameHost.Step(30);
+        Assert.Equal(1, team.GetPartyInfo(0, members));
+        Assert.Equal(101, members[0]);
+
+        GameHost.Tap(details.Find("EditStart").gameObject);
+        GameHost.Step(30);
+        GameHost.Tap(details.Find("Organize/Mini0").gameObject);
+        GameHost.Tap(details.Find("Organize/EditEnd").gameObject);
+        GameHost.Step(30);
+        Assert.Equal(0, team.GetPartyInfo(0, members));
+        GameHost.Tap(new Vector2(900, 600));    // back to the tactics window
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(900, 520));    // close
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
