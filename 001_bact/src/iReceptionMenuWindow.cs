@@ -34,7 +34,7 @@ public class iReceptionMenuWindow : ShopDelayWindow
 		
 		// The labels are only written when the open tween starts. A failed Open leaves the texts
 		// from the last time.
-		if(this.Open((int)eShopTween.In) == true)
+		if(base.Open((int)eShopTween.In) == true)
 		{
 			switch(ls)
 			{
