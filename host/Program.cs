@@ -47,6 +47,7 @@ public static partial class Program
         { "AnimateFace", DevAnimateFace }, { "CapturedWidgetTest", DevCapturedWidgetTest },
         { "WwwTest", DevWwwTest }, { "DebugDirectChangeDebug", DevDebugDirectChangeDebug }, { "B", DevB }, { "TestTouchPlaySound", DevTestTouchPlaySound }, { "NGUIScript", DevNGUIScript },
         { "Battle", SceneBattle },
+        { "Slot", SceneSlot }, { "Roulette", SceneRoulette }, { "Bingo", SceneBingo },
     };
 
     public static int Main(string[] args)

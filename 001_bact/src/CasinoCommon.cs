@@ -44,6 +44,19 @@ public static class CasinoCommon
 		dq_main.SaveData.CasinoData.Coin = Coin;
 	}
 	
+	// 配当表 (bin_ext/<name>.txt: one multiple of the bet a line)
+	public static int[] LoadPayout(string name)
+	{
+		BytePtr data = BytePtr.Null;
+		int size;
+		if (!file.LoadFileLocal("bin_ext/" + name + ".txt", ref data, out size))
+		{
+			return new int[0];
+		}
+		string[] lines = System.Text.Encoding.UTF8.GetString(data.bytes, data.pos, size).Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+		return System.Array.ConvertAll(lines, line => int.Parse(line.Trim()));
+	}
+
 	// コインが99999999枚持てているかどうか
 	public static bool HasCoinFull()
 	{

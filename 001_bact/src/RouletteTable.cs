@@ -17,6 +17,10 @@ public class RouletteTable : MonoBehaviour
 
 	public BetCoverage _betCoverage;
 	public RouletteWheel _wheel;
+	public BetManager _betManager;
+	public RouletteBall _ball;
+	// 1回の賭け札のコイン数
+	public int _betValue = 10;
 	// 賭け札を消すボタン
 	public GameObject _deleteBetButton;
 
@@ -74,6 +78,62 @@ public class RouletteTable : MonoBehaviour
 	public bool CanCollectBetCoin()
 	{
 		return state == State.BETTING;
+	}
+
+	// 盤面のタップ: the numbers the tapped point covers take a bet at their odds; the coins leave the balance
+	private void OnClick()
+	{
+		if (state != State.BETTING)
+		{
+			return;
+		}
+		Vector2 basePos = Vector2.zero;
+		TouchInputEventBase.ConvertRealToBasePos(ref basePos, UICamera.lastTouchPosition);
+		_betCoverage.UpdateCoverage(basePos, true);
+		if (!_betCoverage.validPosition || CasinoCommon.Coin < _betValue)
+		{
+			return;
+		}
+		_betManager.SetBet(_betCoverage.markerPosition, _betValue, _betCoverage.betOdds);
+		CasinoCommon.Coin -= _betValue;
+		RouletteSeCall.Play(RouletteSeCall.RouletteSeId.ROU_COIN_UP);
+	}
+
+	// 盤を回す
+	public void StartWheel()
+	{
+		if (state != State.BETTING || _betManager.betTokenList.Count == 0)
+		{
+			return;
+		}
+		_betCoverage.Reset();
+		SetState(State.ROLLING);
+		_ball.Action = true;
+		RouletteSeCall.Play(RouletteSeCall.RouletteSeId.ROU_START);
+	}
+
+	// 当たった番号の賭け札に払い、コインをセーブへ
+	private void Update()
+	{
+		if (state != State.SHOWINGNUMBER)
+		{
+			return;
+		}
+		_betManager.TestBestsForWin(winning_number);
+		CasinoCommon.Coin += _betManager.GetWinCoins();
+		CasinoCommon.SetCoinNumToSaveData();
+		_betManager.Reset();
+		_ball.Action = false;
+		SetState(State.BETTING);
+	}
+
+	// やめる
+	public void Exit()
+	{
+		if (state == State.BETTING)
+		{
+			casino.Close = true;
+		}
 	}
 
 	/// <summary>

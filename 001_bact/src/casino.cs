@@ -96,20 +96,36 @@ public static class casino
 	}
 
 	
+	/// <summary>
+	/// The menu's key handler for the casino modes (14-16): runs the game's session until it has
+	/// faded out and ended.
+	/// </summary>
+	public static int CasinoGameKey(int skey, int pkey)
+	{
+		CasinoCommon.Update();
+		return (int)(CasinoGameLoop() == CSL.NONE ? DQ_CMDLOOP.DQ_CMDLOOP_END : DQ_CMDLOOP.DQ_CMDLOOP_CONTINUE);
+	}
+
 	public static bool ExitCasinoGame()
 	{
 		if(!IsRunCasinoGame() )
 			return false;
 
+		// The game's screen goes (its GUI scene's root).
 		switch(CasinoGame)
 		{
 		case CSL.SLOT:
+			Object.Destroy(SlotController.Instance.transform.root.gameObject);
 			break;
 		case CSL.ROULETTE:
+			Object.Destroy(RouletteTable.Instance.transform.root.gameObject);
 			break;
 		case CSL.BINGO:
+			Object.Destroy(Object.FindObjectOfType<BingoController>().transform.root.gameObject);
 			break;
 		}
+		// The game's GUI scene took the field's UI root (App.LoadGUIScene): the field's scene brings it back.
+		Application.LoadLevelAdditive("Refresh");
 
 		// The casino camera is restored before the game marker is cleared, so IsRunCasinoGame
 		// stays true during the restore.

@@ -1,0 +1,20 @@
+// The casino games' GUI scenes (App.GUIScene.Slot, Roulette, Bingo), which the casino modes (14-16) load when a town's
+// script opens a game: a UI root holding the game's screen, made from its prefab (data/Resources/UI/Casino/<Name>.layout).
+using UnityEngine;
+
+public static partial class Program
+{
+    private static void SceneSlot() { CasinoScene("Slot"); }
+
+    private static void SceneRoulette() { CasinoScene("Roulette"); }
+
+    private static void SceneBingo() { CasinoScene("Bingo"); }
+
+    private static void CasinoScene(string name)
+    {
+        GameObject root = UIRoot("UI Root (" + name + ")");
+        GameObject screen = (GameObject)Object.Instantiate(Resources.Load<GameObject>("UI/Casino/" + name));
+        screen.name = name;
+        screen.transform.parent = root.transform;
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The casino games, each opened from the walk as a town's event script does (_GOTO_MENU: the mode and the machine's
+/// kind into dq_menu.DQCmdArg, then the menu), played by taps on their screens until the player leaves and the walk
+/// goes on; the coins a game charged and paid reach the save.
+/// </summary>
+[Collection(GameHostCollection.Name)]
+public class CasinoJobTests
+{
+    private static void GotoMenu(DQ_CMD mode, params int[] values)
+    {
+        dq_menu.DQCmdArg.callmode = mode;
+        for (int i = 0; i < values.Length; i++) dq_menu.DQCmdArg.initvol[i] = values[i];
+        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
+    }
+
+    // A button of the game's screen, once it is up.
+    private static GameObject Button(string screen, string path)
+    {
+        for (int i = 0; i < 120 && GameObject.Find("UI Root (" + screen + ")") == null; i++) GameHost.Step();
+        GameHost.Step(5);
+        return GameObject.Find("UI Root (" + screen + ")").transform.Find(screen + "/" + path).gameObject;
+    }
+
+    private static void TapToTheWalk(GameObject exit)
+    {
+        GameHost.Tap(exit);
+        for (int i = 0; i < 200 && dq_main.MainLoopMode != LM.LM_WALK; i++) GameHost.Step();
+        Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
+        Assert.False(casino.IsRunCasinoGame());
+        GameHost.Step(30);
+    }
+
+    // The 10-coin machine (kind 1): bet up twice (20 coins), spin; three alike pay 20 times the symbol's multiple.
+    [Fact]
+    public void SlotSpinChargesTheBetAndPaysIntoTheSave()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GotoMenu(DQ_CMD.CASINO_SLOT, 1, 0);
+        GameObject up = Button("Slot", "Up");
+        GameHost.Tap(up);
+        GameHost.Tap(up);
+        GameHost.Tap(Button("Slot", "Start"));
+        SlotController slot = SlotController.Instance;
+        bool alike = slot.stops[0] == slot.stops[1] && slot.stops[1] == slot.stops[2];
+        Assert.Equal(alike, slot.prize > 0);
+        Assert.Equal(100 - 20 + slot.prize, save.Coin);
+        TapToTheWalk(Button("Slot", "Exit"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+}
