@@ -54,4 +54,51 @@ public class CasinoJobTests
         TapToTheWalk(Button("Slot", "Exit"));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // 10 coins on number 14 (its cell's middle, odds 28), the wheel spun; the ball's number pays 280 or nothing.
+    [Fact]
+    public void RouletteBetIsPaidByTheBallsNumberIntoTheSave()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        GameObject start = Button("Roulette", "Start");
+        GameHost.Tap(new Vector2(597f, 349f));
+        GameHost.Tap(start);
+        RouletteTable table = RouletteTable.Instance;
+        Assert.Equal(RouletteTable.State.ROLLING, table.CurrentState);
+        // The ball runs in real time (some 3 s), and rests on its number until a tap.
+        for (int i = 0; i < 2000 && table.CurrentState != RouletteTable.State.BETTING; i++)
+        {
+            if (i % 50 == 49) GameHost.Tap(new Vector2(900f, 600f));
+            else GameHost.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.InRange(table.winning_number, 0, 27);
+        Assert.Equal(100 - 10 + (table.winning_number == 14 ? 280 : 0), save.Coin);
+        TapToTheWalk(Button("Roulette", "Exit"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The 10-coin bingo (kind 1): one bet, ten balls; the card's lamps light for the balls it holds, lines pay.
+    [Fact]
+    public void BingoGameLightsTheCardAndPaysItsLinesIntoTheSave()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GotoMenu(DQ_CMD.CASINO_BINGO, 0, 1);
+        GameHost.Tap(Button("Bingo", "Up"));
+        GameHost.Tap(Button("Bingo", "Start"));
+        BingoController bingo = UnityEngine.Object.FindObjectOfType<BingoController>();
+        int lit = Array.FindAll(bingo._lamps, lamp => lamp.activeSelf).Length;
+        Assert.Equal(Array.FindAll(bingo.card, n => Array.IndexOf(bingo.balls, n) >= 0).Length, lit);
+        Assert.Equal(bingo.lines > 0, bingo.prize > 0);
+        Assert.Equal(100 - 10 + bingo.prize, save.Coin);
+        TapToTheWalk(Button("Bingo", "Exit"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
