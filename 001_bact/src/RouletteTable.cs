@@ -19,6 +19,7 @@ public class RouletteTable : MonoBehaviour
 	public RouletteWheel _wheel;
 	public BetManager _betManager;
 	public RouletteBall _ball;
+	public RouletteMessageWindow _message;
 	// 1回の賭け札のコイン数
 	public int _betValue = 10;
 	// 賭け札を消すボタン
@@ -107,6 +108,7 @@ public class RouletteTable : MonoBehaviour
 			return;
 		}
 		_betCoverage.Reset();
+		_message.Close();
 		SetState(State.ROLLING);
 		_ball.Action = true;
 		RouletteSeCall.Play(RouletteSeCall.RouletteSeId.ROU_START);
@@ -120,8 +122,17 @@ public class RouletteTable : MonoBehaviour
 			return;
 		}
 		_betManager.TestBestsForWin(winning_number);
-		CasinoCommon.Coin += _betManager.GetWinCoins();
+		int win = _betManager.GetWinCoins();
+		CasinoCommon.Coin += win;
 		CasinoCommon.SetCoinNumToSaveData();
+		if (win > 0)
+		{
+			_message.SetCongratulationsMessage(win);
+		}
+		else
+		{
+			_message.SetLostMessage();
+		}
 		_betManager.Reset();
 		_ball.Action = false;
 		SetState(State.BETTING);
