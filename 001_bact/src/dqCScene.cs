@@ -1029,7 +1029,7 @@ public class dqCScene : CScene
 
 	public bool LoadBGMPackTrue(int no, BytePtr buf, bool play)
 	{
-		return OpenStreamBGM(no, play);
+		return OpenStreamBGM(no, true, play);
 	}
 
 	public bool IsFieldBGMExist(int map_no)
@@ -1043,9 +1043,9 @@ public class dqCScene : CScene
 	}
 
 	/// <summary>
-	/// Opens BGM no for playing; with play it starts at once. False when loading is cancelled.
+	/// Opens BGM no (looped with loop) and, with play, starts it at once. False when loading is cancelled.
 	/// </summary>
-	public bool OpenStreamBGM(int no, bool play = false, bool loop = true)
+	public bool OpenStreamBGM(int no, bool loop = true, bool play = true)
 	{
 		if (!bgm_load_enable || no < 0) {
 			return false;

@@ -29,4 +29,14 @@ public class SoundJobTests
         Assert.Equal(dq_sound.GetSoundSetBgmNo(dq_mapinfo.GetMapSndDataID(scene.GetNowMapNo())), scene.GetBgmNo());
         Assert.Single(SdSoundLibrary.PlayingBanks());
     }
+
+    // The title opens its opening BGM (2) and plays it: its bank's sound plays in the library while the title waits.
+    [Fact]
+    public void TitlePlaysItsOpeningBgm()
+    {
+        Start("DQTitle", "TITLE");
+        for (int i = 0; i < 100 && SdSoundLibrary.PlayingBanks().Count == 0; i++) GameHost.Step();
+        Assert.Equal(dq_title.TITLE_OPNENING_BGM, mloop.GetMainScene().GetBgmNo());
+        Assert.Single(SdSoundLibrary.PlayingBanks());
+    }
 }
