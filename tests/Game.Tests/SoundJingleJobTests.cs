@@ -2,34 +2,36 @@ using System.Collections.Generic;
 using StandIns;
 using Xunit;
 
-// The save jingle (SoundJobTests' start, in a process of its own).
+// The save jingle (README's start, in a process of its own).
 [Collection(GameHostCollection.Name)]
 public class SoundJingleJobTests
 {
-    // The save jingle as the save screens run it (mcsave: play, then step until its end check, then end), with
-    // the field menu open: the map's BGM pauses while the jingle's ME plays alone, then plays again. The jingle
-    // waits on the real clock, as the library's sounds play in real time.
+    // The ending's save screen, opened as the ending event's _GOTO_MENU opens it, writing adventure log 1 (the left of
+    // its three-way choice; yes to overwrite): the screen's init closes the map's BGM (the ending's music is over), the
+    // jingle's ME plays while no BGM does and ends with the save; no BGM comes back. The jingle waits on the real
+    // clock, as the library's sounds play in real time. Banks added after the BGM's have higher ids (the ME's).
     [Fact]
-    public void SaveJinglePausesTheBgmPlaysItsMeAndRestoresTheBgm()
+    public void EndingSaveJinglePlaysItsMeWhileTheBgmIsStoppedUntilTheSaveEnds()
     {
-        SoundJobTests.Start("DebugStart", "MAIN (LM_WALK, CM_PAD)");
-        for (int i = 0; i < 100 && SdSoundLibrary.PlayingBanks().Count == 0; i++) GameHost.Step();
+        GameHost.Field();
         int bgm = Assert.Single(SdSoundLibrary.PlayingBanks());
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        Assert.True(dq_main.IsMenuMode(0));
-        mcsave.MCSoundPlay(0);
-        bool meAlone = false;
+        dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
+        bool meWithoutBgm = false;
         var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (mcsave.MCSoundStep() == 0 && !mcsave.MCSoundEndCheck() && clock.Elapsed.TotalSeconds < 10)
+        for (int i = 0; clock.Elapsed.TotalSeconds < 15 && (i < 10 || !dq_main.IsWalkLoop()); i++)
         {
             GameHost.Step();
             System.Threading.Thread.Sleep(5);
             List<int> playing = SdSoundLibrary.PlayingBanks();
-            meAlone |= playing.Count == 1 && playing[0] != bgm;
+            meWithoutBgm |= !playing.Contains(bgm) && playing.Exists(b => b > bgm);
+            if (i % 10 != 9 || !MessageWindowManager.IsOpened()) continue;
+            MessageWindow.Style style = MessageWindowManager.Instance.WindowControl.WindowStyle;
+            int button = style == MessageWindow.Style.MessageWithSelect3 ? 3 : style == MessageWindow.Style.MessageWithSelect2 ? 1 : 0;
+            GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[button].gameObject);
         }
-        mcsave.MCSoundEnd();
         GameHost.Step(30);
-        Assert.True(meAlone);
-        Assert.Equal(new[] { bgm }, SdSoundLibrary.PlayingBanks());
+        Assert.True(meWithoutBgm);
+        Assert.DoesNotContain(SdSoundLibrary.PlayingBanks(), b => b >= bgm);
+        SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot01);    // the other tests' title finds no log of this one
     }
 }
