@@ -111,12 +111,14 @@ public static class dq_main
 		dq_sound.LoadSndFileInfo(new byte[65536], scene.GetStack(1));	// its own read buffer
 		dq_sound.InitAllSound();
 		CStrmManager strm = mloop.GetStrmManager();
+		if (scene.GetActiveBGMStream().GetHandle() < 0) {	// a map jump keeps them: the map's sound load fades its BGM out
 		strm.Initialize();
 		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
 		scene.CreateStreamBGM();
 		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
 		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
 		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
+		}
 		ScriptFunc.InitPartyTalk();
 		ScriptFunc.InitPartyTalkEnable();
 		dq_ctrl.dqMainControlInit(scene);
@@ -386,7 +388,7 @@ public static class dq_main
 		}
 		EvBoot.Initialize();
 		DqTrowObjMan.Initialize();
-		mloop.GetStrmManager().Finish();	// the BGM and ME streams the init made go, as the title's exit lets its own go
+		if (mloop.GetNextLoopNo() != DQLOOP.MAIN) mloop.GetStrmManager().Finish();	// the BGM and ME streams the init made go (on to the title), as the title's exit lets its own go
 		MainLoopMode = LM.LM_WALK;
 		MainCtrlMode = CM.CM_PAD;
 		ExitDQMainLoop = false;
