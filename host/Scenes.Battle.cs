@@ -1,7 +1,7 @@
 // The battle UI scene (App.GUIScene.Battle), loaded over the field when a battle starts: the battle
 // UI's head (BattleGUIMain), the touch menu (BattleGUIMenu, its process and the monster target
 // selection), the monster names, the top menu (each member's command, fight, run) with the
-// character tabs, the command menu, and the after-battle results (AfterBattle), which the
+// character tabs, the command menu with the item and spell lists, and the after-battle results (AfterBattle), which the
 // victory's messages fill and the battle's end starts. Each window's prefab is data/Resources/UI/Battle/<Name>.layout (the
 // character tabs: the field's).
 using UnityEngine;
@@ -18,7 +18,7 @@ public static partial class Program
         GameObject cmdObj = Obj("BattleCommandMenu_V2", root);
         Component cmd = Add(cmdObj, "BattleCommandMenu_V2");
 
-        // The monster target buttons (one per monster group, screen (180 + 200 * n, 420)): a tap
+        // The monster target buttons (one per monster group, screen (70 + 130 * n, 420), left of the command menu): a tap
         // marks one, a tap on the marked one decides it (the command menu's DecideMonster); the
         // target selection starts with the first marked.
         GameObject menuObj = Obj("BattleGUIMenu", root);
@@ -27,14 +27,14 @@ public static partial class Program
         for (int i = 0; i < buttons.Length; i++)
         {
             GameObject button = Obj("Monster" + i, monsters);
-            button.transform.localPosition = new Vector3(-300f + 200f * i, 100f, 0f);
-            button.AddComponent<BoxCollider>().size = new Vector3(180f, 160f, 1f);
+            button.transform.localPosition = new Vector3(-410f + 130f * i, 100f, 0f);
+            button.AddComponent<BoxCollider>().size = new Vector3(120f, 160f, 1f);
             buttons[i] = Add(button, "UIRadioButton");
             Add(button, "UITwiceTapMonster");
         }
         Component panel = Add(monsters, "UIAreaItemPanelRadioButton", ("listItems", buttons),
             ("twiceTapScriptWithMethodToInvoke", cmd), ("twiceTapMethodToInvoke", "DecideMonster"));
-        Add(menuObj, "BattleGUIMenu", ("enemySelectManager", Add(menuObj, "EnemySelectManager", ("areaItemPanel", panel))));
+        Component menu = Add(menuObj, "BattleGUIMenu", ("enemySelectManager", Add(menuObj, "EnemySelectManager", ("areaItemPanel", panel))));
 
         GameObject namesObj = Obj("BattleMonsterName", root);
         Add(namesObj, "BattleMonsterName", ("windowControl", BattleWindow(namesObj, "BattleMonsterNameWindow", "UI/Battle/MonsterName")));
@@ -48,10 +48,24 @@ public static partial class Program
         Set(top, "characterTab", BattleWindow(topObj, "CharacterTabWindow", "UI/Field/CharacterTab"));
         Set(top, "battleLoadWindow", BattleWindow(topObj, "BattleLoadWindow", string.Empty));
 
-        // The command menu: a member's commands (attack, defend; the other buttons' screens are not
-        // here), the monster target window and the title bar.
+        // The command menu: a member's commands (item, attack, spell, defend; the skill, charge and
+        // tactics buttons' screens are not here), the monster target window and the title bar.
         Set(cmd, "windowControl", BattleWindow(cmdObj, "BattleCommandMenu_V2_Window", "UI/Battle/CommandMenu",
-            (null, null), (cmd, "PressAttack"), (null, null), (cmd, "PressDefence")));
+            (cmd, "PressTools"), (cmd, "PressAttack"), (cmd, "PressSpell"), (cmd, "PressDefence")));
+        // The item and spell lists (their flows BattleCommandMenuTool, BattleCommandMenuMagic) share one
+        // window: the list, its use buttons and the members' faces (a tap on one decides the member).
+        GameObject listObj = Obj("ListAndCharaSelect", cmdObj);
+        Component party = Add(listObj, "BattlePartySelect");
+        Component list = BattleWindow(cmdObj, "ListAndCharaSelectWindow", "UI/Battle/ListAndCharaSelect",
+            (party, "TwiceTapCharcter"), (party, "TwiceTapCharcter"), (party, "TwiceTapCharcter"), (party, "TwiceTapCharcter"));
+        Set(list, "_toolList", Add(Obj("BattleToolList", listObj), "BattleToolList"));
+        Set(list, "_magicList", Add(Obj("BattleMagicList", listObj), "BattleMagicList"));
+        Set(list, "_partySelect", party);
+        Set(list, "_buttons", Add(listObj, "BattleListButtons"));
+        Set(cmd, "listAndCharWindow", list);
+        Set(cmd, "backButtonWindow", BattleWindow(cmdObj, "BattleBackButtonWindow", "UI/Battle/BackButton", (menu, "PressBack")));
+        Add(Obj("BattleCommandMenuTool", root), "BattleCommandMenuTool");
+        Add(Obj("BattleCommandMenuMagic", root), "BattleCommandMenuMagic");
         Set(cmd, "monsterSelectWindow", BattleWindow(cmdObj, "MonsterSelectWindow", "UI/Battle/MonsterSelect"));
         Set(cmd, "titleScreen", BattleWindow(cmdObj, "CommonTitleScreen", "UI/Field/CommonTitleBar"));
 

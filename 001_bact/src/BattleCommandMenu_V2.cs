@@ -63,6 +63,8 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 		windowControl.Load();
 		monsterSelectWindow.Load();
 		titleScreen.Load();
+		listAndCharWindow.Load();
+		backButtonWindow.Load();
 		oldStatus = BattleCommandMenu_V2Status.None;
 		currentStatus = BattleCommandMenu_V2Status.Init;
 		updateStatus = true;
@@ -73,8 +75,14 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 	{
 		switch (currentStatus) {
 		case BattleCommandMenu_V2Status.Init:
-			if (!windowControl.IsLoaded || !monsterSelectWindow.IsLoaded || !titleScreen.IsLoaded) {
+			if (!windowControl.IsLoaded || !monsterSelectWindow.IsLoaded || !titleScreen.IsLoaded || !listAndCharWindow.IsLoaded || !backButtonWindow.IsLoaded) {
 				return;
+			}
+			if (!listAndCharWindow.IsCreateWindow) {
+				listAndCharWindow.CreateStart();
+			}
+			if (!backButtonWindow.IsCreateWindow) {
+				backButtonWindow.CreateStart();
 			}
 			if (!windowControl.IsCreateWindow) {
 				windowControl.CreateStart();
@@ -120,6 +128,46 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 		NextPlayer();
 	}
 
+	// どうぐ / じゅもん: the member's list (BattleCommandMenuTool / BattleCommandMenuMagic) opens; its
+	// decision (or back) brings this menu back (BringInBack).
+	private void PressTools()
+	{
+		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
+			return;
+		}
+		listAndCharWindow.MoveWindow(true);
+		BattleGUIMenu.Get().Process.BattleCommandTool(BattleCommandMenuTool.Get().ActionMoveWindow);
+		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
+	}
+
+	private void PressSpell()
+	{
+		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
+			return;
+		}
+		listAndCharWindow.MoveWindow(true);
+		BattleGUIMenu.Get().Process.BattleCommandMagic(BattleCommandMenuMagic.Get().ActionMoveWindow);
+		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
+	}
+
+	/// <summary>Back from a list: 1 its command decided (the next member), 0 back to this member's commands.</summary>
+	public override void BringInBack(int type)
+	{
+		if (currentStatus != BattleCommandMenu_V2Status.SelectList) {
+			return;
+		}
+		if (type != 1) {
+			SetNextStatus(BattleCommandMenu_V2Status.Begin);
+			return;
+		}
+		if (IsLastPlayer()) {
+			attackRoutine.WhenAttackDecideLastPlayer();
+		} else {
+			attackRoutine.WhenAttackDecide();
+		}
+		NextPlayer();
+	}
+
 	private void WhenFinishMonsterSelect()
 	{
 	}
@@ -130,10 +178,16 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 	{
 		UIAreaItemPanelRadioButton monsters = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel;
 		monsters.ResetAlreadyTwiceTaped();
+		BattleMenuProcess process = BattleGUIMenu.Get().Process;
+		if (currentStatus == BattleCommandMenu_V2Status.SelectList && process.CurrentCommandMenu != BattleCommand.None) {
+			// A list's spell or item on the monster group: the list's menu takes it (its enemy select's end).
+			BattleGUIMenu.Get().EnemySelectMngr.SetSelectMonster(GROUP_ID.ENEMY01 + monsters.selectBtnIndex, -1);
+			process.GetCurrentProcess().CallWhenActionEndDelegate();
+			return;
+		}
 		if (currentStatus != BattleCommandMenu_V2Status.SelectMonster) {
 			return;
 		}
-		BattleMenuProcess process = BattleGUIMenu.Get().Process;
 		process.SetAttack(GROUP_ID.ENEMY01 + monsters.selectBtnIndex, -1);
 		process.EndProcess();
 		if (IsLastPlayer()) {

@@ -13,6 +13,8 @@ public class BattleMenuProcess
 	BattleMenu partyMoves = BattleMenu.Battle;
 	BattleMenuBaseProcess currentProcess;
 	readonly BattleMenuAttackProcess attackProcess;
+	readonly BattleMenuMagicProcess magicProcess;
+	readonly BattleMenuToolProcess toolProcess;
 	UILabel[] actionText;
 	// Equipment slot changed in the item menu this turn (the turn starts without one).
 	EQUIP_ITEM changedEquip = EQUIP_ITEM.EQUIP_ITEM_NUM;
@@ -24,6 +26,8 @@ public class BattleMenuProcess
 	{
 		this.enemySelectManager = enemySelectManager;
 		attackProcess = new BattleMenuAttackProcess(this);
+		magicProcess = new BattleMenuMagicProcess(this);
+		toolProcess = new BattleMenuToolProcess(this);
 		for (int i = 0; i < PARTY_MAX; i++) {
 			playerMoves[i] = new BattlePlayerCommand(i);
 			prevMoves[i] = new BattlePlayerCommand(i);
@@ -216,6 +220,24 @@ public class BattleMenuProcess
 	public void BattleCommandToolUseEnemy(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate move_window, BattleMenuBaseProcess.WhenProcessEndDelegate when_end)
 	{
 		StartSelect(BattleCommand.Tools, move_window, when_end);
+	}
+
+	/// <summary>The member's spell list (BattleCommandMenuMagic): its list window, then the spell's target.</summary>
+	public void BattleCommandMagic(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate move_window)
+	{
+		CurrentCommandMenu = BattleCommand.Spell;
+		currentProcess = magicProcess;
+		magicProcess.SetProcessMoveWindowDelegate(move_window);
+		magicProcess.Begin(CurrentOrder());
+	}
+
+	/// <summary>The member's items (BattleCommandMenuTool): its list window, then the item's target.</summary>
+	public void BattleCommandTool(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate move_window)
+	{
+		CurrentCommandMenu = BattleCommand.Tools;
+		currentProcess = toolProcess;
+		toolProcess.SetProcessMoveWindowDelegate(move_window);
+		toolProcess.Begin(CurrentOrder());
 	}
 
 	void BackSelect()

@@ -228,6 +228,11 @@ public class CBtlActionAnalyze : CppClass
 		}
 		if (!m_ai_mode) {
 			actor.UseMp(use_mp);
+			// An item used up by its use leaves the user's list after the round (btl_playdata's consumption).
+			short item_no = actor.sts_param.use_item_no;
+			if (item_no > 0 && itemdata.IsItemSpend(item_no)) {
+				etc_result.UseItem(item_no, actor.sts_param.use_item_who, actor.sts_param.use_item_pos);
+			}
 		}
 		etc_result.m_ActionFlag = true;
 		m_reserve_dmg_total = 0f;

@@ -158,6 +158,89 @@ public class BattleEntryTests
         RunToTheField();
     }
 
+    // The hero's button, then the command menu's button (setInvokeList: 0 item, 1 attack, 2 spell, 3 defend) for the hero.
+    static BattleCommandMenu_V2 HeroCommand(int button)
+    {
+        UntilTheTopMenuWaits();
+        GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);
+        GameHost.Step(30);
+        BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+        GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[button].gameObject);
+        GameHost.Step(30);
+        return cmd;
+    }
+
+    // The list's first row is tapped twice (selected, then used); its target comes next.
+    static void UseTheFirstRow(BattleCommandMenu_V2 cmd)
+    {
+        GameObject row = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].gameObject;
+        GameHost.Tap(row);
+        GameHost.Step(5);
+        GameHost.Tap(row);
+        GameHost.Step(30);
+    }
+
+    // The other members defend; then the fight is tapped and the round fought.
+    static void TheOthersDefendAndTheRoundIsFought(BattleCommandMenu_V2 cmd)
+    {
+        for (int member = 1; member < 4 && !TopMenuWaits(); member++)
+        {
+            GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);
+            GameHost.Step(30);
+        }
+        Press(0);
+        for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
+        Assert.Equal(1, dq_battle.btlMainInfo.round);
+    }
+
+    // The hero's spell: the spell button opens the hero's battle spells (MERA, learnt), the row tapped twice
+    // casts it, the monster's button decides the target; the round casts it on the monster.
+    [Fact]
+    public void TheHeroCastsTheTappedSpellOnTheTappedMonster()
+    {
+        OnTheField();
+        User.LearnSpell(0, 1 << 1);
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(2);
+        UseTheFirstRow(cmd);
+        GameHost.Tap(BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject);
+        GameHost.Step(30);
+        BattlePlayerCommand hero = BattleGUIMenu.Get().Process.GetPlayerMoves(0);
+        Assert.Equal(BattleCommand.Spell, hero.command);
+        Assert.Equal((int)ACTION_LIST_E.MERA, hero.subject);
+        Assert.Equal(GROUP_ID.ENEMY01, hero.targetGroupId);
+
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        Assert.Equal(ACTION_LIST_E.MERA, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.action_id);
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
+        RunToTheField();
+    }
+
+    // The hero's item: item 1 (its battle action YAKUSOU, a heal of one member) from the hero's items, used on
+    // the hero (the face tapped); the round uses it up and heals.
+    [Fact]
+    public void TheHeroUsesTheTappedItemOnTheTappedMember()
+    {
+        OnTheField();
+        User.PartyItemData.GetItem(0, 1, 1);
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(0);
+        UseTheFirstRow(cmd);
+        GameHost.Tap(cmd.listAndCharWindow.windowPrefabTag.setInvokeList[0].gameObject);
+        GameHost.Step(30);
+        BattlePlayerCommand hero = BattleGUIMenu.Get().Process.GetPlayerMoves(0);
+        Assert.Equal(BattleCommand.Tools, hero.command);
+        Assert.Equal(1, hero.subject);
+        Assert.Equal(GROUP_ID.HEROES, hero.targetGroupId);
+
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        Assert.Equal(ACTION_LIST_E.YAKUSOU, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.action_id);
+        Assert.Equal(0, User.PartyItemData.GetItemCount(0));
+        RunToTheField();
+    }
+
     // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
     // (bin/playerai02.bin), the party wins, each living member gets the
     // 300 exp (a level up or more by the shipped exp table), the gold is paid; the after-battle
