@@ -56,8 +56,7 @@ public static partial class Program
         // window: the list, its use buttons and the members' faces (a tap on one decides the member).
         GameObject listObj = Obj("ListAndCharaSelect", cmdObj);
         Component party = Add(listObj, "BattlePartySelect");
-        Component list = BattleWindow(cmdObj, "ListAndCharaSelectWindow", "UI/Battle/ListAndCharaSelect",
-            (party, "TwiceTapCharcter"), (party, "TwiceTapCharcter"), (party, "TwiceTapCharcter"), (party, "TwiceTapCharcter"));
+        Component list = BattleWindow(cmdObj, "ListAndCharaSelectWindow", "UI/Battle/ListAndCharaSelect");
         Set(list, "_toolList", Add(Obj("BattleToolList", listObj), "BattleToolList"));
         Set(list, "_magicList", Add(Obj("BattleMagicList", listObj), "BattleMagicList"));
         Set(list, "_partySelect", party);

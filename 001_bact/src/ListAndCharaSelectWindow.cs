@@ -17,6 +17,8 @@ public class ListAndCharaSelectWindow : GUIDelayWindow
 	public UIAreaItemPanelRadioButton _monsterTeamSelect;
 
 	private BattleListResult result = new BattleListResult();
+	// 味方選択のカーソル（顔をタップした仲間）
+	private PartySelect.PartySelectIndexData partyIndex = new PartySelect.PartySelectIndexData();
 	// 今出しているリスト
 	private BattleListBase currentList;
 
@@ -29,6 +31,15 @@ public class ListAndCharaSelectWindow : GUIDelayWindow
 		return data != null && data.range == TARGET_RANGE.ONE;
 	}
 
+	// 仲間の顔（リストのページの後のエリアパネル）：タップした仲間に決める
+	protected override void PostCreate()
+	{
+		base.PostCreate();
+		UIAreaItemPanelRadioButton faces = windowPrefabTag.areaItemPanelList[2];
+		faces.SetOnceTapDelegate(index => partyIndex.selectIndex = index);
+		faces.SetTwiceTapDelegate(index => _partySelect.TwiceTapCharcter());
+	}
+
 	#region リストの初期化
 	// 並び順 order の仲間のリストとして list を出す準備
 	private void InitList(BattleListBase list, int order)
@@ -37,7 +48,7 @@ public class ListAndCharaSelectWindow : GUIDelayWindow
 		list.LabelWindow = this;
 		list.Init(order, windowPrefabTag, windowPrefabTag.prefabChildList, result, _pageCountManager);
 		_partySelect.listAndChara = this;
-		_partySelect.Init(windowPrefabTag, windowPrefabTag.prefabChildList, result);
+		_partySelect.Init(windowPrefabTag, windowPrefabTag.prefabChildList, result, partyIndex);
 		if (_buttons != null)
 		{
 			_buttons.Init(windowPrefabTag, windowPrefabTag.prefabChildList);

@@ -218,7 +218,7 @@ public class BattleEntryTests
     }
 
     // The hero's item: item 1 (its battle action YAKUSOU, a heal of one member) from the hero's items, used on
-    // the hero (the face tapped); the round uses it up and heals.
+    // the second member (its face tapped); the round uses it up.
     [Fact]
     public void TheHeroUsesTheTappedItemOnTheTappedMember()
     {
@@ -228,15 +228,18 @@ public class BattleEntryTests
         TheBattleUIIsIn();
         BattleCommandMenu_V2 cmd = HeroCommand(0);
         UseTheFirstRow(cmd);
-        GameHost.Tap(cmd.listAndCharWindow.windowPrefabTag.setInvokeList[0].gameObject);
+        GameHost.Tap(cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[2].listItems[1].gameObject);   // the second member's face
         GameHost.Step(30);
         BattlePlayerCommand hero = BattleGUIMenu.Get().Process.GetPlayerMoves(0);
         Assert.Equal(BattleCommand.Tools, hero.command);
         Assert.Equal(1, hero.subject);
         Assert.Equal(GROUP_ID.HEROES, hero.targetGroupId);
+        Assert.Equal(1, hero.targetGroupListId);
 
         TheOthersDefendAndTheRoundIsFought(cmd);
-        Assert.Equal(ACTION_LIST_E.YAKUSOU, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.action_id);
+        BTL_AI_PARAM used = dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params;
+        Assert.Equal(ACTION_LIST_E.YAKUSOU, used.action_id);
+        Assert.Equal(1, used.target_group_list_id);
         Assert.Equal(0, User.PartyItemData.GetItemCount(0));
         RunToTheField();
     }
