@@ -156,6 +156,7 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 		if (currentStatus != BattleCommandMenu_V2Status.SelectList) {
 			return;
 		}
+		MoveWindowCommonForProcess(false);
 		if (type != 1) {
 			SetNextStatus(BattleCommandMenu_V2Status.Begin);
 			return;

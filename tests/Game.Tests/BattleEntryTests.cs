@@ -268,19 +268,21 @@ public class BattleEntryTests
         RunToTheField();
         // The rounds' lines (100: an attack, 101: its hurt), the victory line (311: the monster is dead), then the
         // results, page by page: the exp (130: to more than one member, 131: to one), the hero's levels (20: more than
-        // one), its stats' message (30) with its level-up window slid in (max HP's label 62211), ... the gold (13).
+        // one), its stats' message (30) with its level-up window slid in (max HP's label 62211), the spells it learnt
+    // (17: HOIMI and MERA at level 2, bin_ext/magiclist3.bin), ... the gold (13).
         Assert.Contains("100", Pages);
         Assert.Contains("101", Pages);
         string[] results = Pages.SkipWhile(page => page != "311").ToArray();
         Assert.Equal("311", results[0]);
         Assert.Contains(results[1], new[] { "130", "131" });
-        Assert.Equal(new[] { "20", "30", "level-up window: 62211" }, results.Skip(2).Take(3));
+        Assert.Equal(new[] { "20", "30", "level-up window: 62211", "17", "17" }, results.Skip(2).Take(5));
         Assert.Equal("13", results.Last());
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);
         Assert.Equal(exp + 300, User.GetUnitParamCharaID(0).GetExp());
         Assert.True(User.GetLevel(0) > level);
+        Assert.NotEqual(0, User.IsLearningSpell(0, 1 << 1));
     }
 
     // Four of monster 3 (unit 901: 60 HP, power 20) wipe the party out: the defeat step brings it
