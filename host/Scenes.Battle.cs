@@ -48,23 +48,26 @@ public static partial class Program
         Set(top, "characterTab", BattleWindow(topObj, "CharacterTabWindow", "UI/Field/CharacterTab"));
         Set(top, "battleLoadWindow", BattleWindow(topObj, "BattleLoadWindow", string.Empty));
 
-        // The command menu: a member's commands (item, attack, spell, defend; the skill, charge and
-        // tactics buttons' screens are not here), the monster target window and the title bar.
+        // The command menu: a member's commands (item, attack, spell, defend, tactics; the skill and
+        // charge buttons' screens are not here), the monster target window and the title bar.
         Set(cmd, "windowControl", BattleWindow(cmdObj, "BattleCommandMenu_V2_Window", "UI/Battle/CommandMenu",
-            (cmd, "PressTools"), (cmd, "PressAttack"), (cmd, "PressSpell"), (cmd, "PressDefence")));
-        // The item and spell lists (their flows BattleCommandMenuTool, BattleCommandMenuMagic) share one
+            (cmd, "PressTools"), (cmd, "PressAttack"), (cmd, "PressSpell"), (cmd, "PressDefence"), (null, null), (null, null), (cmd, "PressStrategy")));
+        // The item, spell and tactics lists (their flows BattleCommandMenuTool, BattleCommandMenuMagic,
+        // BattleCommandMenuStrategy) share one
         // window: the list, its use buttons and the members' faces (a tap on one decides the member).
         GameObject listObj = Obj("ListAndCharaSelect", cmdObj);
         Component party = Add(listObj, "BattlePartySelect");
         Component list = BattleWindow(cmdObj, "ListAndCharaSelectWindow", "UI/Battle/ListAndCharaSelect");
         Set(list, "_toolList", Add(Obj("BattleToolList", listObj), "BattleToolList"));
         Set(list, "_magicList", Add(Obj("BattleMagicList", listObj), "BattleMagicList"));
+        Set(list, "_strategyList", Add(Obj("BattleStrategyList", listObj), "BattleStrategyList"));
         Set(list, "_partySelect", party);
         Set(list, "_buttons", Add(listObj, "BattleListButtons"));
         Set(cmd, "listAndCharWindow", list);
         Set(cmd, "backButtonWindow", BattleWindow(cmdObj, "BattleBackButtonWindow", "UI/Battle/BackButton", (menu, "PressBack")));
         Add(Obj("BattleCommandMenuTool", root), "BattleCommandMenuTool");
         Add(Obj("BattleCommandMenuMagic", root), "BattleCommandMenuMagic");
+        Add(Obj("BattleCommandMenuStrategy", root), "BattleCommandMenuStrategy");
         Set(cmd, "monsterSelectWindow", BattleWindow(cmdObj, "MonsterSelectWindow", "UI/Battle/MonsterSelect"));
         Set(cmd, "titleScreen", BattleWindow(cmdObj, "CommonTitleScreen", "UI/Field/CommonTitleBar"));
 

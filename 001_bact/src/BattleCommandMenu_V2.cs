@@ -150,6 +150,17 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
 	}
 
+	// さくせん: the member's tactics list (BattleCommandMenuStrategy)
+	private void PressStrategy()
+	{
+		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
+			return;
+		}
+		listAndCharWindow.MoveWindow(true);
+		BattleGUIMenu.Get().Process.BattleCommandStrategy(BattleCommandMenuStrategy.Get().ActionMoveWindow);
+		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
+	}
+
 	/// <summary>Back from a list: 1 its command decided (the next member), 0 back to this member's commands.</summary>
 	public override void BringInBack(int type)
 	{

@@ -15,6 +15,7 @@ public class BattleMenuProcess
 	readonly BattleMenuAttackProcess attackProcess;
 	readonly BattleMenuMagicProcess magicProcess;
 	readonly BattleMenuToolProcess toolProcess;
+	readonly BattleMenuStrategyProcess strategyProcess;
 	UILabel[] actionText;
 	// Equipment slot changed in the item menu this turn (the turn starts without one).
 	EQUIP_ITEM changedEquip = EQUIP_ITEM.EQUIP_ITEM_NUM;
@@ -28,6 +29,7 @@ public class BattleMenuProcess
 		attackProcess = new BattleMenuAttackProcess(this);
 		magicProcess = new BattleMenuMagicProcess(this);
 		toolProcess = new BattleMenuToolProcess(this);
+		strategyProcess = new BattleMenuStrategyProcess(this);
 		for (int i = 0; i < PARTY_MAX; i++) {
 			playerMoves[i] = new BattlePlayerCommand(i);
 			prevMoves[i] = new BattlePlayerCommand(i);
@@ -238,6 +240,15 @@ public class BattleMenuProcess
 		currentProcess = toolProcess;
 		toolProcess.SetProcessMoveWindowDelegate(move_window);
 		toolProcess.Begin(CurrentOrder());
+	}
+
+	/// <summary>The member's tactics (BattleCommandMenuStrategy): the tactics list; the one chosen acts for it from now on.</summary>
+	public void BattleCommandStrategy(BattleMenuBaseProcess.WhenProcessMoveWindowDelegate move_window)
+	{
+		CurrentCommandMenu = BattleCommand.Strategy;
+		currentProcess = strategyProcess;
+		strategyProcess.SetProcessMoveWindowDelegate(move_window);
+		strategyProcess.Begin(CurrentOrder());
 	}
 
 	void BackSelect()

@@ -170,10 +170,10 @@ public class BattleEntryTests
         return cmd;
     }
 
-    // The list's first row is tapped twice (selected, then used); its target comes next.
-    static void UseTheFirstRow(BattleCommandMenu_V2 cmd)
+    // A row of the list (the first unless told) is tapped twice (selected, then used); its target comes next.
+    static void UseTheFirstRow(BattleCommandMenu_V2 cmd, int index = 0)
     {
-        GameObject row = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems[0].gameObject;
+        GameObject row = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems[index].gameObject;
         GameHost.Tap(row);
         GameHost.Step(5);
         GameHost.Tap(row);
@@ -241,6 +241,27 @@ public class BattleEntryTests
         Assert.Equal(ACTION_LIST_E.YAKUSOU, used.action_id);
         Assert.Equal(1, used.target_group_list_id);
         Assert.Equal(0, User.PartyItemData.GetItemCount(0));
+        RunToTheField();
+    }
+
+    // The hero's tactics: the tactics button (setInvokeList 6) opens the tactics list, its third row (InochiDaijini)
+    // tapped twice gives it to the hero; the round's hero chooses through the party AI under it (the AI file's
+    // attack) and the save keeps the tactics.
+    [Fact]
+    public void TheHeroTakesTheTappedTacticsAndThePartyAIChooses()
+    {
+        OnTheField();
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(6);
+        UseTheFirstRow(cmd, 2);
+        Assert.Equal(BattleCommand.Strategy, BattleGUIMenu.Get().Process.GetPlayerMoves(0).command);
+
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        BTL_AI_PARAM hero = dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params;
+        Assert.Equal(PLAYER_AI_TYPE.LIFE, hero.playerAIType);
+        Assert.Equal((int)PLAYER_AI_TYPE.LIFE, User.GetTactics(0));
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
         RunToTheField();
     }
 
