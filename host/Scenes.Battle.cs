@@ -1,7 +1,7 @@
 // The battle UI scene (App.GUIScene.Battle), loaded over the field when a battle starts: the battle
 // UI's head (BattleGUIMain), the touch menu (BattleGUIMenu, its process and the monster target
 // selection), the monster names, the top menu (each member's command, fight, run) with the
-// character tabs, the command menu with the item and spell lists, and the after-battle results (AfterBattle), which the
+// character tabs, the command menu with the item, spell and tactics lists, and the after-battle results (AfterBattle), which the
 // victory's messages fill and the battle's end starts. Each window's prefab is data/Resources/UI/Battle/<Name>.layout (the
 // character tabs: the field's).
 using UnityEngine;
@@ -53,8 +53,8 @@ public static partial class Program
         Set(cmd, "windowControl", BattleWindow(cmdObj, "BattleCommandMenu_V2_Window", "UI/Battle/CommandMenu",
             (cmd, "PressTools"), (cmd, "PressAttack"), (cmd, "PressSpell"), (cmd, "PressDefence"), (null, null), (null, null), (cmd, "PressStrategy")));
         // The item, spell and tactics lists (their flows BattleCommandMenuTool, BattleCommandMenuMagic,
-        // BattleCommandMenuStrategy) share one
-        // window: the list, its use buttons and the members' faces (a tap on one decides the member).
+        // BattleCommandMenuStrategy) share one window: the list, its use buttons and the members' faces
+        // (a tap on one decides the member); a list's back button.
         GameObject listObj = Obj("ListAndCharaSelect", cmdObj);
         Component party = Add(listObj, "BattlePartySelect");
         Component list = BattleWindow(cmdObj, "ListAndCharaSelectWindow", "UI/Battle/ListAndCharaSelect");
