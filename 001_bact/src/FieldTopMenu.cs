@@ -223,9 +223,19 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		StartSubMenu(strategyWindowControl, FieldRecordOfBattle.Get());
 	}
 
+	private void PressSkill()
+	{
+		StartSubMenu(strategyWindowControl, StrategySkillDivideUp.Get());
+	}
+
 	private void PressAlchemyPot()
 	{
 		StartSubMenu(strategyWindowControl, FieldAlchemyPot.Get());
+	}
+
+	private void PressTeamOrganization()
+	{
+		StartSubMenu(strategyWindowControl, FieldTeamOrganize.Get());
 	}
 
 	private void PressReturnTitle()
