@@ -158,6 +158,114 @@ public class BattleEntryTests
         RunToTheField();
     }
 
+    // The hero's button, then the command menu's button (setInvokeList: 0 item, 1 attack, 2 spell, 3 defend) for the hero.
+    static BattleCommandMenu_V2 HeroCommand(int button)
+    {
+        UntilTheTopMenuWaits();
+        GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);
+        GameHost.Step(30);
+        BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
+        GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[button].gameObject);
+        GameHost.Step(30);
+        return cmd;
+    }
+
+    // A row of the list (the first unless told) is tapped twice (selected, then used); its target comes next.
+    static void UseTheFirstRow(BattleCommandMenu_V2 cmd, int index = 0)
+    {
+        GameObject row = cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[0].listItems[index].gameObject;
+        GameHost.Tap(row);
+        GameHost.Step(5);
+        GameHost.Tap(row);
+        GameHost.Step(30);
+    }
+
+    // The other members defend; then the fight is tapped and the round fought.
+    static void TheOthersDefendAndTheRoundIsFought(BattleCommandMenu_V2 cmd)
+    {
+        for (int member = 1; member < 4 && !TopMenuWaits(); member++)
+        {
+            GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);
+            GameHost.Step(30);
+        }
+        Press(0);
+        for (int i = 0; i < 100 && dq_battle.btlMainInfo.round == 0; i++) GameHost.Step();
+        Assert.Equal(1, dq_battle.btlMainInfo.round);
+    }
+
+    // The hero's spell: the spell button opens the hero's battle spells (HOIMI, learnt at level 1, and MERA,
+    // learnt here), MERA's row tapped twice casts it, the monster's button decides the target; the round casts it
+    // on the monster.
+    [Fact]
+    public void TheHeroCastsTheTappedSpellOnTheTappedMonster()
+    {
+        OnTheField();
+        User.LearnSpell(0, 1 << 2);
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(2);
+        UseTheFirstRow(cmd, 1);
+        GameHost.Tap(BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject);
+        GameHost.Step(30);
+        BattlePlayerCommand hero = BattleGUIMenu.Get().Process.GetPlayerMoves(0);
+        Assert.Equal(BattleCommand.Spell, hero.command);
+        Assert.Equal((int)ACTION_LIST_E.MERA, hero.subject);
+        Assert.Equal(GROUP_ID.ENEMY01, hero.targetGroupId);
+
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        Assert.Equal(ACTION_LIST_E.MERA, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.action_id);
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
+        RunToTheField();
+    }
+
+    // The hero's item: item 1 (its battle action YAKUSOU, a heal of one member) from the hero's items, used on
+    // the second member (its face tapped); the round uses it up.
+    [Fact]
+    public void TheHeroUsesTheTappedItemOnTheTappedMember()
+    {
+        OnTheField();
+        User.PartyItemData.GetItem(0, 1, 1);
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(0);
+        UseTheFirstRow(cmd);
+        GameHost.Tap(cmd.listAndCharWindow.windowPrefabTag.areaItemPanelList[2].listItems[1].gameObject);   // the second member's face
+        GameHost.Step(30);
+        BattlePlayerCommand hero = BattleGUIMenu.Get().Process.GetPlayerMoves(0);
+        Assert.Equal(BattleCommand.Tools, hero.command);
+        Assert.Equal(1, hero.subject);
+        Assert.Equal(GROUP_ID.HEROES, hero.targetGroupId);
+        Assert.Equal(1, hero.targetGroupListId);
+
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        BTL_AI_PARAM used = dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params;
+        Assert.Equal(ACTION_LIST_E.YAKUSOU, used.action_id);
+        Assert.Equal(1, used.target_group_list_id);
+        Assert.Equal(0, User.PartyItemData.GetItemCount(0));
+        RunToTheField();
+    }
+
+    // The hero's tactics: the tactics button (setInvokeList 6) opens the tactics list, its third row (InochiDaijini)
+    // tapped twice gives it to the hero; the round's hero chooses through the party AI under it (the AI file's
+    // attack) and the save keeps the tactics.
+    [Fact]
+    public void TheHeroTakesTheTappedTacticsAndThePartyAIChooses()
+    {
+        OnTheField();
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(6);
+        UseTheFirstRow(cmd, 2);
+        Assert.Equal(BattleCommand.Strategy, BattleGUIMenu.Get().Process.GetPlayerMoves(0).command);
+
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        BTL_AI_PARAM hero = dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params;
+        Assert.Equal(PLAYER_AI_TYPE.LIFE, hero.playerAIType);
+        Assert.Equal((int)PLAYER_AI_TYPE.LIFE, User.GetTactics(0));
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
+        RunToTheField();
+    }
+
     // Monster 2 (unit 102: 30 HP, 300 exp, 10 gold): the members choose through the party AI
     // (bin/playerai02.bin), the party wins, each living member gets the
     // 300 exp (a level up or more by the shipped exp table), the gold is paid; the after-battle
@@ -182,19 +290,21 @@ public class BattleEntryTests
         RunToTheField();
         // The rounds' lines (100: an attack, 101: its hurt), the victory line (311: the monster is dead), then the
         // results, page by page: the exp (130: to more than one member, 131: to one), the hero's levels (20: more than
-        // one), its stats' message (30) with its level-up window slid in (max HP's label 62211), ... the gold (13).
+        // one), its stats' message (30) with its level-up window slid in (max HP's label 62211), the spell it learnt
+    // (17: MERA at level 2, bin_ext/magiclist3.bin), ... the gold (13).
         Assert.Contains("100", Pages);
         Assert.Contains("101", Pages);
         string[] results = Pages.SkipWhile(page => page != "311").ToArray();
         Assert.Equal("311", results[0]);
         Assert.Contains(results[1], new[] { "130", "131" });
-        Assert.Equal(new[] { "20", "30", "level-up window: 62211" }, results.Skip(2).Take(3));
+        Assert.Equal(new[] { "20", "30", "level-up window: 62211", "17" }, results.Skip(2).Take(4));
         Assert.Equal("13", results.Last());
 
         Assert.Equal(BTL_ROUND_RESULT.WIN, dq_battle.BtlResult.GetResultCode());
         Assert.Equal(money + 10, User.Money);
         Assert.Equal(exp + 300, User.GetUnitParamCharaID(0).GetExp());
         Assert.True(User.GetLevel(0) > level);
+        Assert.NotEqual(0, User.IsLearningSpell(0, 1 << 2));
     }
 
     // Four of monster 3 (unit 901: 60 HP, power 20) wipe the party out: the defeat step brings it
