@@ -29,7 +29,7 @@ public class FieldGUIMenu : StateMenu
 	public override void Open()
 	{
 		ResetFlowParam();
-		IsEndMenu = false;
+		IsEndMenu = true;		// no screen holds the close (the record of battle and the pot clear it while they are up)
 		StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().StartMenu();
 	}
 
@@ -50,10 +50,12 @@ public class FieldGUIMenu : StateMenu
 	}
 
 	/// <summary>
-	/// The close button closes the whole menu as a spell does, and every flow ends.
+	/// The close button closes the whole menu as a spell does, and every flow ends. A screen that runs its own close
+	/// (IsEndMenu cleared while it is up) closes the menu through EventCloseDelegate once it is done.
 	/// </summary>
 	protected override void StartCloseButtonDelegate()
 	{
+		if (!IsEndMenu) return;
 		StartCloseByMagic();
 		EndMenuFlow();
 	}

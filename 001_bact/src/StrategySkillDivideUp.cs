@@ -164,9 +164,10 @@ public class StrategySkillDivideUp : StateFieldFlowBase<StrategySkillDivideUp, S
 	{
 	}
 
+	// The setting panel goes first: the window lets go of it when it is destroyed.
 	protected override void Quit()
 	{
-		windowControl.MoveWindowAndDestroy();
 		windowControl._settingWindow.MoveWindowAndDestroy();
+		windowControl.MoveWindowAndDestroy();
 	}
 }

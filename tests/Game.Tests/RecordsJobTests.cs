@@ -74,6 +74,22 @@ public class RecordsJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // Close in the record (under back) runs the record's own close first, then the menu's: the walk goes on.
+    [Fact]
+    public void CloseInTheRecordReturnsToTheWalk()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        OpenTacticsWindow();
+        GameHost.Tap(new Vector2(580, 340));
+        GameHost.Step(40);
+        GameHost.Tap(new Vector2(900, 520));
+        GameHost.Step(80);
+        Assert.Null(RecordOfBattleUI.Get());
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The tactics window's skill button (its sixth row) opens the hero's skill points: plus twice on his first skill
     // kind and decide put 2 of his 5 unspent points into it in the save; back returns to the tactics window.
     [Fact]
