@@ -32,8 +32,8 @@ public static partial class Program
         // of battle, skill points, alchemy pot, monster team, return to title, settings).
         GameObject topObj = Obj("FieldTopMenu", menuObj);
         Component top = Add(topObj, "FieldTopMenu");
-        // Only the buttons whose screens the scene holds are wired (FieldTopMenu's
-        // PressRecord and PressAlchemyPot start screens whose flows and layouts are not here yet).
+        // Only the buttons whose screens the scene holds are wired; the record of battle, skill points
+        // and alchemy pot entries are set where their screens are registered (Scenes.Records, Scenes.Pot).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
             (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
