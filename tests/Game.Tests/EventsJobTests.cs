@@ -199,4 +199,29 @@ public class EventsJobTests
         Assert.Equal(dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(50).vls_chara_id, dq_main.LastTalkNPCID);
         Walk();
     }
+
+    // The casino's point (e01.map's e01_slot0 at (35,0,40), e01.txt's program 1306: _GOTO_MENU(14, 1, 0)): up the pad to
+    // z 40, then to x 35 (the game's axes by the camera's angle), a tap on its balloon: the slot's screen is up.
+    [Fact]
+    public void TheCasinosBalloonOpensTheSlot()
+    {
+        GameHost.Field();
+        CCharacter2 hero = dq_main.GetActiveScene().GetControlChara();
+        for (int i = 0; i < 400 && (hero.GetPosition().z < 39f || hero.GetPosition().x < 34f); i++)
+        {
+            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
+            bool z = hero.GetPosition().z < 39f;
+            Vector2 pad = z ? new Vector2(-Mathf.Sin(a), -Mathf.Cos(a)) : new Vector2(Mathf.Cos(a), -Mathf.Sin(a));
+            Input.FeedMouse(new Vector3(150f, 150f, 0f) + (Vector3)(pad * 100f), 0, true);
+            EngineLoop.Step();
+        }
+        GameHost.Step(5);
+        TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
+        Assert.True(balloons.IsDisplay(0), "the balloon over the casino, hero at " + hero.GetPosition());
+        Vector3 at = balloons.GetPosition(0);
+        GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
+        for (int i = 0; i < 120 && GameObject.Find("UI Root (Slot)") == null; i++) GameHost.Step();
+        Assert.NotNull(GameObject.Find("UI Root (Slot)"));
+        Assert.Equal(DQ_CMD.CASINO_SLOT, dq_menu.DQCmdArg.callmode);
+    }
 }
