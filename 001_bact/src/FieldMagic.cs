@@ -132,6 +132,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus> {
                 // and delegate registration from running twice.
                 if(panelTop.IsCreateWindow && !IsReady) {
                     panelTop.Init();
+                    panelTop.ChangeList(selectedTab);
                     FieldCharacterTab.Get().characterTab.InputEnabled(true);
                     FieldCharacterTab.Get().characterTab.SetTapCharacterTabDelegate(new TapCharacterTab(TapCharacterTab));
                     SettingWaitCommandDefault();

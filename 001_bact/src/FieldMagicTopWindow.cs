@@ -18,7 +18,6 @@ public class FieldMagicTopWindow : FieldToolWindowBase
 		CreateToolMethod();
 		InitItemList(windowPrefabTag.circularList[0], windowPrefabTag.areaItemPanelList[0]);
 		ChangeCurrentUIAreaItemPanel(windowPrefabTag.areaItemPanelList[0], 0);
-		CreatePartyPlayerTargetSelector();
 		circularManager.SetDelegateWhenMoveBack(new WhenChangePage(SetPageBack));
 		circularManager.SetDelegateWhenMoveForward(new WhenChangePage(SetPageNext));
 	}
