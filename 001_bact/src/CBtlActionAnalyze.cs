@@ -124,10 +124,10 @@ public class CBtlActionAnalyze : CppClass
 		}
 	}
 
-	/// <summary>Outside battle: each party member that has an item to use acts once.</summary>
+	/// <summary>Outside battle: each party member that has an item or a field spell to use acts once.</summary>
 	public void StartUseItem(CBattleCharaMan man)
 	{
-		StartParty(man, true);
+		StartParty(man, false);
 	}
 
 	/// <summary>

@@ -44,6 +44,7 @@ public class FieldMenuPartySelectWindow : GUIDelayWindow, IPartySelect
 		// Assigned again on each Init so the selector always calls back into this window.
 		partySelecter.iPartySelect = this;
 		Init(windowPrefabTag, windowPrefabTag.prefabChildList, result);
+		windowPrefabTag.areaItemPanelList[0].SetTwiceTapDelegate(index => TwiceTapCharcter());
 	}
 
 	//-----------------------------------------------------

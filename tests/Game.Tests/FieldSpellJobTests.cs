@@ -5,9 +5,9 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class FieldSpellJobTests
 {
-    // The spells button lists the hero's field spells (HOIMI, learnt at level 1); a tap on its row selects
-    // it, a second tap casts it, the member choice's second tap on the hero heals him and pays its MP (3);
-    // its messages are paged by taps on the pad's centre.
+    // The spells button lists the hero's field spells (HOIMI, learnt at level 1): a tap on its row selects it, a second
+    // tap casts it; the member choice's hero face tapped twice heals the hurt hero and pays its MP (3); its messages are
+    // paged by taps on the pad's centre and the spell list's key comes back.
     [Fact]
     public void HoimiCastFromTheSpellScreenHealsTheHurtHeroAndPaysMp()
     {
@@ -23,16 +23,18 @@ public class FieldSpellJobTests
         GameHost.Step(10);
         GameHost.Tap(new Vector2(260, 460));
         GameHost.Step(30);
-        System.Console.WriteLine("DBG st ex=" + (GameHost.Exceptions - exceptions) + " key=" + dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(new Vector2(120, 590));    // the hero's face
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(120, 590));
         for (int i = 0; i < 3; i++)
         {
             GameHost.Step(40);
             GameHost.Tap(new Vector2(150, 150));
         }
         GameHost.Step(30);
-        System.Console.WriteLine("DBG hp=" + user.GetHp(0) + "/" + user.GetHpMax(0) + " mp=" + user.GetMp(0) + " key=" + dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(user.GetHpMax(0), user.GetHp(0));
         Assert.Equal(user.GetMpMax(0) - 3, user.GetMp(0));
+        Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
