@@ -5,10 +5,10 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class SoundSpellJobTests
 {
-    // Toherosu cast from the field menu: its decide key records the caster, the after-action (HEROHUE) and the
-    // after-message (as fldcmd_tactics' spell key does; the spell screen's list does not cast yet), then the menu's
-    // close: the return to the field drives the after-message, whose steps run the screen effect (_toherosu_effect,
-    // enc_screen_info) to its end before the walk goes on.
+    // Toherosu cast from the field menu's spell screen (the hero's second field spell, learnt at level 1): a tap on its
+    // row selects it, a second tap casts it; its decide key records the caster, the after-action (HEROHUE) and the
+    // after-message, the spell screen closes the menu, and the return to the field drives the after-message, whose
+    // steps run the screen effect (_toherosu_effect, enc_screen_info) to its end before the walk goes on.
     [Fact]
     public void ToherosuAfterMessageRunsItsScreenEffectToItsEnd()
     {
@@ -16,10 +16,11 @@ public class SoundSpellJobTests
         int exceptions = GameHost.Exceptions;
         GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
         GameHost.Step(30);
-        normal_cmd.gDrawCommandAfterMesUnitId = (char)0;
-        normal_cmd.SetDrawCommandAfterActionID((int)ACTION_LIST_E.HEROHUE);
-        normal_cmd.SetDrawCommandAfterActionMessage(normal_cmd.eCMDAFTER_ACTIONMES.TOHEROSU);
-        GameHost.Tap(new Vector2(900, 600));
+        GameHost.Tap(new Vector2(820, 500));    // spells
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 400));    // TOHEROSU
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260, 400));
         bool effect = false;
         for (int i = 0; i < 600 && !(effect && dq_main.IsWalkLoop()); i++)
         {
