@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The marching order (tactics window, second button): the member panels tapped in the new order
+/// reach the save's party order and the menu ends.
+/// </summary>
+[Collection(GameHostCollection.Name)]
+public class MarchingJobTests
+{
+    [Fact]
+    public void TappingTheMembersInANewOrderSwapsThePartyInTheSave()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        int first = user.GetPartyOrder(0), second = user.GetPartyOrder(1);
+        Assert.True(first >= 0 && second >= 0 && first != second, first + "," + second);
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));    // tactics
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 505));    // marching order
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyRearrangement).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(280, 390));    // the second member's panel: first in the order
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(280, 500));    // the first member's panel, now alone at the top: second
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());     // the order decided, the menu ends
+        Assert.Equal(second, user.GetPartyOrder(0));
+        Assert.Equal(first, user.GetPartyOrder(1));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+}
