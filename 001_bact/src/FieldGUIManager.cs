@@ -107,6 +107,7 @@ public class FieldGUIManager : MonoBehaviour
 				return;
 			}
 			GUIPad = _joyWindow.Pad;
+			SetVirtualPadSize((VirtualPadWindow.VirtualPadSize)dq_main.SaveData.UiOption.PadSize);   // the kept size, from the field's start
 		}
 		// The command button opens the field command menu; once the controller has made its panels
 		// (they start blank and locked), the field's default panel is shown and can be touched.

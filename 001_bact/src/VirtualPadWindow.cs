@@ -13,5 +13,18 @@ public class VirtualPadWindow : MonoBehaviour
 
 	public VirtualPadDir8 Pad;
 
-	public VirtualPadSize PadSize = VirtualPadSize.Large;
+	private VirtualPadSize padSize = VirtualPadSize.Large;
+
+	/// <summary>The size set by FieldGUIManager.SetVirtualPadSize: a small pad is drawn and read at three quarters.</summary>
+	public VirtualPadSize PadSize
+	{
+		get { return padSize; }
+		set
+		{
+			padSize = value;
+			float scale = value == VirtualPadSize.Small ? 0.75f : 1f;
+			Pad.transform.localScale = new Vector3(scale, scale, 1f);
+			Pad.radius = 100f * scale;
+		}
+	}
 }

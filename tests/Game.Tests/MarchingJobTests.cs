@@ -32,4 +32,23 @@ public class MarchingJobTests
         Assert.Equal(first, user.GetPartyOrder(1));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The pad size set small on the settings screen is applied to the pad: drawn and read at three quarters.
+    [Fact]
+    public void SmallPadSizeShrinksThePad()
+    {
+        GameHost.Field();
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));    // tactics
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 65));     // settings
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 400));    // small
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(680, 220));    // decide
+        GameHost.Step(60);
+        Assert.Equal(75f, FieldGUIManager.GUIPad.radius);
+        Assert.Equal(0.75f, FieldGUIManager.GUIPad.transform.localScale.x);
+    }
 }
