@@ -33,22 +33,41 @@ public class MarchingJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // The pad size set small on the settings screen is applied to the pad: drawn and read at three quarters.
+    // The pad size: the settings screen's size is applied to the pad (small: drawn and read at three quarters),
+    // and the size kept in a suspend save is applied when the field starts again from the title's resume.
     [Fact]
-    public void SmallPadSizeShrinksThePad()
+    public void KeptPadSizeIsAppliedWhenTheFieldStarts()
     {
         GameHost.Field();
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        int exceptions = GameHost.Exceptions;
+        SetPadSize(new Vector2(260, 400));      // small
+        TitleTaps.OpenMenu();
+        GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
+        TitleTaps.AnswerYes();
+        GameHost.Step(60);
+        SetPadSize(new Vector2(260, 460));      // large, not saved
+        Assert.Equal(100f, FieldGUIManager.GUIPad.radius);
+        TitleTaps.BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleResume);
+        for (int i = 0; i < 400 && !(Program.LoopMode() == TitleJobTests.Walking && mloop.loopInterrupt); i++) GameHost.Step();
+        GameHost.Step(10);
+        Assert.Equal(75f, FieldGUIManager.GUIPad.radius);
+        Assert.Equal(0.75f, FieldGUIManager.GUIPad.transform.localScale.x);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    static void SetPadSize(Vector2 size)
+    {
+        TitleTaps.OpenMenu();
         GameHost.Tap(new Vector2(820, 380));    // tactics
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 65));     // settings
         GameHost.Step(30);
-        GameHost.Tap(new Vector2(260, 400));    // small
+        GameHost.Tap(size);
         GameHost.Step(5);
         GameHost.Tap(new Vector2(680, 220));    // decide
         GameHost.Step(60);
-        Assert.Equal(75f, FieldGUIManager.GUIPad.radius);
-        Assert.Equal(0.75f, FieldGUIManager.GUIPad.transform.localScale.x);
     }
 }
