@@ -10,13 +10,6 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class CasinoJobTests
 {
-    private static void GotoMenu(DQ_CMD mode, params int[] values)
-    {
-        dq_menu.DQCmdArg.callmode = mode;
-        for (int i = 0; i < values.Length; i++) dq_menu.DQCmdArg.initvol[i] = values[i];
-        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
-    }
-
     // A button of the game's screen, once it is up.
     private static GameObject Button(string screen, string path)
     {
@@ -42,7 +35,7 @@ public class CasinoJobTests
         int exceptions = GameHost.Exceptions;
         CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
         save.Coin = 100;
-        GotoMenu(DQ_CMD.CASINO_SLOT, 1, 0);
+        GameHost.GotoMenu(DQ_CMD.CASINO_SLOT, 1, 0);
         GameObject up = Button("Slot", "Up");
         GameHost.Tap(up);
         GameHost.Tap(up);
@@ -63,7 +56,7 @@ public class CasinoJobTests
         int exceptions = GameHost.Exceptions;
         CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
         save.Coin = 100;
-        GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start");
         GameHost.Tap(new Vector2(597f, 349f));
         GameHost.Tap(start);
@@ -90,7 +83,7 @@ public class CasinoJobTests
         int exceptions = GameHost.Exceptions;
         CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
         save.Coin = 100;
-        GotoMenu(DQ_CMD.CASINO_BINGO, 0, 1);
+        GameHost.GotoMenu(DQ_CMD.CASINO_BINGO, 0, 1);
         GameHost.Tap(Button("Bingo", "Up"));
         GameHost.Tap(Button("Bingo", "Start"));
         BingoController bingo = UnityEngine.Object.FindObjectOfType<BingoController>();

@@ -83,6 +83,15 @@ public static class GameHost
         return new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y);
     }
 
+    /// <summary>Opens a menu as a town's event script does (_GOTO_MENU: the mode and its values into
+    /// dq_menu.DQCmdArg, then the menu for it, as dq_main.StepEvent opens it).</summary>
+    public static void GotoMenu(DQ_CMD mode, params int[] values)
+    {
+        dq_menu.DQCmdArg.callmode = mode;
+        for (int i = 0; i < values.Length; i++) dq_menu.DQCmdArg.initvol[i] = values[i];
+        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
+    }
+
     /// <summary>A tap on a UI object (its collider's middle).</summary>
     public static void Tap(GameObject ui)
     {

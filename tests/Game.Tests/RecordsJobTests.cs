@@ -9,13 +9,6 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class RecordsJobTests
 {
-    private static void GotoMenu(DQ_CMD mode, params int[] values)
-    {
-        dq_menu.DQCmdArg.callmode = mode;
-        for (int i = 0; i < values.Length; i++) dq_menu.DQCmdArg.initvol[i] = values[i];
-        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
-    }
-
     private static void OpenTacticsWindow()
     {
         GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
@@ -125,7 +118,7 @@ public class RecordsJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GotoMenu(DQ_CMD.DQ_CMD_NAMEREGI, 0, 0);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_NAMEREGI, 0, 0);
         GameHost.Step(40);
         GameHost.Tap(new Vector2(180, 510));
         GameHost.Step(5);

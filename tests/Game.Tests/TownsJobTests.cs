@@ -10,13 +10,6 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class TownsJobTests
 {
-    private static void GotoMenu(DQ_CMD mode, params int[] values)
-    {
-        dq_menu.DQCmdArg.callmode = mode;
-        for (int i = 0; i < values.Length; i++) dq_menu.DQCmdArg.initvol[i] = values[i];
-        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
-    }
-
     // An object of the UI by its path under the screens' root or the message window (null until it is up).
     private static GameObject Ui(string path)
     {
@@ -64,13 +57,13 @@ public class TownsJobTests
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 30;
-        GotoMenu(DQ_CMD.DQ_CMD_INN, 3);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_INN, 3);
         TapWhenUp(Yes);
         ClickToTheWalk();
         Assert.Equal(30, user.Money);
 
         user.Money = 50;
-        GotoMenu(DQ_CMD.DQ_CMD_INN, 3);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_INN, 3);
         TapWhenUp(Yes);
         ClickToTheWalk();
         Assert.Equal(10, user.Money);
@@ -116,7 +109,7 @@ public class TownsJobTests
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         user.Money = 100;
-        GotoMenu(DQ_CMD.DQ_CMD_SHOP, 1);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_SHOP, 1);
         const string goods = "Shop/Buy/ShopBuy(Clone)/List/Page/Row";
         Drive(() => Up(goods + "5"), "Shop/TopMenu/ShopTopMenu(Clone)/Buy");
         GameHost.Tap(Obj(goods + "5"));
@@ -144,7 +137,7 @@ public class TownsJobTests
         user.Money = 100;
         user.BankMoney = 0;
         const string pad = "Bank/Colculator/BankColculator(Clone)/";
-        GotoMenu(DQ_CMD.DQ_CMD_BANK);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_BANK);
         Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu(Clone)/Deposit");
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key3"));
@@ -152,7 +145,7 @@ public class TownsJobTests
         Drive(() => user.BankMoney == 30, pad + "Fix");
         Drive(Closed);
 
-        GotoMenu(DQ_CMD.DQ_CMD_BANK);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_BANK);
         Drive(() => Up(pad + "Fix"), "Bank/TopMenu/BankTopMenu(Clone)/Withdraw");
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key4"));
@@ -179,7 +172,7 @@ public class TownsJobTests
         user.Money = 100;
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);
         const string menu = "Church/TopMenu/ChurchTopMenu(Clone)/", who = "Church/Treat/ChurchTreat(Clone)/Char1";
-        GotoMenu(DQ_CMD.DQ_CMD_CHURCH, 1);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_CHURCH, 1);
         Drive(() => SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03), menu + "Pray", "Church/Pray/ChurchPray(Clone)/Save3");
 
         hero.SetHpMax(20);
@@ -211,7 +204,7 @@ public class TownsJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         dq_main.SaveData.CasinoData.Coin = 100;
-        GotoMenu(DQ_CMD.DQ_CMD_CASINO_SHOP, 1);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_CASINO_SHOP, 1);
         Drive(() => dq_main.SaveData.CasinoData.Coin == 90, "Shop/Buy/ShopBuy(Clone)/List/Page/Row0", "Shop/IncDec/ShopIncDec(Clone)/Decide",
             "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0");
         Drive(Closed, "Shop/Close/CloseButton(Clone)");
@@ -228,7 +221,7 @@ public class TownsJobTests
         dq_main.SaveData.UserData.Money = 100;
         dq_main.SaveData.CasinoData.Coin = 0;
         const string pad = "Coin/Colculator/CoinColculator(Clone)/";
-        GotoMenu(DQ_CMD.DQ_CMD_CASINO_COIN);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_CASINO_COIN);
         Drive(() => Up(pad + "Fix"));
         GameHost.Step(20);
         GameHost.Tap(Obj(pad + "Key3"));
