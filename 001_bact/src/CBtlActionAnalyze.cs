@@ -127,7 +127,7 @@ public class CBtlActionAnalyze : CppClass
 	/// <summary>Outside battle: each party member that has an item or a field spell to use acts once.</summary>
 	public void StartUseItem(CBattleCharaMan man)
 	{
-		StartParty(man, false);
+		StartParty(man);
 	}
 
 	/// <summary>
@@ -136,11 +136,11 @@ public class CBtlActionAnalyze : CppClass
 	/// </summary>
 	public void StartMantan(CBattleCharaMan man)
 	{
-		StartParty(man, false);
+		StartParty(man);
 		m_mantan = true;
 	}
 
-	void StartParty(CBattleCharaMan man, bool item_only)
+	void StartParty(CBattleCharaMan man)
 	{
 		m_chara_man = man;
 		m_pull_ai = false;
@@ -152,9 +152,6 @@ public class CBtlActionAnalyze : CppClass
 		for (int i = 0; i < num; i++) {
 			BTL_CHARA_INFO info = party[i];
 			if (info.ai_params.action_id <= ACTION_LIST_E.NULL) {
-				continue;
-			}
-			if (item_only && (info.ai_params.p_action_data == null || info.ai_params.p_action_data.actionType != ACTION_TYPE.ITEM)) {
 				continue;
 			}
 			m_order.Add(info);

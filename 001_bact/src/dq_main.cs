@@ -112,12 +112,12 @@ public static class dq_main
 		dq_sound.InitAllSound();
 		CStrmManager strm = mloop.GetStrmManager();
 		if (scene.GetActiveBGMStream().GetHandle() < 0) {	// a map jump keeps them: the map's sound load fades its BGM out
-		strm.Initialize();
-		scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
-		scene.CreateStreamBGM();
-		strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
-		strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
-		strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
+			strm.Initialize();
+			scene.InitStreamBGM(new BytePtr(new byte[1024]), 1024);
+			scene.CreateStreamBGM();
+			strm.AssignStrmDat(eSTRMHDL_ID.STRM_HDL_ID_BGM, scene.GetSceneStreamInfo(0));
+			strm.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_ME, new BytePtr(new byte[1024]), 1024);
+			strm.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_ME, 2);
 		}
 		ScriptFunc.InitPartyTalk();
 		ScriptFunc.InitPartyTalkEnable();
