@@ -35,7 +35,7 @@ public static partial class Program
         // Only the buttons whose screens the scene holds are wired; the record of battle, skill points
         // and alchemy pot entries are set where their screens are registered (Scenes.Records, Scenes.Pot).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
-            (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (null, null), (top, "PressSuspendSave")));
+            (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (top, "PressTalkParty"), (top, "PressSuspendSave")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
             (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
             (top, "PressSetting")));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
@@ -43,6 +43,9 @@ public static partial class Program
         // The pad size (the tactics window's settings button): large or small, decided.
         GameObject padObj = Obj("SettingVirtualPad", menuObj);
         Add(padObj, "SettingVirtualPad", ("windowControl", MenuWindow(padObj, "SettingVirtualPadWindow", "SettingVirtualPad")));
+        // The talk (top window): the party chat's touch areas over the members.
+        GameObject talkObj = Obj("TalkPartyMember", menuObj);
+        Add(talkObj, "TalkPartyMember", ("partyMemberCollider", MenuWindow(talkObj, "TalkPartyMemberCollider", "TalkPartyMemberCollider")));
         // The suspend save (top window) and the way back to the title (tactics window).
         Add(Obj("FieldSuspend", menuObj), "FieldSuspend");
         Add(Obj("FieldReturnTitle", menuObj), "FieldReturnTitle");

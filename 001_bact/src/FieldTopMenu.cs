@@ -196,6 +196,13 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 		strategyWindowControl.MoveWindow(true);
 	}
 
+	// Talk: the party chat under the menu (the main loop runs it for the menu, dq_main), its member touch flow on top.
+	private void PressTalkParty()
+	{
+		dq_menu.DQCmdArg.partytalk = true;
+		StartSubMenu(windowControl, TalkPartyMember.Get());
+	}
+
 	private void PressSuspendSave()
 	{
 		StartSubMenu(windowControl, FieldSuspend.Get());

@@ -155,9 +155,10 @@ public static class cNaviWin
 		balloon_pressed = true;
 	}
 
-	/// <summary>During party talk only the talk button counts: 1 when it is pressed.</summary>
+	/// <summary>During party talk only the talk button counts: 1 when it is pressed. The talk control runs (navi_action).</summary>
 	public static int UpdatePartyTalk(dqCScene scene, Vector3 pos, Vector3 velo, CSceneEventData[] edata, int chk_move, int use)
 	{
+		navi_action = 1;
 		navi_num = 0;
 		press_num = -1;
 		return mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) ? 1 : 0;

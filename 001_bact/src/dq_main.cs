@@ -312,10 +312,11 @@ public static class dq_main
 					while (pctrl.MoveNext()) {
 						yield return null;
 					}
-					if (mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG)) {	// the talk button again ends it
+					if (mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) || (FieldMenuCommand.Get() != null && FieldMenuCommand.Get().IsPressed(pad_def.BTN_PTALK_CANCEL))) {	// the talk button again (or the members' touch close) ends it
 						partytalk.ReadyPartyTalk = false;
 						partytalk.EndPartyTalk(scene);
-						MainLoopMode = LM.LM_WALK;
+						MainLoopMode = dq_menu.DQCmdArg.partytalk ? LM.LM_MENU : LM.LM_WALK;	// the top menu's talk goes back to the menu
+						dq_menu.DQCmdArg.partytalk = false;
 					}
 					break;
 
@@ -329,6 +330,10 @@ public static class dq_main
 							break;
 						}
 						MenuInit = null;
+					}
+					if (dq_menu.DQCmdArg.partytalk) {	// the top menu's talk: the party chat, under the menu
+						MainLoopMode = LM.LM_PRE_LOAD_PARTYTALK;
+						break;
 					}
 					if (dq_menu.DQCommandKey() == DQ_CMDLOOP.DQ_CMDLOOP_END) {
 						dq_menu.DQCommandExit();

@@ -242,6 +242,11 @@ public static class dq_title
         TitleScene.AssignCamera(CameraID.EVENT, EventCamera, null);
         EventCamera.ControlOn();
 
+        // The party chat's camera (partytalk makes it the active one while the party stands around the hero).
+        CCameraControl PartyCamera = new CCameraControl();
+        TitleScene.AssignCamera(CameraID.PARTY, PartyCamera, null);
+        PartyCamera.ControlOn();
+
         // アラインしておく
         fix_stack.Align64();
 

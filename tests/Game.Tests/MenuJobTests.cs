@@ -165,6 +165,30 @@ public class MenuJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // Talk (the top window's fifth row): the party chat starts under the menu (the main loop's party talk, the member
+    // touch flow waiting for a member's tap); its close ends it and the top menu and its keys are back.
+    [Fact]
+    public void TalkStartsThePartyChatAndCloseReturnsToTheTopMenu()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 320));
+        GameHost.Step(60);
+        Assert.Equal(typeof(TalkPartyMember).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(LM.LM_PARTYTALK, dq_main.MainLoopMode);
+        Assert.NotNull(TalkPartyMember.talkPMGameObject);     // the members' touch areas wait
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(60);
+        Assert.False(partytalk.IsPartyTalkMode());
+        Assert.Null(TalkPartyMember.talkPMGameObject);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.True(dq_main.IsMenuMode(0));
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // Pad size: the tactics window's settings button opens the pad size screen; small, then decide,
     // keeps the size in the save's UI options and gives it to the pad; the menu ends.
     [Fact]
