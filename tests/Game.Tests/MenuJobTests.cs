@@ -37,6 +37,13 @@ public class MenuJobTests
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(580, 120));     // return to title, its question answered no: the tactics window again
+        for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        GameHost.Step(10);
+        Assert.Equal("FieldReturnTitle", FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[2].gameObject);
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         GameHost.Tap(BackOrClose);           // back to the top
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
@@ -189,8 +196,8 @@ public class MenuJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // Pad size: the tactics window's settings button opens the pad size screen; small, then decide,
-    // keeps the size in the save's UI options and gives it to the pad; the menu ends.
+    // Pad size: the tactics window's settings button opens the pad size screen, whose back returns to the
+    // tactics window; small, then decide, keeps the size in the save's UI options and gives it to the pad; the menu ends.
     [Fact]
     public void SettingsSetsThePadSizeAndKeepsIt()
     {
@@ -203,6 +210,11 @@ public class MenuJobTests
         GameHost.Tap(new Vector2(580, 65));     // settings
         GameHost.Step(30);
         Assert.Equal(typeof(SettingVirtualPad).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);              // back to the tactics window, and settings again
+        GameHost.Step(30);
+        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(580, 65));
+        GameHost.Step(30);
         GameHost.Tap(new Vector2(260, 400));    // small
         GameHost.Step(5);
         GameHost.Tap(new Vector2(680, 220));    // decide
