@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// State flow of the field menu's top (command) screen. Its window's buttons (FieldTopMenuWindow's
-/// invoke slots, wired by the scene: items, spells, status, tactics) call the Press methods by
-/// name; each moves the top window out and starts its screen, whose back comes back here
+/// invoke slots, wired by the scene: items, spells, status, tactics, talk, suspend save) call the Press
+/// methods by name; each moves the top window out and starts its screen, whose back comes back here
 /// (BringInBack). The tactics button shows the tactics window (StrategyTopMenuWindow: tactics,
 /// marching order, equip, HP full, record of battle, then skill points, alchemy pot, monster team
 /// as the extra buttons, and the settings button), a second entry on the back stack.
