@@ -825,7 +825,8 @@ public static class fldcmd_tactics
 
     public static int _KEY_FIELD_CMD_STSMAINSEL_CANCEL_2(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
     {
-        return 0;
+        normal_cmd.ReturnFieldMainKey();
+        return 1;
     }
 
     public static int now_viewsts_charaid()
@@ -1002,7 +1003,8 @@ public static class fldcmd_tactics
 
     public static int _KEY_FIELD_CMD_MISCMAINSEL_CANCEL_2(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
     {
-        return 0;
+        normal_cmd.ReturnFieldMainKey();
+        return 1;
     }
 
     /// <summary>

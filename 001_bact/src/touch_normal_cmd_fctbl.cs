@@ -218,6 +218,26 @@ public static class touch_normal_cmd_fctbl
 		new MENU_FUNC_TABLE(-1, null)
 	};
 
+	public static MENU_FUNC_TABLE[] _field_sts_main = new MENU_FUNC_TABLE[]
+	{
+		new MENU_FUNC_TABLE(_keycode.INIT_RESET, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_STSMAINSEL_KEYINIT_RESET)),
+		new MENU_FUNC_TABLE(_keycode.INIT, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_STSMAINSEL_KEYINIT)),
+		new MENU_FUNC_TABLE(_keycode.OK_2, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_STSMAINSEL_OK_2)),
+		new MENU_FUNC_TABLE(_keycode.CANCEL_2, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_STSMAINSEL_CANCEL_2)),
+		new MENU_FUNC_TABLE(_keycode.SELKEY, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_STSMAINSEL_SELKEY)),
+		new MENU_FUNC_TABLE(-1, null)
+	};
+
+	public static MENU_FUNC_TABLE[] _field_misc_main = new MENU_FUNC_TABLE[]
+	{
+		new MENU_FUNC_TABLE(_keycode.INIT_RESET, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_MISCMAINSEL_KEYINIT_RESET)),
+		new MENU_FUNC_TABLE(_keycode.INIT, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_MISCMAINSEL_KEYINIT)),
+		new MENU_FUNC_TABLE(_keycode.OK_2, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_MISCMAINSEL_OK_2)),
+		new MENU_FUNC_TABLE(_keycode.CANCEL_2, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_MISCMAINSEL_CANCEL_2)),
+		new MENU_FUNC_TABLE(_keycode.SELKEY, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_MISCMAINSEL_SELKEY)),
+		new MENU_FUNC_TABLE(-1, null)
+	};
+
 	public static MENU_FUNC_TABLE[] _field_spell_select = new MENU_FUNC_TABLE[]
 	{
 		new MENU_FUNC_TABLE(_keycode.INIT, new MKEY_FUNC(fldcmd_tactics._KEY_FIELD_CMD_SPELL_SEL_KEYINIT)),
@@ -320,6 +340,8 @@ public static class touch_normal_cmd_fctbl
 		new MKEY_CTRL_DEF("k_tac_equip_wait", new Short4(0, 0, 0, 0), _tac_equip_wait),
 		new MKEY_CTRL_DEF("k_fld_spell_main", new Short4(0, 5, 0, 0), _field_spell_main),
 		new MKEY_CTRL_DEF("k_fld_spell_sel", new Short4(0, 0, 0, 0), _field_spell_select),
+		new MKEY_CTRL_DEF("k_fld_sts_main", new Short4(0, 0, 0, 0), _field_sts_main),
+		new MKEY_CTRL_DEF("k_fld_misc_main", new Short4(0, 0, 0, 0), _field_misc_main),
 		new MKEY_CTRL_DEF("k_field_spell_target", new Short4(0, 0, 0, 0), _field_spell_target),
 		new MKEY_CTRL_DEF("k_fld_spell_decide", new Short4(0, 0, 0, 0), _field_spell_decide),
 		new MKEY_CTRL_DEF("k_fld_shief_nose", new Short4(0, 0, 0, 0), _field_shief_nose),
