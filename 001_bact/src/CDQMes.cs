@@ -247,9 +247,18 @@ public class CDQMes : CMessage
 		}
 	}
 
+	/// <summary>
+	/// Draws the text a step on: a window its owner only draws (the pot's) has no page key of its own; its owner
+	/// takes the key when the text stands drawn and adds the next text, which the window goes on to.
+	/// </summary>
 	public void DrawDQMes(int alpha)
 	{
 		Alpha = (byte)alpha;
+		if (State() == TEXT_STATE_PAGEWAIT)
+		{
+			GoNextPage();
+		}
+		Step();
 		DrawMes();
 	}
 

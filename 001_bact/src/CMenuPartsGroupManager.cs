@@ -405,6 +405,8 @@ public class CMenuPartsGroupManager : CppClass
 					w_grp.m_pMoveInfo.SetNextOnlyPos((int)(ofx+add_ofx) , (int)(ofy+add_ofy));
 				}
 
+				// The move is one-shot (CMPARTS_MOVEINFO keeps no speed): the group reaches its target this step.
+				w_grp.m_pMoveInfo.MoveDirect(ref w_grp.x , ref w_grp.y);
 				// 移動が終了しいていたら、移動モードを解除
 				if(!w_grp.m_pMoveInfo.IsUsed())
 				{

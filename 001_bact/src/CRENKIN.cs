@@ -3113,6 +3113,15 @@ public class CRENKIN : CppClass
                 {
                     entry.use_license = -1;
                 }
+                // The entry is a copy (a struct): it goes back into its list.
+                if (k <= 3)
+                {
+                    CharaItemList[k, HaveItemNum[k]] = entry;
+                }
+                else
+                {
+                    HukuroItemList[HaveItemNum[k]] = entry;
+                }
                 HaveItemNum[k]++;
             }
             ItemPageNum[k] = HaveItemNum[k] / 12;

@@ -116,6 +116,17 @@ public class CGamePad : CppClass
 		{
 			pad.button |= 1;
 		}
+		// A player's keys are the pad's: the cross keys, decide (Return), cancel (Escape, the back key) and the
+		// square button (Space), as the legacy menus read them (the alchemy pot: 580/576 decide, 321 cancel, 128 mix).
+		int[] keys = { (int)KeyCode.UpArrow, scelib.SCE_PADLup, (int)KeyCode.DownArrow, scelib.SCE_PADLdown, (int)KeyCode.LeftArrow, scelib.SCE_PADLleft,
+			(int)KeyCode.RightArrow, scelib.SCE_PADLright, (int)KeyCode.Return, input.SCE_PADL3, (int)KeyCode.Escape, scelib.SCE_PADselect, (int)KeyCode.Space, scelib.SCE_PADRleft };
+		for (int i = 0; i < keys.Length; i += 2)
+		{
+			if (Input.GetKey((KeyCode)keys[i]))
+			{
+				pad.button |= keys[i + 1];
+			}
+		}
 	}
 	
 	public void	Step(int s = 0)

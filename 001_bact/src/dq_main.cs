@@ -122,6 +122,7 @@ public static class dq_main
 		ScriptFunc.InitPartyTalk();
 		ScriptFunc.InitPartyTalkEnable();
 		dq_ctrl.dqMainControlInit(scene);
+		scene.GetActiveCamera().SetFov(App.cameraManager.GetUnityCamera(CameraID.MAIN).fieldOfView);	// the field camera's view angle is the scene camera's (the menus' draws set the projection from it)
 		dq_ctrl.main_ctrl_info.Initialize();
 		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
 		dq_battle.EncountMonsters.initEncountStep();
@@ -335,6 +336,8 @@ public static class dq_main
 						TouchGameUtility.fieldMenuOpened = false;
 						// A menu an event opened hands back to that event (still CM_EVENT).
 						MainLoopMode = LM.LM_WALK;
+					} else {
+						dq_menu.DQCommandDraw();
 					}
 					break;
 

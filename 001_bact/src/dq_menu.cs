@@ -589,6 +589,7 @@ public static partial class dq_menu
 		stack.Align64();
 		LoadMenuBasicData(false, texture_block, msgblock);
 		MessageManager.LoadActionDescMsg();
+		mloop.LoadFontTexture(stack, (FileBytePtr)GetCmdEnvInfo().GetScene().GetReadBufferEasy(), texture_block);	// the menu font (DQ_TEXTURE2D.MENU) and the message work texture
 	}
 
 	/// <summary>

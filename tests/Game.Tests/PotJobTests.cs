@@ -9,20 +9,39 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class PotJobTests
 {
-    // A town's pot (mode 8, as a town's _GOTO_MENU opens it) loads its models (menu/kama.chr, effect/renkin_*.chr),
-    // its recipe book and its message, and its screen runs.
+    // A town's pot (mode 8, as a town's _GOTO_MENU opens it; its level 3, short flag 7, as a town's script raises it: the
+    // brew is made at once) by the player's keys and the pad's centre (the pad's A, which pages its messages): the bag
+    // (up from the hero), items 1 and 2 (decide, right, decide), mix (Space), yes: item 5 (renkin_recipe5_touch.bin)
+    // comes to the hero, and the pad's A leaves the pot for the walk.
     [Fact]
-    public void TownPotOpensOnItsModels()
+    public void TownPotMakesARecipeFromTheBagByItsKeys()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        dq_menu.DQCmdArg.callmode = DQ_CMD.DQ_CMD_RENKIN_GAMA;
-        dq_menu.DQCmdArg.initvol[0] = 0;
-        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
-        GameHost.Step(60);
-        Assert.NotNull(dq_renkin.gp_DQ_Renkin);
-        Assert.Equal(DQ_CMD.DQ_CMD_RENKIN_GAMA, dq_menu.menu_info.mode);
+        CUserData user = dq_main.SaveData.UserData;
+        user.PartyItemData.GetItemHukuro(1, 1);
+        user.PartyItemData.GetItemHukuro(2, 1);
+        dq_main.SaveData.SetShortFlag(7, 3);
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_RENKIN_GAMA, 0);
+        Wait(80);
+        foreach (KeyCode key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.Return, KeyCode.Return, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.Return })
+        {
+            GameHost.Key(key);
+            Wait(80);
+        }
+        for (int i = 0; i < 30 && dq_renkin.gp_DQ_Renkin != null; i++)
+        {
+            GameHost.Tap(new Vector2(150f, 150f));
+            Wait(60);
+        }
+        Assert.True(user.IsHaveItem(5) > 0 && user.IsHaveItem(1) == 0 && user.IsHaveItem(2) == 0);
+        Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
         Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    private static void Wait(int frames)
+    {
+        for (int i = 0; i < frames; i++) { GameHost.Step(); System.Threading.Thread.Sleep(2); }
     }
 
     private static bool Walking()
