@@ -50,6 +50,13 @@ public class MainLoopBoot : MonoBehaviour
             // the cameras, the base data, the menus, the resident UI; for the main mode then its own
             // scene ("Refresh").
             App.cameraManager.Init(true);
+            foreach (CameraID id in new[] { CameraID.MAIN, CameraID.EVENT })
+            {
+                CCameraControl camera = new CCameraControl();   // the scene's cameras, as the title makes them
+                mloop.GetMainScene().AssignCamera(id, camera, null);
+                camera.ControlOn();
+            }
+            mloop.GetMainScene().SetActiveCamera(CameraID.MAIN);
             mgCStack stack = new mgCStack();
             stack.SetBuffer(new BytePtr(new byte[65536 * 16]), 65536);
             dq_main.LoadBaseDataFile2(mloop.GetMainScene(), new BytePtr(new byte[200000]), stack, BASEDATA.TITLE);
