@@ -10,9 +10,9 @@ using Xunit;
 public class PotJobTests
 {
     // A town's pot (mode 8, as a town's _GOTO_MENU opens it; its level 3, short flag 7, as a town's script raises it: the
-    // brew is made at once) by the player's keys and the pad's centre (the pad's A, which pages its messages): the bag
-    // (up from the hero), items 1 and 2 (decide, right, decide), mix (Space), yes: item 5 (renkin_recipe5_touch.bin)
-    // comes to the hero, and the pad's A leaves the pot for the walk.
+    // brew is made at once) by the player's keys and the pad's centre (the pad's A, which pages its messages): Space pages
+    // its first message; the bag (up from the hero), items 1 and 2 (decide, right, decide), mix (Space), yes (Return): item
+    // 5 (renkin_recipe5_touch.bin) comes to the hero, and the pad's A leaves the pot for the walk.
     [Fact]
     public void TownPotMakesARecipeFromTheBagByItsKeys()
     {
