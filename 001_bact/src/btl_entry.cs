@@ -2,8 +2,8 @@
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
 /// battle up from the save data and the encounter list (an event battle: its group), loads the
 /// battle UI scene over the field and opens the battle's command menu; each turn, once the
-/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable and plays its
-/// messages until the round's result decides the battle, then closes the menu, runs the
+/// party's commands are in, runs the round through btl_playdata.MakeDQActionTable, plays its
+/// actions' play sequences and then its messages until the round's result decides the battle, then closes the menu, runs the
 /// after-battle results, hands the field back through btl_cmn and drops the battle UI.
 /// </summary>
 public static class btl_entry
@@ -66,6 +66,26 @@ public static class btl_entry
 		dq_battle.BtlMess.MakeMsgAppear(btl_cmn.GetFirstAttack(), dq_battle.btlMainInfo.boss_flag);
 		dq_battle.BtlMess.StepNext(1);
 		appear = true;
+		// The round's play: the battle scripts (the camera's from bin/, the actions' from the battle pack), the
+		// units' motion info (its default pack, read once: its commands drive each action's control sequence)
+		// and the play sequences.
+		btl_script2.SecureMemoryBtlScript2(null);
+		FileBytePtr pack = (FileBytePtr)BytePtr.Null;
+		if (@file.LoadFile2(dq_battle_data.BTL_DATAPACK_FILEPATH, ref pack)) {
+			btl_script2.LoadBtlScriptFile2(pack);
+		}
+		btl_script2.SetupBtlScript2();
+		btl_script2.InitBtlSeq(null);
+		if (btl_motinfo.btlMotInfoMan == null) {
+			FileBytePtr motinfo = (FileBytePtr)BytePtr.Null;
+			@file.LoadFileBG(btl_motinfo.GetDefMotInfoPackFilePath(), ref motinfo);
+			btl_motinfo.btlMotInfoMan = new CBattleMotionInfoManager();
+			btl_motinfo.btlMotInfoMan.Init();
+			btl_motinfo.btlMotInfoMan.BuildDefMotInfo();
+		}
+		dq_battle.btlMainInfo.stack_read = new mgCStack();	// the plays' read buffer (their loads, the play's stacks)
+		dq_battle.btlMainInfo.stack_read.SetBuffer(BytePtr.Null, 65536);
+		btl_playseq.btlPlaySeq = new CBtlPlaySeq();
 		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
 		// manager takes the input until the battle's end.
 		fieldInput = GameInputManager.Get();
@@ -106,9 +126,17 @@ public static class btl_entry
 			}
 			btl_playdata.MakeDQActionTable();
 			dq_battle.btlMainInfo.round++;
+			btl_playdata.DQActionTable.Rewind();
+			play = true;
+			messages = true;
+		}
+		if (play) {
+			if (PlayActions()) {
+				return true;
+			}
+			play = false;
 			// The round's messages (MakeEnd left them at their start).
 			dq_battle.BtlMess.StepNext(1);
-			messages = true;
 		}
 		if (PlayMessages()) {
 			return true;
@@ -136,8 +164,37 @@ public static class btl_entry
 		return EndBattle();
 	}
 
-	// The appearance's or the round's messages are playing.
-	static bool appear, messages;
+	// The appearance's or the round's messages are playing; the round's actions are playing.
+	static bool appear, messages, play;
+
+	// The action playing.
+	static VIS_COMMAND_OBJ action;
+
+	/// <summary>
+	/// The round's actions, one after another from the action list (battle_cmd.BattleActListSeqStep): each
+	/// is the battle's action (btlMainInfo.vis_com_obj) while its play runs: CBtlPlaySeq.Start runs the
+	/// battle script's program 100, which starts the actor's control sequence from its motion info
+	/// (_BTL_ACTION_PLAY); its commands run once a frame until one ends the action (SetExitTurn). True
+	/// until the list is through.
+	/// </summary>
+	static bool PlayActions()
+	{
+		dqCScene scene = mloop.GetMainScene();
+		CBtlPlaySeq seq = btl_playseq.btlPlaySeq;
+		if (action == null || seq.IsExitTurn()) {
+			DQ_BTSTEP step = battle_cmd.BattleActListSeqStep(out action);
+			dq_battle.btlMainInfo.vis_com_obj = action;
+			if (step != DQ_BTSTEP.DQ_BTSTEP_LOOP) {
+				action = null;
+				return false;
+			}
+			seq.Start(scene, action);
+		}
+		btl_script2.btlScript2.Step();
+		seq.Run(scene);
+		btl_script2.BtlObjSeqStep();
+		return true;
+	}
 
 	/// <summary>
 	/// The appearance's or the round's messages in the message window, one after another as the

@@ -530,6 +530,7 @@ public static partial class btl_playseqfunc
 			} // end switch
 			code.NextArg();
 		} // end for
+		code.ResetArgCnt();	// the command's own function reads its arguments from the first again
 
 		if ( DebugDefs.BATTLE_PLAYSEQ_LOG_OUT == true ) {
 		BattleDebug.Log( string.Format( "PLAY SEQUENCE LOG <START> {0}:{3} seq_id = {1}:{2}\n" , seq.number , (BTL_PLAY_SEQ_ID)code.code , code.code , seq.code_step ) );

@@ -218,6 +218,33 @@ public class BattleEntryTests
         RunToTheField();
     }
 
+    // The round's play: each action of the round plays its sequence before the round's messages (the battle
+    // script's program 100 starts the actor's control sequence from the default motion info: a wait of ten frames,
+    // then the end); the hero's tapped attack plays its own, and its damage lands.
+    [Fact]
+    public void TheTappedAttackPlaysItsSequenceBeforeTheMessages()
+    {
+        OnTheField();
+        Scout(2, 1);
+        TheBattleUIIsIn();
+        BattleCommandMenu_V2 cmd = HeroCommand(1);
+        GameHost.Tap(BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject);
+        GameHost.Step(30);
+        TheOthersDefendAndTheRoundIsFought(cmd);
+        int heroPlays = 0;
+        for (int i = 0; i < 300 && !MessageWindowManager.IsOpened(); i++)
+        {
+            VIS_COMMAND_OBJ action = dq_battle.btlMainInfo.vis_com_obj;
+            if (action != null && action.act_scene_id == 0 && action.action_tagid == ACTION_LIST_E.ATTACK
+                && btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CTRL) == 1) heroPlays++;
+            GameHost.Step();
+        }
+        Assert.True(heroPlays >= 9);
+        Assert.True(btl_playseq.btlPlaySeq.IsExitTurn());
+        Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
+        RunToTheField();
+    }
+
     // The hero's item: item 1 (its battle action YAKUSOU, a heal of one member) from the hero's items, used on
     // the second member (its face tapped); the round uses it up.
     [Fact]
