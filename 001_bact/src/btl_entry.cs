@@ -237,6 +237,10 @@ public static class btl_entry
 	static bool EndBattle()
 	{
 		results = null;
+		// The plays' state goes with the battle: their temporary objects, the battle scripts and their sequencers.
+		btl_playseq.btlPlaySeq.Exit(mloop.GetMainScene());
+		btl_script2.ExitBtlObjSeq();
+		btl_script2.ExitBtlScript2();
 		btl_cmn.PreCheckSymbolEncount();
 		GameInputManager.inputManager = fieldInput;
 		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
