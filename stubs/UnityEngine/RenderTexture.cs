@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.RenderTexture, a render target that keeps its size and state (nothing is drawn into it).
+// Stand-in for the Unity engine: UnityEngine.RenderTexture, a render target that keeps its size and state (nothing is drawn into it); a created one counts in the graphics memory.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,9 +23,14 @@ namespace UnityEngine
             this.format = format;
         }
 
-        public bool Create() { m_Created = true; return true; }
+        public bool Create() { if (!m_Created) s_Bytes += Bytes; m_Created = true; return true; }
         public bool IsCreated() { return m_Created; }
-        public void Release() { m_Created = false; }
+        public void Release() { if (m_Created) s_Bytes -= Bytes; m_Created = false; }
+
+        /// <summary>The graphics memory the created render textures hold (colour 4 bytes a pixel, and the depth buffer).</summary>
+        internal static long AllocatedBytes { get { return s_Bytes; } }
+        private static long s_Bytes;
+        private long Bytes { get { return (long)m_Width * m_Height * (4 + depth / 8); } }
         public void DiscardContents() { }
 
         /// <summary>A pooled render texture of that size: a released one when there is one, else a new one.</summary>

@@ -1,7 +1,8 @@
 using StandIns;
+using UnityEngine;
 using Xunit;
 
-// A map change's music (README's start, in a process of its own).
+// A map change's music and cross-fade (README's start, in a process of its own).
 [Collection(GameHostCollection.Name)]
 public class SoundMapJobTests
 {
@@ -23,5 +24,24 @@ public class SoundMapJobTests
         }
         Assert.True(fading);
         Assert.True(Assert.Single(SdSoundLibrary.PlayingBanks()) > bgm);
+    }
+
+    // The same jump cross-fades into the map (event 1100's _SET_CROSSFADE(30) before its _MAP_JUMP, as a town's script
+    // does): the captured screen (a half-screen render texture, 480 x 320, held by the graphics driver while the
+    // cross-fade's image effect runs) is kept through the map's reload and blended away on the new map in its 30 frames,
+    // then let go.
+    [Fact]
+    public void MapJumpCrossFadesFromTheCapturedScreenIntoTheNewMap()
+    {
+        GameHost.Field();
+        long before = Profiler.GetAllocatedMemoryForGraphicsDriver();
+        dq_main.EvBoot.SetBootTask(1, 1100);
+        for (int i = 0; i < 600 && mloop.GetNowInitArg().EventNo != 1101; i++) GameHost.Step();
+        long held = Profiler.GetAllocatedMemoryForGraphicsDriver();
+        Assert.True(held >= before + 480 * 320 * 4);
+        int frames = 0;
+        for (; frames < 120 && Profiler.GetAllocatedMemoryForGraphicsDriver() == held; frames++) GameHost.Step();
+        Assert.InRange(frames, 25, 40);
+        Assert.Equal(held - 480 * 320 * 4, Profiler.GetAllocatedMemoryForGraphicsDriver());
     }
 }
