@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using StandIns;
+using UnityEngine;
 using Xunit;
 
 // The save jingle (README's start, in a process of its own).
@@ -33,5 +34,40 @@ public class SoundJingleJobTests
         Assert.True(meWithoutBgm);
         Assert.DoesNotContain(SdSoundLibrary.PlayingBanks(), b => b >= bgm);
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot01);    // the other tests' title finds no log of this one
+    }
+
+    // The church's prayer (the priest's program 1300, _GOTO_MENU(10, 1), booted as his balloon's tap boots it), adventure
+    // log 3: the save jingle pauses the town's BGM and plays its ME; once the save and the ME are over the BGM plays on
+    // (taps: pray, log 3, the message window between).
+    [Fact]
+    public void ChurchPrayerJinglePausesTheBgmPlaysItsMeThenTheBgmPlaysOn()
+    {
+        GameHost.Field();
+        int bgm = Assert.Single(SdSoundLibrary.PlayingBanks());
+        SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);
+        dq_main.EvBoot.SetBootTask(1, 1300);
+        bool meWithoutBgm = false;
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; clock.Elapsed.TotalSeconds < 15 && !(meWithoutBgm && SdSoundLibrary.PlayingBanks().Contains(bgm)); i++)
+        {
+            GameHost.Step();
+            System.Threading.Thread.Sleep(2);
+            List<int> playing = SdSoundLibrary.PlayingBanks();
+            meWithoutBgm |= !playing.Contains(bgm) && playing.Exists(b => b > bgm);
+            if (i % 10 != 9 || SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03)) continue;
+            GameObject tap = Up("Church/Pray/ChurchPray(Clone)/Save3") ?? Up("Church/TopMenu/ChurchTopMenu(Clone)/Pray");
+            if (tap != null) GameHost.Tap(tap);
+            else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+        }
+        Assert.True(meWithoutBgm);
+        Assert.Contains(bgm, SdSoundLibrary.PlayingBanks());
+        SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);
+    }
+
+    // A button of the church's screens that is up and takes taps (else null).
+    private static GameObject Up(string path)
+    {
+        Transform t = SubMenuPrefabs.Instance.shopRoot.transform.Find(path);
+        return t != null && t.gameObject.activeInHierarchy && t.position.y > -500f && t.GetComponent<BoxCollider>().enabled ? t.gameObject : null;
     }
 }

@@ -174,6 +174,8 @@ public class TownsJobTests
         const string menu = "Church/TopMenu/ChurchTopMenu(Clone)/", who = "Church/Treat/ChurchTreat(Clone)/Char1";
         GameHost.GotoMenu(DQ_CMD.DQ_CMD_CHURCH, 1);
         Drive(() => SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03), menu + "Pray", "Church/Pray/ChurchPray(Clone)/Save3");
+        var clock = System.Diagnostics.Stopwatch.StartNew();     // the save jingle runs on the real clock (mcsave: 0.8 s, then 3.03 s)
+        while (clock.Elapsed.TotalSeconds < 10 && Ui(Yes) == null) GameHost.Step();
 
         hero.SetHpMax(20);
         hero.SetHp(20, 0);

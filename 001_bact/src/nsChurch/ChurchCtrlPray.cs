@@ -80,15 +80,18 @@ public class ChurchCtrlPray
 				eSaveCommonProcess slot = (eSaveCommonProcess)(int)pPrayWindow.PressBtn;
 				pPrayWindow.Close( PRAY_WINDOW_MOVE );
 				pBackCloseBtn.MoveWindow( false );
+				mcsave.MCSoundPlay( 0 );
 				SaveCommonProcess.StartSave( slot, eAutoSaveType.None, 0, true, true, 0 );
 				step = eStep.Save;
 			}
 			break;
 
 		case eStep.Save:
-			// 書き終わるまで待つ
-			if( !SaveCommonProcess.UpdateSave() )
+			// 書き終えてセーブの曲も終わるまで待つ
+			mcsave.MCSoundStep();
+			if( !SaveCommonProcess.UpdateSave() && mcsave.MCSoundEndCheck() )
 			{
+				mcsave.MCSoundEnd();
 				SaveCommonProcess.EndSave();
 				MessageWindowUtility.Open( msgPriestID + MSG_OFS_CONTINUE, MessageWindow.Style.MessageWithSelect2, MessageWindow.Position.Upper );
 				step = eStep.Continue;
