@@ -52,6 +52,8 @@ public class TitleSaveJobTests
         GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
         TapUntil(() => Up("Church/Pray/ChurchPray(Clone)/Save1") != null, "Church/TopMenu/ChurchTopMenu(Clone)/Pray");
         TapUntil(() => SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01), "Church/Pray/ChurchPray(Clone)/Save1");
+        var clock = System.Diagnostics.Stopwatch.StartNew();     // the save jingle runs on the real clock (mcsave: 0.8 s, then 3.03 s)
+        while (clock.Elapsed.TotalSeconds < 10 && !(MessageWindowManager.IsOpened() && MessageWindowManager.Instance.WindowControl.WindowStyle == MessageWindow.Style.MessageWithSelect2)) GameHost.Step();
         TapUntil(() => Program.LoopMode() == TitleJobTests.Walking && dq_menu.menu_info.mode == DQ_CMD.DQ_CMD_OFF, Close);
         ulong played = dq_main.SaveData.PlayTimeSec;
         Assert.True(played > 0);
