@@ -47,6 +47,7 @@ public class FieldStrength : StateFieldFlowBase<FieldStrength, FieldStrengthStat
 
 	public override void BackButton()
 	{
+		FieldMenuCommand.Get().SendBtnCmdCancel2();
 		FieldCharacterTab.Get().characterTab.ChangeTabKind(false, false);
 		FieldGUIManager.GUIMenu.BackStateFlow();
 		SetNextStatus(FieldStrengthStatus.End);

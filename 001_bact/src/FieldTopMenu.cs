@@ -186,6 +186,7 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	private void PressStrength()
 	{
 		StartSubMenu(windowControl, FieldStrength.Get());
+		SendMainCommand(FieldMenuCommand.Main.Strength);
 	}
 
 	private void PressStrategy()

@@ -105,7 +105,7 @@ public class MenuJobTests
     }
 
     // The spells button opens the spell screen on the legacy spell keys, the status button the
-    // status screen; back from each returns to the top menu and its keys.
+    // status screen on the legacy status keys; back from each returns to the top menu and its keys.
     [Fact]
     public void SpellsAndStatusOpenAndBackReturns()
     {
@@ -125,9 +125,11 @@ public class MenuJobTests
         GameHost.Tap(TopStatus);
         GameHost.Step(30);
         Assert.Equal(typeof(FieldStrength).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_sts_main", dq_menu.GetMenuCtrlIF().GetDef().name);
         GameHost.Tap(BackOrClose);
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal("k_fld_main", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 

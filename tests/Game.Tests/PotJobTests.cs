@@ -9,8 +9,8 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class PotJobTests
 {
-    // A town's pot (mode 8, as a town's _GOTO_MENU opens it; its level 3, short flag 7, as a town's script raises it: the
-    // brew is made at once) by the player's keys and the pad's centre (the pad's A, which pages its messages): Space pages
+    // A town's pot (e01's program 1310, booted as its balloon's tap boots it: _SET_CNT(7, 3) raises the pot to level 3, so the
+    // brew is made at once, then _GOTO_MENU(8, 0)) by the player's keys and the pad's centre (the pad's A, which pages its messages): Space pages
     // its first message; the bag (up from the hero), items 1 and 2 (decide, right, decide), mix (Space), yes (Return): item
     // 5 (renkin_recipe5_touch.bin) comes to the hero, and the pad's A leaves the pot for the walk.
     [Fact]
@@ -21,8 +21,7 @@ public class PotJobTests
         CUserData user = dq_main.SaveData.UserData;
         user.PartyItemData.GetItemHukuro(1, 1);
         user.PartyItemData.GetItemHukuro(2, 1);
-        dq_main.SaveData.SetShortFlag(7, 3);
-        GameHost.GotoMenu(DQ_CMD.DQ_CMD_RENKIN_GAMA, 0);
+        dq_main.EvBoot.SetBootTask(1, 1310);
         Wait(80);
         foreach (KeyCode key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.Return, KeyCode.Return, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.Return })
         {
