@@ -26,16 +26,22 @@ public class SoundMapJobTests
         Assert.True(Assert.Single(SdSoundLibrary.PlayingBanks()) > bgm);
     }
 
-    // The same jump cross-fades into the map (event 1100's _SET_CROSSFADE(30) before its _MAP_JUMP, as a town's script
-    // does): the captured screen (a half-screen render texture, 480 x 320, held by the graphics driver while the
-    // cross-fade's image effect runs) is kept through the map's reload and blended away on the new map in its 30 frames,
-    // then let go.
+    // The door (e01.map's point e01_door0 at (0, 0, -40): its balloon's tap runs event 1100) cross-fades into the map
+    // (_SET_CROSSFADE(30) before its _MAP_JUMP, as a town's script does): the captured screen (a half-screen render
+    // texture, 480 x 320, held by the graphics driver while the cross-fade's image effect runs) is kept through the
+    // map's reload and blended away on the new map in its 30 frames, then let go.
     [Fact]
     public void MapJumpCrossFadesFromTheCapturedScreenIntoTheNewMap()
     {
         GameHost.Field();
         long before = Profiler.GetAllocatedMemoryForGraphicsDriver();
-        dq_main.EvBoot.SetBootTask(1, 1100);
+        for (int i = 0; i < 21; i++)        // down on the pad to the door, then its balloon
+        {
+            Input.FeedMouse(new Vector2(150f, 50f), 0, true);
+            EngineLoop.Step();
+        }
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(480f, 324f));
         for (int i = 0; i < 600 && mloop.GetNowInitArg().EventNo != 1101; i++) GameHost.Step();
         long held = Profiler.GetAllocatedMemoryForGraphicsDriver();
         Assert.True(held >= before + 480 * 320 * 4);
