@@ -27,7 +27,7 @@ public static partial class Program
         GameObject barObj = Obj("CommonTitleBar", menuObj);
         Add(barObj, "CommonTitleBar", ("titleWindow", MenuWindow(barObj, "CommonTitleScreen", "CommonTitleBar")));
 
-        // The top screen: its window's buttons (items, spells, status, tactics, talk, suspend save)
+        // The top screen: its window's buttons (items, spells, status, tactics, talk, suspend save, return to title, alchemy pot)
         // and the tactics window's, one entry each (tactics, marching order, equip, HP full, record
         // of battle, skill points, alchemy pot, monster team, return to title, settings).
         GameObject topObj = Obj("FieldTopMenu", menuObj);
@@ -35,7 +35,8 @@ public static partial class Program
         // Only the buttons whose screens the scene holds are wired; the record of battle, skill points
         // and alchemy pot entries are set where their screens are registered (Scenes.Records, Scenes.Pot).
         Set(top, "windowControl", MenuWindow(topObj, "FieldTopMenuWindow", "TopMenu",
-            (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (top, "PressTalkParty"), (top, "PressSuspendSave")));
+            (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (top, "PressTalkParty"), (top, "PressSuspendSave"),
+            (top, "PressTopReturnTitle"), (top, "PressTopAlchemyPot")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
             (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
             (top, "PressSetting")));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title

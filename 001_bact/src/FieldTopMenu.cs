@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// State flow of the field menu's top (command) screen. Its window's buttons (FieldTopMenuWindow's
-/// invoke slots, wired by the scene: items, spells, status, tactics, talk, suspend save) call the Press
+/// invoke slots, wired by the scene: items, spells, status, tactics, talk, suspend save, return to title, alchemy pot) call the Press
 /// methods by name; each moves the top window out and starts its screen, whose back comes back here
 /// (BringInBack). The tactics button shows the tactics window (StrategyTopMenuWindow: tactics,
 /// marching order, equip, HP full, record of battle, then skill points, alchemy pot, monster team
@@ -207,6 +207,16 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	private void PressSuspendSave()
 	{
 		StartSubMenu(windowControl, FieldSuspend.Get());
+	}
+
+	private void PressTopReturnTitle()
+	{
+		StartSubMenu(windowControl, FieldReturnTitle.Get());
+	}
+
+	private void PressTopAlchemyPot()
+	{
+		StartSubMenu(windowControl, FieldAlchemyPot.Get());
 	}
 
 	// ---- the tactics window's buttons ----

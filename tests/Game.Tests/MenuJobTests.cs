@@ -47,6 +47,13 @@ public class MenuJobTests
         GameHost.Tap(BackOrClose);           // back to the top
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(new Vector2(820, 200));     // the top window's return to title, answered no: the top again
+        for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        GameHost.Step(10);
+        Assert.Equal("FieldReturnTitle", FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[2].gameObject);
+        GameHost.Step(30);
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
         Assert.True(dq_main.IsMenuMode(0));
 
         GameHost.Tap(BackOrClose);           // close: the command keys cancel, the menu ends
