@@ -132,32 +132,28 @@ public class BattleCommandMenu_V2 : StateBattleFlowBase<BattleCommandMenu_V2, Ba
 	// decision (or back) brings this menu back (BringInBack).
 	private void PressTools()
 	{
-		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
-			return;
-		}
-		listAndCharWindow.MoveWindow(true);
-		BattleGUIMenu.Get().Process.BattleCommandTool(BattleCommandMenuTool.Get().ActionMoveWindow);
-		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
+		OpenList(() => BattleGUIMenu.Get().Process.BattleCommandTool(BattleCommandMenuTool.Get().ActionMoveWindow));
 	}
 
 	private void PressSpell()
 	{
-		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
-			return;
-		}
-		listAndCharWindow.MoveWindow(true);
-		BattleGUIMenu.Get().Process.BattleCommandMagic(BattleCommandMenuMagic.Get().ActionMoveWindow);
-		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
+		OpenList(() => BattleGUIMenu.Get().Process.BattleCommandMagic(BattleCommandMenuMagic.Get().ActionMoveWindow));
 	}
 
 	// さくせん: the member's tactics list (BattleCommandMenuStrategy)
 	private void PressStrategy()
 	{
+		OpenList(() => BattleGUIMenu.Get().Process.BattleCommandStrategy(BattleCommandMenuStrategy.Get().ActionMoveWindow));
+	}
+
+	// While a command is awaited: the list window comes in and start opens the member's list on it.
+	private void OpenList(System.Action start)
+	{
 		if (currentStatus != BattleCommandMenu_V2Status.WaitCommand) {
 			return;
 		}
 		listAndCharWindow.MoveWindow(true);
-		BattleGUIMenu.Get().Process.BattleCommandStrategy(BattleCommandMenuStrategy.Get().ActionMoveWindow);
+		start();
 		SetNextStatus(BattleCommandMenu_V2Status.SelectList);
 	}
 
