@@ -4,8 +4,10 @@
 // given on the command line, and runs the engine stand-in's frame loop until the game quits or the
 // frame count runs out. The log goes to the console.
 //
-//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]... [--scene NAME]
+//   Host [frames] [--touch FRAME:X,Y]... [--drag FRAME:X,Y-X2,Y2:FRAMES]... [--key FRAME:KEYCODE]... [--scene NAME] [--realtime]
 // --scene starts from that scene instead of the startup screen (the developer scenes: Scenes.Dev.cs).
+// --realtime gives each frame at least its time at the game's frame rate (Application.targetFrameRate), as a device
+// does, so the screens that wait on the real clock (the gold counting, the pot's brew) take the frames they take there.
 // With no touch or key given, the host taps the middle of the screen at frame 200 (the title's start),
 // then the adventure logs and a new adventure.
 using System;
@@ -76,6 +78,10 @@ public static partial class Program
             {
                 StartScene = args[++i];
             }
+            else if (args[i] == "--realtime")
+            {
+                RealTime = true;
+            }
             else if (args[i] == "--key" && i + 1 < args.Length)
             {
                 string[] at = args[++i].Split(':');
@@ -99,6 +105,9 @@ public static partial class Program
 
     /// <summary>The scene the program starts from.</summary>
     public static string StartScene = "Startup";
+
+    /// <summary>Frames take real time at the game's frame rate (--realtime).</summary>
+    public static bool RealTime;
 
     /// <summary>The frame of the default script's tap: the title screen is up and waiting by then.</summary>
     public const int TitleTapFrame = 200;
@@ -155,6 +164,7 @@ public static partial class Program
             Input.FeedMouse(new Vector3(pointer.x, pointer.y, 0f), 0, touched);
             if (keys.TryGetValue(frame, out KeyCode key)) Input.FeedKey(key, true);
             if (keys.TryGetValue(frame - 1, out key) && !keys.ContainsKey(frame)) Input.FeedKey(key, false);
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             try
             {
                 EngineLoop.Step();
@@ -171,6 +181,8 @@ public static partial class Program
                 loopMode = mode;
                 Debug.Log("Host: frame " + Time.frameCount + ", main loop mode " + mode);
             }
+            if (RealTime && Application.targetFrameRate > 0 && clock.ElapsedMilliseconds < 1000 / Application.targetFrameRate)
+                System.Threading.Thread.Sleep(1000 / Application.targetFrameRate - (int)clock.ElapsedMilliseconds);
         }
         try
         {
@@ -182,6 +194,9 @@ public static partial class Program
             return 1;
         }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
+        // What the party holds at the end: its gold and the bag's items (item number x count).
+        Debug.Log("Host: gold " + dq_main.SaveData.UserData.Money + ", bag " + string.Join(" ", Array.ConvertAll(Array.FindAll(
+            dq_main.SaveData.UserData.PartyItemData.GetItemAdrHukuro(), held => held.num > 0), held => held.item_no + "x" + held.num)));
         return 0;
     }
 
