@@ -275,7 +275,7 @@ public static class dq_main
 							cNaviWin.TalkVillager(scene);
 						} else if (cNaviWin.navi_talk == cNaviWin.Talk.AccompaniedNPC) {
 							cNaviWin.TalkAccompaniedNPC(scene);
-						} else if (cNaviWin.GetPressNum() < 0 && mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) && dq_menu.IsCheckPartyTalkEnable() && partytalk.CheckPartyTalk(scene) != 0) {
+						} else if (cNaviWin.GetPressNum() < 0 && EvBoot.CountTask() == 0 && mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) && dq_menu.IsCheckPartyTalkEnable() && partytalk.CheckPartyTalk(scene) != 0) {
 							MainLoopMode = LM.LM_PRE_LOAD_PARTYTALK;	// the talk button with nobody in reach: the party chat
 						}
 						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());

@@ -70,6 +70,20 @@ public class TownsJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // The pad's centre (the talk button) beside the bank's point (left on the pad from the start) runs its program, which
+    // opens the bank (the event's pick is no party chat).
+    [Fact]
+    public void PadCentreOpensTheServiceInReach()
+    {
+        GameHost.Field();
+        for (int i = 0; i < 32; i++) { Input.FeedMouse(new Vector3(50f, 150f, 0f), 0, true); EngineLoop.Step(); }
+        GameHost.Step(20);
+        GameHost.Tap(new Vector2(150f, 150f));
+        GameHost.Step(10);
+        Assert.Equal(DQ_CMD.DQ_CMD_BANK, dq_menu.menu_info.mode);
+        Drive(Closed, "Bank/Close/CloseButton(Clone)");
+    }
+
     // An object by its path under the sub-menu screens' root (or the field menu's, under the field's UI root).
     private static GameObject Obj(string path)
     {
