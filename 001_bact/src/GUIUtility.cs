@@ -193,9 +193,15 @@ public class GUIUtility
 		return array;
 	}
 
+	// On: the object and everything under it. Off: the object alone (what is under it goes off with it and keeps its own
+	// switch), so the object switched on again comes back whole (a balloon's fade-out, then its EnableDisplay).
 	public static void SetActiveRecursively(GameObject obj, bool active)
 	{
 		obj.SetActive(active);
+		if (!active)
+		{
+			return;
+		}
 		foreach (Transform child in obj.transform)
 		{
 			SetActiveRecursively(child.gameObject, active);

@@ -206,22 +206,48 @@ public class EventsJobTests
     public void TheCasinosBalloonOpensTheSlot()
     {
         GameHost.Field();
+        TapTheBalloonAt(35f, 40f);
+        for (int i = 0; i < 120 && GameObject.Find("UI Root (Slot)") == null; i++) GameHost.Step();
+        Assert.NotNull(GameObject.Find("UI Root (Slot)"));
+        Assert.Equal(DQ_CMD.CASINO_SLOT, dq_menu.DQCmdArg.callmode);
+    }
+
+    // Inn 3's point (65,0,-40), program 1302: its balloon, a night (40 G of the new game's 100), the inn closes; the
+    // balloon, faded out with it, shows again and opens the inn again: a second night.
+    [Fact]
+    public void TheInnsBalloonOpensTheInnAgainAfterItClosed()
+    {
+        GameHost.Field();
+        for (int night = 1; night <= 2; night++)
+        {
+            TapTheBalloonAt(65f, -40f);
+            GameObject yes = MessageWindowManager.Instance._window.windowInstance.transform.Find("Buttons2/Left").gameObject;
+            for (int i = 0; i < 120 && !yes.activeInHierarchy; i++) GameHost.Step();
+            Assert.Equal(DQ_CMD.DQ_CMD_INN, dq_menu.menu_info.mode);
+            GameHost.Step(5);
+            GameHost.Tap(yes);
+            GameHost.PlayEvent();
+            Assert.Equal(100 - 40 * night, dq_main.SaveData.UserData.Money);
+        }
+    }
+
+    /// <summary>Along z on the pad to the point at (x, 0, z), then up x (the game's axes by the camera's angle); a tap on its balloon.</summary>
+    private static void TapTheBalloonAt(float x, float z)
+    {
         CCharacter2 hero = dq_main.GetActiveScene().GetControlChara();
-        for (int i = 0; i < 400 && (hero.GetPosition().z < 39f || hero.GetPosition().x < 34f); i++)
+        for (int i = 0; i < 400; i++)
         {
             float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
-            bool z = hero.GetPosition().z < 39f;
-            Vector2 pad = z ? new Vector2(-Mathf.Sin(a), -Mathf.Cos(a)) : new Vector2(Mathf.Cos(a), -Mathf.Sin(a));
+            bool alongZ = Mathf.Sign(z) * hero.GetPosition().z < Mathf.Abs(z) - 1f;
+            if (!alongZ && hero.GetPosition().x >= x - 1f) break;
+            Vector2 pad = alongZ ? Mathf.Sign(z) * new Vector2(-Mathf.Sin(a), -Mathf.Cos(a)) : new Vector2(Mathf.Cos(a), -Mathf.Sin(a));
             Input.FeedMouse(new Vector3(150f, 150f, 0f) + (Vector3)(pad * 100f), 0, true);
             EngineLoop.Step();
         }
         GameHost.Step(5);
         TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
-        Assert.True(balloons.IsDisplay(0), "the balloon over the casino, hero at " + hero.GetPosition());
+        Assert.True(balloons.IsDisplay(0), "the balloon over the point, hero at " + hero.GetPosition());
         Vector3 at = balloons.GetPosition(0);
         GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
-        for (int i = 0; i < 120 && GameObject.Find("UI Root (Slot)") == null; i++) GameHost.Step();
-        Assert.NotNull(GameObject.Find("UI Root (Slot)"));
-        Assert.Equal(DQ_CMD.CASINO_SLOT, dq_menu.DQCmdArg.callmode);
     }
 }
