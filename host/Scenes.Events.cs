@@ -10,6 +10,8 @@ public static partial class Program
     private static void FieldAccompaniedNPC(GameObject root)
     {
         GameObject obj = Obj("AccompaniedNPC", root);
-        Add(obj, "AccompaniedNPC", ("currentWindow", Window(obj, "AccompaniedNPCButtonWindow", "UI/Field/AccompaniedNPCButton")));
+        Component window = Window(obj, "AccompaniedNPCButtonWindow", "UI/Field/AccompaniedNPCButton");
+        Set(window, "IgnoreRootTrs", false);    // made off screen at the right (its prefab's place), where its move in starts
+        Add(obj, "AccompaniedNPC", ("currentWindow", window));
     }
 }

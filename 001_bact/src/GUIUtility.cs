@@ -193,9 +193,11 @@ public class GUIUtility
 		return array;
 	}
 
+	// Off: the object alone (its children go with it and come back when it is set on again, as a balloon's window is)
 	public static void SetActiveRecursively(GameObject obj, bool active)
 	{
 		obj.SetActive(active);
+		if (!active) return;
 		foreach (Transform child in obj.transform)
 		{
 			SetActiveRecursively(child.gameObject, active);

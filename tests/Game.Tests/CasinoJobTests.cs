@@ -94,4 +94,37 @@ public class CasinoJobTests
         TapToTheWalk(Button("Bingo", "Exit"));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The hero walks on the pad (pressed along the camera's angle) to the game's (x, z).
+    private static void WalkTo(float x, float z)
+    {
+        CCharacter2 hero = dq_main.GetActiveScene().GetControlChara();
+        for (int i = 0; i < 400 && new Vector2(x - hero.GetPosition().x, z - hero.GetPosition().z).magnitude > 3f; i++)
+        {
+            Vector2 to = new Vector2(x - hero.GetPosition().x, z - hero.GetPosition().z).normalized;
+            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
+            Vector2 pad = to.x * new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) + to.y * new Vector2(-Mathf.Sin(a), -Mathf.Cos(a));
+            Input.FeedMouse(new Vector3(150f, 150f, 0f) + (Vector3)(pad * 100f), 0, true);
+            EngineLoop.Step();
+        }
+        GameHost.Step(30);
+    }
+
+    // The slot's balloon (e01's point at (35,0,40), beside a villager's) opens it again after a game and after the hero
+    // has left its reach: the balloon is tapped where it shows, not under the accompanying NPC's button.
+    [Fact]
+    public void TheSlotsBalloonOpensItAgainAfterAGame()
+    {
+        GameHost.Field();
+        for (int n = 0; n < 2; n++)
+        {
+            WalkTo(35f, 30f);
+            TalkBalloonControl balloons = FieldGUIManager.GUIBalloon;
+            int i = Array.FindIndex(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, k => { cNaviWin.GetNaviInfo(out sNaviInfo info, k); return balloons.IsDisplay(k) && info.kind != eNaviKind.NPC; });
+            Vector3 at = balloons.GetPosition(i);
+            GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
+            TapToTheWalk(Button("Slot", "Exit"));
+            WalkTo(35f, 0f);
+        }
+    }
 }
