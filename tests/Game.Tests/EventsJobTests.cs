@@ -212,6 +212,18 @@ public class EventsJobTests
         Assert.Equal(DQ_CMD.CASINO_SLOT, dq_menu.DQCmdArg.callmode);
     }
 
+    // Back from the slot (the field's UI made anew), its balloon opens it again.
+    [Fact]
+    public void TheCasinosBalloonOpensTheSlotAgainAfterItsExit()
+    {
+        TheCasinosBalloonOpensTheSlot();
+        GameHost.Tap(GameObject.Find("UI Root (Slot)").transform.Find("Slot/Exit").gameObject);
+        for (int i = 0; i < 200 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        TapTheBalloonAt(35f, 40f);
+        for (int i = 0; i < 120 && GameObject.Find("UI Root (Slot)") == null; i++) GameHost.Step();
+        Assert.NotNull(GameObject.Find("UI Root (Slot)"));
+    }
+
     // Inn 3's point (65,0,-40), program 1302: its balloon, a night (40 G of the new game's 100), the inn closes; the
     // balloon, faded out with it, shows again and opens the inn again: a second night.
     [Fact]
