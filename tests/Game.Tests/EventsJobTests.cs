@@ -200,7 +200,7 @@ public class EventsJobTests
         Walk();
     }
 
-    // The casino's point (e01.map's e01_slot0 at (35,0,40), e01.txt's program 1306: _GOTO_MENU(14, 1, 0)): up the pad to
+    // The casino's point (e01.map's e01_slot0 at (35,0,40), e01.txt's program 1306: _GOTO_MENU(14, 0, 0)): up the pad to
     // z 40, then to x 35 (the game's axes by the camera's angle), a tap on its balloon: the slot's screen is up.
     [Fact]
     public void TheCasinosBalloonOpensTheSlot()
