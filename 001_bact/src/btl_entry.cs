@@ -154,6 +154,7 @@ public static class btl_entry
 		// A victory's or an escape's results (the lists the round's end filled) are shown before the field comes
 		// back; the field's BGM has played on through the battle, so the level up's jingle need not wait for it.
 		BTL_ROUND_RESULT code = dq_battle.BtlResult.GetResultCode();
+		dq_battle.btlMainInfo.battle_result = code;	// the battle's result, as the field and its events read it (btl_ext_func.GetBattleResult)
 		if (code == BTL_ROUND_RESULT.WIN || code == BTL_ROUND_RESULT.ESCAPE) {
 			results = AfterBattle.Get();
 			results.CheckLastMessagePhase();
