@@ -20,15 +20,20 @@ public class WipeoutJobTests
         list.info[0].monsterCount = 4;
         Assert.True(btl_cmn.ScoutEncount(list));
         for (int i = 0; i < 10 && !dq_main.IsBattleMode(); i++) GameHost.Step();
-        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
+        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++)
+        {
             BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
             if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
-                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f) {
+                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
+            {
                 GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);   // fight
-            } else if (MessageWindowManager.IsOpened()) {
+            }
+            else if (MessageWindowManager.IsOpened())
+            {
                 GameHost.Step(10);
                 GameHost.Tap(GameHost.MessageWindowTapPoint());
-            } else GameHost.Step();
+            }
+            else GameHost.Step();
         }
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(BTL_ROUND_RESULT.LOSE, btl_ext_func.GetBattleResult());
