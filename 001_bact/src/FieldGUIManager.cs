@@ -120,10 +120,12 @@ public class FieldGUIManager : MonoBehaviour
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
-			// The accompanying NPC's talk button comes with the controls (shown while an NPC goes with the party).
+			// The accompanying NPC's talk button comes with the controls (shown while an NPC goes with the party:
+			// the scene's party NPCs preset it again, as the controls are made anew after a casino game).
 			if (StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get() != null)
 			{
 				StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get().StartMenu();
+				npcload.PresetNPCTalkButton(mloop.GetMainScene());
 			}
 		}
 		isInitControl = true;

@@ -224,6 +224,21 @@ public class EventsJobTests
         Assert.NotNull(GameObject.Find("UI Root (Slot)"));
     }
 
+    // Back from the slot (the field's UI made anew), the accompanying NPC's button shows again and talks to him.
+    [Fact]
+    public void TheAccompanyingNPCsButtonShowsAgainAfterTheSlot()
+    {
+        TheCasinosBalloonOpensTheSlot();
+        GameHost.Tap(GameObject.Find("UI Root (Slot)").transform.Find("Slot/Exit").gameObject);
+        for (int i = 0; i < 200 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        AccompaniedNPC flow = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
+        for (int i = 0; i < 60 && !flow.IsVisibleNPCTalkButton(); i++) GameHost.Step();
+        GameHost.Step(20);
+        GameHost.Tap(flow.currentWindow.windowInstance);
+        for (int i = 0; i < 30 && dq_main.LastTalkNPCID == -1; i++) GameHost.Step();
+        Assert.Equal(dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(50).vls_chara_id, dq_main.LastTalkNPCID);
+    }
+
     // Inn 3's point (65,0,-40), program 1302: its balloon, a night (40 G of the new game's 100), the inn closes; the
     // balloon, faded out with it, shows again and opens the inn again: a second night.
     [Fact]
