@@ -195,9 +195,10 @@ public static partial class Program
         }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
         // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count) and each member's (units 0-3).
-        CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
-        string held = "Host: gold " + dq_main.SaveData.UserData.Money + " (bank " + dq_main.SaveData.UserData.BankMoney + "), coins " + dq_main.SaveData.CasinoData.Coin + ", bag " + string.Join(" ", Array.ConvertAll(Array.FindAll(
-            items.GetItemAdrHukuro(), item => item.num > 0), item => item.item_no + "x" + item.num));
+        CUserData user = dq_main.SaveData.UserData;
+        CPartyItemData items = user.PartyItemData;
+        string held = "Host: gold " + user.Money + " (bank " + user.BankMoney + "), coins " + dq_main.SaveData.CasinoData.Coin + ", bag "
+            + string.Join(" ", Array.ConvertAll(Array.FindAll(items.GetItemAdrHukuro(), item => item.num > 0), item => item.item_no + "x" + item.num));
         for (int unit = 0; unit < 4; unit++)
             held += "; unit " + unit + ": " + string.Join(" ", Array.ConvertAll(Array.FindAll(items.GetItemAdr(unit), item => item.item_no > 0), item => item.item_no));
         Debug.Log(held);

@@ -67,8 +67,7 @@ public class ArenaJobTests
         team.AddStock(101);
         team.AddStock(102);
         int[] members = new int[3];
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 380));    // tactics
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 175));    // monster team

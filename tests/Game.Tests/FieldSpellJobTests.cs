@@ -15,8 +15,7 @@ public class FieldSpellJobTests
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         user.AddHp(0, -10);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 500));    // spells
         GameHost.Step(30);
         GameHost.Tap(new Vector2(260, 460));    // HOIMI

@@ -92,6 +92,13 @@ public static class GameHost
         dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
     }
 
+    /// <summary>The field's command button: the field menu's top screen comes in.</summary>
+    public static void OpenMenu()
+    {
+        Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
+        Step(30);
+    }
+
     /// <summary>A tap on a UI object (its collider's middle).</summary>
     public static void Tap(GameObject ui)
     {

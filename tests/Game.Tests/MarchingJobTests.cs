@@ -16,8 +16,7 @@ public class MarchingJobTests
         CUserData user = dq_main.SaveData.UserData;
         int first = user.GetPartyOrder(0), second = user.GetPartyOrder(1);
         Assert.True(first >= 0 && second >= 0 && first != second, first + "," + second);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 380));    // tactics
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 505));    // marching order
@@ -41,7 +40,7 @@ public class MarchingJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         SetPadSize(new Vector2(260, 400));      // small
-        TitleTaps.OpenMenu();
+        GameHost.OpenMenu();
         GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
         TitleTaps.AnswerYes();
         GameHost.Step(60);
@@ -60,7 +59,7 @@ public class MarchingJobTests
 
     static void SetPadSize(Vector2 size)
     {
-        TitleTaps.OpenMenu();
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 380));    // tactics
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 65));     // settings

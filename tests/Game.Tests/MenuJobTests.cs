@@ -27,8 +27,7 @@ public class MenuJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));   // the command button
-        GameHost.Step(30);
+        GameHost.OpenMenu();   // the command button
         Assert.True(dq_main.IsMenuMode(0));
         Assert.Equal(DQ_CMD.DQ_CMD_FIELD, dq_menu.menu_info.mode);
         Assert.True(dq_menu.GetMenuDriver().IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_MAIN));   // loaded: the command keys
@@ -76,8 +75,7 @@ public class MenuJobTests
         CPartyItemData items = dq_main.SaveData.UserData.PartyItemData;
         items.GetItem(GameConst.HUKURO_ID, 3, 1);
         items.GetItem(GameConst.HUKURO_ID, 1, 1);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
@@ -118,8 +116,7 @@ public class MenuJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopSpells);
         GameHost.Step(30);
         Assert.Equal(typeof(FieldMagic).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
@@ -150,8 +147,7 @@ public class MenuJobTests
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         int before = user.GetTactics(0);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         GameHost.Tap(TacticsChange);
@@ -188,8 +184,7 @@ public class MenuJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 320));
         GameHost.Step(60);
         Assert.Equal(typeof(TalkPartyMember).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
@@ -212,8 +207,7 @@ public class MenuJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 65));     // settings
@@ -245,8 +239,7 @@ public class MenuJobTests
             items.GetItem(0, 3, 1);
         }
         items.GetItem(GameConst.HUKURO_ID, 1, 1);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
         GameHost.Tap(OrdinaryItemsTab);
@@ -271,8 +264,7 @@ public class MenuJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
         GameHost.Tap(new Vector2(440, 520));     // the important items' tab
@@ -304,8 +296,7 @@ public class MenuJobTests
         CUserData user = dq_main.SaveData.UserData;
         Assert.Equal(user.GetMpMax(0), user.GetMp(0));
         user.AddHp(0, -10);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 395));    // HP full
@@ -331,8 +322,7 @@ public class MenuJobTests
         CUserData user = dq_main.SaveData.UserData;
         user.PartyItemData.GetItem(GameConst.HUKURO_ID, 1, 1);
         user.AddHp(0, -10);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
         GameHost.Tap(OrdinaryItemsTab);
@@ -361,8 +351,7 @@ public class MenuJobTests
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         user.GetItem(0, 10, 1);
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
         GameHost.Tap(new Vector2(150, 50));      // the hero's tab

@@ -79,8 +79,7 @@ public class PotJobTests
     // The command button, tactics, the pot's button: the touch pot's top menu (recipe or free alchemy) is up.
     private static void OpenThePot()
     {
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 380));    // tactics
         GameHost.Step(30);
         GameHost.Tap(new Vector2(580, 230));    // the alchemy pot

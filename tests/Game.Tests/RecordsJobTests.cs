@@ -11,8 +11,7 @@ public class RecordsJobTests
 {
     private static void OpenTacticsWindow()
     {
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 380));
         GameHost.Step(30);
     }

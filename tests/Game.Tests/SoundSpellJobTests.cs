@@ -14,8 +14,7 @@ public class SoundSpellJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
+        GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 500));    // spells
         GameHost.Step(30);
         GameHost.Tap(new Vector2(260, 400));    // TOHEROSU

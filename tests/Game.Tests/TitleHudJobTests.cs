@@ -16,7 +16,7 @@ public class TitleHudJobTests
         {
             GameHost.Field();
             int exceptions = GameHost.Exceptions;
-            OpenMenu();
+            GameHost.OpenMenu();
             GameHost.Step(30);
             Assert.Equal(DateTime.Now.ToString("HH:mm"), Find("CurrentTime/Time").GetComponent<UILabel>().text);
             Assert.Equal(Vector3.one, Find("Battery/Bar3").transform.localScale);

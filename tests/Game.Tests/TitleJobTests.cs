@@ -47,12 +47,6 @@ internal static class TitleTaps
 {
     static readonly Vector2 TopTactics = new Vector2(820, 380);
 
-    internal static void OpenMenu()
-    {
-        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Menu));
-        GameHost.Step(30);
-    }
-
     // The yes of the message window's two choices.
     internal static void AnswerYes()
     {
@@ -66,7 +60,7 @@ internal static class TitleTaps
     // The field menu's tactics window, its return to title, yes; until the title waits for its tap.
     internal static void BackToTitle()
     {
-        OpenMenu();
+        GameHost.OpenMenu();
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         GameHost.Tap(FieldTopMenu.Get().strategyWindowControl.windowPrefabTag.setInvokeList[8].gameObject);

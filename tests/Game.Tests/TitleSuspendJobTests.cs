@@ -14,7 +14,7 @@ public class TitleSuspendJobTests
         GameHost.Step(60);                      // some play time
         Vector3 at = mloop.GetMainScene().GetControlChara().GetPosition();
 
-        OpenMenu();
+        GameHost.OpenMenu();
         GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
         AnswerYes();                            // go on playing
         GameHost.Step(60);
