@@ -36,23 +36,11 @@ public class MenuJobTests
         GameHost.Tap(TopTactics);
         GameHost.Step(30);
         Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(new Vector2(580, 120));     // return to title, its question answered no: the tactics window again
-        for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
-        GameHost.Step(10);
-        Assert.Equal("FieldReturnTitle", FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[2].gameObject);
-        GameHost.Step(30);
-        Assert.Equal(typeof(StrategyTopMenuWindow).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        ReturnToTitleAnsweredNo(new Vector2(580, 120), typeof(StrategyTopMenuWindow));     // the tactics window's
         GameHost.Tap(BackOrClose);           // back to the top
         GameHost.Step(30);
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(new Vector2(820, 200));     // the top window's return to title, answered no: the top again
-        for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
-        GameHost.Step(10);
-        Assert.Equal("FieldReturnTitle", FieldGUIManager.GUIMenu.GetCurrentMenuName());
-        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[2].gameObject);
-        GameHost.Step(30);
-        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        ReturnToTitleAnsweredNo(new Vector2(820, 200), typeof(FieldTopMenu));              // the top window's
         Assert.True(dq_main.IsMenuMode(0));
 
         GameHost.Tap(BackOrClose);           // close: the command keys cancel, the menu ends
@@ -61,6 +49,18 @@ public class MenuJobTests
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
         Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // A return to title button, its question answered no: the screen it was pressed on is back.
+    private static void ReturnToTitleAnsweredNo(Vector2 button, System.Type back)
+    {
+        GameHost.Tap(button);
+        for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        GameHost.Step(10);
+        Assert.Equal("FieldReturnTitle", FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[2].gameObject);
+        GameHost.Step(30);
+        Assert.Equal(back.FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
     }
 
     // The items button opens the bag's list on the legacy item board; the sort button sorts the bag
