@@ -71,15 +71,20 @@ public static partial class Program
         Set(cmd, "monsterSelectWindow", BattleWindow(cmdObj, "MonsterSelectWindow", "UI/Battle/MonsterSelect"));
         Set(cmd, "titleScreen", BattleWindow(cmdObj, "CommonTitleScreen", "UI/Field/CommonTitleBar"));
 
-        // The after-battle results: the level-up window (a member's stats before and after); the skill point,
-        // monster team, single status and close windows open only for skill points and a recruited monster (no
-        // screens here).
+        // The after-battle results: the level-up window (a member's stats before and after); the skill window with
+        // its setting panel (the field menu's layouts) for a level-up's skill points; the monster stock, the joining
+        // monster's status and the close button for a monster that offers to join (the command menu's back/close
+        // button beside them).
         GameObject afterObj = Obj("AfterBattle", root);
+        EngineLoop.ExecutionOrder["AfterBattle"] = -100;     // reads a tapped yes/no before the message window's control takes it
+        Component skill = BattleWindow(afterObj, "StrategySkillDivideUpWindow", "UI/Field/StrategySkillDivideUp");
+        Set(skill, "_settingWindow", BattleWindow(afterObj, "StrategySkillDivideUpSettingWindow", "UI/Field/StrategySkillDivideUpSetting"));
+        Set(cmd, "backCloseButtonWindow", BattleWindow(cmdObj, "BattleBackCloseButtonWindow", "UI/Field/BackCloseButton"));
         Add(afterObj, "AfterBattle", ("_levelUpWindow", BattleWindow(afterObj, "AfterBattleLevelUpWindow", "UI/Battle/LevelUp")),
-            ("_skillDivideUpWindow", BattleWindow(afterObj, "StrategySkillDivideUpWindow", string.Empty)),
-            ("_teamMonsterWindow", BattleWindow(afterObj, "TeamMonsterWindow", string.Empty)),
-            ("_singleStatusWindow", BattleWindow(afterObj, "SingleStatusWindow", string.Empty)),
-            ("_closeButtonWindow", BattleWindow(afterObj, "BattleCloseButtonWindow", string.Empty)));
+            ("_skillDivideUpWindow", skill),
+            ("_teamMonsterWindow", BattleWindow(afterObj, "TeamMonsterWindow", "UI/Field/TeamMonster")),
+            ("_singleStatusWindow", BattleWindow(afterObj, "SingleStatusWindow", "UI/Battle/SingleStatus")),
+            ("_closeButtonWindow", BattleWindow(afterObj, "BattleCloseButtonWindow", "UI/Field/CloseButton")));
     }
 
     /// <summary>A window of the battle UI: its prefab, made under its flow's object, and its buttons' calls in order.</summary>

@@ -179,6 +179,7 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                     }
                     this._levelUpWindow.Load();
                     this._skillDivideUpWindow.Load();
+                    this._skillDivideUpWindow._settingWindow.Load();
                     this._teamMonsterWindow.Load();
                     this._singleStatusWindow.Load();
                     this._closeButtonWindow.Load();
@@ -432,6 +433,7 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                     else
                     {
                         this._skillDivideUpWindow.CreateStart();
+                        this._skillDivideUpWindow._settingWindow.CreateStart();
                         this._backButtonWindow = BattleCommandMenu_V2.Get().backButtonWindow;
                         if (!this._backButtonWindow.IsCreateWindow)
                         {

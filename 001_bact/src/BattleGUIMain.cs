@@ -19,6 +19,12 @@ public class BattleGUIMain : MonoBehaviour
 		Instance = this;
 	}
 
+	// 戦闘の始め：トップメニューとコマンドメニューが使うウインドウ（戦闘後の画面の戻る・閉じるボタンも）を読み込んでおく
+	private void Start()
+	{
+		BattleTopMenu_V2.Get().PreLoad();
+	}
+
 	private void OnDestroy()
 	{
 		if (Instance == this)
