@@ -30,6 +30,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus
 
 	int priestType;						// 神官種別（0～3）
 	int msgPriestID;					// メッセージIDの神官専用分
+	bool afterWipeout;					// 全滅後に開かれた
 
 	public const int MSG_ID_CHAR_BASE = 60;	// メッセージID：デフォルト指定（全神官共通）
 	const int MSG_ID_TITLE = 60605;		// メッセージID：タイトル文
@@ -75,6 +76,10 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus
 		// = 1200. Later lines add a fixed offset to this base, such as +1 or +4 for the greeting,
 		// +3 for leaving, +5 and +6 for reload, +29 for exit and +81 for the title prompt.
 		msgPriestID = MSG_ID_BASE + priestType * MSG_ID_PRIEST_BASE;
+		// The second value 1: opened after a wipeout (the map's program for it), the priest's after-wipeout lines instead
+		// of his greeting and menu; taken once, as _GOTO_MENU writes only the values it is given.
+		afterWipeout = dq_menu.DQCmdArg.initvol[1] == 1;
+		dq_menu.DQCmdArg.initvol[1] = 0;
 
 		// create controller
 		ctrlTopMenu = new nsChurch.ChurchCtrlTopMenu( this, topMenuWindow, closeBtn );
@@ -247,7 +252,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus
 		UIButtonInvoke.SetInvokeParameter( backCloseBtn.windowPrefabTag.setInvokeList[1], this, "PressCloseBtn", 0.0f );
 		UIButtonInvoke.SetInvokeParameter( closeBtn.windowPrefabTag.setInvokeList[0], this, "PressCloseBtn", 0.0f );
 
-		SetNextStatus( nsChurch.eChurchUIStatus.InitPreMessage );
+		SetNextStatus( afterWipeout ? nsChurch.eChurchUIStatus.InitRetLoadMessage : nsChurch.eChurchUIStatus.InitPreMessage );
 	}
 
 	void ChurchUIStatusInitPreMessage()

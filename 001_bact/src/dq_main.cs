@@ -362,6 +362,10 @@ public static class dq_main
 						if (place_mons.EndPlaceMonsterBattle(scene, btl_ext_func.GetBattleResult() == BTL_ROUND_RESULT.ESCAPE ? (int)EvBtlData.BTL_ESCAPE : (int)EvBtlData.BTL_WIN) == 1) {
 							place_mons.ChangeFieldMonsterPlace();
 						}
+						// A wipeout (not the arena's loss) runs the map's program for it, where the map has one.
+						if (btl_ext_func.GetBattleResult() == BTL_ROUND_RESULT.LOSE && !dq_battle_cond.btlConditionMan.IsInBattleLoad() && ScriptFunc.CheckEventProgram(SPT_DEF.PROG_DEAD_ALL)) {
+							EvBoot.SetBootTask(1, SPT_DEF.PROG_DEAD_ALL);
+						}
 						MainLoopMode = LM.LM_WALK;
 					}
 					break;
