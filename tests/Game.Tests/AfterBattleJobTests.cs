@@ -100,8 +100,8 @@ public class AfterBattleJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // The monster team's story flag: the point at (60, 0, 100) (e01's program 1320). The field monster (monster 500, a
-    // MONSTER_EX) beaten, it offers to join, yes: it is in the stock. The monster team screen puts it in team 0; the
+    // The monster team's story flag: the point at (0, 0, 40) (e01's program 1320). The field monster (monster 500, a
+    // MONSTER_EX) beaten (its results' skill points allotted as above), it offers to join, yes: it is in the stock. The monster team screen puts it in team 0; the
     // arena's balloon, the greeting, yes, rank G fixed, yes to its fee (100 G): the arena's battle, then the walk.
     [Fact]
     public void ABeatenMonsterJoinsAndTheArenaTakesItsTeam()
@@ -110,7 +110,7 @@ public class AfterBattleJobTests
         int exceptions = GameHost.Exceptions;
         CMonsterTeamData team = dq_main.SaveData.MonsterTeam;
         float monster = dq_main.GetActiveScene().GetCharacter(dq_scene.SCN_EXT_CHARA_TOP).GetPosition().z;
-        WalkTo(60f, 100f);
+        WalkTo(0f, 40f);
         TapBalloon();
         GameHost.PlayEvent();
         Assert.Equal(user_monsteam.MONS_STORY_PROG.FLG1, user_monsteam.CheckMonsterTeamProgress());
