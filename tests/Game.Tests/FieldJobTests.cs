@@ -138,7 +138,7 @@ public class FieldJobTests
         GameHost.Step();
     }
 
-    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 1 at one of its two places, drawn
+    // The field monster placed on e01 (bin_ext/mos_place_4.bin: monster 500 at one of its two places, drawn
     // on entry: the game's z -100 or +100; its model chara/m500.chr by bin/btl_monster_id_6.bin) stands
     // there; the hero walks from the start (0,0,0) into it, wherever it was drawn, and its battle starts;
     // after it the walk resumes.
