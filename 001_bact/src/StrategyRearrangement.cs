@@ -109,6 +109,7 @@ public class StrategyRearrangement : StateFieldFlowBase<StrategyRearrangement, S
                 uSER_MAN.SetPartyLine_New(newParty);
                 dq_menu.GetMenuDriver().Drive(5, true);
                 StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().SetOutCloseOutBackClose();
+                base.UnlockInputFieldFlow();
                 base.SetNextStatus(StrategyRearrangementStatus.EndRearrangement);
             }
             else

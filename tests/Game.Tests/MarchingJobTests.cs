@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The marching order (tactics window, second button): the member panels tapped in the new order
-/// reach the save's party order and the menu ends.
+/// reach the save's party order and the menu ends; the field then takes taps again.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class MarchingJobTests
@@ -29,6 +29,9 @@ public class MarchingJobTests
         Assert.True(dq_main.IsWalkLoop());     // the order decided, the menu ends
         Assert.Equal(second, user.GetPartyOrder(0));
         Assert.Equal(first, user.GetPartyOrder(1));
+        GameHost.OpenMenu();                    // the field takes taps again: the command button opens the menu
+        Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.False(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
