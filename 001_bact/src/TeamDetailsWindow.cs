@@ -368,10 +368,9 @@ public class TeamDetailsWindow : ListWindowBase
 	
 	private void PressMiniPanel(int index)
 	{
-		// This returns early only while the list holds fewer than three entries, which is before
-		// the first UpdateTeamMember. After that, an empty slot still passes its id 0 to the
-		// callback.
-		if(_teamMember.Count < index + 1) return;	//Listの中に押したidが存在しなかったら処理を止める
+		// Returns early before the first UpdateTeamMember (fewer than three entries) and for an empty
+		// slot (_notExistMember, which the list keeps as padding): no monster to take out.
+		if(_teamMember.Count < index + 1 || _teamMember[index] == _notExistMember) return;	//Listの中に押したidが存在しなかったら処理を止める
 		
 		//押したモンスターのIdをCallback
 		_teamMemberButtonMethod(_teamMember[index]);
