@@ -194,13 +194,20 @@ public static partial class Program
             return 1;
         }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
-        // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count) and each member's (units 0-3).
+        // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count) and each member's
+        // (units 0-3; an equipped one marked e).
         CUserData user = dq_main.SaveData.UserData;
         CPartyItemData items = user.PartyItemData;
         string held = "Host: gold " + user.Money + " (bank " + user.BankMoney + "), coins " + dq_main.SaveData.CasinoData.Coin + ", bag "
             + string.Join(" ", Array.ConvertAll(Array.FindAll(items.GetItemAdrHukuro(), item => item.num > 0), item => item.item_no + "x" + item.num));
         for (int unit = 0; unit < 4; unit++)
-            held += "; unit " + unit + ": " + string.Join(" ", Array.ConvertAll(Array.FindAll(items.GetItemAdr(unit), item => item.item_no > 0), item => item.item_no));
+        {
+            USER_PERSON_ITEM_DATA[] own = items.GetItemAdr(unit);
+            List<string> listed = new List<string>();
+            for (int k = 0; k < own.Length; k++)
+                if (own[k].item_no > 0) listed.Add(own[k].item_no + (items.CheckEquipListNo(unit, k) == user_param.EquipStatus.EQUIP ? "e" : ""));
+            held += "; unit " + unit + ": " + string.Join(" ", listed);
+        }
         Debug.Log(held);
         return 0;
     }

@@ -38,7 +38,7 @@ public static partial class Program
             (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (top, "PressTalkParty"), (top, "PressSuspendSave"),
             (top, "PressTopReturnTitle"), (top, "PressTopAlchemyPot")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
+            (top, "PressChange"), (top, "PressRearrangement"), (top, "PressEquip"), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
             (top, "PressSetting")));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
         TeamOrganize(menuObj);     // the monster team (Scenes.Towns.cs)
         // The pad size (the tactics window's settings button): large or small, decided.

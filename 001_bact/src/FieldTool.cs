@@ -17,6 +17,9 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 	// The sub command asked for on the item window (use or pass wait for the member chosen).
 	private FieldMenuCommand.Sub requestSub;
 
+	/// <summary>Opened by the tactics window's equip: the members' tabs list only what each can equip, the first member's first.</summary>
+	public bool EquipList { get; set; }
+
 	private void Awake()
 	{
 		InitInstance(this);
@@ -64,12 +67,12 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			if (panelTop.IsCreateWindow)
 			{
 				panelTop.Init();
-				panelTop.ChangeList(GameConst.HUKURO_ID);
+				panelTop.ChangeList(EquipList ? 0 : GameConst.HUKURO_ID);
 				// A member's tab shows his own items (those he can equip).
 				FieldCharacterTab.Get().characterTab.InputEnabled(true);
 				FieldCharacterTab.Get().characterTab.SetClickDelegate(ChangeHolder);
 				CommonTitleBar.Get().GetBar().EnableCommonTitleBar(true);
-				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61001);
+				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(EquipList ? 61022 : 61001);
 				panelTop.MoveWindow(true);
 				SetNextStatus(FieldToolStatus.SyncWaitCommand);
 			}

@@ -134,15 +134,16 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		base.SetCursorRecordData(this.recordLastCursor);
 		this.ListOrder = charIndex;
 		// The bag list is split into pages of 6 items for the selected tab's item type; a member's
-		// list is his twelve places (equipped ones marked), 6 a page.
+		// list is his twelve places (equipped ones marked), 6 a page, or those he can equip.
 		bool bag = GUIUtility.IsBagIndex(charIndex);
 		this.listPageData = bag ? this.utility.ApplyItemListForBag(this.narrowDownItemBuf, 6, this.tabCtrl.GetTabITEMTYPEInfo(this.SelectTabIndex))
-			: this.utility.ApplyItemList(charIndex, 6);
+			: this.utility.ApplyItemList(charIndex, 6, FieldTool.Get().EquipList);
 		base.circularManager.SetLogicalPageNum((int)this.listPageData.totalPageNum);
 		base.circularManager.ResetPageManager(true, true);
 		base.circularManager.InitPageNum(new PageCounter.ControlOtherDelegate(this.SetDispSortItemButton), PageCounter.PageNumberDisp.Text, new PageCounter.IsEnableDispDelegate(this.IsEnableDispPageChanger), new PageCounter.PageCounterActiveObjectDelegate(base.PageCounterActiveObject));
 		PartyBagListPage partyBagListPage = new PartyBagListPage();
-		AbstractGetSetListPage listPage = bag ? (AbstractGetSetListPage)partyBagListPage : new ToolItemListPage();
+		AbstractGetSetListPage listPage = bag ? (AbstractGetSetListPage)partyBagListPage
+			: FieldTool.Get().EquipList ? new CharacterEquipableItemNoTouchEmptyListPage() : new ToolItemListPage();
 		partyBagListPage.SetGUIWindow(this);
 		ToolPartyBagTabedCursorRecordData lastCursorRecordData = base.GetLastCursorRecordData() as ToolPartyBagTabedCursorRecordData;
 		if (!lastCursorRecordData.IsSet())

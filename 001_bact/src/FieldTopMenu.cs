@@ -179,6 +179,7 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 
 	private void PressTool()
 	{
+		FieldTool.Get().EquipList = false;
 		StartSubMenu(windowControl, FieldTool.Get());
 		SendMainCommand(FieldMenuCommand.Main.Tool);
 	}
@@ -229,6 +230,14 @@ public class FieldTopMenu : StateFieldFlowBase<FieldTopMenu, FieldTopMenuStatus>
 	private void PressRearrangement()
 	{
 		StartSubMenu(strategyWindowControl, StrategyRearrangement.Get());
+	}
+
+	// Equip: the item screen on the first member's tab, listing what he can equip (equip and remove as on his tab).
+	private void PressEquip()
+	{
+		FieldTool.Get().EquipList = true;
+		StartSubMenu(strategyWindowControl, FieldTool.Get());
+		SendMainCommand(FieldMenuCommand.Main.Tool);
 	}
 
 	private void PressHpFull()

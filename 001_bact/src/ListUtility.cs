@@ -49,12 +49,13 @@ public class ListUtility
 		return TacticsList(num, num);
 	}
 
-	// 並び順 order の仲間（または袋）の持ち物を、1ページ numPerPage 個で全欄分のページに
-	public ListPageData ApplyItemList(int order, int numPerPage)
+	// 並び順 order の仲間（または袋）の持ち物（equipable: そのうち装備できるもの）を、1ページ numPerPage 個で全欄分のページに
+	public ListPageData ApplyItemList(int order, int numPerPage, bool equipable = false)
 	{
 		int unitId = GUIUtility.GetUnitIDByOrder(order);
 		PICKUP_ITEMINFO[] items = ItemUtility.DimCreate<PICKUP_ITEMINFO>(GameConst.PLIST_LENGE);
-		int count = dq_main.SaveData.UserData.GetPersonItemInfo(unitId, ref items, items.Length);
+		int count = equipable ? dq_main.SaveData.UserData.GetNowEquipableList(unitId, -1, ref items, items.Length)
+			: dq_main.SaveData.UserData.GetPersonItemInfo(unitId, ref items, items.Length);
 		if (count > items.Length)
 		{
 			count = items.Length;
