@@ -79,7 +79,10 @@ public static partial class Program
         Component buttonPanel = Window(controllerObj, "ButtonPanelWindow", "UI/Field/ButtonPanel");
         GameObject cameraObj = Obj("FieldCameraControl", controllerObj);
         GameObject upper = Obj("UpperCameraPanel", cameraObj);
-        upper.AddComponent<BoxCollider>().size = new Vector3(640f, 460f, 1f);
+        BoxCollider upperArea = upper.AddComponent<BoxCollider>();       // the third-person area of FieldCameraControl's table
+        upperArea.center = new Vector3(0f, 250f, 0f);
+        upperArea.size = new Vector3(640f, 460f, 1f);
+        upper.transform.localPosition = new Vector3(0f, 0f, 10f);        // behind the other UI: a press on a button, the pad or a window goes there
         Component cameraControl = Add(cameraObj, "FieldCameraControl", ("upperCameraPanel", upper),
             ("lowerCameraPanel", Window(cameraObj, "CameraLowerPanelWindow", "UI/Field/CameraLowerPanel")));
         Component controller = Add(controllerObj, "FieldController",

@@ -110,16 +110,23 @@ public class FieldGUIManager : MonoBehaviour
 			SetVirtualPadSize((VirtualPadWindow.VirtualPadSize)dq_main.SaveData.UiOption.PadSize);   // the kept size, from the field's start
 		}
 		// The command button opens the field command menu; once the controller has made its panels
-		// (they start blank and locked), the field's default panel is shown and can be touched.
+		// (they start blank and locked), the field's default panel and the camera's drag areas are shown and can be touched.
 		if (Controller != null)
 		{
 			if (!Controller.IsLoaded)
 			{
 				return;
 			}
+			// The camera control's start adds the drag areas' input and hides them: shown once it has run.
+			if (Controller.CameraControl.upperCameraPanel.GetComponent<UIInputButton>() == null)
+			{
+				return;
+			}
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
+			Controller.CameraControl.ShowUpper(true);
+			Controller.CameraControl.ShowLower(true);
 			// The accompanying NPC's talk button comes with the controls (shown while an NPC goes with the party:
 			// the scene's party NPCs preset it again, as the controls are made anew after a casino game).
 			if (StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get() != null)
