@@ -114,6 +114,21 @@ public class CRenkinData : CppClass
 
 	public float GetRemainDist()						{ return m_remainDist; }
 
+	/// <summary> 歩いた分だけ錬金が進む: a brew's distance goes down by dist; walked out, it is made. </summary>
+	public void StepRenkin(float dist)
+	{
+		if (m_state != RENKIN_MIX_ST.MAKING)
+		{
+			return;
+		}
+		m_remainDist -= dist;
+		if (m_remainDist <= 0f)
+		{
+			m_remainDist = 0f;
+			m_state = RENKIN_MIX_ST.MAKED;
+		}
+	}
+
 	/*************************************************
 	 *      他の同クラスへのコピー
 	 ************************************************/

@@ -596,6 +596,10 @@ public static class dq_ctrl
         chara_pos = new_pos;
         chara.SetVelo(chara_velo);
         chara.SetPosition(chara_pos);
+        // The step's length goes to the record's distance walked and to a brew in the pot.
+        float walk_hosuu = calc_walk_hosuu(0f, chara_velo);
+        dq_main.SaveData.BattleData.Step(walk_hosuu);
+        dq_main.SaveData.RenkinData.StepRenkin(walk_hosuu);
         // Carries the collision streak into the next frame. The reset at the top of dqMainCtrl
         // checks it.
         if (hit_once)
