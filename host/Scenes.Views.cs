@@ -61,6 +61,7 @@ public static partial class Program
         GameObject root = UIRoot("FieldNGUI");
         GameObject bg = Obj("BackGroundUI", root); Add(bg, "BackGroundUI", ("_panel", Obj("Panel", bg, false).AddComponent<UIPanel>()));    // torn down with the root (FieldNGUI.Destroy); its panel shows while a screen has it on
         Obj("MessageWindowRoot", root);
+        Add(Obj("main", root), "main");    // the characters' models are made under it (UnityMain)
         // The camera the maps convert world places to map places with (found as /FieldNGUI/ConvMapPosCamera).
         Obj("ConvMapPosCamera", root).AddComponent<Camera>().orthographic = true;
         GameObject balloonCamera = Obj("BalloonCamera", root);

@@ -2,7 +2,8 @@
 /// A play sequence's kind: its number is the play command's code (a motion info's command) and the
 /// index of its start and run functions in btl_playseqfunc's tables (btl_play_seq_start /
 /// btl_play_seq_run), so the values follow those tables. The load kinds are their load command's
-/// code (BPS_LOAD_TMP_OBJ_FUNC keeps the code as the kind); the tables do not name which.
+/// code (BPS_LOAD_TMP_OBJ_FUNC keeps the code as the kind): the run table's load slots (BPS_LOAD_TMP_OBJ_RUN), taken
+/// in the order of the kinds' names, as the tables do not name which slot is which kind.
 /// </summary>
 public enum BTL_PLAY_SEQ_ID
 {
@@ -42,18 +43,18 @@ public enum BTL_PLAY_SEQ_ID
 	BPS_IMPACT3 = 160,
 	BPS_VOICE_PLAY = 168,
 	BPS_DAMMY = 178,
-	BPS_LOAD_BLUR = 200,
-	BPS_LOAD_CAMERA_OBJECT,
-	BPS_LOAD_CAMERA_SCRIPT,
-	BPS_LOAD_CRITICAL_EFF,
-	BPS_LOAD_CURSE_BREAK,
-	BPS_LOAD_EFFECT,
-	BPS_LOAD_EFFECT_MONSTER,
-	BPS_LOAD_EXT_MOT,
-	BPS_LOAD_EXT_SE,
-	BPS_LOAD_HEAL_EFF,
-	BPS_LOAD_MOT_CAM,
-	BPS_LOAD_MOT_INFO,
-	BPS_LOAD_SKIN,
-	BPS_LOAD_WEAPON_EXT_MOT,
+	BPS_LOAD_BLUR = 14,
+	BPS_LOAD_CAMERA_OBJECT = 15,
+	BPS_LOAD_CAMERA_SCRIPT = 16,
+	BPS_LOAD_CRITICAL_EFF = 27,
+	BPS_LOAD_CURSE_BREAK = 31,
+	BPS_LOAD_EFFECT = 33,
+	BPS_LOAD_EFFECT_MONSTER = 43,
+	BPS_LOAD_EXT_MOT = 64,
+	BPS_LOAD_EXT_SE = 68,
+	BPS_LOAD_HEAL_EFF = 73,
+	BPS_LOAD_MOT_CAM = 87,
+	BPS_LOAD_MOT_INFO = 95,
+	BPS_LOAD_SKIN = 162,
+	BPS_LOAD_WEAPON_EXT_MOT = 163,
 }

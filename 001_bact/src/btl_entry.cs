@@ -1,7 +1,7 @@
 /// <summary>
 /// The battle entry of the main loop (dq_main's LM_DQ_PRE_BATTLE / LM_DQ_BATTLE): sets the
-/// battle up from the save data and the encounter list (an event battle: its group), loads the
-/// battle UI scene over the field and opens the battle's command menu; each turn, once the
+/// battle up from the save data and the encounter list (an event battle: its group), plays its battle map's music,
+/// loads the battle UI scene over the field and opens the battle's command menu; each turn, once the
 /// party's commands are in, runs the round through btl_playdata.MakeDQActionTable, plays its
 /// actions' play sequences and then its messages until the round's result decides the battle, then closes the menu, runs the
 /// after-battle results, hands the field back through btl_cmn and drops the battle UI.
@@ -15,6 +15,10 @@ public static class btl_entry
 	/// </summary>
 	public static void BattleInit()
 	{
+		// The battle's music: its battle map's (btl_cmn's, b01 + the map's type + the tile's battle map), whose sound
+		// set's BGM loads as a map's does.
+		dqCScene scene = mloop.GetMainScene();
+		dq_sound.DqSoundLoad(scene, btl_cmn.GetBattleMapNo(), scene.GetNowMapNo());
 		CBattleCharaMan man = dq_battle.btlChrMan;
 		foreach (BTL_CHARA_INFO info in man.GetCharaInfoPtr()) {
 			info.ClearUnitInfo();
@@ -86,6 +90,13 @@ public static class btl_entry
 		dq_battle.btlMainInfo.stack_read = new mgCStack();	// the plays' read buffer (their loads, the play's stacks)
 		dq_battle.btlMainInfo.stack_read.SetBuffer(BytePtr.Null, 65536);
 		btl_playseq.btlPlaySeq = new CBtlPlaySeq();
+		// The battle's camera, the camera script's follow camera, in the main camera's place until the battle's end; the
+		// monsters' models, built a step a frame (BattleMain).
+		fieldCamera = scene.GetCamera(CameraID.MAIN);
+		CFollowCamera camera = new CFollowCamera();
+		scene.AssignCamera(CameraID.MAIN, camera, null);
+		camera.ControlOn();
+		buildMonster.btlBuildMonster.Load(man, null);
 		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
 		// manager takes the input until the battle's end.
 		fieldInput = GameInputManager.Get();
@@ -97,7 +108,8 @@ public static class btl_entry
 	static System.Collections.IEnumerator commandInit;
 
 	/// <summary>
-	/// LM_DQ_BATTLE, once a frame: the appearance's messages, then the command menu's input
+	/// LM_DQ_BATTLE, once a frame: the monsters' models built (a step a frame; then the units' object sequencers and the
+	/// monsters' places), the appearance's messages, then the command menu's input
 	/// (DQCommandKey) until the party has chosen (a turn's end), then the round and its messages.
 	/// True while the battle goes on; when it is decided (MakeDQActionTable has then written the
 	/// party back and made the victory or defeat step) a victory's or an escape's results run, then
@@ -105,6 +117,27 @@ public static class btl_entry
 	/// </summary>
 	public static bool BattleMain()
 	{
+		dqCScene scene = mloop.GetMainScene();
+		if (!buildMonster.btlBuildMonster.IsDone()) {
+			buildMonster.btlBuildMonster.Step(scene, dq_battle.btlMainInfo.stack_read);
+			if (buildMonster.btlBuildMonster.IsDone()) {
+				// Each unit with a model plays its motions through a battle object sequencer, whose handle is its
+				// character; the monsters are put in their places.
+				foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+					CCharacter2 chr = info.IsEnable() ? scene.GetCharacter(info.scene_id) : null;
+					CSceneObjSeq seq = null;
+					int no = 0;
+					if (chr != null && btl_script2.GetBtlObjSeq(ref seq, ref no)) {
+						btl_script2.btlEohMober.Set(no, info.scene_id, chr);
+						seq.mEohNo = no;
+						info.seq = seq;
+					}
+				}
+				btl_putmons.btlPutMons = new CPutMonster();
+				btl_putmons.btlPutMons.Put(scene);
+			}
+			return true;
+		}
 		if (appear) {
 			if (PlayMessages()) {
 				return true;
@@ -151,8 +184,9 @@ public static class btl_entry
 		}
 		dq_menu.DQCommandExit();
 		dq_battle.monsterAI.endBattle();
-		// A victory's or an escape's results (the lists the round's end filled) are shown before the field comes
-		// back; the field's BGM has played on through the battle, so the level up's jingle need not wait for it.
+		// The field's music again (its map's sound set), before a victory's or an escape's results (the lists the round's
+		// end filled), whose level up's jingle pauses it.
+		dq_sound.DqSoundLoad(scene, scene.GetNowMapNo(), btl_cmn.GetBattleMapNo());
 		BTL_ROUND_RESULT code = dq_battle.BtlResult.GetResultCode();
 		dq_battle.btlMainInfo.battle_result = code;	// the battle's result, as the field and its events read it (btl_ext_func.GetBattleResult)
 		if (code == BTL_ROUND_RESULT.WIN || code == BTL_ROUND_RESULT.ESCAPE) {
@@ -192,6 +226,7 @@ public static class btl_entry
 			seq.Start(scene, action);
 		}
 		btl_script2.btlScript2.Step();
+		btl_script2.btlCamera2.Step(scene);
 		seq.Run(scene);
 		btl_script2.BtlObjSeqStep();
 		return true;
@@ -231,6 +266,9 @@ public static class btl_entry
 	// The after-battle results running, until they exit.
 	static AfterBattle results;
 
+	// The field's main camera, which the battle's replaces while it stands.
+	static CCameraControl fieldCamera;
+
 	// The field's input manager, which the battle UI's replaces while it stands.
 	static GameInputManager fieldInput;
 
@@ -239,9 +277,18 @@ public static class btl_entry
 	{
 		results = null;
 		// The plays' state goes with the battle: their temporary objects, the battle scripts and their sequencers.
-		btl_playseq.btlPlaySeq.Exit(mloop.GetMainScene());
+		dqCScene scene = mloop.GetMainScene();
+		btl_playseq.btlPlaySeq.Exit(scene);
 		btl_script2.ExitBtlObjSeq();
 		btl_script2.ExitBtlScript2();
+		// The monsters' models and the battle's camera go.
+		foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+			if (info.IsEnable() && info.IsSide() == GROUP_ABSID.MONSTER) {
+				scene.DeleteChara(info.scene_id);
+			}
+		}
+		buildMonster.btlBuildMonster.DeleteOriginAll();
+		scene.AssignCamera(CameraID.MAIN, fieldCamera, null);
 		btl_cmn.PreCheckSymbolEncount();
 		GameInputManager.inputManager = fieldInput;
 		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
