@@ -97,6 +97,7 @@ public static class btl_entry
 		scene.AssignCamera(CameraID.MAIN, camera, null);
 		camera.ControlOn();
 		buildMonster.btlBuildMonster.Load(man, null);
+		built = false;
 		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
 		// manager takes the input until the battle's end.
 		fieldInput = GameInputManager.Get();
@@ -118,25 +119,26 @@ public static class btl_entry
 	public static bool BattleMain()
 	{
 		dqCScene scene = mloop.GetMainScene();
-		if (!buildMonster.btlBuildMonster.IsDone()) {
-			buildMonster.btlBuildMonster.Step(scene, dq_battle.btlMainInfo.stack_read);
-			if (buildMonster.btlBuildMonster.IsDone()) {
-				// Each unit with a model plays its motions through a battle object sequencer, whose handle is its
-				// character; the monsters are put in their places.
-				foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
-					CCharacter2 chr = info.IsEnable() ? scene.GetCharacter(info.scene_id) : null;
-					CSceneObjSeq seq = null;
-					int no = 0;
-					if (chr != null && btl_script2.GetBtlObjSeq(ref seq, ref no)) {
-						btl_script2.btlEohMober.Set(no, info.scene_id, chr);
-						seq.mEohNo = no;
-						info.seq = seq;
-					}
-				}
-				btl_putmons.btlPutMons = new CPutMonster();
-				btl_putmons.btlPutMons.Put(scene);
+		if (!built) {
+			if (dq_battle.btlChrMan.GetAliveMonsters().Count > 0 && !buildMonster.btlBuildMonster.IsDone()) {
+				buildMonster.btlBuildMonster.Step(scene, dq_battle.btlMainInfo.stack_read);
+				return true;
 			}
-			return true;
+			built = true;
+			// Each unit with a model plays its motions through a battle object sequencer, whose handle is its character;
+			// the monsters are put in their places.
+			foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
+				CCharacter2 chr = info.IsEnable() ? scene.GetCharacter(info.scene_id) : null;
+				CSceneObjSeq seq = null;
+				int no = 0;
+				if (chr != null && btl_script2.GetBtlObjSeq(ref seq, ref no)) {
+					btl_script2.btlEohMober.Set(no, info.scene_id, chr);
+					seq.mEohNo = no;
+					info.seq = seq;
+				}
+			}
+			btl_putmons.btlPutMons = new CPutMonster();
+			btl_putmons.btlPutMons.Put(scene);
 		}
 		if (appear) {
 			if (PlayMessages()) {
@@ -199,8 +201,8 @@ public static class btl_entry
 		return EndBattle();
 	}
 
-	// The appearance's or the round's messages are playing; the round's actions are playing.
-	static bool appear, messages, play;
+	// The monsters' models are built; the appearance's or the round's messages are playing; the round's actions are playing.
+	static bool built, appear, messages, play;
 
 	// The action playing.
 	static VIS_COMMAND_OBJ action;
