@@ -283,7 +283,8 @@ public static class btl_entry
 		btl_playseq.btlPlaySeq.Exit(scene);
 		btl_script2.ExitBtlObjSeq();
 		btl_script2.ExitBtlScript2();
-		// The monsters' models and the battle's camera go.
+		// The monsters' models and the battle's camera go; of the party (all shown by the plays) the field shows its
+		// leader, as its load does.
 		foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
 			if (info.IsEnable() && info.IsSide() == GROUP_ABSID.MONSTER) {
 				scene.DeleteChara(info.scene_id);
@@ -291,6 +292,8 @@ public static class btl_entry
 		}
 		buildMonster.btlBuildMonster.DeleteOriginAll();
 		scene.AssignCamera(CameraID.MAIN, fieldCamera, null);
+		btl_ext_func.SetActivePlayerAll(scene, false);
+		scene.SetActive(SCNID.CHARA, user_param.GetPartyLiveTop());
 		btl_cmn.PreCheckSymbolEncount();
 		GameInputManager.inputManager = fieldInput;
 		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
