@@ -51,10 +51,11 @@ public static partial class Program
     /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the message window's
     /// place, the maps' conversion camera, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
     /// command button and the minimap, camera control), the touch menu (FieldGUIMenu and its top screen), the clock,
-    /// battery and money (CommonOther), and the field UI manager holding them.
+    /// battery and money (CommonOther), and the field UI manager holding them; and main, the characters' objects' parent.
     /// </summary>
     private static void Refresh()
     {
+        Add(Obj("main"), "main");
         // The field's UI root is kept across loads (FieldNGUI): one that still stands (back to the title) is not made
         // twice; the title's GUI load tears it down.
         if (FieldNGUI.Validate) return;

@@ -383,6 +383,9 @@ public class CTaru : CppClass
             // Records the destroyed object's parts ID so it stays destroyed after the game is
             // resumed.
             ResumeExtensionData.SetDestroyTaru(m_taru_parts.GetPartsID());
+            // The pot's program runs for it (its contents: _GET_BROKENOBJ_ITEMNO of the part last held).
+            App.mainEvent.last_chrsts_hand_obj_name = m_taru_parts.GetName();
+            dq_main.EvBoot.SetBootTask(1, SPT_DEF.PROG_POT);
 
             // Moves the intact object far below the map and hides it, so it can no longer be seen
             // or collided with while the break parts take its place.

@@ -57,6 +57,15 @@ public class EventScript
     }
 	 
 	/// <summary>
+	/// The part last held (a broken pot's or barrel's name: _GET_BROKENOBJ_ITEMNO reads its contents).
+	/// </summary>
+    public string last_chrsts_hand_obj_name
+    { 
+        get { return mEvInfo.last_chrsts_hand_obj_name; }
+        set { mEvInfo.last_chrsts_hand_obj_name = value; } 
+    }
+
+	/// <summary>
 	/// 次シーン開始イベント番号.
 	/// </summary>
     public int in_start_event

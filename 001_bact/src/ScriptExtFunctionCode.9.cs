@@ -82,7 +82,7 @@ public partial class ScriptExtFunctionCode
 		case 0:
 			// ScriptStack is copied so reading ahead does not move the main cursor; the item
 			// results below are written starting from the second argument slot.
-			ScriptStack check_stack = stack;
+			ScriptStack check_stack = stack.CloneVal();
 			// Skips two slots to read the status value that is stored on the treasure later; in
 			// other modes check_flag stays 0.
 			check_stack.Add(2);

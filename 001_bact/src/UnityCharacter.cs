@@ -186,7 +186,10 @@ public class UnityCharacter : MonoBehaviour
 	{
 		string name = info.unity.GetModelName();
 		if (modelObject == null) {
-			modelObject = new GameObject(string.IsNullOrEmpty(name) ? "model" : name);
+			// The model's prefab (its node tree: the frames the game looks up), else a blank placeholder.
+			GameObject prefab = string.IsNullOrEmpty(name) ? null : Resources.Load<GameObject>(name);
+			modelObject = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
+			modelObject.name = string.IsNullOrEmpty(name) ? "model" : name;
 			modelObject.transform.parent = transform;
 		}
 		modelRenderers = modelObject.GetComponentsInChildren<Renderer>();
@@ -392,9 +395,13 @@ public class UnityCharacter : MonoBehaviour
 		}
 	}
 
-	/// <summary>Runs the procedures queued this frame, once each.</summary>
+	/// <summary>Puts the object where its character stands, turned as it is; runs the procedures queued this frame, once each.</summary>
 	public void PostUpdate()
 	{
+		if (owner) {
+			transform.localPosition = Conversion.DQ8ToUnityPos(owner.GetPosition());
+			transform.localRotation = Conversion.DQ8ToUnityRot(owner.GetRotation());
+		}
 		for (int i = 0; i < lateProcs.Count; i++) {
 			lateProcs[i].Execute(this);
 		}

@@ -98,6 +98,24 @@ public static class cNaviWin
 				navi[navi_num++] = inf;
 			}
 		}
+		// The pots and barrels the control character can lift (the nearest picked when no villager or event point is).
+		CMapParts near = dq_ctrl_ext.SearchEnableThrowObj(scene, scene.GetControlChara());
+		foreach (CMapParts mp in dq_ctrl_ext.MapPartsList) {
+			if (NAVI_MAX <= navi_num) {
+				break;
+			}
+			HoldObjType hold = dq_taru.CheckHoldObj(mp);
+			sNaviInfo inf = new sNaviInfo();
+			inf.type = eNaviType.NV_POS_SCEOBJ;
+			inf.kind = hold == HoldObjType.Tsubo ? eNaviKind.TSUBO : hold == HoldObjType.Joro ? eNaviKind.JYORO : eNaviKind.TARU;
+			inf.obj_type = eNaviObj.NV_OBJ_POS;
+			inf.mparts = mp;
+			inf.pos = mp.GetPosition();
+			if (press_num < 0 && mp == near) {
+				press_num = navi_num;
+			}
+			navi[navi_num++] = inf;
+		}
 		naviwinActStat = 0;
 		ShowBalloons();
 		bool tapped = balloon_pressed;
@@ -174,9 +192,18 @@ public static class cNaviWin
 		info = (0 <= no && no < navi_num) ? navi[no] : new sNaviInfo();
 	}
 
-	/// <summary>Closes the plate; all also forgets the talk state.</summary>
+	/// <summary>Closes the plate; all also forgets the talk state. The picked target stays the picked one (the
+	/// lift and the push read it on the frames after).</summary>
 	public static void CloseNaviWindow(bool all)
 	{
+		CloseNaviWindow(press_num, all);
+	}
+
+	/// <summary>Closes the plate but keeps target keep_no as the picked one (GetNaviInfo 0).</summary>
+	public static void CloseNaviWindow(int keep_no, bool all)
+	{
+		bool keep = (0 <= keep_no && keep_no < navi_num);
+		sNaviInfo kept = keep ? navi[keep_no] : new sNaviInfo();
 		navi_num = 0;
 		press_num = -1;
 		naviwinActStat = 0;
@@ -185,14 +212,6 @@ public static class cNaviWin
 			navi_talk = Talk.None;
 			navi_action = 0;
 		}
-	}
-
-	/// <summary>Closes the plate but keeps target keep_no as the picked one (GetNaviInfo 0).</summary>
-	public static void CloseNaviWindow(int keep_no, bool all)
-	{
-		bool keep = (0 <= keep_no && keep_no < navi_num);
-		sNaviInfo kept = keep ? navi[keep_no] : new sNaviInfo();
-		CloseNaviWindow(all);
 		if (keep) {
 			navi[0] = kept;
 			navi_num = 1;

@@ -1,0 +1,43 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks.
+/// </summary>
+[Collection(GameHostCollection.Name)]
+public class FieldRideJobTests
+{
+    private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
+
+    /// <summary>A press held on the pad at a screen point for the frames, then let go.</summary>
+    private static void Hold(Vector2 at, int frames)
+    {
+        for (int i = 0; i < frames; i++) { Input.FeedMouse(new Vector3(at.x, at.y, 0f), 0, true); EngineLoop.Step(); }
+        GameHost.Step(10);
+    }
+
+    // e01's pot (p_tsubo at (100,0,-60), its contents e01_tsubo0: item 2): left on the pad, the hero walks round it (its
+    // collision turns him aside) and stops below it; the pad's centre lifts it (its balloon), he throws it, it breaks on the
+    // floor and the pot's program (155) puts its item in the party's hands.
+    [Fact]
+    public void ThePotIsLiftedThrownAndBrokenAndItsContentsTaken()
+    {
+        GameHost.Field();
+        CMapParts pot = dq_main.GetActiveScene().GetMainMap().GetPlaceParts("p_tsubo");
+        int had = dq_main.SaveData.UserData.IsHaveItem(2);
+        Hold(new Vector2(50f, 150f), 47);
+        Assert.True(Hero.GetPosition().z < -68f && (Hero.GetPosition() - pot.GetPosition()).magnitude < 30f, "beside the pot: " + Hero.GetPosition());
+        Assert.True(FieldGUIManager.GUIBalloon.IsDisplay(0));
+        GameHost.Tap(new Vector2(150f, 150f));
+        for (int i = 0; i < 60 && dq_main.g_taru_obj.GetStatus() != CTaru.BRL.BRL_HOLD; i++) GameHost.Step();
+        Assert.True(dq_ctrl.IsTaruHold(), "lifted");
+        for (int i = 0; i < 120 && pot.IsEnable(); i++) GameHost.Step();
+        Assert.False(pot.IsEnable(), "broken");
+        GameHost.PlayEvent();
+        GameHost.Step(30);
+        Assert.Equal(had + 1, dq_main.SaveData.UserData.IsHaveItem(2));
+        Assert.False(dq_ctrl.IsTaruHold());
+        Assert.Equal(0, GameHost.Exceptions);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+}
