@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks.
+/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks; the topo.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class FieldRideJobTests
@@ -37,6 +37,29 @@ public class FieldRideJobTests
         GameHost.Step(30);
         Assert.Equal(had + 1, dq_main.SaveData.UserData.IsHaveItem(2));
         Assert.False(dq_ctrl.IsTaruHold());
+        Assert.Equal(0, GameHost.Exceptions);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // e01's topo points (e01_topo0 at (-60,0,-60): program 1336 ends with the topo's start, end code 20; e01_topo1 at
+    // (-40,0,-85): program 1337, 21): down and right on the pad, the pad's centre beside the first starts the small
+    // figure's control (CM_TOPO, the topo view); down on the pad he walks at its pace to the second, whose program ends it.
+    [Fact]
+    public void TheTopoStartsAndEnds()
+    {
+        GameHost.Field();
+        Hold(new Vector2(150f, 50f), 24);
+        Hold(new Vector2(250f, 150f), 20);
+        GameHost.Tap(new Vector2(150f, 150f));
+        GameHost.PlayEvent(() => dq_main.GetMainCtrlMode() == CM.CM_TOPO);
+        Assert.Equal(MAINVIEW.MAINVIEW_TOPO, dq_ctrl.DqGetViewMode());
+        Vector3 from = Hero.GetPosition();
+        Hold(new Vector2(150f, 50f), 35);
+        Assert.InRange((Hero.GetPosition() - from).magnitude, 15f, 25f);      // the small figure's pace
+        GameHost.Tap(new Vector2(150f, 150f));
+        GameHost.PlayEvent();
+        GameHost.Step(5);
+        Assert.Equal(MAINVIEW.MAINVIEW_WALK, dq_ctrl.DqGetViewMode());
         Assert.Equal(0, GameHost.Exceptions);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
