@@ -645,15 +645,15 @@ public static class normal_cmd
             if (gDrawCommandAfterActionMesType == eCMDAFTER_ACTIONMES.TOHEROSU
                 || gDrawCommandAfterActionMesType == eCMDAFTER_ACTIONMES.SEISUI)
             {
-                // Toherosu and holy water share the success message's action with an unknown
-                // result, while shinobi uses its own action with a forced success result.
-                SetSpellActionResult((int)ACTION_LIST_E.TOHEROSU_SEISUI_SUCCESS_MSG, dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_UNKNOWN);
+                // Toherosu and holy water share action 697 with an unknown result, while shinobi
+                // uses action 506 with a forced success result.
+                SetSpellActionResult(697, dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_UNKNOWN);
                 bool use_message = begin_playdata_make(1);
                 _msg_exists = use_message;
             }
             if (gDrawCommandAfterActionMesType == eCMDAFTER_ACTIONMES.SHINOBI)
             {
-                SetSpellActionResult((int)ACTION_LIST_E.SINOBIBASIRI, dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_SUCCESS);
+                SetSpellActionResult(506, dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_SUCCESS);
                 bool use_message = begin_playdata_make(1, dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_SUCCESS);
                 _msg_exists = use_message;
             }
