@@ -2,11 +2,12 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Works out what the actions of a round do. It takes the acting units in the order the AI gives
-/// (GetOrder, or one unit for an AI trial with GetOrderAI), and for each target of the action
-/// turns the action data into results (brsCAction in a brsCActionResult): damage through
-/// CCalcDamage, healing and MP from the action's damage entry, status changes through the AI's
-/// status rules, death, revival, tension, theft, escape. The action scripts (btl_actspt) call the
-/// same steps through ActScriptInfo.
+/// (GetOrder, or one unit for an AI trial with GetOrderAI), and for each target of the action runs
+/// the action's scripts (btl_actspt, compiled from bin_ext/actinfo_2.txt), whose ext calls turn it
+/// into results (brsCAction in a brsCActionResult) through the steps below (ActScriptInfo): damage
+/// from the actor's power against the target's defence (or a spell's range), healing and MP from
+/// the action's damage entry, status changes through the AI's status rules, death, revival,
+/// tension, theft, escape.
 /// </summary>
 public class CBtlActionAnalyze : CppClass
 {
@@ -28,8 +29,8 @@ public class CBtlActionAnalyze : CppClass
 		ActCalcInfo m_calc_info;
 		NEW_ACTION_INFO m_new_act_info;
 		brsCActionResult m_act_result;
-		readonly float m_judg_prob = 1.0f;
-		readonly bool m_judg_success = true;
+		float m_judg_prob = 1.0f;
+		bool m_judg_success = true;
 		float m_current_dmg;
 		bool m_current_dmg_enable;
 		float m_mod_kaishin_prob = -1f;
@@ -54,6 +55,13 @@ public class CBtlActionAnalyze : CppClass
 
 		public float GetJudgProb() { return m_judg_prob; }
 		public bool GetJudgSuccess() { return m_judg_success; }
+
+		/// <summary>The judgment's chance and whether its roll succeeded.</summary>
+		public void SetJudgResult(float prob, bool success)
+		{
+			m_judg_prob = prob;
+			m_judg_success = success;
+		}
 
 		public bool CurrentDmgEnable() { return m_current_dmg_enable; }
 		public float GetCurrentDmg() { return m_current_dmg; }
@@ -246,6 +254,11 @@ public class CBtlActionAnalyze : CppClass
 		int num = man.ChooseTarget(actor, targets, targets.Length, act.effectType != ACTION_EFFECT_E.FUKKATSU);
 		CActionData act_data = new CActionData();
 		act_data.SetActionData(prm.action_id);
+		bactEffScriptCode code = new bactEffScriptCode();
+		dq_Action_Effect eff = dq_action_effect.GetActionEffect(prm.action_id);
+		if (eff != null) {
+			btl_actspt.bactSptCompile(eff, code, BytePtr.Null, 0);
+		}
 		for (int i = 0; i < num; i++) {
 			BTL_CHARA_INFO target = targets[i];
 			ActCalcInfo calc_info = new ActCalcInfo();
@@ -261,71 +274,29 @@ public class CBtlActionAnalyze : CppClass
 			NEW_ACTION_INFO info = new NEW_ACTION_INFO();
 			info.SetInfo(act_data, calc_info);
 			info.call = i;
-			RunEffect(result, info, act, calc_info, num, i);
+			RunScripts(result, info, code, calc_info, i == num - 1);
 			if (!m_ai_mode) {
 				etc_result.m_EffectiveAction++;
 			}
 		}
 	}
 
-	void RunEffect(brsCActionResult result, NEW_ACTION_INFO info, ACTION_DATA act, ActCalcInfo calc_info, int num, int index)
+	/// <summary>
+	/// Runs the action's scripts (btl_actspt's VM) for one target: the judgment's value is the chance
+	/// that it works (none: it does), then the success or the failure script, and after the last
+	/// target the effect on the actor. Their ext calls (damage, heal, status ...) make the results.
+	/// </summary>
+	void RunScripts(brsCActionResult result, NEW_ACTION_INFO info, bactEffScriptCode code, ActCalcInfo calc_info, bool last)
 	{
-		CActionData act_data = info.ActionData();
-		switch (act.effectType) {
-		case ACTION_EFFECT_E.DAMAGE: {
-				brsCAction a = NewDamageResult(result, info);
-				CCalcDamage calc = new CCalcDamage();
-				calc.setCharacter(calc_info.GetActor().GetCharaInfo(), calc_info.GetTarget().GetCharaInfo());
-				// The average dice of an AI trial (btl_playdata's scoring) pins the damage rolls too.
-				if (m_rand is bcalcRandAvg) calc.SetModeBit((int)MODE_BIT.ABSOLUTE_DMGRND_MODE);
-				calc.setCharaOrderNo(num, index);
-				int kaishin = 0;
-				int dmg = calc.getFinalDamage(ref kaishin);
-				a.GetDamageResult().SetKaishinFlag(kaishin != 0);
-				DamageAction(a, act_data, calc_info, dmg, DMG_START.DMG_DIRECT, -1f, false);
-				break;
-			}
-		case ACTION_EFFECT_E.KAIFUKU:
-		case ACTION_EFFECT_E.ZENKAIFUKU:
-			HealAction(NewHealResult(result, info), act_data, calc_info, 0, DMG_START.DMG_BASE, act.effectType == ACTION_EFFECT_E.ZENKAIFUKU);
-			break;
-		case ACTION_EFFECT_E.MP_ADD:
-			MpHealAction(NewMpHealResult(result, info), act_data, calc_info, 0, DMG_START.DMG_BASE);
-			break;
-		case ACTION_EFFECT_E.MP_SUB:
-			MpDamageAction(NewMpDamageResult(result, info), act_data, calc_info, 0, DMG_START.DMG_BASE);
-			break;
-		case ACTION_EFFECT_E.SOKUSHI: {
-				brsCAction a = NewDeathResult(result, info);
-				float prob = GetStatusChangeProb(act_data, calc_info);
-				a.GetDeathResult().SetResult(btl_calc.bcalcProbability(calc_info.GetGenRnd(), prob), prob);
-				DeathAction(a, calc_info, false);
-				break;
-			}
-		case ACTION_EFFECT_E.FUKKATSU: {
-				float prob, hp_rate;
-				btl_calc.bcalcGetZaoraruProbHpRate(out prob, out hp_rate);
-				RevivalAction(NewRevivalResult(result, info), prob, hp_rate, calc_info);
-				break;
-			}
-		case ACTION_EFFECT_E.TAMEKEI:
-			TameAction(NewTameResult(result, info), act_data, calc_info, 1, 0);
-			break;
-		case ACTION_EFFECT_E.TENSION_SAGE:
-			TameResetAction(NewTameResult(result, info), calc_info);
-			break;
-		case ACTION_EFFECT_E.STEAL:
-			StealItemAction(NewStealResult(result, info), calc_info, GetStatusChangeProb(act_data, calc_info));
-			break;
-		case ACTION_EFFECT_E.NULL:
-			break;
-		default: {
-				brsCAction a = NewStatusOnOffResult(result, info);
-				float prob = GetStatusChangeProb(act_data, calc_info);
-				a.GetStatusOnOffResult().SetResult(btl_calc.bcalcProbability(calc_info.GetGenRnd(), prob), prob);
-				StatusOnOffAction(a, act.effectType, act.damageType, act.subEffectType, ref calc_info, false);
-				break;
-			}
+		ActScriptInfo sinfo = new ActScriptInfo(this, info.ActionData(), calc_info, info, result);
+		if (code.judg_bin) {
+			btl_actspt.bactRunScript(sinfo, code.judg_bin);
+			float prob = btl_actspt.bactRetValOK() ? btl_actspt.bactGetRetFloat() : 1f;
+			sinfo.SetJudgResult(prob, btl_calc.bcalcProbability(calc_info.GetGenRnd(), prob));
+		}
+		btl_actspt.bactRunScript(sinfo, sinfo.GetJudgSuccess() ? code.success_bin : code.failed_bin);
+		if (last) {
+			btl_actspt.bactRunScript(sinfo, code.actor_eff_bin);
 		}
 	}
 

@@ -730,6 +730,7 @@ public static class dq_main
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
+		btl_act.LoadActionEffectData(read_buff, null);	// the actions' scripts (btl_actspt), compiled
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);

@@ -240,13 +240,20 @@ public class BattleTests
         Assert.Equal(0, calc.Calc(anyHeroBelow50, 6, head, head.nextQueue, head.nextQueue, null).GetInt());
     }
 
+    // The shipped action scripts (bin_ext/actinfo_2.txt), which the analysis runs: the attack's is its damage call.
+    static void ShippedActionScripts()
+    {
+        btl_act.LoadActionEffectData(new BytePtr(new byte[65536]), null);
+    }
+
     // The player AI's trial of a hero's attack with the average dice: the character manager holds
-    // both units, the analysis works the damage out through CCalcDamage (100 against 60 -> 35),
-    // and CCalcStack reads it back (502 the damage, 522 the target's HP after it). The trial
-    // leaves the target's real HP alone.
+    // both units, the analysis works the damage out through the attack's script (its damage call:
+    // (100 - 60/2)/2 = 35), and CCalcStack reads it back (502 the damage, 522 the target's HP after
+    // it). The trial leaves the target's real HP alone.
     [Fact]
     public void AITrialAttackFeedsTheCalcStackResultGetters()
     {
+        ShippedActionScripts();
         MadeUpBattleData data = new MadeUpBattleData();
         dq_battle.monsterAI = data;
         CBattleCharaMan man = new CBattleCharaMan();
@@ -289,6 +296,7 @@ public class BattleTests
     [Fact]
     public void KillingTheLastHeroLosesTheBattle()
     {
+        ShippedActionScripts();
         MadeUpBattleData data = new MadeUpBattleData();
         dq_battle.monsterAI = data;
         BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtr()[0];
