@@ -252,6 +252,11 @@ public class CBtlActionAnalyze : CppClass
 		BTL_CHARA_INFO[] targets = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
 		CBattleCharaMan man = m_chara_man ?? dq_battle.btlChrMan;
 		int num = man.ChooseTarget(actor, targets, targets.Length, act.effectType != ACTION_EFFECT_E.FUKKATSU);
+		if (num == 0 && act.direction == TARGET_DIR.NONE && etc_result.m_reserved_result == dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_FAILURE) {
+			// A field spell that fails (the whistle where no battle boots) says so: the nothing
+			// action's result (brsACT_ETC) on its caster, whose message shows.
+			Finish(NewAction(result, actor, actor, brsACTION_TYPE.brsACT_ETC), actor, Save(actor), prm.status_flag);
+		}
 		CActionData act_data = new CActionData();
 		act_data.SetActionData(prm.action_id);
 		bactEffScriptCode code = new bactEffScriptCode();

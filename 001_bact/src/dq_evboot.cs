@@ -52,7 +52,7 @@ public static class dq_evboot
 	{
 		CDqSaveData sv = dq_main.SaveData;
 		if (0 <= jump_no) {
-			return sv.CheckRulaEnable(jump_no);
+			return sv.CheckRulaEnable(dq_mapinfo.GetRulaMapBitFlagNo(jump_no));
 		}
 		for (int i = 0; i < 128; i++) {
 			if (sv.CheckRulaEnable(i)) {

@@ -96,6 +96,8 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 		MoveRecorder.Initialize();
 
+		// The map table as this start reads it (its entries open their RULA destinations unless it is a new game or a load).
+		dq_mapinfo.dqLoadMapName(new BytePtr(new byte[65536]), scene.GetStack(1), 0);
 		scene.SetNowMapNo(arg.MapNo);
 		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
