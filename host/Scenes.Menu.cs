@@ -58,7 +58,7 @@ public static partial class Program
         Add(toolObj, "FieldTool", ("panelTop", toolWindow));
 
         // The spell screen: the member's spell list; the member choice and the travel spell's
-        // destinations are made only when a spell needs them (their prefabs are not here yet).
+        // destinations are made only when a spell needs them.
         GameObject magicObj = Obj("FieldMagic", menuObj);
         Add(magicObj, "FieldMagic", ("panelTop", MenuWindow(magicObj, "FieldMagicTopWindow", "MagicTop")),
             ("partySelect", MenuWindow(magicObj, "FieldMenuPartySelectWindow", "PartySelect")),
