@@ -169,7 +169,7 @@ public class ActionScriptJobTests
     }
 
     // WHITLE (learnt at level 1) from the spell screen: e01 boots no battle (its map table entry), so the whistle
-    // fails and says so (its line 103, then the failure's), paged by taps on the pad under the spell list; the list
+    // fails and says so (the nothing action's line on the hero), paged by taps on the pad under the spell list; the list
     // is back, and its close returns to the walk through the return's check of the whistle (normal_cmd's
     // spell_action_id == 257, which the whistle's action set).
     [Fact]
