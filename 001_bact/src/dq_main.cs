@@ -96,6 +96,8 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 		MoveRecorder.Initialize();
 
+		// The map table as this start reads it (its entries open their RULA destinations unless it is a new game or a load).
+		dq_mapinfo.dqLoadMapName(new BytePtr(new byte[65536]), scene.GetStack(1), 0);
 		scene.SetNowMapNo(arg.MapNo);
 		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
@@ -730,6 +732,7 @@ public static class dq_main
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
+		btl_act.LoadActionEffectData(read_buff, null);	// the actions' scripts (btl_actspt), compiled
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);
