@@ -84,14 +84,16 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			break;
 		case FieldToolStatus.WaitUseCmd:
 		case FieldToolStatus.PassLoad:
-			// The member the item is used on or passed to: the window's face panel.
+			// The member the item is used on or passed to: the window's face panel, its last choice cleared (two taps choose).
 			panelTop.ShowCharacterWindow(true);
+			panelTop.windowPrefabTag.prefabChildList[2].GetComponent<UIAreaItemPanelRadioButton>().ClearTouchInfo();
 			SetNextStatus(FieldToolStatus.UseCmdTargetSelect);
 			break;
 		case FieldToolStatus.UseCmd:
-			// Use: the item, then the use on the member; pass: the item, the pass, the receiver.
+			// Use: the item, then the use on the member; pass: the item, the pass, the receiver (the order of the face's member).
 			panelTop.ShowCharacterWindow(false);
-			SendItemCommand(requestSub, panelTop.partyPlayerTargetSelector.GetSelectedPlayer(), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
+			PartyPlayerTargetSelector faces = panelTop.partyPlayerTargetSelector;
+			SendItemCommand(requestSub, dq_main.SaveData.UserData.GetPartyOrderUnitID(faces.face2unitIDTBL[faces.GetSelectedPlayer()]), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.Equip:

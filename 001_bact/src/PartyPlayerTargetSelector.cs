@@ -28,7 +28,7 @@ public class PartyPlayerTargetSelector
 	/// change together.
 	/// </summary>
 	private readonly int[] unitID2faceTBL = new int[]{0,3,1,2};
-	private readonly int[] face2unitIDTBL = new int[]{0,2,3,1};
+	public readonly int[] face2unitIDTBL = new int[]{0,2,3,1};
 	
 	//使用開始前に呼び出し
 	public void SetUseTargetButton( PrefabChildTag prefabChildTag , MonoBehaviour callTarget , MonoBehaviour invokeTarget , string invokeMethod )
