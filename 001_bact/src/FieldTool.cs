@@ -94,6 +94,8 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			panelTop.ShowCharacterWindow(false);
 			PartyPlayerTargetSelector faces = panelTop.partyPlayerTargetSelector;
 			SendItemCommand(requestSub, dq_main.SaveData.UserData.GetPartyOrderUnitID(faces.face2unitIDTBL[faces.GetSelectedPlayer()]), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
+			// A use's messages are paged under the list (at the pad's centre): the window leaves until the board's key is back.
+			if (requestSub == FieldMenuCommand.Sub.Use) panelTop.MoveWindow(false);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.Equip:
@@ -115,6 +117,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			if (pending == null && dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
 			{
 				panelTop.SetItemList(panelTop.ListOrder);
+				panelTop.MoveWindow(true);
 				SetNextStatus(FieldToolStatus.WaitCommand);
 			}
 			break;
