@@ -43,7 +43,10 @@ public class FieldMenuPartySelectWindow : GUIDelayWindow, IPartySelect
 	{
 		// Assigned again on each Init so the selector always calls back into this window.
 		partySelecter.iPartySelect = this;
-		Init(windowPrefabTag, windowPrefabTag.prefabChildList, result);
+		// The cursor is the face tapped: a second tap on it decides that member.
+		PartySelect.PartySelectIndexData cursor = new PartySelect.PartySelectIndexData();
+		Init(windowPrefabTag, windowPrefabTag.prefabChildList, result, cursor);
+		windowPrefabTag.areaItemPanelList[0].SetOnceTapDelegate(index => cursor.selectIndex = index);
 		windowPrefabTag.areaItemPanelList[0].SetTwiceTapDelegate(index => TwiceTapCharcter());
 	}
 
