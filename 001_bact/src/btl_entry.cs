@@ -242,6 +242,10 @@ public static class btl_entry
 		btl_playseq.btlPlaySeq.Exit(mloop.GetMainScene());
 		btl_script2.ExitBtlObjSeq();
 		btl_script2.ExitBtlScript2();
+		// The battle's message windows go too (its appearance bound the first to the message window): the field's
+		// menus get fresh ones, as the data load made them.
+		dq_battle.BtlMess.GenerateInit();
+		dq_battle.BtlMess.AllocWork(null);
 		btl_cmn.PreCheckSymbolEncount();
 		GameInputManager.inputManager = fieldInput;
 		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
