@@ -194,13 +194,16 @@ public static partial class Program
             return 1;
         }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
-        // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count) and each member's (units 0-3).
+        // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count), each member's (units 0-3) and the members' HP.
         CUserData user = dq_main.SaveData.UserData;
         CPartyItemData items = user.PartyItemData;
         string held = "Host: gold " + user.Money + " (bank " + user.BankMoney + "), coins " + dq_main.SaveData.CasinoData.Coin + ", bag "
             + string.Join(" ", Array.ConvertAll(Array.FindAll(items.GetItemAdrHukuro(), item => item.num > 0), item => item.item_no + "x" + item.num));
         for (int unit = 0; unit < 4; unit++)
             held += "; unit " + unit + ": " + string.Join(" ", Array.ConvertAll(Array.FindAll(items.GetItemAdr(unit), item => item.item_no > 0), item => item.item_no));
+        held += "; hp";     // the members' HP, in the party's order
+        for (int order = 0; order < user_param.CheckNowPartyExistNum(); order++)
+            held += " " + user.GetHp(user.GetPartyOrder(order)) + "/" + user.GetHpMax(user.GetPartyOrder(order));
         Debug.Log(held);
         return 0;
     }
