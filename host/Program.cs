@@ -194,8 +194,8 @@ public static partial class Program
             return 1;
         }
         Debug.Log("Host: stopped at frame " + Time.frameCount + " in scene " + Application.loadedLevelName);
-        // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count) and each member's
-        // (units 0-3; an equipped one marked e).
+        // What the party holds at the end: its gold (and banked), the save's casino coins, the bag's items (item number x count), each member's
+        // (units 0-3; an equipped one marked e) and the members' HP.
         CUserData user = dq_main.SaveData.UserData;
         CPartyItemData items = user.PartyItemData;
         string held = "Host: gold " + user.Money + " (bank " + user.BankMoney + "), coins " + dq_main.SaveData.CasinoData.Coin + ", bag "
@@ -208,6 +208,9 @@ public static partial class Program
                 if (own[k].item_no > 0) listed.Add(own[k].item_no + (items.CheckEquipListNo(unit, k) == user_param.EquipStatus.EQUIP ? "e" : ""));
             held += "; unit " + unit + ": " + string.Join(" ", listed);
         }
+        held += "; hp";     // the members' HP, in the party's order
+        for (int order = 0; order < user_param.CheckNowPartyExistNum(); order++)
+            held += " " + user.GetHp(user.GetPartyOrder(order)) + "/" + user.GetHpMax(user.GetPartyOrder(order));
         Debug.Log(held);
         return 0;
     }

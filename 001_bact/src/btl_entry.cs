@@ -294,6 +294,10 @@ public static class btl_entry
 		scene.AssignCamera(CameraID.MAIN, fieldCamera, null);
 		btl_ext_func.SetActivePlayerAll(scene, false);
 		scene.SetActive(SCNID.CHARA, user_param.GetPartyLiveTop());
+		// The battle's message windows go too (its appearance bound the first to the message window): the field's
+		// menus get fresh ones, as the data load made them.
+		dq_battle.BtlMess.GenerateInit();
+		dq_battle.BtlMess.AllocWork(null);
 		btl_cmn.PreCheckSymbolEncount();
 		GameInputManager.inputManager = fieldInput;
 		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
