@@ -259,7 +259,7 @@ public class EventsJobTests
     }
 
     /// <summary>Along z on the pad to the point at (x, 0, z), then up x (the game's axes by the camera's angle); a tap on its balloon.</summary>
-    private static void TapTheBalloonAt(float x, float z)
+    internal static void TapTheBalloonAt(float x, float z)
     {
         CCharacter2 hero = dq_main.GetActiveScene().GetControlChara();
         for (int i = 0; i < 400; i++)

@@ -7,8 +7,8 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class SoundJingleJobTests
 {
-    // The ending's save screen, opened as the ending event's _GOTO_MENU opens it, writing adventure log 1 (the left of
-    // its three-way choice; yes to overwrite): the screen's init closes the map's BGM (the ending's music is over), the
+    // The ending's save screen, opened by its point as the ending event's _GOTO_MENU opens it, writing adventure log 1
+    // (the left of its three-way choice; yes to overwrite): the screen's init closes the map's BGM (the ending's music is over), the
     // jingle's ME plays while no BGM does and ends with the save; no BGM comes back. The jingle waits on the real
     // clock, as the library's sounds play in real time. Banks added after the BGM's have higher ids (the ME's).
     [Fact]
@@ -16,7 +16,7 @@ public class SoundJingleJobTests
     {
         GameHost.Field();
         int bgm = Assert.Single(SdSoundLibrary.PlayingBanks());
-        dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
+        EventsJobTests.TapTheBalloonAt(35f, -65f);               // its point on e01 (program 1350)
         bool meWithoutBgm = false;
         var clock = System.Diagnostics.Stopwatch.StartNew();
         for (int i = 0; clock.Elapsed.TotalSeconds < 15 && (i < 10 || !dq_main.IsWalkLoop()); i++)

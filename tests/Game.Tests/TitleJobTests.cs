@@ -70,11 +70,11 @@ internal static class TitleTaps
         GameHost.Step(10);
     }
 
-    // The ending's save screen, opened as the ending event's _GOTO_MENU opens it: adventure log 1 (overwritten when
-    // used), written; until the walk goes on.
+    // The ending's save screen, opened by its point's balloon on e01 (35,0,-65; program 1350: _GOTO_MENU(30), as the
+    // ending event opens it): adventure log 1 (overwritten when used), written; until the walk goes on.
     internal static void EndingSaveIntoLog1()
     {
-        dq_main.OpenMenu(DQ_CMD.DQ_CMD_ENDING_SAVE, LM.LM_MENU_EVENT);
+        EventsJobTests.TapTheBalloonAt(35f, -65f);
         AnswerWith(3);                          // the three-way choice's left: log 1
         if (MessageWindowManager.Instance.WindowControl.WindowStyle == MessageWindow.Style.MessageWithSelect2)
             AnswerWith(1);                      // overwrite it
