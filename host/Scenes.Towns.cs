@@ -3,12 +3,12 @@ using UnityEngine;
 
 public static partial class Program
 {
-    /// <summary>The project's script execution order: the UI camera sends the frame's taps first, and the town screens read the
-    /// message window's answer before its control takes the tap.</summary>
+    /// <summary>The project's script execution order: the UI camera sends the frame's taps first, and the town screens (and the
+    /// choice screen's prize confirmation) read the message window's answer before its control takes the tap.</summary>
     private static void TownsExecutionOrder()
     {
         EngineLoop.ExecutionOrder["UICamera"] = -200;
-        foreach (string screen in new[] { "iInnUI", "iShopUI", "ChurchUI", "iBankUI", "iCoinUI", "iBattleLoadReceptionUI" })
+        foreach (string screen in new[] { "iInnUI", "iShopUI", "ChurchUI", "iBankUI", "iCoinUI", "iBattleLoadReceptionUI", "iSelect3overUI" })
             EngineLoop.ExecutionOrder[screen] = -100;
     }
 

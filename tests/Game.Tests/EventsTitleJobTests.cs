@@ -20,4 +20,33 @@ public class EventsTitleJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot01);
     }
+
+    // The five-choice panel's point (65,0,-65; program 1351: message 1003, then _RYUJINO_PRIZE): each row tapped twice and
+    // confirmed (yes) is the choice the script reads (_GET_MES_SELECT_IDX), with its list number (a new game's five:
+    // the prizes 2-5 and 6).
+    [Fact]
+    public void TheFiveChoicePanelTakesEachOfItsChoices()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        for (int row = 0; row < 5; row++)
+        {
+            EventsJobTests.TapTheBalloonAt(65f, -65f);
+            for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+            GameHost.Step(5);
+            GameHost.Tap(GameHost.MessageWindowTapPoint());
+            for (int i = 0; i < 60 && Find("Panel5/Item" + row) == null; i++) GameHost.Step();
+            GameHost.Step(10);
+            GameHost.Tap(Find("Panel5/Item" + row));
+            GameHost.Step(5);
+            GameHost.Tap(Find("Panel5/Item" + row));
+            for (int i = 0; i < 60 && MessageWindowManager.Instance.WindowControl.WindowStyle != MessageWindow.Style.MessageWithSelect2; i++) GameHost.Step();
+            GameHost.Step(10);
+            GameHost.Tap(MessageWindowManager.Instance.WindowControl.windowPrefabTag.setInvokeList[1].gameObject);
+            for (int i = 0; i < 60 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+            Assert.Equal(row, MessageWindowControl.LastSelectButton);
+            Assert.Equal(row + 2, iSelect3overUI.mnSelectRyujinListNo);
+        }
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
