@@ -152,6 +152,7 @@ public static class dq_main
 			scene.GetControlChara().SetRotation(arg.Rotation);
 			scene.PresetSoundBgmNoID(arg.BgmNo);
 			SaveData.SuspendData.Initialize();
+			SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);
 		}
 		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());	// the map's sound set and BGM
 

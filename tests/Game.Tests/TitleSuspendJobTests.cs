@@ -30,7 +30,12 @@ public class TitleSuspendJobTests
         Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
         Assert.True(dq_main.SaveData.PlayTimeSec > 0);
         Assert.False(dq_main.SaveData.SuspendData.SuspendFlag);   // used up
+        Assert.False(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.SuspendSlot));
+
+        BackToTitle();                          // the title offers no resume any more
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        Assert.Null(Find("BeginInterrupt"));
         Assert.Equal(exceptions, GameHost.Exceptions);
-        GameHost.Step(30);
     }
 }
