@@ -7,7 +7,8 @@ using static TitleTaps;
 [Collection(GameHostCollection.Name)]
 public class TitleHudJobTests
 {
-    // The device stand-in's battery at 0.5 (three bars of five) and the clock, shown when the menu opens.
+    // The device stand-in's battery at 0.5 (three bars of five) and the clock, shown when the menu opens: both slide in on the
+    // screen (its top is 320) beside the gold.
     [Fact]
     public void TheMenuShowsTheBatteryLevelAndTheTime()
     {
@@ -21,6 +22,10 @@ public class TitleHudJobTests
             Assert.Equal(DateTime.Now.ToString("HH:mm"), Find("CurrentTime/Time").GetComponent<UILabel>().text);
             Assert.Equal(Vector3.one, Find("Battery/Bar3").transform.localScale);
             Assert.Equal(new Vector3(0, 1, 1), Find("Battery/Bar4").transform.localScale);
+            float gold = Find("Money").transform.localPosition.y;
+            Assert.True(gold < Screen.height / 2f);
+            Assert.Equal(gold, Find("CurrentTime").transform.localPosition.y);
+            Assert.Equal(gold, Find("Battery").transform.localPosition.y);
             Assert.Equal(exceptions, GameHost.Exceptions);
         }
         finally
