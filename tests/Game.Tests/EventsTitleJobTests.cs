@@ -49,4 +49,14 @@ public class EventsTitleJobTests
         }
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The new game's preset (_SAVE_DATA_CTRL BEGIN, e01's event 1000) puts the world map, item 343, in the bag: the item
+    // table holds it.
+    [Fact]
+    public void ANewGamesBagHoldsTheMapItem()
+    {
+        GameHost.Field();
+        Assert.Equal(1, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(GameConst.HUKURO_ID, 343));
+        Assert.Equal("343", itemdata.GetItemListInfo(343).name);
+    }
 }

@@ -85,7 +85,7 @@ public class MenuJobTests
 
         GameHost.Tap(ItemSort);
         GameHost.Step(30);
-        Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
+        Assert.Equal(1, items.CountNumItemNo(GameConst.HUKURO_ID, 1));
         Assert.Equal(3, items.GetItemAdrHukuro()[1].item_no);
 
         GameHost.Tap(new Vector2(260, 460));     // item 1, pass, to the hero's face (tapped twice)
@@ -253,7 +253,7 @@ public class MenuJobTests
         GameHost.Tap(HeroFace);
         GameHost.Step(30);
         Assert.Equal("k_field_itemcmd_transfer_possel", dq_menu.GetMenuCtrlIF().GetDef().name);
-        Assert.Equal(1, items.GetItemAdrHukuro()[0].item_no);
+        Assert.Equal(1, items.CountNumItemNo(GameConst.HUKURO_ID, 1));
     }
 
     // The memo: item 369 (the important items' tab), used on the hero, shows the memo's page; a tap
@@ -267,9 +267,9 @@ public class MenuJobTests
         GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
-        GameHost.Tap(new Vector2(440, 520));     // the important items' tab
+        GameHost.Tap(new Vector2(440, 520));     // the important items' tab: the new game's world map (343), the memo
         GameHost.Step(10);
-        GameHost.Tap(new Vector2(260, 460));
+        GameHost.Tap(new Vector2(260, 400));
         GameHost.Step(10);
         GameHost.Tap(new Vector2(600, 300));     // use, on the hero (his face tapped twice)
         GameHost.Step(10);

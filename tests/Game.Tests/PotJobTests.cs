@@ -11,7 +11,8 @@ public class PotJobTests
 {
     // A town's pot (e01's program 1310, booted as its balloon's tap boots it: _SET_CNT(7, 3) raises the pot to level 3, so the
     // brew is made at once, then _GOTO_MENU(8, 0)) by the player's keys and the pad's centre (the pad's A, which pages its messages): Space pages
-    // its first message; the bag (up from the hero), items 1 and 2 (decide, right, decide), mix (Space), yes (Return): item
+    // its first message; the bag (up from the hero), items 1 and 2 (right, past the new game's world map, decide, then
+    // right, decide), mix (Space), yes (Return): item
     // 5 (renkin_recipe5_touch.bin) comes to the hero, and the pad's A leaves the pot for the walk.
     [Fact]
     public void TownPotMakesARecipeFromTheBagByItsKeys()
@@ -23,7 +24,7 @@ public class PotJobTests
         user.PartyItemData.GetItemHukuro(2, 1);
         dq_main.EvBoot.SetBootTask(1, 1310);
         Wait(80);
-        foreach (KeyCode key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.Return, KeyCode.Return, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.Return })
+        foreach (KeyCode key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.Return })
         {
             GameHost.Key(key);
             Wait(80);
