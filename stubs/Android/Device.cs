@@ -50,6 +50,17 @@ namespace UnityEngine.AndroidDevice
             }
         }
 
+        /// <summary>The main expansion file is there to read: the storage is mounted (EXTERNAL_STORAGE_STATE "mounted", or
+        /// "mounted_ro") and holds it; removed or unmounted storage holds no file.</summary>
+        public static bool MainObbPresent
+        {
+            get
+            {
+                string state = StandInSettings.Get("EXTERNAL_STORAGE_STATE", "mounted");
+                return (state == "mounted" || state == "mounted_ro") && File.Exists(MainObbPath);
+            }
+        }
+
         /// <summary>The held class of that name, or null when the device has no such class.</summary>
         public static JavaClass FindClass(string name)
         {
@@ -164,7 +175,7 @@ namespace UnityEngine.AndroidDevice
                 .Static("getProgress", a => 0L)
                 .Static("isEnd", a => downloadEnded)
                 .Static("getResultCode", a => downloadResult)
-                .Static("IsDownload", a => File.Exists(MainObbPath)), "plugin.downloader.DownloaderService");
+                .Static("IsDownload", a => MainObbPresent), "plugin.downloader.DownloaderService");
             Add(pluginClasses, new JavaClass("plugin.downloader.ObbTools")
                 .Static("useObb", a => StandInSettings.GetBool("USE_OBB", false)), "plugin.downloader.ObbTools");
             Add(pluginClasses, new JavaClass("plugin.downloader.MountObbActivity"), "plugin.downloader.MountObbActivity");
@@ -191,7 +202,7 @@ namespace UnityEngine.AndroidDevice
             if (component.EndsWith(".plugin.downloader.MountObbActivity", StringComparison.Ordinal))
             {
                 // Mounting makes the main expansion file's contents readable; it must be there.
-                ObbMounted = File.Exists(MainObbPath);
+                ObbMounted = MainObbPresent;
             }
             return null;
         }
@@ -210,7 +221,7 @@ namespace UnityEngine.AndroidDevice
         /// </summary>
         private static bool StartDownloaderService()
         {
-            if (File.Exists(MainObbPath))
+            if (MainObbPresent)
             {
                 return false;
             }

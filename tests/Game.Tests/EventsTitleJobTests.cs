@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static TitleTaps;
@@ -58,5 +60,36 @@ public class EventsTitleJobTests
         GameHost.Field();
         Assert.Equal(1, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(GameConst.HUKURO_ID, 343));
         Assert.Equal("343", itemdata.GetItemListInfo(343).name);
+    }
+
+    // Removed storage (the device stand-in's EXTERNAL_STORAGE_STATE) holds no file, though the expansion file lies in its
+    // folder: the startup screen asks to download it, and its yes finds no storage: the storage message (the download
+    // screen's table, entry 7: the window shows its first page), whose OK quits.
+    [Fact]
+    public void RemovedStorageStopsTheStartWithItsMessage()
+    {
+        string dir = GooglePlayDownloader.GetExpansionFilePath();
+        Directory.CreateDirectory(dir);
+        string obb = dir + "/main.1." + Path.GetFileName(dir) + ".obb";
+        File.WriteAllBytes(obb, new byte[] { 1 });
+        Environment.SetEnvironmentVariable("EXTERNAL_STORAGE_STATE", "removed");
+        try
+        {
+            Program.RegisterScenes();
+            Application.LoadLevel("Startup");
+            GameHost.Step(100);
+            Assert.Equal("Startup", Application.loadedLevelName);
+            GameHost.Tap(Find("CommonWindow/Button1"));         // yes, download
+            GameHost.Step(30);
+            Assert.StartsWith(DownloadUIData.msgJapanese[7].Split('\n')[0], Find("CommonWindow/Label0").GetComponent<UILabel>().text);
+            GameHost.Tap(Find("CommonWindow/Button0"));         // OK
+            for (int i = 0; i < 100 && !Application.QuitRequested; i++) GameHost.Step();
+            Assert.True(Application.QuitRequested);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("EXTERNAL_STORAGE_STATE", null);
+            File.Delete(obb);
+        }
     }
 }
