@@ -57,6 +57,7 @@ public class App : MonoBehaviour
 		IEnumerator it = mloop.SceneRefresh("ResidentUI");
 		while (it.MoveNext()) { yield return null; }
 		isLoadedResidentUI = true;
+		TouchGUILocalization.Load();	// the language's font and the icon fonts, now that the NGUI resources are up
 	}
 
 	/// <summary>

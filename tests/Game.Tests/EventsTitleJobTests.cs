@@ -92,4 +92,25 @@ public class EventsTitleJobTests
             File.Delete(obb);
         }
     }
+
+    // The device set to another language (GAME_LANGUAGE fr): the language set at the start (lang_func.SetLanguageCode,
+    // which makes every language the game's Japanese) starts its font, which replaces the UI's default font once the
+    // resident resources are up, and the icon fonts.
+    [Fact]
+    public void AnotherLanguagesFontReplacesTheDefaultFont()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "fr");
+        try
+        {
+            GameHost.Field();
+            UIFont font = Resources.Load<UIFont>("UI/Common/Font");
+            Assert.NotNull(font.replacement);
+            Assert.Equal("FontX32_JPN_Font", font.replacement.name);
+            Assert.True(NGUIResource.Instance.IsLoaded("NGUI/Common/GUnit_single"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        }
+    }
 }
