@@ -68,6 +68,14 @@ public class CMovie
 		return System.Math.Max(0.0, m_Ctrl.GetTime());
 	}
 
+	/// <summary>
+	/// The movie's length in frames; -1 before it plays.
+	/// </summary>
+	public int GetFrameLength()
+	{
+		return (m_Ctrl != null && m_Started) ? m_Ctrl.GetFrameLength() : -1;
+	}
+
 	public void Dispose()
 	{
 		if (m_Ctrl != null)

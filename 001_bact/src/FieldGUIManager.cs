@@ -332,6 +332,11 @@ public class FieldGUIManager : MonoBehaviour
 		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.endingSaveRoot, SubMenuPrefabs.Instance.endingSavePrefabPath);
 	}
 
+	public void OpenStaffRoll()
+	{
+		GUIUtility.CreatePrefabUI(SubMenuPrefabs.Instance.staffRollRoot, SubMenuPrefabs.Instance.staffRollPrefabPath);
+	}
+
 	/// <summary>
 	/// The mode and choices are handed to the screen before its first update.
 	/// </summary>

@@ -88,6 +88,12 @@ public class MovieControl {
 		return (int)(m_movieTexture.time * Application.targetFrameRate); 
 	}
 
+	// The movie's length in frames, at the same rate as GetFrame.
+	public int GetFrameLength(){
+		if (m_movieTexture == null) return -1;
+		return (int)(m_movieTexture.duration * Application.targetFrameRate);
+	}
+
 	// 再生時間を取得
 	public double GetTime ()
 	{

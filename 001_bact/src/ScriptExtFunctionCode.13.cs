@@ -868,6 +868,9 @@ public partial class ScriptExtFunctionCode {
 		return mData.GetObjSeq(id);
 	}
 
+	/// <summary>The movie the staff roll runs over (the ending's; with no file of its own the default movie plays).</summary>
+	private const string STAFFROLL_MOVIE = "ENDING";
+
 	protected int LoadMovie(string moviename, mgCStack BuffStageDatap, int sound_off, int fade_frame, ref int retry) {
 		// The movie is created only on the first call. Later calls reuse it and just step it, and
 		// the fade frame is captured once.
@@ -877,11 +880,16 @@ public partial class ScriptExtFunctionCode {
 			mMovie.Init(moviename, (sound_off != 0), true, MovieSkipCheck);
 
 			mMovieFade = fade_frame;
+			// The ending's movie carries the staff roll (started as the movie plays: MovieSkipCheck).
+			if (moviename == STAFFROLL_MOVIE) {
+				FieldGUIManager.Get().OpenStaffRoll();
+			}
 		}
 		
 		// Step's result is handed back through retry. When it reaches 0 the movie is disposed and
-		// the screen faded out, and the next call starts a new movie.
+		// the screen faded out, and the next call starts a new movie; a staff roll ends with it.
 		if ((retry = mMovie.Step()) == 0) {
+			StaffRollUI.QuitStaffRoll();
 			mMovie.Dispose();
 			mMovie = null;
 
@@ -896,6 +904,10 @@ public partial class ScriptExtFunctionCode {
 		// On play, a fade-in runs unless the fade frame is -1. This always returns false.
 		if ((mode == CMovie.eMOVIE_EXTFUNC.MOVIE_EXTFUNC_PLAY) && (mMovieFade != -1)) {
 			((dqCScene)mData.mEventScene).FadeIn(mMovieFade);
+		}
+		// An open staff roll runs over the movie, paced to its length.
+		if ((mode == CMovie.eMOVIE_EXTFUNC.MOVIE_EXTFUNC_PLAY) && (StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>.Get() != null)) {
+			StaffRollUI.StartStaffRoll(mMovie.GetFrameLength(), mMovie);
 		}
 		
 		return false;

@@ -46,6 +46,7 @@ public class StaffRollUI : StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>, 
         if (StaffRollUI._isQuit)
         {
             this.End();
+            return;
         }
         switch (this.currentStatus)
         {

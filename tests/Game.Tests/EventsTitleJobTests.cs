@@ -113,4 +113,34 @@ public class EventsTitleJobTests
             Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
         }
     }
+
+    // The ending movie's point (125,0,-65; program 1352: _LOAD_MOVIE "ENDING", the default 2-s movie): the staff roll
+    // opens over it, shows its fade page, then scrolls its lines up over the playing movie, paced to its length, and
+    // ends with it.
+    [Fact]
+    public void TheStaffRollScrollsOverTheMovieAndEndsWithIt()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        EventsJobTests.TapTheBalloonAt(125f, -65f);
+        StaffRollUI roll = null;
+        for (int i = 0; i < 30 && roll == null; i++)
+        {
+            GameHost.Step();
+            roll = StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>.Get();
+        }
+        Assert.NotNull(roll);
+        for (int i = 0; i < 60 && roll._staffRollWindow.ScrollPageIndex < 1; i++) GameHost.Step();
+        Transform scroll = roll._staffRollWindow.windowPrefabTag.tweenList[0].transform;
+        Assert.Contains(scroll.GetComponentsInChildren<UILabel>(), label => label.text == "Title");
+        float from = scroll.localPosition.y;
+        GameHost.Step(20);
+        Assert.True(scroll.localPosition.y > from + 100f);
+        Assert.Equal(CM.CM_EVENT, dq_main.GetMainCtrlMode());      // the movie plays on
+        for (int i = 0; i < 120 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        GameHost.Step();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Null(StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>.Get());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
