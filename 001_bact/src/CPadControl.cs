@@ -35,7 +35,8 @@ public class CPadControl : CppClass
 
 	/// <summary>
 	/// Button number no: 0..15 held, 16..31 pressed this frame, 32..47 released this frame;
-	/// pad_def's sub command buttons (48..) on the frame FieldMenuCommand delivers one.
+	/// pad_def's sub command buttons (which share those numbers, e.g. the party chat's decide 41, and go on from 48) on
+	/// the frame FieldMenuCommand delivers one.
 	/// </summary>
 	public bool Btn(int no)
 	{
@@ -45,9 +46,9 @@ public class CPadControl : CppClass
 		}
 		int bit = 1 << (no % BTN_NUM);
 		switch (no / BTN_NUM) {
-		case 0:	return pad.On(bit);
-		case 1:	return pad.Down(bit);
-		case 2:	return pad.Up(bit);
+		case 0:	if (pad.On(bit)) return true; break;
+		case 1:	if (pad.Down(bit)) return true; break;
+		case 2:	if (pad.Up(bit)) return true; break;
 		}
 		if (FieldMenuCommand.Get() != null) {
 			return FieldMenuCommand.Get().IsPressed(no);

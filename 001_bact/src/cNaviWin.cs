@@ -230,6 +230,25 @@ public static class cNaviWin
 		}
 	}
 
+	/// <summary>
+	/// The party member the chat's touch picked (navi_talk PartyMember, the decide command's index) says his line: the
+	/// party chat's message code for him (CPartyTalkMesManager: the member, the story's progress, the time band and his
+	/// talk count) from the chat's messages (the scene's message 7), counted, in the message window (a tap pages it away).
+	/// </summary>
+	public static void TalkPartyMember(dqCScene scene)
+	{
+		navi_talk = Talk.None;
+		int dead_event;
+		int id = ScriptFunc.PartyTalkSelectCharacter(scene, out dead_event);
+		CPartyTalkMesManager man = ScriptFunc.GetPartyTalkMesMan();
+		int code = (id < 0) ? -1 : man.GetMessageCode(id, dq_main.SaveData.Scenario.GetProgress(), scene.GetNowTimeBand(), man.GetTalkCount(id));
+		CMessage mes = scene.GetMessage(7);
+		if (code >= 0 && mes.CheckMesNo(code)) {
+			MessageWindowUtility.Open(CMsgString.GetStr(mes.GetBuff(), code));
+			man.SetTalkCount(id, man.GetTalkCount(id) + 1);
+		}
+	}
+
 	/// <summary>Hides (false) or shows the speech balloons over the targets.</summary>
 	public static void BalloonReset(bool show)
 	{

@@ -314,10 +314,14 @@ public static class dq_main
 					while (pctrl.MoveNext()) {
 						yield return null;
 					}
+					if (cNaviWin.navi_talk == cNaviWin.Talk.PartyMember) {
+						cNaviWin.TalkPartyMember(scene);	// a member's touch in the chat: his line
+					}
 					if (mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) || (FieldMenuCommand.Get() != null && FieldMenuCommand.Get().IsPressed(pad_def.BTN_PTALK_CANCEL))) {	// the talk button again (or the members' touch close) ends it
 						partytalk.ReadyPartyTalk = false;
 						partytalk.EndPartyTalk(scene);
 						MainLoopMode = dq_menu.DQCmdArg.partytalk ? LM.LM_MENU : LM.LM_WALK;	// the top menu's talk goes back to the menu
+						GetMainDrawInfo().SetBit(256, dq_menu.DQCmdArg.partytalk);
 						dq_menu.DQCmdArg.partytalk = false;
 					}
 					break;
@@ -334,6 +338,7 @@ public static class dq_main
 						MenuInit = null;
 					}
 					if (dq_menu.DQCmdArg.partytalk) {	// the top menu's talk: the party chat, under the menu
+						GetMainDrawInfo().SetBit(256, false);	// the field's characters step again (the chat's party, its capture)
 						MainLoopMode = LM.LM_PRE_LOAD_PARTYTALK;
 						break;
 					}

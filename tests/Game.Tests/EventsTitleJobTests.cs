@@ -143,4 +143,32 @@ public class EventsTitleJobTests
         Assert.Null(StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>.Get());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The party chat: e01's point (0,0,-70; program 1353) names the chat's files (event/ptt/e01), as a town's script
+    // does; the menu's talk starts the chat with the members' touch areas: the companion's (his chat model's size in
+    // chara/dq_ptalk2_6.pak, mapped from the GUI's base space onto the screen), tapped, shows his line (message 1 of the
+    // chat's messages: member 1 at the story's progress 1), which a tap pages away.
+    [Fact]
+    public void InThePartyChatATapOnTheCompanionShowsHisLine()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        EventsJobTests.TapTheBalloonAt(0f, -70f);
+        GameHost.PlayEvent();
+        GameHost.Step(10);
+        GameHost.OpenMenu();
+        GameHost.Tap(new Vector2(820, 320));                    // talk
+        GameHost.Step(60);
+        Bounds touch = System.Array.Find(UnityEngine.Object.FindObjectsOfType<PartyMemberTouchInput>(), t => t.name == "Touch1").GetComponent<BoxCollider>().bounds;
+        Assert.True(touch.size.x > 0f && touch.size.y > 0f);
+        GameHost.Tap(new Vector2(Screen.width / 2f + touch.center.x, Screen.height / 2f + touch.center.y));
+        for (int i = 0; i < 60 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        GameHost.Step(5);
+        Assert.Equal("1", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        for (int i = 0; i < 60 && MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        Assert.False(MessageWindowManager.IsOpened());
+        Assert.Equal(LM.LM_PARTYTALK, dq_main.MainLoopMode);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
