@@ -38,7 +38,7 @@ public static partial class Program
             (top, "PressTool"), (top, "PressMagic"), (top, "PressStrength"), (top, "PressStrategy"), (top, "PressTalkParty"), (top, "PressSuspendSave"),
             (top, "PressTopReturnTitle"), (top, "PressTopAlchemyPot")));
         Set(top, "strategyWindowControl", MenuWindow(topObj, "StrategyTopMenuWindow", "StrategyTopMenu",
-            (top, "PressChange"), (top, "PressRearrangement"), (null, null), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
+            (top, "PressChange"), (top, "PressRearrangement"), (top, "PressEquip"), (top, "PressHpFull"), (null, null), (null, null), (null, null), (top, "PressTeamOrganization"), (top, "PressReturnTitle"),
             (top, "PressSetting")));     // settings: FieldTopMenu.StrategySettingInvoke, the entry after return to title
         TeamOrganize(menuObj);     // the monster team (Scenes.Towns.cs)
         // The pad size (the tactics window's settings button): large or small, decided.
@@ -58,7 +58,7 @@ public static partial class Program
         Add(toolObj, "FieldTool", ("panelTop", toolWindow));
 
         // The spell screen: the member's spell list; the member choice and the travel spell's
-        // destinations are made only when a spell needs them (their prefabs are not here yet).
+        // destinations are made only when a spell needs them.
         GameObject magicObj = Obj("FieldMagic", menuObj);
         Add(magicObj, "FieldMagic", ("panelTop", MenuWindow(magicObj, "FieldMagicTopWindow", "MagicTop")),
             ("partySelect", MenuWindow(magicObj, "FieldMenuPartySelectWindow", "PartySelect")),

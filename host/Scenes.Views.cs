@@ -61,6 +61,7 @@ public static partial class Program
         GameObject root = UIRoot("FieldNGUI");
         GameObject bg = Obj("BackGroundUI", root); Add(bg, "BackGroundUI", ("_panel", Obj("Panel", bg, false).AddComponent<UIPanel>()));    // torn down with the root (FieldNGUI.Destroy); its panel shows while a screen has it on
         Obj("MessageWindowRoot", root);
+        Add(Obj("main", root), "main");    // the characters' models are made under it (UnityMain)
         // The camera the maps convert world places to map places with (found as /FieldNGUI/ConvMapPosCamera).
         Obj("ConvMapPosCamera", root).AddComponent<Camera>().orthographic = true;
         GameObject balloonCamera = Obj("BalloonCamera", root);
@@ -79,7 +80,10 @@ public static partial class Program
         Component buttonPanel = Window(controllerObj, "ButtonPanelWindow", "UI/Field/ButtonPanel");
         GameObject cameraObj = Obj("FieldCameraControl", controllerObj);
         GameObject upper = Obj("UpperCameraPanel", cameraObj);
-        upper.AddComponent<BoxCollider>().size = new Vector3(640f, 460f, 1f);
+        BoxCollider upperArea = upper.AddComponent<BoxCollider>();       // the third-person area of FieldCameraControl's table
+        upperArea.center = new Vector3(0f, 250f, 0f);
+        upperArea.size = new Vector3(640f, 460f, 1f);
+        upper.transform.localPosition = new Vector3(0f, 0f, 10f);        // behind the other UI: a press on a button, the pad or a window goes there
         Component cameraControl = Add(cameraObj, "FieldCameraControl", ("upperCameraPanel", upper),
             ("lowerCameraPanel", Window(cameraObj, "CameraLowerPanelWindow", "UI/Field/CameraLowerPanel")));
         Component controller = Add(controllerObj, "FieldController",

@@ -17,6 +17,9 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 	// The sub command asked for on the item window (use or pass wait for the member chosen).
 	private FieldMenuCommand.Sub requestSub;
 
+	/// <summary>Opened by the tactics window's equip: the members' tabs list only what each can equip, the first member's first.</summary>
+	public bool EquipList { get; set; }
+
 	private void Awake()
 	{
 		InitInstance(this);
@@ -64,12 +67,12 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			if (panelTop.IsCreateWindow)
 			{
 				panelTop.Init();
-				panelTop.ChangeList(GameConst.HUKURO_ID);
+				panelTop.ChangeList(EquipList ? 0 : GameConst.HUKURO_ID);
 				// A member's tab shows his own items (those he can equip).
 				FieldCharacterTab.Get().characterTab.InputEnabled(true);
 				FieldCharacterTab.Get().characterTab.SetClickDelegate(ChangeHolder);
 				CommonTitleBar.Get().GetBar().EnableCommonTitleBar(true);
-				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(61001);
+				CommonTitleBar.Get().GetBar().SetCommonTitleBarText(EquipList ? 61022 : 61001);
 				panelTop.MoveWindow(true);
 				SetNextStatus(FieldToolStatus.SyncWaitCommand);
 			}
@@ -84,14 +87,18 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			break;
 		case FieldToolStatus.WaitUseCmd:
 		case FieldToolStatus.PassLoad:
-			// The member the item is used on or passed to: the window's face panel.
+			// The member the item is used on or passed to: the window's face panel, its last choice cleared (two taps choose).
 			panelTop.ShowCharacterWindow(true);
+			panelTop.windowPrefabTag.prefabChildList[2].GetComponent<UIAreaItemPanelRadioButton>().ClearTouchInfo();
 			SetNextStatus(FieldToolStatus.UseCmdTargetSelect);
 			break;
 		case FieldToolStatus.UseCmd:
-			// Use: the item, then the use on the member; pass: the item, the pass, the receiver.
+			// Use: the item, then the use on the member; pass: the item, the pass, the receiver (the order of the face's member).
 			panelTop.ShowCharacterWindow(false);
-			SendItemCommand(requestSub, panelTop.partyPlayerTargetSelector.GetSelectedPlayer(), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
+			PartyPlayerTargetSelector faces = panelTop.partyPlayerTargetSelector;
+			SendItemCommand(requestSub, dq_main.SaveData.UserData.GetPartyOrderUnitID(faces.face2unitIDTBL[faces.GetSelectedPlayer()]), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
+			// A use's messages are paged under the list (at the pad's centre): the window leaves until the board's key is back.
+			if (requestSub == FieldMenuCommand.Sub.Use) panelTop.MoveWindow(false);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.Equip:
@@ -113,6 +120,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			if (pending == null && dq_menu.GetMenuCtrlIF().IsActiveKeyReadyToUse(GetTargetActiveKey()))
 			{
 				panelTop.SetItemList(panelTop.ListOrder);
+				panelTop.MoveWindow(true);
 				SetNextStatus(FieldToolStatus.WaitCommand);
 			}
 			break;

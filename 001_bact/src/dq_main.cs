@@ -96,6 +96,8 @@ public static class dq_main
 		DqTrowObjMan.Initialize();
 		MoveRecorder.Initialize();
 
+		// The map table as this start reads it (its entries open their RULA destinations unless it is a new game or a load).
+		dq_mapinfo.dqLoadMapName(new BytePtr(new byte[65536]), scene.GetStack(1), 0);
 		scene.SetNowMapNo(arg.MapNo);
 		dq_mapjump.SetMainMapNo(arg.MapNo);
 		scene.SetTime(arg.EnvTime);
@@ -152,6 +154,7 @@ public static class dq_main
 			scene.GetControlChara().SetRotation(arg.Rotation);
 			scene.PresetSoundBgmNoID(arg.BgmNo);
 			SaveData.SuspendData.Initialize();
+			SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.SuspendSlot);
 		}
 		dq_sound.DqSoundLoad(scene, arg.MapNo, scene.GetOldMapNo());	// the map's sound set and BGM
 
@@ -313,10 +316,14 @@ public static class dq_main
 					while (pctrl.MoveNext()) {
 						yield return null;
 					}
+					if (cNaviWin.navi_talk == cNaviWin.Talk.PartyMember) {
+						cNaviWin.TalkPartyMember(scene);	// a member's touch in the chat: his line
+					}
 					if (mloop.GetMainPadCtrl().Btn((int)PAD_BIT.A_TRG) || (FieldMenuCommand.Get() != null && FieldMenuCommand.Get().IsPressed(pad_def.BTN_PTALK_CANCEL))) {	// the talk button again (or the members' touch close) ends it
 						partytalk.ReadyPartyTalk = false;
 						partytalk.EndPartyTalk(scene);
 						MainLoopMode = dq_menu.DQCmdArg.partytalk ? LM.LM_MENU : LM.LM_WALK;	// the top menu's talk goes back to the menu
+						GetMainDrawInfo().SetBit(256, dq_menu.DQCmdArg.partytalk);
 						dq_menu.DQCmdArg.partytalk = false;
 					}
 					break;
@@ -333,6 +340,7 @@ public static class dq_main
 						MenuInit = null;
 					}
 					if (dq_menu.DQCmdArg.partytalk) {	// the top menu's talk: the party chat, under the menu
+						GetMainDrawInfo().SetBit(256, false);	// the field's characters step again (the chat's party, its capture)
 						MainLoopMode = LM.LM_PRE_LOAD_PARTYTALK;
 						break;
 					}
@@ -734,6 +742,7 @@ public static class dq_main
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)
+		btl_act.LoadActionEffectData(read_buff, null);	// the actions' scripts (btl_actspt), compiled
 		itemdata.LoadItemListFile((FileBytePtr)read_buff);
 		itemdata.LoadAnalyzeItemString((FileBytePtr)read_buff);
 		dq_shop.LoadShopDataFile((FileBytePtr)read_buff, stack);

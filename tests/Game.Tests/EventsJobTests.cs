@@ -167,8 +167,8 @@ public class EventsJobTests
         GameHost.Field();
         // The opening event's companion (_JOIN_PARTY_CHARA 1): the party is two.
         Assert.True(dq_main.SaveData.UserData.CheckCharaNowParty(1));
-        // Down and right on the pad, away from the villager, then the pad's centre: nobody in reach, the party chat.
-        for (int i = 0; i < 40; i++) { Input.FeedMouse(new Vector3(50f, 150f, 0f), 0, true); EngineLoop.Step(); }
+        // Up on the pad, away from the villager, then the pad's centre: nobody in reach, the party chat.
+        for (int i = 0; i < 20; i++) { Input.FeedMouse(new Vector3(150f, 250f, 0f), 0, true); EngineLoop.Step(); }
         GameHost.Step(10);
         GameHost.Tap(new Vector2(150f, 150f));
         for (int i = 0; i < 60 && dq_main.MainLoopMode != LM.LM_PARTYTALK; i++) GameHost.Step();
@@ -259,7 +259,7 @@ public class EventsJobTests
     }
 
     /// <summary>Along z on the pad to the point at (x, 0, z), then up x (the game's axes by the camera's angle); a tap on its balloon.</summary>
-    private static void TapTheBalloonAt(float x, float z)
+    internal static void TapTheBalloonAt(float x, float z)
     {
         CCharacter2 hero = dq_main.GetActiveScene().GetControlChara();
         for (int i = 0; i < 400; i++)
