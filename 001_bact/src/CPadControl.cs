@@ -44,6 +44,10 @@ public class CPadControl : CppClass
 		if (pad == null || no < 0) {
 			return false;
 		}
+		// The field's landing button, on the frame it is pressed: the ship's landing (31) and the bird's (L_OFF).
+		if ((no == 31 || no == (int)PAD_BIT.L_OFF) && UnityMain.LandingTrigger) {
+			return true;
+		}
 		int bit = 1 << (no % BTN_NUM);
 		switch (no / BTN_NUM) {
 		case 0:	if (pad.On(bit)) return true; break;

@@ -123,6 +123,7 @@ public class FieldGUIManager : MonoBehaviour
 				return;
 			}
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
+			Controller.ButtonPanel.PressLandingDelegate = () => UnityMain.LandingTrigger = true;	// the ship's and the bird's landing, for this frame
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
 			Controller.CameraControl.ShowUpper(true);

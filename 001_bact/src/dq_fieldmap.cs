@@ -29,6 +29,9 @@ public static class dq_fieldmap
 	private static Vector3		LookPos = Vector3.zero;
 	private static int			ActiveSoundSetID = -1;
 	private static int			DrawCount;
+	private static string		BlockName;		// the block loaded (its scene and map)
+	private static iUnityMap	BlockMap;
+	private static CMap			BlockMapData;	// its map (drawn while the field is up: its scene's colliders live)
 
 	private static FIELD_ORDERBUILD_INFO	BuildExtInfo;
 	private static bool						BuildExtLoading;
@@ -54,6 +57,12 @@ public static class dq_fieldmap
 			LoadBG = false;
 			WorldOrigin = Vector3.zero;
 			ActiveSoundSetID = -1;
+			if (BlockMap != null && UnityMain.instance != null) {
+				UnityMain.instance.mapManager.Delete(BlockMap);
+			}
+			BlockMap = null;
+			BlockMapData = null;
+			BlockName = null;
 		}
 	}
 
@@ -234,7 +243,8 @@ public static class dq_fieldmap
 	//==================================================================
 
 	/// <summary>
-	/// Makes world area the loaded field around block name; 0 when it is up.
+	/// Makes world area the loaded field around block name (the ship's world the sea, the bird's the
+	/// sky view); 0 when it is up.
 	/// </summary>
 	public static int LoadFieldBlockData(dqCScene scene, string name, FIELD_AREA area)
 	{
@@ -245,7 +255,7 @@ public static class dq_fieldmap
 			ActiveWorldID = area;
 		}
 		PrioBlock = name;
-		MapBGMode = MAPBG.MAPBG_FIELD;
+		MapBGMode = (ActiveWorldID == FIELD_AREA.SHIP) ? MAPBG.MAPBG_SEA : (ActiveWorldID == FIELD_AREA.BIRD) ? MAPBG.MAPBG_BIRD : MAPBG.MAPBG_FIELD;
 		LoadBG = true;
 		Loading = 0;
 		ActiveSoundSetID = GetFieldAreaSoundID(fieldmap_cachepack_name);
@@ -265,7 +275,11 @@ public static class dq_fieldmap
 		PrioBlock = null;
 	}
 
-	/// <summary>Loads block name first and waits (a frame at a time) until loading ends.</summary>
+	/// <summary>
+	/// Loads block name first and waits (a frame at a time) until loading ends: the block's scene
+	/// (in the view's folder, GetFieldRootDir) and its pak's map, whose function points the ship's
+	/// and the bird's points are listed from (field_sub.load_world_shipfunc_data).
+	/// </summary>
 	public static IEnumerator LoadFieldBlockFix(dqCScene scene, string name, bool wait_fade)
 	{
 		SetPrioBlock(name);
@@ -276,6 +290,33 @@ public static class dq_fieldmap
 		while (0 < Loading || LoadPause) {
 			yield return null;
 		}
+		SCN_LOADMAP_INFO2 info = new SCN_LOADMAP_INFO2();
+		if (string.IsNullOrEmpty(name) || name == BlockName || !mapbg_ext.GetFieldBlockLoadMapInfo(ref info, GetFieldRootDir(MapBGMode), name)) {
+			yield break;
+		}
+		if (BlockMap != null) {
+			UnityMain.instance.mapManager.Delete(BlockMap);
+		}
+		BlockName = name;
+		BlockMap = UnityMain.instance.mapManager.MapBlock_Load(info, false);
+		while (!BlockMap.IsBuilt) {
+			yield return null;
+		}
+		CMap map = new CMap();
+		map.Initialize();
+		map.unityMap = BlockMap;
+		if (mapbg_ext.LoadFileBGMap(info.file_info, scene.GetStack(1), false)) {
+			MAP_FILE_INFO fi = info.file_info;
+			dq_scene.ConvertMapFileInfo(ref fi);
+			if (fi.map_file) {
+				map.LoadMapInfo((BytePtr)fi.map_file, fi.map_size, scene.GetStack(1));
+				map.CreateMap();
+			}
+		}
+		map.PlacePartsEnd();
+		map.AssignFuncPoint();
+		BlockMapData = map;
+		field_sub.load_world_shipfunc_data(map, (FileBytePtr)scene.GetReadBufferEasy(), scene.GetWorkMemory(), MapBGMode);
 	}
 
 	/// <summary>Makes room for the event's extra blocks; 0 when done.</summary>
@@ -353,6 +394,9 @@ public static class dq_fieldmap
 	{
 		if (LoadBG && AutoOnOff) {
 			DrawCount++;
+			if (BlockMapData != null) {
+				BlockMapData.Draw();
+			}
 		}
 	}
 

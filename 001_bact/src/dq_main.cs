@@ -126,6 +126,7 @@ public static class dq_main
 		dq_ctrl.dqMainControlInit(scene);
 		scene.GetActiveCamera().SetFov(App.cameraManager.GetUnityCamera(CameraID.MAIN).fieldOfView);	// the field camera's view angle is the scene camera's (the menus' draws set the projection from it)
 		dq_ctrl.main_ctrl_info.Initialize();
+		default_cam_param.CopyFrom(scene.GetCamera(CameraID.MAIN).GetParam());	// the field camera's, which the ship's end puts back
 		DqFootEffect.Initialize(scene.GetStack(1), -1, -1, scene);
 		dq_battle.EncountMonsters.initEncountStep();
 		EncLastPosSet = false;
@@ -227,7 +228,9 @@ public static class dq_main
 							}
 							SetMainCtrlMode(CM.CM_SHIP);
 						} else if (ev_ret == SPT_DEF.RET_GOTO_BIRD) {
-							// Onto the bird: its data built, the flight begun from this map.
+							// Onto the bird: its data built, the flight begun from this map (over its world point) in the sky's view.
+							dq_fieldmap.LoadFieldBlockData(scene, null, FIELD_AREA.BIRD);
+							worldview_2.SetAutoToBirdMap(scene);
 							IEnumerator bird = worldview_2.BirdBaseDataBuild(scene, scene.GetStack(1));
 							while (bird.MoveNext()) {
 								yield return null;
@@ -254,6 +257,7 @@ public static class dq_main
 									yield return null;
 								}
 							}
+							dq_fieldmap.InitFieldLoad(true);	// off the sea
 							Land(scene, ship_ctrl2.GetShipFuncPosition());
 						}
 					} else if (MainCtrlMode == CM.CM_TAKA) {
@@ -266,6 +270,7 @@ public static class dq_main
 							worldview_2.BirdDataDelete(scene);
 							worldview_2.BirdInitialize_2();
 							scene.ResetActive(SCNID.CHARA, 32);
+							dq_fieldmap.InitFieldLoad(true);	// out of the sky
 							Land(scene, bird_pos);
 						}
 					} else {
@@ -513,6 +518,7 @@ public static class dq_main
 			scene.SetActive(SCNID.CHARA, i);
 		}
 		scene.GetControlChara().SetPosition(pos);
+		FieldGUIManager.Get().RestoreRequest(FieldGUIManager.HideRequestPatturn.HideAll);	// the field's controls the landing hid
 		SetMainCtrlMode(CM.CM_PAD);
 		scene.FadeIn(30);
 	}
@@ -739,6 +745,7 @@ public static class dq_main
 	{
 		dq_mapinfo.dqLoadMapInfo((FileBytePtr)read_buff, stack);
 		dq_mapinfo.dqLoadMapName(read_buff, stack, 0);	// the map names: a map is entered by its number
+		field_info.LoadWorldBaseInfo((FileBytePtr)read_buff, stack);	// the world areas (the ship's sea, the bird's sky)
 		player_grow.LoadPlayerGrowParamData(new BytePtr(new byte[65536]));	// its own work buffer: the tables are read one after another into it
 		dq_battle_data.LoadEnemyDataFile(new BytePtr(new byte[65536]));	// the battle's tables (and its message work), likewise
 		playerai_data.LoadAIFile(read_buff, stack);	// the party AI's tactics (CPlayerAI2)

@@ -30,6 +30,7 @@ public static class dq_main_mapjump
 		Vector3 pos = dq_main.SaveData.UserData.ShipPosition;
 		string block;
 		dq_fieldmap.GetFieldMapBlockName(pos, out block);
+		dq_fieldmap.LoadFieldBlockData(scene, block, FIELD_AREA.SHIP);	// the ship's world: the sea
 		IEnumerator it = dq_fieldmap.LoadFieldBlockFix(scene, block, false);
 		while (it.MoveNext()) {
 			yield return null;

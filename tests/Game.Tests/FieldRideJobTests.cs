@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks; the topo.
+/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks; the topo; the ship.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class FieldRideJobTests
@@ -60,6 +60,34 @@ public class FieldRideJobTests
         GameHost.PlayEvent();
         GameHost.Step(5);
         Assert.Equal(MAINVIEW.MAINVIEW_WALK, dq_ctrl.DqGetViewMode());
+        Assert.Equal(0, GameHost.Exceptions);
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // e01's ship point (e01_ship0 at (115,0,90): program 1330, _GOTO_SHIP to the sea point ship_map_e01, end code 22): up,
+    // left and up on the pad, the pad's centre boards the ship on the sea (field/sea/b0000) at that point, heading west;
+    // up on the pad it sails to e01's shore (where a ship may land) and stops there; the landing button lands it at
+    // ship_land_e01 (140,0,0) on e01, where the party walks on.
+    [Fact]
+    public void TheShipIsBoardedSailedAndLeftAtItsLandingPoint()
+    {
+        GameHost.Field();
+        Hold(new Vector2(150f, 250f), 17);
+        Hold(new Vector2(50f, 150f), 27);
+        Hold(new Vector2(150f, 250f), 27);
+        GameHost.Tap(new Vector2(150f, 150f));
+        GameHost.PlayEvent(() => dq_main.GetMainCtrlMode() == CM.CM_SHIP);
+        GameHost.Step(10);
+        Assert.Equal(new Vector3(1200f, 0f, 0f), new Vector3(Hero.GetPosition().x, 0f, Hero.GetPosition().z));
+        Hold(new Vector2(150f, 250f), 45);
+        GameHost.Step(30);
+        Assert.InRange(Hero.GetPosition().x, 340f, 360f);      // stopped at the shore (x 190), the ship's width off it
+        GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Landing));
+        for (int i = 0; i < 120 && dq_main.GetMainCtrlMode() != CM.CM_PAD; i++) GameHost.Step();
+        Assert.Equal(new Vector3(140f, 0f, 0f), Hero.GetPosition());
+        GameHost.Step(40);
+        Hold(new Vector2(150f, 250f), 20);
+        Assert.True(Hero.GetPosition().x < 100f, "walks on: " + Hero.GetPosition());
         Assert.Equal(0, GameHost.Exceptions);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
