@@ -96,7 +96,8 @@ public static partial class Program
             ("batteryWindow", Window(otherObj, "CommonBattery", "UI/Common/Battery")),
             ("moneyWindow", Window(otherObj, "iMoneyWindow", "UI/Common/Money")));
 
-        Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("controller", controller), ("balloon", balloonControl));
+        Component guiManager = Add(Obj("FieldGUIManager", root), "FieldGUIManager", ("_joyWindow", padWindow), ("controller", controller), ("balloon", balloonControl),
+            ("msgWin", MessageWindowManager.Instance.Controller));     // the field's message window: the resident UI's
         FieldMenu(root, guiManager);    // the touch menu and its screens (Scenes.Menu.cs)
         FieldRecords(root);             // skill points, record of battle (Scenes.Records.cs)
         Add(root, "FieldNGUI", ("_balloonCamera", balloonCamera));

@@ -17,10 +17,14 @@ public class ButtonUtility
 		get { return target; }
 	}
 
+	/// <summary>Without a colour changer (null) only its collider is switched.</summary>
 	public void SetEnable(bool enable, ColorChanger colorChanger)
 	{
 		UIWidget[] widgets = target.GetComponentsInChildren<UIWidget>();
-		if (enable)
+		if (colorChanger == null)
+		{
+		}
+		else if (enable)
 		{
 			colorChanger.Revert(widgets);
 		}

@@ -202,10 +202,10 @@ public static class dq_main
 				ProhibitCmdOpen--;
 			}
 
-			if (!Paused)
+			if (!Paused || MainCtrlMode == CM.CM_TAKA)	// the bird's landing pauses the field and goes on to its fade
 			{
 				// ブートタスク（イベント・関数）
-				if (MainCtrlMode != CM.CM_EVENT && !IsMenuMode(1)) {
+				if (!Paused && MainCtrlMode != CM.CM_EVENT && !IsMenuMode(1)) {
 					RunBootTask(scene);
 				}
 
@@ -228,9 +228,8 @@ public static class dq_main
 							}
 							SetMainCtrlMode(CM.CM_SHIP);
 						} else if (ev_ret == SPT_DEF.RET_GOTO_BIRD) {
-							// Onto the bird: its data built, the flight begun from this map (over its world point) in the sky's view.
+							// Onto the bird: its data built, the flight begun from this map in the sky's view.
 							dq_fieldmap.LoadFieldBlockData(scene, null, FIELD_AREA.BIRD);
-							worldview_2.SetAutoToBirdMap(scene);
 							IEnumerator bird = worldview_2.BirdBaseDataBuild(scene, scene.GetStack(1));
 							while (bird.MoveNext()) {
 								yield return null;
@@ -271,6 +270,7 @@ public static class dq_main
 							worldview_2.BirdInitialize_2();
 							scene.ResetActive(SCNID.CHARA, 32);
 							dq_fieldmap.InitFieldLoad(true);	// out of the sky
+							NPCVillager_RecoverStatus();	// the field its landing paused
 							Land(scene, bird_pos);
 						}
 					} else {
@@ -646,7 +646,8 @@ public static class dq_main
 	}
 
 	/// <summary>
-	/// Stops the field (pad control and boot tasks) until the next mode; the scene still steps.
+	/// Stops the field (pad control and boot tasks; the bird's control goes on to its landing's fade) until the next
+	/// mode or NPCVillager_RecoverStatus; the scene still steps.
 	/// </summary>
 	public static void PauseMainFunc(dqCScene scene)
 	{

@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks; the topo; the ship.
+/// What the hero handles and rides on e01 from the start's New Game: the pot he lifts, throws and breaks; the topo; the ship;
+/// the bird.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class FieldRideJobTests
@@ -90,5 +91,34 @@ public class FieldRideJobTests
         Assert.True(Hero.GetPosition().x < 100f, "walks on: " + Hero.GetPosition());
         Assert.Equal(0, GameHost.Exceptions);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
+    }
+
+    // e01's bird point (e01_bird0 at (75,0,22): program 1331, end code 23): up and left on the pad, the pad's centre turns
+    // the hero into the bird over the sky's block (field/bird/b0505; a new game has no map before, which the first commit
+    // reads as x05's, so it starts at x05's place, (-3100,4600,7528), heading north); left on the pad turns it south
+    // towards e01 and it flies on by itself; over e01 the landing button lights (bird_land_e01 in reach of the ground's
+    // mark) and opens the landing's question. (Its yes does not reach the bird's loop: the message window's control takes
+    // the tap before the main loop reads it.)
+    [Fact]
+    public void TheBirdFliesToItsLandingPoint()
+    {
+        GameHost.Field();
+        Hold(new Vector2(150f, 250f), 17);
+        Hold(new Vector2(50f, 150f), 27);
+        GameHost.Tap(new Vector2(150f, 150f));
+        GameHost.PlayEvent(() => dq_main.GetMainCtrlMode() == CM.CM_TAKA);
+        Assert.Equal(4600f, Hero.GetPosition().y);
+        GameHost.Step(45);
+        Hold(new Vector2(50f, 150f), 69);
+        GameObject landing = FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Landing);
+        for (int i = 0; i < 300 && !landing.GetComponent<BoxCollider>().enabled; i++) GameHost.Step();
+        Assert.True(landing.GetComponent<BoxCollider>().enabled, "the landing button lights over e01: " + Hero.GetPosition());
+        Assert.InRange(new Vector2(Hero.GetPosition().x, Hero.GetPosition().z).magnitude, 1000f, 4500f);     // nearing e01
+        GameHost.Tap(landing);
+        GameHost.Step(10);
+        Assert.True(ShinchoLandingMsgWindow.IsOpened());
+        Assert.Equal(1, worldview_2.IsBirdJumpProg());
+        Assert.Equal(0, GameHost.Exceptions);
+        Assert.Equal("MAIN (LM_WALK, CM_TAKA)", Program.LoopMode());
     }
 }
