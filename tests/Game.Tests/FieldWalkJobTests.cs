@@ -111,7 +111,7 @@ public class FieldWalkJobTests
         GameHost.Tap(Pad);
         Wait(80);
         Assert.Equal(1, dq_main.SaveData.GetShortFlag(7));
-        foreach (KeyCode key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.Return, KeyCode.Return, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.Return })
+        foreach (KeyCode key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Return, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.Return })
         {
             GameHost.Key(key);
             Wait(80);
