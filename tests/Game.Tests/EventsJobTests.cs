@@ -167,8 +167,9 @@ public class EventsJobTests
         GameHost.Field();
         // The opening event's companion (_JOIN_PARTY_CHARA 1): the party is two.
         Assert.True(dq_main.SaveData.UserData.CheckCharaNowParty(1));
-        // Up on the pad, away from the villager, then the pad's centre: nobody in reach, the party chat.
-        for (int i = 0; i < 20; i++) { Input.FeedMouse(new Vector3(150f, 250f, 0f), 0, true); EngineLoop.Step(); }
+        // Left on the pad, away from the villager (between the services' row and his reach), then the pad's centre:
+        // nobody in reach, the party chat.
+        for (int i = 0; i < 24; i++) { Input.FeedMouse(new Vector3(50f, 150f, 0f), 0, true); EngineLoop.Step(); }
         GameHost.Step(10);
         GameHost.Tap(new Vector2(150f, 150f));
         for (int i = 0; i < 60 && dq_main.MainLoopMode != LM.LM_PARTYTALK; i++) GameHost.Step();
