@@ -211,15 +211,19 @@ public class FieldGUIManager : MonoBehaviour
 		ApplyHide();
 	}
 
+	// The board returns to the field (its menu ended): the touch menu, still open, closes as its close button closes it,
+	// once the frame's flows have run (the screen that ended the board goes on with its windows in this frame).
 	// Returns 1 once the field UI is shown again.
 	public int EVM_FIELD_RETURN_MAIN_WAIT()
 	{
+		if (GUIMenu != null && TouchGameUtility.fieldMenuOpened) GUIMenu.Invoke("EventCloseDelegate", 0f);
 		return IsHideAny() ? 0 : 1;
 	}
 
-	// Returns 1 once no sub screen is running, the UI staying hidden.
+	// As EVM_FIELD_RETURN_MAIN_WAIT, the field UI staying hidden. Returns 1 once no sub screen is running.
 	public int EVM_FIELD_RETURN_MAIN_NOUI_WAIT()
 	{
+		if (GUIMenu != null && TouchGameUtility.fieldMenuOpened) GUIMenu.Invoke("EventCloseDelegate", 0f);
 		return (GUIMenu == null || !GUIMenu.gameObject.activeSelf) ? 1 : 0;
 	}
 	#endregion
