@@ -130,11 +130,11 @@ public static partial class Program
         }
     }
 
-    /// <summary>The engine logs an exception a behaviour throws and goes on (Debug.LogException): the host counts them.</summary>
+    /// <summary>The engine logs an exception a behaviour throws and goes on (Debug.LogException): the host counts them, and the failed asserts (Debug.Assert).</summary>
     public sealed class ExceptionCounter : TextWriter
     {
         private readonly TextWriter m_Inner;
-        public int Exceptions;
+        public int Exceptions, Assertions;
 
         public ExceptionCounter(TextWriter inner) { m_Inner = inner; }
 
@@ -145,6 +145,7 @@ public static partial class Program
         public override void WriteLine(string value)
         {
             if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal)) Exceptions++;
+            if (value != null && value.StartsWith("Error: Assertion failed", StringComparison.Ordinal)) Assertions++;
             m_Inner.WriteLine(value);
         }
     }

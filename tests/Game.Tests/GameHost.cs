@@ -74,6 +74,9 @@ public static class GameHost
     /// <summary>Exceptions thrown by the game's behaviours (the engine logs them and goes on), counted since the first boot.</summary>
     public static int Exceptions { get { return s_Errors != null ? s_Errors.Exceptions : 0; } }
 
+    /// <summary>Failed asserts the game logged (Debug.Assert), counted since the first boot.</summary>
+    public static int Assertions { get { return s_Errors != null ? s_Errors.Assertions : 0; } }
+
     private static Program.ExceptionCounter s_Errors;
 
     /// <summary>The screen point (pixels, origin bottom left) of a UI object: the UI roots' cameras look at the z = 0 plane one unit to a pixel from the screen's middle.</summary>

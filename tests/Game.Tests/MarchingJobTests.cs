@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The marching order (tactics window, second button): the member panels tapped in the new order
-/// reach the save's party order and the menu ends; the field then takes taps again.
+/// reach the save's party order and the menu ends (its screens quit); the field then takes taps again.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class MarchingJobTests
@@ -12,7 +12,7 @@ public class MarchingJobTests
     public void TappingTheMembersInANewOrderSwapsThePartyInTheSave()
     {
         GameHost.Field();
-        int exceptions = GameHost.Exceptions;
+        int exceptions = GameHost.Exceptions, assertions = GameHost.Assertions;
         CUserData user = dq_main.SaveData.UserData;
         int first = user.GetPartyOrder(0), second = user.GetPartyOrder(1);
         Assert.True(first >= 0 && second >= 0 && first != second, first + "," + second);
@@ -31,23 +31,25 @@ public class MarchingJobTests
         Assert.Equal(first, user.GetPartyOrder(1));
         GameHost.OpenMenu();                    // the field takes taps again: the command button opens the menu
         Assert.Equal(typeof(FieldTopMenu).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(assertions, GameHost.Assertions);  // its screens' windows made anew, not over the last menu's
         Assert.False(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // The pad size: the settings screen's size is applied to the pad (small: drawn and read at three quarters),
-    // and the size kept in a suspend save is applied when the field starts again from the title's resume.
+    // The pad size: the settings screen's size is applied to the pad (small: drawn and read at three quarters), the
+    // menu's screens quit with the menu (the next opens make them anew), and the size kept in a suspend save is applied when the field starts again from the title's resume.
     [Fact]
     public void KeptPadSizeIsAppliedWhenTheFieldStarts()
     {
         GameHost.Field();
-        int exceptions = GameHost.Exceptions;
+        int exceptions = GameHost.Exceptions, assertions = GameHost.Assertions;
         SetPadSize(new Vector2(260, 400));      // small
         GameHost.OpenMenu();
         GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
         TitleTaps.AnswerYes();
         GameHost.Step(60);
         SetPadSize(new Vector2(260, 460));      // large, not saved
+        Assert.Equal(assertions, GameHost.Assertions);
         Assert.Equal(100f, FieldGUIManager.GUIPad.radius);
         TitleTaps.BackToTitle();
         GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
