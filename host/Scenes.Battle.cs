@@ -1,7 +1,7 @@
 // The battle UI scene (App.GUIScene.Battle), loaded over the field when a battle starts: the battle
 // UI's head (BattleGUIMain), the touch menu (BattleGUIMenu, its process and the monster target
 // selection), the monster names, the top menu (each member's command, fight, run) with the
-// character tabs, the command menu with the item, spell and tactics lists, and the after-battle results (AfterBattle), which the
+// character tabs and the arena's team window, the command menu with the item, spell and tactics lists, and the after-battle results (AfterBattle), which the
 // victory's messages fill and the battle's end starts. Each window's prefab is data/Resources/UI/Battle/<Name>.layout (the
 // character tabs: the field's).
 using UnityEngine;
@@ -46,7 +46,7 @@ public static partial class Program
             (top, "PressStartBattle"), (top, "PressRun"), (top, "PressThreaten")));
         Set(top, "characterTabStatus", BattleWindow(topObj, "BattleCharacterTabPlayerStatusWindow", "UI/Battle/CharacterTabStatus"));
         Set(top, "characterTab", BattleWindow(topObj, "CharacterTabWindow", "UI/Field/CharacterTab"));
-        Set(top, "battleLoadWindow", BattleWindow(topObj, "BattleLoadWindow", string.Empty));
+        Set(top, "battleLoadWindow", BattleWindow(topObj, "BattleLoadWindow", "UI/Battle/BattleLoad"));
 
         // The command menu: a member's commands (item, attack, spell, defend, tactics; the skill and
         // charge buttons' screens are not here), the monster target window and the title bar.

@@ -25,10 +25,21 @@ public static class btl_entry
 		}
 		dq_battle.BtlResult.Initialize();
 		dq_battle.InitBtlPartyParam(dq_main.SaveData, man);
-		// A random battle draws its monsters from the encounter tile (as the arena's DecideBtlLoad
-		// does); an ordered one (event, scout, debug) brings its own list.
+		// The arena's battle (the battle road) is fought by the monster team the party sent, in the party's place: the
+		// team is set up as a team's call sets it, its members on the party's side, the party's members taken out.
+		dq_battle.btlMainInfo.btl_mode = dq_battle_cond.btlConditionMan.BattleLoadInMyTeam() ? DQ_BATTLE_MODE.BATTLEROAD : DQ_BATTLE_MODE.NORMAL;
+		if (dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD) {
+			btl_monsterteam.InitCallMonsterTeamInfo(dq_battle_cond.btlConditionMan.GetBattleLoadTeamID(), dq_main.SaveData.MonsterTeam, dq_battle_data.btlMonsterTeamInfoEx, dq_battle_data.btlMonsterID);
+			btl_monsterteam.BuildMonsterTeamUnitInfoEx(dq_battle_data.btlMonsterTeamInfoEx);
+			btl_monsterteam.SetMonsterTeamBattleCharaInfo(man, dq_battle_data.btlMonsterID, dq_battle_data.btlMonsterParam, true);
+			btl_monsterteam.SavePlayersInfoToMonsterTeamInfo(man, true);
+		}
+		// A random battle draws its monsters from the encounter tile, and so does an event battle whose group the event
+		// table has not (the arena's: the encounter tile of its rank, as its DecideBtlLoad reads); an ordered one
+		// (event, scout, debug) brings its own list.
 		ENCOUNT_MONSTER_LIST list = dq_battle.get_encount_list();
-		if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.RANDOM) {
+		BTL_EVENT_BATTLE_INFO ev = btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.EVENT ? dq_battle_data.btlEventInfo.Search(dq_ctrl_ext.GetEventBattleMonsterGroupID()) : null;
+		if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.RANDOM || (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.EVENT && ev == null)) {
 			dq_battle.EncountMonsters.set(btl_cmn.GetEncountTileNo(), dq_main.GetActiveScene().GetTime());
 			dq_battle.EncountMonsters.executeEncountProcess();
 			list = dq_battle.EncountMonsters.getMonsterList();
@@ -36,9 +47,8 @@ public static class btl_entry
 		// An event battle fights the group its event names (the event battle table's units);
 		// the others the list's groups. Units of one kind stand in one monster group.
 		var groups = new System.Collections.Generic.List<int[]>();
-		if (btl_cmn.GetEncountType() == btl_cmn.ENCOUNT_TYPE.EVENT) {
-			BTL_EVENT_BATTLE_INFO ev = dq_battle_data.btlEventInfo.Search(dq_ctrl_ext.GetEventBattleMonsterGroupID());
-			for (int u = 0; ev != null && u < ev.unit_num && u < BTL_EVENT_BATTLE_INFO.UNIT_MAX; u++) {
+		if (ev != null) {
+			for (int u = 0; u < ev.unit_num && u < BTL_EVENT_BATTLE_INFO.UNIT_MAX; u++) {
 				int[] group = groups.Find(gr => gr[0] == ev.unit_id[u]);
 				if (group != null) group[1]++; else groups.Add(new[] { ev.unit_id[u], 1 });
 			}
@@ -89,6 +99,10 @@ public static class btl_entry
 		}
 		dq_battle.btlMainInfo.stack_read = new mgCStack();	// the plays' read buffer (their loads, the play's stacks)
 		dq_battle.btlMainInfo.stack_read.SetBuffer(BytePtr.Null, 65536);
+		team = dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD;
+		if (team) {
+			btl_monsterteam.LoadMonsterTeam(dq_battle.btlMainInfo.stack_read, dq_battle_data.btlMonsterID);	// the team's models, built once read
+		}
 		btl_playseq.btlPlaySeq = new CBtlPlaySeq();
 		// The battle's camera, the camera script's follow camera, in the main camera's place until the battle's end; the
 		// monsters' models, built a step a frame (BattleMain).
@@ -120,6 +134,13 @@ public static class btl_entry
 	{
 		dqCScene scene = mloop.GetMainScene();
 		if (!built) {
+			if (team) {
+				if (dq_main.dqReadBGSync()) {
+					return true;
+				}
+				btl_monsterteam.BuildMonsterTeam(scene, dq_battle.btlMainInfo.stack_read, dq_battle_data.btlMonsterID);
+				team = false;
+			}
 			if (dq_battle.btlChrMan.GetAliveMonsters().Count > 0 && !buildMonster.btlBuildMonster.IsDone()) {
 				buildMonster.btlBuildMonster.Step(scene, dq_battle.btlMainInfo.stack_read);
 				return true;
@@ -139,6 +160,9 @@ public static class btl_entry
 			}
 			btl_putmons.btlPutMons = new CPutMonster();
 			btl_putmons.btlPutMons.Put(scene);
+			if (dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD) {
+				btl_monsterteam.PutMT(scene);
+			}
 		}
 		if (appear) {
 			if (PlayMessages()) {
@@ -159,7 +183,7 @@ public static class btl_entry
 			if (dq_menu.DQCommandKey() != DQ_CMDLOOP.DQ_CMDLOOP_TURN_END) {
 				return true;
 			}
-			btl_playdata.MakeDQActionTable();
+			battle_cmd.BtlFinishCommand();	// the round: MakeDQActionTable (the arena's in its battle-load mode)
 			dq_battle.btlMainInfo.round++;
 			btl_playdata.DQActionTable.Rewind();
 			play = true;
@@ -201,8 +225,9 @@ public static class btl_entry
 		return EndBattle();
 	}
 
-	// The monsters' models are built; the appearance's or the round's messages are playing; the round's actions are playing.
-	static bool built, appear, messages, play;
+	// The monsters' models are built; the appearance's or the round's messages are playing; the round's actions are playing;
+	// the arena's monster team is read, to be built.
+	static bool built, appear, messages, play, team;
 
 	// The action playing.
 	static VIS_COMMAND_OBJ action;
@@ -283,6 +308,9 @@ public static class btl_entry
 		btl_playseq.btlPlaySeq.Exit(scene);
 		btl_script2.ExitBtlObjSeq();
 		btl_script2.ExitBtlScript2();
+		if (dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD) {
+			btl_monsterteam.DeleteMonsterTeam(scene, dq_battle.btlChrMan);	// the arena's team: its members' state into the save, its models gone
+		}
 		// The monsters' models and the battle's camera go; of the party (all shown by the plays) the field shows its
 		// leader, as its load does.
 		foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {

@@ -374,6 +374,7 @@ public static class dq_main
 						if (btl_ext_func.GetBattleResult() == BTL_ROUND_RESULT.LOSE && !dq_battle_cond.btlConditionMan.IsInBattleLoad() && ScriptFunc.CheckEventProgram(SPT_DEF.PROG_DEAD_ALL)) {
 							EvBoot.SetBootTask(1, SPT_DEF.PROG_DEAD_ALL);
 						}
+						dq_ctrl_ext.InitDqEventBattle();	// an event battle (the arena's) ends with it
 						MainLoopMode = LM.LM_WALK;
 					}
 					break;

@@ -49,8 +49,9 @@ public class AfterBattleJobTests
     }
 
     /// <summary>
-    /// Until done (else the walk is back; at most frames), every tenth frame: the battle's fight, yes to a question, in the results'
-    /// skill window plus once on the member's first skill kind and decide, the arena's rank fixed, else the message window.
+    /// Until done (else the walk is back; at most frames), every tenth frame: the battle's fight (the arena's: its team window's
+    /// start), yes to a question, in the results' skill window plus once on the member's first skill kind and decide, the arena's
+    /// rank fixed, else the message window.
     /// </summary>
     private static void PlayThrough(int frames, System.Func<bool> done = null)
     {
@@ -62,10 +63,13 @@ public class AfterBattleJobTests
             GameObject setting = after != null && after._skillDivideUpWindow._settingWindow.IsCreateWindow
                 ? Up(after._skillDivideUpWindow._settingWindow.windowPrefabTag.transform) : null;
             GameObject fix = Up(SubMenuPrefabs.Instance.battleLoadReceptionRoot.transform.Find("BattleLoadReception/RankList/RankList(Clone)/Fix"));
+            GameObject start = top != null && top.battleLoadWindow.IsCreateWindow && !top.IsDecideCommand
+                ? Up(top.battleLoadWindow.windowPrefabTag.setInvokeList[0].transform) : null;
             if (i % 10 != 9) GameHost.Step();
             else if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
                 && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
                 GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else if (start != null && start.transform.localPosition.y == 200f) GameHost.Tap(start);
             else if (yes != null) GameHost.Tap(yes);
             else if (setting != null && setting.transform.localPosition.y == 0f)
             {
@@ -102,7 +106,9 @@ public class AfterBattleJobTests
 
     // The monster team's story flag: the point at (0, 0, 40) (e01's program 1320). The field monster (monster 500, a
     // MONSTER_EX) beaten (its results' skill points allotted as above), it offers to join, yes: it is in the stock. The monster team screen puts it in team 0; the
-    // arena's balloon, the greeting, yes, rank G fixed, yes to its fee (100 G): the arena's battle, then the walk.
+    // arena's balloon, the greeting, yes, rank G fixed, yes to its fee (100 G): the arena's battle, fought by the team (monster
+    // 500 on the party's side, its model built; the party out) against rank G's monster 1 to a win or a loss, which takes no
+    // gold; then the walk, and an encounter after it is an ordinary battle again.
     [Fact]
     public void ABeatenMonsterJoinsAndTheArenaTakesItsTeam()
     {
@@ -110,6 +116,7 @@ public class AfterBattleJobTests
         int exceptions = GameHost.Exceptions;
         CMonsterTeamData team = dq_main.SaveData.MonsterTeam;
         float monster = dq_main.GetActiveScene().GetCharacter(dq_scene.SCN_EXT_CHARA_TOP).GetPosition().z;
+        Vector3 start = Hero.GetPosition();
         WalkTo(0f, 40f);
         TapBalloon();
         GameHost.PlayEvent();
@@ -144,6 +151,23 @@ public class AfterBattleJobTests
         PlayThrough(400, () => dq_main.IsBattleMode(true));
         Assert.Equal(gold - 100, dq_main.SaveData.UserData.Money);
         Assert.True(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+        PlayThrough(400, () => dq_main.MainLoopMode == LM.LM_DQ_BATTLE && dq_battle.btlMainInfo.round > 0);
+        Assert.Equal(DQ_BATTLE_MODE.BATTLEROAD, dq_battle.btlMainInfo.btl_mode);
+        Assert.Equal(500, dq_battle.btlChrMan.GetCharaInfoPtrScene(btl_monsterteam.SCN_ID_MONSTER_TEAM_TOP).unit_id);
+        Assert.NotNull(dq_main.GetActiveScene().GetCharacter(btl_monsterteam.SCN_ID_MONSTER_TEAM_TOP));
+        Assert.Null(dq_battle.btlChrMan.GetCharaInfoPtrScene(0));
+        PlayThrough(3000);
+        Assert.Contains(btl_ext_func.GetBattleResult(), new[] { BTL_ROUND_RESULT.WIN, BTL_ROUND_RESULT.LOSE });
+        Assert.Equal(gold - 100, dq_main.SaveData.UserData.Money);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.False(dq_battle_cond.btlConditionMan.IsInBattleLoad());
+
+        // An encounter on the way back to the start (left of it) is an ordinary battle again: the party fights it.
+        WalkTo(start.x, start.z);
+        Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+        PlayThrough(400, () => dq_main.MainLoopMode == LM.LM_DQ_BATTLE && dq_battle.btlMainInfo.round > 0);
+        Assert.Equal(DQ_BATTLE_MODE.NORMAL, dq_battle.btlMainInfo.btl_mode);
+        Assert.Equal(1000, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).unit_id);
         PlayThrough(3000);
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
