@@ -8,24 +8,7 @@ public class ActionScriptJobTests
 {
     static CUserData User { get { return dq_main.SaveData.UserData; } }
 
-    // The pad held at a screen point for some frames (the hero walks as the camera has him).
-    static void Hold(Vector2 at, int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Input.FeedMouse(at, 0, true);
-            EngineLoop.Step();
-        }
-        GameHost.Step(10);
-    }
-
     static BattleTopMenu_V2 Top { get { return BattleTopMenu_V2.Get(); } }
-
-    static bool TopMenuWaits()
-    {
-        return Top != null && Top.windowControl.IsCreateWindow && !Top.IsDecideCommand
-            && Top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f;
-    }
 
     // The top menu waits for the party's command (its run button slid in), the battle's pages tapped on till then;
     // false when the battle is over.
@@ -33,7 +16,7 @@ public class ActionScriptJobTests
     {
         for (int i = 0; i < 600 && !dq_main.IsWalkLoop(); i++)
         {
-            if (TopMenuWaits()) return true;
+            if (GameHost.BattleTopMenuWaits()) return true;
             if (MessageWindowManager.IsOpened()) { GameHost.Step(10); GameHost.Tap(GameHost.MessageWindowTapPoint()); }
             else GameHost.Step();
         }
@@ -65,7 +48,7 @@ public class ActionScriptJobTests
             GameHost.Tap(BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject);
             GameHost.Step(30);
         }
-        for (int m = 1; m < 4 && !TopMenuWaits(); m++)
+        for (int m = 1; m < 4 && !GameHost.BattleTopMenuWaits(); m++)
         {
             GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);   // defend
             GameHost.Step(30);
@@ -91,14 +74,14 @@ public class ActionScriptJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        Hold(new Vector2(150, 250), 20);      // to the chest (README's walk), its balloon
-        Hold(new Vector2(50, 150), 15);
-        Hold(new Vector2(65, 202), 24);
+        GameHost.Hold(new Vector2(150, 250), 20);      // to the chest (README's walk), its balloon
+        GameHost.Hold(new Vector2(50, 150), 15);
+        GameHost.Hold(new Vector2(65, 202), 24);
         GameHost.Tap(new Vector2(491, 320));
         GameHost.Step(60);
         Assert.Equal(1, User.PartyItemData.GetItemListNo(0, 0));
-        Hold(new Vector2(150, 50), 20);       // down, clear of the field monster (z 100 or -100), then to the tile
-        for (int i = 0; i < 20 && !dq_main.IsBattleMode(); i++) Hold(new Vector2(250, 150), 20);
+        GameHost.Hold(new Vector2(150, 50), 20);       // down, clear of the field monster (z 100 or -100), then to the tile
+        for (int i = 0; i < 20 && !dq_main.IsBattleMode(); i++) GameHost.Hold(new Vector2(250, 150), 20);
         Assert.Equal(btl_cmn.ENCOUNT_TYPE.RANDOM, btl_cmn.GetEncountType());
         GameHost.Step(2);
         BTL_CHARA_INFO monster = dq_battle.btlChrMan.GetAliveMonsters()[0];
@@ -151,7 +134,7 @@ public class ActionScriptJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        Hold(new Vector2(150, 50), 21);       // down on the pad to the door, then its balloon
+        GameHost.Hold(new Vector2(150, 50), 21);       // down on the pad to the door, then its balloon
         GameHost.Tap(new Vector2(480, 324));
         for (int i = 0; i < 600 && !(mloop.GetNowInitArg().EventNo == 1101 && dq_main.IsWalkLoop()); i++) GameHost.Step();
         GameHost.Step(30);

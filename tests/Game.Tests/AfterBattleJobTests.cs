@@ -8,30 +8,15 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class AfterBattleJobTests
 {
-    private static readonly Vector2 Pad = new Vector2(150f, 150f);
-
     private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
-
-    /// <summary>A press on the pad held while until holds (alongX +1: the game's +x; alongZ +1: the game's -z).</summary>
-    private static void Walk(float alongX, float alongZ, System.Func<bool> until)
-    {
-        for (int i = 0; i < 400 && until(); i++)
-        {
-            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
-            Vector2 offset = new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX) + new Vector2(Mathf.Sin(a), Mathf.Cos(a)) * (100f * alongZ);
-            Input.FeedMouse(Pad + offset, 0, true);
-            EngineLoop.Step();
-        }
-        GameHost.Step();
-    }
 
     /// <summary>Walks to the game's x, then z (the hero stops there or where something holds him).</summary>
     private static void WalkTo(float x, float z)
     {
         float dx = Mathf.Sign(x - Hero.GetPosition().x);
-        Walk(dx, 0f, () => dq_main.MainLoopMode == LM.LM_WALK && (x - Hero.GetPosition().x) * dx > 1f);
+        GameHost.Walk(dx, 0f, () => dq_main.MainLoopMode == LM.LM_WALK && (x - Hero.GetPosition().x) * dx > 1f);
         float dz = Mathf.Sign(z - Hero.GetPosition().z);
-        Walk(0f, -dz, () => dq_main.MainLoopMode == LM.LM_WALK && (z - Hero.GetPosition().z) * dz > 1f);
+        GameHost.Walk(0f, -dz, () => dq_main.MainLoopMode == LM.LM_WALK && (z - Hero.GetPosition().z) * dz > 1f);
     }
 
     /// <summary>A tap on the balloon over the point in reach.</summary>
@@ -66,9 +51,7 @@ public class AfterBattleJobTests
             GameObject start = top != null && top.battleLoadWindow.IsCreateWindow && !top.IsDecideCommand
                 ? Up(top.battleLoadWindow.windowPrefabTag.setInvokeList[0].transform) : null;
             if (i % 10 != 9) GameHost.Step();
-            else if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
-                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
-                GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            else if (GameHost.BattleTopMenuWaits()) GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
             else if (start != null && start.transform.localPosition.y == 200f) GameHost.Tap(start);
             else if (yes != null) GameHost.Tap(yes);
             else if (setting != null && setting.transform.localPosition.y == 0f)
@@ -94,7 +77,7 @@ public class AfterBattleJobTests
         CUserData user = dq_main.SaveData.UserData;
         for (int battle = 0; battle < 10 && user.GetLevel(0) < 2; battle++)
         {
-            Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+            GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
             PlayThrough(3000);
         }
         Assert.Equal(2, user.GetLevel(0));
@@ -164,7 +147,7 @@ public class AfterBattleJobTests
 
         // An encounter on the way back to the start (left of it) is an ordinary battle again: the party fights it.
         WalkTo(start.x, start.z);
-        Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+        GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
         PlayThrough(400, () => dq_main.MainLoopMode == LM.LM_DQ_BATTLE && dq_battle.btlMainInfo.round > 0);
         Assert.Equal(DQ_BATTLE_MODE.NORMAL, dq_battle.btlMainInfo.btl_mode);
         Assert.Equal(1000, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).unit_id);

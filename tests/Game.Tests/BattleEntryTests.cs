@@ -74,21 +74,14 @@ public class BattleEntryTests
 
     static BattleTopMenu_V2 Top { get { return BattleTopMenu_V2.Get(); } }
 
-    // The top menu waits for the party's command: its run button has slid in (fight: setInvokeList 0, run: 1).
-    static bool TopMenuWaits()
-    {
-        return Top != null && Top.windowControl.IsCreateWindow && !Top.IsDecideCommand
-            && Top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f;
-    }
-
     // The messages before the turn (the monsters' appearance, the last round's) are tapped on until the top menu waits.
     static void UntilTheTopMenuWaits()
     {
-        for (int i = 0; i < 300 && !TopMenuWaits(); i++) {
+        for (int i = 0; i < 300 && !GameHost.BattleTopMenuWaits(); i++) {
             if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
             else GameHost.Step();
         }
-        Assert.True(TopMenuWaits());
+        Assert.True(GameHost.BattleTopMenuWaits());
     }
 
     static void Press(int button)
@@ -106,7 +99,7 @@ public class BattleEntryTests
         Pages.Clear();
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
             Transform no = MessageWindowManager.Instance._window.windowInstance?.transform.Find("Buttons2/Right");
-            if (TopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            if (GameHost.BattleTopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
             else if (no != null && no.gameObject.activeInHierarchy && no.position.y > -500f) GameHost.Tap(no.gameObject);     // a level-up's skill points: kept
             else if (MessageWindowManager.IsOpened()) {
                 GameHost.Step(10);      // the page is typed out
@@ -140,7 +133,7 @@ public class BattleEntryTests
         GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
         BattleCommandMenu_V2 cmd = BattleCommandMenu_V2.Get();
         GameObject monster = BattleGUIMenu.Get().EnemySelectMngr.areaItemPanel.listItems[0].gameObject;
-        for (int member = 0; member < 4 && !TopMenuWaits(); member++)
+        for (int member = 0; member < 4 && !GameHost.BattleTopMenuWaits(); member++)
         {
             GameHost.Step(30);
             Assert.Equal(member, cmd.targetPlayerOrder);
@@ -185,7 +178,7 @@ public class BattleEntryTests
     // The other members defend; then the fight is tapped and the round fought.
     static void TheOthersDefendAndTheRoundIsFought(BattleCommandMenu_V2 cmd)
     {
-        for (int member = 1; member < 4 && !TopMenuWaits(); member++)
+        for (int member = 1; member < 4 && !GameHost.BattleTopMenuWaits(); member++)
         {
             GameHost.Tap(cmd.windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);
             GameHost.Step(30);

@@ -23,15 +23,7 @@ public class BattleShowJobTests
     /// <summary>Fight (the top menu's first button) or the message window, a tap each time one waits, while go holds.</summary>
     private static void Fight(System.Func<bool> go)
     {
-        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop() && go(); i++)
-        {
-            BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
-            if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
-                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
-                GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
-            else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
-            else GameHost.Step();
-        }
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop() && go(); i++) GameHost.FightOrPage();
     }
 
     // The encounter tile names battle map 1: the battle's map is b01n01 (found, where its lookup asserted), whose sound

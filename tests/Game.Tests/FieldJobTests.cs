@@ -8,9 +8,6 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class FieldJobTests
 {
-    /// <summary>The pad's centre on the screen (the host's field scene puts it at the lower left).</summary>
-    private static readonly Vector2 Pad = new Vector2(150f, 150f);
-
     /// <summary>
     /// A press on the pad held for the frames (while until holds), then released: its offset from
     /// the centre each frame sends the hero along the game's x axis (+1 or -1), as the walk turns
@@ -18,14 +15,7 @@ public class FieldJobTests
     /// </summary>
     private static void Walk(float alongX, int frames, System.Func<bool> until = null, float alongZ = 0f)
     {
-        for (int i = 0; i < frames && (until == null || until()); i++)
-        {
-            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
-            Vector2 offset = new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX) + new Vector2(Mathf.Sin(a), Mathf.Cos(a)) * (100f * alongZ);
-            Input.FeedMouse(Pad + offset, 0, true);
-            EngineLoop.Step();
-        }
-        GameHost.Step();
+        GameHost.Walk(alongX, alongZ, until ?? (() => true), frames);
     }
 
     private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
@@ -128,9 +118,7 @@ public class FieldJobTests
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
             BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
             Transform no = MessageWindowManager.Instance._window.windowInstance?.transform.Find("Buttons2/Right");
-            if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
-                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
-                GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
+            if (GameHost.BattleTopMenuWaits()) GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
             else if (no != null && no.gameObject.activeInHierarchy && no.position.y > -500f) GameHost.Tap(no.gameObject);    // a level-up's skill points: kept
             else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());   // the battle's messages
             else GameHost.Step();

@@ -108,6 +108,51 @@ public static class GameHost
         Tap(ScreenPoint(ui));
     }
 
+    /// <summary>The pad's centre on the screen (the host's field scene puts it at the lower left).</summary>
+    public static readonly Vector2 Pad = new Vector2(150f, 150f);
+
+    /// <summary>
+    /// A press on the pad held while until holds (at most frames), then let go: its offset from the centre sends the hero
+    /// along the game's x (alongX +1: +x) and z (alongZ +1: -z), as the walk turns the pad by the camera's angle.
+    /// </summary>
+    public static void Walk(float alongX, float alongZ, Func<bool> until, int frames = 400)
+    {
+        for (int i = 0; i < frames && until(); i++)
+        {
+            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
+            Input.FeedMouse(Pad + new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX) + new Vector2(Mathf.Sin(a), Mathf.Cos(a)) * (100f * alongZ), 0, true);
+            Frame();
+        }
+        Step();
+    }
+
+    /// <summary>A press held at a screen point for the frames, then let go (and ten frames run).</summary>
+    public static void Hold(Vector2 at, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Input.FeedMouse(new Vector3(at.x, at.y, 0f), 0, true);
+            Frame();
+        }
+        Step(10);
+    }
+
+    /// <summary>The battle's top menu waits for the party's command: its run button has slid in (fight: setInvokeList 0, run: 1).</summary>
+    public static bool BattleTopMenuWaits()
+    {
+        BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
+        return top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
+            && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f;
+    }
+
+    /// <summary>A battle's frame as a user plays it: fight when the top menu waits, else a tap on the open message window, else a frame.</summary>
+    public static void FightOrPage()
+    {
+        if (BattleTopMenuWaits()) Tap(BattleTopMenu_V2.Get().windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+        else if (MessageWindowManager.IsOpened()) Tap(MessageWindowTapPoint());
+        else Step();
+    }
+
     /// <summary>Runs frames with no input.</summary>
     public static void Step(int frames = 1)
     {

@@ -10,7 +10,6 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class MenuMemberJobTests
 {
-    static readonly Vector2 PadCentre = new Vector2(150, 150);
     static readonly Vector2 BackOrClose = new Vector2(900, 600);
     static CUserData User { get { return dq_main.SaveData.UserData; } }
     static string Key { get { return dq_menu.GetMenuCtrlIF().GetDef().name; } }
@@ -41,35 +40,15 @@ public class MenuMemberJobTests
         }
     }
 
-    // A press held on the pad while until holds, off its centre toward the game's x and z as the camera turns them.
-    private static void Walk(float alongX, float alongZ, Func<bool> until)
-    {
-        for (int i = 0; i < 300 && until(); i++)
-        {
-            float a = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
-            Input.FeedMouse(PadCentre + new Vector2(Mathf.Cos(a), -Mathf.Sin(a)) * (100f * alongX) + new Vector2(Mathf.Sin(a), Mathf.Cos(a)) * (100f * alongZ), 0, true);
-            EngineLoop.Step();
-        }
-        GameHost.Step();
-    }
-
     // Battles on the encounter tile (the game's -x of the start; back and on again for the next), fight and the
     // message window tapped to each one's end, until hurt holds (the rolls come from the clock).
     private static void FightUntil(Func<bool> hurt)
     {
         for (int battle = 0; battle < 5 && !hurt(); battle++)
         {
-            Walk(1f, 0f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().x < -60f);
-            Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
-            for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++)
-            {
-                BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
-                if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
-                    && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
-                    GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
-                else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
-                else GameHost.Step();
-            }
+            GameHost.Walk(1f, 0f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().x < -60f);
+            GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+            for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
             GameHost.Step(10);
         }
         Assert.True(hurt());
@@ -90,7 +69,7 @@ public class MenuMemberJobTests
         for (int i = 0; i < pages; i++)
         {
             GameHost.Step(40);
-            GameHost.Tap(PadCentre);
+            GameHost.Tap(GameHost.Pad);
         }
         GameHost.Step(30);
     }
@@ -139,8 +118,8 @@ public class MenuMemberJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        Walk(1f, 0f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().x < 98f);
-        Walk(0f, -1f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().z < 56f);
+        GameHost.Walk(1f, 0f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().x < 98f);
+        GameHost.Walk(0f, -1f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().z < 56f);
         Vector3 balloon = FieldGUIManager.GUIBalloon.GetPosition(0);
         GameHost.Tap(new Vector2(Screen.width / 2f + balloon.x, Screen.height / 2f + balloon.y));
         GameHost.Step(10);

@@ -22,11 +22,9 @@ public class WipeoutJobTests
         for (int i = 0; i < 10 && !dq_main.IsBattleMode(); i++) GameHost.Step();
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++)
         {
-            BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
-            if (top != null && top.windowControl.IsCreateWindow && !top.IsDecideCommand
-                && top.windowControl.windowPrefabTag.setInvokeList[1].transform.localPosition.y == 120f)
+            if (GameHost.BattleTopMenuWaits())
             {
-                GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);   // fight
+                GameHost.Tap(BattleTopMenu_V2.Get().windowControl.windowPrefabTag.setInvokeList[0].gameObject);   // fight
             }
             else if (MessageWindowManager.IsOpened())
             {
