@@ -35,8 +35,7 @@ public static class ShinchoLandingMsgWindow
     {
         MessageWindowControl window = FieldGUIManager.GUIMsgWin;
         window.Close();
-        // Read after window.Close(), so the close must keep the last input style for this check to
-        // see No.
+        // Read after window.Close(): the control's latched button outlives the close, so this sees No.
         if (ShinchoLandingMsgWindow.GetInputResult() == ShinchoLandingMsgWindow.InputResult.No)
         {
             FieldGUIManager.Get().RestoreRequest(FieldGUIManager.HideRequestPatturn.HideAll);
@@ -56,11 +55,12 @@ public static class ShinchoLandingMsgWindow
     //
     public static InputResult GetInputResult()
     {
-        // Any style other than the two buttons, including no answer yet, reads as None.
-        switch (FieldGUIManager.GUIMsgWin.GetInputStyle()) {
-        case MessageWindow.InputStyle.ButtonLeft:
+        // The window's control takes the tap before the main loop reads this: its latched button (left 0, right 1; none
+        // yet -1 from the open) is the answer, as the event script's yes/no reads it.
+        switch (MessageWindowControl.LastSelectButton) {
+        case 0:
             return ShinchoLandingMsgWindow.InputResult.Yes;
-        case MessageWindow.InputStyle.ButtonRight:
+        case 1:
             return ShinchoLandingMsgWindow.InputResult.No;
         default:
             return ShinchoLandingMsgWindow.InputResult.None;

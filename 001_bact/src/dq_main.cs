@@ -270,7 +270,8 @@ public static class dq_main
 							worldview_2.BirdInitialize_2();
 							scene.ResetActive(SCNID.CHARA, 32);
 							dq_fieldmap.InitFieldLoad(true);	// out of the sky
-							NPCVillager_RecoverStatus();	// the field its landing paused
+							NPCVillager_RecoverStatus();	// the field its landing paused, and its villagers' scripts
+							npcload.SetVillScriptPause(false);
 							Land(scene, bird_pos);
 						}
 					} else {

@@ -97,8 +97,7 @@ public class FieldRideJobTests
     // the hero into the bird over the sky's block (field/bird/b0505; a new game has no map before, which the first commit
     // reads as x05's, so it starts at x05's place, (-3100,4600,7528), heading north); left on the pad turns it south
     // towards e01 and it flies on by itself; over e01 the landing button lights (bird_land_e01 in reach of the ground's
-    // mark) and opens the landing's question. (Its yes does not reach the bird's loop: the message window's control takes
-    // the tap before the main loop reads it.)
+    // mark) and opens the landing's question; its yes lands the party at bird_land_e01 (100,0,-120), where it walks on.
     [Fact]
     public void TheBirdFliesToItsLandingPoint()
     {
@@ -118,7 +117,14 @@ public class FieldRideJobTests
         GameHost.Step(10);
         Assert.True(ShinchoLandingMsgWindow.IsOpened());
         Assert.Equal(1, worldview_2.IsBirdJumpProg());
+        GameHost.Tap(MessageWindowManager.Instance._window.windowInstance.transform.Find("Buttons2/Left").gameObject);
+        for (int i = 0; i < 150 && dq_main.GetMainCtrlMode() != CM.CM_PAD; i++) GameHost.Step();
+        Assert.Equal(new Vector3(100f, 0f, -120f), Hero.GetPosition());
+        Assert.False(npcload.GetVillScriptPause());      // the villagers' scripts its landing paused go on
+        GameHost.Step(40);
+        Hold(new Vector2(150f, 250f), 20);
+        Assert.True((Hero.GetPosition() - new Vector3(100f, 0f, -120f)).magnitude > 20f, "walks on: " + Hero.GetPosition());
         Assert.Equal(0, GameHost.Exceptions);
-        Assert.Equal("MAIN (LM_WALK, CM_TAKA)", Program.LoopMode());
+        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
     }
 }
