@@ -10,13 +10,6 @@ public class FieldRideJobTests
 {
     private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
 
-    /// <summary>A press held on the pad at a screen point for the frames, then let go.</summary>
-    private static void Hold(Vector2 at, int frames)
-    {
-        for (int i = 0; i < frames; i++) { Input.FeedMouse(new Vector3(at.x, at.y, 0f), 0, true); EngineLoop.Step(); }
-        GameHost.Step(10);
-    }
-
     // e01's pot (p_tsubo at (100,0,-60), its contents e01_tsubo0: item 2): left on the pad, the hero walks round it (its
     // collision turns him aside) and stops below it; the pad's centre lifts it (its balloon), he throws it, it breaks on the
     // floor and the pot's program (155) puts its item in the party's hands.
@@ -26,7 +19,7 @@ public class FieldRideJobTests
         GameHost.Field();
         CMapParts pot = dq_main.GetActiveScene().GetMainMap().GetPlaceParts("p_tsubo");
         int had = dq_main.SaveData.UserData.IsHaveItem(2);
-        Hold(new Vector2(50f, 150f), 47);
+        GameHost.Hold(new Vector2(50f, 150f), 47);
         Assert.True(Hero.GetPosition().z < -68f && (Hero.GetPosition() - pot.GetPosition()).magnitude < 30f, "beside the pot: " + Hero.GetPosition());
         Assert.True(FieldGUIManager.GUIBalloon.IsDisplay(0));
         GameHost.Tap(new Vector2(150f, 150f));
@@ -49,13 +42,13 @@ public class FieldRideJobTests
     public void TheTopoStartsAndEnds()
     {
         GameHost.Field();
-        Hold(new Vector2(150f, 50f), 24);
-        Hold(new Vector2(250f, 150f), 20);
+        GameHost.Hold(new Vector2(150f, 50f), 24);
+        GameHost.Hold(new Vector2(250f, 150f), 20);
         GameHost.Tap(new Vector2(150f, 150f));
         GameHost.PlayEvent(() => dq_main.GetMainCtrlMode() == CM.CM_TOPO);
         Assert.Equal(MAINVIEW.MAINVIEW_TOPO, dq_ctrl.DqGetViewMode());
         Vector3 from = Hero.GetPosition();
-        Hold(new Vector2(150f, 50f), 35);
+        GameHost.Hold(new Vector2(150f, 50f), 35);
         Assert.InRange((Hero.GetPosition() - from).magnitude, 15f, 25f);      // the small figure's pace
         GameHost.Tap(new Vector2(150f, 150f));
         GameHost.PlayEvent();
@@ -73,21 +66,21 @@ public class FieldRideJobTests
     public void TheShipIsBoardedSailedAndLeftAtItsLandingPoint()
     {
         GameHost.Field();
-        Hold(new Vector2(150f, 250f), 17);
-        Hold(new Vector2(50f, 150f), 27);
-        Hold(new Vector2(150f, 250f), 27);
+        GameHost.Hold(new Vector2(150f, 250f), 17);
+        GameHost.Hold(new Vector2(50f, 150f), 27);
+        GameHost.Hold(new Vector2(150f, 250f), 27);
         GameHost.Tap(new Vector2(150f, 150f));
         GameHost.PlayEvent(() => dq_main.GetMainCtrlMode() == CM.CM_SHIP);
         GameHost.Step(10);
         Assert.Equal(new Vector3(1200f, 0f, 0f), new Vector3(Hero.GetPosition().x, 0f, Hero.GetPosition().z));
-        Hold(new Vector2(150f, 250f), 45);
+        GameHost.Hold(new Vector2(150f, 250f), 45);
         GameHost.Step(30);
         Assert.InRange(Hero.GetPosition().x, 340f, 360f);      // stopped at the shore (x 190), the ship's width off it
         GameHost.Tap(FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Landing));
         for (int i = 0; i < 120 && dq_main.GetMainCtrlMode() != CM.CM_PAD; i++) GameHost.Step();
         Assert.Equal(new Vector3(140f, 0f, 0f), Hero.GetPosition());
         GameHost.Step(40);
-        Hold(new Vector2(150f, 250f), 20);
+        GameHost.Hold(new Vector2(150f, 250f), 20);
         Assert.True(Hero.GetPosition().x < 100f, "walks on: " + Hero.GetPosition());
         Assert.Equal(0, GameHost.Exceptions);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
@@ -102,13 +95,13 @@ public class FieldRideJobTests
     public void TheBirdFliesToItsLandingPoint()
     {
         GameHost.Field();
-        Hold(new Vector2(150f, 250f), 17);
-        Hold(new Vector2(50f, 150f), 27);
+        GameHost.Hold(new Vector2(150f, 250f), 17);
+        GameHost.Hold(new Vector2(50f, 150f), 27);
         GameHost.Tap(new Vector2(150f, 150f));
         GameHost.PlayEvent(() => dq_main.GetMainCtrlMode() == CM.CM_TAKA);
         Assert.Equal(4600f, Hero.GetPosition().y);
         GameHost.Step(45);
-        Hold(new Vector2(50f, 150f), 69);
+        GameHost.Hold(new Vector2(50f, 150f), 69);
         GameObject landing = FieldGUIManager.Controller.ButtonPanel.GetOtherGameObjectList((int)ButtonPanelWindow.BtnIndex.Landing);
         for (int i = 0; i < 300 && !landing.GetComponent<BoxCollider>().enabled; i++) GameHost.Step();
         Assert.True(landing.GetComponent<BoxCollider>().enabled, "the landing button lights over e01: " + Hero.GetPosition());
@@ -122,7 +115,7 @@ public class FieldRideJobTests
         Assert.Equal(new Vector3(100f, 0f, -120f), Hero.GetPosition());
         Assert.False(npcload.GetVillScriptPause());      // the villagers' scripts its landing paused go on
         GameHost.Step(40);
-        Hold(new Vector2(150f, 250f), 20);
+        GameHost.Hold(new Vector2(150f, 250f), 20);
         Assert.True((Hero.GetPosition() - new Vector3(100f, 0f, -120f)).magnitude > 20f, "walks on: " + Hero.GetPosition());
         Assert.Equal(0, GameHost.Exceptions);
         Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
