@@ -109,17 +109,7 @@ public class AfterBattleJobTests
         PlayThrough(3000);
         Assert.True(team.CheckStock(500));
 
-        GameHost.OpenMenu();
-        GameHost.Tap(new Vector2(820, 380));    // tactics
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(580, 175));    // monster team
-        GameHost.Step(30);
-        Transform details = FieldTeamOrganize.Get().detailsWindow.windowPrefabTag.transform;
-        GameHost.Tap(details.Find("EditStart").gameObject);
-        GameHost.Step(30);
-        GameHost.Tap(FieldTeamOrganize.Get().monsterWindow.windowPrefabTag.transform.Find("Page/Stock0").gameObject);
-        GameHost.Tap(details.Find("Organize/EditEnd").gameObject);
-        GameHost.Step(30);
+        ArenaJobTests.FirstStockIntoTeam0();
         GameHost.Tap(new Vector2(900, 600));    // back
         GameHost.Step(30);
         GameHost.Tap(new Vector2(900, 520));    // close

@@ -55,6 +55,24 @@ public class ArenaJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    /// <summary>From the walk: the command button, tactics, monster team; the team's edit: stock row 0 into the team, the
+    /// edit's end writes it to the save. The team screen's details window is returned.</summary>
+    internal static Transform FirstStockIntoTeam0()
+    {
+        GameHost.OpenMenu();
+        GameHost.Tap(new Vector2(820, 380));    // tactics
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 175));    // monster team
+        GameHost.Step(30);
+        Transform details = FieldTeamOrganize.Get().detailsWindow.windowPrefabTag.transform;
+        GameHost.Tap(details.Find("EditStart").gameObject);
+        GameHost.Step(30);
+        GameHost.Tap(FieldTeamOrganize.Get().monsterWindow.windowPrefabTag.transform.Find("Page/Stock0").gameObject);
+        GameHost.Tap(details.Find("Organize/EditEnd").gameObject);
+        GameHost.Step(30);
+        return details;
+    }
+
     // Monsters 101 and 102 in stock, no team yet: the command button, tactics, monster team; the team's edit: stock row 0
     // (101, the first by number) into the team, the edit's end writes it to the save; a second edit takes it out again
     // by its panel; back returns to the tactics window, close walks on.
@@ -67,17 +85,7 @@ public class ArenaJobTests
         team.AddStock(101);
         team.AddStock(102);
         int[] members = new int[3];
-        GameHost.OpenMenu();
-        GameHost.Tap(new Vector2(820, 380));    // tactics
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(580, 175));    // monster team
-        GameHost.Step(30);
-        Transform details = FieldTeamOrganize.Get().detailsWindow.windowPrefabTag.transform;
-        GameHost.Tap(details.Find("EditStart").gameObject);
-        GameHost.Step(30);
-        GameHost.Tap(FieldTeamOrganize.Get().monsterWindow.windowPrefabTag.transform.Find("Page/Stock0").gameObject);
-        GameHost.Tap(details.Find("Organize/EditEnd").gameObject);
-        GameHost.Step(30);
+        Transform details = FirstStockIntoTeam0();
         Assert.Equal(1, team.GetPartyInfo(0, members));
         Assert.Equal(101, members[0]);
 
