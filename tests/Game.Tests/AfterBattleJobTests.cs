@@ -28,11 +28,6 @@ public class AfterBattleJobTests
         GameHost.Step(5);
     }
 
-    private static GameObject Up(Transform t)
-    {
-        return t != null && t.gameObject.activeInHierarchy && t.position.y > -500f ? t.gameObject : null;
-    }
-
     /// <summary>
     /// Until done (else the walk is back; at most frames), every tenth frame: the battle's fight (the arena's: its team window's
     /// start), yes to a question, in the results' skill window plus once on the member's first skill kind and decide, the arena's
@@ -44,12 +39,12 @@ public class AfterBattleJobTests
         {
             BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
             AfterBattle after = AfterBattle.Get();
-            GameObject yes = Up(MessageWindowManager.Instance._window.windowInstance?.transform.Find("Buttons2/Left"));
+            GameObject yes = GameHost.MessageButton("Buttons2/Left");
             GameObject setting = after != null && after._skillDivideUpWindow._settingWindow.IsCreateWindow
-                ? Up(after._skillDivideUpWindow._settingWindow.windowPrefabTag.transform) : null;
-            GameObject fix = Up(SubMenuPrefabs.Instance.battleLoadReceptionRoot.transform.Find("BattleLoadReception/RankList/RankList(Clone)/Fix"));
+                ? GameHost.Shown(after._skillDivideUpWindow._settingWindow.windowPrefabTag.transform) : null;
+            GameObject fix = GameHost.Shown(SubMenuPrefabs.Instance.battleLoadReceptionRoot.transform.Find("BattleLoadReception/RankList/RankList(Clone)/Fix"));
             GameObject start = top != null && top.battleLoadWindow.IsCreateWindow && !top.IsDecideCommand
-                ? Up(top.battleLoadWindow.windowPrefabTag.setInvokeList[0].transform) : null;
+                ? GameHost.Shown(top.battleLoadWindow.windowPrefabTag.setInvokeList[0].transform) : null;
             if (i % 10 != 9) GameHost.Step();
             else if (GameHost.BattleTopMenuWaits()) GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
             else if (start != null && start.transform.localPosition.y == 200f) GameHost.Tap(start);

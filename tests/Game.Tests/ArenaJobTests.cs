@@ -10,8 +10,7 @@ public class ArenaJobTests
     private static GameObject Ui(string path)
     {
         Transform root = path.StartsWith("Buttons") ? MessageWindowManager.Instance._window.windowInstance?.transform : SubMenuPrefabs.Instance.battleLoadReceptionRoot.transform;
-        Transform found = root != null ? root.Find(path) : null;
-        return found != null && found.gameObject.activeInHierarchy && found.position.y > -500f ? found.gameObject : null;
+        return GameHost.Shown(root != null ? root.Find(path) : null);
     }
 
     // Runs the screen until the walk goes on, tapping every tenth frame yes to a question, else the first of the objects

@@ -98,9 +98,9 @@ public class BattleEntryTests
     {
         Pages.Clear();
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
-            Transform no = MessageWindowManager.Instance._window.windowInstance?.transform.Find("Buttons2/Right");
+            GameObject no = GameHost.MessageButton("Buttons2/Right");
             if (GameHost.BattleTopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
-            else if (no != null && no.gameObject.activeInHierarchy && no.position.y > -500f) GameHost.Tap(no.gameObject);     // a level-up's skill points: kept
+            else if (no != null) GameHost.Tap(no);     // a level-up's skill points: kept
             else if (MessageWindowManager.IsOpened()) {
                 GameHost.Step(10);      // the page is typed out
                 Pages.Add(MessageWindowManager.Instance.WindowControl.targetMessageArea.text);

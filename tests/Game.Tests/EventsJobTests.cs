@@ -169,8 +169,7 @@ public class EventsJobTests
         Assert.True(dq_main.SaveData.UserData.CheckCharaNowParty(1));
         // Left on the pad, away from the villager (between the services' row and his reach), then the pad's centre:
         // nobody in reach, the party chat.
-        for (int i = 0; i < 24; i++) { Input.FeedMouse(new Vector3(50f, 150f, 0f), 0, true); EngineLoop.Step(); }
-        GameHost.Step(10);
+        GameHost.Hold(new Vector2(50f, 150f), 24);
         GameHost.Tap(new Vector2(150f, 150f));
         for (int i = 0; i < 60 && dq_main.MainLoopMode != LM.LM_PARTYTALK; i++) GameHost.Step();
         Assert.Equal(LM.LM_PARTYTALK, dq_main.MainLoopMode);

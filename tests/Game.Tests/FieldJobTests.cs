@@ -117,9 +117,9 @@ public class FieldJobTests
     {
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
             BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
-            Transform no = MessageWindowManager.Instance._window.windowInstance?.transform.Find("Buttons2/Right");
+            GameObject no = GameHost.MessageButton("Buttons2/Right");
             if (GameHost.BattleTopMenuWaits()) GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
-            else if (no != null && no.gameObject.activeInHierarchy && no.position.y > -500f) GameHost.Tap(no.gameObject);    // a level-up's skill points: kept
+            else if (no != null) GameHost.Tap(no);    // a level-up's skill points: kept
             else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());   // the battle's messages
             else GameHost.Step();
         }

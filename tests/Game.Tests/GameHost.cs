@@ -108,6 +108,18 @@ public static class GameHost
         Tap(ScreenPoint(ui));
     }
 
+    /// <summary>The object while it is up: active and on the screen (a window slid out of view sits below -500), else null.</summary>
+    public static GameObject Shown(Transform t)
+    {
+        return t != null && t.gameObject.activeInHierarchy && t.position.y > -500f ? t.gameObject : null;
+    }
+
+    /// <summary>The message window's button at path (Buttons2/Left yes, Buttons2/Right no) while it is up, else null.</summary>
+    public static GameObject MessageButton(string path)
+    {
+        return Shown(MessageWindowManager.Instance._window.windowInstance?.transform.Find(path));
+    }
+
     /// <summary>The pad's centre on the screen (the host's field scene puts it at the lower left).</summary>
     public static readonly Vector2 Pad = new Vector2(150f, 150f);
 

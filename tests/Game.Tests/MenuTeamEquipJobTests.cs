@@ -40,9 +40,8 @@ public class MenuTeamEquipJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
-        Pad(new Vector2(150f, 50f), 17);        // down, then left on the pad to the shop's point (README)
-        Pad(new Vector2(50f, 150f), 15);
-        GameHost.Step(10);
+        GameHost.Hold(new Vector2(150f, 50f), 17);      // down, then left on the pad to the shop's point (README)
+        GameHost.Hold(new Vector2(50f, 150f), 15);
         GameHost.Tap(new Vector2(490f, 321f));  // its balloon
         int answers = 0;
         const string shop = "Shop/", row = "Shop/Buy/ShopBuy(Clone)/List/Page/Row4";
@@ -50,7 +49,7 @@ public class MenuTeamEquipJobTests
         {
             string tap = Array.Find(new[] { "Shop/TopMenu/ShopTopMenu(Clone)/Buy", row, "Shop/CharaSelect/ShopCharaSelect(Clone)/Faces/Face0",
                 "Shop/BackClose/ShopBackClose(Clone)/Close" }, path => Up(path) && (answers == 2) == path.EndsWith("Close"));
-            GameObject yesNo = Message(answers == 0 ? "Buttons2/Left" : "Buttons2/Right");
+            GameObject yesNo = MessageWindowManager.IsOpened() ? GameHost.MessageButton(answers == 0 ? "Buttons2/Left" : "Buttons2/Right") : null;
             if (i % 10 != 9) { GameHost.Step(); System.Threading.Thread.Sleep(2); }
             else if (yesNo != null) { GameHost.Tap(yesNo); answers++; }     // buy it: yes; equip it now: no
             else if (tap != null && (i / 10 % 2 == 0 || !MessageWindowManager.IsOpened())) GameHost.Tap(SubMenuPrefabs.Instance.shopRoot.transform.Find(tap).gameObject);
@@ -76,22 +75,9 @@ public class MenuTeamEquipJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    private static void Pad(Vector2 at, int frames)
-    {
-        for (int i = 0; i < frames; i++) { Input.FeedMouse(new Vector3(at.x, at.y, 0f), 0, true); EngineLoop.Step(); }
-        GameHost.Step();
-    }
-
     private static bool Up(string path)
     {
         Transform o = SubMenuPrefabs.Instance.shopRoot.transform.Find(path);
         return o != null && o.gameObject.activeInHierarchy && o.position.y > -500f && o.GetComponent<BoxCollider>().enabled;
-    }
-
-    // A yes/no button of the message window, while a question is up.
-    private static GameObject Message(string path)
-    {
-        Transform o = MessageWindowManager.IsOpened() ? MessageWindowManager.Instance._window.windowInstance?.transform.Find(path) : null;
-        return o != null && o.gameObject.activeInHierarchy && o.position.y > -500f ? o.gameObject : null;
     }
 }

@@ -8,8 +8,7 @@ public class SoundKeyJobTests
 {
     private static GameObject Obj(string path)
     {
-        Transform found = SubMenuPrefabs.Instance.shopRoot.transform.Find(path);
-        return found != null && found.gameObject.activeInHierarchy && found.position.y > -500f ? found.gameObject : null;
+        return GameHost.Shown(SubMenuPrefabs.Instance.shopRoot.transform.Find(path));
     }
 
     // The bank's deposit pad (opened as a town's event opens the bank): a tap on a digit key plays the key's system
