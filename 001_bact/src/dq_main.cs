@@ -244,6 +244,7 @@ public static class dq_main
 						// The ship's own control; once its landing's fade is done (1: onto the field, 2: into the
 						// map the landing point names) the ship goes and the party walks from the landing point.
 						int ship_ret = ship_ctrl2.ShipCtrl_2(scene, mloop.GetMainPadCtrl());
+						dq_ctrl.dqMainCtrlCamera(scene, mloop.GetMainPadCtrl());	// the ship's camera (MoveCameraAssist: ShipCameraCtrl)
 						if (ship_ret != 0) {
 							ship_ctrl2.ShipCtrlEnd_2(scene);
 							string land_block;
