@@ -353,6 +353,10 @@ public static class dq_main
 					if (dq_menu.DQCommandKey() == DQ_CMDLOOP.DQ_CMDLOOP_END) {
 						dq_menu.DQCommandExit();
 						TouchGameUtility.fieldMenuOpened = false;
+						// A menu ended by the warp (RULA) runs the map's program for it, where the map has one.
+						if (dq_menu.DQCmdArg.endact == DQ_CMDENDACT.DQ_CMDENDACT_RULA && ScriptFunc.CheckEventProgram(SPT_DEF.PROG_RULA)) {
+							EvBoot.SetBootTask(1, SPT_DEF.PROG_RULA);
+						}
 						// A menu an event opened hands back to that event (still CM_EVENT).
 						MainLoopMode = LM.LM_WALK;
 					} else {
