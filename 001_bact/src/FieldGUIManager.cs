@@ -124,6 +124,7 @@ public class FieldGUIManager : MonoBehaviour
 			}
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			Controller.ButtonPanel.PressLandingDelegate = () => UnityMain.LandingTrigger = true;	// the ship's and the bird's landing, for this frame
+			Controller.ButtonPanel.PressMirrorDelegate = MirrorControl;	// the mirror button: the controls to the other side
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
 			Controller.CameraControl.ShowUpper(true);
@@ -236,6 +237,20 @@ public class FieldGUIManager : MonoBehaviour
 		{
 			Controller.Type = type;
 		}
+	}
+
+	/// <summary>
+	/// The mirror button: the field's controls change sides (the button panel, the accompanying NPC's talk button and the
+	/// pad, whose centre each press reads from its place); a second press brings them back.
+	/// </summary>
+	public void MirrorControl()
+	{
+		Controller.ButtonPanel.Mirror();
+		if (StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get() != null)
+		{
+			StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get().Mirror();
+		}
+		TouchGUICommon.TransformMirror(GUIPad.transform);
 	}
 
 	public void SetEnableLandingButton(bool enable)
