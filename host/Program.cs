@@ -157,6 +157,7 @@ public static partial class Program
 
         Vector2 pointer = Vector2.zero;
         string loopMode = null;
+        string view = "third person";
         for (int frame = 0; frame < frames && !Application.QuitRequested; frame++)
         {
             // A touch is down for its frame and up the next, where it was.
@@ -181,6 +182,12 @@ public static partial class Program
             {
                 loopMode = mode;
                 Debug.Log("Host: frame " + Time.frameCount + ", main loop mode " + mode);
+            }
+            string nowView = FirstPersonView();
+            if (nowView != null && nowView != view)
+            {
+                view = nowView;
+                Debug.Log("Host: frame " + Time.frameCount + ", " + view);
             }
             if (RealTime && Application.targetFrameRate > 0 && clock.ElapsedMilliseconds < 1000 / Application.targetFrameRate)
                 System.Threading.Thread.Sleep(1000 / Application.targetFrameRate - (int)clock.ElapsedMilliseconds);
@@ -244,6 +251,20 @@ public static partial class Program
         if (mloop.GetNowLoopNo() == DQLOOP.MAIN)
             mode += " (" + dq_main.MainLoopMode + ", " + dq_main.GetMainCtrlMode() + ")";
         return mode;
+    }
+
+    /// <summary>
+    /// The field's view as the host logs its changes once a first-person view has come (null off the field): third person,
+    /// or first person with its view mode, the pad (hidden with the field's UI) and the eye camera once it stands at the hero's eyes.
+    /// </summary>
+    public static string FirstPersonView()
+    {
+        dqCScene scene = dq_main.GetActiveScene();
+        if (FieldGUIManager.Get() == null || FieldGUIManager.GUIVPad == null || scene == null || scene.GetControlChara() == null || scene.GetActiveCamera() == null) return null;
+        if (!dq_ctrl.DqIsViewMode() && !topo_ctrl.IsTopoSubjective()) return "third person";
+        Vector3 offset = scene.GetActiveCamera().GetPos() - scene.GetControlChara().GetPosition();
+        return "first person (" + dq_ctrl.DqGetViewMode() + "), the pad " + (FieldGUIManager.GUIVPad.gameObject.activeSelf ? "shown" : "hidden")
+            + (new Vector2(offset.x, offset.z).magnitude < 1f ? ", the eye camera at the hero's eyes" : "");
     }
 
     // ---- the scenes ----

@@ -124,6 +124,8 @@ public class FieldGUIManager : MonoBehaviour
 			}
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			Controller.ButtonPanel.PressLandingDelegate = () => UnityMain.LandingTrigger = true;	// the ship's and the bird's landing, for this frame
+			Controller.ButtonPanel.PressEyeDelegate = () => camctrl.unityControlEye = true;	// the eye and the one-person view's long press: the camera's control
+			Controller.ButtonPanel.PressOnePersonDelegate = () => camctrl.unityControlEye = true;	// enters or leaves the first-person view
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
 			Controller.CameraControl.ShowUpper(true);
@@ -175,13 +177,15 @@ public class FieldGUIManager : MonoBehaviour
 		return false;
 	}
 
-	// The controller and the pad stay hidden while any request is held.
+	// The controller and the pad stay hidden while any request is held; the first-person view's alone hides the pad and
+	// leaves the controller up: its eye leaves the view, its upper drag area turns it, its panel holds the flick tab the view forces.
 	private void ApplyHide()
 	{
 		bool show = !IsHideAny();
+		bool firstPerson = IsHide(HideRequestPatturn.FirstPersonView) && System.Array.FindAll(hideRequestCount, count => count > 0).Length == 1;
 		if (Controller != null)
 		{
-			Controller.gameObject.SetActive(show);
+			Controller.gameObject.SetActive(show || firstPerson);
 		}
 		if (_joyWindow != null)
 		{
@@ -235,6 +239,7 @@ public class FieldGUIManager : MonoBehaviour
 		if (Controller != null)
 		{
 			Controller.Type = type;
+			Controller.SetInputLock(false);	// the change locks the panels for the switch; the field goes on under the new type's (the topo's eye, a ride's end)
 		}
 	}
 
