@@ -259,8 +259,9 @@ public static partial class Program
     /// </summary>
     public static string FirstPersonView()
     {
+        if (FieldGUIManager.Get() == null || FieldGUIManager.GUIVPad == null) return null;
         dqCScene scene = dq_main.GetActiveScene();
-        if (FieldGUIManager.Get() == null || FieldGUIManager.GUIVPad == null || scene == null || scene.GetControlChara() == null || scene.GetActiveCamera() == null) return null;
+        if (scene == null || scene.GetControlChara() == null || scene.GetActiveCamera() == null) return null;
         if (!dq_ctrl.DqIsViewMode() && !topo_ctrl.IsTopoSubjective()) return "third person";
         Vector3 offset = scene.GetActiveCamera().GetPos() - scene.GetControlChara().GetPosition();
         return "first person (" + dq_ctrl.DqGetViewMode() + "), the pad " + (FieldGUIManager.GUIVPad.gameObject.activeSelf ? "shown" : "hidden")

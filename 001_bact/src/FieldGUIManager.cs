@@ -124,8 +124,8 @@ public class FieldGUIManager : MonoBehaviour
 			}
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			Controller.ButtonPanel.PressLandingDelegate = () => UnityMain.LandingTrigger = true;	// the ship's and the bird's landing, for this frame
-			Controller.ButtonPanel.PressEyeDelegate = () => camctrl.unityControlEye = true;	// the eye and the one-person view's long press: the camera's control
-			Controller.ButtonPanel.PressOnePersonDelegate = () => camctrl.unityControlEye = true;	// enters or leaves the first-person view
+			Controller.ButtonPanel.PressEyeDelegate = () => camctrl.unityControlEye = true;	// the eye: the camera's control enters or leaves the first-person view
+			Controller.ButtonPanel.PressOnePersonDelegate = () => camctrl.unityControlEye = true;	// the long press on the one-person view point: the same
 			SetControlType(FieldControllerType.Default);
 			Controller.SetInputLock(false);
 			Controller.CameraControl.ShowUpper(true);
@@ -177,8 +177,8 @@ public class FieldGUIManager : MonoBehaviour
 		return false;
 	}
 
-	// The controller and the pad stay hidden while any request is held; the first-person view's alone hides the pad and
-	// leaves the controller up: its eye leaves the view, its upper drag area turns it, its panel holds the flick tab the view forces.
+	// The controller and the pad stay hidden while any request is held; the first-person view's request, held alone, hides the
+	// pad and leaves the controller up: its eye leaves the view, its upper drag area turns it, its panel holds the flick tab the view forces.
 	private void ApplyHide()
 	{
 		bool show = !IsHideAny();
