@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// State flow of the field menu's item (tool) screen: the party bag's list (panelTop; a member's
 /// tab lists his own items instead), opened on the legacy item board (k_fld_itemsel). The item window's buttons ask for a sub command (use,
-/// pass, equip, remove, sort) with InvokeFieldTool; the flow sends the chosen item, then the sub
+/// pass, equip, remove, throw away, sort) with InvokeFieldTool; the flow sends the chosen item, then the sub
 /// command (and its target) through FieldMenuCommand, and waits for the board's key to come back
 /// before it shows the list again. An event the menu drives (such as the memo) parks the flow in
 /// DriveEvent until it has ended. Each frame the requested status is applied.
@@ -103,8 +103,11 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			break;
 		case FieldToolStatus.Equip:
 		case FieldToolStatus.Remove:
-			// The member's item, then its equip or removal.
+		case FieldToolStatus.Discard:
+			// The member's item, then its equip, removal or throwing away.
 			SendItemCommand(requestSub, 0, 2);
+			// A throwing away's question and messages are in the message window: the item window leaves until the board's key is back.
+			if (requestSub == FieldMenuCommand.Sub.Through) panelTop.MoveWindow(false);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.Sort:
@@ -181,7 +184,7 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 	}
 
 	/// <summary>
-	/// The sub command chosen on the item window decides the next status; Through asks for none.
+	/// The sub command chosen on the item window decides the next status.
 	/// </summary>
 	public void InvokeFieldTool(FieldMenuCommand.Sub sub)
 	{
@@ -199,6 +202,9 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			break;
 		case FieldMenuCommand.Sub.Remove:
 			SetNextStatus(FieldToolStatus.Remove);
+			break;
+		case FieldMenuCommand.Sub.Through:
+			SetNextStatus(FieldToolStatus.Discard);
 			break;
 		case FieldMenuCommand.Sub.Sort:
 			SetNextStatus(FieldToolStatus.Sort);

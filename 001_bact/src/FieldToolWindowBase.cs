@@ -41,6 +41,11 @@ public class FieldToolWindowBase : ListPartySelectWindowBase, IUICommonSpecifica
         StateFlowBaseTemplate<FieldTool, FieldToolStatus>.Get().InvokeFieldTool(FieldMenuCommand.Sub.Remove);
     }
 
+    protected void PressThrough()
+    {
+        StateFlowBaseTemplate<FieldTool, FieldToolStatus>.Get().InvokeFieldTool(FieldMenuCommand.Sub.Through);
+    }
+
     public int GetSelectedCarryItemIndex()
     {
         int ret = -1;

@@ -107,7 +107,7 @@ public class ToolMethod
     /// </summary>
     private ButtonType[] fieldToolButtonStyleForBag =
         {
-            ButtonType.Use, ButtonType.Pass, ButtonType.None
+            ButtonType.Use, ButtonType.Pass, ButtonType.Through
         };
 
     /// <summary>

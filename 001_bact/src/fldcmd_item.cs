@@ -11,6 +11,9 @@ public static class fldcmd_item
 	public const int MES_ITEM_EXCHANGE = 1200;	// アイテムを交換する
 	public const int MES_ITEM_HANDOVER = 1201;	// アイテムを渡す
 	public const int MES_ITEM_FULL = 1202;		// 持ちきれない
+	public const int MES_ITEM_TRUSH_ASK = 1203;	// 捨てますか
+	public const int MES_ITEM_TRUSH = 1204;		// 捨てた
+	public const int MES_ITEM_TRUSH_NG = 1205;	// 捨てられない
 
 	public static PICKUP_ITEMINFO[] g_PickUpList = ItemUtility.DimCreate<PICKUP_ITEMINFO>(PICKUP_LIST_MAX);
 	public static int g_PickUpListNum = 0;
@@ -26,6 +29,7 @@ public static class fldcmd_item
 	public static int seiri_chara_id = 0;
 	public static int hukuro_seiri_mode = 0;
 	static sbyte _prog_EVM_ITEM = 0;
+	static FIELD_TRUSH_PROGRESS_ID trush_prog;
 
 	public static void SetDriveWorldMapInfo(GUID_SUBI info)
 	{
@@ -451,25 +455,51 @@ public static class fldcmd_item
 		return 1;
 	}
 
-	/// <summary>Yes (row 0) / no (row 1); the cursor starts on no.</summary>
+	/// <summary>
+	/// The item picked: one that cannot be thrown away (its ITEM_TRUSH_TYPE, itemdata.IsItemTrush) is refused, else
+	/// the question comes, its yes/no in the message window.
+	/// </summary>
 	public static int _KEY_FIELD_CMD_TRUSH_KEYINIT(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
 	{
-		callarg.p_now.pos.y = 1;
-		normal_cmd.SetOnOffYesNoFrame(pPman, true);
+		MessageWindowUtility.SetGameItemNo(0, itemcmd_item.item_no);
+		if ((ITEM_TRUSH_TYPE)itemdata.IsItemTrush(itemcmd_item.item_no) == ITEM_TRUSH_TYPE.ITEM_TRUSH_ENABLE)
+		{
+			MessageWindowUtility.Open(MES_ITEM_TRUSH_ASK, MessageWindow.Style.MessageWithSelect2);
+			trush_prog = FIELD_TRUSH_PROGRESS_ID.TRUSH_PROG_YESNO_1;
+		}
+		else
+		{
+			MessageWindowUtility.Open(MES_ITEM_TRUSH_NG);
+			trush_prog = FIELD_TRUSH_PROGRESS_ID.TRUSH_PROG_MESSAGE_MODEL_WAIT;
+		}
 		return 1;
 	}
 
+	/// <summary>
+	/// Yes (the answer the message window's control keeps: the main loop runs after it has taken the tap) throws the
+	/// item away (an equipped one is taken off first) and says so; no, or the message closed, returns to the board.
+	/// </summary>
 	public static int _KEY_FIELD_CMD_TRUSH_ALWAYS(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
 	{
-		if (take_ok_command() == null) return 1;
-		if (callarg.p_now.pos.y == 0)
+		switch (trush_prog)
 		{
-			CUserData user = dq_main.SaveData.UserData;
-			if (itemcmd_item.equip != 0)
-				user.RemoveEquip(itemcmd_chara_id, itemcmd_item.list_pos);
-			user.DeleteItemOrder(itemcmd_chara_id, itemcmd_item.list_pos, itemcmd_item.num);
+			case FIELD_TRUSH_PROGRESS_ID.TRUSH_PROG_YESNO_1:
+				if (MessageWindowControl.LastSelectButton == MessageWindowControl.INVALID_SELECT_BUTTON) return 1;
+				if (MessageWindowControl.LastSelectButton == 0)
+				{
+					CUserData user = dq_main.SaveData.UserData;
+					if (itemcmd_item.equip != 0)
+						user.RemoveEquip(itemcmd_chara_id, itemcmd_item.list_pos);
+					user.DeleteItemOrder(itemcmd_chara_id, itemcmd_item.list_pos, itemcmd_item.num);
+					MessageWindowUtility.Open(MES_ITEM_TRUSH);
+					trush_prog = FIELD_TRUSH_PROGRESS_ID.TRUSH_PROG_MESSAGE_MODEL_WAIT;
+					return 1;
+				}
+				break;
+			case FIELD_TRUSH_PROGRESS_ID.TRUSH_PROG_MESSAGE_MODEL_WAIT:
+				if (MessageWindowManager.IsOpened()) return 1;
+				break;
 		}
-		normal_cmd.SetOnOffYesNoFrame(pPman, false);
 		callarg.pCtrlIF.SetActiveKey("k_fld_itemsel", true);
 		return 1;
 	}

@@ -16,7 +16,7 @@ public class MenuJobTests
     static readonly Vector2 TopTactics = new Vector2(820, 380);
     static readonly Vector2 ItemSort = new Vector2(260, 70);
     static readonly Vector2 OrdinaryItemsTab = new Vector2(80, 520);   // the tab is kept from an earlier opening
-    static readonly Vector2 ItemPass = new Vector2(760, 300);
+    static readonly Vector2 ItemPass = new Vector2(680, 220);      // the bag's use, pass, throw away: (600, 220), (680, 220), (760, 220)
     static readonly Vector2 HeroFace = new Vector2(560, 70);
     static readonly Vector2 TacticsChange = new Vector2(580, 560);
     static readonly Vector2 TacticsOrder = new Vector2(580, 505);
@@ -271,7 +271,7 @@ public class MenuJobTests
         GameHost.Step(10);
         GameHost.Tap(new Vector2(260, 400));
         GameHost.Step(10);
-        GameHost.Tap(new Vector2(600, 300));     // use, on the hero (his face tapped twice)
+        GameHost.Tap(new Vector2(600, 220));     // use, on the hero (his face tapped twice)
         GameHost.Step(10);
         GameHost.Tap(HeroFace);
         GameHost.Step(5);
@@ -329,7 +329,7 @@ public class MenuJobTests
         GameHost.Step(10);
         GameHost.Tap(new Vector2(260, 460));
         GameHost.Step(10);
-        GameHost.Tap(new Vector2(600, 300));     // use
+        GameHost.Tap(new Vector2(600, 220));     // use
         GameHost.Step(10);
         GameHost.Tap(HeroFace);
         GameHost.Step(5);

@@ -94,14 +94,14 @@ public class MenuMemberJobTests
         GameHost.Step(30);
         GameHost.Tap(new Vector2(260, 460));     // the herb, use, his face
         GameHost.Step(10);
-        GameHost.Tap(new Vector2(600, 300));
+        GameHost.Tap(new Vector2(600, 220));
         GameHost.Step(10);
         TapTwice(new Vector2(640, 70));
         Page(1);
         Assert.Equal(0, User.CountNumItemNo(GameConst.HUKURO_ID, 1));
         GameHost.Tap(new Vector2(260, 460));     // item 2, pass, his face
         GameHost.Step(10);
-        GameHost.Tap(new Vector2(760, 300));
+        GameHost.Tap(new Vector2(680, 220));
         GameHost.Step(10);
         TapTwice(new Vector2(640, 70));
         GameHost.Step(30);

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The item screen's discard (the bag's third button) and the field menu's messages in the field's message window
+/// (README's start; the bag's items from the shop, the hurt members from the encounter tile's battles).
+/// </summary>
+[Collection(GameHostCollection.Name)]
+public class MenuDiscardJobTests
+{
+    static readonly Vector2 Items = new Vector2(820, 560);
+    static readonly Vector2 FirstRow = new Vector2(260, 460);
+    static readonly Vector2 Discard = new Vector2(760, 220);
+    static CUserData User { get { return dq_main.SaveData.UserData; } }
+    static string Key { get { return dq_menu.GetMenuCtrlIF().GetDef().name; } }
+
+    // The field's message window (under FieldNGUI's MessageWindowRoot) while it is up, with its text.
+    static string Shown()
+    {
+        GameObject window = MessageWindowManager.Instance._window.windowInstance;
+        Assert.Equal("FieldNGUI", window.transform.root.name);
+        return GameHost.Shown(window.transform) != null ? window.transform.Find("Frame/Message").GetComponent<UILabel>().text : null;
+    }
+
+    // The menu, items, the bag's tab (the ordinary items' (80, 520), the important items' (440, 520)), its first row.
+    private static void OpenBagOnFirstRow(Vector2 tab)
+    {
+        GameHost.OpenMenu();
+        GameHost.Tap(Items);
+        GameHost.Step(30);
+        GameHost.Tap(tab);
+        GameHost.Step(10);
+        GameHost.Tap(FirstRow);
+        GameHost.Step(10);
+    }
+
+    // The world map (343, an important item in the new game's bag) is refused: the window says so, a tap closes it
+    // and the map stays.
+    [Fact]
+    public void TheMapIsRefused()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        OpenBagOnFirstRow(new Vector2(440, 520));
+        GameHost.Tap(Discard);
+        GameHost.Step(20);
+        Assert.Equal("1205", Shown());
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Step(20);
+        Assert.Null(Shown());
+        Assert.Equal(1, User.CountNumItemNo(GameConst.HUKURO_ID, 343));
+        Assert.Equal("k_fld_itemsel", Key);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // README's host inputs (--touch F:x,y, --drag F:x,y-x2,y2:n) from their first frame on, a frame at least a thirtieth
+    // of a second as --realtime gives it (the shop counts its gold on the real clock), until the walk is back.
+    private static void Play(string inputs)
+    {
+        var touches = new Dictionary<int, Vector2>();
+        string[] args = inputs.Split(' ');
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            string[] at = args[i + 1].Split(':');
+            float[] xy = Array.ConvertAll(at[1].Split(',', '-'), float.Parse);
+            int from = int.Parse(at[0]), count = args[i] == "--drag" ? int.Parse(at[2]) : 1;
+            for (int k = 0; k < count; k++) touches[from + k] = new Vector2(xy[0], xy[1]);
+        }
+        int first = int.MaxValue, last = 0;
+        foreach (int f in touches.Keys) { first = Math.Min(first, f); last = Math.Max(last, f); }
+        Vector2 pointer = Vector2.zero;
+        for (int f = first; f <= last + 1 || (f < last + 300 && !dq_main.IsWalkLoop()); f++)
+        {
+            bool touched = touches.TryGetValue(f, out Vector2 at);
+            if (touched) pointer = at;
+            Input.FeedMouse(pointer, 0, touched);
+            EngineLoop.Step();
+            System.Threading.Thread.Sleep(33);
+        }
+    }
+
+    // Items 1 and 2 bought at the shop for the bag (README's taps): item 1, thrown away (yes to the question), leaves
+    // the bag, the window saying so until a tap; item 2 stays.
+    [Fact]
+    public void AnItemThrownAwayLeavesTheBag()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        Play("--drag 600:150,50-150,50:17 --drag 627:50,150-50,150:15 --touch 670:490,321 --touch 709:780,420 --touch 720:680,320"
+            + " --touch 735:280,470 --touch 746:280,470 --touch 757:680,220 --touch 768:380,190 --touch 779:680,320 --touch 790:660,120"
+            + " --touch 801:660,120 --touch 812:680,320 --touch 832:680,320 --touch 843:280,420 --touch 854:280,420 --touch 865:680,220"
+            + " --touch 876:380,190 --touch 887:680,320 --touch 898:660,120 --touch 909:660,120 --touch 920:680,320 --touch 940:680,320"
+            + " --touch 951:900,600 --touch 962:680,320");
+        Assert.Equal(1, User.CountNumItemNo(GameConst.HUKURO_ID, 1));
+        OpenBagOnFirstRow(new Vector2(80, 520));
+        Assert.Equal(1, FieldTool.Get().panelTop.GetSelectedCarryItemID());
+        GameHost.Tap(Discard);
+        GameHost.Step(20);
+        Assert.Equal("1203", Shown());
+        GameHost.Tap(GameHost.MessageButton("Buttons2/Left"));     // yes
+        GameHost.Step(20);
+        Assert.Equal("1204", Shown());
+        Assert.Equal(0, User.CountNumItemNo(GameConst.HUKURO_ID, 1));
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Step(20);
+        Assert.Null(Shown());
+        Assert.Equal(1, User.CountNumItemNo(GameConst.HUKURO_ID, 2));
+        Assert.Equal("k_fld_itemsel", Key);
+        Assert.Equal(Screen.height / 2f, GameHost.ScreenPoint(FieldTool.Get().panelTop.windowPrefabTag.gameObject).y);   // the list is back
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+}
