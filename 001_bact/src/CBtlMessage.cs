@@ -330,6 +330,11 @@ public class CBtlMessage : CppClass
 			// In non-NORMAL modes, window 0 wraps at the talk width and uses 24-high rows.
 			this.m_mes[0].SetAutoLinefeedW(message.AUTO_LINE_FEED_LEN_TALK);
 			this.m_mes[0].FontH = 24;
+			// The field's lines (the field menu's uses, spells, HP full) are shown in the field's message window.
+			if (this.m_use_mode == BTLMES_MODE.FIELD)
+			{
+				this.m_mes[0].SetControl(MessageWindowManager.Instance.Controller);
+			}
 		}
 		this.m_work_string = new List<string>();
 		// Slots are wiped last, after the window setup, so the list state matches the new round.
@@ -3452,6 +3457,14 @@ public class CBtlMessage : CppClass
 		if (this.list_now.next && this.mes_step_kinshi_flag && object.ReferenceEquals(this.list_now.next, this.mes_step_list))
 		{
 			return BTLMES_END.LOOP;
+		}
+		// A field line in the message window, drawn (or tapped through), goes at the key: the next opens the window anew.
+		CMessage mes = this.m_mes[mes_cls_no];
+		if (btl_playdata.IsFieldPlayMode() && this.IsKeyInput() && mes.Control is MessageWindowControl window && window.IsOpened() && window.WindowControl.IsDrawAllText())
+		{
+			mes.CloseMesWin();
+			this.key_input = false;
+			return BTLMES_END.OUTPUT;
 		}
 		if (this.m_mes[mes_cls_no].State() == 3)
 		{
