@@ -97,8 +97,8 @@ public class FieldTool : StateFieldFlowBase<FieldTool, FieldToolStatus>
 			panelTop.ShowCharacterWindow(false);
 			PartyPlayerTargetSelector faces = panelTop.partyPlayerTargetSelector;
 			SendItemCommand(requestSub, dq_main.SaveData.UserData.GetPartyOrderUnitID(faces.face2unitIDTBL[faces.GetSelectedPlayer()]), requestSub == FieldMenuCommand.Sub.Use ? 2 : 3);
-			// A use's messages are paged under the list (at the pad's centre): the window leaves until the board's key is back.
-			if (requestSub == FieldMenuCommand.Sub.Use) panelTop.MoveWindow(false);
+			// A use's and a pass's messages are in the message window: the item window leaves until the board's key is back.
+			panelTop.MoveWindow(false);
 			SetNextStatus(FieldToolStatus.WaitSyncFlow);
 			break;
 		case FieldToolStatus.Equip:

@@ -558,6 +558,9 @@ public static class fldcmd_item
 		CUserData user = dq_main.SaveData.UserData;
 		int exchange = 0;
 		transfer_mesno = get_item_exchange_mesno(itemcmd_chara_id, itemcmd_item, transfer_dst_id, transfer_dst_pos, ref exchange);
+		// The hand-over's message (or the exchange's, or that he cannot carry it) in the message window.
+		MessageWindowUtility.SetGameItemNo(0, itemcmd_item.item_no);
+		MessageWindowUtility.Open(transfer_mesno);
 		if (exchange < 0) return 1;
 		if (itemcmd_item.equip != 0)
 			user.RemoveEquip(itemcmd_chara_id, itemcmd_item.list_pos);
@@ -581,8 +584,10 @@ public static class fldcmd_item
 		return 1;
 	}
 
+	/// <summary>The message closed (a tap), the board is back.</summary>
 	public static int _KEY_FIELD_CMD_ITEM_TRANSFER_EXE_ALWAYS(MKEY_FUNC_ARG callarg, CMenuPartsGroupManager pPman)
 	{
+		if (MessageWindowManager.IsOpened()) return 1;
 		fieldcmd_util.UpdateDrawPartyFaceWindowAnime(false);
 		callarg.pCtrlIF.SetActiveKey("k_fld_itemsel", true);
 		return 1;

@@ -96,6 +96,8 @@ public class MenuJobTests
         GameHost.Step(5);
         GameHost.Tap(HeroFace);
         GameHost.Step(30);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());     // the hand-over's message
+        GameHost.Step(30);
         Assert.Equal(3, items.GetItemAdrHukuro()[0].item_no);
         Assert.Equal(1, items.GetItemCount(0));
 

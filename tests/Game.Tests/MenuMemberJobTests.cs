@@ -105,6 +105,8 @@ public class MenuMemberJobTests
         GameHost.Step(10);
         TapTwice(new Vector2(640, 70));
         GameHost.Step(30);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());     // the hand-over's message
+        GameHost.Step(30);
         Assert.Equal(1, User.CountNumItemNo(second, 2));
         Assert.Equal(0, User.CountNumItemNo(GameConst.HUKURO_ID, 2));
         Assert.Equal("k_fld_itemsel", Key);
