@@ -111,4 +111,105 @@ public class MenuDiscardJobTests
         Assert.Equal(Screen.height / 2f, GameHost.ScreenPoint(FieldTool.Get().panelTop.windowPrefabTag.gameObject).y);   // the list is back
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The message window's text as each of its lines is paged at the pad's centre, until it has closed.
+    private static List<string> PageAtThePad()
+    {
+        var lines = new List<string>();
+        for (int i = 0; i < 10 && Shown() != null; i++)
+        {
+            lines.Add(Shown());
+            GameHost.Tap(GameHost.Pad);
+            GameHost.Step(30);
+        }
+        Assert.Null(Shown());
+        return lines;
+    }
+
+    private static void TapTwice(Vector2 at)
+    {
+        GameHost.Tap(at);
+        GameHost.Step(5);
+        GameHost.Tap(at);
+        GameHost.Step(30);
+    }
+
+    // The chest's herb, then in the menu: the map's discard refused, the map passed to the hero, the herb used from his
+    // tab on him, HOIMI on member 1, HP full: each shows its text in the field's message window.
+    private static void TheMenusMessagesShow()
+    {
+        GameHost.Walk(1f, 0f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().x < 98f);
+        GameHost.Walk(0f, -1f, () => dq_main.GetActiveScene().GetControlChara().GetPosition().z < 56f);
+        Vector3 balloon = FieldGUIManager.GUIBalloon.GetPosition(0);
+        GameHost.Tap(new Vector2(Screen.width / 2f + balloon.x, Screen.height / 2f + balloon.y));
+        GameHost.Step(10);
+        GameHost.PlayEvent();
+        Assert.Equal(1, User.CountNumItemNo(User.GetPartyOrder(0), 1));
+        OpenBagOnFirstRow(new Vector2(440, 520));
+        GameHost.Tap(Discard);                   // the map thrown away: refused
+        GameHost.Step(20);
+        Assert.Equal("1205", Shown());
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Step(30);
+        GameHost.Tap(FirstRow);                  // the map passed to the hero
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(680, 220));
+        GameHost.Step(10);
+        TapTwice(new Vector2(560, 70));
+        Assert.Equal("1201", Shown());
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Step(30);
+        Assert.Equal(1, User.CountNumItemNo(User.GetPartyOrder(0), 343));
+        GameHost.Tap(new Vector2(150, 50));      // the hero's tab, his herb, use, his face
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(80, 520));
+        GameHost.Step(10);
+        GameHost.Tap(FirstRow);
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(600, 300));
+        GameHost.Step(10);
+        TapTwice(new Vector2(560, 70));
+        Assert.NotEmpty(PageAtThePad());
+        Assert.Equal(0, User.CountNumItemNo(User.GetPartyOrder(0), 1));
+        GameHost.Tap(new Vector2(900, 600));     // back; spells, HOIMI, member 1's face
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 500));
+        GameHost.Step(30);
+        TapTwice(FirstRow);
+        TapTwice(new Vector2(220, 590));
+        Assert.NotEmpty(PageAtThePad());
+        Assert.Equal("k_fld_spell_sel", Key);
+        GameHost.Tap(new Vector2(900, 600));     // back, the tactics window, HP full
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(820, 380));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(580, 395));
+        GameHost.Step(30);
+        Assert.NotEmpty(PageAtThePad());
+        Assert.Equal("k_fld_main", Key);
+    }
+
+    [Fact]
+    public void TheMenusMessagesShowInTheFieldsWindowBeforeABattle()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        TheMenusMessagesShow();
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // After a battle on the encounter tile (the game's -x of the start), fought and paged to its end.
+    [Fact]
+    public void TheMenusMessagesShowInTheFieldsWindowAfterABattle()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+        Assert.False(dq_main.IsWalkLoop());
+        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
+        GameHost.Step(10);
+        Assert.True(dq_main.IsWalkLoop());
+        TheMenusMessagesShow();
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
