@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The item screen's discard (the bag's third button) and the field menu's messages in the field's message window
-/// (README's start; the bag's items from the shop, the hurt members from the encounter tile's battles).
+/// (README's start; the bag's items from the shop, the chest's herb, a battle on the encounter tile).
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class MenuDiscardJobTests
@@ -119,6 +119,7 @@ public class MenuDiscardJobTests
         for (int i = 0; i < 10 && Shown() != null; i++)
         {
             lines.Add(Shown());
+            Assert.False(string.IsNullOrWhiteSpace(lines[i]));     // its text: the message's number
             GameHost.Tap(GameHost.Pad);
             GameHost.Step(30);
         }
