@@ -45,7 +45,7 @@ public static partial class dq_battle
 
 	/// <summary>
 	/// Copies the party's parameters between the save data and the battle units: mode 0 reads
-	/// them into the battle, mode 1 writes the HP and MP left after the battle back.
+	/// them into the battle, mode 1 writes the HP and MP left after the battle back, and a poisoning it gave.
 	/// </summary>
 	public static void UpdateBtlPartyParam(CDqSaveData save, CBattleCharaMan man, int mode)
 	{
@@ -91,6 +91,7 @@ public static partial class dq_battle
 		} else {
 			prm.SetHp(sp.hp[1], 0);
 			prm.SetMp(sp.mp[1], 0);
+			prm.SetStatusInfo(info.ai_params.status_flag & (btlseqfunc.BTLSTAT_POISON | btlseqfunc.BTLSTAT_POISON_HIGH), 1);	// a poisoning outlasts the battle
 		}
 	}
 

@@ -3,7 +3,8 @@ using Xunit;
 
 /// <summary>
 /// The arena's rank from the walk (e01's program 1311 at its point (-40, 0, 40)): the rank's three battles, one after
-/// another while the team wins, and the prize after the third.
+/// another while the team wins, and the prize after the third. A member poisoned on e01's encounter tile (monster 4's
+/// poison attack), cured at the church.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class ArenaRankJobTests
@@ -68,6 +69,111 @@ public class ArenaRankJobTests
         Assert.Equal(new[] { EV_BTL.EV_BTL_BTLLOAD_G_1, EV_BTL.EV_BTL_BTLLOAD_G_2, EV_BTL.EV_BTL_BTLLOAD_G_3 }, battles);
         Assert.Equal(BTL_ROUND_RESULT.WIN, btl_ext_func.GetBattleResult());
         Assert.Equal(50, dq_main.SaveData.UserData.Money);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    private const long Poison = 1L << (int)ACTION_STATUS_E.POISON;
+
+    /// <summary>The party order of the first member standing and poisoned (whom the church cures), else -1.</summary>
+    private static int PoisonedMember()
+    {
+        CUserData user = dq_main.SaveData.UserData;
+        for (int n = 0; n < 4 && user.GetPartyOrder(n) >= 0; n++)
+        {
+            DQ_PERSON_STATUS_PARAM member = user.GetUnitParamCharaID(user.GetPartyOrder(n));
+            if (member.GetHp() > 0 && member.CheckStatusInfo(Poison) != 0) return n;
+        }
+        return -1;
+    }
+
+    /// <summary>The church's screen until done: the first of the objects that is up, else the message window, every
+    /// tenth frame; yes to a question.</summary>
+    private static void Church(System.Func<bool> done, params string[] taps)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            GameObject tap = null;
+            foreach (string path in taps)
+            {
+                Transform t = SubMenuPrefabs.Instance.shopRoot.transform.Find(path);
+                if (tap == null && GameHost.Shown(t) != null && t.GetComponent<BoxCollider>().enabled) tap = t.gameObject;
+            }
+            if (i % 10 != 9) GameHost.Step();
+            else if (GameHost.MessageButton("Buttons2/Left") != null) GameHost.Tap(GameHost.MessageButton("Buttons2/Left"));
+            else if (tap != null && (i / 10 % 2 == 0 || !MessageWindowManager.IsOpened())) GameHost.Tap(tap);
+            else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+        }
+        Assert.True(done());
+    }
+
+    /// <summary>A battle played to its end as a user plays it: fight, the message window's pages, no to a level-up's
+    /// skill points.</summary>
+    private static void Fight()
+    {
+        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++)
+        {
+            if (GameHost.MessageButton("Buttons2/Right") != null) GameHost.Tap(GameHost.MessageButton("Buttons2/Right"));
+            else GameHost.FightOrPage();
+        }
+    }
+
+    /// <summary>Walks to the game's x, then z, fighting the battles on the way.</summary>
+    private static void WalkTo(float x, float z)
+    {
+        for (int i = 0; i < 10 && (Mathf.Abs(x - Hero.GetPosition().x) > 1f || Mathf.Abs(z - Hero.GetPosition().z) > 1f); i++)
+        {
+            float dx = Mathf.Sign(x - Hero.GetPosition().x);
+            GameHost.Walk(dx, 0f, () => dq_main.MainLoopMode == LM.LM_WALK && (x - Hero.GetPosition().x) * dx > 1f);
+            float dz = Mathf.Sign(z - Hero.GetPosition().z);
+            GameHost.Walk(0f, -dz, () => dq_main.MainLoopMode == LM.LM_WALK && (z - Hero.GetPosition().z) * dz > 1f);
+            Fight();
+        }
+    }
+
+    // Battles on e01's encounter tile (monster 1 and monster 4, whose every action is DOKU_ATTACK: a hit, then poison), a
+    // level-up's skill points kept, until a member is poisoned; then to the priest (-40, 0, 0), his balloon, the greeting,
+    // cure (the top menu's Poison), each poisoned member: cured for 10 G. The cure of the hero again (nobody poisoned) says
+    // he needs none and takes no gold.
+    [Fact]
+    public void AMemberPoisonedInBattleIsCuredAtTheChurch()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        for (int battle = 0; battle < 30 && PoisonedMember() < 0; battle++)
+        {
+            GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+            Fight();
+        }
+        int member = PoisonedMember();
+        Assert.True(member >= 0, "nobody poisoned");
+
+        WalkTo(-40f, 0f);
+        Assert.True(FieldGUIManager.GUIBalloon.IsDisplay(0), "a balloon, hero at " + Hero.GetPosition());
+        Vector3 at = FieldGUIManager.GUIBalloon.GetPosition(0);
+        GameHost.Tap(new Vector2(Screen.width / 2f + at.x, Screen.height / 2f + at.y));
+        int gold = user.Money;
+        const string menu = "Church/TopMenu/ChurchTopMenu(Clone)/", treat = "Church/Treat/ChurchTreat(Clone)/Char";
+        for (int cured = 0; cured < 4 && member >= 0; cured++, member = PoisonedMember())
+        {
+            int now = member;
+            Church(() => user.GetUnitParamCharaID(user.GetPartyOrder(now)).CheckStatusInfo(Poison) == 0, menu + "Poison", treat + (now + 1));
+            Assert.Equal(gold - 10 * (cured + 1), user.Money);
+        }
+        Assert.Equal(-1, PoisonedMember());
+        gold = user.Money;
+        string who = treat + "1";
+        // The message, then the cure's screen again, the hero.
+        for (int i = 0; i < 60 && GameHost.Shown(SubMenuPrefabs.Instance.shopRoot.transform.Find(who)) == null; i++)
+        {
+            if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+            GameHost.Step(5);
+        }
+        GameHost.Tap(SubMenuPrefabs.Instance.shopRoot.transform.Find(who).gameObject);
+        GameHost.Step(30);
+        Assert.True(MessageWindowManager.IsOpened());
+        Assert.Null(GameHost.MessageButton("Buttons2/Left"));
+        Assert.Equal(gold, user.Money);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
