@@ -85,8 +85,8 @@ public class AfterBattleJobTests
     // The monster team's story flag: the point at (0, 0, 40) (e01's program 1320). The field monster (monster 500, a
     // MONSTER_EX) beaten (its results' skill points allotted as above), it offers to join, yes: it is in the stock. The monster team screen puts it in team 0; the
     // arena's balloon, the greeting, yes, rank G fixed, yes to its fee (100 G): the arena's battle, fought by the team (monster
-    // 500 on the party's side, its model built; the party out) against rank G's monster 1 to a win or a loss, which takes no
-    // gold; then the walk, and an encounter after it is an ordinary battle again.
+    // 500 on the party's side, its model built; the party out) against rank G's monster 1, and the rank's next while it wins,
+    // to a loss, which takes no gold (or the third win: the prize, 50 G); then the walk, and an encounter after it is an ordinary battle again.
     [Fact]
     public void ABeatenMonsterJoinsAndTheArenaTakesItsTeam()
     {
@@ -124,9 +124,9 @@ public class AfterBattleJobTests
         Assert.Equal(500, dq_battle.btlChrMan.GetCharaInfoPtrScene(btl_monsterteam.SCN_ID_MONSTER_TEAM_TOP).unit_id);
         Assert.NotNull(dq_main.GetActiveScene().GetCharacter(btl_monsterteam.SCN_ID_MONSTER_TEAM_TOP));
         Assert.Null(dq_battle.btlChrMan.GetCharaInfoPtrScene(0));
-        PlayThrough(3000);
+        PlayThrough(9000);
         Assert.Contains(btl_ext_func.GetBattleResult(), new[] { BTL_ROUND_RESULT.WIN, BTL_ROUND_RESULT.LOSE });
-        Assert.Equal(gold - 100, dq_main.SaveData.UserData.Money);
+        Assert.Equal(btl_ext_func.GetBattleResult() == BTL_ROUND_RESULT.WIN ? gold - 50 : gold - 100, dq_main.SaveData.UserData.Money);
         Assert.True(dq_main.IsWalkLoop());
         Assert.False(dq_battle_cond.btlConditionMan.IsInBattleLoad());
 
