@@ -50,7 +50,7 @@ public static partial class Program
     /// <summary>
     /// The scene every main-loop mode loads first ("Refresh"): the field's UI root (FieldNGUI), the message window's
     /// place, the maps' conversion camera, the balloons and their camera, the virtual pad, the field controller (auto panel, button panel with the
-    /// command button and the minimap, camera control), the touch menu (FieldGUIMenu and its top screen), the clock,
+    /// command button, the minimap and the flick tab, the flick tab's control, camera control), the touch menu (FieldGUIMenu and its top screen), the clock,
     /// battery and money (CommonOther), and the field UI manager holding them.
     /// </summary>
     private static void Refresh()
@@ -78,6 +78,8 @@ public static partial class Program
         GameObject controllerObj = Obj("FieldController", root);
         Component autoPanel = Window(controllerObj, "AutoPanelWindow", null);
         Component buttonPanel = Window(controllerObj, "ButtonPanelWindow", "UI/Field/ButtonPanel");
+        buttonPanel.gameObject.name = "ButtonPanel";    // the name its direct map's input lock goes by (the map screen opened from the field unlocks "ButtonPanel")
+        Add(Obj("FlickTab", controllerObj), "FlickTab");    // the flick tab's control: its Init (the field controls' start) takes the button panel's tab
         GameObject cameraObj = Obj("FieldCameraControl", controllerObj);
         GameObject upper = Obj("UpperCameraPanel", cameraObj);
         BoxCollider upperArea = upper.AddComponent<BoxCollider>();       // the third-person area of FieldCameraControl's table

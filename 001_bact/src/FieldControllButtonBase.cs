@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty common base for field control buttons.
+/// Common base for field control buttons: a behaviour on the field controller's objects.
 /// </summary>
-public class FieldControllButtonBase 
+public class FieldControllButtonBase : MonoBehaviour
 {
 }

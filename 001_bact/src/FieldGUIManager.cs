@@ -125,6 +125,10 @@ public class FieldGUIManager : MonoBehaviour
 			Controller.ButtonPanel.PressMenuDelegate = dq_main.PressFieldMenu;
 			Controller.ButtonPanel.PressLandingDelegate = () => UnityMain.LandingTrigger = true;	// the ship's and the bird's landing, for this frame
 			SetControlType(FieldControllerType.Default);
+			Controller.ButtonPanel.PressDirectMapDelegate = () => dq_main.OpenMenu(DQ_CMD.DQ_CMD_AREA_MAP, LM.LM_MENU);	// the minimap's panel: the map screen
+			Controller.ButtonPanel.PressLoulaDelegate = PressLoula;	// the flick tab's Loula icon
+			Controller.GetComponentInChildren<FlickTab>().Init();	// the flick tab's icons and its tab button (SendFlickTabMove)
+			ForceSetFlickTab();		// shown while an icon can sit on it
 			Controller.SetInputLock(false);
 			Controller.CameraControl.ShowUpper(true);
 			Controller.CameraControl.ShowLower(true);
@@ -210,6 +214,7 @@ public class FieldGUIManager : MonoBehaviour
 			hideRequestCount[i] = 0;
 		}
 		ApplyHide();
+		ForceSetFlickTab();		// the icons the event made usable (a RULA destination opened)
 	}
 
 	// The board returns to the field (its menu ended): the touch menu, still open, closes as its close button closes it,
@@ -283,6 +288,35 @@ public class FieldGUIManager : MonoBehaviour
 	{
 		FlickTab flickTab = Controller != null ? Controller.GetComponentInChildren<FlickTab>() : null;
 		return flickTab != null ? flickTab.GetDispIconNum() : 0;
+	}
+
+	// The flick tab's button (FlickTab.Init hands it this method by name).
+	public void SendFlickTabMove()
+	{
+		FlickTab flickTab = Controller != null ? Controller.GetComponentInChildren<FlickTab>() : null;
+		if (flickTab != null)
+		{
+			flickTab.SendFlickTabMove();
+		}
+	}
+
+	// The Loula icon: the touch menu's spell screen on the caster with RULA chosen, driven a step a frame
+	// (ShortcutLoura.CheckLouraWindowStatus, until it returns 1).
+	private ShortcutLoura shortcutLoura;
+
+	private void PressLoula()
+	{
+		dq_main.PressFieldMenu();
+		shortcutLoura = new ShortcutLoura();
+		shortcutLoura.StartShortcutLoura();
+	}
+
+	private void Update()
+	{
+		if (shortcutLoura != null && shortcutLoura.CheckLouraWindowStatus() == 1)
+		{
+			shortcutLoura = null;
+		}
 	}
 
 	public void UpdateFlickTabWidth(int num)

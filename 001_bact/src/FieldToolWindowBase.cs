@@ -94,13 +94,14 @@ public class FieldToolWindowBase : ListPartySelectWindowBase, IUICommonSpecifica
     }
 
     /// <summary>
-    /// lastIndex only decides whether to restore. The button reselected is the panel's current
-    /// selectBtnIndex, not lastIndex.
+    /// The button at lastIndex is selected again (-1: none); the travel-spell shortcut chooses its
+    /// spell's row this way.
     /// </summary>
     public void RestoreLastIndex(int lastIndex, bool forceTakeOver = true)
     {
         if (lastIndex != -1)
         {
+            if (areaItemPanel != null) areaItemPanel.selectBtnIndex = lastIndex;
             TakeOverLastIndex(forceTakeOver);
         }
     }

@@ -63,6 +63,7 @@ public static class guidmap
 		InitGuidMapEach(scene);
 		// The map screen: towns and dungeons with their map, else the world map.
 		bool local = (map_mode == DQMAP.DQMAP_TOWN || map_mode == DQMAP.DQMAP_DUNGEON);
+		GUIMap.gMapEntrance = GUIMapEntrance.Field;	// its open releases the lock the field's direct map took (ButtonPanel)
 		GUIMap.Create(local ? GUIMapMode.TownAndDungeon : GUIMapMode.World, GUIMapEntrance.Field, null, null);
 	}
 
