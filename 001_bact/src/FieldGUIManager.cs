@@ -214,7 +214,7 @@ public class FieldGUIManager : MonoBehaviour
 			hideRequestCount[i] = 0;
 		}
 		ApplyHide();
-		ForceSetFlickTab();		// the icons the event made usable (a RULA destination opened)
+		if (IsControl) ForceSetFlickTab();		// the icons the event made usable (a RULA destination opened); the controls' start does it too
 	}
 
 	// The board returns to the field (its menu ended): the touch menu, still open, closes as its close button closes it,
