@@ -417,6 +417,9 @@ public class CBtlActionAnalyze : CppClass
 		if (dmg_start == DMG_START.DMG_BASE) {
 			dmg = GetBaseDamage(act_data, calc_info);
 		}
+		if (btl_chrinfo.is_defence_now(target)) {
+			dmg *= btl_calc.bcalcGuardMulDamage(target.ai_params.action_id, target.GetEffectiveTameLevel(), target.IsSide() == GROUP_ABSID.PLAYER);
+		}
 		brsCDamage res = action.GetDamageResult();
 		if (mod_kaishin > 0f && btl_calc.bcalcKaishinProb(calc_info.GetGenRnd(), mod_kaishin)) {
 			dmg *= btl_calc.bcalcKaishinMulDamage();

@@ -147,7 +147,7 @@ public static class btl_entry
 			}
 			built = true;
 			// Each unit with a model plays its motions through a battle object sequencer, whose handle is its character;
-			// the monsters are put in their places.
+			// the monsters are put in their places, and the party (the monster team on the battle road) in theirs.
 			foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
 				CCharacter2 chr = info.IsEnable() ? scene.GetCharacter(info.scene_id) : null;
 				CSceneObjSeq seq = null;
@@ -162,6 +162,13 @@ public static class btl_entry
 			btl_putmons.btlPutMons.Put(scene);
 			if (dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD) {
 				btl_monsterteam.PutMT(scene);
+			} else {
+				// The battle plays over the field: the party's field places are kept for the walk after it.
+				for (int i = 0; i < fieldPlaces.Length; i++) {
+					CCharacter2 chr = btl_ext_func.GetPartyChara(scene, i);
+					fieldPlaces[i] = chr != null ? chr.GetPosition() : UnityEngine.Vector3.zero;
+				}
+				btl_ext_func.SetPartyCharaStartPosition(scene);
 			}
 		}
 		if (appear) {
@@ -296,6 +303,9 @@ public static class btl_entry
 	// The field's main camera, which the battle's replaces while it stands.
 	static CCameraControl fieldCamera;
 
+	// The party's places on the field (in the party's order), which its battle places replace while the battle stands.
+	static UnityEngine.Vector3[] fieldPlaces = new UnityEngine.Vector3[4];
+
 	// The field's input manager, which the battle UI's replaces while it stands.
 	static GameInputManager fieldInput;
 
@@ -320,6 +330,10 @@ public static class btl_entry
 		}
 		buildMonster.btlBuildMonster.DeleteOriginAll();
 		scene.AssignCamera(CameraID.MAIN, fieldCamera, null);
+		for (int i = 0; i < fieldPlaces.Length && dq_battle.btlMainInfo.btl_mode != DQ_BATTLE_MODE.BATTLEROAD; i++) {
+			CCharacter2 chr = btl_ext_func.GetPartyChara(scene, i);
+			if (chr != null) chr.SetPosition(fieldPlaces[i]);
+		}
 		btl_ext_func.SetActivePlayerAll(scene, false);
 		scene.SetActive(SCNID.CHARA, user_param.GetPartyLiveTop());
 		// The battle's message windows go too (its appearance bound the first to the message window): the field's
