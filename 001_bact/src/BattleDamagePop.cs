@@ -32,7 +32,8 @@ public class BattleDamagePop : MonoBehaviour
 		public int frame;
 	}
 
-	private List<DamageScore> damageScores = new List<DamageScore>();
+	/// <summary> 出ている数字 </summary>
+	public List<DamageScore> damageScores = new List<DamageScore>();
 	private List<HitPointScore> hitPointScores = new List<HitPointScore>();
 	private bool loaded;
 
@@ -57,6 +58,7 @@ public class BattleDamagePop : MonoBehaviour
 		}
 		damageScores.RemoveAll(s => s.chr_id == chr_id);
 		damageScores.Add(new DamageScore { pos = pos, chr_id = chr_id, vol = vol, attr = attr, frame = popFrames });
+		Debug.Log("BattleDamagePop: " + vol + " over chara " + chr_id + " (" + attr + ")");
 	}
 
 	public void InitHitPointScore()

@@ -90,6 +90,15 @@ public static class btl_entry
 		}
 		btl_script2.SetupBtlScript2();
 		btl_script2.InitBtlSeq(null);
+		// What a play's hit shows (BPS_IMPACT): the hit's effect (effect/ts_hit.chr, its model copied for each hit) and
+		// the damage's pop-up.
+		dq_battle.btlMainInfo.stack_cmn_eff = new mgCStack();
+		dq_battle.btlMainInfo.stack_cmn_eff.SetBuffer(BytePtr.Null, 65536);
+		FileBytePtr hit = (FileBytePtr)BytePtr.Null;
+		@file.LoadFileBG("effect/ts_hit.chr", ref hit);
+		btl_ext_func.BuildHitEffect(scene);
+		btl_ext_func.SetBtlHitTexture(pack, dq_battle.btlMainInfo.stack_cmn_eff);
+		dq_btleffect.InitDamageScore(dq_battle.btlMainInfo.stack_cmn_eff);
 		if (btl_motinfo.btlMotInfoMan == null) {
 			FileBytePtr motinfo = (FileBytePtr)BytePtr.Null;
 			@file.LoadFileBG(btl_motinfo.GetDefMotInfoPackFilePath(), ref motinfo);
@@ -171,6 +180,9 @@ public static class btl_entry
 				btl_ext_func.SetPartyCharaStartPosition(scene);
 			}
 		}
+		// The hits' effects play their motion and go at its end.
+		btl_ext_func.DqHitEffect.Step();
+		btl_ext_func.DqHitEffect.Draw();
 		if (appear) {
 			if (PlayMessages()) {
 				return true;
@@ -329,6 +341,12 @@ public static class btl_entry
 			}
 		}
 		buildMonster.btlBuildMonster.DeleteOriginAll();
+		// The hits' effects and the damage's pop-up go too.
+		foreach (CCharacter2 chr in dq_battle.btlMainInfo.chr_hiteffect) {
+			if (chr != null) chr.DeleteChara();
+		}
+		btl_ext_func.InitBtlHitEffect();
+		dq_btleffect.InitDamageScore(null);
 		scene.AssignCamera(CameraID.MAIN, fieldCamera, null);
 		for (int i = 0; i < fieldPlaces.Length && dq_battle.btlMainInfo.btl_mode != DQ_BATTLE_MODE.BATTLEROAD; i++) {
 			CCharacter2 chr = btl_ext_func.GetPartyChara(scene, i);

@@ -6,7 +6,8 @@ public static partial class dq_battle
 	/// <summary>Battle-wide state shared by the play sequences, effects and script commands.</summary>
 	public class BTL_MAIN_INFO : CppClass
 	{
-		public const int EFFECT_CHARA_NUM = 8;
+		// The hit effect's pool is the largest its callers fill (btl_ext_func.BuildHitEffect, CDqHitEffect: 16).
+		public const int EFFECT_CHARA_NUM = 16;
 
 		public DQ_BATTLE_MODE btl_mode = DQ_BATTLE_MODE.NORMAL;
 		public bool btl_myteam;

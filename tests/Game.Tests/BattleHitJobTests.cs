@@ -42,4 +42,41 @@ public class BattleHitJobTests
         Assert.Equal(walked, scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The hero's attack (fight tapped): at its hit (the play's BPS_IMPACT) the hit's effect (a copy of effect/ts_hit.chr)
+    // plays its motion on the monster's side, and the damage's pop-up shows over the monster the damage the action's
+    // script computed (the damage in the action's target info).
+    [Fact]
+    public void TheHitShowsItsEffectAndItsDamage()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dqCScene scene = dq_main.GetActiveScene();
+        WalkOntoTheTile();
+        System.Func<VIS_COMMAND_OBJ> heroAttack = () => {
+            VIS_COMMAND_OBJ a = dq_battle.btlMainInfo.vis_com_obj;
+            return a != null && a.act_scene_id == 0 && a.action_tagid == ACTION_LIST_E.ATTACK ? a : null;
+        };
+        System.Func<BattleDamagePop.DamageScore> pop = () => dq_btleffect.dmgPopManager == null || heroAttack() == null ? null
+            : dq_btleffect.dmgPopManager.damageScores.Find(s => s.chr_id == heroAttack().target_info[0].target_scene_id);
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop() && heroAttack() == null; i++) GameHost.FightOrPage();
+        BattleDamagePop.DamageScore before = pop();     // a member's hit on the same monster may still show
+        for (int i = 0; i < 300 && heroAttack() != null && pop() == before; i++) GameHost.FightOrPage();
+        BattleDamagePop.DamageScore shown = pop();
+        Assert.NotNull(shown);
+        Assert.NotSame(before, shown);
+        BTL_ACTION_TARGETINFO target = heroAttack().target_info[0];
+        Assert.True(target.add_point > 0);
+        Assert.Equal(-target.add_point, shown.vol);
+        Assert.Equal(HITSCORE.DMG, shown.attr);
+        Vector3 at = scene.GetCharacter(target.target_scene_id).GetPosition();
+        CCharacter2 effect = System.Array.Find(dq_battle.btlMainInfo.chr_hiteffect, c => c != null && c.IsEnable() && c.GetPosition() == at);
+        Assert.NotNull(effect);
+        Assert.Equal("ダメージ", effect.unityCharacter.GetMotionName());
+        for (int i = 0; i < 60 && effect.IsEnable(); i++) GameHost.Step();
+        Assert.False(effect.IsEnable());                // its motion played through
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
