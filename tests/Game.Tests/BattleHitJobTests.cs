@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -77,6 +78,58 @@ public class BattleHitJobTests
         Assert.False(effect.IsEnable());                // its motion played through
         for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
         Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The damage pop-ups over the party's members not yet counted (the monsters' hits), each with whether its member
+    // defends this round, into the lists.
+    private static void CountHits(System.Collections.Generic.HashSet<BattleDamagePop.DamageScore> seen,
+        System.Collections.Generic.List<int> defended, System.Collections.Generic.List<int> not)
+    {
+        if (dq_btleffect.dmgPopManager == null) return;
+        foreach (BattleDamagePop.DamageScore s in dq_btleffect.dmgPopManager.damageScores)
+        {
+            if (s.chr_id >= 4 || !seen.Add(s)) continue;
+            (btl_chrinfo.is_defence_now(dq_battle.btlChrMan.GetCharaInfoPtrScene(s.chr_id)) ? defended : not).Add(-s.vol);
+        }
+    }
+
+    // The monsters (all of one power) hit the two members (of one defence). In the first four rounds both members
+    // defend (the hero's button, defend for him, then for member 1, then fight); then they fight it out (fight: their
+    // tactics attack). A defending member takes the guard's cut (half, at tension level 0): the same hit does less on
+    // the defending members than on the members who are not (in full: 1 to 3 from the monsters' power, so the means
+    // are compared).
+    [Fact]
+    public void ADefendingMemberTakesLessFromTheSameHit()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        WalkOntoTheTile();
+        var seen = new System.Collections.Generic.HashSet<BattleDamagePop.DamageScore>();
+        var defended = new System.Collections.Generic.List<int>();
+        var not = new System.Collections.Generic.List<int>();
+        for (int round = 0; round < 4; round++)
+        {
+            for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++)
+            {
+                if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint()); else GameHost.Step();
+                CountHits(seen, defended, not);
+            }
+            BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
+            GameHost.Tap(top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
+            GameHost.Step(30);
+            for (int m = 0; m < 2; m++)
+            {
+                GameHost.Tap(BattleCommandMenu_V2.Get().windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);   // defend
+                GameHost.Step(30);
+            }
+            Assert.True(GameHost.BattleTopMenuWaits());
+            GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);     // fight
+        }
+        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) { GameHost.FightOrPage(); CountHits(seen, defended, not); }
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.True(defended.Count >= 4 && not.Count >= 1);
+        Assert.True(defended.Average() < not.Average());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
