@@ -25,7 +25,8 @@ public class ActionScriptJobTests
 
     // The hero's command (the command menu's button: 0 item, 1 attack, 2 spell, 3 defend) on the list's first row and
     // its target (a member's face, or the monster's button); the others defend, then fight. The round's play is
-    // watched: the hero's action's first target as its play holds it.
+    // watched: the hero's action's first target as its play holds it (a hit before his, the monster's, opens the
+    // message window with its line as the plays go on).
     static BTL_ACTION_TARGETINFO HerosTurn(int button, int member)
     {
         GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
@@ -55,7 +56,7 @@ public class ActionScriptJobTests
         }
         GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);     // fight
         BTL_ACTION_TARGETINFO seen = null;
-        for (int i = 0; i < 300 && !MessageWindowManager.IsOpened(); i++)
+        for (int i = 0; i < 300 && (seen == null || !MessageWindowManager.IsOpened()); i++)
         {
             VIS_COMMAND_OBJ play = dq_battle.btlMainInfo.vis_com_obj;
             if (play != null && play.act_scene_id == 0 && play.target_idnum > 0) seen = play.target_info[0];

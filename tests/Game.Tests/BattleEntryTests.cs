@@ -213,9 +213,10 @@ public class BattleEntryTests
         RunToTheField();
     }
 
-    // The round's play: each action of the round plays its sequence before the round's messages (the battle
-    // script's program 100 starts the actor's control sequence from the default motion info: a wait of ten frames,
-    // then the end); the hero's tapped attack plays its own, and its damage lands.
+    // The round's play: each action of the round plays its sequence (the battle script's program 100 starts the
+    // actor's control sequence from the default motion info: for the attack its hit, a wait of ten frames, then the
+    // end), the round's messages stepped on at each hit (the hit's line opens the message window); the hero's tapped
+    // attack plays its own, and its damage lands.
     [Fact]
     public void TheTappedAttackPlaysItsSequenceBeforeTheMessages()
     {
@@ -227,7 +228,7 @@ public class BattleEntryTests
         GameHost.Step(30);
         TheOthersDefendAndTheRoundIsFought(cmd);
         int heroPlays = 0;
-        for (int i = 0; i < 300 && !MessageWindowManager.IsOpened(); i++)
+        for (int i = 0; i < 300 && !(heroPlays > 0 && btl_playseq.btlPlaySeq.IsExitTurn()); i++)
         {
             VIS_COMMAND_OBJ action = dq_battle.btlMainInfo.vis_com_obj;
             if (action != null && action.act_scene_id == 0 && action.action_tagid == ACTION_LIST_E.ATTACK
@@ -236,6 +237,7 @@ public class BattleEntryTests
         }
         Assert.True(heroPlays >= 9);
         Assert.True(btl_playseq.btlPlaySeq.IsExitTurn());
+        Assert.True(MessageWindowManager.IsOpened());
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
         RunToTheField();
     }
