@@ -21,16 +21,15 @@ public class BattleHitJobTests
         GameHost.Step();
     }
 
-    // The battle's start puts the monsters in their row and the party at its places on the battle map's angle (two
-    // members: 20 either side of its middle, 100 before the monsters' origin), not where they stood on the field;
-    // the walk after the battle goes on from the hero's field place.
+    // Where the battle's start puts the monsters it puts the party at its places on the battle map's angle (two
+    // members: 20 either side of its middle, 100 before its origin), not where they stood on the field; the walk after
+    // the battle goes on from the hero's field place.
     [Fact]
     public void ThePartyStandsAtItsBattlePlaces()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         dqCScene scene = dq_main.GetActiveScene();
-        Vector3 field = scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition();
         WalkOntoTheTile();
         Vector3 walked = scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition();
         for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
