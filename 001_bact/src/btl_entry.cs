@@ -90,6 +90,15 @@ public static class btl_entry
 		}
 		btl_script2.SetupBtlScript2();
 		btl_script2.InitBtlSeq(null);
+		// What a play's hit shows (BPS_IMPACT): the hit's effect (effect/ts_hit.chr, its model copied for each hit) and
+		// the damage's pop-up.
+		dq_battle.btlMainInfo.stack_cmn_eff = new mgCStack();
+		dq_battle.btlMainInfo.stack_cmn_eff.SetBuffer(BytePtr.Null, 65536);
+		FileBytePtr hit = (FileBytePtr)BytePtr.Null;
+		@file.LoadFileBG("effect/ts_hit.chr", ref hit);
+		btl_ext_func.BuildHitEffect(scene);
+		btl_ext_func.SetBtlHitTexture(pack, dq_battle.btlMainInfo.stack_cmn_eff);
+		dq_btleffect.InitDamageScore(dq_battle.btlMainInfo.stack_cmn_eff);
 		if (btl_motinfo.btlMotInfoMan == null) {
 			FileBytePtr motinfo = (FileBytePtr)BytePtr.Null;
 			@file.LoadFileBG(btl_motinfo.GetDefMotInfoPackFilePath(), ref motinfo);
@@ -147,7 +156,7 @@ public static class btl_entry
 			}
 			built = true;
 			// Each unit with a model plays its motions through a battle object sequencer, whose handle is its character;
-			// the monsters are put in their places.
+			// the monsters are put in their places, and the party (the monster team on the battle road) in theirs.
 			foreach (BTL_CHARA_INFO info in dq_battle.btlChrMan.GetCharaInfoPtr()) {
 				CCharacter2 chr = info.IsEnable() ? scene.GetCharacter(info.scene_id) : null;
 				CSceneObjSeq seq = null;
@@ -162,8 +171,18 @@ public static class btl_entry
 			btl_putmons.btlPutMons.Put(scene);
 			if (dq_battle.btlMainInfo.btl_mode == DQ_BATTLE_MODE.BATTLEROAD) {
 				btl_monsterteam.PutMT(scene);
+			} else {
+				// The battle plays over the field: the party's field places are kept for the walk after it.
+				for (int i = 0; i < fieldPlaces.Length; i++) {
+					CCharacter2 chr = btl_ext_func.GetPartyChara(scene, i);
+					fieldPlaces[i] = chr != null ? chr.GetPosition() : UnityEngine.Vector3.zero;
+				}
+				btl_ext_func.SetPartyCharaStartPosition(scene);
 			}
 		}
+		// The hits' effects play their motion and go at its end.
+		btl_ext_func.DqHitEffect.Step();
+		btl_ext_func.DqHitEffect.Draw();
 		if (appear) {
 			if (PlayMessages()) {
 				return true;
@@ -296,6 +315,9 @@ public static class btl_entry
 	// The field's main camera, which the battle's replaces while it stands.
 	static CCameraControl fieldCamera;
 
+	// The party's places on the field (in the party's order), which its battle places replace while the battle stands.
+	static UnityEngine.Vector3[] fieldPlaces = new UnityEngine.Vector3[4];
+
 	// The field's input manager, which the battle UI's replaces while it stands.
 	static GameInputManager fieldInput;
 
@@ -319,7 +341,17 @@ public static class btl_entry
 			}
 		}
 		buildMonster.btlBuildMonster.DeleteOriginAll();
+		// The hits' effects and the damage's pop-up go too.
+		foreach (CCharacter2 chr in dq_battle.btlMainInfo.chr_hiteffect) {
+			if (chr != null) chr.DeleteChara();
+		}
+		btl_ext_func.InitBtlHitEffect();
+		dq_btleffect.InitDamageScore(null);
 		scene.AssignCamera(CameraID.MAIN, fieldCamera, null);
+		for (int i = 0; i < fieldPlaces.Length && dq_battle.btlMainInfo.btl_mode != DQ_BATTLE_MODE.BATTLEROAD; i++) {
+			CCharacter2 chr = btl_ext_func.GetPartyChara(scene, i);
+			if (chr != null) chr.SetPosition(fieldPlaces[i]);
+		}
 		btl_ext_func.SetActivePlayerAll(scene, false);
 		scene.SetActive(SCNID.CHARA, user_param.GetPartyLiveTop());
 		// The battle's message windows go too (its appearance bound the first to the message window): the field's

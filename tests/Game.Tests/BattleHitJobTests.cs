@@ -1,0 +1,134 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle's hit, from the encounter tile of e01 (README's Battle: a drag to the right of the pad's centre, then
+/// fight and the message window, a tap a page): the party's battle places, the defence's cut of a hit, the hit's
+/// effect and its damage pop-up.
+/// </summary>
+[Collection(GameHostCollection.Name)]
+public class BattleHitJobTests
+{
+    /// <summary>A press held right of the pad's centre until the battle starts (README's drag).</summary>
+    private static void WalkOntoTheTile()
+    {
+        for (int i = 0; i < 400 && dq_main.MainLoopMode == LM.LM_WALK; i++)
+        {
+            Input.FeedMouse(new Vector2(250f, 150f), 0, true);
+            EngineLoop.Step();
+        }
+        GameHost.Step();
+    }
+
+    // Where the battle's start puts the monsters it puts the party at its places on the battle map's angle (two
+    // members: 20 either side of its middle, 100 before its origin), not where they stood on the field; the walk after
+    // the battle goes on from the hero's field place.
+    [Fact]
+    public void ThePartyStandsAtItsBattlePlaces()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dqCScene scene = dq_main.GetActiveScene();
+        WalkOntoTheTile();
+        Vector3 walked = scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition();
+        for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
+        Assert.True(GameHost.BattleTopMenuWaits());
+        Assert.Equal(new Vector3(-20f, 0f, -100f), scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition());
+        Assert.Equal(new Vector3(20f, 0f, -100f), scene.GetCharacter(user_param.GetPartyCharaID(1)).GetPosition());
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
+        Assert.True(dq_main.IsWalkLoop());
+        GameHost.Step(5);
+        Assert.Equal(walked, scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The hero's attack (fight tapped): at its hit (the play's BPS_IMPACT) the hit's effect (a copy of effect/ts_hit.chr)
+    // plays its motion on the monster's side, and the damage's pop-up shows over the monster the damage the action's
+    // script computed (the damage in the action's target info).
+    [Fact]
+    public void TheHitShowsItsEffectAndItsDamage()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dqCScene scene = dq_main.GetActiveScene();
+        WalkOntoTheTile();
+        System.Func<VIS_COMMAND_OBJ> heroAttack = () => {
+            VIS_COMMAND_OBJ a = dq_battle.btlMainInfo.vis_com_obj;
+            return a != null && a.act_scene_id == 0 && a.action_tagid == ACTION_LIST_E.ATTACK ? a : null;
+        };
+        System.Func<BattleDamagePop.DamageScore> pop = () => dq_btleffect.dmgPopManager == null || heroAttack() == null ? null
+            : dq_btleffect.dmgPopManager.damageScores.Find(s => s.chr_id == heroAttack().target_info[0].target_scene_id);
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop() && heroAttack() == null; i++) GameHost.FightOrPage();
+        BattleDamagePop.DamageScore before = pop();     // a member's hit on the same monster may still show
+        for (int i = 0; i < 300 && heroAttack() != null && pop() == before; i++) GameHost.FightOrPage();
+        BattleDamagePop.DamageScore shown = pop();
+        Assert.NotNull(shown);
+        Assert.NotSame(before, shown);
+        BTL_ACTION_TARGETINFO target = heroAttack().target_info[0];
+        Assert.True(target.add_point > 0);
+        Assert.Equal(-target.add_point, shown.vol);
+        Assert.Equal(HITSCORE.DMG, shown.attr);
+        Vector3 at = scene.GetCharacter(target.target_scene_id).GetPosition();
+        CCharacter2 effect = System.Array.Find(dq_battle.btlMainInfo.chr_hiteffect, c => c != null && c.IsEnable() && c.GetPosition() == at);
+        Assert.NotNull(effect);
+        Assert.Equal("ダメージ", effect.unityCharacter.GetMotionName());
+        for (int i = 0; i < 60 && effect.IsEnable(); i++) GameHost.Step();
+        Assert.False(effect.IsEnable());                // its motion played through
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The damage pop-ups over the party's members not yet counted (the monsters' hits), each with whether its member
+    // defends this round, into the lists.
+    private static void CountHits(System.Collections.Generic.HashSet<BattleDamagePop.DamageScore> seen,
+        System.Collections.Generic.List<int> defended, System.Collections.Generic.List<int> not)
+    {
+        if (dq_btleffect.dmgPopManager == null) return;
+        foreach (BattleDamagePop.DamageScore s in dq_btleffect.dmgPopManager.damageScores)
+        {
+            if (s.chr_id >= 4 || !seen.Add(s)) continue;
+            (btl_chrinfo.is_defence_now(dq_battle.btlChrMan.GetCharaInfoPtrScene(s.chr_id)) ? defended : not).Add(-s.vol);
+        }
+    }
+
+    // The monsters (all of one power) hit the two members (of one defence). In the first four rounds both members
+    // defend (the hero's button, defend for him, then for member 1, then fight); then they fight it out (fight: their
+    // tactics attack). A defending member takes the guard's cut (half, at tension level 0): the same hit does less on
+    // the defending members than on the members who are not (in full: 1 to 3 from the monsters' power, so the means
+    // are compared).
+    [Fact]
+    public void ADefendingMemberTakesLessFromTheSameHit()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        WalkOntoTheTile();
+        var seen = new System.Collections.Generic.HashSet<BattleDamagePop.DamageScore>();
+        var defended = new System.Collections.Generic.List<int>();
+        var not = new System.Collections.Generic.List<int>();
+        for (int round = 0; round < 4; round++)
+        {
+            for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++)
+            {
+                if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint()); else GameHost.Step();
+                CountHits(seen, defended, not);
+            }
+            BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
+            GameHost.Tap(top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
+            GameHost.Step(30);
+            for (int m = 0; m < 2; m++)
+            {
+                GameHost.Tap(BattleCommandMenu_V2.Get().windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);   // defend
+                GameHost.Step(30);
+            }
+            Assert.True(GameHost.BattleTopMenuWaits());
+            GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);     // fight
+        }
+        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) { GameHost.FightOrPage(); CountHits(seen, defended, not); }
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.True(defended.Count >= 4 && not.Count >= 1);
+        Assert.True(defended.Average() < not.Average());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+}
