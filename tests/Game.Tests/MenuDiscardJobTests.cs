@@ -207,8 +207,13 @@ public class MenuDiscardJobTests
         int exceptions = GameHost.Exceptions;
         GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
         Assert.False(dq_main.IsWalkLoop());
-        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
-        GameHost.Step(10);
+        // Fought and paged to its end; off the tile (x -80 .. -160), each encounter on the way fought too.
+        for (int walks = 0; walks < 5 && !(dq_main.IsWalkLoop() && dq_main.GetActiveScene().GetControlChara().GetPosition().x > -75f); walks++)
+        {
+            for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
+            GameHost.Step(10);
+            GameHost.Walk(1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK && dq_main.GetActiveScene().GetControlChara().GetPosition().x < -75f);
+        }
         Assert.True(dq_main.IsWalkLoop());
         TheMenusMessagesShow();
         Assert.Equal(exceptions, GameHost.Exceptions);
