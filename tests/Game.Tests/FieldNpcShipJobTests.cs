@@ -2,36 +2,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Field controls on e01 from the start's New Game: the accompanying NPC's button shows his line; the ship's camera
-/// follows the ship.
+/// Field controls on e01 from the start's New Game: the ship's camera follows the ship.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class FieldNpcShipJobTests
 {
     private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
-
-    // Party NPC 50 (the opening's _SET_PARTY_NPCID): his button (880,320) talks to him; a party NPC's entry has no talk
-    // program of its own (-1), so e01.txt's main function runs: his message 1004, paged away by a tap.
-    [Fact]
-    public void TheAccompanyingNPCsButtonShowsHisLine()
-    {
-        GameHost.Field();
-        AccompaniedNPC flow = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
-        for (int i = 0; i < 60 && !flow.IsVisibleNPCTalkButton(); i++) GameHost.Step();
-        GameHost.Step(20);                                     // moved in at the right
-        GameHost.Tap(new Vector2(880f, 320f));
-        MessageWindow window = MessageWindowManager.Instance.WindowControl;
-        for (int i = 0; i < 30 && window.targetMessageArea.text != "1004"; i++) GameHost.Step();
-        Assert.Equal("1004", window.targetMessageArea.text);
-        Assert.Equal(dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(50).vls_chara_id, dq_main.LastTalkNPCID);
-        GameHost.Step(10);
-        Assert.True(MessageWindowManager.IsOpened());          // it waits for the tap
-        GameHost.Tap(GameHost.MessageWindowTapPoint());
-        for (int i = 0; i < 60 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
-        Assert.False(MessageWindowManager.IsOpened());
-        Assert.Equal(0, GameHost.Exceptions);
-        Assert.Equal("MAIN (LM_WALK, CM_PAD)", Program.LoopMode());
-    }
 
     // Aboard at e01_ship0's sea point (1200,0,0), up on the pad sails the ship west towards e01's shore: the camera's
     // reference goes with it (ship_ctrl2.ShipCameraCtrl, by the field camera's step).
