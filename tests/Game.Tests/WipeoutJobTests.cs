@@ -20,7 +20,7 @@ public class WipeoutJobTests
         list.info[0].monsterCount = 4;
         Assert.True(btl_cmn.ScoutEncount(list));
         for (int i = 0; i < 10 && !dq_main.IsBattleMode(); i++) GameHost.Step();
-        for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++)
+        for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++)   // the rounds' plays step their hits
         {
             if (GameHost.BattleTopMenuWaits())
             {
