@@ -96,8 +96,8 @@ public class BattleHitJobTests
     // The monsters (all of one power) hit the two members (of one defence). In the first four rounds both members
     // defend (the hero's button, defend for him, then for member 1, then fight); then they fight it out (fight: their
     // tactics attack). A defending member takes the guard's cut (half, at tension level 0): the same hit does less on
-    // the defending members than on the members who are not (in full: 1 to 3 from the monsters' power, so the means
-    // are compared).
+    // the defending members than on the members who are not: in full 1 to 3 from the monsters' power, mostly 2 (the
+    // fought rounds' hits are counted too, but the battle may end before a monster hits in them), defended 1.
     [Fact]
     public void ADefendingMemberTakesLessFromTheSameHit()
     {
@@ -127,8 +127,8 @@ public class BattleHitJobTests
         }
         for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++) { GameHost.FightOrPage(); CountHits(seen, defended, not); }
         Assert.True(dq_main.IsWalkLoop());
-        Assert.True(defended.Count >= 4 && not.Count >= 1);
-        Assert.True(defended.Average() < not.Average());
+        Assert.True(defended.Count >= 4);
+        Assert.True(defended.Average() < 1.5);       // cut to half: 1 (a critical hit's 2 at most once in a while)
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
