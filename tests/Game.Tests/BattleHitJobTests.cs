@@ -10,17 +10,6 @@ using Xunit;
 [Collection(GameHostCollection.Name)]
 public class BattleHitJobTests
 {
-    /// <summary>A press held right of the pad's centre until the battle starts (README's drag).</summary>
-    private static void WalkOntoTheTile()
-    {
-        for (int i = 0; i < 400 && dq_main.MainLoopMode == LM.LM_WALK; i++)
-        {
-            Input.FeedMouse(new Vector2(250f, 150f), 0, true);
-            EngineLoop.Step();
-        }
-        GameHost.Step();
-    }
-
     // Where the battle's start puts the monsters it puts the party at its places on the battle map's angle (two
     // members: 20 either side of its middle, 100 before its origin), not where they stood on the field; the walk after
     // the battle goes on from the hero's field place.
@@ -30,7 +19,7 @@ public class BattleHitJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         dqCScene scene = dq_main.GetActiveScene();
-        WalkOntoTheTile();
+        BattleShowJobTests.WalkOntoTheTile();
         Vector3 walked = scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition();
         for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
         Assert.True(GameHost.BattleTopMenuWaits());
@@ -52,7 +41,7 @@ public class BattleHitJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         dqCScene scene = dq_main.GetActiveScene();
-        WalkOntoTheTile();
+        BattleShowJobTests.WalkOntoTheTile();
         System.Func<VIS_COMMAND_OBJ> heroAttack = () => {
             VIS_COMMAND_OBJ a = dq_battle.btlMainInfo.vis_com_obj;
             return a != null && a.act_scene_id == 0 && a.action_tagid == ACTION_LIST_E.ATTACK ? a : null;
@@ -103,7 +92,7 @@ public class BattleHitJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        WalkOntoTheTile();
+        BattleShowJobTests.WalkOntoTheTile();
         var seen = new System.Collections.Generic.HashSet<BattleDamagePop.DamageScore>();
         var defended = new System.Collections.Generic.List<int>();
         var not = new System.Collections.Generic.List<int>();

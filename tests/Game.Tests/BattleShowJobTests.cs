@@ -10,7 +10,7 @@ using Xunit;
 public class BattleShowJobTests
 {
     /// <summary>A press held right of the pad's centre until the battle starts (README's drag).</summary>
-    private static void WalkOntoTheTile()
+    internal static void WalkOntoTheTile()
     {
         for (int i = 0; i < 400 && dq_main.MainLoopMode == LM.LM_WALK; i++)
         {

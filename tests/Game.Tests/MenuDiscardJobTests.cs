@@ -55,32 +55,6 @@ public class MenuDiscardJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // README's host inputs (--touch F:x,y, --drag F:x,y-x2,y2:n) from their first frame on, a frame at least a thirtieth
-    // of a second as --realtime gives it (the shop counts its gold on the real clock), until the walk is back.
-    private static void Play(string inputs)
-    {
-        var touches = new Dictionary<int, Vector2>();
-        string[] args = inputs.Split(' ');
-        for (int i = 0; i + 1 < args.Length; i += 2)
-        {
-            string[] at = args[i + 1].Split(':');
-            float[] xy = Array.ConvertAll(at[1].Split(',', '-'), float.Parse);
-            int from = int.Parse(at[0]), count = args[i] == "--drag" ? int.Parse(at[2]) : 1;
-            for (int k = 0; k < count; k++) touches[from + k] = new Vector2(xy[0], xy[1]);
-        }
-        int first = int.MaxValue, last = 0;
-        foreach (int f in touches.Keys) { first = Math.Min(first, f); last = Math.Max(last, f); }
-        Vector2 pointer = Vector2.zero;
-        for (int f = first; f <= last + 1 || (f < last + 300 && !dq_main.IsWalkLoop()); f++)
-        {
-            bool touched = touches.TryGetValue(f, out Vector2 at);
-            if (touched) pointer = at;
-            Input.FeedMouse(pointer, 0, touched);
-            EngineLoop.Step();
-            System.Threading.Thread.Sleep(33);
-        }
-    }
-
     // Items 1 and 2 bought at the shop for the bag (README's taps): item 1, thrown away (yes to the question), leaves
     // the bag, the window saying so until a tap; item 2 stays.
     [Fact]
@@ -88,7 +62,7 @@ public class MenuDiscardJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        Play("--drag 600:150,50-150,50:17 --drag 627:50,150-50,150:15 --touch 670:490,321 --touch 709:780,420 --touch 720:680,320"
+        MenuMemberJobTests.Play("--drag 600:150,50-150,50:17 --drag 627:50,150-50,150:15 --touch 670:490,321 --touch 709:780,420 --touch 720:680,320"
             + " --touch 735:280,470 --touch 746:280,470 --touch 757:680,220 --touch 768:380,190 --touch 779:680,320 --touch 790:660,120"
             + " --touch 801:660,120 --touch 812:680,320 --touch 832:680,320 --touch 843:280,420 --touch 854:280,420 --touch 865:680,220"
             + " --touch 876:380,190 --touch 887:680,320 --touch 898:660,120 --touch 909:660,120 --touch 920:680,320 --touch 940:680,320"

@@ -16,7 +16,7 @@ public class MenuMemberJobTests
 
     // README's host inputs (--touch F:x,y, --drag F:x,y-x2,y2:n) from their first frame on, a frame at least a thirtieth
     // of a second as --realtime gives it (the shop counts its gold on the real clock), until the walk is back.
-    private static void Play(string inputs)
+    internal static void Play(string inputs)
     {
         var touches = new Dictionary<int, Vector2>();
         string[] args = inputs.Split(' ');
