@@ -178,6 +178,7 @@ public static class btl_entry
 					fieldPlaces[i] = chr != null ? chr.GetPosition() : UnityEngine.Vector3.zero;
 				}
 				btl_ext_func.SetPartyCharaStartPosition(scene);
+				btl_ext_func.SetActivePlayerAll(scene, true);	// shown at their places (a member's death motion plays only on a shown one)
 			}
 		}
 		// The hits' effects play their motion and go at its end.
