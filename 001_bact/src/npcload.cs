@@ -1733,6 +1733,14 @@ public static class npcload
 		{
 			rot_head = false;
 		}
+		// A party NPC entered before the load (PresetVillagerSceneData) is not placed again: the tag gives his entry its
+		// talk program.
+		CVillage_load_stateinfo party = npcload.VillageScene.VillagerMan.GetVillagerInfoUniqueID(uniqueId);
+		if (party && (party.GetCharaAttrib() & vill_manager.NPC_ATTRIB_PARTYENABLE) != 0)
+		{
+			party.spt_progno = (short)spt_progno;
+			return 1;
+		}
 		// In background field loading, a villager that already exists is kept and later tags are
 		// skipped.
 		if (npcload.gpVillDispInfo.time_check_off)

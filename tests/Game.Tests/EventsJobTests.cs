@@ -200,6 +200,26 @@ public class EventsJobTests
         Walk();
     }
 
+    // His talk program is e01.cfg's line for him (1103, on his entry: no second villager): a tap on his button (880,320)
+    // shows his line, message 1004, until a tap pages it away.
+    [Fact]
+    public void TheAccompanyingNPCsButtonShowsHisLine()
+    {
+        GameHost.Field();
+        Assert.Equal(2, dq_main.GetActiveScene().VillagerMan.GetVillagerNum());
+        AccompaniedNPC flow = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
+        for (int i = 0; i < 60 && !flow.IsVisibleNPCTalkButton(); i++) GameHost.Step();
+        GameHost.Step(20);                                     // moved in at the right
+        GameHost.Tap(new Vector2(880f, 320f));
+        for (int i = 0; i < 30 && !MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        GameHost.Step(5);
+        Assert.Equal("1004", Window.targetMessageArea.text);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        for (int i = 0; i < 60 && MessageWindowManager.IsOpened(); i++) GameHost.Step();
+        Assert.False(MessageWindowManager.IsOpened());
+        Walk();
+    }
+
     // The casino's point (e01.map's e01_slot0 at (35,0,40), e01.txt's program 1306: _GOTO_MENU(14, 0, 0)): up the pad to
     // z 40, then to x 35 (the game's axes by the camera's angle), a tap on its balloon: the slot's screen is up.
     [Fact]
