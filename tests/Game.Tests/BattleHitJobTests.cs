@@ -11,8 +11,8 @@ using Xunit;
 public class BattleHitJobTests
 {
     // Where the battle's start puts the monsters it puts the party at its places on the battle map's angle (two
-    // members: 20 either side of its middle, 100 before its origin), not where they stood on the field; the walk after
-    // the battle goes on from the hero's field place.
+    // members: 20 either side of its middle, 100 before its origin), not where they stood on the field, and shows them
+    // there (a member's death motion plays only on a shown one); the walk after the battle goes on from the hero's field place.
     [Fact]
     public void ThePartyStandsAtItsBattlePlaces()
     {
@@ -25,6 +25,7 @@ public class BattleHitJobTests
         Assert.True(GameHost.BattleTopMenuWaits());
         Assert.Equal(new Vector3(-20f, 0f, -100f), scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition());
         Assert.Equal(new Vector3(20f, 0f, -100f), scene.GetCharacter(user_param.GetPartyCharaID(1)).GetPosition());
+        Assert.True(scene.IsActive(SCNID.CHARA, user_param.GetPartyCharaID(1)));     // shown before his first action
         for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
         Assert.True(dq_main.IsWalkLoop());
         GameHost.Step(5);
