@@ -43,19 +43,15 @@ public class BattleHitJobTests
         int exceptions = GameHost.Exceptions;
         dqCScene scene = dq_main.GetActiveScene();
         BattleShowJobTests.WalkOntoTheTile();
-        System.Func<VIS_COMMAND_OBJ> heroAttack = () => {
-            VIS_COMMAND_OBJ a = dq_battle.btlMainInfo.vis_com_obj;
-            return a != null && a.act_scene_id == 0 && a.action_tagid == ACTION_LIST_E.ATTACK ? a : null;
-        };
-        System.Func<BattleDamagePop.DamageScore> pop = () => dq_btleffect.dmgPopManager == null || heroAttack() == null ? null
-            : dq_btleffect.dmgPopManager.damageScores.Find(s => s.chr_id == heroAttack().target_info[0].target_scene_id);
-        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop() && heroAttack() == null; i++) GameHost.FightOrPage();
+        System.Func<BattleDamagePop.DamageScore> pop = () => dq_btleffect.dmgPopManager == null || BattleShowJobTests.HeroAttack() == null ? null
+            : dq_btleffect.dmgPopManager.damageScores.Find(s => s.chr_id == BattleShowJobTests.HeroAttack().target_info[0].target_scene_id);
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop() && BattleShowJobTests.HeroAttack() == null; i++) GameHost.FightOrPage();
         BattleDamagePop.DamageScore before = pop();     // a member's hit on the same monster may still show
-        for (int i = 0; i < 300 && heroAttack() != null && pop() == before; i++) GameHost.FightOrPage();
+        for (int i = 0; i < 300 && BattleShowJobTests.HeroAttack() != null && pop() == before; i++) GameHost.FightOrPage();
         BattleDamagePop.DamageScore shown = pop();
         Assert.NotNull(shown);
         Assert.NotSame(before, shown);
-        BTL_ACTION_TARGETINFO target = heroAttack().target_info[0];
+        BTL_ACTION_TARGETINFO target = BattleShowJobTests.HeroAttack().target_info[0];
         Assert.True(target.add_point > 0);
         Assert.Equal(-target.add_point, shown.vol);
         Assert.Equal(HITSCORE.DMG, shown.attr);

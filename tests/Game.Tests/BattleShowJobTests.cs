@@ -20,6 +20,13 @@ public class BattleShowJobTests
         GameHost.Step();
     }
 
+    /// <summary>The hero's attack while it is the battle's action playing, else null.</summary>
+    internal static VIS_COMMAND_OBJ HeroAttack()
+    {
+        VIS_COMMAND_OBJ a = dq_battle.btlMainInfo.vis_com_obj;
+        return a != null && a.act_scene_id == 0 && a.action_tagid == ACTION_LIST_E.ATTACK ? a : null;
+    }
+
     /// <summary>Fight (the top menu's first button) or the message window, a tap each time one waits, while go holds.</summary>
     private static void Fight(System.Func<bool> go)
     {
@@ -66,12 +73,8 @@ public class BattleShowJobTests
         int exceptions = GameHost.Exceptions;
         dqCScene scene = dq_main.GetActiveScene();
         WalkOntoTheTile();
-        System.Func<VIS_COMMAND_OBJ> heroAttack = () => {
-            VIS_COMMAND_OBJ a = dq_battle.btlMainInfo.vis_com_obj;
-            return a != null && a.act_scene_id == 0 && a.action_tagid == ACTION_LIST_E.ATTACK ? a : null;
-        };
-        Fight(() => heroAttack() == null || scene.GetCharacter(166) == null || scene.GetCharacter(166).unityCharacter.GetMotionName() == null);
-        VIS_COMMAND_OBJ attack = heroAttack();
+        Fight(() => HeroAttack() == null || scene.GetCharacter(166) == null || scene.GetCharacter(166).unityCharacter.GetMotionName() == null);
+        VIS_COMMAND_OBJ attack = HeroAttack();
         Assert.NotNull(attack);
         Assert.Equal(new Vector3(0f, 60f, -200f), scene.GetActiveCamera().GetPos());
         Assert.Equal("攻撃２", scene.GetCharacter(0).unityCharacter.GetMotionName());
