@@ -90,8 +90,8 @@ public static class btl_entry
 		}
 		btl_script2.SetupBtlScript2();
 		btl_script2.InitBtlSeq(null);
-		// What a play's hit shows (BPS_IMPACT): the hit's effect (effect/ts_hit.chr, its model copied for each hit) and
-		// the damage's pop-up.
+		// What a play's hit shows (BPS_IMPACT): the hit's effect (effect/ts_hit.chr, its model copied for each hit; the
+		// load puts it among the background-read files, where BuildHitEffect takes it) and the damage's pop-up.
 		dq_battle.btlMainInfo.stack_cmn_eff = new mgCStack();
 		dq_battle.btlMainInfo.stack_cmn_eff.SetBuffer(BytePtr.Null, 65536);
 		FileBytePtr hit = (FileBytePtr)BytePtr.Null;
