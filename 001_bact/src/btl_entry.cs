@@ -122,8 +122,11 @@ public static class btl_entry
 		buildMonster.btlBuildMonster.Load(man, null);
 		built = false;
 		// The battle UI over the field's (App.LoadGUIScene would drop the field's UI root); its input
-		// manager takes the input until the battle's end.
+		// manager takes the input until the battle's end, and the field's controls are hidden until then (their
+		// buttons would answer taps on the battle's), the pad forgetting the press the battle cut short.
 		fieldInput = GameInputManager.Get();
+		FieldGUIManager.GUIPad.PadEventInit();
+		FieldGUIManager.Get().HideRequest(FieldGUIManager.HideRequestPatturn.HideAll);
 		UnityEngine.Application.LoadLevelAdditive(App.GUIScene.Battle.ToString());
 		commandInit = dq_menu.DQCommandInit(DQ_CMD.DQ_CMD_BATTLE);
 	}
@@ -362,6 +365,7 @@ public static class btl_entry
 		btl_cmn.PreCheckSymbolEncount();
 		GameInputManager.inputManager = fieldInput;
 		fieldInput.ResetGameInputEvent(fieldInput.settingInputEvent);
+		FieldGUIManager.Get().RestoreRequest(FieldGUIManager.HideRequestPatturn.HideAll);
 		UICamera.genericEventHandler = fieldInput.gameObject;
 		if (BattleGUIMain.Instance != null) {
 			UnityEngine.Object.Destroy(BattleGUIMain.Instance.gameObject);

@@ -12,7 +12,8 @@ public class BattleHitJobTests
 {
     // Where the battle's start puts the monsters it puts the party at its places on the battle map's angle (two
     // members: 20 either side of its middle, 100 before its origin), not where they stood on the field, and shows them
-    // there (a member's death motion plays only on a shown one); the walk after the battle goes on from the hero's field place.
+    // there (a member's death motion plays only on a shown one); the field's controls are hidden meanwhile (a tap at the
+    // fight's place is not the minimap's); the walk after the battle goes on from the hero's field place.
     [Fact]
     public void ThePartyStandsAtItsBattlePlaces()
     {
@@ -21,6 +22,7 @@ public class BattleHitJobTests
         dqCScene scene = dq_main.GetActiveScene();
         BattleShowJobTests.WalkOntoTheTile();
         Vector3 walked = scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition();
+        GameHost.Tap(new Vector2(810f, 520f));      // README's fight, early: on the walk the minimap's panel, hidden in the battle
         for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
         Assert.True(GameHost.BattleTopMenuWaits());
         Assert.Equal(new Vector3(-20f, 0f, -100f), scene.GetCharacter(user_param.GetPartyCharaID(0)).GetPosition());
