@@ -161,6 +161,8 @@ public class FieldMenuPartySelectWindow : GUIDelayWindow, IPartySelect
 	//-----------------------------------------------------
 	public override void MoveWindow(bool forward)
 	{
+		// Each move starts the member choice anew: no face chosen or decided from the last opening.
+		windowPrefabTag.areaItemPanelList[0].ClearTouchInfo();
 		partySelecter.xMoveWindow(forward);
 	}
 

@@ -36,4 +36,33 @@ public class FieldSpellJobTests
         Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // HOIMI twice on member 1 in one visit: the member choice opens anew for the second cast (its face tapped twice
+    // decides again), so both are cast and paid (the hero's 6 MP to 0), each line paged, and the spell list's key is back.
+    [Fact]
+    public void HoimiCastTwiceOnOneMemberInOneVisitCastsTwice()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        GameHost.OpenMenu();
+        GameHost.Tap(new Vector2(820, 500));    // spells
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 460));    // HOIMI
+        GameHost.Step(6);
+        for (int cast = 0; cast < 2; cast++)
+        {
+            GameHost.Tap(new Vector2(260, 460));    // HOIMI decided (the list keeps it chosen)
+            GameHost.Step(34);
+            GameHost.Tap(new Vector2(220, 590));    // member 1's face
+            GameHost.Step(6);
+            GameHost.Tap(new Vector2(220, 590));
+            GameHost.Step(44);
+            GameHost.Tap(new Vector2(150, 150));    // the page
+            GameHost.Step(40);
+        }
+        Assert.Equal(user.GetMpMax(0) - 6, user.GetMp(0));
+        Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
