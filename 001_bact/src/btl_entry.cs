@@ -25,6 +25,7 @@ public static class btl_entry
 		}
 		dq_battle.BtlResult.Initialize();
 		dq_battle.InitBtlPartyParam(dq_main.SaveData, man);
+		dq_battle.UpdateBtlPartyParam(dq_main.SaveData, man, 0);
 		// The arena's battle (the battle road) is fought by the monster team the party sent, in the party's place: the
 		// team is set up as a team's call sets it, its members on the party's side, the party's members taken out.
 		dq_battle.btlMainInfo.btl_mode = dq_battle_cond.btlConditionMan.BattleLoadInMyTeam() ? DQ_BATTLE_MODE.BATTLEROAD : DQ_BATTLE_MODE.NORMAL;

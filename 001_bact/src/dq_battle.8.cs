@@ -45,7 +45,7 @@ public static partial class dq_battle
 
 	/// <summary>
 	/// Copies the party's parameters between the save data and the battle units: mode 0 reads
-	/// them into the battle, mode 1 writes the HP and MP left after the battle back, and a poisoning it gave.
+	/// them into the battle with a poisoning, mode 1 writes the HP and MP left after the battle back, and a poisoning.
 	/// </summary>
 	public static void UpdateBtlPartyParam(CDqSaveData save, CBattleCharaMan man, int mode)
 	{
@@ -88,6 +88,7 @@ public static partial class dq_battle
 			for (int e = 0; e < sp.equip_item_no.Length; e++) {
 				sp.equip_item_no[e] = (short)user.GetNowEquipNo(cid, e);
 			}
+			info.ai_params.status_flag |= prm.GetStatusInfo() & (btlseqfunc.BTLSTAT_POISON | btlseqfunc.BTLSTAT_POISON_HIGH);
 		} else {
 			prm.SetHp(sp.hp[1], 0);
 			prm.SetMp(sp.mp[1], 0);

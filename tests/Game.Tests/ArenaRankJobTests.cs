@@ -72,10 +72,10 @@ public class ArenaRankJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    private const long Poison = 1L << (int)ACTION_STATUS_E.POISON;
+    internal const long Poison = 1L << (int)ACTION_STATUS_E.POISON;
 
     /// <summary>The party order of the first member standing and poisoned (whom the church cures), else -1.</summary>
-    private static int PoisonedMember()
+    internal static int PoisonedMember()
     {
         CUserData user = dq_main.SaveData.UserData;
         for (int n = 0; n < 4 && user.GetPartyOrder(n) >= 0; n++)
@@ -108,7 +108,7 @@ public class ArenaRankJobTests
 
     /// <summary>A battle played to its end as a user plays it: fight, the message window's pages, no to a level-up's
     /// skill points.</summary>
-    private static void Fight()
+    internal static void Fight()
     {
         for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++)
         {

@@ -119,4 +119,26 @@ public class BattleHitJobTests
         Assert.True(defended.Average() < 1.5);       // cut to half: 1 (a critical hit's 2 at most once in a while)
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // Battles on the tile (ArenaRankJobTests') until a member is poisoned (monster 4's DOKU_ATTACK; the save keeps it):
+    // in the next battle his unit is poisoned from its start.
+    [Fact]
+    public void APoisonedMemberStartsTheNextBattlePoisoned()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        for (int battle = 0; battle < 30 && ArenaRankJobTests.PoisonedMember() < 0; battle++)
+        {
+            GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+            ArenaRankJobTests.Fight();
+        }
+        int member = ArenaRankJobTests.PoisonedMember();
+        Assert.True(member >= 0, "nobody poisoned");
+        GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+        for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
+        Assert.True(GameHost.BattleTopMenuWaits());
+        BTL_CHARA_INFO unit = dq_battle.btlChrMan.GetCharaInfoPtrScene(dq_main.SaveData.UserData.GetPartyOrder(member));
+        Assert.NotEqual(0L, unit.ai_params.status_flag & ArenaRankJobTests.Poison);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
