@@ -112,6 +112,8 @@ public class ShortcutLoura
 				StateFlowBaseTemplate<CommonOther, CommonOtherStatus>.Get().canMoveStart = true;
 				StateFlowBaseTemplate<FieldCharacterTab, FieldCharacterTabStatus>.Get().canMoveStart = true;
 				StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().canMoveStart = true;	// 魔法TOPボタンを押させないQです
+				// The top window (in by now) moves out as the spells button's press moves it, its buttons not left under the spell screen.
+				StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().windowControl.MoveWindow(false);
 
 				// ルーラウィンドウを出現させます
 				StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().panelTop.MoveWindow( true );

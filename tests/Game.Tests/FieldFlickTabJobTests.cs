@@ -92,4 +92,25 @@ public class FieldFlickTabJobTests
         Assert.False(UICamera.IsBlockInput());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // In the Loula icon's destination list, as in the menu's, the close under the back (screen (900,520), where the
+    // top window's spells button is while that window is in) ends the menu with no cast: no MP paid, still on e01.
+    [Fact]
+    public void LoulaListsCloseLeavesWithNoCast()
+    {
+        ThroughTheDoor();
+        int exceptions = GameHost.Exceptions;
+        GameHost.Tap(new Vector2(940f, 210f));         // the tab
+        GameHost.Step(20);
+        GameHost.Tap(new Vector2(910f, 210f));         // its Loula icon
+        GameHost.Step(60);
+        GameHost.Tap(new Vector2(900f, 520f));         // the close
+        for (int i = 0; i < 100 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
+        GameHost.Step(60);
+        Assert.Equal(DQ_CMDENDACT.DQ_CMDENDACT_NONE, dq_menu.DQCmdArg.endact);
+        Assert.Equal(dq_main.SaveData.UserData.GetMpMax(0), dq_main.SaveData.UserData.GetMp(0));
+        Assert.Equal("e01", mloop.GetNowInitArg().MapName);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
