@@ -192,7 +192,7 @@ public partial class CMonsterAI : CppClass
             {
                 param = l_curr.pCharInfo.ai_params;
                 GROUP_ID gid = l_curr.pCharInfo.group_id;
-                if (gid != GROUP_ID.NONE && gid != GROUP_ID.NPC)
+                if (gid != GROUP_ID.HEROES && gid != GROUP_ID.NPC)
                 {
                     if (dq_ctrl_ext.IsRunEventBattle())
                     {

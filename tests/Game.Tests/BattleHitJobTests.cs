@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The battle's hit, from the encounter tile of e01 (README's Battle: a drag to the right of the pad's centre, then
 /// fight and the message window, a tap a page): the party's battle places, the defence's cut of a hit, the hit's
-/// effect and its damage pop-up.
+/// effect and its damage pop-up, a member's threaten.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class BattleHitJobTests
@@ -117,6 +117,31 @@ public class BattleHitJobTests
         Assert.True(dq_main.IsWalkLoop());
         Assert.True(defended.Count >= 4);
         Assert.True(defended.Average() < 1.5);       // cut to half: 1 (a critical hit's 2 at most once in a while)
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The top menu's threaten (its third button): the hero takes the party's threaten (THREATEN_P, battle_cmd), the
+    // round's AI judges it (CMonsterAI._checkPlayerThreaten: the monsters answer by the threat table's row of their
+    // frighten, the first threatening member keeps his turn) and the round plays; the battle is then fought to its end.
+    [Fact]
+    public void AMembersThreatenPlaysItsRound()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        BattleShowJobTests.WalkOntoTheTile();
+        for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
+        Assert.True(GameHost.BattleTopMenuWaits());
+        GameHost.Tap(BattleTopMenu_V2.Get().windowControl.windowPrefabTag.setInvokeList[2].gameObject);     // threaten
+        BTL_CHARA_INFO hero = dq_battle.btlChrMan.GetCharaInfoPtrScene(0);
+        for (int i = 0; i < 60 && hero.ai_params.action_id != ACTION_LIST_E.THREATEN_P; i++) GameHost.Step();
+        Assert.Equal(ACTION_LIST_E.THREATEN_P, hero.ai_params.action_id);
+        for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits() && !dq_main.IsWalkLoop(); i++)
+        {
+            if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint()); else GameHost.Step();
+        }
+        Assert.Equal(exceptions, GameHost.Exceptions);
+        for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
+        Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
