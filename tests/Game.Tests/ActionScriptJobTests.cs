@@ -12,7 +12,7 @@ public class ActionScriptJobTests
 
     // The top menu waits for the party's command (its run button slid in), the battle's pages tapped on till then;
     // false when the battle is over.
-    static bool UntilTheTopMenuWaits()
+    internal static bool UntilTheTopMenuWaits()
     {
         for (int i = 0; i < 600 && !dq_main.IsWalkLoop(); i++)
         {
@@ -27,7 +27,7 @@ public class ActionScriptJobTests
     // its target (a member's face, or the monster's button); the others defend, then fight. The round's play is
     // watched: the hero's action's first target as its play holds it (a hit before his, the monster's, opens the
     // message window with its line as the plays go on).
-    static BTL_ACTION_TARGETINFO HerosTurn(int button, int member)
+    internal static BTL_ACTION_TARGETINFO HerosTurn(int button, int member)
     {
         GameHost.Tap(Top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
         GameHost.Step(30);

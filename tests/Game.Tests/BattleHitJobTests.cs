@@ -68,6 +68,37 @@ public class BattleHitJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // A heal's amount pops up as a hit's damage does: the members defend until a monster has hurt one, then the hero
+    // casts HOIMI on him (his button, spell, the row tapped twice, the member's face); at the heal's hit (its play's
+    // BPS_IMPACT) the pop-up over the member shows what the heal's script gave him.
+    [Fact]
+    public void AHealShowsItsAmount()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        BattleShowJobTests.WalkOntoTheTile();
+        int hurt = -1;
+        for (int turn = 0; turn < 20 && hurt < 0 && ActionScriptJobTests.UntilTheTopMenuWaits(); turn++)
+        {
+            for (int m = 1; m >= 0; m--)
+                if (dq_battle.btlChrMan.GetCharaInfoPtrScene(m).GetHp() < dq_battle.btlChrMan.GetCharaInfoPtrScene(m).GetHpMax()) hurt = m;
+            if (hurt < 0) ActionScriptJobTests.HerosTurn(3, 0);
+        }
+        Assert.True(hurt >= 0);
+        BTL_ACTION_TARGETINFO heal = ActionScriptJobTests.HerosTurn(2, hurt);
+        Assert.Equal(ACTION_LIST_E.HOIMI, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.action_id);
+        Assert.Equal(BTL_DMG_REACT.HEAL, heal.reaction);
+        System.Func<BattleDamagePop.DamageScore> pop = () => dq_btleffect.dmgPopManager.damageScores.Find(s => s.chr_id == hurt && s.attr == HITSCORE.HEAL);
+        for (int i = 0; i < 300 && pop() == null && !GameHost.BattleTopMenuWaits(); i++)
+        {
+            if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint()); else GameHost.Step();
+        }
+        Assert.NotNull(pop());
+        Assert.True(heal.add_point > 0);
+        Assert.Equal(heal.add_point, pop().vol);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The damage pop-ups over the party's members not yet counted (the monsters' hits), each with whether its member
     // defends this round, into the lists.
     private static void CountHits(System.Collections.Generic.HashSet<BattleDamagePop.DamageScore> seen,
