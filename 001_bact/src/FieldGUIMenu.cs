@@ -24,10 +24,12 @@ public class FieldGUIMenu : StateMenu
 	}
 
 	/// <summary>
-	/// The field command menu opened: the touch menu starts anew on its top screen.
+	/// The field command menu opened: the touch menu starts anew on its top screen, the field's controls locked under it
+	/// until it closes (their buttons would answer taps on its own; the pad stays, its centre paging the menu's messages).
 	/// </summary>
 	public override void Open()
 	{
+		FieldGUIManager.Controller.SetInputLock(true);
 		ResetFlowParam();
 		IsEndMenu = true;		// no screen holds the close (the record of battle and the pot clear it while they are up)
 		StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().StartMenu();
@@ -46,6 +48,7 @@ public class FieldGUIMenu : StateMenu
 	{
 		CloseMenuFlowWindows();
 		IsEndMenu = true;
+		FieldGUIManager.Controller.SetInputLock(false);
 		TouchGameUtility.fieldMenuOpened = false;
 	}
 

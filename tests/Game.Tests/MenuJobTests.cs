@@ -111,6 +111,28 @@ public class MenuJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // The field's controls are locked under the open menu: the bag's ordinary items tab, over the button panel's eye,
+    // leaves the field as it was (no first-person view once back and close return to the walk).
+    [Fact]
+    public void TheBagsTabOverTheEyeLeavesTheWalkInTheThirdPerson()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.OpenMenu();
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(OrdinaryItemsTab);
+        GameHost.Step(30);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(MAINVIEW.MAINVIEW_WALK, dq_ctrl.DqGetViewMode());
+        Assert.True(FieldGUIManager.GUIVPad.gameObject.activeSelf);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The spells button opens the spell screen on the legacy spell keys, the status button the
     // status screen on the legacy status keys; back from each returns to the top menu and its keys.
     [Fact]
