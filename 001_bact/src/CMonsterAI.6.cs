@@ -139,7 +139,7 @@ public partial class CMonsterAI : CppClass
                         param.action_count_max = 0;
                     }
                 }
-                else if (gid != GROUP_ID.NONE && gid != GROUP_ID.NPC)
+                else if (gid != GROUP_ID.HEROES && gid != GROUP_ID.NPC)
                 {
                     // On failure the first living monster always keeps its turn, even if it cannot
                     // act. Each later monster loses its turn on a coin flip, except in event
@@ -333,7 +333,7 @@ public partial class CMonsterAI : CppClass
                 GROUP_ID gid = l_curr.pCharInfo.group_id;
                 // While allies are being called, all monsters lose their turn. Only the first
                 // player unit that chose TEAM_CALL keeps one.
-                if (gid != GROUP_ID.NONE && gid != GROUP_ID.NPC)
+                if (gid != GROUP_ID.HEROES && gid != GROUP_ID.NPC)
                 {
                     param.action_count = 0;
                     param.action_count_max = 0;
@@ -371,7 +371,7 @@ public partial class CMonsterAI : CppClass
                 GROUP_ID gid = l_curr.pCharInfo.group_id;
                 // Same rule as calling allies: monsters lose their turn, and only the first player
                 // unit that chose TEAM_BACK acts.
-                if (gid != GROUP_ID.NONE && gid != GROUP_ID.NPC)
+                if (gid != GROUP_ID.HEROES && gid != GROUP_ID.NPC)
                 {
                     param.action_count = 0;
                     param.action_count_max = 0;
@@ -429,7 +429,7 @@ public partial class CMonsterAI : CppClass
                 // its turn. For any other value nothing changes.
                 if (this.m_firstAtk == FIRST_ATTACK.PLAYER)
                 {
-                    if (gid != GROUP_ID.NONE && gid != GROUP_ID.NPC)
+                    if (gid != GROUP_ID.HEROES && gid != GROUP_ID.NPC)
                     {
                         param.action_count = 0;
                         param.action_count_max = 0;
@@ -437,7 +437,7 @@ public partial class CMonsterAI : CppClass
                 }
                 else if (this.m_firstAtk == FIRST_ATTACK.MONSTER)
                 {
-                    if (gid != GROUP_ID.NONE && gid != GROUP_ID.NPC)
+                    if (gid != GROUP_ID.HEROES && gid != GROUP_ID.NPC)
                     {
                         if (first)
                         {
@@ -472,10 +472,10 @@ public partial class CMonsterAI : CppClass
                 break;
             }
 
-            // Only player-side units, that is GROUP_ID.NONE, are changed here. Their alive flag is
+            // Only player-side units, that is GROUP_ID.HEROES, are changed here. Their alive flag is
             // not checked.
             GROUP_ID gid = l_curr.pCharInfo.group_id;
-            if (gid == GROUP_ID.NONE)
+            if (gid == GROUP_ID.HEROES)
             {
                 if ((l_curr.pCharInfo.GetState() & 262144L) != 0L)
                 {
@@ -532,7 +532,7 @@ public partial class CMonsterAI : CppClass
                 continue;
 
             GROUP_ID gid = l_curr.pCharInfo.group_id;
-            if (gid != GROUP_ID.NONE)
+            if (gid != GROUP_ID.HEROES)
             {
                 continue;
             }
