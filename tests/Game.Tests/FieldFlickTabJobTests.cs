@@ -73,23 +73,35 @@ public class FieldFlickTabJobTests
         Assert.Equal(assertions, GameHost.Assertions);
     }
 
+    // The tab, then its Loula icon.
+    static void OpenTheLoulaList()
+    {
+        GameHost.Tap(new Vector2(940f, 210f));         // the tab
+        GameHost.Step(20);
+        GameHost.Tap(new Vector2(910f, 210f));         // its Loula icon
+        GameHost.Step(60);
+    }
+
     // The Loula icon opens the touch menu and drives it (ShortcutLoura, a step a frame) to the spell screen on the hero
-    // with RULA chosen: its destination list is up and the input is free.
+    // with RULA chosen: its destination list is up and the input is free, and its row tapped twice casts it.
     [Fact]
     public void LoulaIconOpensTheSpellScreenWithRulaChosen()
     {
         ThroughTheDoor();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(new Vector2(940f, 210f));         // the tab
-        GameHost.Step(20);
-        GameHost.Tap(new Vector2(910f, 210f));         // its Loula icon
-        GameHost.Step(60);
+        OpenTheLoulaList();
         FieldMagic magic = StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get();
         Assert.Equal("MAIN (LM_MENU, CM_PAD)", Program.LoopMode());
         Assert.Equal(ACTION_LIST_E.RULA, magic.useMagicId);
         Assert.Equal(0, magic.selectedTab);           // the hero, its caster
         Assert.True(magic.magicRulaWindow.IsCreateWindow);     // its destinations
         Assert.False(UICamera.IsBlockInput());
+        GameHost.Tap(new Vector2(260f, 460f));         // c03's row, tapped twice: the cast warps there
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260f, 460f));
+        for (int i = 0; i < 900 && !(mloop.GetNowInitArg().MapName == "c03" && dq_main.IsWalkLoop()); i++) GameHost.Step();
+        Assert.Equal("c03", mloop.GetNowInitArg().MapName);
+        Assert.Equal(dq_main.SaveData.UserData.GetMpMax(0) - 1, dq_main.SaveData.UserData.GetMp(0));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
@@ -100,10 +112,7 @@ public class FieldFlickTabJobTests
     {
         ThroughTheDoor();
         int exceptions = GameHost.Exceptions;
-        GameHost.Tap(new Vector2(940f, 210f));         // the tab
-        GameHost.Step(20);
-        GameHost.Tap(new Vector2(910f, 210f));         // its Loula icon
-        GameHost.Step(60);
+        OpenTheLoulaList();
         GameHost.Tap(new Vector2(900f, 520f));         // the close
         for (int i = 0; i < 100 && !dq_main.IsWalkLoop(); i++) GameHost.Step();
         GameHost.Step(60);
