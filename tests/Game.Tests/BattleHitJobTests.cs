@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The battle's hit, from the encounter tile of e01 (README's Battle: a drag to the right of the pad's centre, then
 /// fight and the message window, a tap a page): the party's battle places, the defence's cut of a hit, the hit's
-/// effect and its damage pop-up, a member's threaten.
+/// effect and its damage pop-up, a heal's pop-up, a poisoning carried into the next battle, a member's threaten.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class BattleHitJobTests
