@@ -55,9 +55,11 @@ public class BattleEntryTests
         Assert.Single(dq_battle.btlChrMan.GetAliveMonsters());
         Assert.True(dq_battle.btlChrMan.GetAliveMonsters()[0].GetHp() < 30);
 
+        // Run, each turn until it gets away: a blocked run (the monster able to act) is let through by the dice, and
+        // always from the fourth try (CMonsterAI._checkPlayerRunaway).
         Press(1);
-        RunToTheField();
-        Assert.Equal(2, dq_battle.btlMainInfo.round);
+        RunToTheField(1);
+        Assert.InRange(dq_battle.btlMainInfo.round, 2, 5);
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
     }
 
@@ -90,16 +92,16 @@ public class BattleEntryTests
         GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
     }
 
-    // Each turn the top menu's fight is tapped (each member acts by its tactics), and the message window's pages
-    // (the battle's messages, the results) are tapped on until the field is back; the pages seen are kept.
+    // Each turn the top menu's fight (or the given button) is tapped (each member acts by its tactics), and the message
+    // window's pages (the battle's messages, the results) are tapped on until the field is back; the pages seen are kept.
     static readonly System.Collections.Generic.List<string> Pages = new System.Collections.Generic.List<string>();
 
-    static void RunToTheField()
+    static void RunToTheField(int button = 0)
     {
         Pages.Clear();
         for (int i = 0; i < 1000 && !dq_main.IsWalkLoop(); i++) {
             GameObject no = GameHost.MessageButton("Buttons2/Right");
-            if (GameHost.BattleTopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);
+            if (GameHost.BattleTopMenuWaits()) GameHost.Tap(Top.windowControl.windowPrefabTag.setInvokeList[button].gameObject);
             else if (no != null) GameHost.Tap(no);     // a level-up's skill points: kept
             else if (MessageWindowManager.IsOpened()) {
                 GameHost.Step(10);      // the page is typed out
