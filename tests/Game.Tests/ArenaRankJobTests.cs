@@ -131,9 +131,10 @@ public class ArenaRankJobTests
     }
 
     // Battles on e01's encounter tile (monster 1 and monster 4, whose every action is DOKU_ATTACK: a hit, then poison), a
-    // level-up's skill points kept, until a member is poisoned; then to the priest (-40, 0, 0), his balloon, the greeting,
-    // cure (the top menu's Poison), each poisoned member: cured for 10 G. The cure of the hero again (nobody poisoned) says
-    // he needs none and takes no gold.
+    // level-up's skill points kept, until a member is poisoned (each walk to the game's -x and away from the nearer z wall:
+    // along the -x wall, never into its corner, where the hero stops and no step brings a battle); then to the priest
+    // (-40, 0, 0), his balloon, the greeting, cure (the top menu's Poison), each poisoned member: cured for 10 G. The cure
+    // of the hero again (nobody poisoned) says he needs none and takes no gold.
     [Fact]
     public void AMemberPoisonedInBattleIsCuredAtTheChurch()
     {
@@ -142,7 +143,7 @@ public class ArenaRankJobTests
         CUserData user = dq_main.SaveData.UserData;
         for (int battle = 0; battle < 30 && PoisonedMember() < 0; battle++)
         {
-            GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+            GameHost.Walk(-0.7f, 0.7f * Mathf.Sign(Hero.GetPosition().z), () => dq_main.MainLoopMode == LM.LM_WALK);
             Fight();
         }
         int member = PoisonedMember();
