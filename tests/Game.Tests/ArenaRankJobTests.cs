@@ -108,7 +108,7 @@ public class ArenaRankJobTests
 
     /// <summary>A battle played to its end as a user plays it: fight, the message window's pages, no to a level-up's
     /// skill points.</summary>
-    internal static void Fight()
+    private static void Fight()
     {
         for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++)
         {
@@ -130,22 +130,34 @@ public class ArenaRankJobTests
         }
     }
 
-    // Battles on e01's encounter tile (monster 1 and monster 4, whose every action is DOKU_ATTACK: a hit, then poison), a
-    // level-up's skill points kept, until a member is poisoned (each walk to the game's -x and away from the nearer z wall:
-    // along the -x wall, never into its corner, where the hero stops and no step brings a battle); then to the priest
-    // (-40, 0, 0), his balloon, the greeting, cure (the top menu's Poison), each poisoned member: cured for 10 G. The cure
-    // of the hero again (nobody poisoned) says he needs none and takes no gold.
+    /// <summary>On e01's encounter tile, to the game's -x and away from the nearer z wall, up to the next battle: along the
+    /// -x wall, never into its corner, where the hero stops and no step brings a battle.</summary>
+    internal static void WalkOnTheTile()
+    {
+        GameHost.Walk(-0.7f, 0.7f * Mathf.Sign(Hero.GetPosition().z), () => dq_main.MainLoopMode == LM.LM_WALK);
+    }
+
+    /// <summary>Battles on the tile (monster 1 and monster 4, whose every action is DOKU_ATTACK: a hit, then poison), a
+    /// level-up's skill points kept, until a member is poisoned (30 battles at most).</summary>
+    internal static void FightUntilAMemberIsPoisoned()
+    {
+        for (int battle = 0; battle < 30 && PoisonedMember() < 0; battle++)
+        {
+            WalkOnTheTile();
+            Fight();
+        }
+    }
+
+    // Battles on e01's encounter tile until a member is poisoned; then to the priest (-40, 0, 0), his balloon, the
+    // greeting, cure (the top menu's Poison), each poisoned member: cured for 10 G. The cure of the hero again (nobody
+    // poisoned) says he needs none and takes no gold.
     [Fact]
     public void AMemberPoisonedInBattleIsCuredAtTheChurch()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
-        for (int battle = 0; battle < 30 && PoisonedMember() < 0; battle++)
-        {
-            GameHost.Walk(-0.7f, 0.7f * Mathf.Sign(Hero.GetPosition().z), () => dq_main.MainLoopMode == LM.LM_WALK);
-            Fight();
-        }
+        FightUntilAMemberIsPoisoned();
         int member = PoisonedMember();
         Assert.True(member >= 0, "nobody poisoned");
 

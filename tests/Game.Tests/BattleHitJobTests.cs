@@ -158,14 +158,10 @@ public class BattleHitJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        for (int battle = 0; battle < 30 && ArenaRankJobTests.PoisonedMember() < 0; battle++)
-        {
-            GameHost.Walk(-0.7f, 0.7f * Mathf.Sign(dq_main.GetActiveScene().GetControlChara().GetPosition().z), () => dq_main.MainLoopMode == LM.LM_WALK);
-            ArenaRankJobTests.Fight();
-        }
+        ArenaRankJobTests.FightUntilAMemberIsPoisoned();
         int member = ArenaRankJobTests.PoisonedMember();
         Assert.True(member >= 0, "nobody poisoned");
-        GameHost.Walk(-0.7f, 0.7f * Mathf.Sign(dq_main.GetActiveScene().GetControlChara().GetPosition().z), () => dq_main.MainLoopMode == LM.LM_WALK);
+        ArenaRankJobTests.WalkOnTheTile();
         for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
         Assert.True(GameHost.BattleTopMenuWaits());
         BTL_CHARA_INFO unit = dq_battle.btlChrMan.GetCharaInfoPtrScene(dq_main.SaveData.UserData.GetPartyOrder(member));
