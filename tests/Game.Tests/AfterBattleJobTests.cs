@@ -72,7 +72,7 @@ public class AfterBattleJobTests
         CUserData user = dq_main.SaveData.UserData;
         for (int battle = 0; battle < 10 && user.GetLevel(0) < 2; battle++)
         {
-            GameHost.Walk(-1f, 0f, () => dq_main.MainLoopMode == LM.LM_WALK);
+            ArenaRankJobTests.WalkOnTheTile();
             PlayThrough(3000);
         }
         Assert.Equal(2, user.GetLevel(0));
