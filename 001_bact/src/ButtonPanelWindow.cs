@@ -1327,7 +1327,8 @@ public class ButtonPanelWindow : GUIDelayWindow
 
 	private void LongPressOnePersonViewPoint()
 	{
-		if (this.PressOnePersonDelegate != null) {
+		// The long press reads its touches without a collider, so the panel's lock, which turns the colliders off, is read here.
+		if (this.PressOnePersonDelegate != null && !this.InputLock) {
 			this.PressOnePersonDelegate.Invoke();
 		}
 	}

@@ -133,6 +133,25 @@ public class MenuJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // A finger held still on the open menu's middle, where the button panel's one-person view point reads touches
+    // without its collider, leaves the field as it was once back and close return to the walk.
+    [Fact]
+    public void AHoldOnTheOpenMenuLeavesTheWalkInTheThirdPerson()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.OpenMenu();
+        GameHost.Hold(new Vector2(480, 320), 60);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(30);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(MAINVIEW.MAINVIEW_WALK, dq_ctrl.DqGetViewMode());
+        Assert.True(FieldGUIManager.GUIVPad.gameObject.activeSelf);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The spells button opens the spell screen on the legacy spell keys, the status button the
     // status screen on the legacy status keys; back from each returns to the top menu and its keys.
     [Fact]
