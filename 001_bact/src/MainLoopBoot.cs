@@ -47,9 +47,10 @@ public class MainLoopBoot : MonoBehaviour
                 main.instance.TestSettings();
             }
             // What the title would have set up before the main mode or the debug menu (a command menu):
-            // the cameras, the base data, the menus, the resident UI; for the main mode then its own
-            // scene ("Refresh").
+            // the cameras, the frame rate, the base data, the menus, the resident UI; for the main mode
+            // then its own scene ("Refresh").
             App.cameraManager.Init(true);
+            mglib.mgGetDrawManager().SetFrameRate60(App.FrameRate60);
             foreach (CameraID id in new[] { CameraID.MAIN, CameraID.EVENT })
             {
                 CCameraControl camera = new CCameraControl();   // the scene's cameras, as the title makes them

@@ -24,4 +24,16 @@ public class DevJobTests
         Assert.Equal(DQ_CMD.DQ_CMD_OFF, dq_menu.menu_info.mode);
         Assert.Equal(DQLOOP.TITLE, mloop.GetNowLoopNo());
     }
+
+    // The debug start (main's dbgStartMap) walks e01 under the pad as a resumed save does: its boot sets the frame rate
+    // the title sets, by which the walk's step is scaled. Up the pad walks the hero up the map (+z), as on New Game.
+    [Fact]
+    public void DebugStartsPadWalksTheHero()
+    {
+        SoundJobTests.Start("DebugStart", "MAIN (LM_WALK, CM_PAD)");
+        Vector3 start = dq_main.GetActiveScene().GetControlChara().GetPosition();
+        GameHost.Hold(GameHost.Pad + new Vector2(0f, 100f), 30);
+        Vector3 walked = dq_main.GetActiveScene().GetControlChara().GetPosition();
+        Assert.True(walked.z > start.z + 10f, "up the pad walks the hero from " + start + ": " + walked);
+    }
 }
