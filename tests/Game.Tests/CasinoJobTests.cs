@@ -75,6 +75,36 @@ public class CasinoJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // 10 coins on the zero cell (odds 28) and 10 on the odds column's top, the even numbers (13 cells: odds 2), the wheel
+    // spun; zero pays 280, an even number 20.
+    [Fact]
+    public void RouletteZeroAndOutsideBetsArePaidByTheBallsNumber()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        GameObject start = Button("Roulette", "Start");
+        GameHost.Tap(new Vector2(597f, 562f));
+        GameHost.Tap(new Vector2(87f, 498f));
+        RouletteTable table = RouletteTable.Instance;
+        Assert.Equal(2, table._betManager.betTokenList.Count);
+        Assert.Equal(80, CasinoCommon.Coin);
+        GameHost.Tap(start);
+        for (int i = 0; i < 2000 && table.CurrentState != RouletteTable.State.BETTING; i++)
+        {
+            if (i % 50 == 49) GameHost.Tap(new Vector2(900f, 600f));
+            else GameHost.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+        int n = table.winning_number;
+        Assert.InRange(n, 0, 27);
+        Assert.Equal(80 + (n == 0 ? 280 : n % 2 == 0 ? 20 : 0), save.Coin);
+        TapToTheWalk(Button("Roulette", "Exit"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The 10-coin bingo (kind 1): one bet, ten balls; the card's lamps light for the balls it holds, lines pay.
     [Fact]
     public void BingoGameLightsTheCardAndPaysItsLinesIntoTheSave()
