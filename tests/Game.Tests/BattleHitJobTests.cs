@@ -169,6 +169,40 @@ public class BattleHitJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // Battles on the tile (ArenaRankJobTests') until monster 4 has played its DOKU_ATTACK: the message window's pages of
+    // that battle show its lines, 104 as it is done (actmsg_4.txt) and 115 for the member it poisons (acteffmsg_2.txt,
+    // the effect DOKU).
+    [Fact]
+    public void AMonster4sAttackShowsItsLines()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        var pages = new System.Collections.Generic.List<string>();
+        bool played = false;
+        for (int battle = 0; battle < 30 && !played; battle++)
+        {
+            pages.Clear();
+            ArenaRankJobTests.WalkOnTheTile();
+            for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++)
+            {
+                VIS_COMMAND_OBJ playing = dq_battle.btlMainInfo.vis_com_obj;
+                played |= playing != null && playing.action_tagid == ACTION_LIST_E.DOKU_ATTACK;
+                if (GameHost.MessageButton("Buttons2/Right") != null) GameHost.Tap(GameHost.MessageButton("Buttons2/Right"));
+                else if (!GameHost.BattleTopMenuWaits() && MessageWindowManager.IsOpened())
+                {
+                    GameHost.Step(10);      // the page is typed out
+                    pages.AddRange(MessageWindowManager.Instance.WindowControl.targetMessageArea.text.Split('\n'));
+                    GameHost.Tap(GameHost.MessageWindowTapPoint());
+                }
+                else GameHost.FightOrPage();
+            }
+        }
+        Assert.True(played, "no DOKU_ATTACK");
+        Assert.Contains("104", pages);
+        Assert.Contains("115", pages);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The top menu's threaten (its third button): the hero takes the party's threaten (THREATEN_P, battle_cmd), the
     // round's AI judges it (CMonsterAI._checkPlayerThreaten: the monsters answer by the threat table's row of their
     // frighten, the first threatening member keeps his turn) and the round plays; the battle is then fought to its end.
