@@ -83,6 +83,7 @@ public class CBtlActionAnalyze : CppClass
 		public void SetDmgReflectFlag(bool flag) { m_dmg_reflect = flag; }
 
 		public void FinishAction() { m_finished = true; }
+		public bool IsFinished() { return m_finished; }
 	}
 
 	bcalcRand m_rand;
@@ -294,12 +295,19 @@ public class CBtlActionAnalyze : CppClass
 	void RunScripts(brsCActionResult result, NEW_ACTION_INFO info, bactEffScriptCode code, ActCalcInfo calc_info, bool last)
 	{
 		ActScriptInfo sinfo = new ActScriptInfo(this, info.ActionData(), calc_info, info, result);
+		int num = result.GetNum();
 		if (code.judg_bin) {
 			btl_actspt.bactRunScript(sinfo, code.judg_bin);
 			float prob = btl_actspt.bactRetValOK() ? btl_actspt.bactGetRetFloat() : 1f;
 			sinfo.SetJudgResult(prob, btl_calc.bcalcProbability(calc_info.GetGenRnd(), prob));
 		}
 		btl_actspt.bactRunScript(sinfo, sinfo.GetJudgSuccess() ? code.success_bin : code.failed_bin);
+		if (sinfo.IsFinished() && result.GetNum() == num) {
+			// An action that only ends (行動終了: the guard, the run, the threaten) does nothing to its target, but its
+			// line shows: the nothing action's result (brsACT_ETC).
+			BTL_CHARA_INFO target = calc_info.GetTarget().GetCharaInfo();
+			Finish(NewResult(result, info, brsACTION_TYPE.brsACT_ETC), target, Save(target), target.ai_params.status_flag);
+		}
 		if (last) {
 			btl_actspt.bactRunScript(sinfo, code.actor_eff_bin);
 		}
@@ -314,6 +322,8 @@ public class CBtlActionAnalyze : CppClass
 		a.SetActId_CallNum(actor.ai_params.action_id, 0);
 		a.SetInfoID(actor.scene_id, target.scene_id);
 		a.SetUnitID(actor.unit_id, target.unit_id);
+		// A monster's answer to the party's threaten (its attack shows the sudden attack's line first).
+		a.SetOdokasuReaction(actor.ai_params.threaten);
 		SetTargetInfo(a.GetBeforeInfo(), target);
 		SetTargetInfo(a.GetActorInfo(), actor);
 		return a;

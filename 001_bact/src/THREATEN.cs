@@ -1,9 +1,10 @@
-// How monsters answer a threat ("odokasu"): NONE no threat; they may attack, run, be surprised or not react.
+// How monsters answer a threat ("odokasu"): NONE no threat; they may run, be surprised, attack (3: the sudden
+// attack's line, 410 + 3, CBtlMessage.make_threaten_msg) or not react.
 public enum THREATEN
 {
 	NONE,
-	ATTACK,
 	RUNAWAY,
 	SURPRISED,
+	ATTACK,
 	NOREACTION,
 }

@@ -5,7 +5,8 @@ using Xunit;
 /// <summary>
 /// The battle's hit, from the encounter tile of e01 (README's Battle: a drag to the right of the pad's centre, then
 /// fight and the message window, a tap a page): the party's battle places, the defence's cut of a hit, the hit's
-/// effect and its damage pop-up, a heal's pop-up, a poisoning carried into the next battle, a member's threaten.
+/// effect and its damage pop-up, a heal's pop-up, a poisoning carried into the next battle, a guard's line, a member's
+/// threaten.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class BattleHitJobTests
@@ -200,6 +201,36 @@ public class BattleHitJobTests
         Assert.True(played, "no DOKU_ATTACK");
         Assert.Contains("104", pages);
         Assert.Contains("115", pages);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // A round in which both members defend (the hero's button, defend for him, then for member 1, then fight): GUARD's
+    // script only ends it (行動終了), and its line, 108 as it is done (actmsg_4.txt), shows among the round's pages.
+    [Fact]
+    public void ADefendingMembersRoundShowsTheGuardsLine()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        BattleShowJobTests.WalkOntoTheTile();
+        for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
+        BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
+        GameHost.Tap(top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
+        GameHost.Step(30);
+        for (int m = 0; m < 2; m++)
+        {
+            GameHost.Tap(BattleCommandMenu_V2.Get().windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);   // defend
+            GameHost.Step(30);
+        }
+        GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);     // fight
+        var pages = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 1500 && !GameHost.BattleTopMenuWaits() && !dq_main.IsWalkLoop(); i++)
+        {
+            if (!MessageWindowManager.IsOpened()) { GameHost.Step(); continue; }
+            GameHost.Step(10);      // the page is typed out
+            pages.AddRange(MessageWindowManager.Instance.WindowControl.targetMessageArea.text.Split('\n'));
+            GameHost.Tap(GameHost.MessageWindowTapPoint());
+        }
+        Assert.Contains("108", pages);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
