@@ -60,9 +60,36 @@ public class FieldSpellJobTests
             GameHost.Step(44);
             GameHost.Tap(new Vector2(150, 150));    // the page
             GameHost.Step(40);
+            GameHost.Tap(new Vector2(150, 150));    // the target's line's page
+            GameHost.Step(40);
         }
         Assert.Equal(user.GetMpMax(0) - 6, user.GetMp(0));
         Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // HOIMI cast on member 1 from the spell screen: its own line (actmsg_4.txt's 116, as it is done) comes first, then,
+    // after a page, the target's line (10).
+    [Fact]
+    public void HoimiCastShowsItsLineThenTheTargets()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        GameHost.OpenMenu();
+        GameHost.Tap(new Vector2(820, 500));    // spells
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 460));    // HOIMI
+        GameHost.Step(6);
+        GameHost.Tap(new Vector2(260, 460));
+        GameHost.Step(34);
+        GameHost.Tap(new Vector2(220, 590));    // member 1's face
+        GameHost.Step(6);
+        GameHost.Tap(new Vector2(220, 590));
+        GameHost.Step(44);
+        Assert.Equal("116", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
+        GameHost.Tap(new Vector2(150, 150));    // the page
+        GameHost.Step(40);
+        Assert.Equal("10", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }

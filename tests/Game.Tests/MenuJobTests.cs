@@ -379,6 +379,8 @@ public class MenuJobTests
         GameHost.Tap(HeroFace);
         GameHost.Step(40);
         GameHost.Tap(new Vector2(150, 150));
+        GameHost.Step(40);
+        GameHost.Tap(new Vector2(150, 150));
         GameHost.Step(30);
         Assert.Equal(user.GetHpMax(0), user.GetHp(0));
         Assert.Equal(0, user.CountNumItemNo(GameConst.HUKURO_ID, 1));

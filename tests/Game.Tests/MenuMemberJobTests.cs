@@ -97,7 +97,7 @@ public class MenuMemberJobTests
         GameHost.Tap(new Vector2(600, 220));
         GameHost.Step(10);
         TapTwice(new Vector2(640, 70));
-        Page(1);
+        Page(2);
         Assert.Equal(0, User.CountNumItemNo(GameConst.HUKURO_ID, 1));
         GameHost.Tap(new Vector2(260, 460));     // item 2, pass, his face
         GameHost.Step(10);
@@ -137,7 +137,7 @@ public class MenuMemberJobTests
         GameHost.Tap(new Vector2(600, 300));
         GameHost.Step(10);
         TapTwice(new Vector2(560, 70));
-        Page(1);
+        Page(2);
         Assert.Equal(0, User.CountNumItemNo(User.GetPartyOrder(0), 1));
         Assert.Equal("k_fld_itemsel", Key);
         Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
