@@ -18,6 +18,17 @@ public class CasinoJobTests
         return GameObject.Find("UI Root (" + screen + ")").transform.Find(screen + "/" + path).gameObject;
     }
 
+    // The ball runs in real time (some 3 s), and rests on its number until a tap.
+    private static void SpinUntilTheBallRests(RouletteTable table)
+    {
+        for (int i = 0; i < 2000 && table.CurrentState != RouletteTable.State.BETTING; i++)
+        {
+            if (i % 50 == 49) GameHost.Tap(new Vector2(900f, 600f));
+            else GameHost.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
     private static void TapToTheWalk(GameObject exit)
     {
         GameHost.Tap(exit);
@@ -62,13 +73,7 @@ public class CasinoJobTests
         GameHost.Tap(start);
         RouletteTable table = RouletteTable.Instance;
         Assert.Equal(RouletteTable.State.ROLLING, table.CurrentState);
-        // The ball runs in real time (some 3 s), and rests on its number until a tap.
-        for (int i = 0; i < 2000 && table.CurrentState != RouletteTable.State.BETTING; i++)
-        {
-            if (i % 50 == 49) GameHost.Tap(new Vector2(900f, 600f));
-            else GameHost.Step();
-            System.Threading.Thread.Sleep(5);
-        }
+        SpinUntilTheBallRests(table);
         Assert.InRange(table.winning_number, 0, 27);
         Assert.Equal(100 - 10 + (table.winning_number == 14 ? 280 : 0), save.Coin);
         TapToTheWalk(Button("Roulette", "Exit"));
@@ -92,12 +97,7 @@ public class CasinoJobTests
         Assert.Equal(2, table._betManager.betTokenList.Count);
         Assert.Equal(80, CasinoCommon.Coin);
         GameHost.Tap(start);
-        for (int i = 0; i < 2000 && table.CurrentState != RouletteTable.State.BETTING; i++)
-        {
-            if (i % 50 == 49) GameHost.Tap(new Vector2(900f, 600f));
-            else GameHost.Step();
-            System.Threading.Thread.Sleep(5);
-        }
+        SpinUntilTheBallRests(table);
         int n = table.winning_number;
         Assert.InRange(n, 0, 27);
         Assert.Equal(80 + (n == 0 ? 280 : n % 2 == 0 ? 20 : 0), save.Coin);

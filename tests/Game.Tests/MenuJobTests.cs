@@ -123,6 +123,12 @@ public class MenuJobTests
         GameHost.Step(30);
         GameHost.Tap(OrdinaryItemsTab);
         GameHost.Step(30);
+        BackAndCloseToTheThirdPersonWalk(exceptions);
+    }
+
+    // Back and close: the walk comes back in the third person, the pad shown, with no exception.
+    private static void BackAndCloseToTheThirdPersonWalk(int exceptions)
+    {
         GameHost.Tap(BackOrClose);
         GameHost.Step(30);
         GameHost.Tap(BackOrClose);
@@ -142,14 +148,7 @@ public class MenuJobTests
         int exceptions = GameHost.Exceptions;
         GameHost.OpenMenu();
         GameHost.Hold(new Vector2(480, 320), 60);
-        GameHost.Tap(BackOrClose);
-        GameHost.Step(30);
-        GameHost.Tap(BackOrClose);
-        GameHost.Step(60);
-        Assert.True(dq_main.IsWalkLoop());
-        Assert.Equal(MAINVIEW.MAINVIEW_WALK, dq_ctrl.DqGetViewMode());
-        Assert.True(FieldGUIManager.GUIVPad.gameObject.activeSelf);
-        Assert.Equal(exceptions, GameHost.Exceptions);
+        BackAndCloseToTheThirdPersonWalk(exceptions);
     }
 
     // The spells button opens the spell screen on the legacy spell keys, the status button the
