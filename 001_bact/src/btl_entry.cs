@@ -218,8 +218,8 @@ public static class btl_entry
 				return true;
 			}
 			play = false;
-			// The round's messages (MakeEnd left them at their start).
-			dq_battle.BtlMess.StepNext(1);
+			// The round's messages (MakeEnd left them at their start), unless the round's first hit has started them.
+			if (dq_battle.BtlMess.GetMesListNow() == null) dq_battle.BtlMess.StepNext(1);
 		}
 		if (PlayMessages()) {
 			return true;

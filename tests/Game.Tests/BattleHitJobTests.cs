@@ -171,8 +171,8 @@ public class BattleHitJobTests
     }
 
     // Battles on the tile (ArenaRankJobTests') until monster 4 has played its DOKU_ATTACK: the message window's pages of
-    // that battle show its lines, 104 as it is done (actmsg_4.txt) and 115 for the member it poisons (acteffmsg_2.txt,
-    // the effect DOKU).
+    // that battle show its lines, 104 as it is done (actmsg_4.txt), then its target's (105 hurt, 107 missed), also for a
+    // round's first action, and 115 for the member it poisons (acteffmsg_2.txt, the effect DOKU).
     [Fact]
     public void AMonster4sAttackShowsItsLines()
     {
@@ -201,6 +201,7 @@ public class BattleHitJobTests
         Assert.True(played, "no DOKU_ATTACK");
         Assert.Contains("104", pages);
         Assert.Contains("115", pages);
+        Assert.All(pages.Select((p, k) => k).Where(k => pages[k] == "104"), k => Assert.Contains(pages.Skip(k).FirstOrDefault(p => p != "104"), new[] { "105", "107" }));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
