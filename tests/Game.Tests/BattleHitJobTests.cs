@@ -100,6 +100,14 @@ public class BattleHitJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // The open message window's page, once typed out, into the pages (a line each); a tap pages on.
+    private static void ReadThePage(System.Collections.Generic.List<string> pages)
+    {
+        GameHost.Step(10);
+        pages.AddRange(MessageWindowManager.Instance.WindowControl.targetMessageArea.text.Split('\n'));
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+    }
+
     // The damage pop-ups over the party's members not yet counted (the monsters' hits), each with whether its member
     // defends this round, into the lists.
     private static void CountHits(System.Collections.Generic.HashSet<BattleDamagePop.DamageScore> seen,
@@ -189,12 +197,7 @@ public class BattleHitJobTests
                 VIS_COMMAND_OBJ playing = dq_battle.btlMainInfo.vis_com_obj;
                 played |= playing != null && playing.action_tagid == ACTION_LIST_E.DOKU_ATTACK;
                 if (GameHost.MessageButton("Buttons2/Right") != null) GameHost.Tap(GameHost.MessageButton("Buttons2/Right"));
-                else if (!GameHost.BattleTopMenuWaits() && MessageWindowManager.IsOpened())
-                {
-                    GameHost.Step(10);      // the page is typed out
-                    pages.AddRange(MessageWindowManager.Instance.WindowControl.targetMessageArea.text.Split('\n'));
-                    GameHost.Tap(GameHost.MessageWindowTapPoint());
-                }
+                else if (!GameHost.BattleTopMenuWaits() && MessageWindowManager.IsOpened()) ReadThePage(pages);
                 else GameHost.FightOrPage();
             }
         }
@@ -226,10 +229,7 @@ public class BattleHitJobTests
         var pages = new System.Collections.Generic.List<string>();
         for (int i = 0; i < 1500 && !GameHost.BattleTopMenuWaits() && !dq_main.IsWalkLoop(); i++)
         {
-            if (!MessageWindowManager.IsOpened()) { GameHost.Step(); continue; }
-            GameHost.Step(10);      // the page is typed out
-            pages.AddRange(MessageWindowManager.Instance.WindowControl.targetMessageArea.text.Split('\n'));
-            GameHost.Tap(GameHost.MessageWindowTapPoint());
+            if (MessageWindowManager.IsOpened()) ReadThePage(pages); else GameHost.Step();
         }
         Assert.Contains("108", pages);
         Assert.Equal(exceptions, GameHost.Exceptions);
