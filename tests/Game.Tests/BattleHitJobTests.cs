@@ -217,15 +217,7 @@ public class BattleHitJobTests
         int exceptions = GameHost.Exceptions;
         BattleShowJobTests.WalkOntoTheTile();
         for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
-        BattleTopMenu_V2 top = BattleTopMenu_V2.Get();
-        GameHost.Tap(top.windowControl.windowPrefabTag.prefabChildList[1].gameObject);     // the hero's button
-        GameHost.Step(30);
-        for (int m = 0; m < 2; m++)
-        {
-            GameHost.Tap(BattleCommandMenu_V2.Get().windowControl.windowPrefabTag.prefabChildList[0].setInvokeList[3].gameObject);   // defend
-            GameHost.Step(30);
-        }
-        GameHost.Tap(top.windowControl.windowPrefabTag.setInvokeList[0].gameObject);     // fight
+        ActionScriptJobTests.HerosTurn(3, 0);
         var pages = new System.Collections.Generic.List<string>();
         for (int i = 0; i < 1500 && !GameHost.BattleTopMenuWaits() && !dq_main.IsWalkLoop(); i++)
         {
