@@ -47,7 +47,7 @@ public class MainLoopBoot : MonoBehaviour
                 main.instance.TestSettings();
             }
             // What the title would have set up before the main mode or the debug menu (a command menu):
-            // the cameras, the frame rate, the base data, the menus, the resident UI; for the main mode
+            // the cameras, the frame rate, the scene's read buffer, the base data, the menus, the resident UI; for the main mode
             // then its own scene ("Refresh").
             App.cameraManager.Init(true);
             mglib.mgGetDrawManager().SetFrameRate60(App.FrameRate60);
@@ -60,7 +60,8 @@ public class MainLoopBoot : MonoBehaviour
             mloop.GetMainScene().SetActiveCamera(CameraID.MAIN);
             mgCStack stack = new mgCStack();
             stack.SetBuffer(new BytePtr(new byte[65536 * 16]), 65536);
-            dq_main.LoadBaseDataFile2(mloop.GetMainScene(), new BytePtr(new byte[200000]), stack, BASEDATA.TITLE);
+            mloop.GetMainScene().SetReadStack(new BytePtr(new byte[200000 * 16]), 199936);   // the scene's read buffer, as the title sets it
+            dq_main.LoadBaseDataFile2(mloop.GetMainScene(), mloop.GetMainScene().GetReadBufferEasy(), stack, BASEDATA.TITLE);
             dq_menu.GetCmdArgInfo().Initialize();
             dq_menu.DQCommandLoad(stack, (int)DQ_TEXTURE2D.MENU, DQMES_BANK.CMD_MENU, DQ_PALETTE2D.MENU);
             IEnumerator it = App.LoadResidentUI();

@@ -32,8 +32,25 @@ public class DevJobTests
     {
         SoundJobTests.Start("DebugStart", "MAIN (LM_WALK, CM_PAD)");
         Vector3 start = dq_main.GetActiveScene().GetControlChara().GetPosition();
-        GameHost.Hold(GameHost.Pad + new Vector2(0f, 100f), 30);
+        GameHost.Hold(GameHost.Pad + new Vector2(0f, 100f), 20);   // short of the field monster, if drawn at +100
         Vector3 walked = dq_main.GetActiveScene().GetControlChara().GetPosition();
         Assert.True(walked.z > start.z + 10f, "up the pad walks the hero from " + start + ": " + walked);
+    }
+
+    // The debug start gives the main scene its read buffer, as the title does, into which the field character loader reads
+    // the field monster placed on e01 (the game's z -100 or +100): walking into it starts its battle, as on New Game.
+    [Fact]
+    public void DebugStartsFieldMonsterBattle()
+    {
+        SoundJobTests.Start("DebugStart", "MAIN (LM_WALK, CM_PAD)");
+        GameHost.Step(5);
+        CCharacter2 monster = dq_main.GetActiveScene().GetCharacter(dq_scene.SCN_EXT_CHARA_TOP);
+        Assert.True(monster, "the placed monster is loaded");
+        float at = monster.GetPosition().z;
+        GameHost.Walk(0f, -Mathf.Sign(at), () => dq_main.MainLoopMode == LM.LM_WALK);
+        Vector3 hero = dq_main.GetActiveScene().GetControlChara().GetPosition();
+        Assert.True(dq_main.IsBattleMode(true), "the battle starts: " + Program.LoopMode() + " at " + hero);
+        Assert.True(Mathf.Abs(hero.z) > 40f, "at the monster (" + at + "): " + hero);
+        Assert.Equal(0, dq_ctrl.main_ctrl_info.GetEncountTileNo());
     }
 }
