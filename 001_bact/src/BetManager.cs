@@ -56,11 +56,11 @@ public class BetManager : MonoBehaviour
 		Vector3 vPos = new Vector3( _Pos.x, _Pos.y, -15.0f );
 		
 		BetToken token;
-		// A bet at an existing spot overwrites value and odds instead of stacking a second token.
+		// A bet at an existing spot adds its value to that token and takes the odds instead of stacking a second token.
 		token = GetBetToken( vPos );
 		if( token != null )
 		{
-			token.betValue = _Value;
+			token.betValue += _Value;
 			token.GetComponentInChildren<UILabel>().text = token.betValue.ToString();
 			token.betOdds  = _Odds;
 		}

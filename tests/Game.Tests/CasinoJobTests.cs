@@ -124,4 +124,31 @@ public class CasinoJobTests
         TapToTheWalk(Button("Bingo", "Exit"));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The even numbers tapped twice: one token holds the 20 coins laid (its label 20), the wheel spun; an even number
+    // (not zero) pays 20 times the odds 2, 40.
+    [Fact]
+    public void RouletteTwoTapsOnOneAreaLayBothBetsOnOneToken()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        GameObject start = Button("Roulette", "Start");
+        GameHost.Tap(new Vector2(87f, 498f));
+        GameHost.Tap(new Vector2(87f, 498f));
+        RouletteTable table = RouletteTable.Instance;
+        BetToken token = Assert.Single(table._betManager.betTokenList);
+        Assert.Equal(20, token.betValue);
+        Assert.Equal("20", token.GetComponentInChildren<UILabel>().text);
+        Assert.Equal(80, CasinoCommon.Coin);
+        GameHost.Tap(start);
+        SpinUntilTheBallRests(table);
+        int n = table.winning_number;
+        Assert.InRange(n, 0, 27);
+        Assert.Equal(80 + (n != 0 && n % 2 == 0 ? 40 : 0), save.Coin);
+        TapToTheWalk(Button("Roulette", "Exit"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
