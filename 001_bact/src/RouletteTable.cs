@@ -109,6 +109,7 @@ public class RouletteTable : MonoBehaviour
 		}
 		_betCoverage.Reset();
 		_message.Close();
+		_deleteBetButton.SetActive(false);
 		SetState(State.ROLLING);
 		_ball.Action = true;
 		RouletteSeCall.Play(RouletteSeCall.RouletteSeId.ROU_START);
@@ -158,5 +159,15 @@ public class RouletteTable : MonoBehaviour
 			_deleteBetButton.transform.position = pos;
 			_deleteBetButton.SetActive(true);
 		}
+	}
+
+	// 削除ボタン: the bet it points at is taken back, its coins return to the balance
+	public void DeleteBet()
+	{
+		_deleteBetButton.SetActive(false);
+		CasinoCommon.Coin += deleteTarget.betValue;
+		_betManager.RemoveBet(deleteTarget);
+		Destroy(deleteTarget.gameObject);
+		_betCoverage.Reset();
 	}
 }

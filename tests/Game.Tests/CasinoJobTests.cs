@@ -124,4 +124,36 @@ public class CasinoJobTests
         TapToTheWalk(Button("Bingo", "Exit"));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // 10 coins on number 14 and 10 on 17; a press on 14's bet (the table draws a bet at its cells' base units: (398,524) on
+    // the screen) shows the delete button beside it, whose tap gives the 10 coins back and takes the bet off; the start
+    // turns the wheel for 17's bet (398,458), and a press on it while the wheel turns shows no button; 17 pays 280.
+    [Fact]
+    public void RouletteBetIsTakenBackByItsDeleteButton()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        GameObject start = Button("Roulette", "Start"), delete = Button("Roulette", "Delete");
+        GameHost.Tap(new Vector2(597f, 349f));
+        GameHost.Tap(new Vector2(597f, 305f));
+        RouletteTable table = RouletteTable.Instance;
+        BetToken bet = table._betManager.betTokenList[0];
+        GameHost.Tap(new Vector2(398f, 524f));
+        Assert.True(delete.activeSelf);
+        GameHost.Tap(delete);
+        Assert.True(bet == null);
+        Assert.Single(table._betManager.betTokenList);
+        Assert.Equal(90, CasinoCommon.Coin);
+        GameHost.Tap(start);
+        Assert.Equal(RouletteTable.State.ROLLING, table.CurrentState);
+        GameHost.Tap(new Vector2(398f, 458f));
+        Assert.False(delete.activeSelf);
+        SpinUntilTheBallRests(table);
+        Assert.Equal(90 + (table.winning_number == 17 ? 280 : 0), save.Coin);
+        TapToTheWalk(Button("Roulette", "Exit"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
 }
