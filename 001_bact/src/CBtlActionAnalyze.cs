@@ -221,6 +221,7 @@ public class CBtlActionAnalyze : CppClass
 		BTL_AI_PARAM prm = actor.ai_params;
 		etc_result.m_ActionFlag = false;
 		etc_result.m_ActorEndState = prm.end_status;
+		etc_result.m_OdokasuReaction = prm.threaten;
 		if (prm.end_status != BTL_END_STAT.NONE && prm.end_status != BTL_END_STAT.RECOVERY) {
 			brsCAction no_act = NewAction(result, actor, actor, brsACTION_TYPE.brsACT_NOACTION);
 			no_act.GetNoActionResult().SetNoActionCause(prm.end_status);

@@ -300,6 +300,9 @@ public partial class CMonsterAI : CppClass
                             decided = true;
                         }
                     }
+                    // A monster that cowers or does nothing loses its turn on that end status (its line, 700 + the status).
+                    if (param.threaten == THREATEN.SURPRISED) param.end_status = BTL_END_STAT.SUKUMI;
+                    if (param.threaten == THREATEN.NOREACTION) param.end_status = BTL_END_STAT.NOREACTION;
                 }
                 else if (param.action_id == ACTION_LIST_E.THREATEN_P && firstThreaten)
                 {

@@ -108,7 +108,7 @@ public class ArenaRankJobTests
 
     /// <summary>A battle played to its end as a user plays it: fight, the message window's pages, no to a level-up's
     /// skill points.</summary>
-    private static void Fight()
+    internal static void Fight()
     {
         for (int i = 0; i < 3000 && !dq_main.IsWalkLoop(); i++)
         {

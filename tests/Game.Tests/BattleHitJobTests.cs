@@ -6,7 +6,7 @@ using Xunit;
 /// The battle's hit, from the encounter tile of e01 (README's Battle: a drag to the right of the pad's centre, then
 /// fight and the message window, a tap a page): the party's battle places, the defence's cut of a hit, the hit's
 /// effect and its damage pop-up, a heal's pop-up, a poisoning carried into the next battle, a guard's line, a member's
-/// threaten.
+/// threaten, a cowering monster's lost turn.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class BattleHitJobTests
@@ -249,6 +249,41 @@ public class BattleHitJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
         for (int i = 0; i < 1500 && !dq_main.IsWalkLoop(); i++) GameHost.FightOrPage();
         Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // Battles on the tile (ArenaRankJobTests'), each opened by the threaten, until a monster cowers (its answer SURPRISED:
+    // the end status SUKUMI, its line 724, in a quarter of the answers): in the threaten's round no action of that
+    // monster plays (the battle's playing command read each frame), and the save's battle data counts the cower.
+    [Fact]
+    public void ACoweringMonsterDoesNotActInTheThreatensRound()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        int sukumi = dq_main.SaveData.BattleData.odokasu_sukumi_num;
+        var pages = new System.Collections.Generic.List<string>();
+        var cowered = new System.Collections.Generic.HashSet<int>();
+        var acted = new System.Collections.Generic.HashSet<int>();
+        for (int battle = 0; battle < 20 && cowered.Count == 0; battle++)
+        {
+            pages.Clear();
+            acted.Clear();
+            ArenaRankJobTests.WalkOnTheTile();
+            for (int i = 0; i < 600 && !GameHost.BattleTopMenuWaits(); i++) GameHost.FightOrPage();
+            GameHost.Tap(BattleTopMenu_V2.Get().windowControl.windowPrefabTag.setInvokeList[2].gameObject);     // threaten
+            for (int i = 0; i < 1500 && !GameHost.BattleTopMenuWaits() && !dq_main.IsWalkLoop(); i++)
+            {
+                VIS_COMMAND_OBJ playing = dq_battle.btlMainInfo.vis_com_obj;
+                if (playing != null && playing.act_scene_id >= 4 && playing.end_status == BTL_END_STAT.SUKUMI) cowered.Add(playing.act_scene_id);
+                else if (playing != null && playing.act_scene_id >= 4 && playing.end_status == BTL_END_STAT.NONE) acted.Add(playing.act_scene_id);
+                if (MessageWindowManager.IsOpened()) ReadThePage(pages); else GameHost.Step();
+            }
+            ArenaRankJobTests.Fight();
+        }
+        Assert.NotEmpty(cowered);
+        Assert.Contains("724", pages);
+        Assert.Empty(cowered.Intersect(acted));
+        Assert.True(dq_main.SaveData.BattleData.odokasu_sukumi_num > sukumi);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
