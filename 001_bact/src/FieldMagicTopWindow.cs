@@ -51,9 +51,7 @@ public class FieldMagicTopWindow : FieldToolWindowBase
 
 	private MagicSpellListPage CreateListPage()
 	{
-		MagicSpellListPage page = new MagicSpellListPage();
-		page.SetPlayerMagicList(playerOrder, null);
-		return page;
+		return new MagicSpellListPage();
 	}
 
 	/// <summary>

@@ -45,6 +45,15 @@ public class FieldSpellJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
+        CastHoimiTwiceOnMember1();
+        Assert.Equal(user.GetMpMax(0) - 6, user.GetMp(0));
+        Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // From the walk: the spells, HOIMI, then twice HOIMI decided on member 1's face and its two pages.
+    private static void CastHoimiTwiceOnMember1()
+    {
         GameHost.OpenMenu();
         GameHost.Tap(new Vector2(820, 500));    // spells
         GameHost.Step(30);
@@ -63,8 +72,32 @@ public class FieldSpellJobTests
             GameHost.Tap(new Vector2(150, 150));    // the target's line's page
             GameHost.Step(40);
         }
-        Assert.Equal(user.GetMpMax(0) - 6, user.GetMp(0));
+    }
+
+    // A third HOIMI at 0 MP: the spell list leaves its rows to the spell choice's MP check, which shows talk 1021 (the
+    // caster's name its tag) in place of the member choice and spends nothing; the window's tap and the pad's centre
+    // end it, the spell list's key is back, and back and close return to the walk.
+    [Fact]
+    public void HoimiWithNoMpLeftShowsTalk1021AndSpendsNothing()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        CastHoimiTwiceOnMember1();
+        GameHost.Tap(new Vector2(260, 460));    // HOIMI decided again
+        GameHost.Step(34);
+        Assert.Equal("1021", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
+        GameHost.Tap(GameHost.MessageWindowTapPoint());
+        GameHost.Step(30);
+        GameHost.Tap(GameHost.Pad);
+        GameHost.Step(30);
         Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        GameHost.Tap(new Vector2(900, 600));    // back
+        GameHost.Step(40);
+        GameHost.Tap(new Vector2(900, 600));    // close
+        GameHost.Step(60);
+        Assert.True(dq_main.IsWalkLoop());
+        Assert.Equal(0, user.GetMp(0));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
