@@ -18,6 +18,15 @@ public class CasinoJobTests
         return GameObject.Find("UI Root (" + screen + ")").transform.Find(screen + "/" + path).gameObject;
     }
 
+    // The game's screen opened as a town's script opens it (_GOTO_MENU), with 100 coins in the save.
+    private static CASINO_SAVE_DATA OpenWith100Coins(DQ_CMD mode, int kind, int bingoKind)
+    {
+        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
+        save.Coin = 100;
+        GameHost.GotoMenu(mode, kind, bingoKind);
+        return save;
+    }
+
     // The ball runs in real time (some 3 s), and rests on its number until a tap.
     private static void SpinUntilTheBallRests(RouletteTable table)
     {
@@ -44,9 +53,7 @@ public class CasinoJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
-        save.Coin = 100;
-        GameHost.GotoMenu(DQ_CMD.CASINO_SLOT, 1, 0);
+        CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_SLOT, 1, 0);
         GameObject up = Button("Slot", "Up");
         GameHost.Tap(up);
         GameHost.Tap(up);
@@ -65,9 +72,7 @@ public class CasinoJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
-        save.Coin = 100;
-        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start");
         GameHost.Tap(new Vector2(597f, 349f));
         GameHost.Tap(start);
@@ -87,9 +92,7 @@ public class CasinoJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
-        save.Coin = 100;
-        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start");
         GameHost.Tap(new Vector2(597f, 562f));
         GameHost.Tap(new Vector2(87f, 498f));
@@ -111,9 +114,7 @@ public class CasinoJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
-        save.Coin = 100;
-        GameHost.GotoMenu(DQ_CMD.CASINO_BINGO, 0, 1);
+        CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_BINGO, 0, 1);
         GameHost.Tap(Button("Bingo", "Up"));
         GameHost.Tap(Button("Bingo", "Start"));
         BingoController bingo = UnityEngine.Object.FindObjectOfType<BingoController>();
@@ -132,9 +133,7 @@ public class CasinoJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
-        save.Coin = 100;
-        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start");
         GameHost.Tap(new Vector2(87f, 498f));
         GameHost.Tap(new Vector2(87f, 498f));
@@ -160,9 +159,7 @@ public class CasinoJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        CASINO_SAVE_DATA save = dq_main.SaveData.CasinoData;
-        save.Coin = 100;
-        GameHost.GotoMenu(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start"), delete = Button("Roulette", "Delete");
         GameHost.Tap(new Vector2(597f, 349f));
         GameHost.Tap(new Vector2(597f, 305f));

@@ -54,24 +54,36 @@ public class FieldSpellJobTests
     // From the walk: the spells, HOIMI, then twice HOIMI decided on member 1's face and its two pages.
     private static void CastHoimiTwiceOnMember1()
     {
-        GameHost.OpenMenu();
-        GameHost.Tap(new Vector2(820, 500));    // spells
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(260, 460));    // HOIMI
-        GameHost.Step(6);
+        OpenTheSpellsOnHoimi();
         for (int cast = 0; cast < 2; cast++)
         {
-            GameHost.Tap(new Vector2(260, 460));    // HOIMI decided (the list keeps it chosen)
-            GameHost.Step(34);
-            GameHost.Tap(new Vector2(220, 590));    // member 1's face
-            GameHost.Step(6);
-            GameHost.Tap(new Vector2(220, 590));
-            GameHost.Step(44);
+            CastHoimiOnMember1();
             GameHost.Tap(new Vector2(150, 150));    // the page
             GameHost.Step(40);
             GameHost.Tap(new Vector2(150, 150));    // the target's line's page
             GameHost.Step(40);
         }
+    }
+
+    // From the walk: the menu, the spells, HOIMI selected.
+    private static void OpenTheSpellsOnHoimi()
+    {
+        GameHost.OpenMenu();
+        GameHost.Tap(new Vector2(820, 500));    // spells
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(260, 460));    // HOIMI
+        GameHost.Step(6);
+    }
+
+    // HOIMI decided (the list keeps it chosen), then member 1's face tapped twice: the cast's first line is up.
+    private static void CastHoimiOnMember1()
+    {
+        GameHost.Tap(new Vector2(260, 460));
+        GameHost.Step(34);
+        GameHost.Tap(new Vector2(220, 590));    // member 1's face
+        GameHost.Step(6);
+        GameHost.Tap(new Vector2(220, 590));
+        GameHost.Step(44);
     }
 
     // A third HOIMI at 0 MP: the spell list leaves its rows to the spell choice's MP check, which shows talk 1021 (the
@@ -108,17 +120,8 @@ public class FieldSpellJobTests
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
-        GameHost.OpenMenu();
-        GameHost.Tap(new Vector2(820, 500));    // spells
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(260, 460));    // HOIMI
-        GameHost.Step(6);
-        GameHost.Tap(new Vector2(260, 460));
-        GameHost.Step(34);
-        GameHost.Tap(new Vector2(220, 590));    // member 1's face
-        GameHost.Step(6);
-        GameHost.Tap(new Vector2(220, 590));
-        GameHost.Step(44);
+        OpenTheSpellsOnHoimi();
+        CastHoimiOnMember1();
         Assert.Equal("116", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
         GameHost.Tap(new Vector2(150, 150));    // the page
         GameHost.Step(40);
