@@ -386,9 +386,6 @@ public class CDQCommandManager : CWindowManager
 
 		case DQ_CMD.DQ_CMD_FIELD:
 			pCmdEnv.StkClear();
-			// The field's talk window (k_fld_talk's message, e.g. a spell's MP refusal), as the battle's below.
-			pPman.SetIndexEntry(menu_parts_tbl._menu_parts_talkwin, eMPARTS_LAYER.MPTS_LAYER_BASE, false);
-			pPman.AssignMessCls(eMPTS_UNIQUE_ID.MUID_FRM_TALKMES, dq_menu.DqCommand.AnalyzeMes[0]);
 			pMenuIF.SetBaseKeyTbl(touch_normal_cmd_fctbl._mkey_field_main, pPman);
 			pMenuDrive.EntryEvent(touch_normal_cmd_fctbl._menu_field_event);
 			pMenuDrive.Drive(3, true);

@@ -51,7 +51,9 @@ public class FieldMagicTopWindow : FieldToolWindowBase
 
 	private MagicSpellListPage CreateListPage()
 	{
-		return new MagicSpellListPage();
+		MagicSpellListPage page = new MagicSpellListPage();
+		page.SetPlayerMagicList(playerOrder, null);
+		return page;
 	}
 
 	/// <summary>

@@ -86,23 +86,18 @@ public class FieldSpellJobTests
         GameHost.Step(44);
     }
 
-    // A third HOIMI at 0 MP: the spell list leaves its rows to the spell choice's MP check, which shows talk 1021 (the
-    // caster's name its tag) in place of the member choice and spends nothing; the window's tap and the pad's centre
-    // end it, the spell list's key is back, and back and close return to the walk.
+    // A third HOIMI at 0 MP: the spell list disables the rows its caster cannot pay, so a tap on HOIMI's row does nothing
+    // (no member choice), nothing is paid, the hurt member is not healed, and back and close return to the walk.
     [Fact]
-    public void HoimiWithNoMpLeftShowsTalk1021AndSpendsNothing()
+    public void HoimiWithNoMpLeftIsADisabledRowThatPaysNothing()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         CUserData user = dq_main.SaveData.UserData;
         CastHoimiTwiceOnMember1();
-        GameHost.Tap(new Vector2(260, 460));    // HOIMI decided again
-        GameHost.Step(34);
-        Assert.Equal("1021", MessageWindowManager.Instance.WindowControl.targetMessageArea.text);
-        GameHost.Tap(GameHost.MessageWindowTapPoint());
-        GameHost.Step(30);
-        GameHost.Tap(GameHost.Pad);
-        GameHost.Step(30);
+        user.AddHp(1, -10);
+        int hp = user.GetHp(1);
+        CastHoimiOnMember1();
         Assert.Equal("k_fld_spell_sel", dq_menu.GetMenuCtrlIF().GetDef().name);
         GameHost.Tap(new Vector2(900, 600));    // back
         GameHost.Step(40);
@@ -110,6 +105,7 @@ public class FieldSpellJobTests
         GameHost.Step(60);
         Assert.True(dq_main.IsWalkLoop());
         Assert.Equal(0, user.GetMp(0));
+        Assert.Equal(hp, user.GetHp(1));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
