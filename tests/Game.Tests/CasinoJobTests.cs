@@ -126,8 +126,8 @@ public class CasinoJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // The even numbers tapped twice: one token holds the 20 coins laid (its label 20), the wheel spun; an even number
-    // (not zero) pays 20 times the odds 2, 40.
+    // The even numbers tapped twice (the second tap beside the coin laid, which a tap on presses): one token holds the 20
+    // coins laid (its label 20), the wheel spun; an even number (not zero) pays 20 times the odds 2, 40.
     [Fact]
     public void RouletteTwoTapsOnOneAreaLayBothBetsOnOneToken()
     {
@@ -136,7 +136,7 @@ public class CasinoJobTests
         CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start");
         GameHost.Tap(new Vector2(87f, 498f));
-        GameHost.Tap(new Vector2(87f, 498f));
+        GameHost.Tap(new Vector2(130f, 498f));
         RouletteTable table = RouletteTable.Instance;
         BetToken token = Assert.Single(table._betManager.betTokenList);
         Assert.Equal(20, token.betValue);
@@ -151,32 +151,39 @@ public class CasinoJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // 10 coins on number 14 and 10 on 17; a press on 14's bet (the table draws a bet at its cells' base units: (398,524) on
-    // the screen) shows the delete button beside it, whose tap gives the 10 coins back and takes the bet off; the start
-    // turns the wheel for 17's bet (398,458), and a press on it while the wheel turns shows no button; 17 pays 280.
+    // 10 coins on zero, then on the even numbers: the coverage maps the table's base units onto the screen, so each coin is
+    // drawn over the area tapped and a second tap there presses it (laying nothing): the delete button shows beside it on
+    // the screen, and its tap gives the 10 coins back and takes the bet off. The evens laid again, the start turns the
+    // wheel, a press on their coin while it turns shows no button; an even number (not zero) pays 20.
     [Fact]
-    public void RouletteBetIsTakenBackByItsDeleteButton()
+    public void RouletteBetsOnZeroAndTheEvensAreTakenBackByTheirDeleteButton()
     {
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         CASINO_SAVE_DATA save = OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
         GameObject start = Button("Roulette", "Start"), delete = Button("Roulette", "Delete");
-        GameHost.Tap(new Vector2(597f, 349f));
-        GameHost.Tap(new Vector2(597f, 305f));
         RouletteTable table = RouletteTable.Instance;
-        BetToken bet = table._betManager.betTokenList[0];
-        GameHost.Tap(new Vector2(398f, 524f));
-        Assert.True(delete.activeSelf);
-        GameHost.Tap(delete);
-        Assert.True(bet == null);
-        Assert.Single(table._betManager.betTokenList);
-        Assert.Equal(90, CasinoCommon.Coin);
+        Vector2 evens = new Vector2(87f, 498f);
+        foreach (Vector2 area in new[] { new Vector2(597f, 562f), evens })
+        {
+            GameHost.Tap(area);
+            GameHost.Tap(area);
+            BetToken bet = Assert.Single(table._betManager.betTokenList);
+            Assert.Equal(10, bet.betValue);
+            Assert.True(delete.activeSelf);
+            Assert.True(new Rect(0f, 0f, 960f, 640f).Contains(GameHost.ScreenPoint(delete)));
+            GameHost.Tap(delete);
+            Assert.True(bet == null);
+            Assert.Equal(100, CasinoCommon.Coin);
+        }
+        GameHost.Tap(evens);
         GameHost.Tap(start);
         Assert.Equal(RouletteTable.State.ROLLING, table.CurrentState);
-        GameHost.Tap(new Vector2(398f, 458f));
+        GameHost.Tap(evens);
         Assert.False(delete.activeSelf);
         SpinUntilTheBallRests(table);
-        Assert.Equal(90 + (table.winning_number == 17 ? 280 : 0), save.Coin);
+        int n = table.winning_number;
+        Assert.Equal(90 + (n != 0 && n % 2 == 0 ? 20 : 0), save.Coin);
         TapToTheWalk(Button("Roulette", "Exit"));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
