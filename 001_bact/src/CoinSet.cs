@@ -54,6 +54,7 @@ public class CoinSet : MonoBehaviour
 	{
 		SetCoinSpritePos(Vector3.zero);
 		SetBetNum(0);
+		placeBetButton.transform.position = new Vector3( 99999.0f, 99999.0f, -140.0f );
 
 		RouletteTable.Instance._betCoverage.Reset();
 		_isDragStart = false;

@@ -24,6 +24,8 @@ public class RouletteTable : MonoBehaviour
 	public int _betValue = 10;
 	// 賭け札を消すボタン
 	public GameObject _deleteBetButton;
+	// ドラッグで置くコイン
+	public CoinSet _coinSet;
 
 	// カーソル位置の倍率
 	public int magunitude = 0;
@@ -81,7 +83,7 @@ public class RouletteTable : MonoBehaviour
 		return state == State.BETTING;
 	}
 
-	// 盤面のタップ: the numbers the tapped point covers take a bet at their odds; the coins leave the balance
+	// 盤面のタップ: the numbers the tapped point covers take a bet
 	private void OnClick()
 	{
 		if (state != State.BETTING)
@@ -91,13 +93,26 @@ public class RouletteTable : MonoBehaviour
 		Vector2 basePos = Vector2.zero;
 		TouchInputEventBase.ConvertRealToBasePos(ref basePos, UICamera.lastTouchPosition);
 		_betCoverage.UpdateCoverage(basePos, true);
-		if (!_betCoverage.validPosition || CasinoCommon.Coin < _betValue)
+		LayBet();
+	}
+
+	// the numbers the coverage holds take a bet at their odds; the coins leave the balance
+	private void LayBet()
+	{
+		if (state != State.BETTING || !_betCoverage.validPosition || CasinoCommon.Coin < _betValue)
 		{
 			return;
 		}
 		_betManager.SetBet(_betCoverage.markerPosition, _betValue, _betCoverage.betOdds);
 		CasinoCommon.Coin -= _betValue;
 		RouletteSeCall.Play(RouletteSeCall.RouletteSeId.ROU_COIN_UP);
+	}
+
+	// ベットボタン: the coin dropped on the table lays its bet and goes back
+	public void PlaceBet()
+	{
+		LayBet();
+		_coinSet.Reset();
 	}
 
 	// 盤を回す

@@ -108,6 +108,29 @@ public class CasinoJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // The coin dragged from its rest at the screen's right edge (944,512) and let go above the table lays nothing and is
+    // back; dragged onto number 14 and let go, it lights 14 and shows the place-bet button below the table (878,80), whose
+    // tap lays 10 coins on 14 (odds 28).
+    [Fact]
+    public void RouletteCoinDraggedOntoANumberIsLaidByThePlaceBetButton()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        OpenWith100Coins(DQ_CMD.CASINO_ROULETTE, 0, 0);
+        GameObject exit = Button("Roulette", "Exit");
+        RouletteTable table = RouletteTable.Instance;
+        GameHost.Drag(new Vector2(944f, 512f), new Vector2(700f, 610f), 10);
+        GameHost.Tap(new Vector2(878f, 80f));
+        Assert.Empty(table._betManager.betTokenList);
+        GameHost.Drag(new Vector2(944f, 512f), new Vector2(597f, 349f), 10);
+        Assert.Single(table._betCoverage.coverageTiles);
+        GameHost.Tap(new Vector2(878f, 80f));
+        Assert.Equal(28, Assert.Single(table._betManager.betTokenList).betOdds);
+        Assert.Equal(90, CasinoCommon.Coin);
+        TapToTheWalk(exit);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The 10-coin bingo (kind 1): one bet, ten balls; the card's lamps light for the balls it holds, lines pay.
     [Fact]
     public void BingoGameLightsTheCardAndPaysItsLinesIntoTheSave()

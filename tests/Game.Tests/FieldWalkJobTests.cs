@@ -13,17 +13,6 @@ public class FieldWalkJobTests
 
     private static CCharacter2 Hero { get { return dq_main.GetActiveScene().GetControlChara(); } }
 
-    // A press held from one screen point to another over the frames, then released.
-    private static void Drag(Vector2 from, Vector2 to, int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Input.FeedMouse(Vector2.Lerp(from, to, i / (frames - 1f)), 0, true);
-            EngineLoop.Step();
-        }
-        GameHost.Step();
-    }
-
     // The pad held toward a point of the game's floor (turned by the camera's angle each frame) until the hero is within reach of it.
     private static void WalkTo(float x, float z, float reach)
     {
@@ -53,12 +42,12 @@ public class FieldWalkJobTests
     {
         GameHost.Field();
         float angle = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
-        Drag(new Vector2(200f, 450f), new Vector2(450f, 450f), 20);
+        GameHost.Drag(new Vector2(200f, 450f), new Vector2(450f, 450f), 20);
         GameHost.Step(5);
         float turned = Mathf.DeltaAngle(angle * Mathf.Rad2Deg, dq_main.GetActiveScene().GetActiveCamera().GetAngleY() * Mathf.Rad2Deg);
         Assert.InRange(Mathf.Abs(turned), 30f, 90f);
         Vector3 start = Hero.GetPosition();
-        Drag(Pad + new Vector2(0f, 100f), Pad + new Vector2(0f, 100f), 20);
+        GameHost.Drag(Pad + new Vector2(0f, 100f), Pad + new Vector2(0f, 100f), 20);
         Assert.True(Hero.GetPosition().x < start.x - 20f, "up the pad after the turn walks to the game's -x: " + Hero.GetPosition());
     }
 

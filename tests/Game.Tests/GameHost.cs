@@ -149,6 +149,17 @@ public static class GameHost
         Step(10);
     }
 
+    /// <summary>A press held from one screen point to another over the frames, then released.</summary>
+    public static void Drag(Vector2 from, Vector2 to, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Input.FeedMouse(Vector2.Lerp(from, to, i / (frames - 1f)), 0, true);
+            Frame();
+        }
+        Step();
+    }
+
     /// <summary>The battle's top menu waits for the party's command: its run button has slid in (fight: setInvokeList 0, run: 1).</summary>
     public static bool BattleTopMenuWaits()
     {
