@@ -693,7 +693,7 @@ public static class fldcmd_item
 			return 0;
 		}
 		return_itemsel();
-		return 1;
+		return 0;
 	}
 
 	/// <summary>The "cannot use" hand animation: holds 30 frames, then back to the board.</summary>

@@ -326,6 +326,37 @@ public class MenuJobTests
         Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The memo's page closed by its close button: the menu goes on with the item list (the memo's event hands back to
+    // the board's key); back and close return to the walk.
+    [Fact]
+    public void ClosingTheMemoReturnsToTheItemListThenToTheWalk()
+    {
+        GameHost.Field();
+        dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
+        GameHost.OpenMenu();
+        GameHost.Tap(TopItems);
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(440, 520));     // the important items' tab, the memo, use on the hero
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(260, 400));
+        GameHost.Step(10);
+        GameHost.Tap(new Vector2(600, 220));
+        GameHost.Step(10);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(5);
+        GameHost.Tap(HeroFace);
+        GameHost.Step(60);
+        GameHost.Tap(BackOrClose);               // the page's close
+        GameHost.Step(60);
+        Assert.Equal("MAIN (LM_MENU, CM_PAD)", Program.LoopMode());
+        Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(40);
+        GameHost.Tap(BackOrClose);
+        GameHost.Step(40);
+        Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
+    }
     // HP full: after the opening event (the new game's preset and heal) the level-1 hero knows
     // his field heal spell (HOIMI, learned at level 1 from the tables) at full MP; hurt, the
     // tactics window's HP full heals him with it and pays its MP (3). Its messages are paged by
