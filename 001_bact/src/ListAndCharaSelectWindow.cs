@@ -91,6 +91,8 @@ public class ListAndCharaSelectWindow : GUIDelayWindow
 	#region 表示
 	public void MovePartySelecterWindow(bool on)
 	{
+		// 出し入れのたびに顔のタップをやり直す（前に決めた顔も、もう一度のタップで決まる）
+		windowPrefabTag.areaItemPanelList[2].ClearTouchInfo();
 		_partySelect.MoveWindow(on);
 	}
 

@@ -126,7 +126,7 @@ public class PartySelect
 	/// <summary>A second tap on the chosen member decides it.</summary>
 	public void TwiceTapCharcter()
 	{
-		if (!iconEnabled[indexData.selectIndex]) {
+		if (!shown || !iconEnabled[indexData.selectIndex]) {
 			return;
 		}
 		ActiveItemCharcter();

@@ -6,7 +6,7 @@ using Xunit;
 /// The battle's hit, from the encounter tile of e01 (README's Battle: a drag to the right of the pad's centre, then
 /// fight and the message window, a tap a page): the party's battle places, the defence's cut of a hit, the hit's
 /// effect and its damage pop-up, a heal's pop-up, a poisoning carried into the next battle, a guard's line, a member's
-/// threaten, a cowering monster's lost turn.
+/// threaten, a cowering monster's lost turn, a face tapped before the member choice is shown.
 /// </summary>
 [Collection(GameHostCollection.Name)]
 public class BattleHitJobTests
@@ -97,6 +97,37 @@ public class BattleHitJobTests
         Assert.NotNull(pop());
         Assert.True(heal.add_point > 0);
         Assert.Equal(heal.add_point, pop().vol);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // After a round's HOIMI on member 1, the next round's spell list waits for its row: a face tapped then (the hero's,
+    // one not chosen before) decides nothing, as the member choice is not shown: the hero has no command yet. HOIMI's
+    // row tapped twice shows the member choice, and the same face then decides.
+    [Fact]
+    public void AFaceTappedWhileTheSpellListWaitsSetsNoCommand()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        BattleShowJobTests.WalkOntoTheTile();
+        Assert.True(ActionScriptJobTests.UntilTheTopMenuWaits());
+        ActionScriptJobTests.HerosTurn(2, 1);
+        Assert.Equal(ACTION_LIST_E.HOIMI, dq_battle.btlChrMan.GetCharaInfoPtrScene(0).ai_params.action_id);
+        Assert.True(ActionScriptJobTests.UntilTheTopMenuWaits());
+        GameHost.Tap(new Vector2(150, 170));    // the hero's button, spell, the hero's face
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(620, 280));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(120, 590));
+        GameHost.Step(30);
+        Assert.False(BattleGUIMenu.Get().Process.GetPlayerMoves(0).isSetted);
+        GameHost.Tap(new Vector2(140, 310));
+        GameHost.Step(5);
+        GameHost.Tap(new Vector2(140, 310));
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(120, 590));
+        GameHost.Step(30);
+        Assert.Equal(BattleCommand.Spell, BattleGUIMenu.Get().Process.GetPlayerMoves(0).command);
+        Assert.Equal(0, BattleGUIMenu.Get().Process.GetPlayerMoves(0).targetGroupListId);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
