@@ -298,13 +298,9 @@ public class MenuJobTests
         Assert.Equal(1, items.CountNumItemNo(GameConst.HUKURO_ID, 1));
     }
 
-    // The memo: item 369 (the important items' tab), used on the hero, shows the memo's page; a tap
-    // on it closes it and the item screen comes back.
-    [Fact]
-    public void UsingTheMemoShowsItsPage()
+    // The memo (item 369) put in the bag, the menu's items, the important items' tab, the memo used on the hero.
+    private static void UseTheMemoOnTheHero()
     {
-        GameHost.Field();
-        int exceptions = GameHost.Exceptions;
         dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
         GameHost.OpenMenu();
         GameHost.Tap(TopItems);
@@ -319,6 +315,16 @@ public class MenuJobTests
         GameHost.Step(5);
         GameHost.Tap(HeroFace);
         GameHost.Step(60);
+    }
+
+    // The memo: item 369 (the important items' tab), used on the hero, shows the memo's page; a tap
+    // on it closes it and the item screen comes back.
+    [Fact]
+    public void UsingTheMemoShowsItsPage()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        UseTheMemoOnTheHero();
         Assert.Equal("MorryMemo", FieldGUIManager.GUIMenu.GetCurrentMenuName());
         GameHost.Tap(new Vector2(480, 320));     // the page closes
         GameHost.Step(60);
@@ -333,20 +339,7 @@ public class MenuJobTests
     public void ClosingTheMemoReturnsToTheItemListThenToTheWalk()
     {
         GameHost.Field();
-        dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
-        GameHost.OpenMenu();
-        GameHost.Tap(TopItems);
-        GameHost.Step(30);
-        GameHost.Tap(new Vector2(440, 520));     // the important items' tab, the memo, use on the hero
-        GameHost.Step(10);
-        GameHost.Tap(new Vector2(260, 400));
-        GameHost.Step(10);
-        GameHost.Tap(new Vector2(600, 220));
-        GameHost.Step(10);
-        GameHost.Tap(HeroFace);
-        GameHost.Step(5);
-        GameHost.Tap(HeroFace);
-        GameHost.Step(60);
+        UseTheMemoOnTheHero();
         GameHost.Tap(BackOrClose);               // the page's close
         GameHost.Step(60);
         Assert.Equal("MAIN (LM_MENU, CM_PAD)", Program.LoopMode());
