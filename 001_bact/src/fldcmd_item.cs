@@ -659,19 +659,18 @@ public static class fldcmd_item
 		return normal_cmd._EVM_FIELD_CMD_ECHO_FLUTE(env, fast);
 	}
 
-	/// <summary>Fades out for the world map the item opened (GUIMap reads drive_world_map_info).</summary>
+	/// <summary>Opens the world map for the item (GUIMap reads drive_world_map_info) and waits for its close.</summary>
 	public static int _EVM_FIELD_CMD_WORLD_MAP(MEVENT_DRIVEN_ARG env, bool fast)
 	{
-		dqCScene scene = dq_menu.GetCmdEnvInfo().GetScene();
 		if (fast)
 		{
-			scene.FadeOut(10, 0f, 0f, 0f);
+			GUIMap.gMapEntrance = GUIMapEntrance.Item;
+			GUIMap.Create(GUIMapMode.World, GUIMapEntrance.Item, () => FieldGUIManager.GUIMenu.gameObject.SetActive(false), () => FieldGUIManager.GUIMenu.gameObject.SetActive(true));
 			return 0;
 		}
-		if (scene.FadeCheck(2) == 0) return 0;
-		scene.FadeIn(10, 0f, 0f, 0f);
+		if (UnityEngine.Object.FindObjectOfType<GUIMap>() != null) return 0;
 		return_itemsel();
-		return 1;
+		return 0;
 	}
 
 	/// <summary>Refreshes the status the seed raised, then returns to the item board.</summary>

@@ -302,12 +302,18 @@ public class MenuJobTests
     private static void UseTheMemoOnTheHero()
     {
         dq_main.SaveData.UserData.PartyItemData.GetItem(GameConst.HUKURO_ID, 369, 1);
+        UseAnImportantItemOnTheHero(400);
+    }
+
+    // The menu's items, the important items' tab, the item of the row at y used on the hero.
+    private static void UseAnImportantItemOnTheHero(float y)
+    {
         GameHost.OpenMenu();
         GameHost.Tap(TopItems);
         GameHost.Step(30);
         GameHost.Tap(new Vector2(440, 520));     // the important items' tab: the new game's world map (343), the memo
         GameHost.Step(10);
-        GameHost.Tap(new Vector2(260, 400));
+        GameHost.Tap(new Vector2(260, y));
         GameHost.Step(10);
         GameHost.Tap(new Vector2(600, 220));     // use, on the hero (his face tapped twice)
         GameHost.Step(10);
@@ -349,6 +355,24 @@ public class MenuJobTests
         GameHost.Tap(BackOrClose);
         GameHost.Step(40);
         Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
+    }
+
+    // The world map (item 343, the first row) used on the hero opens the world map screen, the menu out of the way; its
+    // close (880,580) brings back the item list, the menu going on (the map's event hands back to the board's key).
+    [Fact]
+    public void UsingTheWorldMapOpensItAndItsCloseReturnsToTheItemList()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        UseAnImportantItemOnTheHero(460);
+        Assert.NotNull(Object.FindObjectOfType<GUIMap>());
+        GameHost.Tap(new Vector2(880, 580));     // the map's close
+        GameHost.Step(120);
+        Assert.Null(Object.FindObjectOfType<GUIMap>());
+        Assert.Equal("MAIN (LM_MENU, CM_PAD)", Program.LoopMode());
+        Assert.Equal("k_fld_itemsel", dq_menu.GetMenuCtrlIF().GetDef().name);
+        Assert.Equal(typeof(FieldTool).FullName, FieldGUIManager.GUIMenu.GetCurrentMenuName());
+        Assert.Equal(exceptions, GameHost.Exceptions);
     }
     // HP full: after the opening event (the new game's preset and heal) the level-1 hero knows
     // his field heal spell (HOIMI, learned at level 1 from the tables) at full MP; hurt, the
