@@ -94,8 +94,8 @@ public class MessageWindowManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The window is activated before reparenting, and its local position is zeroed so it sits at
-	/// the root's origin.
+	/// The window is activated before reparenting, and it is put off screen under the root, as a
+	/// close leaves it, until its first open brings it to the root's origin.
 	/// </summary>
 	public void MoveWindowOnHierarchy()
 	{
@@ -107,7 +107,7 @@ public class MessageWindowManager : MonoBehaviour
 		
 		_window.gameObject.SetActive(true);
 		_window.transform.parent = rootObj.transform;
-		_window.transform.localPosition = Vector3.zero;
+		_window.SetOutScreenPos();
 	}
 	
 	public void ResetWindowPosOnHierarchy()

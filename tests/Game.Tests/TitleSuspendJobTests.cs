@@ -38,4 +38,26 @@ public class TitleSuspendJobTests
         Assert.Null(Find("BeginInterrupt"));
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // After a resume the field's message window, not opened since, waits off screen (issue 66): a drag across the middle of
+    // the camera's upper area (x 160-480, y 340-620) turns the camera, as in a new game.
+    [Fact]
+    public void AfterAResumeADragAcrossTheCameraAreasMiddleTurnsTheCamera()
+    {
+        GameHost.Field();
+        GameHost.OpenMenu();
+        GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
+        AnswerYes();
+        GameHost.Step(60);
+        BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleResume);
+        for (int i = 0; i < 400 && !(Program.LoopMode() == TitleJobTests.Walking && mloop.loopInterrupt); i++) GameHost.Step();
+        float angle = dq_main.GetActiveScene().GetActiveCamera().GetAngleY();
+        GameHost.Drag(new Vector2(200f, 380f), new Vector2(450f, 380f), 20);
+        GameHost.Step(5);
+        float turned = Mathf.DeltaAngle(angle * Mathf.Rad2Deg, dq_main.GetActiveScene().GetActiveCamera().GetAngleY() * Mathf.Rad2Deg);
+        Assert.InRange(Mathf.Abs(turned), 30f, 90f);
+    }
 }
