@@ -6,6 +6,25 @@ using static TitleTaps;
 [Collection(GameHostCollection.Name)]
 public class TitleSuspendJobTests
 {
+    // The field menu's suspend save, yes to go on playing.
+    private static void SuspendSave()
+    {
+        GameHost.OpenMenu();
+        GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
+        AnswerYes();                            // go on playing
+        GameHost.Step(60);
+    }
+
+    // Back to the title, its tap, resume; until the walk goes on.
+    private static void ResumeFromTheTitle()
+    {
+        BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleResume);
+        for (int i = 0; i < 400 && !(Program.LoopMode() == TitleJobTests.Walking && mloop.loopInterrupt); i++) GameHost.Step();
+    }
+
     [Fact]
     public void SuspendSaveThenBackToTheTitleResumesWhereItStopped()
     {
@@ -14,18 +33,11 @@ public class TitleSuspendJobTests
         GameHost.Step(60);                      // some play time
         Vector3 at = mloop.GetMainScene().GetControlChara().GetPosition();
 
-        GameHost.OpenMenu();
-        GameHost.Tap(FieldTopMenu.Get().windowControl.windowPrefabTag.setInvokeList[5].gameObject);   // suspend save
-        AnswerYes();                            // go on playing
-        GameHost.Step(60);
+        SuspendSave();
         Assert.True(SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.SuspendSlot));
         Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
 
-        BackToTitle();
-        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
-        GameHost.Step(8);
-        GameHost.Tap(Program.TitleResume);
-        for (int i = 0; i < 400 && !(Program.LoopMode() == TitleJobTests.Walking && mloop.loopInterrupt); i++) GameHost.Step();
+        ResumeFromTheTitle();
         Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
         Assert.Equal(at, mloop.GetMainScene().GetControlChara().GetPosition());
         Assert.True(dq_main.SaveData.PlayTimeSec > 0);
@@ -36,6 +48,23 @@ public class TitleSuspendJobTests
         GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         GameHost.Step(8);
         Assert.Null(Find("BeginInterrupt"));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The resume boots the map's start event 99: e01's places the villagers for the saved progress, as 1101 does
+    // (issue 67), so the pad's centre beside him (where the opening left the hero) runs his talk, 1102: message 1003.
+    [Fact]
+    public void AfterAResumeTheVillagerBesideTheHeroTalks()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        SuspendSave();
+        ResumeFromTheTitle();
+        GameHost.Tap(GameHost.Pad);
+        MessageWindow window = MessageWindowManager.Instance.WindowControl;
+        for (int i = 0; i < 30 && window.targetMessageArea.text != "1003"; i++) GameHost.Step();
+        Assert.Equal("1003", window.targetMessageArea.text);
+        Assert.Equal(dq_main.GetActiveScene().VillagerMan.GetVillagerInfoUniqueID(10).vls_chara_id, dq_main.LastTalkNPCID);
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 }
