@@ -89,6 +89,7 @@ public static class dq_title
             {
                 SaveDataAccessor.create();
             }
+            dq_main.SystemSaveData.Load();   // the device's received codes (savedata.bin)
         }
 
         // シーンのリフレッシュ

@@ -40,7 +40,7 @@ public class TitleCampaignJobTests
     }
 
     // The code's letters on the keyboard, then done; until the server's answer shows.
-    private static void Type(string code)
+    internal static void Type(string code)
     {
         foreach (char c in code)
         {

@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static TitleTaps;
@@ -47,6 +50,54 @@ public class TitleCommunicationJobTests
         GameHost.PlayEvent();                   // the opening event
         Assert.Equal(TitleJobTests.Walking, Program.LoopMode());
         Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // The spring code taken for log 1 in an earlier start (the host in a process of its own, on the same device:
+    // savedata.bin keeps the code), then the summer code for log 1 now is granted (issue 68).
+    [Fact]
+    public void AnotherCodeForTheLogThatTookOneInAnEarlierStartIsGranted()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        EndingSaveIntoLog1();
+        EarlierStart("SPRGABCDEFGHJKLM");
+        BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleCommunication);
+        GameHost.Step(40);
+        GameHost.Tap(Find("Common/Top/TopMenu/Input"));
+        GameHost.Step(30);
+        TitleCampaignJobTests.Type("SUMRNPQRSTUVWXYZ");
+        GameHost.Tap(Find("SelectData/Decide"));   // log 1
+        GameHost.Step(30);
+        GameHost.Tap(Find("Common/YesNo/Yes"));
+        GameHost.Step(60);
+        Assert.Equal("65326", Message());       // granted
+        Assert.True(dq_main.SaveData.Load(eSaveCommonProcess.Slot01, null));
+        Assert.Equal(1, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(GameConst.HUKURO_ID, 3));
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // README's code input for log 1 (the title's tap, communication, code input, the letters, done, decide, yes) in a
+    // start of the host's own (as StartTests runs it: the game's statics anew), with the expansion file it looks for.
+    private static void EarlierStart(string code)
+    {
+        string dir = GooglePlayDownloader.GetExpansionFilePath(), obb = dir + "/main.1." + Path.GetFileName(dir) + ".obb";
+        File.WriteAllBytes(obb, new byte[] { 1 });
+        var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardOutput = true };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        string taps = "600 --touch 200:480,320 --touch 210:480,200 --touch 250:480,440 --touch 360:860,570 --touch 430:480,120 --touch 470:330,170";
+        for (int i = 0; i < code.Length; i++)
+            taps += string.Format(" --touch {0}:{1},{2}", 280 + 4 * i, 150 + 110 * ((code[i] - 'A') % 7), 420 - 70 * ((code[i] - 'A') / 7));
+        foreach (string arg in taps.Split(' ')) start.ArgumentList.Add(arg);
+        using (Process host = Process.Start(start))
+        {
+            host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            Assert.Equal(0, host.ExitCode);
+        }
+        File.Delete(obb);
     }
 
     // The cloud menu's save or load, confirmed, until the result shows.
