@@ -93,6 +93,11 @@ public class ListAndCharaSelectWindow : GUIDelayWindow
 	{
 		// 出し入れのたびに顔のタップをやり直す（前に決めた顔も、もう一度のタップで決まる）
 		windowPrefabTag.areaItemPanelList[2].ClearTouchInfo();
+		// 戻るときはリストの二度タップの決定も取り消す（同じ行をもう一度選べる。作戦のリストに相手選択はない）
+		if (!on && currentList != _strategyList)
+		{
+			currentList.ResetListDecision();
+		}
 		_partySelect.MoveWindow(on);
 	}
 

@@ -131,6 +131,31 @@ public class BattleHitJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // HOIMI's row tapped twice shows the member choice; back (900,600) returns to the list, whose same row tapped twice
+    // shows the member choice again, and member 1's face then gives the hero the spell on him.
+    [Fact]
+    public void TheSameSpellRowChosenAgainAfterTheBackSetsTheSpellOnTheMember()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        BattleShowJobTests.WalkOntoTheTile();
+        Assert.True(ActionScriptJobTests.UntilTheTopMenuWaits());
+        GameHost.Tap(new Vector2(150, 170));    // the hero's button, spell, the row twice, back
+        GameHost.Step(30);
+        GameHost.Tap(new Vector2(620, 280));
+        GameHost.Step(30);
+        System.Action twice = () => { GameHost.Tap(new Vector2(140, 310)); GameHost.Step(5); GameHost.Tap(new Vector2(140, 310)); GameHost.Step(30); };
+        twice();
+        GameHost.Tap(new Vector2(900, 600));
+        GameHost.Step(30);
+        twice();                                // the row again, then member 1's face
+        GameHost.Tap(new Vector2(220, 590));
+        GameHost.Step(30);
+        Assert.Equal(BattleCommand.Spell, BattleGUIMenu.Get().Process.GetPlayerMoves(0).command);
+        Assert.Equal(1, BattleGUIMenu.Get().Process.GetPlayerMoves(0).targetGroupListId);
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     // The open message window's page, once typed out, into the pages (a line each); a tap pages on.
     private static void ReadThePage(System.Collections.Generic.List<string> pages)
     {
