@@ -14,14 +14,7 @@ public class TitleCampaignJobTests
         GameHost.Field();
         int exceptions = GameHost.Exceptions;
         EndingSaveIntoLog1();
-        BackToTitle();
-        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
-        GameHost.Step(8);
-        GameHost.Tap(Program.TitleCommunication);
-        GameHost.Step(40);
-
-        GameHost.Tap(Find("Common/Top/TopMenu/Input"));
-        GameHost.Step(30);
+        OpenTheCodeInput();
         Type("SPRGABCDEFGHJKLZ");
         Assert.Equal("65328", Message());       // wrong: enter it again?
         GameHost.Tap(Find("Common/YesNo/Yes"));
@@ -29,14 +22,32 @@ public class TitleCampaignJobTests
         GameHost.Tap(Find("KeyBoard/Clear"));
         Type("SPRGABCDEFGHJKLM");
         Assert.EndsWith("x3", Find("SelectData/Items").GetComponent<UILabel>().text);
-        GameHost.Tap(Find("SelectData/Decide"));   // log 1
-        GameHost.Step(30);
-        GameHost.Tap(Find("Common/YesNo/Yes"));
-        GameHost.Step(60);
+        DecideForLog1();
         Assert.Equal("65326", Message());       // granted
         Assert.True(dq_main.SaveData.Load(eSaveCommonProcess.Slot01, null));
         Assert.Equal(3, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(GameConst.HUKURO_ID, 2));
         Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
+    // Back to the title, its tap, communication, the code input.
+    internal static void OpenTheCodeInput()
+    {
+        BackToTitle();
+        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+        GameHost.Step(8);
+        GameHost.Tap(Program.TitleCommunication);
+        GameHost.Step(40);
+        GameHost.Tap(Find("Common/Top/TopMenu/Input"));
+        GameHost.Step(30);
+    }
+
+    // The slot choice's decide (log 1), yes; until the answer shows.
+    internal static void DecideForLog1()
+    {
+        GameHost.Tap(Find("SelectData/Decide"));
+        GameHost.Step(30);
+        GameHost.Tap(Find("Common/YesNo/Yes"));
+        GameHost.Step(60);
     }
 
     // The code's letters on the keyboard, then done; until the server's answer shows.

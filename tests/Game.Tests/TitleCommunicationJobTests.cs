@@ -61,18 +61,9 @@ public class TitleCommunicationJobTests
         int exceptions = GameHost.Exceptions;
         EndingSaveIntoLog1();
         EarlierStart("SPRGABCDEFGHJKLM");
-        BackToTitle();
-        GameHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
-        GameHost.Step(8);
-        GameHost.Tap(Program.TitleCommunication);
-        GameHost.Step(40);
-        GameHost.Tap(Find("Common/Top/TopMenu/Input"));
-        GameHost.Step(30);
+        TitleCampaignJobTests.OpenTheCodeInput();
         TitleCampaignJobTests.Type("SUMRNPQRSTUVWXYZ");
-        GameHost.Tap(Find("SelectData/Decide"));   // log 1
-        GameHost.Step(30);
-        GameHost.Tap(Find("Common/YesNo/Yes"));
-        GameHost.Step(60);
+        TitleCampaignJobTests.DecideForLog1();
         Assert.Equal("65326", Message());       // granted
         Assert.True(dq_main.SaveData.Load(eSaveCommonProcess.Slot01, null));
         Assert.Equal(1, dq_main.SaveData.UserData.PartyItemData.CountNumItemNo(GameConst.HUKURO_ID, 3));
