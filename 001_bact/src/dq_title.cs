@@ -89,7 +89,7 @@ public static class dq_title
             {
                 SaveDataAccessor.create();
             }
-            dq_main.SystemSaveData.Load();   // the device's received codes (savedata.bin)
+            dq_main.SystemSaveData.Load();   // the device's system data (savedata.bin: the received codes, the sound option)
         }
 
         // シーンのリフレッシュ
