@@ -580,6 +580,7 @@ public static class dq_title
                         nextloop.MapNo = dq_mapinfo.SearchMapNo("m01");
                         nextloop.MapName = "m01";
                     }
+                    npcload.ConvertNPCInfoSaveDataToScene(dq_main.SaveData, TitleScene, 0);	// the log's party NPCs back into the scene (the title's init emptied them)
                     mloop.NextLoop(DQLOOP.MAIN, nextloop);
                 }
                 end_code = 1;

@@ -68,6 +68,23 @@ public class TitleSuspendJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // The resume puts the log's party NPC back into the scene (the title's init had emptied it; issue 71): his button
+    // shows again and its tap runs his talk program 1103, message 1004.
+    [Fact]
+    public void AfterAResumeTheAccompanyingNPCsButtonShowsHisLine()
+    {
+        GameHost.Field();
+        SuspendSave();
+        ResumeFromTheTitle();
+        AccompaniedNPC flow = StateFlowBaseTemplate<AccompaniedNPC, AccompaniedNPCStatus>.Get();
+        for (int i = 0; i < 60 && !flow.IsVisibleNPCTalkButton(); i++) GameHost.Step();
+        GameHost.Step(20);                      // moved in at the right
+        GameHost.Tap(new Vector2(880f, 320f));
+        MessageWindow window = MessageWindowManager.Instance.WindowControl;
+        for (int i = 0; i < 30 && window.targetMessageArea.text != "1004"; i++) GameHost.Step();
+        Assert.Equal("1004", window.targetMessageArea.text);
+    }
+
     // After a resume the field's message window, not opened since, waits off screen (issue 66): a drag across the middle of
     // the camera's upper area (x 160-480, y 340-620) turns the camera, as in a new game.
     [Fact]
