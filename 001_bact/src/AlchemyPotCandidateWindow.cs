@@ -212,10 +212,10 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		}
 		this.draggablePanel.SetDragAmount(0f, 0f, false);
 		vector = this.areaPanel.prefabChildList[0].gameObject.transform.position;
-		// A row is recycled once it is one and a half rows beyond the first or third row's reset
+		// A row is recycled once it is one and a half rows beyond the first or last row's reset
 		// position.
 		this.upMoveBorder = vector.y + 185f + 92.5f;
-		vector = this.areaPanel.prefabChildList[2].gameObject.transform.position;
+		vector = this.areaPanel.prefabChildList[this.drawCandidateNum - 1].gameObject.transform.position;
 		this.downMoveBorder = vector.y - 185f - 92.5f;
 		this.upItemIndex = 0;
 		this.downItemIndex = this.drawCandidateNum - 1;
