@@ -106,7 +106,7 @@ public class CBtlPCParts {
 
 	public void Step() {
 		if (this.m_chara) {
-			this.m_chara.Step(1f);
+			this.m_chara.Step(this.mStepRate);
 		}
 	}
 
