@@ -121,7 +121,7 @@ public class CBtlResultList : CppClass {
 		DEFEAT_MESSAGE defeatMessage = actionDataPtr.defeatMessage;
 		// A monster flagged absolutelyOmiyage always grants rewards and always counts as a plain
 		// DEAD defeat, whatever the killing action was.
-		if (monsterParam.absolutelyOmiyage != 0) {
+		if (monsterParam && monsterParam.absolutelyOmiyage != 0) {
 			flag = true;
 			flag2 = true;
 			defeatMessage = DEFEAT_MESSAGE.DEAD;
