@@ -612,10 +612,10 @@ public partial class CBuildMonster
     {
         CCharacter2 ret_origin_chr = (CCharacter2)null;
         bool flag = false;
-        BytePtr[] ptrArray = new BytePtr[16];
+        BytePtr[] ptrArray = new BytePtr[2 * 12];
         int ret_memory_size1 = 0;
         int mem_num = 0;
-        for (int index = 0; index < 16; ++index)
+        for (int index = 0; index < ptrArray.Length; ++index)
             ptrArray[index] = BytePtr.Null;
         if (num >= 12)
             return 0;
@@ -623,10 +623,9 @@ public partial class CBuildMonster
         for (index1 = 0; index1 < num; ++index1)
         {
             ret_origin_chr = this.GetOriginChara(unit_id[index1]);
-            // flag is never reset, so once one unit is a duplicate or has an origin, later units
-            // are sized as copies only.
-            if (ret_origin_chr != null)
-                flag = true;
+            // flag is set per unit, so only a unit that is a duplicate or has an origin is sized
+            // as a copy only.
+            flag = ret_origin_chr != null;
             if (!flag)
             {
                 for (int index2 = 0; index2 < index1; ++index2)
@@ -655,7 +654,7 @@ public partial class CBuildMonster
                 break;
             ++mem_num;
         }
-        for (int index = 0; index < 16; ++index)
+        for (int index = 0; index < ptrArray.Length; ++index)
         {
             if (!ptrArray[index].isNull)
                 this.stack.Free(ptrArray[index]);
