@@ -194,9 +194,8 @@ public struct BytePtr
 
 	public string PeekStringAll()
 	{
-		// Starts from pos but uses the full array length, so any pos other than 0 reads past the
-		// end.
-		return this.PeekString(this.bytes.Length, false);
+		// Starts from pos and reads at most the bytes remaining up to the end of the array.
+		return this.PeekString(this.remain, false);
 	}
 	
 	// 更新しながら読み込む
