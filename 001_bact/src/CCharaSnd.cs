@@ -468,7 +468,7 @@ public class CCharaSnd : CCharacter {
                         dstHeaderList.num = 0;
                     } else {
                         for (int j = 0; j < srcHeaderList.num; j++) {
-                            dstHeaderList.se_header[j] = srcHeaderList.se_header[j];
+                            dstHeaderList.se_header[j].CopyFrom(srcHeaderList.se_header[j]);
                         }
                     }
                 }
@@ -941,12 +941,14 @@ public class CCharaSnd : CCharacter {
             geff.CEffectMngr effMngr = this.m_pChr.GetEffectMngr();
             if (effMngr != null) {
                 geff.CEffectPattern effectPattern = effMngr.GetEffectPattern(arg.m_hEffect);
-                CCharacter cCharacter = effectPattern.m_Chr;
-                cCharacter.Disable();
-                // The pattern's character is disabled and moved far below the scene, and one draw
-                // step is run so the change is applied.
-                cCharacter.SetPosition(0f, -2000f, 0f);
-                cCharacter.DrawStep(1);
+                CCharacter cCharacter = effectPattern != null ? effectPattern.m_Chr : null;
+                if (cCharacter != null) {
+                    cCharacter.Disable();
+                    // The pattern's character is disabled and moved far below the scene, and one draw
+                    // step is run so the change is applied.
+                    cCharacter.SetPosition(0f, -2000f, 0f);
+                    cCharacter.DrawStep(1);
+                }
             }
             arg.m_hEffect = new Handle(Handle.HANDLE_TYPE.PATTERN);
             return 1;
