@@ -570,8 +570,8 @@ public class CCharacter : CMotionObject {
 		for (int i = 0; i < 4; i++) {
 			CHRINFO_MODEL info = ShadowModelInfo[i];
 			if (info.m_DataID == data_id) {
-				// This looks in the main SubBody table, not SubShadowBody.
-				mgCModelBody body = GetSubBody(info.m_BodyID);
+				// This looks in the SubShadowBody table, not the main SubBody.
+				mgCModelBody body = GetSubShadowBody(info.m_BodyID);
 				if (body) {
 					body.InitModelBody();
 				}
@@ -1326,7 +1326,7 @@ public class CCharacter : CMotionObject {
 			CHRINFO_INDEXOBJ src = GetEntryObject(i);
 			CHRINFO_INDEXOBJ dst = chara.GetEntryObject(i);
 			if (dst && src) {
-				dst = src;
+				chara.IndexObject[i] = src;
 			}
 		}
 	}
