@@ -21,7 +21,7 @@ public class CEffect : CppClass
 
 	private int m_get_type_no;
 
-	private Effect.EFFECT_PARAM m_param;
+	private Effect.EFFECT_PARAM m_param = new Effect.EFFECT_PARAM();
 
 	private int[] m_kp_rect = new int[4];
 
