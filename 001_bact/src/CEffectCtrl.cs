@@ -304,8 +304,8 @@ public class CEffectCtrl
 		int i = 0;
 		int spawnNum = 0;
 		// A single run emits once. With repeat set, it emits every time rep_cnt reaches
-		// kp_rep_frame. kp_rep_frame is re-rolled only when rep_rand is 1 or 2; otherwise it keeps
-		// its value and is never set from rep_frame here. A rep_num of -1 repeats without end.
+		// kp_rep_frame. kp_rep_frame is set from rep_frame after each burst, randomised when
+		// rep_rand is 1 or 2. A rep_num of -1 repeats without end.
 		if (!this.m_run_flag || !this.m_used)
 		{
 			return;
@@ -317,6 +317,9 @@ public class CEffectCtrl
 			{
 				switch (this.rep_rand)
 				{
+				case 0:
+					this.kp_rep_frame = this.rep_frame;
+					break;
 				case 1:
 					this.kp_rep_frame = (int)Effect.UniformityRand((float)this.rep_frame, this.rep_dispersion);
 					break;
