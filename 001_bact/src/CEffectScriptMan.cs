@@ -395,7 +395,7 @@ public class CEffectScriptMan : CppClass
 					{
 						// When the texture is not cached, the code first checks that the stack can
 						// hold the space and returns 0 without registering a base if it cannot.
-						// The slot has already been filled at this point.
+						// The slot, already filled at this point, is emptied again.
 						BytePtr header = (BytePtr)st.AllocTest(fsize1 / 16 + 1);
 						if (header != BytePtr.Null)
 						{
@@ -403,6 +403,7 @@ public class CEffectScriptMan : CppClass
 						}
 						else
 						{
+							this.base_es[count] = null;
 							return 0;
 						}
 					}
@@ -696,15 +697,20 @@ public class CEffectScriptMan : CppClass
 
 		if (ptr.tbl_no >= 0)
 		{
-			// The table slot is read through ptr.user_id and ptr.tbl_no, so SetScriptUserId on a
-			// registered effect changes which slot this deletes.
-			foreach (var c in this.data_ptr[ptr.user_id, ptr.tbl_no].c_chr)
+			// The table slot is found by searching for this node in column ptr.tbl_no, so a
+			// changed user_id does not change which slot this deletes.
+			for (int chara = 0; chara < 192; chara++)
 			{
-				if (c != null) { c.DeleteChara(); }
+				if (this.data_ptr[chara, ptr.tbl_no] != ptr)
+					continue;
+				foreach (var c in this.data_ptr[chara, ptr.tbl_no].c_chr)
+				{
+					if (c != null) { c.DeleteChara(); }
+				}
+				if (this.data_ptr[chara, ptr.tbl_no].chara != null)
+					this.data_ptr[chara, ptr.tbl_no].chara.DeleteChara();
+				this.data_ptr[chara, ptr.tbl_no] = null;
 			}
-			if (this.data_ptr[ptr.user_id, ptr.tbl_no].chara != null)
-				this.data_ptr[ptr.user_id, ptr.tbl_no].chara.DeleteChara();
-			this.data_ptr[ptr.user_id, ptr.tbl_no] = null;
 		}
 		this.DeleteSprite(ptr.sprite);
 		if (ptr.c_chr_adr != BytePtr.Null)
