@@ -422,7 +422,8 @@ public class CFieldCharaManager
 			{
 				mgCTextureManager texmng = mglib.mgGetTextureManager();
 				string name = string.Empty;
-				Debug.Log( name + "fmos" + (this.texname_difcnt++)  );
+				name = name + "fmos" + (this.texname_difcnt++);
+				Debug.Log( name );
 				// The texture name counter wraps after passing 1000, so it stays in the range 0 to
 				// 1001.
 				if(1000 < this.texname_difcnt) {
@@ -551,7 +552,8 @@ public class CFieldCharaManager
 		action_param.m_scene = scene;
 
 		action_param.m_ctrl_chara = scene.GetControlChara();	//forスコープ内でひんぱんにリンク取得するし。
-		// Reads GetControlChara without a null check; StepLoad and CheckRunBattle do check it.
+		// Returns early when there is no control character, as StepLoad and CheckRunBattle do.
+		if( action_param.m_ctrl_chara == null ) { return; }
 		action_param.m_ctrl_pos = action_param.m_ctrl_chara.GetPosition(); //forスコープ内でひんぱんにリンク取得するし。
 
 		//配置モンスター処理ステップ
