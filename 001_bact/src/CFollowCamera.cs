@@ -52,9 +52,10 @@ public class CFollowCamera : CCameraControl {
 
 			// Orbit offset around the look-at point: a zero angle places the camera Distance along
 			// +z and Height above.
-			offset_pos.x = Conversion.sin(mg_calc.mgAngleLimit(this.Angle)) * this.Distance;
+			this.NowAngle += (this.Angle - this.NowAngle) * (1.0f / 6.0f);
+			offset_pos.x = Conversion.sin(mg_calc.mgAngleLimit(this.NowAngle)) * this.Distance;
 			offset_pos.y = this.Height;
-			offset_pos.z = Conversion.cos(mg_calc.mgAngleLimit(this.Angle)) * this.Distance;
+			offset_pos.z = Conversion.cos(mg_calc.mgAngleLimit(this.NowAngle)) * this.Distance;
 
 			mg_calc.mgVu0AddVector(out target_pos, offset_pos, target_ref);
 			mg_calc.mgVu0SubVector(out deg_pos, target_pos, next_pos);
