@@ -183,7 +183,7 @@ public class CMONSTEAM_ARRANGE
 
 	public char m_team_sel_max;
 
-	public CFadeInOut m_Fade;
+	public CFadeInOut m_Fade = new CFadeInOut();
 
 	public CCamera m_camera;
 
