@@ -355,6 +355,7 @@ public class CMapParts : CObjectFrame {
 			pts.PieceList = prev;
 			pts.FuncPointMngr.CopyFrom(FuncPointMngr);
 			if (assign_func_anime) {
+				pts.ObjAnime = null;
 				pts.AssignFuncAnime();
 			}
 		} else {
