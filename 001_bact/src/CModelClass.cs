@@ -384,15 +384,14 @@ public class CModelObject : mgCModel
 		float dist = GetClipDist();
 		// Distance clipping runs before the fade step so the fade sees this frame's draw-off bits.
 		DrawFlag.DistClip(dist);
-		// This cast throws if the object is not a CCharacter, so DrawStep assumes every model
-		// using it is one.
-		CCharacter me = (CCharacter)this;
+		// Only a CCharacter has an engine character to update; other models skip that step.
+		CCharacter me = this as CCharacter;
 		//フェード
 		if (step > 0)
 		{
 			DrawFlag.FadeStep(step);
 		}
-		if (me.unityCharacter != null)
+		if (me != null && me.unityCharacter != null)
 		{
 			me.unityCharacter.DrawStep(me);
 		}
@@ -989,7 +988,7 @@ public class CObjectFrameBase : CppClass
 			unityNode = null;
 			SetPosition(unityTemp.localPosition.ToDQ8Pos());
 			SetRotation(unityTemp.localEulerAngles.ToDQ8Rot());
-			SetScale(unityTemp.localScale.ToDQ8Rot());
+			SetScale(unityTemp.localScale);
 		}
 		finally
 		{
