@@ -35,8 +35,8 @@ public partial class CMonsterAI : CppClass
         // 残りの数
         int cInsert = 99 - uiCurrentNum - uiEscapeNum;
 
-        // At most 8 IDs are collected, because the inner break stops at 8. The outer loop does not
-        // check the cap, so a later request would write past it.
+        // At most 8 IDs are collected, because the inner break stops at 8. The outer loop also
+        // checks the cap, so no later request writes past it.
         int[] id_array = new int[12];
 
         int cMaxNum = 0;
@@ -49,6 +49,9 @@ public partial class CMonsterAI : CppClass
                 if (cMaxNum >= 8) {
                     break;
                 }
+            }
+            if (cMaxNum >= 8) {
+                break;
             }
         }
 
