@@ -23,7 +23,7 @@ public class CMonsterTech
 			this.m_pSupportMemberID = this.m_pHeader.suportMemberId;
 		}
 		// Texts are attached even if the binary load failed; in that case GetData returns null and
-		// the text loop would dereference it.
+		// the text loop skips the entry.
 		this.LoadTechInfoText(read_buff, stack);
 	}
 	public CVersionInfo GetVersionInfo()
@@ -232,7 +232,7 @@ public class CMonsterTech
 							BTL_CHARA_INFO chara = null;
 							for (int l = 0; l < member_num; l++)
 							{
-								if (assign_unit_id == member_list[l].unit_id)
+								if (member_list[l] && assign_unit_id == member_list[l].unit_id)
 								{
 									chara = member_list[l];
 									break;
@@ -605,6 +605,10 @@ public class CMonsterTech
 		{
 			TextDataAnalyzer.AtMarkIndexFormat.Element element = atMarkIndexFormat.GetElement(i);
 			MONSTER_TECH_DATA data = this.GetData(element.index);
+			if (data == null)
+			{
+				continue;
+			}
 			data.tech_name = element.lines[0];
 			data.team_caption = element.lines[1];
 		}
