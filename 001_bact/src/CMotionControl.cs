@@ -669,11 +669,9 @@ public class CMotionControl : CppClass
     /// </summary>
     public void StepMotion(float step = 1.0f)
     {
-        // The direction and start rate come from the pending request's type. Once that request is
-        // cleared, the type is PLAY, so REVERSE applies only on the frame the request is applied.
-        // After that, the direction follows NowMotionType only through STOP, NO_LOOP and the
-        // speed.
-        MTN type = this.setMotionType;
+        // The direction and start rate come from the pending request's type, or from
+        // NowMotionType when no request is pending, so REVERSE stays in effect on later frames.
+        MTN type = (this.setMotion != null) ? this.setMotionType : this.NowMotionType;
         bool reverse = false;
         float start_rate = 0.0f;
 
@@ -753,12 +751,13 @@ public class CMotionControl : CppClass
             if (change)
             {
                 this.ResetExchgStep();
+                float cont_rate = cont ? this.LocalKeyToRate(this.NowMotion, this.NowMotionID, this.NowMotionKey) : start_rate;
 
                 if (!blend)
                 {
                     this.NowMotion = motion;
                     this.NowMotionID = motion_id;
-                    this.NowMotionKey = this.RateToLocalKey(this.NowMotion, this.NowMotionID, start_rate);
+                    this.NowMotionKey = this.RateToLocalKey(this.NowMotion, this.NowMotionID, cont_rate);
                     this.OldMotionKey = this.NowMotionKey;
                     this.ResetNextMotion();
                     this.ChangeMotion = false;
@@ -1040,8 +1039,10 @@ public class CMotionControl : CppClass
     public int DeleteMotionAtDataID(int data_id)
     {
 
-        // The lookup yields 0 when the data id is unknown, and every entry whose delete key is 0
-        // is then removed.
+        // An unknown data id removes nothing.
+        if (this.SearchMotionList(data_id) == null)
+            return 0;
+
         var del_key = this.GetDeleteKey(data_id);
 
         return this.DeleteMotion(del_key);
