@@ -97,15 +97,15 @@ public class CMotionEvent : CppClass
             return 0;
         }
 
-        // The off flag given by the caller is overwritten here. Only m_stop_flag cannot, because
-        // it is set on the flag before this point and is lost at this step too.
+        // A different motion key turns the event off. Otherwise the off flag from the caller or
+        // m_stop_flag is kept, reduced to 0 or 1.
         if (mkey != m_pMotionKey)
         {
             off_event = 1;
         }
         else
         {
-            off_event = 0;
+            off_event = (off_event != 0) ? 1 : 0;
         }
 
         if (now_key < m_pMotionKey.start_key)
@@ -179,11 +179,11 @@ public class CMotionEvent : CppClass
                 }
                 else
                 {
-                    if (m_Key >= now_key)
+                    if (m_Key <= now_key)
                     {
                         off_event = 0;
                     }
-                    if (m_Key2 <= now_key)
+                    if (m_Key2 >= now_key)
                     {
                         off_event = 0;
                     }
