@@ -353,8 +353,8 @@ public class CObjAnime : CppClass {
 			rot = Conversion.ToDQ8Rot(frame.rot.eulerAngles);
 			scl = frame.scl;
 		} else {
-			CObjectFrameBase obj = parts;
-			if (!(CppClass)obj) obj = piece;
+			CObjectFrameBase obj = piece;
+			if (!(CppClass)obj) obj = parts;
 			if ((CppClass)obj) {
 				pos = obj.GetPosition();
 				rot = obj.GetRotation();
