@@ -584,6 +584,10 @@ public class CPartyItemData
 			return 0;
 		}
 
+		if ( this.CheckEquipListNo(cid, listno) != 0 ) {
+			this.RemoveEquip(cid, listno);
+		}
+
 		pdata[listno].item_no = 0;
 
 		// アイテムリストにアイテムがある場所にめくり直し
