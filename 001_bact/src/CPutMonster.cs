@@ -219,10 +219,10 @@ public class CPutMonster : CppClass
 			}
 		}
 
-		// Clamps an overflow to -1. Insert is still called with that value, so a full row reaches
-		// Insert with -1.
+		// Clamps an overflow to -1. With that value nothing is inserted, so a full row is left
+		// as it is.
 		if( idx >= BTL_MONSTER_NUM_MAX ) idx = -1;
-		Insert( chr_inf, idx );
+		if( idx >= 0 ) Insert( chr_inf, idx );
 
 		if( del_flg && write_del ) {
 			int add_pos;
@@ -286,7 +286,7 @@ public class CPutMonster : CppClass
 		if( Conversion.abs( btl_group_unit - left_unit ) < Conversion.abs( right_unit - btl_group_unit ) ) {
 			Insert( chr_inf, left_unit );
 		}
-		else {
+		else if( right_unit + 1 < BTL_MONSTER_NUM_MAX ) {
 			Insert( chr_inf, ( right_unit + 1 ) );
 		}
 	}
@@ -333,7 +333,7 @@ public class CPutMonster : CppClass
 		//---位置計算---
 		//中央を判定する
 		width = 0;
-		// GetNum also counts ESCAPE slots, whose scene_id is -1. The widths for those slots are
+		// GetNum also counts ESCAPE slots. The widths for those slots are
 		// still looked up.
 		int num = GetNum();
 		int cnum = num;
@@ -505,10 +505,10 @@ public class CPutMonster : CppClass
 		}
 		int ctr_unit_idx;
 		// Shifts the row so the center unit lands at x=0. If that unit is not in the row,
-		// SearchUnitID gives -1, which is out of range for the index here.
+		// SearchUnitID gives -1 and no shift is applied.
 		if( ctr_unit_id >= 0 ) {
 			ctr_unit_idx = SearchUnitID( ctr_unit_id );
-			float	ctr_offset = -pos_result[ctr_unit_idx].x;
+			float	ctr_offset = ( ctr_unit_idx >= 0 ) ? -pos_result[ctr_unit_idx].x : 0f;
 			for (int i = 0; i < num; i++) {
 				if( m_pos_info[i].stat == BTL_PUT_STAT.DEAD2 ) continue;		//配置しないの
 				pos_result[i].x += ctr_offset;
@@ -668,8 +668,6 @@ public class CPutMonster : CppClass
 			return;
 		}
 		m_pos_info[idx].stat = BTL_PUT_STAT.ESCAPE;	
-		// The scene id is cleared so later searches by that scene id no longer find this slot.
-		m_pos_info[idx].scene_id = -1;
 	}
 	
 	//配置情報から、scene_idがいる場所を検索し、空きを詰めさせる
