@@ -601,9 +601,8 @@ public class CSceneCmrSeq
 	/// <summary>
 	/// Returns the successor of seq and, unless the queue has a kept entry, frees seq back to the
 	/// shared pool by resetting it to SCMRSID_NON_FUNC. The successor is read first because the
-	/// reset clears next. Fade, quake and character queues (seq_no 2, and also 3 and 4, which fall
-	/// outside the switch) differ here: 2 is always reset, while 3 and 4 are never reset by this
-	/// method.
+	/// reset clears next. Fade, quake and character queues (seq_no 2, 3 and 4) differ here: they
+	/// are always reset.
 	/// </summary>
 	public SEN_CMR_SEQ GetNextSeq(SEN_CMR_SEQ seq, int seq_no)
 	{
@@ -615,6 +614,8 @@ public class CSceneCmrSeq
 		switch (seq_no)
 		{
 		case 2:
+		case 3:
+		case 4:
 			InitSceneCmrSeq(seq);
 			break;
 		case 0:
