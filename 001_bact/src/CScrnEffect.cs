@@ -128,6 +128,8 @@ public class CScrnEffect : CppClass
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(200, 200, 200, alpha);
           prim.Vertex(0, 0);
+          prim.Vertex(dm.GetScreenWidth() - 1, 0);
+          prim.Vertex(0, dm.GetScreenHeight() - 1);
           prim.Vertex(dm.GetScreenWidth() - 1, dm.GetScreenHeight() - 1);
           prim.End();
 
@@ -144,6 +146,8 @@ public class CScrnEffect : CppClass
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(200, 200, 200, alpha);
           prim.Vertex(0, 0);
+          prim.Vertex(dm.GetScreenWidth() - 1, 0);
+          prim.Vertex(0, dm.GetScreenHeight() - 1);
           prim.Vertex(dm.GetScreenWidth() - 1, dm.GetScreenHeight() - 1);
           prim.End();
 
@@ -175,6 +179,8 @@ public class CScrnEffect : CppClass
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(130, 170, 220, alpha);
           prim.Vertex(0, 0);
+          prim.Vertex(dm.GetScreenWidth() - 1, 0);
+          prim.Vertex(0, dm.GetScreenHeight() - 1);
           prim.Vertex(dm.GetScreenWidth() - 1, dm.GetScreenHeight() - 1);
           prim.End();
 
@@ -190,6 +196,8 @@ public class CScrnEffect : CppClass
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(130, 170, 220, alpha);
           prim.Vertex(0, 0);
+          prim.Vertex(dm.GetScreenWidth() - 1, 0);
+          prim.Vertex(0, dm.GetScreenHeight() - 1);
           prim.Vertex(dm.GetScreenWidth() - 1, dm.GetScreenHeight() - 1);
           prim.End();
 
