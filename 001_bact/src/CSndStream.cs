@@ -609,9 +609,8 @@ public class CSndStream : CppClass {
 			go = false;
 
 			if (DebugDefs.SoundNotUsePlugin) {
-				// m_Accessor is read before its null check on the next branch, so a null accessor
-				// throws here first.
-				bool isLoaded = m_Accessor.isLoaded;
+				// A null accessor counts as not loaded and is handled by the branch below.
+				bool isLoaded = m_Accessor != null && m_Accessor.isLoaded;
 				if (isLoaded && m_Clip != null) {
 					// 再生中
 					m_Active = true;
@@ -652,7 +651,7 @@ public class CSndStream : CppClass {
 				}
 				// A sound already registered (soundID not -1) means the open finished on an
 				// earlier tick.
-				if (isFileLoaded && (m_AudioInfo.soundID != -1)) {
+				if (isFileLoaded && m_AudioInfo != null && (m_AudioInfo.soundID != -1)) {
 					m_Active = true;
 					exit_decode = true;
 					break;
@@ -666,7 +665,7 @@ public class CSndStream : CppClass {
 				}
 
 				// サウンド数のオーバーなどで再生不能になる可能性があります。
-				if (!isProcessLoaded) {
+				if (!isProcessLoaded || m_AudioInfo == null) {
 					if (m_AudioInfo != null) {
 						m_AudioInfo.soundID = -1;
 					}
