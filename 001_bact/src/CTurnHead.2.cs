@@ -385,7 +385,7 @@ public partial class CTurnHead : CppClass
 		this.head_rot[1]	= mg_calc.mgAngleInterpolate(this.head_rot[1], sh, this.hokan_rot[0], 1);
 		// Each axis that is within about 2.8° (π/64) of its goal adds to a. Once all four are
 		// settled, IN moves to LOOK and OUT moves to OFF.
-		if (mg_calc.mgAngleCmp(this.head_rot[1], npc_rot[1], 0.049087387f) == 0)
+		if (mg_calc.mgAngleCmp(this.head_rot[1], sh, 0.049087387f) == 0)
 		{
 			a++;
 		}
@@ -401,7 +401,7 @@ public partial class CTurnHead : CppClass
 			sh = 1.2566371f;
 		}
 		this.shoulder_rot[1]		= mg_calc.mgAngleInterpolate(this.shoulder_rot[1], sh, this.hokan_rot[2], 1);
-		if (mg_calc.mgAngleCmp(this.shoulder_rot[1], npc_rot[1], 0.049087387f) == 0)
+		if (mg_calc.mgAngleCmp(this.shoulder_rot[1], sh, 0.049087387f) == 0)
 		{
 			a++;
 		}
