@@ -260,6 +260,11 @@ public class CampaignTest : MonoBehaviour {
 		// 認証コードチェックの結果
 		if (state == State.STATE_GET_AUTHRESULT){
 			GUI.Box(new Rect(10.0f, 420.0f, Screen.width - 20.0f, 40.0f), authResult);
+
+			bool isTapSave = GUI.Button(new Rect(10.0f, 460.0f, Screen.width - 20.0f, 40.0f), "Save");
+			if (isTapSave){
+				state = State.STATE_START_SYSTEM_SAVE;
+			}
 		}
 
 		// セーブ関連
