@@ -173,6 +173,7 @@ public class CaptureScreen : MonoBehaviour {
 
 			// Allocates every frame ahead of time, e.g. 60 frames of 1280x720 RGB24 take about 166
 			// MB.
+			DestroyTextureArray();
 			textureArray = new Texture2D[captureNum];
 			for(int i = 0; i < captureNum; i++) {
 				textureArray[i] = new Texture2D((int)screenRect.width, (int)screenRect.height, TextureFormat.RGB24, false);
@@ -182,6 +183,7 @@ public class CaptureScreen : MonoBehaviour {
 		case (int)ModeType.GENERATE_AT_ONCE:
 			break;
 		case (int)ModeType.SAVE_AT_ONCE_ONE_TEXTURE:
+			DestroyTextureArray();
 			textureArray = new Texture2D[1];
 			textureArray[0] = new Texture2D((int)screenRect.width, (int)screenRect.height, TextureFormat.RGB24, false);
 			// Only modes 2 and 3 set tempPath, because only they write while capturing.
@@ -221,6 +223,7 @@ public class CaptureScreen : MonoBehaviour {
 			for(int i = 0; i < textureList.Count; i++) {
 				string path = Application.dataPath + "/" + outPath + string.Format("{0:D04}", i) + ".png";
 				File.WriteAllBytes(path, textureList[i].EncodeToPNG());
+				Destroy(textureList[i]);
 			}
 			// 출력이 끝나면 배열 클리어, 카운터 리셋
 			// List clear at the end of the print, reset the counter
@@ -231,6 +234,7 @@ public class CaptureScreen : MonoBehaviour {
 		case (int)ModeType.CHEAP:
 			// 모드2·3은 출력 완료
 			// Mode2, 3 is finished printing
+			screenshotCount = 0;
 			break;
 		default:
 			break;
@@ -242,5 +246,16 @@ public class CaptureScreen : MonoBehaviour {
 	// Capturing whether or not to
 	public bool IsCapturing () {
 		return capturing;
+	}
+
+	private void DestroyTextureArray () {
+		if (textureArray == null) {
+			return;
+		}
+		for (int i = 0; i < textureArray.Length; i++) {
+			if (textureArray[i] != null) {
+				Destroy(textureArray[i]);
+			}
+		}
 	}
 }
