@@ -293,12 +293,14 @@ public class CapturedBgNGUI : MonoBehaviour {
 			cloneCamera.enabled	= false;
 			captureCamera.targetTexture = null;
 
-			this.enabled = false;	//自動更新を無効化
+			if(captureEnabled) {
+				this.enabled = false;	//自動更新を無効化
+			}
 
 			step = CaptureStep.Stop;
 			break;
-		// This step is only reached after Disable; CameraStop turned updates off, and Disable
-		// turns them back on.
+		// This step is only reached after Disable; CameraStop turns updates off unless Disable
+		// already came, and Disable turns them back on.
 		case CaptureStep.Stop:
 			Debug.Assert(!captureEnabled);		//確実に停止されてから来る
 			RestoreCaptureCamera();
