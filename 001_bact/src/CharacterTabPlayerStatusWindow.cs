@@ -41,7 +41,7 @@ public class CharacterTabPlayerStatusWindow : GUIDelayWindow
 			&& StateFlowBaseTemplate<FieldTool, FieldToolStatus>.Get().partySelect != null
 			&& StateFlowBaseTemplate<FieldTool, FieldToolStatus>.Get().partySelect.IsCreateWindow 
 			&& StateFlowBaseTemplate<FieldTool, FieldToolStatus>.Get().partySelect.enabled ) ) {
-			isUpdatable = tabWindow.GetUpdateParam();
+			if ( tabWindow != null ) { isUpdatable = tabWindow.GetUpdateParam(); }
 		}
 
 		if ( isUpdatable ) {
@@ -77,8 +77,8 @@ public class CharacterTabPlayerStatusWindow : GUIDelayWindow
 
 				SetListActivity ( setDisp, i );
 				SetStatusWindow( labelText, spriteName, i );
-				// Also needs tabWindow to be set, or this throws.
-				tabWindow.SetBadStatus( i, setDisp );
+				// Only applied when tabWindow is set.
+				if ( tabWindow != null ) { tabWindow.SetBadStatus( i, setDisp ); }
 			}
 		}
 	}
