@@ -485,7 +485,7 @@ public class ChurchUI : StateFlowBaseTemplate<ChurchUI, nsChurch.eChurchUIStatus
 	void ChurchUIStatusInitTreatPoison()
 	{
 		titleWindow.Open( MSG_ID_SUB_TITLE_BASE + 2 );
-		backCloseBtn.MoveWindow( false );
+		backCloseBtn.MoveWindow( true );
 		CloseCharTab();
 
 		ctrlTreat.Init( nsChurch.ChurchCtrlTreat.eTreatKind.Poison );
