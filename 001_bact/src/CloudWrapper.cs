@@ -177,6 +177,11 @@ public class CloudWrapper : MonoBehaviour, OnStateLoadedListener {
 
 		mSlot = 0;
 		mSlotMax = mSlotData.Length;
+		// A save needing more slots than the loader accepts is not uploaded and ends as ERROR.
+		if ( mSlotMax > CLOUD_SLOT_COUNT ) {
+			mSlotMax = 0;
+			mSlotData = null;
+		}
 	}
 	
 	private void LoadUpdata() {
