@@ -118,7 +118,7 @@ public class CommonBattery : GUIDelayWindow
 				if(currentInfo.state != oldInfo.state) {
 					change = true;
 				}
-				else if(currentInfo.state == (int)BatteryState.UNKNOWN && GetBatteryLevel(oldInfo.level) != GetBatteryLevel(currentInfo.level)) {
+				else if(currentInfo.state != (int)BatteryState.CHARGING && GetBatteryLevel(oldInfo.level) != GetBatteryLevel(currentInfo.level)) {
 					change = true;
 				}
 			}
