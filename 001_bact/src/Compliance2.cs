@@ -7,7 +7,7 @@ public class Compliance2 : MonoBehaviour
 {
 	public Transform target;
 	public Vector3 offsetPosition;
-	public Quaternion offsetRotation;
+	public Quaternion offsetRotation = Quaternion.identity;
 
 	public bool affectPosition = true;
 	public bool affectRotation = true;
