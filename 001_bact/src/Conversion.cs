@@ -139,7 +139,7 @@ public static partial class Conversion
 		// Each printf-style specifier is split out and replaced by the argument's ToString, so
 		// width, precision and flags have no effect; if the specifier count differs from the
 		// argument count the format string is returned unchanged.
-		string[] fs = Regex.Split(fmt, @"%[-+ #0-9]*[odixXucsfeEgGpn]{1}");
+		string[] fs = Regex.Split(fmt, @"%[-+ #0-9.]*[odixXucsfeEgGpn]{1}");
 		if (fs.Length == args.Length + 1)
 		{
 			var ret = fs[0];
