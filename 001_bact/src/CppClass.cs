@@ -49,10 +49,10 @@ public class BitField : CppClass
 	{
 		ulong mask = CreateMask( bitNum, shiftPos );
 		
-		// point is shifted as an int before widening, so shifts of 32 or more do not reach the
-		// high bits; the value is OR-ed in, so existing bits in the field stay set.
-		ulong temp = (ulong)(point << shiftPos) & mask;
-		param |= temp;
+		// point is widened before shifting, so any shift position reaches the high bits;
+		// the field is cleared before the value is written.
+		ulong temp = ((ulong)point << shiftPos) & mask;
+		param = (param & ~mask) | temp;
 		
 		return param;
 	}
