@@ -577,9 +577,8 @@ public class CtrlAlchemyPotFree {
         pFreeWindow.EnableObject(pBagTab.gameObject, true);
         pFreeWindow.EnableObject(pFreeWindow.gameObject, true);
         pFreeWindow.ChangeList(0);
-        // Flicking is turned off when the list is rebuilt here, as InitSortFunc did. TermSort's
-        // own Term step does not turn it back on.
-        pFreeWindow.SetListFlickAreaEnable(false);
+        // Flicking is turned back on once the list is rebuilt here, undoing InitSortFunc.
+        pFreeWindow.SetListFlickAreaEnable(true);
 
         freeStatus = nextStatus;
     }
