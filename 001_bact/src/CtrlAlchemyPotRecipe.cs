@@ -169,7 +169,8 @@ public class CtrlAlchemyPotRecipe
 		if( GetPressFlowCtrlBtn() == PressCommonButton.Close )
 		{
 			AlchemyPotUI.SetAlchemyPotUIExit( AlchemyPotUIExit.Field );
-			enumStatus = eAlchemyPotUIStatus.Close;
+			recipeStatus = eAlchemyPotRecipeStatus.Term;
+			termStatus = eAlchemyPotUIStatus.Close;
 		}
 
 		switch(recipeStatus)
