@@ -1451,9 +1451,9 @@ public class CtrlBuy
 	//! 商品の情報を取得する.
 	private void SetItemTbl()
 	{
-		foreach (var item in setItemTbl)
+		for (int i = 0; i < setItemTbl.Length; i++)
 		{
-			item.Set(0, 0, 255);
+			setItemTbl[i].Set(0, 0, 255);
 		}
 
 		if (ShopUtility.IsShopMode())
