@@ -86,8 +86,10 @@ public class CtrlColculator
 		switch( piBankUI.BankMode )
 		{
 			case eBankMode.Deposit:
+				if( piBankUI.mMsgNoList.Count == 0 ) {
+					MessageWindowUtility.SetTagValue(0, dq_main.SaveData.UserData.BankMoney);
+				}
 				piBankUI.mMsgNoList.Add(11020);
-				MessageWindowUtility.SetTagValue(0, dq_main.SaveData.UserData.BankMoney);
 			break;
 			
 			case eBankMode.Withdraw:
