@@ -25,7 +25,9 @@ public class DrawTriggerManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		instance = null;
+		if(instance == this) {
+			instance = null;
+		}
 	}
 
 	void Awake() {
