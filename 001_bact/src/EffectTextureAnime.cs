@@ -120,7 +120,7 @@ public class EffectTextureAnime : MonoBehaviour
 
 			rate.x = sprite.scaleU * frameU;
 			// Rows count downward from the top of the texture.
-			rate.y = 1 - sprite.scaleV * frameV;
+			rate.y = 1 - sprite.scaleV * (frameV + 1);
 			
 			// UV位置を変更する
 			sprite.mat.SetTextureOffset( sprite.tex, rate );
