@@ -30,7 +30,7 @@ public class FieldMenuPartySelectWindow : GUIDelayWindow, IPartySelect
 	{
 		// Created before base.Awake so that anything base.Awake reaches already finds
 		// partySelecter and result set.
-		partySelecter = new PartySelect(this);
+		partySelecter = new FieldPartySelect(this);
 		result = new BattleListResult();
 
 		base.Awake();
@@ -233,6 +233,7 @@ public class FieldPartySelect : PartySelect
 	//-----------------------------------------------------
 	public override void xMoveWindow(bool forward)
 	{
+		base.xMoveWindow(forward);
 		if (forward)
 		{
 			ResetDisplay();
@@ -310,6 +311,7 @@ public class PartySelectDisplayPattern
 	//-----------------------------------------------------
 	public void SetDisplayPattern(ACTION_EFFECT_E effect, ACTION_LIST_E action)
 	{
+		m_cureStatus = CureAbnormalStatus.NoCure;
 		if (effect == ACTION_EFFECT_E.BAIKIRUTO)
 		{
 			m_displayPattern = DisplayPattern.Baikiruto;
