@@ -47,8 +47,12 @@ public static class FadeBrightness {
 
 	public static void End() {
 		if( _isFading ) {
-			// End always applies to the auto-searched targets, even in widget specification mode.
-			colorChanger.ChangeBrightnessAutoSearch( _endBrightness, false );
+			// End applies to the same targets as Update.
+			if( _isSpecification ) {
+				colorChanger.ChangeBrightness( _widget, _endBrightness, false );
+			}else{
+				colorChanger.ChangeBrightnessAutoSearch( _endBrightness, false );
+			}
 
 			_isFading		= false;
 		}
