@@ -216,9 +216,9 @@ public class FieldCharacterTab : StateFieldFlowBase<FieldCharacterTab, FieldChar
 		finishCallCount++;
 
 		UIDebug.Log("finishCallCount=" + finishCallCount);
-		// Runs once per destroyed window; the UI panel is disabled on the FinishWindowCount-th
-		// call.
-		if(finishCallCount >= FinishWindowCount) {
+		// Runs once per destroyed window; the UI panel is disabled once every destroyed window
+		// has called, the two button windows counting only when btnEnable is true.
+		if(finishCallCount >= (btnEnable ? FinishWindowCount : FinishWindowCount - 2)) {
 			EnableUIPanel(false);
 		}
 	}
