@@ -123,6 +123,8 @@ public class FieldController : MonoBehaviour
 		// ボタンパネルを変える.
 		ButtonPanel.SetButtonPanelType( newType );
 
+		_type = newType;
+
 		// 移動中に操作できない方がいいケースが多い.
 		SetInputLock( true );
 	}
