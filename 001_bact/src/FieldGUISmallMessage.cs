@@ -223,9 +223,11 @@ public class FieldGUISmallMessage : MonoBehaviour {
 		panelBase.gameObject.SetActive(active);
 		//閉じるボタン
 		if (active) {
-			// The close button is only ever turned off here, never back on.
+			// The close button is turned off or on here to match closeEnable.
 			if (closeEnable == false) {
 				buttonClose.gameObject.SetActive(false);
+			} else {
+				buttonClose.gameObject.SetActive(true);
 			}
 		}
 	}
