@@ -603,8 +603,9 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
         newPos.x = (playerPos.x - nowDngMap.center_offset[0]) * nowDngMap.scale[0];
         newPos.y = (playerPos.z - nowDngMap.center_offset[1]) * nowDngMap.scale[1];
 
-        newPos.x = newPos.x * Conversion.cosf(guidmap.DngCurRotOffset) - newPos.x * Conversion.sinf(guidmap.DngCurRotOffset);
-        newPos.y = newPos.y * Conversion.sinf(guidmap.DngCurRotOffset) + newPos.y * Conversion.cosf(guidmap.DngCurRotOffset);
+        float rotX = newPos.x * Conversion.cosf(guidmap.DngCurRotOffset) - newPos.y * Conversion.sinf(guidmap.DngCurRotOffset);
+        newPos.y = newPos.x * Conversion.sinf(guidmap.DngCurRotOffset) + newPos.y * Conversion.cosf(guidmap.DngCurRotOffset);
+        newPos.x = rotX;
 
 
         // World z grows the other way from UI y, hence the flip before the offset.
@@ -802,6 +803,11 @@ public class GUIMapTownAndDungeon : GUIMapDetailBase
         
         DNGMAP_BASEINFO tmpDngMapForMapjump = guidmap.GetNowActiveDngBaseInfo(playerPos);
         DNGMAP_BASEINFO dngMapForMapjump = tmpDngMapForMapjump;
+
+        if (!dngMapForMapjump)
+        {
+            return;
+        }
 
         // Only exits whose texture name matches the player's current dungeon block are drawn.
         for (int i = 0; i < guidmap.DngMapjumpInfoNum; i++)
