@@ -155,6 +155,10 @@ public class GameInputManager : MonoBehaviour
 	void CheckInputLockByPlayMe()
 	{
 		if( _meInputBlock == false ) {
+			if( _mePlaying == true ) {
+				_mePlaying	= false;
+				UICamera.UnlockInput( this.gameObject.name );
+			}
 			return;
 		}
 		
