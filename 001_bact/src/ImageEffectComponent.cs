@@ -18,7 +18,11 @@ public class ImageEffectComponent : MonoBehaviour
 	void OnPostRender()
 	{
 		// The effect chain runs after the camera has drawn into the shared render target.
-		ImageEffectManager.GetInstance().RenderImage();
+		ImageEffectManager manager = ImageEffectManager.GetInstance();
+		if(manager == null) {
+			return;
+		}
+		manager.RenderImage();
 	}
 
 	/// <summary>
