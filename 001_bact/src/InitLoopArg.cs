@@ -4,6 +4,7 @@ public class InitLoopArg
 {
     public InitLoopArg()
     {
+        Initialize();
     }
 
     /* マップ初期化 */
@@ -74,8 +75,8 @@ public class InitLoopArg
     public Vector3 InteriorCameraRef { set { m_interiorCamRef = value; } get { return m_interiorCamRef; } }
 
     /// <summary>
-    /// This is private and the constructor does not call it, so a new instance keeps type defaults
-    /// (BgmNo 0, BgmPlay false) rather than these values.
+    /// This is private and the constructor calls it, so a new instance starts with these values
+    /// (BgmNo -1, BgmPlay true) rather than type defaults.
     /// </summary>
     private void Initialize()
     {
@@ -92,7 +93,7 @@ public class InitLoopArg
         FieldShip = false;
         Position = new Vector3(0f, 0f, 0f);
         RotationY = 0f;
-        // -1 is the reset value; the constructor's default of 0 is a different value.
+        // -1 is the reset value, which a new instance also starts with.
         BgmNo = -1;
         BgmPlay = true;
         ResumeFlag = false;
