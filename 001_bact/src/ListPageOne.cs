@@ -63,7 +63,7 @@ public class ListPageOne
 		ListDataOne		result = null;
 
 		// The index is checked against dataPerPage, which AddData and RemoveData leave unchanged.
-		if( 0 <= dataIndex && dataIndex < dataPerPage ) {
+		if( 0 <= dataIndex && dataIndex < dataPerPage && dataIndex < dataList.Count ) {
 			result = dataList[dataIndex];
 		}
 
