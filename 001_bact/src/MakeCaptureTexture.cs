@@ -108,12 +108,13 @@ public class MakeCaptureTexture : MonoBehaviour
 			}
 			if(!captureEnabled)
 			{
-				// After Disable the texture is released and the mask restored, but the camera
-				// object stays inactive.
+				// After Disable the texture is released, the mask restored and the camera
+				// object reactivated.
 				capturedBg.DiscardContents();
 				capturedBg.Release();
 				capturedBg = null;
 				captureCamera.cullingMask = (1 << this.gameObject.layer);
+				captureCamera.gameObject.SetActive(true);
 			}
 		}
 	}
