@@ -53,10 +53,13 @@ public class MeshSampleCreator : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Once CreateMesh has run, the mesh is cleared every frame, so its geometry lasts only
-		// until the next Update.
+		// Once CreateMesh has run, the mesh is cleared and rebuilt from the current vertices
+		// every frame.
 		if (sampleMesh != null) {
 			sampleMesh.Clear();
+			sampleMesh.vertices  = vertices;
+			sampleMesh.uv		 = uvs;
+			sampleMesh.triangles = triangles;
 		}
 	}
 	
