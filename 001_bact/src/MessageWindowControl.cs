@@ -289,8 +289,9 @@ public class MessageWindowControl : MonoBehaviour, IMessageControl {
 
     // Cleared before being called again so that the delegate fires once per registration.
     if (closeMethod != null) {
-      closeMethod();
+      CloseDelegate method = closeMethod;
       closeMethod = null;
+      method();
     }
   }
 
