@@ -8,8 +8,8 @@ public class MobileKeyboard {
 
 	public void Open(TouchScreenKeyboardType type){
 		openEnd = false;
-		// A second Open keeps the existing keyboard and only resets the open-finished flag.
-		if (keyboard == null) {
+		// A second Open while the keyboard is still active keeps it and only resets the open-finished flag.
+		if (keyboard == null || !keyboard.active || keyboard.done) {
 			keyboard = TouchScreenKeyboard.Open ("Test Keyboard", type);
 			Debug.Log ("MobileKeyboard : Open");
 		}
