@@ -76,8 +76,8 @@ class NameTab {
 	{
 		_barSprite.enabled = disp;
 		_nameTabSprite.enabled = disp;
-		// The label is always enabled and ignores disp; only the two sprites follow disp.
-		_nameLabel.enabled = true;
+		// The label follows disp together with the two sprites.
+		_nameLabel.enabled = disp;
 	}
 	
 	void ResizeBarAndTab()
