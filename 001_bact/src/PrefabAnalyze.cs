@@ -46,7 +46,7 @@ public class PrefabAnalyze : MonoBehaviour
 				":",
 				transform.gameObject.name
 			}));
-			PrefabTag prefabTag = base.GetComponent<PrefabTag>();
+			PrefabTag prefabTag = transform.GetComponent<PrefabTag>();
 			if (prefabTag != null)
 			{
 				if (parentTag != null)
@@ -60,7 +60,7 @@ public class PrefabAnalyze : MonoBehaviour
 				}
 				else
 				{
-					this.AnalyzeChildGameObject(transform, parentTag);
+					this.AnalyzeChildGameObject(transform, prefabTag);
 				}
 			}
 			else if (this.GetComponentNum(transform.gameObject) == 0)
