@@ -113,9 +113,10 @@ public class RecordOfBattleGetSetItemListPage : AbstractGetSetListPage
     }
 
     // Item number 0, which is also the value when there is no data, is treated as an empty slot.
-    // Filled slots are not re-enabled here.
+    // Filled slots are re-enabled here.
     if (item_num != 0)
     {
+        setArea.ListItemEnable(dataIndex, true);
         string str = MsgUtility.GetNameStringForItem(item_num);
 
         listNameLabel.text = str;
