@@ -23,7 +23,7 @@ public class RenderQueueChanger : MonoBehaviour
 	void Start ()
 	{
 		foreach(Setting setting in queueSettings) {
-			setting.material.renderQueue = setting.queue;
+			if(setting.material != null) setting.material.renderQueue = setting.queue;
 		}
 	}
 
