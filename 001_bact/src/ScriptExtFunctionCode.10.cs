@@ -323,7 +323,10 @@ public partial class ScriptExtFunctionCode
 				break;
 			}
 		}
-		cMapParts.CreateBoundBox();
+		if (cMapParts != null)
+		{
+			cMapParts.CreateBoundBox();
+		}
 		return true;
 	}
 
