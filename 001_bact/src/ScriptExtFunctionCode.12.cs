@@ -926,7 +926,7 @@ public partial class ScriptExtFunctionCode
 
     public bool _BLACKGROUND_OFF(ScriptStack stack, int argc, ref int retry, object obj)
     {
-        App.cameraManager.UnityCameraEnable(CameraID.MAIN, false);
+        App.cameraManager.UnityCameraEnable(CameraID.MAIN, true);
         FieldGUIManager.Get().RestoreRequest(FieldGUIManager.HideRequestPatturn.HideAll);
         BackGroundUI.DispEnd();
         return true;
