@@ -59,7 +59,7 @@ public partial class ScriptExtFunctionCode {
 	
 	public bool _RESET_CTRLC_PARAM_OLD_REF(ScriptStack stack, int argc, ref int retry, object obj) {
 		CCameraControl camera = mData.mEventScene.GetActiveCamera();
-		Vector3 tmp = camera.GetPos();
+		Vector3 tmp = camera.GetRef();
 		camera.SetOldRef(tmp);
 		return true;
 	}
