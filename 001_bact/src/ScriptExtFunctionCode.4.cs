@@ -803,7 +803,7 @@ public partial class ScriptExtFunctionCode{
 					break;
 				case 5:
 					int index = 0;
-					if(1 < argc)
+					if(2 < argc)
 						index = ScriptFunc.GetStackInt(stack++);
 					else
 						Debug.Log("_GET_SND_ID: not initialized value");
