@@ -103,7 +103,9 @@ public partial class ScriptExtFunctionCode
 			// The optional result flag sits after the output slots, so it is read only when seven
 			// or more arguments were passed.
 			if(get_flag == 1 && argc >= 7){
-				result_flag = ScriptFunc.GetStackInt( stack++ );
+				ScriptStack flag_stack = stack.CloneVal();
+				flag_stack.Add(4);
+				result_flag = ScriptFunc.GetStackInt( flag_stack );
 			}
 			if(get_flag == 3){
 				result_flag = 0;
