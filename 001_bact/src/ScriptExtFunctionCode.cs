@@ -317,7 +317,8 @@ public partial class ScriptExtFunctionCode
 					mData.mObjHandle.eoh[i].Init();
 
 		// イベント中のワールド座標の向きの指定を削除
-		mData.mEvCharaTurnHead[chr_no - 64] = null;
+		if (chr_no >= 64)
+			mData.mEvCharaTurnHead[chr_no - 64] = null;
 		
 		return true;
 	}
@@ -935,7 +936,7 @@ public partial class ScriptExtFunctionCode
 		old_cam.Step(-1);
 		
 		if (mode != 100)
-			old_cam.InitStatus();
+			new_cam.InitStatus();
 		
 		new_cam.SetOldRef(ref_pos);
 		new_cam.SetFollow(ref_pos, 0);
