@@ -112,6 +112,7 @@ public class ScriptFunctionData
 
 		mEventStreamMan = new CDramaMessageManager();
 		mEventStreamMan.Initialize();
+		mEventStreamStackID = -1;
 
 		mEventLocalFlag = new int[ScriptFunctionData.EVENT_LOCAL_FLAG_NUM];
 		mEventLocalCnt = new int[ScriptFunctionData.EVENT_LOCAL_CNT_NUM];
