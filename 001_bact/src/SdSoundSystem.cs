@@ -82,7 +82,7 @@ public class SdSoundSystem : MonoBehaviour
 		int num2 = 0;
 		// Timer interval in ms from the frame rate, e.g. 30 fps gives 1000 / 30 = 33; without a
 		// target rate the last frame time is used.
-		if (Application.targetFrameRate != 0)
+		if (Application.targetFrameRate > 0)
 		{
 			num2 = 1000 / Application.targetFrameRate;
 		}
