@@ -86,14 +86,14 @@ public static class SeMessageProcess
                             if (bankinfo.packLoadType == sndBankInfo.PackSeLoad.UsePack)
                             {
                                 assetAccessor = bankinfo.SeInfo[bankinfo.packLoadSeIndex].m_Accessor;
-                                // isLoaded is read before the null check below, so a null accessor
-                                // here throws rather than reaching the reset to READY.
-                                loaded = assetAccessor.isLoaded;
+                                // isLoaded is read only when the accessor exists, so a null accessor
+                                // here reaches the reset to READY below.
+                                loaded = assetAccessor != null && assetAccessor.isLoaded;
                             }
                             else
                             {
                                 assetAccessor = seinfo.m_Accessor;
-                                loaded = assetAccessor.isLoaded;
+                                loaded = assetAccessor != null && assetAccessor.isLoaded;
                             }
 
                             // Clip already fetched: there is nothing to do, and the message is
@@ -313,7 +313,7 @@ public static class SeMessageProcess
                                         // The packed-file lookup uses the name without its
                                         // extension. The resident loader instead adds a fixed
                                         // suffix to the name.
-                                        FileBytePtr seFile = file.GetPackFile(seinfo.m_BytePtr, System.IO.Path.GetFileNameWithoutExtension(seinfo.name));
+                                        FileBytePtr seFile = file.GetPackFile(fileBytePtr, System.IO.Path.GetFileNameWithoutExtension(seinfo.name));
                                         if (seFile.isNull)
                                         {
                                             DebugDefs.SoundLogWarning("パックしたファイルからSEを取得できませんでした。" + seinfo.name + "\n");
