@@ -189,7 +189,7 @@ public class ShopDelayWindow : GUIDelayWindow
 	}
 
 	/// <summary>
-	/// A null out_list means no filtering. Otherwise, widgets not in out_list are skipped.
+	/// A null out_list means no filtering. Otherwise, widgets in out_list are skipped.
 	/// </summary>
 	public void EnableObjectColor(GameObject go, bool enb, UIWidget[] out_list = null)
 	{
@@ -197,17 +197,17 @@ public class ShopDelayWindow : GUIDelayWindow
 		UIWidget[] array = componentsInChildren;
 		foreach (UIWidget widget in array)
 		{
-			if (out_list != null && !Array.Exists(out_list, (UIWidget item) => item == widget))
+			if (out_list != null && Array.Exists(out_list, (UIWidget item) => item == widget))
 			{
 				continue;
 			}
 			if (enb)
 			{
-				colorChanger.Revert(componentsInChildren);
+				colorChanger.Revert(new UIWidget[] { widget });
 			}
 			else
 			{
-				colorChanger.ChangeBrightness(componentsInChildren, ColorChangerSettings.DEFAULT_DARKNESS_RATE, false);
+				colorChanger.ChangeBrightness(new UIWidget[] { widget }, ColorChangerSettings.DEFAULT_DARKNESS_RATE, false);
 			}
 		}
 	}
