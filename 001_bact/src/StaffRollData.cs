@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -172,7 +173,7 @@ public class StaffRollData
         }
         else if (str.Contains(this._waitTag))
         {
-            this._scrollData[index].waitTime = float.Parse(str.Substring(this._waitTag.Length));
+            this._scrollData[index].waitTime = float.Parse(str.Substring(this._waitTag.Length), CultureInfo.InvariantCulture);
             this._scrollData[index].fontType = StaffRollScrollData.FontType.Wait;
         }
         else if (str == string.Empty)
@@ -208,17 +209,17 @@ public class StaffRollData
         }
         else if (str.Contains(this._waitTag))
         {
-            this._fadeData[index].waitTime = float.Parse(str.Substring(this._waitTag.Length));
+            this._fadeData[index].waitTime = float.Parse(str.Substring(this._waitTag.Length), CultureInfo.InvariantCulture);
         }
         else if (str.Contains(this._fadingTag))
         {
             // Fading and FadeWait lines set one shared timing for all pages; a later line
             // overrides an earlier one.
-            this.FadingTime = float.Parse(str.Substring(this._fadingTag.Length));
+            this.FadingTime = float.Parse(str.Substring(this._fadingTag.Length), CultureInfo.InvariantCulture);
         }
         else if (str.Contains(this._fadeWaitTag))
         {
-            this.FadeWaitTime = float.Parse(str.Substring(this._fadeWaitTag.Length));
+            this.FadeWaitTime = float.Parse(str.Substring(this._fadeWaitTag.Length), CultureInfo.InvariantCulture);
         }
         else if (!str.Contains("<!") && !str.Contains(this._scrollTag))
         {
