@@ -218,8 +218,8 @@ public class TalkBalloonWindow : GUIDelayWindow
 	public void SetUISpriteDepth(int camera_near_no , TalkBalloonWindow base_window)
 	{
 		// 強制的にアクティブにしておく
-		bool lastActive = gameObject.activeInHierarchy;
-		bool baseLastActive = base_window.gameObject.activeInHierarchy;
+		bool lastActive = gameObject.activeSelf;
+		bool baseLastActive = base_window.gameObject.activeSelf;
 		// Both objects are made active so GetComponentsInChildren finds all sprites, then
 		// restored.
 		gameObject.SetActive(true);
