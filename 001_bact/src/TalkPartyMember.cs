@@ -247,12 +247,14 @@ public class TalkPartyMember : StateFieldFlowBase<TalkPartyMember, TalkPartyMemb
 				partyMemberCollider.Enable( i, true );
 
 				if ( partyTalkList[i].talk_flag == 1 ) {
+					bool riding;
 					Rect rect = TalkPartyMemberBounds.GetPartyMemberScreenRectForGUI( mloop.GetMainScene(),
 																 partyTalkList[i].unit_id, out zpos,
-																out partyTalkList[i].unit_pos, out isRidingHorse );
+																out partyTalkList[i].unit_pos, out riding );
 					// Only the first companion found riding is kept as the riding index.
-					if (isRidingHorse && ridingHorseIndex < 0) {
+					if (riding && ridingHorseIndex < 0) {
 						ridingHorseIndex = i;
+						isRidingHorse = true;
 					}
 					partyMemberCollider.EnableCollider( i, true );
 					partyMemberCollider.SetCollider( i, ref rect, zpos );
