@@ -585,6 +585,15 @@ public class TestStrangeStatus : MonoBehaviour
 		StrangeStep ();
 		UpdateList ();
 
+		for (int i = 0; i < TestStrangeStatusStatic.EFFECT_LIST_MAX; i++)
+		{
+			EffectPartsData parts = effList [i];
+			if (parts.m_type != STATUS_EFF.NONE)
+			{
+				parts.Step ();
+			}
+		}
+
 		if (Input.GetMouseButtonDown (0))
 		{
 			Vector3 work = new Vector3 ();
@@ -604,6 +613,7 @@ public class TestStrangeStatus : MonoBehaviour
 	void OnRenderObject ()
 	{
 		gl.Draw ();
+		DrawList ();
 	}
 	
 	/// <summary>
