@@ -47,7 +47,7 @@ namespace TextDataAnalyzer
 					s : s.Substring( 0, chkPos );//コメント部分をトリミングする
 
 				//@XXXX 元のコマンド無効化記号 XXXXは番号なので注意。 
-				Match match = Regex.Match( command, "@.+" );
+				Match match = Regex.Match( command, "^@.+" );
 				if ( match.Success ) {
 					//999なら読み込み終了
 					command = command.Replace( "@", string.Empty );
