@@ -335,11 +335,11 @@ public class ToolMethod
             item_data[i] = new PICKUP_ITEMINFO();
         }
 
-        // The buffer is filled with up to 396 entries for the source member, but only entry 0 is
-        // passed on.
+        // The buffer is filled with up to 396 entries for the source member, but only the entry at
+        // the source slot index is passed on.
         userData.GetPersonItemInfo(srcPlayerID, ref item_data, 396);
 
-        msg_no = fldcmd_item.get_item_exchange_mesno(srcPlayerID, item_data[0], dstPlayerID, dstInsideItemIndex, ref exchange);
+        msg_no = fldcmd_item.get_item_exchange_mesno(srcPlayerID, item_data[srcInsideItemIndex], dstPlayerID, dstInsideItemIndex, ref exchange);
 
         string format = "Woo{0} Yahoo{1}";
         string output = string.Format(format, 200, "Japan");
