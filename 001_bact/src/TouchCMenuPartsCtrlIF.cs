@@ -97,6 +97,6 @@ public class TouchCMenuPartsCtrlIF : CMenuPartsCtrlIF
 			}
 		}
 
-		return cvs_type;
+		return result_cvs;
 	}
 }
