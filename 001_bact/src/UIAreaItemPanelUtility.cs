@@ -175,13 +175,13 @@ public class UIAreaItemPanelUtility {
 			NGUICircularPage page = circularManager.GetCircularPage( i );
 			
 			// componentが取れるようにオブジェクトをアクティブではないときのみアクティブにする
-			if( !page.gameObject.activeInHierarchy ){
+			if( !page.gameObject.activeSelf ){
 				page.gameObject.SetActive(true);
 				isActiveSet = true;
 			}
 			
 			// UIAreaItemPanelRadioButtonを取得
-			areaPanel[ i ] = page.gameObject.GetComponentInChildren<UIAreaItemPanelRadioButton>();
+			areaPanel[ i ] = page.gameObject.GetComponentInChildren<UIAreaItemPanelRadioButton>( !page.gameObject.activeInHierarchy );
 			
 			// 処理が終わったら非アクティブにする
 			if( isActiveSet ){

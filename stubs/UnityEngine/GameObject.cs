@@ -122,20 +122,24 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component GetComponentInChildren(Type type)
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            if (!activeInHierarchy) return null;
+            if (!includeInactive && !activeInHierarchy) return null;
             Component c = GetComponent(type);
             if (c != null) return c;
             foreach (Transform child in m_Transform.m_Children)
             {
-                c = child.gameObject.GetComponentInChildren(type);
+                c = child.gameObject.GetComponentInChildren(type, includeInactive);
                 if (c != null) return c;
             }
             return null;
         }
 
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
+
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
         public Component GetComponentInParent(Type type)
         {
