@@ -118,6 +118,10 @@ namespace bact
 			
 			CloseStr();
 			
+			if (compile_error)
+			{
+				return 0;
+			}
 			BytePtr bp = bin;
 			int start_pos = bp.pos;
 
@@ -931,7 +935,7 @@ namespace bact
 		private void new_code(CODE c, TOKEN a, Int32 b_i, float b_f, string b_s)
 		{
     		// When the array is full the code is dropped and compile_error is set; compilation
-    		// continues, so later codes are lost and the program is silently truncated.
+    		// continues, and Compile then writes no output.
     		if (m_code_cnt >= m_code_max) 
 			{
 				compile_error = true;
