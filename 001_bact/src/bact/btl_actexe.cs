@@ -767,7 +767,7 @@ namespace bact
             if (!info || info.m_call_func == null)
             {
                 btl_act.Log(string.Format("not found callno={0}", call_no), true);                    
-                m_stack.push_int(0);    // ０を返しておく
+                m_stack.ret_int(0);    // ０を返しておく
             }
             else
             {
