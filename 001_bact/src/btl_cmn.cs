@@ -316,7 +316,7 @@ public static class btl_cmn
 	private static bool IsAdjustCamera(int prg)
 	{
 		// バトル開始最初のフェーズで、コールループ開始時じゃないか、最初のターンの時
-		if ( (prg >= 10 && prg < 30 && prg == 21) ) {
+		if ( (prg >= 10 && prg < 30 && prg != 21) ) {
 			if ( btl_monsterteam.IsMonsterTeamEnable() ) {
 				// With a monster team, the camera is raised only when it is not the team's first
 				// turn.
