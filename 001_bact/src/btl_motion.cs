@@ -72,8 +72,8 @@ public static class btl_motion
     public static EZMOS_SEQ[] ez_motion = null;
     /// <summary>
     /// Indexed by action tag id; BTL_END_STAT_OK_ACTION and EZMOS_ENDSTAT_ERR_ACTION map ids
-    /// outside 1..700 to ACTION_LIST_E.NULL before indexing, so the table must cover every id that
-    /// can reach it. Unassigned actions fall to EZMOS_SET_NONE, which only plays the impacts.
+    /// at or below 0 or past the end of the table to ACTION_LIST_E.NULL before indexing.
+    /// Unassigned actions fall to EZMOS_SET_NONE, which only plays the impacts.
     /// </summary>
     public static EZMOS_SEQ_FUNC[] ezmos_seqfunc_tbl = new EZMOS_SEQ_FUNC[]
 	{
@@ -867,7 +867,6 @@ public static class btl_motion
     public static void SuperEzMotionStatusError(dqCScene scene, EZMOS_SEQ seq)
     {
         seq.seq_step++;
-        old_motion_name_ptr = null;
         if (seq.seq_step == 4)
         {
             old_motion_name_ptr = null;
@@ -1636,7 +1635,7 @@ public static class btl_motion
         {
             ACTION_LIST_E what_action = dq_battle.btlMainInfo.vis_com_obj.action_tagid;
             if ((int)dq_battle.btlMainInfo.vis_com_obj.action_tagid <= 0 ||
-                701 <= (int)dq_battle.btlMainInfo.vis_com_obj.action_tagid)
+                ezmos_seqfunc_tbl.Length <= (int)dq_battle.btlMainInfo.vis_com_obj.action_tagid)
             {
                 what_action = ACTION_LIST_E.NULL;
                 BattleDebug.Log("btl_motion : func over\n");
@@ -1696,7 +1695,7 @@ public static class btl_motion
             default:
                 ACTION_LIST_E what_action = dq_battle.btlMainInfo.vis_com_obj.action_tagid;
                 if ((int)dq_battle.btlMainInfo.vis_com_obj.action_tagid <= 0 ||
-                    701 <= (int)dq_battle.btlMainInfo.vis_com_obj.action_tagid)
+                    ezmos_seqfunc_tbl.Length <= (int)dq_battle.btlMainInfo.vis_com_obj.action_tagid)
                 {
                     what_action = ACTION_LIST_E.NULL;
                 }
