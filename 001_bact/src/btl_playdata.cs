@@ -1932,15 +1932,12 @@ public static class btl_playdata
 				BTL_CHARA_INFO next_chara = ai_sys.getCurrentCharaInfo();
 				// When analysis switched to a different current character, this order's interrupt
 				// and turn-end work is skipped.
-				if (current_chara != next_chara)
-				{
-					continue;
-				}
+				bool chara_changed = (current_chara != next_chara);
 				CreateVisInfo.msg_unique_id++;
 				BTL_CHARA_INFO actor = order_info.GetCharaInfo();
 				BTL_CHARA_INFO reaction_chara = null;
 				ACTION_LIST_E warikomi_action = ACTION_LIST_E.NULL;
-				bool warikomi = _chk_warikomi_shindan(CreateVisInfo.msg_unique_id, actor, ref warikomi_action, ref reaction_chara);
+				bool warikomi = !chara_changed && _chk_warikomi_shindan(CreateVisInfo.msg_unique_id, actor, ref warikomi_action, ref reaction_chara);
 				if (warikomi)
 				{
 					VIS_COMMAND_OBJ visobj = DQActionTable.SearchSpaceVISCOMMAND(0, 0);
@@ -1954,7 +1951,7 @@ public static class btl_playdata
 				{
 					break;
 				}
-				if ((int)dq_battle.BtlResult.GetResultCode() <= 0 && !round_end && !actor.IsStandby())
+				if ((int)dq_battle.BtlResult.GetResultCode() <= 0 && !round_end && !chara_changed && !actor.IsStandby())
 				{
 					CreateVisInfo.msg_unique_id++;
 					// A visual entry is only added when the status actually changed, judged by
