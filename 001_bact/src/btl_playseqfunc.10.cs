@@ -849,6 +849,7 @@ public static partial class btl_playseqfunc
 				c.SetCharaAlpha(0.0f);
 				scene.ResetActive(SCNID.CHARA, scene_id);
 				scene.SetStatus(SCNID.CHARA, scene_id, SCN_ST.SHADOW_OFF);
+				pinfo.escape = true;
 				btl_ext_func.BattleDeleteMonster(scene, scene_id);
 				seq.End();
 			}
