@@ -234,7 +234,7 @@ public static partial class btl_playseqfunc
 				{
 					// This else branch copies the model from the earlier monster with the same
 					// model file.
-					int src_scene		= mt_inf.scene_id[i];
+					int src_scene		= mt_inf.scene_id[_arr_sort[i]];
 					CCharacter2 src_chara	= scene.GetCharacter(src_scene);
 					// If the source character is gone, this monster is skipped rather than copying
 					// from nothing.
