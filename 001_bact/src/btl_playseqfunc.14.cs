@@ -853,7 +853,10 @@ public static partial class btl_playseqfunc
 		CCharacter2 chara = scene.GetCharacter(tga_scene_id);
 
 		int baseSceneID = tga_scene_id;
-		// tgt_chr_inf is used without a null check. Unit ids of 1000 or more are reduced by 1000
+		if (tgt_chr_inf == null) {
+			return 1;
+		}
+		// A missing chara info returns 1. Unit ids of 1000 or more are reduced by 1000
 		// before the PC unit lookup.
 		int unitID = tgt_chr_inf.unit_id;
 		if (unitID >= 1000) {
