@@ -81,8 +81,8 @@ public static partial class btl_playseqfunc {
 		//キャラ指定
 		if ( st_arg.sprm[0] != null ) {
 			int _scene_id = GetSceneID( st_arg.sprm[0], ctrl_seq );
-			// Only a positive id replaces the actor, so a lookup that gives 0 keeps the actor.
-			if ( _scene_id > 0 ) scene_id = _scene_id;
+			// Any valid id, 0 included, replaces the actor; a negative lookup keeps the actor.
+			if ( _scene_id >= 0 ) scene_id = _scene_id;
 		}
 
 		// Ids of 4 and above are monsters, which have no weapons to change.
