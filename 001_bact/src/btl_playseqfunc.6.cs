@@ -142,7 +142,7 @@ public static partial class btl_playseqfunc
     }
 
     /// <summary>
-    /// Ends a combine: puts the acting monster at the field centre and deletes every target
+    /// Ends a combine: puts the acting monster at the field centre and deletes every other target
     /// monster.
     /// </summary>
     public static int BPS_COMBINE_END_FUNC(dqCScene scene,
@@ -186,7 +186,10 @@ public static partial class btl_playseqfunc
         for (int idx = 0; idx < cmd_obj.target_idnum; ++idx)
         {
             target_scene_id = cmd_obj.target_info[idx].target_scene_id;
-            // The loop does not skip act_scene_id, so the delete runs for every listed target.
+            // The acting monster survives the combine, so it is skipped and every other target is
+            // deleted.
+            if ( target_scene_id == act_scene_id )
+                continue;
             btl_ext_func.BattleDeleteMonster(scene, target_scene_id);
         }
 
