@@ -38,7 +38,7 @@ public static partial class btl_playseqfunc {
 			// If the chosen name fails to load, the stored path is tried as a fallback; if both
 			// fail, the slot is reset and the sequence ends without loading.
 			if(!filebuff){
-				if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(p.path)) {
+				if (string.IsNullOrEmpty(p.path)) {
 					filebuff = FileBytePtr.Null;
 				} else {
 					filebuff = file.LoadFileBottomBG(p.path, ref ptr, out btl_playseq.btlPlaySeq.size);
