@@ -76,12 +76,12 @@ public class VIS_COMMAND_OBJ : CppClass
 	}
 
 	/// <summary>
-	/// Counts targets whose reaction is DEAD or DEAD2. A record with act_scene_id of zero or less
+	/// Counts targets whose reaction is DEAD or DEAD2. A record with act_scene_id below zero
 	/// counts as empty and yields 0 without reading target_info.
 	/// </summary>
 	public int CheckDeadNum()
 	{
-		if ( act_scene_id <= 0 ){ return 0; }
+		if ( act_scene_id < 0 ){ return 0; }
 
 		int d = 0;
 		// Only the first target_idnum entries are read, so slots past that count may hold stale
