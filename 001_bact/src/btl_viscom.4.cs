@@ -1304,12 +1304,13 @@ public static partial class btl_viscom
 
         //戦闘不能の対象に対するおこぼれ演出
         sum.act_rslt.GetStart();
+        act = sum.act_rslt.Get();
         // This is the third pass, over knocked-out targets only. Heal and revival results get
         // bystander objects, and each object is freed if SetVisAction_All reports no success.
         for (int i = 0; i < sum.total_num; i++)
         {
-            // Because of the i > 0 guard, index 0 reuses whatever act the previous loop left
-            // behind, not the first result of this new GetStart.
+            // As in the first loop, index 0 uses the first result, read right after this
+            // GetStart.
             if (i > 0)
             {
                 act = sum.act_rslt.Get();
