@@ -690,10 +690,9 @@ public static partial class btl_viscom {
 
       vis_obj = null;
 
-      // The i > 0 guard reuses result. At i 0 that is still the final result from the previous
-      // pass, not the first one, because GetStart doesn't reset this variable.
+      // Every iteration reads the next result, starting from the first one after GetStart.
       for(int i = 0; i < sum.total_num; i++){
-        if( i > 0 ) result = sum.act_rslt.Get();
+        result = sum.act_rslt.Get();
         if(result == null) break;
 
         int idx  = result.GetTargetInfoID();
@@ -754,7 +753,7 @@ public static partial class btl_viscom {
       vis_obj = null;
 
       for(int i = 0; i < sum.total_num; i++){
-        if( i > 0 ) result = sum.act_rslt.Get();
+        result = sum.act_rslt.Get();
         if(result == null) break;
 
         int idx  = result.GetTargetInfoID();
@@ -1031,10 +1030,9 @@ public static partial class btl_viscom {
 
     vis_obj = null;
 
-    // The i > 0 reuse means the first iteration sees the last result left over from the previous
-    // pass.
+    // Every iteration reads the next result, starting from the first one after GetStart.
     for(int i = 0; i < sum.total_num; i++){
-      if( i > 0 ) result = sum.act_rslt.Get();
+      result = sum.act_rslt.Get();
       if(result == null) break;
 
       int idx  = result.GetTargetInfoID();
@@ -1092,10 +1090,9 @@ public static partial class btl_viscom {
 
     vis_obj = null;
 
-    // The i > 0 reuse means the first iteration sees the last result left over from the previous
-    // pass.
+    // Every iteration reads the next result, starting from the first one after GetStart.
     for(int i = 0; i < sum.total_num; i++){
-      if( i > 0 ) result = sum.act_rslt.Get();
+      result = sum.act_rslt.Get();
       if(result == null) break;
 
       int idx  = result.GetTargetInfoID();
