@@ -160,13 +160,13 @@ public static partial class btl_viscom
 		// Cleared so a failed creation below cannot attach targets to the command left over from
 		// pass 2.
 		pVisCommand = null;
+		p_act_rslt = sum.act_rslt.Get();
 		// Pass 3 covers only fallen targets whose barrier was removed. Each gets its own "okobore"
 		// command with the action message hidden, and the command is dropped again when the effect
 		// did not succeed.
 		for (int tgt_idx = 0; tgt_idx < sum.total_num; ++tgt_idx) {
 			if (tgt_idx > 0) {
-				// Index 0 reuses p_act_rslt, which still holds the last result read by pass 2, not
-				// the first result after this GetStart().
+				// Index 0 reuses the first result, read just after this GetStart().
 				p_act_rslt = sum.act_rslt.Get();
 			}
 			if (!p_act_rslt) {
