@@ -264,16 +264,16 @@ public class WEAPON_LIST_INFO : BitField {
     set { param[ 2 ] = SetBitValue( param[ 2 ],15,2, value ); }
   }
   public int kaishin_up {
-    get { return GetBitValue( param[ 2 ],16,1 ); }
-    set { param[ 2 ] = SetBitValue( param[ 2 ],16,1, value ); }
-  }
-  public int yamabiko {
     get { return GetBitValue( param[ 2 ],17,1 ); }
     set { param[ 2 ] = SetBitValue( param[ 2 ],17,1, value ); }
   }
-  public int mp_use {
+  public int yamabiko {
     get { return GetBitValue( param[ 2 ],18,1 ); }
     set { param[ 2 ] = SetBitValue( param[ 2 ],18,1, value ); }
+  }
+  public int mp_use {
+    get { return GetBitValue( param[ 2 ],19,1 ); }
+    set { param[ 2 ] = SetBitValue( param[ 2 ],19,1, value ); }
   }
   public int omake {
     get { return GetBitValue( param[ 2 ], 20, 2 ); }
