@@ -90,6 +90,7 @@ public static class calc {
 			up.z = 1f;
 		}
 		axis = Vector3.Cross(basis.GetColumn(1), up);
+		mg_calc.mgVu0Normalize(out axis, axis);
 		basis.SetColumn(0, axis);
 		basis[3, 0] = 0f;
 		axis = Vector3.Cross(basis.GetColumn(0), basis.GetColumn(1));
