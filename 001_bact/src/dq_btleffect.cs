@@ -738,6 +738,7 @@ public static class dq_btleffect
 			// = 2f - angle), giving a triangle wave from 0 up to wing_lm and back. For example,
 			// with wing_lm 0.349, an angle of 0.5 gives 0.198.
 			if( f2 <= info.rot_ang ) info.rot_ang -= f2;
+			flush = info.rot_ang;
 
 			if( f <= info.rot_ang ) {
 				flush = f - ( info.rot_ang - f );
