@@ -778,14 +778,13 @@ public static class dq_ctrl_ext
 
         CMap[] maps = new CMap[28];
         int stack = scene.GetActiveMap(maps, 28);
+        bool found = false;
         for (int ii = 0; ii < stack; ii++)
         {
             MapEventInfo info;
             CFuncPoint point = maps[ii].GetEvent(chara_pos, 1, out info);
             if (!point)
             {
-                LadderInfo.LdrOldInputRot = 0.0f;
-                LadderInfo.LdrInputTime = 0;
                 continue;
             }
 
@@ -800,6 +799,7 @@ public static class dq_ctrl_ext
                 continue;
             }
 
+            found = true;
             check_data.info = info;
 
             // ハシゴの向きと入力方向
@@ -858,6 +858,12 @@ public static class dq_ctrl_ext
                 LadderInfo.LdrInputTime = 0;
                 LadderInfo.LdrOldInputRot = 0.0f;
             }
+        }
+
+        if (!found)
+        {
+            LadderInfo.LdrOldInputRot = 0.0f;
+            LadderInfo.LdrInputTime = 0;
         }
 
         return false;
