@@ -123,11 +123,10 @@ public static CHECK_PLACE_TYPE  CheckPlaceType( DQ_FP_PLACE_DATAID  place_id )
 {
 	CHECK_PLACE_TYPE	ret_type = CHECK_PLACE_TYPE.CHK_PLACE_T_NONE;
 
-	// The H1100 range test has the same bound on both sides, so only H1100 itself counts as a tree
-	// here, while H1101 to H1199 stay unclassified.
+	// Ids from H1100 to H1199 inclusive count as trees here.
 	if(place_id == DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE
 	|| (DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE_1 <= place_id && place_id <= DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE_99 )
-	|| (DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE_H1100 <= place_id && place_id <= DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE_H1100 )	)
+	|| (DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE_H1100 <= place_id && place_id <= DQ_FP_PLACE_DATAID.DQMAP_FP_PLACE_TREE_H1199 )	)
 	{
 		ret_type = CHECK_PLACE_TYPE.CHK_PLACE_T_TREE;
 	}
