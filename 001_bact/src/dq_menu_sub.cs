@@ -917,6 +917,16 @@ public static class dq_menu_sub
 		CUserData userData = dq_main.SaveData.UserData;
 		bool refresh = false;
 		int[] partyIds = new int[4];
+		int filled = 0;
+		for (int p = 0; p < partyNum; p++)
+		{
+			int order = userData.GetPartyOrder(p);
+			if (order != 0)
+			{
+				partyIds[filled] = order;
+				filled++;
+			}
+		}
 		PLAYER_AI_TYPE[] tacticsList = new PLAYER_AI_TYPE[]
 		{
 			PLAYER_AI_TYPE.GANGAN,
@@ -1016,8 +1026,8 @@ public static class dq_menu_sub
 			int tacticsX = partyMes.AbsWinX + partyMes.FontW * 5;
 			partyMes.SetMovePos(0, absWinX, partyMes.AbsWinY);
 			int posY = partyMes.AbsWinY + partyMes.FontH + 8;
-			// partyIds is filled here on refresh. State 0 reads it in the same call only through
-			// this array, so the ids come from this call's fresh array.
+			// partyIds is filled again here on refresh, with the same ids as at the start of this
+			// call.
 			for (int j = 0; j < partyNum; j++)
 			{
 				int partyOrder = userData.GetPartyOrder(j);
