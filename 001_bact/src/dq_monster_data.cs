@@ -159,7 +159,7 @@ public class CMonsterID : CppClass {
 	    // Sorting is required because GetUseMemorySize binary-searches by id; only the filled
 	    // range 0..num is sorted so unused slots stay at the end.
 	    if (this.m_pMonsMemTbl == null) {
-		System.Array.Sort(this.m_pMonsMemTbl, new MONSTER_MEM_SIZE_COMPARER());
+		this.m_MonsMemNum = 0;
 	    } else {
 		System.Array.Sort(this.m_pMonsMemTbl, 0, num, new MONSTER_MEM_SIZE_COMPARER());
 	    }
