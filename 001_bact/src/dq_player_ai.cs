@@ -246,12 +246,12 @@ public static class dq_player_ai
 						{
 							if (killable)
 							{
-								if (bestKillable && hp <= bestHp)
+								if (bestKillable && hp >= bestHp)
 								{
 									continue;
 								}
 							}
-							else if (!bestKillable && hp > bestHp)
+							else if (bestKillable || hp <= bestHp)
 							{
 								continue;
 							}
