@@ -550,7 +550,7 @@ public static class dq_sound
 
 		// 介護処理(元に戻し)
 		bgm_no = scene.GetBgmNo();
-		conv_bgm = ConvertIntroBGM(bgm_no,INTRO_CHK.INTRO_CHK_ON);
+		conv_bgm = ConvertIntroBGM(bgm_no,INTRO_CHK.INTRO_CHK_OFF);
 		if( conv_bgm != bgm_no ) {
 			scene.SetBgmNo( conv_bgm );
 		}
@@ -675,11 +675,12 @@ public static class dq_sound
 
 		SndFileInfoNum = 0;
 		while( p < txt.Length ) {
+			line[0] = null;
 			p = GetLine(line,txt,p,txt.Length);
 
 			// Only lines whose first field starts with a digit are entries. Headers and comments
 			// are skipped.
-			if( '0' > line[0][0] || line[0][0] > '9' ){
+			if( string.IsNullOrEmpty(line[0]) || '0' > line[0][0] || line[0][0] > '9' ){
 				continue;
 			}
 
@@ -778,6 +779,7 @@ public static class dq_sound
 			}
 
 			string event1,event2;
+			po = 9 + SND_FILE_OBNUM - 2;
 			string p9 = line[po++];
 			if( p9[0] != 'E' ) {
 				inf.event_[0] = -1;
