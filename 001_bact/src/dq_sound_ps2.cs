@@ -168,8 +168,8 @@ public class sndPortInfo : CppClass
 		}
 		// サウンドを探索して、テーブルに格納する
 		outInfo = mg_memory.NEW_TABLE<sndSeInfo>(null,seNum);
-		// If seNum is 0 the table is empty and indexing [0] throws, so at least one line must come
-		// before "END".
+		// If seNum is 0 the table is empty and is returned as it is.
+		if(seNum == 0) return;
 		if(!(CppClass)outInfo[0])
 		{
 			Debug.LogError("se memory over!!!\n");
