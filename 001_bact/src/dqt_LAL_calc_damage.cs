@@ -1191,7 +1191,10 @@ public class CCalcDamage
         switch (m_pAttack.ai_params.action_id)
         {
             case ACTION_LIST_E.KYUSYO_DUKI:
-                dq_calc_damage.g_isEffectiveSpell(m_pAttack, m_pDefence);
+                if (dq_calc_damage.g_isEffectiveSpell(m_pAttack, m_pDefence))
+                {
+                    return (1);
+                }
                 break;
 
             case ACTION_LIST_E.SOUTENMAZAN:
