@@ -79,7 +79,7 @@ public static class es_extfunc
   /// and acceleration for position, rotation, colour and scale.
   /// </summary>
   public const int SPT_ASSIGN_SPRITE  = 150;
-  public const int SPT_DELETE_SPRITE  =  15;
+  public const int SPT_DELETE_SPRITE  = 151;
   public const int SPT_SET_TEXNAME    = 152;
   public const int SPT_SET_ALPHAB     = 153;
   public const int SPT_INIT_SPRITE    = 154;
@@ -176,7 +176,7 @@ public static class es_extfunc
   public const int ES_SET_VECT1       = 241;
   public const int ES_SET_VECT2       = 242;
   public const int ES_SET_TARGET_ID   = 243;
-  public const int ES_SET_COLPRIM     = 24;
+  public const int ES_SET_COLPRIM     = 244;
   public const int ES_SET_VALUE       = 245;
   public const int MOVE_CAMERA_AREA   = 249;
   public const int GET_EOH_POS      = 251;
