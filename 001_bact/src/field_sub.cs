@@ -871,6 +871,7 @@ public static class field_sub
         // entries are then skipped.
         now_mem_info = GetMemMapTable(dq_fieldmap.GetFieldCord(mapname), fldmap_world_map_id);
         ana_subinfo_num = 0;
+        _p_npc_chk = null;
         if (!now_mem_info) { return 0; }
         now_mem_info.subinfo_num = (short)inf_num;
         now_mem_info.subinfo = mg_memory.NEW_TABLE<FLDMEM_SUBINFO>(null, inf_num);
@@ -900,8 +901,8 @@ public static class field_sub
 
     static int _FMEMMAP_ADD_NPCINFO_SUB(SPI_STACK st, int n)
     {
-        // _p_npc_chk is never reset in this file, so SUB_AD entries that follow a skipped SUB_IF
-        // still go into the last group that was read.
+        // _p_npc_chk is cleared by each SUB_IFNUM, so SUB_AD entries that follow a skipped SUB_IF
+        // are ignored.
         if (!_p_npc_chk)
         {
             return 1;
@@ -958,8 +959,8 @@ public static class field_sub
 
     static int _FMEMMAP_ADD_PROGINFO(SPI_STACK st, int n)
     {
-        // No null check here, unlike the SUB_IF handler. A PRG entry after an unknown PRG_NUM
-        // block would dereference a null now_mem_info.
+        // Like the SUB_IF handler, a PRG entry after an unknown PRG_NUM block is skipped.
+        if (!now_mem_info) { return 0; }
         FLDMEM_PRG_INFO npcpprg = now_mem_info.m_pProgInfo[ana_proginfo_num];
         int retReg;
         retReg = strinput.spiGetStackInt(st++);
