@@ -356,9 +356,9 @@ public static class file
 		int size = GetFileSize(fname, out read_size);
 		if(size == 0)	return	(FileBytePtr)BytePtr.Null;
 
-		// Places the load below bottom_adr by a size-derived gap: for read_size 10240 that is
-		// (10240-2048)/64*4 = 512 bytes.
-		FileBytePtr adr = (FileBytePtr)(bottom_adr.byteptr - ((read_size - 2048) / 64 * 4));
+		// Places the load directly below bottom_adr so that the file ends at bottom_adr: for
+		// read_size 10240 that is 10240 bytes below it.
+		FileBytePtr adr = (FileBytePtr)(bottom_adr.byteptr - read_size);
 		if(LoadFileLocalBG (fname, ref adr, out n, true) == false)	return	(FileBytePtr)BytePtr.Null;
 
 		return	adr;
