@@ -1673,13 +1673,13 @@ public static class fldcmd_tactics
     }
 
     /// <summary>
-    /// The selection index is pos.x + pos.y * 6, so the board env is read as six cells per row.
-    /// Cursor (2, 1) selects entry 8.
+    /// The selection index is pos.x * 3 + pos.y, matching the three-per-column list order used by
+    /// convert_to_equipboard. Cursor (2, 1) selects entry 7.
     /// </summary>
     public static int _get_now_select_pickupList()
     {
         MKEY_CTRL_ENV chkenv = dq_menu.GetMenuCtrlIF().GetEnvOrder("k_tac_equip");
-        int equip_id = chkenv.pos.x + (chkenv.pos.y * 6);
+        int equip_id = (chkenv.pos.x * 3) + chkenv.pos.y;
         return equip_id;
     }
 
