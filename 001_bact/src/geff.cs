@@ -414,6 +414,7 @@ public static partial class geff
             SetInstMemory(instMem);
 
             m_EffPtnMan = new CEffectDataMan<CEffectPattern>(Handle.HANDLE_TYPE.PATTERN);
+            m_EffInstMan = new CEffectInstMan<CEffPatternInstance>(Handle.HANDLE_TYPE.EFFECT);
             CreateTexbTbl(info.use_texb_top, info.use_texb_num);
         }
 
@@ -474,6 +475,7 @@ public static partial class geff
 
             // 名前に使われた
             efp_hdl = m_EffPtnMan.RegistData(asset_name, efp);
+            efp.m_Handle = efp_hdl;
 
             return efp_hdl;
         }
@@ -605,7 +607,7 @@ public static partial class geff
                     CEffPatternInstance pinst;
                     for (pinst = ep.m_InstanceTop; pinst != null; pinst = pinst.m_pDrawNext)
                     {
-                        AutoDeleteEffect(pinst.m_Handle);
+                        SetEffectStatus(pinst.m_Handle, (int)CEffPatternInstance.STATUS.AUTO_DEL);
                     }
                 }
             }
@@ -981,7 +983,7 @@ public static partial class geff
         {
             Handle ep_hdl;
             ep_hdl = hdl;
-            object obj = m_EffPtnMan.GetData(ep_hdl);
+            object obj = m_EffInstMan.GetData(ep_hdl);
             if (obj == null)
             {
                 return null;
