@@ -245,6 +245,7 @@ public static partial class geff
                     intp_num = m_MaxIntpNum;
                 }
             }
+            var emit_cnt_base = einst.m_EmitCnt;
             while (pobj_list != null)
             {
                 if(o_cnt >= einst.m_ObjInstNum)
@@ -254,6 +255,7 @@ public static partial class geff
 
                 CEffectObject pobj = pobj_list.GetData();
 
+                einst.m_EmitCnt = emit_cnt_base;
                 CEffObjInstance pi_next = einst.m_pObjInstTbl[ o_cnt ];
 
                 // 補間間隔
@@ -312,6 +314,7 @@ public static partial class geff
                             if ( einst.m_pObjStackTble != null )
                             {
                                 CObjInstanceStack<CEffObjInstance> pstack = einst.m_pObjStackTble[ o_cnt ];
+                                p_new = pstack.Pop();
                             }
                             else
                             {
@@ -450,6 +453,8 @@ public static partial class geff
                     }
                     r_obj = next_r_obj;
                 }
+
+                einst.m_pObjInstTbl[ o_cnt ] = pi_next;
 
                 pobj_list = pobj_list.GetNext();
                 o_cnt++;
