@@ -434,9 +434,9 @@ public static partial class geff
             wr = new Vector4();
             ws = new Vector4();
 
-            GetPos(wp);
-            GetRot(wr);
-            GetScale(ws);
+            mg_calc.mgAddVector(out wp, m_Pos, m_AnmPos);
+            mg_calc.mgAddVector(out wr, m_Rot, m_AnmRot);
+            mg_calc.mgMulVector(out ws, m_Scl, m_AnmScl);
             mg_calc.mgvu0CreateMatrixSRT(out matrix, ws, wr, wp);
             
             GetColor(color);
@@ -453,8 +453,8 @@ public static partial class geff
             wr = new Vector4();
             ws = new Vector4();
 
-            GetPos(wp);
-            GetRot(wr);
+            mg_calc.mgAddVector(out wp, m_Pos, m_AnmPos);
+            mg_calc.mgAddVector(out wr, m_Rot, m_AnmRot);
             mg_calc.mgUnitVector(out ws);
             mg_calc.mgvu0CreateMatrixSRT(out matrix, ws, wr, wp);
             
@@ -466,6 +466,7 @@ public static partial class geff
         public virtual void GetPose(CEffPoseInfo dinfo)
         {
             GetPose(ref dinfo.Matrix, dinfo.Color);
+            mg_calc.mgMulVector(out dinfo.Color, m_Col, m_AnmCol);
         }
 
         // 値を取得する
@@ -478,6 +479,7 @@ public static partial class geff
             tmp_color = new Vector4();
 
             GetPose(ref tmp_mat, tmp_color);
+            mg_calc.mgMulVector(out tmp_color, m_Col, m_AnmCol);
 
             mg_calc.mgMulMatrix(out dinfo0.Matrix, dinfo1.Matrix, tmp_mat);
 
@@ -494,6 +496,7 @@ public static partial class geff
             tmp_color = new Vector4();
 
             GetPoseNoScale(ref tmp_mat, tmp_color);
+            mg_calc.mgMulVector(out tmp_color, m_Col, m_AnmCol);
 
             mg_calc.mgMulMatrix(out dinfo0.Matrix, dinfo1.Matrix, tmp_mat);
 
@@ -509,7 +512,10 @@ public static partial class geff
             // matrix and m_LWMatrixAdr unchanged.
             if (adr >= 0)
             {
-                matrix = Conversion.Matrix(m_ExtData[adr], m_ExtData[adr + 1], m_ExtData[adr + 2], m_ExtData[adr + 3]);
+                for (int i = 0; i < 4; i++)
+                {
+                    m_ExtData[adr + i] = matrix.GetRow(i);
+                }
                 m_LWMatrixAdr = adr;
             }
         }
@@ -518,10 +524,10 @@ public static partial class geff
         // n.
         public Matrix4x4[] rGetInitLWMatrix()
         {
-            Matrix4x4[] ret = new Matrix4x4[m_LWMatrixAdr];
-            for (int i = 0; i < m_LWMatrixAdr; i++)
+            Matrix4x4[] ret = new Matrix4x4[1];
+            for (int i = 0; i < 4; i++)
             {
-                ret[i] = Conversion.Matrix(m_ExtData[i]);
+                ret[0].SetRow(i, m_ExtData[m_LWMatrixAdr + i]);
             }
 
             return ret;
@@ -622,9 +628,10 @@ public static partial class geff
             {
                 Matrix4x4 mRef;
                 m_pRefFrame.GetLWMatrix(out mRef);
+                Vector4 vt = mRef.GetColumn(3);
 
-                // With both flags set, the reference frame's translation is dropped too, because
-                // the identity is built from zero and has no translation row set.
+                // With both flags set, only the reference frame's translation column is kept on
+                // an identity built from zero.
                 if (m_blRefFrameScaleOff && m_blRefFrameRotOff)
                 {
                     mRef = Matrix4x4.zero;
@@ -660,6 +667,7 @@ public static partial class geff
                         mRef[2, 2] = l2;
                     }
                 }
+                mRef.SetColumn(3, vt);
 
                 // The reference frame transform is applied on the left, so the effect's own pose
                 // is expressed in the frame's space.
@@ -671,6 +679,7 @@ public static partial class geff
         public override void GetPose(CEffPoseInfo dinfo)
         {
             GetPose(ref dinfo.Matrix, dinfo.Color);
+            mg_calc.mgMulVector(out dinfo.Color, m_Col, m_AnmCol);
         }
 
         // n.
@@ -682,6 +691,7 @@ public static partial class geff
             tmp_color = new Vector4();
 
             GetPose(ref tmp_mat, tmp_color);
+            mg_calc.mgMulVector(out tmp_color, m_Col, m_AnmCol);
 
             mg_calc.mgMulMatrix(out dinfo0.Matrix, dinfo1.Matrix, tmp_mat);
 
