@@ -40,7 +40,7 @@ public static partial class geff
 
             List l = m_pListTbl[ n ];
             p.next = l;
-            l = p;
+            m_pListTbl[ n ] = p;
             return p;
         }
 
@@ -291,22 +291,23 @@ public static partial class geff
     // epv.
     public class CEffectInstMan<DATA> where DATA : class, new()
     {
-        private HandleMgr<DATA> m_Datas;
+        private HandleMgr<CEffInfo<DATA>> m_Datas;
         public Handle.HANDLE_TYPE m_Type = Handle.HANDLE_TYPE.NONE;
 
         public CEffectInstMan(Handle.HANDLE_TYPE type)
         {
             m_Type = type;
+            m_Datas = new HandleMgr<CEffInfo<DATA>>(new Handle(m_Type));
         }
 
         // f.
         public Handle RegistData(DATA data)
         {
             Handle hdl = new Handle(m_Type);
-            DATA p = m_Datas.Acquire(hdl);
-            if (hdl == null)
+            CEffInfo<DATA> p = m_Datas.Acquire(hdl);
+            if (p != null)
             {
-                p = data;
+                p.m_Data = data;
             }
             return hdl;
         }
@@ -314,7 +315,7 @@ public static partial class geff
         // fs.
         public void DeleteData(Handle hdl)
         {
-            DATA p = m_Datas.Dereference(hdl);
+            CEffInfo<DATA> p = m_Datas.Dereference(hdl);
             if (p != null)
             {
                 m_Datas.Release(hdl);
@@ -329,7 +330,8 @@ public static partial class geff
                 return null;
             }
 
-            return m_Datas.Dereference(hdl);
+            CEffInfo<DATA> dat = m_Datas.Dereference(hdl);
+            return (dat == null) ? null : dat.m_Data;
         }
     }
 
