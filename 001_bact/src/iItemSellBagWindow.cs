@@ -189,7 +189,7 @@ public class iItemSellBagWindow : ShopPartyBagWindow
 			LabelMsgDic.SetText(child02ItemList.textList[1], msgID);
 			for (int i = 0; i < ITEM_NUM_PAR_PAGE; i++)
 			{
-				ShopUtility.SetNullMoneyText(this, child02ItemList.textList[3 + i * pageNo]);
+				ShopUtility.SetNullMoneyText(this, child02ItemList.textList[3 + i]);
 			}
 			itemListItem.areaItemPanel.ClearTouchInfo();
 		}
