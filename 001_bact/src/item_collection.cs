@@ -183,6 +183,7 @@ public static class item_collection
 			int item_no=list[i];
 			int[] n={DQMES_FONT_SYSTEMTEX[0],DQMES_FONT_SYSTEMTEX[1],DQMES_FONT_SYSTEMTEX[2],DQMES_FONT_SYSTEMTEX[3]};
 			
+			y2 = ly + 50;
 			DrawKindSymbol(item_no,x2-6,y2-1,n,false);
 		}
 		
@@ -257,6 +258,7 @@ public static class item_collection
 			string buf_comment = string.Empty;
 			itemdata.GetItemCommentString(item_no, ref buf_comment, 1);
 			
+			y3 = ly + 50 + 26;
 			mes.SetAbsWinXY((short)x3, (short)y3);
 
 			mes.MakeMesWin(buf_comment);
