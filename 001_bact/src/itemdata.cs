@@ -556,9 +556,9 @@ public static class itemdata
                 }
                 break;
             case ITEM_MD.ITEM_MD_BTL:
-                // Unset battle slots hold null, not the empty string, so this test passes for them
-                // and buff becomes null with a result of 1.
-                if (modelInfo.model_battle[arg_no] != string.Empty)
+                // Unset battle slots hold null, not the empty string, so only a set slot gives a
+                // result of 1.
+                if (!string.IsNullOrEmpty(modelInfo.model_battle[arg_no]))
                 {
                     buff = modelInfo.model_battle[arg_no];
                     return 1;
@@ -638,7 +638,7 @@ public static class itemdata
                     }
                 }
             }
-            if ((bit & 1) != 0)
+            if ((bit & 1) != 0 && data != null)
             {
                 char[] chars = data.ToCharArray();
                 int length = convert_lcf(chars);
