@@ -26,6 +26,7 @@ public class MAGIC_LIST_INFO : CppClass
         int n = this.select % 8;
         int _height = (int)(this.sort_list_num * 8);
         menuutil.MenuRectListKeyCheck(selkey, ref n, ref p, _height * 8, 8, 2, 3, true);
+        this.select = p * 8 + n;
         if (0 < this.GetNowSelActID(p * 8 + n, 1))
         {
             return 0;
@@ -58,10 +59,10 @@ public class MAGIC_LIST_INFO : CppClass
                         int num2 = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[i], this.list_tbl, this.list_num);
                         if (0 <= num2)
                         {
-                            // The slot comes from the grid slot of i, not of sort_list_num, so
-                            // with the 0,2,4,1,3,5 map a page of six fills two rows of three. For
-                            // example, i = 7 with sort_list_num = 8 gives 6 + 2 = 8.
-                            int num3 = (int)(this.sort_list_num / 6) * 6 + (int)array[i % 6];
+                            // The slot comes from the grid slot of sort_list_num, so with the
+                            // 0,2,4,1,3,5 map a page of six fills two rows of three. For
+                            // example, sort_list_num = 8 gives 6 + 4 = 10.
+                            int num3 = (int)(this.sort_list_num / 6) * 6 + (int)array[(int)(this.sort_list_num % 6)];
                             this.list_tbl_sort[num3] = (short)this.list_tbl[num2];
                             if (num < num3)
                             {
