@@ -55,9 +55,9 @@ public static CTaru		GetTaru()
 public static UnityEngine.Vector3 MakePolyNormal(UnityEngine.RaycastHit hit)
 {
 	UnityEngine.MeshCollider		coll = hit.collider as UnityEngine.MeshCollider;
-	// Non-mesh colliders fall back to the hit normal, which is not run through the ToDQ8Dir
+	// Non-mesh colliders fall back to the hit normal, run through the same ToDQ8Dir
 	// conversion that mesh hits get.
-	if(!coll) return hit.normal;
+	if(!coll) return Conversion.ToDQ8Dir(hit.normal);
 
 	UnityEngine.Mesh	mesh = coll.sharedMesh;
 	UnityEngine.Vector3[]	vertices = mesh.vertices;
@@ -125,7 +125,7 @@ public static bool CheckCollision4(		UnityEngine.Vector3 spos
 								out hit,
 								POLY_ATTR_PASS_TARU	))
 	{
-		normal = Conversion.DQ8ToUnityDir(hit.normal);
+		normal = Conversion.ToDQ8Dir(hit.normal);
 		intersection = Conversion.ToDQ8Pos(hit.point);
 		return true;
 	}
@@ -314,9 +314,9 @@ private static void MakeSphereByBounds(Transform transform, Mesh mesh, Sphere.Cr
 
 private static void MakeSphereByBounds(Transform transform, UnityEngine.Bounds bounds, Sphere.CrassType value)
 {
-	// Bounds are local; the centre is rotated and moved by the transform, and scale is not
-	// applied.
-	value.value += new Sphere(transform.position + transform.rotation * bounds.center, bounds.extents.magnitude);
+	// Bounds are local; the centre is scaled, rotated and moved by the transform, and the
+	// extents are scaled.
+	value.value += new Sphere(transform.TransformPoint(bounds.center), Vector3.Scale(bounds.extents, transform.lossyScale).magnitude);
 }
 
 } // endof static class dq_taru
