@@ -247,9 +247,9 @@ public class MKEY_FUNC_ARG
     {
         if (p_now == null) return 0;
         int val = 0;
-        int max = p_now.grid_wh.s0;
+        int max = p_now.grid_wh.s2;
         int val_y = 0;
-        int max_y = p_now.grid_wh.s1;
+        int max_y = p_now.grid_wh.s3;
         if (loop)
         {
             val = p_now.grid_wh.s2;
