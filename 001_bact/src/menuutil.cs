@@ -398,9 +398,9 @@ public static class menuutil
 				select++;
 			}
 		}
-		// Pages change only when page is already non-zero. A page change restores the previous
+		// Pages change only when there is at least one full page. A page change restores the previous
 		// selection, so that column step is undone.
-		if (page != 0)
+		if (pageNum != 0)
 		{
 			int prevPage = page;
 			page += pageAdd;
