@@ -2335,7 +2335,7 @@ public static class message
             len0++;
         }
 
-        if (param1 == 0 || param4 == 0)
+        if ((param1 == 0 && param2 == 0) || param4 == 0)
         {
             pos = -1;
             return 0;
@@ -2634,7 +2634,7 @@ public static class message
                 break;
             }
 
-            if (str.IndexOf(CMessage.CapTbl[i].s_str) != -1)
+            if (str == CMessage.CapTbl[i].s_str)
             {
                 str = CMessage.CapTbl[i].b_str;
                 return;
@@ -2648,8 +2648,8 @@ public static class message
         }
         else
         {
-            // When the first character is not lowercase, a table prefix at index 0 replaces that
-            // first character with b_str.
+            // When the first character is not lowercase, a table prefix at index 0 is replaced
+            // with b_str.
             for (i = 0; i < CMessage.CapTbl.Length; i++)
             {
                 if (CMessage.CapTbl[i].s_str.Length == 0)
@@ -2659,7 +2659,7 @@ public static class message
 
                 if (str.IndexOf(CMessage.CapTbl[i].s_str) == 0)
                 {
-                    str = CMessage.CapTbl[i].b_str + str.Substring(1);
+                    str = CMessage.CapTbl[i].b_str + str.Substring(CMessage.CapTbl[i].s_str.Length);
                     return;
                 }
             }
