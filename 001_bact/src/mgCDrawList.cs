@@ -13,8 +13,16 @@ public class mgCDrawList : CppClass
 	public mgCDrawList next;
 
     public void copy(mgCDrawList l) {
-        // This only reassigns the local parameter; the caller's object is not changed.
-        l = this;
+        // Copies this item's fields into the given object.
+        l.texb_idx = texb_idx;
+        l.vu_prog = vu_prog;
+        l.head_num = head_num;
+        l.head_pkt = head_pkt;
+        l.mpg_num = mpg_num;
+        l.mpg_pkt = mpg_pkt;
+        l.mat_pkt = mat_pkt;
+        l.data_pkt = data_pkt;
+        l.next = next;
     }
 	
 	/////////////////////////////////////////////////////////////////////////
