@@ -366,7 +366,27 @@ public class mgCFrame : CppClass
     {
         if (parent)
         {
-            parent.child = null;
+            if (parent.child == this)
+            {
+                parent.child = brother;
+            }
+            else
+            {
+                for (mgCFrame b = parent.child; b; b = b.brother)
+                {
+                    if (b.brother == this)
+                    {
+                        b.brother = brother;
+                        break;
+                    }
+                }
+            }
+            if (brother && brother.sister == this)
+            {
+                brother.sister = sister;
+            }
+            brother = null;
+            sister = null;
             parent = null;
         }
     }
@@ -381,7 +401,7 @@ public class mgCFrame : CppClass
                 p = p.sister;
             }
 
-            while (p.brother)
+            while (p)
             {
                 mgCFrame c = p.brother;
                 if (p.parent != this)
@@ -890,6 +910,8 @@ public class mgCFrame : CppClass
     }
 
     private string connectNodeName;
+    private Transform connectNode;
+    private Transform connectNodeDefParent;
 
     /// <summary>
     /// Reparents while keeping the local transform. A non-empty child_frmname moves that named
@@ -913,6 +935,8 @@ public class mgCFrame : CppClass
             {
                 Transform t = unityNode.Find(connectNodeName);
 				Debug.Assert(t != null);
+                connectNode = t;
+                connectNodeDefParent = t != null ? t.parent : null;
                 Utility.SetParentKeepLocal(t, parent_frame.unityNode);
             }
         }
@@ -926,8 +950,17 @@ public class mgCFrame : CppClass
     {
         if (unityNode)
         {
+            if (string.IsNullOrEmpty(connectNodeName))
+            {
+                Utility.SetParentKeepLocal(unityNode, unityDefParent);
+            }
+            else if (connectNode)
+            {
+                Utility.SetParentKeepLocal(connectNode, connectNodeDefParent);
+            }
             connectNodeName = null;
-            Utility.SetParentKeepLocal(unityNode, unityDefParent);
+            connectNode = null;
+            connectNodeDefParent = null;
         }
 
 		if (parent != null)
