@@ -298,6 +298,7 @@ public class mgCMemory : CppClass
         }
 
         BytePtr ret = GetPointHeapData(sp);
+        sp += size1_16;
         UserCount++;
 
         return ret;
@@ -613,6 +614,7 @@ public class mgCMemory : CppClass
         { return; }
 
         parent.UnLock();
+        parent.child = null;
         if (InheritSp >= 0)
         {
             sp = InheritSp;
