@@ -224,8 +224,7 @@ public static class player_grow
 		PLAYER_GROW_PARAMDATA uData = UserBaseParam.GetData(id);
 		if (uData == null) return 0;
 
-		// lv equal to LV_MAX passes this check, so the MAX branch below would index one past the
-		// 99-entry array.
+		// lv equal to LV_MAX passes this check; the MAX branch below returns 0 for it.
 		if (lv < 0 || PLAYER_GROW_PARAMDATA.LV_MAX < lv) return 0;
 
 		int ret = 0;  // 返す値
@@ -242,6 +241,7 @@ public static class player_grow
 		// speed, mamori, iq, sk.
 		sbyte[] tbl = p[(int)type];
 		if ( type == _BASE_USERPARAM.MAX ) {
+			if (tbl.Length <= lv) return 0;
 			return tbl[lv];
 		}
 		for (int i = 0; i < lv; ++i) {
@@ -429,6 +429,7 @@ public static class player_grow
 						break;
 					}
 				}
+				if (i == table_num) continue;
 				for (i = num; i < table_num; ++i)  {// シフトる
 						table[i] = table[i+1];
 				}
