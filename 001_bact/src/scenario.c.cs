@@ -1115,9 +1115,9 @@ using UnityEngine;
 			FIELD_ORDERBUILD_INFO field_info = new FIELD_ORDERBUILD_INFO();
 			int i;
 			
-			// The loop reads argc strings although the mode value has already been taken from the
+			// The loop reads argc - 1 strings because the mode value has already been taken from the
 			// stack. The entry after the last string is set empty to end the list.
-			for (i = 0; i < argc; i++)
+			for (i = 0; i < argc - 1; i++)
 			{
 				string fname = ScriptFunc.GetStackString(stack++);
 				field_info.name[i] = fname;
