@@ -762,10 +762,10 @@ public static class snd_mngr
 			return;
 		}
 
-        // Without the plugin, a bank loaded from a resident pack (Unuse) is checked through the
+        // Without the plugin, a bank loaded from a resident pack (not Unuse) is checked through the
         // accessor of its packLoadSeIndex entry. Other banks need the effect's own accessor.
         if( DebugDefs.SoundNotUsePlugin ) {
-            if( binfo.packLoadType == sndBankInfo.PackSeLoad.Unuse ) {
+            if( binfo.packLoadType != sndBankInfo.PackSeLoad.Unuse ) {
                 if( binfo.SeInfo[ binfo.packLoadSeIndex ].m_Accessor == null || string.IsNullOrEmpty( info.name ) ) {
                     return;
                 }
