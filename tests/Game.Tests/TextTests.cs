@@ -204,6 +204,27 @@ public class TextTests
         Assert.Throws<ScriptAssertException>(() => mes.MakeMesWin(6));
     }
 
+    [Fact]
+    public void CapitalisingKeepsTheTextAroundANameTag()
+    {
+        string mid = "sword of <hero>";
+        message.CapSyori(ref mid);
+        Assert.Equal("Sword of <hero>", mid);
+        string head = "<hero>'s sword";
+        message.CapSyori(ref head);
+        Assert.Equal("<Cap><hero>'s sword", head);
+    }
+
+    [Fact]
+    public void AtMarkTextKeepsADataLineWithAnAtSign()
+    {
+        TextDataAnalyzer.AtMarkIndexFormat format = new TextDataAnalyzer.AtMarkIndexFormat();
+        Assert.True(format.Exec("@12\nWrite to info@example.com.\n@999"));
+        Assert.Equal(1, format.GetElementNum());
+        Assert.Equal(12, format.GetElement(0).index);
+        Assert.Equal("Write to info@example.com.", format.GetElement(0).lines[0]);
+    }
+
     //------------------------------------------------------------------
     // Sound: the BGM player loops its AudioSource between two sample points
     //------------------------------------------------------------------
