@@ -396,7 +396,7 @@ public class TeamDetailsWindow : ListWindowBase
 		_teamId = setPhysicalPageIndex;
 		
 		//表示内容用の登録内容を設定
-		bool active = circularManager.GetCircularPage(setPhysicalPageIndex).gameObject.activeInHierarchy;
+		bool active = circularManager.GetCircularPage(setPhysicalPageIndex).gameObject.activeSelf;
 		circularManager.GetCircularPage(setPhysicalPageIndex).gameObject.SetActive(true);
 		{
 			SetTeamNameAndTitleLabel();
