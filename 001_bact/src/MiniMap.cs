@@ -682,7 +682,7 @@ public class MiniMap
 				DNGMAP_BASEINFO set_dnginfo;
 				set_dnginfo = guidmap.GetNowActiveDngBaseInfo(mPlayerPos);
 				// Moving onto a part of the dungeon that uses another image reloads the map.
-				if( mDangeonTexName.CompareTo(set_dnginfo.tex_name) != 0 )
+				if( set_dnginfo && mDangeonTexName.CompareTo(set_dnginfo.tex_name) != 0 )
 				{
 					mStatus				=	eStatus.ChangeMapInit;
 					return false;
@@ -887,6 +887,10 @@ public class MiniMap
 		
 		// 生きているダンジョン情報MNAPを探索する
 		now_dng_base_info 	= guidmap.GetNowActiveDngBaseInfo(mPlayerPos);
+		if( !now_dng_base_info )
+		{
+			return;
+		}
 		
 		for( int i = 0; i < guidmap.DngMapjumpInfoNum; ++i )
 		{
