@@ -633,7 +633,7 @@ public static partial class btl_playseqfunc
 				return 2;
 			}
 			int sceneID = btl_playseqfunc.GetSceneID(st_arg.sprm[1], ctrl_seq);
-			if (sceneID > 0)
+			if (sceneID >= 0)
 			{
 				sceneId = sceneID;
 			}
@@ -728,7 +728,7 @@ public static partial class btl_playseqfunc
 		if (st_arg.arg_num == 3 && st_arg.snum == 2)
 		{
 			int sceneID = btl_playseqfunc.GetSceneID(st_arg.sprm[1], ctrl_seq);
-			if (sceneID > 0)
+			if (sceneID >= 0)
 			{
 				sceneId = sceneID;
 			}
