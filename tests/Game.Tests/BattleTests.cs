@@ -388,4 +388,27 @@ public class BattleTests
         Assert.Equal(ACTION_LIST_E.GIRA, monster.ai_params.action_id);
         monster.ClearUnitInfo();
     }
+
+    // An action script's call of an external function the table lacks gives 0 in place of its
+    // argument: 5 + missing(3) is 5.
+    [Fact]
+    public void AMissingExternalFunctionGivesZeroInPlaceOfItsArgument()
+    {
+        bact.vmcode_t[] prog = new bact.vmcode_t[5];
+        prog[0].code = bact.CODE._PUSH; prog[0].a = bact.TOKEN.CONST; prog[0].b_i = 5;
+        prog[1].code = bact.CODE._PUSH; prog[1].a = bact.TOKEN.CONST; prog[1].b_i = 3;
+        prog[2].code = bact.CODE._EXT_CALL; prog[2].a = (bact.TOKEN)1; prog[2].b_i = 9999;
+        prog[3].code = bact.CODE._ADD;
+        prog[4].code = bact.CODE._END;
+        BytePtr bin = new BytePtr(new byte[256]);
+        BytePtr w = bin;
+        foreach (bact.vmcode_t c in prog) c.Store(ref w);
+
+        bact.ExecuteCode exe = new bact.ExecuteCode();
+        exe.SetExtCallInfoTable(new bact.EXT_CALL_INFO[0]);
+        exe.load(bin, new bact.STACKDATA[64], 64);
+        exe.run();
+
+        Assert.Equal(5, exe.get_reti());
+    }
 }
