@@ -411,4 +411,24 @@ public class BattleTests
 
         Assert.Equal(5, exe.get_reti());
     }
+
+    // A defeated monster the parameter table lacks is still recorded (with no exp or gold).
+    [Fact]
+    public void AMonsterWithoutParametersIsStillRecordedAsDefeated()
+    {
+        CMonsterParam shipped = dq_battle_data.btlMonsterParam;
+        dq_battle.monsterAI = new MadeUpBattleData();
+        dq_battle_data.btlMonsterParam = new CMonsterParam();
+        try
+        {
+            CBtlResultList result = new CBtlResultList();
+            result.Initialize();
+            Assert.True(result.Add(Unit(GROUP_ID.MONSTERS1, 30, 10, 10), ACTION_LIST_E.ATTACK, null));
+            Assert.Equal(1, result.GetDefeatedCount());
+        }
+        finally
+        {
+            dq_battle_data.btlMonsterParam = shipped;
+        }
+    }
 }
