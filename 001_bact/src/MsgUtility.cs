@@ -39,6 +39,7 @@ public static class MsgUtility
 
     private static void RemoveTerminateCode(ref string str)
     {
+        if (str == null) return;
         string res = string.Empty;
         // Only NUL characters are stripped, from both ends; other whitespace stays.
         res = str.Trim(new char[] { (char)0 });
