@@ -109,6 +109,20 @@ public class UiTests : IDisposable
         itemdata.LoadItemListFile(new FileBytePtr(new byte[1 << 16]));
     }
 
+    // An item listed in itemstr1.lst with a NAME and no MES line: its description (as the shop's window asks it) is
+    // empty, and asking it throws nothing.
+    [Fact]
+    public void ItemWithoutCommentHasAnEmptyDescription()
+    {
+        ItemData((7, 10, 7, 7));
+        string lst = "itemstr1.lst";
+        lang_func.ConvertLanguageFilePath(ref lst, lang_func.GetLanguageCode());
+        DataFile(lst, w => w.Write(System.Text.Encoding.UTF8.GetBytes("MDL_NUM 0\nNAME 7, \"7\"\n")));
+        itemdata.LoadAnalyzeItemString(new FileBytePtr(new byte[1 << 16]));
+        Assert.Equal("7", MsgUtility.GetNameStringForItem(7));
+        Assert.True(string.IsNullOrEmpty(MsgUtility.GetItemDescriptionLine(7)));
+    }
+
     [Fact]
     public void RecordOfBattleItemsSortByNumberOrReadingAndPageByTwelve()
     {
