@@ -108,4 +108,19 @@ public class CoreTests
         Assert.Null(field_sub.GetMemMapTable(3, FIELD_AREA.B_WORLD));
         Assert.Null(field_sub.GetMemMapTableID(2));
     }
+
+    // Member 0 holds weapon 10 (the shipped item list's) equipped in slot 0 and item 1 in slot 1. The weapon taken by
+    // its slot, as a script or a battle's use takes it, leaves item 1 packed into slot 0 and not equipped.
+    [Fact]
+    public void ItemTakenBySlotTakesItsEquipWithIt()
+    {
+        itemdata.LoadItemListFile(new FileBytePtr(new byte[1 << 16]));
+        CPartyItemData items = new CPartyItemData();
+        items.GetItem(0, 10);
+        items.GetItem(0, 1);
+        Assert.Equal((int)EQUIP_ITEM.EQUIP_ITEM_WEAPON, items.EquipItem(0, 0));
+        Assert.Equal(1, items.DeleteItemOrder(0, 0, 1));
+        Assert.Equal(1, items.GetItemListNo(0, 0));
+        Assert.Equal(0, items.CheckEquipListNo(0, 0));
+    }
 }
