@@ -82,4 +82,18 @@ public class Core2Tests
         Assert.Equal(0f, v.z, 4);
         Assert.Equal(0f, v.w);
     }
+
+    // A cylinder of radius 1 on an axis tilted 45° in XY, through the origin, against a triangle across that axis
+    // whose near edge passes 0.6 from it: the edge meets the rim at two points 1 from the origin.
+    [Fact]
+    public void TiltedCylinderMeetsATriangleEdgeOnItsRim()
+    {
+        Vector3 u = new Vector3(0f, 0f, 1f), w = new Vector3(-1f, 1f, 0f).normalized;
+        Vector3[] tri = { -5f * u + 0.6f * w, 5f * u + 0.6f * w, 5f * w };
+        Vector3[] hits = new Vector3[11];
+        int count = calc.IntersectionPipePoly3(new Vector4(0f, 0f, 0f, 1f), new Vector3(1f, 1f, 0f), tri, Vector3.Cross(u, w), hits);
+        Assert.Equal(2, count);
+        Assert.Equal(1f, hits[0].magnitude, 3);
+        Assert.Equal(1f, hits[1].magnitude, 3);
+    }
 }
