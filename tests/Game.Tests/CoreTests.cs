@@ -123,4 +123,12 @@ public class CoreTests
         Assert.Equal(1, items.GetItemListNo(0, 0));
         Assert.Equal(0, items.CheckEquipListNo(0, 0));
     }
+
+    // A placed tree of the H11xx range (here H1105) is a tree: its model is tree_105.
+    [Fact]
+    public void PlacedTreeOfTheH1100RangeTakesItsTreeModel()
+    {
+        dq_mapeffect.get_place_obj_path(out string path, (DQ_FP_PLACE_DATAID)1105);
+        Assert.Equal("map/place/tree_105.chr", path);
+    }
 }
