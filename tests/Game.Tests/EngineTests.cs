@@ -261,4 +261,23 @@ public class EngineTests
         Assert.Equal(0f, p.x, 3);
         Assert.Equal(p.z / 10f + 1f, p.y, 3);
     }
+
+    // An emitter repeating every 3 frames (rep_rand 0) bursts on its first frame, then on every
+    // third: one particle each on frames 1, 4 and 7.
+    [Fact]
+    public void RepeatingEmitterBurstsEveryRepFrame()
+    {
+        CEffect[] eff = new CEffect[10];
+        for (int i = 0; i < eff.Length; i++) eff[i] = new CEffect();
+        CEffectCtrl ctrl = new CEffectCtrl();
+        ctrl.SetUsed(true);
+        ctrl.repeat = true;
+        ctrl.rep_frame = 3;
+        ctrl.num = 1;
+        ctrl.Run();
+        for (int f = 0; f < 7; f++) ctrl.Ctrl(eff, eff.Length);
+        int live = 0;
+        foreach (CEffect e in eff) if (e.GetFlag()) live++;
+        Assert.Equal(3, live);
+    }
 }
