@@ -574,7 +574,7 @@ public static partial class geff
         public CEffPatternInstance()
         {
             // Bit values are kept in the int m_Status and used with the int casts of this enum.
-            m_Handle.Null();
+            m_Handle = new Handle();
             m_FrameInstNum = 0;
             m_pFrameInstTbl = null;
             m_pDrawNext = null;
