@@ -29,11 +29,11 @@ public class CMotionEventMngr
                 continue;
             }
 
-            int loff_flag = 1;
+            int loff_flag = 0;
 
             if (l.GetDataID() != data_id)
             {
-                loff_flag = 0;
+                loff_flag = 1;
             }
 
             ret_code += l.ExecMotionEvent(mkey, now_key, old_key, loff_flag);
