@@ -96,4 +96,31 @@ public class Core2Tests
         Assert.Equal(1f, hits[0].magnitude, 3);
         Assert.Equal(1f, hits[1].magnitude, 3);
     }
+
+    // Two Malloc calls on a stack with a buffer bound take consecutive blocks (sizes in 16-byte
+    // units), not the same address.
+    [Fact]
+    public void MallocOnABoundStackTakesConsecutiveBlocks()
+    {
+        mgCStack st = new mgCStack();
+        st.SetHeapMem(new BytePtr(new byte[1024]), 64);
+        st.SetBuffer(BytePtr.Null, 64);
+        BytePtr a = st.Malloc(4);
+        BytePtr b = st.Malloc(4);
+        Assert.Same(a.bytes, b.bytes);
+        Assert.Equal(a.pos + 4 * 16, b.pos);
+    }
+
+    // The follow camera eases its angle a sixth of the way each step: a quarter turn set with
+    // SetAngle reads 1/6 of it after one step and nearly all of it after sixty.
+    [Fact]
+    public void FollowCameraEasesItsAngleTowardTheSetAngle()
+    {
+        CFollowCamera camera = new CFollowCamera();
+        camera.SetAngle(Mathf.PI / 2f);
+        camera.Step();
+        Assert.Equal(Mathf.PI / 12f, camera.GetAngle(), 4);
+        for (int i = 1; i < 60; i++) camera.Step();
+        Assert.Equal(Mathf.PI / 2f, camera.GetAngle(), 3);
+    }
 }
