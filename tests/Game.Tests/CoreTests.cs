@@ -131,4 +131,12 @@ public class CoreTests
         dq_mapeffect.get_place_obj_path(out string path, (DQ_FP_PLACE_DATAID)1105);
         Assert.Equal("map/place/tree_105.chr", path);
     }
+
+    // A pointer moved past the start of a string with no zero after it: the rest of the bytes.
+    [Fact]
+    public void PeekStringAllFromAMovedPointerReadsToTheEnd()
+    {
+        BytePtr p = new BytePtr(Encoding.ASCII.GetBytes("c001_base1"), 5);
+        Assert.Equal("base1", p.PeekStringAll());
+    }
 }
