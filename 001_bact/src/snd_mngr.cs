@@ -354,7 +354,7 @@ public static class snd_mngr
 
         // The whole file is read as one text string and parsed as the bank's effect list.
         // LoadSeInfoTxt fills info.SeNum and info.SeInfo for slot n, which the loop below reads.
-        string seInfoText = (string)snd_pack.byteptr.GetString( snd_pack.byteptr.bytes.Length, true ).Clone();
+        string seInfoText = (string)snd_pack.byteptr.GetString( snd_pack.byteptr.remain, true ).Clone();
         pinfo.LoadSeInfoTxt( n, seInfoText, seInfoText.Length );
 
         for( int i = 0; i < info.SeNum; i++ ) {
