@@ -136,7 +136,7 @@ public class sndPortInfo : CppClass
 	//--------------------------
 	public static void LoadAudioCfgTxt(BytePtr read, out int seNum, out AudioCfgInfo[] outInfo)
 	{
-		string str_buff = (string)read.GetString(read.bytes.Length, true);
+		string str_buff = (string)read.GetString(read.remain, true);
 		// Clone of a string hands back the same instance, so this line changes nothing.
 		str_buff = (string)str_buff.Clone();
 		LoadAudioCfgTxt(str_buff,str_buff.Length, out seNum,out outInfo);
