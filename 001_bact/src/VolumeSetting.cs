@@ -26,7 +26,7 @@ public class VolumeSetting
     public void LoadTxt(BytePtr read)
     {
         this.Init();
-        string txt = read.GetString(read.bytes.Length, true).Clone() as string;
+        string txt = read.GetString(read.remain, true).Clone() as string;
         this.LoadTxt(txt, txt.Length);
     }
 
