@@ -139,4 +139,21 @@ public class CoreTests
         BytePtr p = new BytePtr(Encoding.ASCII.GetBytes("c001_base1"), 5);
         Assert.Equal("base1", p.PeekStringAll());
     }
+
+    // The NPC and progress info of a block of another world area are skipped: its NPC entries
+    // leave the last read group's table as it was, and its progress entry is passed over.
+    [Fact]
+    public void FieldSubInfoSkipsTheEntriesOfABlockOfAnotherArea()
+    {
+        byte[] map = Encoding.UTF8.GetBytes("NUM 2\nMAP b0102, 0, a\nMAP b0300, 0, b\n");
+        field_sub.LoadFieldMemMapFile(new BytePtr(map), map.Length);
+        byte[] sub = Encoding.UTF8.GetBytes("SUB_IFNUM b0102, 1\nSUB_IF 127, 0, 1\nSUB_AD 10\n"
+            + "SUB_IFNUM b0300, 1\nSUB_IF 127, 0, 1\nSUB_AD 20\nPRG_NUM b0300, 1, 0\nPRG 1, x\n");
+        field_sub.InitFieldMemSubInfo();
+        field_sub.LoadFieldMemMapFileSub(new BytePtr(sub), sub.Length, FIELD_AREA.A_WORLD);
+
+        Assert.Equal(10, field_sub.GetNpcFieldInfo(10).unique_id);
+        Assert.Null(field_sub.GetNpcFieldInfo(20));
+        field_sub.InitFieldMemSubInfo();
+    }
 }
