@@ -126,6 +126,15 @@ public class TextTests
         Assert.Equal(0, ret);
     }
 
+    [Fact]
+    public void ActionScriptOverTheCodeLimitLeavesNoValue()
+    {
+        int ret;
+        // 600 additions make more than the compiler's 1000 intermediate codes: nothing is output.
+        Assert.False(RunAction("exit 1" + string.Concat(System.Linq.Enumerable.Repeat(" + 1", 600)) + ";", out ret));
+        Assert.Equal(0, ret);
+    }
+
     //------------------------------------------------------------------
     // Event script VM running an assembled program
     //------------------------------------------------------------------
