@@ -196,7 +196,7 @@ public class TownsJobTests
         hero.SetStatusInfo(1L << (int)ACTION_STATUS_E.POISON, 1);
         Drive(() => user.Money == 90, menu + "Poison", who);
         Assert.Equal(0, hero.CheckStatusInfo(1L << (int)ACTION_STATUS_E.POISON));
-        // The message, then back to the menu (the cure's screen hides its back button: the device's back key).
+        // The message, then back to the menu (the device's back key).
         for (int i = 0; i < 60 && !Up(menu + "Death"); i++)
         {
             if (i % 2 == 0) GameHost.Tap(GameHost.MessageWindowTapPoint()); else GameHost.Key(KeyCode.Escape);
@@ -210,6 +210,25 @@ public class TownsJobTests
         Drive(Closed, "FieldMenu/FieldCharacterTab/FieldBackCloseButtonWindow/BackCloseButton(Clone)/Close");
         Assert.Equal(exceptions, GameHost.Exceptions);
         SaveDataAccessor.ForNormal.delete(eSaveCommonProcess.Slot03);    // the other tests' title finds no log of this one
+    }
+
+    // The poison cure's screen shows the back button, as the death and curse cures' screens do, and it goes back to the
+    // church's menu.
+    [Fact]
+    public void ChurchPoisonCureGoesBackWithTheBackButton()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        CUserData user = dq_main.SaveData.UserData;
+        user.Money = 100;
+        user.GetUnitParamCharaID(user.GetPartyOrder(0)).SetStatusInfo(1L << (int)ACTION_STATUS_E.POISON, 1);
+        const string menu = "Church/TopMenu/ChurchTopMenu(Clone)/", back = "FieldMenu/FieldCharacterTab/FieldBackCloseButtonWindow/BackCloseButton(Clone)";
+        GameHost.GotoMenu(DQ_CMD.DQ_CMD_CHURCH, 1);
+        Drive(() => Up(back), menu + "Poison");
+        Drive(() => Up(menu + "Death"), back);
+        Assert.Equal(100, user.Money);
+        Drive(Closed, "FieldMenu/FieldCharacterTab/FieldCloseButtonWindow/CloseButton(Clone)");
+        Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
     // The prize exchange reads the casino list (casinolist1.bin: item 3 for 10 coins, 50 for 100, 4 for 20): with 100
