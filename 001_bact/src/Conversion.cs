@@ -159,7 +159,7 @@ public static partial class Conversion
 
 	public static float atof(string s, int startIndex = 0)
 	{
-		return Single.Parse(s.Substring(startIndex));
+		return Single.Parse(s.Substring(startIndex), System.Globalization.CultureInfo.InvariantCulture);
 	}
 	
 	public static void qsort<T>(T[] table, Comparison<T> func)
