@@ -243,10 +243,10 @@ public class sndPortInfo : CppClass
 			
 
 			// PitchUpperLimitのロード float型
-			if(!float.TryParse(str12,out info.pitchUpper))	info.pitchUpper = 0;
+			if(!float.TryParse(str12,System.Globalization.NumberStyles.Float|System.Globalization.NumberStyles.AllowThousands,System.Globalization.CultureInfo.InvariantCulture,out info.pitchUpper))	info.pitchUpper = 0;
 	
 			// PitchLowerLimitのロード float型
-			if(!float.TryParse(str13,out info.pitchLower))	info.pitchLower = 0;
+			if(!float.TryParse(str13,System.Globalization.NumberStyles.Float|System.Globalization.NumberStyles.AllowThousands,System.Globalization.CultureInfo.InvariantCulture,out info.pitchLower))	info.pitchLower = 0;
 			
 			// Nameのロード string型
 			info.name = str9;
