@@ -519,7 +519,7 @@ public static partial class geff
 
             // 情報下ごしらえ
             Vector4 ecolor = new Vector4();
-            einst.GetColor(ecolor);
+            einst.GetColor(out ecolor);
 
             while ( pobj_list != null )
             {

@@ -391,42 +391,42 @@ public static partial class geff
 
         // 値を取得する
         // f.
-        public void GetPos(Vector4 p)
+        public void GetPos(out Vector4 p)
         {
             mg_calc.mgAddVector(out p, m_Pos, m_AnmPos);
         }
 
         // 値を取得する
         // f.
-        public void GetRot(Vector4 r)
+        public void GetRot(out Vector4 r)
         {
             mg_calc.mgAddVector(out r, m_Rot, m_AnmRot);
         }
 
         // 値を取得する
         // f.
-        public void GetScale(Vector4 s)
+        public void GetScale(out Vector4 s)
         {
             mg_calc.mgMulVector(out s, m_Scl, m_AnmScl);
         }
 
         // 値を取得する
         // f.
-        public void GetColor(Vector4 c)
+        public void GetColor(out Vector4 c)
         {
             mg_calc.mgMulVector(out c, m_Col, m_AnmCol);
         }
 
         // 値を取得する
         // f.
-        public void GetTexOfs(Vector4 t)
+        public void GetTexOfs(out Vector4 t)
         {
             mg_calc.mgAddVector(out t, m_Tex, m_AnmTex);
         }
 
         // 値を取得する
         // n.
-        public virtual void GetPose(ref Matrix4x4 matrix, Vector4 color)
+        public virtual void GetPose(ref Matrix4x4 matrix, ref Vector4 color)
         {
             Debug.Log("GetPose");
             Vector4 wp, wr, ws;
@@ -434,18 +434,18 @@ public static partial class geff
             wr = new Vector4();
             ws = new Vector4();
 
-            mg_calc.mgAddVector(out wp, m_Pos, m_AnmPos);
-            mg_calc.mgAddVector(out wr, m_Rot, m_AnmRot);
-            mg_calc.mgMulVector(out ws, m_Scl, m_AnmScl);
+            GetPos(out wp);
+            GetRot(out wr);
+            GetScale(out ws);
             mg_calc.mgvu0CreateMatrixSRT(out matrix, ws, wr, wp);
             
-            GetColor(color);
+            GetColor(out color);
         }
 
         // スケール無し
         // 値を取得する
         // n.
-        public virtual void GetPoseNoScale(ref Matrix4x4 matrix, Vector4 color)
+        public virtual void GetPoseNoScale(ref Matrix4x4 matrix, ref Vector4 color)
         {
             Debug.Log("GetPoseNoScale");
             Vector4 wp, wr, ws;
@@ -453,20 +453,19 @@ public static partial class geff
             wr = new Vector4();
             ws = new Vector4();
 
-            mg_calc.mgAddVector(out wp, m_Pos, m_AnmPos);
-            mg_calc.mgAddVector(out wr, m_Rot, m_AnmRot);
+            GetPos(out wp);
+            GetRot(out wr);
             mg_calc.mgUnitVector(out ws);
             mg_calc.mgvu0CreateMatrixSRT(out matrix, ws, wr, wp);
             
-            GetColor(color);
+            GetColor(out color);
         }
 
         // 値を取得する
         // f.
         public virtual void GetPose(CEffPoseInfo dinfo)
         {
-            GetPose(ref dinfo.Matrix, dinfo.Color);
-            mg_calc.mgMulVector(out dinfo.Color, m_Col, m_AnmCol);
+            GetPose(ref dinfo.Matrix, ref dinfo.Color);
         }
 
         // 値を取得する
@@ -478,8 +477,7 @@ public static partial class geff
             Vector4 tmp_color;
             tmp_color = new Vector4();
 
-            GetPose(ref tmp_mat, tmp_color);
-            mg_calc.mgMulVector(out tmp_color, m_Col, m_AnmCol);
+            GetPose(ref tmp_mat, ref tmp_color);
 
             mg_calc.mgMulMatrix(out dinfo0.Matrix, dinfo1.Matrix, tmp_mat);
 
@@ -495,8 +493,7 @@ public static partial class geff
             Vector4 tmp_color;
             tmp_color = new Vector4();
 
-            GetPoseNoScale(ref tmp_mat, tmp_color);
-            mg_calc.mgMulVector(out tmp_color, m_Col, m_AnmCol);
+            GetPoseNoScale(ref tmp_mat, ref tmp_color);
 
             mg_calc.mgMulMatrix(out dinfo0.Matrix, dinfo1.Matrix, tmp_mat);
 
@@ -617,11 +614,11 @@ public static partial class geff
         public void ResetStatusBit(int st) { m_Status &= (~st); }
         
         // n.
-        public override void GetPose(ref Matrix4x4 matrix, Vector4 color)
+        public override void GetPose(ref Matrix4x4 matrix, ref Vector4 color)
         {
             Debug.Log("GetPose");
             // 親のPoseを取得する。
-            base.GetPose(ref matrix, color);
+            base.GetPose(ref matrix, ref color);
 
             // 親のPoseを 親かいそう に登録されたかいその座標 で補正する。
             if ( m_pRefFrame != null )
@@ -678,8 +675,7 @@ public static partial class geff
         // n.
         public override void GetPose(CEffPoseInfo dinfo)
         {
-            GetPose(ref dinfo.Matrix, dinfo.Color);
-            mg_calc.mgMulVector(out dinfo.Color, m_Col, m_AnmCol);
+            GetPose(ref dinfo.Matrix, ref dinfo.Color);
         }
 
         // n.
@@ -690,8 +686,7 @@ public static partial class geff
             Vector4 tmp_color;
             tmp_color = new Vector4();
 
-            GetPose(ref tmp_mat, tmp_color);
-            mg_calc.mgMulVector(out tmp_color, m_Col, m_AnmCol);
+            GetPose(ref tmp_mat, ref tmp_color);
 
             mg_calc.mgMulMatrix(out dinfo0.Matrix, dinfo1.Matrix, tmp_mat);
 
