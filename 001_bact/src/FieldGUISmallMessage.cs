@@ -224,11 +224,7 @@ public class FieldGUISmallMessage : MonoBehaviour {
 		//閉じるボタン
 		if (active) {
 			// The close button is turned off or on here to match closeEnable.
-			if (closeEnable == false) {
-				buttonClose.gameObject.SetActive(false);
-			} else {
-				buttonClose.gameObject.SetActive(true);
-			}
+			buttonClose.gameObject.SetActive(closeEnable);
 		}
 	}
 

@@ -1026,14 +1026,11 @@ public static class dq_menu_sub
 			int tacticsX = partyMes.AbsWinX + partyMes.FontW * 5;
 			partyMes.SetMovePos(0, absWinX, partyMes.AbsWinY);
 			int posY = partyMes.AbsWinY + partyMes.FontH + 8;
-			// partyIds is filled again here on refresh, with the same ids as at the start of this
-			// call.
 			for (int j = 0; j < partyNum; j++)
 			{
 				int partyOrder = userData.GetPartyOrder(j);
 				if (partyOrder != 0)
 				{
-					partyIds[count] = partyOrder;
 					partyMes.SetCharaNameScene(count, partyOrder);
 					// Name slots come first, then tactic text slots starting at partyNum - 1. The
 					// text id is 400 plus the stored tactic value.
