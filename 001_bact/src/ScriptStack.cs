@@ -124,8 +124,10 @@ public class ScriptStackData
 	/// <returns>データ内容</returns>
 	public bool GetBool()
 	{
-		// Reads the int slot whatever the type, so a float value or one never set does not reflect
-		// its float contents.
+		// A float value reads its float slot; every other type reads the int slot.
+		if( mType == SCRIPT_DATA_TYPE.TYPE_FLOAT ) {
+			return mDataFloat != 0;
+		}
 		if( mDataInt != FALSE ) {
 			return true;
 		}
