@@ -254,4 +254,30 @@ public class TextTests
         Assert.True(player.bgm.isPlaying);
         Assert.InRange(player.bgm.timeSamples, 27561, 27563);
     }
+
+    // A float condition is tested by its value, not by an int left in its slot: a false jump is
+    // taken on 0.0 over an old 7 and not on 0.5 over an old 0 (there it reaches the divide by zero).
+    private static RunScript LoadFloatCondition(int stale, float cond)
+    {
+        RunScript vm = new RunScript();
+        vm.Load(Assemble(
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, stale),
+            Op(SCRIPTFUNC_TYPE._POP),
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONSTF, System.BitConverter.SingleToInt32Bits(cond)),
+            Op(SCRIPTFUNC_TYPE._FJMP, At(7)),
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, 1),
+            Op(SCRIPTFUNC_TYPE._PUSH, (int)SCRIPTPUSH_TYPE.CONST, 0),
+            Op(SCRIPTFUNC_TYPE._DIV),
+            Op(SCRIPTFUNC_TYPE._LABEL),
+            Op(SCRIPTFUNC_TYPE._EXIT),
+            Op(SCRIPTFUNC_TYPE._END)), 32, 8);
+        return vm;
+    }
+
+    [Fact]
+    public void EventScriptTestsAFloatConditionByItsValue()
+    {
+        Assert.Equal(0, LoadFloatCondition(7, 0.0f).Run(-1));
+        Assert.Throws<ScriptAssertException>(() => LoadFloatCondition(0, 0.5f).Run(-1));
+    }
 }
