@@ -91,7 +91,7 @@ public class CircularPageManager {
 		totalPageNum = totalPageNum - num;
 		Debug.AssertMsg(totalPageNum >= 0, "totalPageNum is minus.");
 		if (currentPage >= totalPageNum) {
-			SetCurrentPage(totalPageNum - 1);
+			InitCurrentPage(totalPageNum - 1, currentPage);
 		}
 	}
 }
