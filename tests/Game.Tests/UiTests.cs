@@ -175,4 +175,17 @@ public class UiTests : IDisposable
         Assert.False(buy.CheckIncEnable(5, 3, 9));
         Assert.False(buy.CheckDecEnable(5, 1));
     }
+
+    // The circular list's panel counter (physical panels step one at a time): dropping pages under the current one
+    // puts it on the new last page, as the logical counter does.
+    [Fact]
+    public void PhysicalPageCounterStaysOnAPageWhenPagesAreRemoved()
+    {
+        CircularPhysicalPageManager pages = new CircularPhysicalPageManager(5);
+        pages.MoveBack();                       // page 4, the last
+        pages.RemovePage(2);
+        Assert.Equal(2, pages.currentPage);
+        pages.RemovePage(2);
+        Assert.Equal(0, pages.currentPage);
+    }
 }
