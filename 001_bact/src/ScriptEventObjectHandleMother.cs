@@ -520,8 +520,27 @@ public class ScriptEventObjectHandleMother
 		}
 		return	true;
 	}
-	public bool	GetShow( int no,bool show)
+	public bool	GetShow( int no,ref bool show)
 	{
+		if(no < 0 || mObject.Length <= no){ throw new ScriptAssertException("index overflow:" + no); }
+		switch(mObject[no].mKind)
+		{
+		case ScriptEventObjectHandle.EOHKIND.EOH_KIND_CHAR:
+			if(mObject[no].mChara == null){ throw new ScriptAssertException("null data"); }
+			show	= mObject[no].mChara.IsEnable();
+			break;
+		case ScriptEventObjectHandle.EOHKIND.EOH_KIND_MAPOBJ:
+			if(mObject[no].mMapobj == null){ throw new ScriptAssertException("null data"); }
+			show	= mObject[no].mMapobj.IsEnable();
+			break;
+		case ScriptEventObjectHandle.EOHKIND.EOH_KIND_FUNCP:
+			if(mObject[no].mFuncp == null){ throw new ScriptAssertException("null data"); }
+			show	= mObject[no].mFuncp.on_flg;
+			break;
+		// Sprites, character frames and empty slots, which SetShow does not change, leave show
+		// as it was.
+		default:	break;
+		}
 		return	true;
 	}
 

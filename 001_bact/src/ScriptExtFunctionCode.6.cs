@@ -158,8 +158,8 @@ public partial class ScriptExtFunctionCode
 	{
 		int eoh_no = ScriptFunc.GetStackInt(stack++);
 
-		int v = 0;
-		bool ret = mData.mObjHandle.GetShow(eoh_no, v != 0);
+		bool v = false;
+		bool ret = mData.mObjHandle.GetShow(eoh_no, ref v);
 		if (ret)
 		{
 			ScriptFunc.SetStack(stack++, v);
