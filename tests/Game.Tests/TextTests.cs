@@ -280,4 +280,19 @@ public class TextTests
         Assert.Equal(0, LoadFloatCondition(7, 0.0f).Run(-1));
         Assert.Throws<ScriptAssertException>(() => LoadFloatCondition(0, 0.5f).Run(-1));
     }
+
+    // An event object handle answers the visibility SetShow gave its object.
+    [Fact]
+    public void EventObjectHandleReportsItsShow()
+    {
+        ScriptEventObjectHandleMother eoh = new ScriptEventObjectHandleMother();
+        eoh.Set(0, new CFuncPoint());
+        bool show = false;
+        eoh.SetShow(0, true);
+        Assert.True(eoh.GetShow(0, ref show));
+        Assert.True(show);
+        eoh.SetShow(0, false);
+        Assert.True(eoh.GetShow(0, ref show));
+        Assert.False(show);
+    }
 }
