@@ -136,12 +136,11 @@ public class FlickTab : FieldControllButtonBase
 
 		// 裏反転時処置.
 		if ( flickTabAreaObject.IsMirrored() ) {
-			// With the mirrored check below, a sideways direction is left unchanged; OnFlick
-			// repeats the same mapping.
-			if ( ( int ) UIFlickDir.UpLeft <= ( int ) dir && ( int ) dir <= ( int ) UIFlickDir.DownLeft ) {
+			// Left and right swap here, and OnFlick swaps them back.
+			if ( ( int ) UIFlickDir.UpRight <= ( int ) dir && ( int ) dir <= ( int ) UIFlickDir.DownRight ) {
 				// 左方向が必要な方向.(閉じる)
 				dir = UIFlickDir.Left;
-			} else if ( ( int ) UIFlickDir.UpRight <= ( int ) dir && ( int ) dir <= ( int ) UIFlickDir.DownRight ) {
+			} else if ( ( int ) UIFlickDir.DownLeft <= ( int ) dir && ( int ) dir <= ( int ) UIFlickDir.UpLeft ) {
 				// 右方向が必要な方向.(開ける)
 				dir = UIFlickDir.Right;
 			}
@@ -220,10 +219,10 @@ public class FlickTab : FieldControllButtonBase
 	{
 		// 裏反転時処置.
 		if ( flickTabAreaObject.IsMirrored() ) {
-			if ( (int)UIFlickDir.UpLeft <= (int)dir && (int)dir <= (int)UIFlickDir.DownLeft ) {
+			if ( (int)UIFlickDir.UpRight <= (int)dir && (int)dir <= (int)UIFlickDir.DownRight ) {
 				// 左方向が必要な方向.(開ける)
 				dir				= UIFlickDir.Left;
-			} else if ( (int)UIFlickDir.UpRight <= (int)dir && (int)dir <= (int)UIFlickDir.DownRight ) {
+			} else if ( (int)UIFlickDir.DownLeft <= (int)dir && (int)dir <= (int)UIFlickDir.UpLeft ) {
 				// 右方向が必要な方向.(閉じる)
 				dir				= UIFlickDir.Right;
 			}
