@@ -79,7 +79,7 @@ public class BattleListButtons : MonoBehaviour
 		this.PrefabChildTag = prefabChildTag;
 
 		// Child tag 2 holds the button block; its first invoke's object serves as the root for
-		// dimming and SetActive.
+		// SetActive.
 		_rootObj = this.PrefabChildTag[2].setInvokeList[0].gameObject;
 
 		UIButtonInvoke btn = this.PrefabChildTag[2].setInvokeList[0];
@@ -106,9 +106,8 @@ public class BattleListButtons : MonoBehaviour
 
 		// 暗すぎるので、TweenColor 効果があまり暗く見えないので、
 		// ColorFilterかTimeBeatTweenerを使って暗くすることにした。
-		UIWidget[] widget = _rootObj.GetComponentsInChildren<UIWidget>();
-		// The dimming covers every widget under the root, not only the disabled button; ResetDisp
-		// reverts it.
+		UIWidget[] widget = _colliders[(int)btnNo].GetComponentsInChildren<UIWidget>();
+		// The dimming covers the disabled button's widgets; ResetDisp reverts it.
 		_darker.ChangeBrightness(widget, ColorChangerSettings.DEFAULT_DARKNESS_RATE, false);
 
 		// The tween is turned off after jumping to grey so later play does not reset the color.
