@@ -2599,8 +2599,8 @@ public class CRENKIN : CppClass
                 m_ref = new Vector3(0f, 7.2f, 0f);
                 m_posnxt = new Vector3(0f, 16.6f, 50f);
                 m_refnxt = new Vector3(0f, 7.2f, 0f);
-                DQ_RECIPE_INFO creationItem = GetCreationItem();
                 make_renkin_made_material_data();
+                DQ_RECIPE_INFO creationItem = GetCreationItem();
                 {
                     // Brew progress = 1 − remaining / (walk × 20), and each quarter picks a faster
                     // shaking animation. For example, walk 10 with 150 remaining gives 0.25, which
