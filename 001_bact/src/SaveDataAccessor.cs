@@ -914,7 +914,7 @@ public class StorageAccessor
 		 * 
 		 * @	string	assemblyName	アセンブリ名
 		 * @	string	typeName		型名
-		 * @	return	検索した型オブジェクト
+		 * @	return	検索した型オブジェクト; a type outside this assembly throws, as a save holds only the game's own types
 		 *
 		 */
 		public override Type	BindToType( string assemblyName, string typeName )
@@ -924,9 +924,9 @@ public class StorageAccessor
 				Type		typeToDeserialize	=	null;
 				assemblyName					=	Assembly.GetExecutingAssembly().FullName;
 				typeToDeserialize				=	Type.GetType( string.Format( "{0}, {1}", typeName, assemblyName ) );
-				return	typeToDeserialize;
+				if ( typeToDeserialize != null && typeToDeserialize.Assembly == Assembly.GetExecutingAssembly() ) return	typeToDeserialize;
 			}
-			return	null;
+			throw	new SerializationException( "Not a save data type: " + typeName );
 		}
 	}											
 }
