@@ -178,4 +178,14 @@ public class PlatformTests : IDisposable
         Assert.Equal(30, slot.UserData.CountNumItemNo(GameConst.HUKURO_ID, 2));
         Assert.Equal(1, slot.UserData.CheckBitGotItem(2));
     }
+
+    // The save binder binds the game's own save types and refuses any other (a list of the framework's).
+    [Fact]
+    public void SaveBinderRefusesTypesOutsideTheGame()
+    {
+        StorageAccessor.VersionDeserializationBinder binder = new StorageAccessor.VersionDeserializationBinder();
+        Assert.Equal(typeof(CDqSaveData), binder.BindToType(typeof(CDqSaveData).Assembly.FullName, "CDqSaveData"));
+        Type list = typeof(System.Collections.Generic.List<int>);
+        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => binder.BindToType(list.Assembly.FullName, list.FullName));
+    }
 }
