@@ -22,9 +22,9 @@ public class CharacterAttribute
 	{
 	}
     /// <summary>
-    /// Any exception, including a line with exactly one colon (element[2] out of range) or a
-    /// repeated key (Dictionary.Add throws), aborts the whole load and returns false, keeping the
-    /// rows already added.
+    /// A line with exactly one colon has an empty third field. Any exception, such as a repeated
+    /// key (Dictionary.Add throws), aborts the whole load and returns false, keeping the rows
+    /// already added.
     /// </summary>
     bool LoadFileSync(string filepath)
     {
@@ -59,7 +59,7 @@ public class CharacterAttribute
                         }
                     }
                     //2番目の要素を','で分割
-                    attr = element[2].Split(commaBuf, System.StringSplitOptions.None);
+                    attr = (element.Length > 2 ? element[2] : string.Empty).Split(commaBuf, System.StringSplitOptions.None);
                     if (attr.Length == 1)
                     {
                         //分割が1つだったら、2つに分割する
