@@ -795,7 +795,7 @@ public class StorageAccessor
 
 		if ( existBinary() ){
 			try{
-				Stream						l_FileStream	=	File.Open( l_FilePath, FileMode.Open );
+				using Stream				l_FileStream	=	File.Open( l_FilePath, FileMode.Open );
 				BinaryFormatter				l_BinaryFormatter	=	new BinaryFormatter();
 				l_BinaryFormatter.Binder						=	new VersionDeserializationBinder();
 				Debug.Log( "Reading binary data" );
