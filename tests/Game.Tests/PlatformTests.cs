@@ -188,4 +188,16 @@ public class PlatformTests : IDisposable
         Type list = typeof(System.Collections.Generic.List<int>);
         Assert.Throws<System.Runtime.Serialization.SerializationException>(() => binder.BindToType(list.Assembly.FullName, list.FullName));
     }
+
+    // A system save cut short (the app stopped while writing it) fails to load, and the system data saves again after.
+    [Fact]
+    public void SystemSaveCutShortDoesNotStopTheNextSave()
+    {
+        Assert.True(new CSystemSaveData().Save());
+        byte[] saved = File.ReadAllBytes(StorageAccessor.getBinaryFilename());
+        File.WriteAllBytes(StorageAccessor.getBinaryFilename(), saved[..(saved.Length / 2)]);
+        CSystemSaveData data = new CSystemSaveData();
+        Assert.False(data.Load());
+        Assert.True(data.Save());
+    }
 }
