@@ -607,11 +607,11 @@ public static partial class btl_playseqfunc {
         }
 
         if (st_arg.sprm[0] == "ROT_TGT") {
-            btl_playseq.btlPlaySeq.impact_eff_pos[impactEFF] = 0;
+            btl_playseq.btlPlaySeq.impact_eff_rot[impactEFF] = 0;
         }
 
         if (st_arg.sprm[0] == "ROT_TGT_R") {
-            btl_playseq.btlPlaySeq.impact_eff_pos[impactEFF] = 1;
+            btl_playseq.btlPlaySeq.impact_eff_rot[impactEFF] = 1;
         }
 
         return 0;
