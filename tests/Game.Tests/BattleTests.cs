@@ -431,4 +431,29 @@ public class BattleTests
             dq_battle_data.btlMonsterParam = shipped;
         }
     }
+
+    // The impact steps of a play sequence: the position keyword sets the slot's position mode, the
+    // rotation keyword its rotation mode, and neither overwrites the other.
+    [Fact]
+    public void ImpactRotationStepKeepsThePositionMode()
+    {
+        CBtlPlaySeq shipped = btl_playseq.btlPlaySeq;
+        btl_playseq.btlPlaySeq = new CBtlPlaySeq();
+        try
+        {
+            ST_ARG arg = new ST_ARG();
+            arg.iprm[0] = 1;
+            arg.sprm[0] = "POS_TGT_CTR";
+            btl_playseqfunc.BPS_IMPACT2_POS_FUNC(null, null, arg);
+            arg.sprm[0] = "ROT_TGT_R";
+            btl_playseqfunc.BPS_IMPACT2_ROT_FUNC(null, null, arg);
+
+            Assert.Equal(2, btl_playseq.btlPlaySeq.impact_eff_pos[1]);
+            Assert.Equal(1, btl_playseq.btlPlaySeq.impact_eff_rot[1]);
+        }
+        finally
+        {
+            btl_playseq.btlPlaySeq = shipped;
+        }
+    }
 }
