@@ -206,7 +206,9 @@ public static partial class geff
         public int GetInstanceDataSize()
         {
             int ctrl_size = GetCtrlDataSize();
-            int inst_size = align_geffD(Marshal.SizeOf(typeof(CEffObjInstance)));
+            // The instance is a managed object made with new (Load reads nothing), so the buffer
+            // holds only its control data.
+            int inst_size = align_geffD(0);
             inst_size /= 16;
             return ctrl_size + inst_size;
         }
@@ -214,15 +216,15 @@ public static partial class geff
         public CEffObjInstance CreateInstance(BytePtr buff)
         {
             int ctrl_size = GetCtrlDataSize();
-            int inst_size = align_geffD(Marshal.SizeOf(typeof(CEffObjInstance)));
+            int inst_size = align_geffD(0);
             CEffObjInstance inst = new CEffObjInstance();
             inst.Load(buff);
             if (ctrl_size != 0)
             {
                 Vector4[] ex_data = new Vector4[INSTANCE_MAX];
                 buff.pos = inst_size;
-                // Extension data is read starting right after the 16-byte-aligned header, in bytes
-                // from the start of the buffer.
+                // Extension data is read from byte inst_size of the buffer, which the instance
+                // itself does not take room in.
                 inst.InitData(ex_data, ctrl_size, buff);
             }
             else
