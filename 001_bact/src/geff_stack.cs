@@ -8,7 +8,7 @@ public static partial class geff
 {
     // エフェクトオブジェクトのスタック
     // fpv.
-    public class CObjInstanceStack<T> where T : class
+    public class CObjInstanceStack<T> where T : class, new()
     {
         BytePtr pTable;        // バッファへのポインタ
         object[] pStack;        // スタックへのポインタ
@@ -34,13 +34,11 @@ public static partial class geff
         // リセットする
         public void Reset()
         {
-            // Fills the stack with one entry per cell. For example, with UnitSize 64, entry i is
-            // taken from byte pos + 64*i.
+            // Fills the stack with one cell object per cell of the table.
             now_sp = 0;
-            int bufIdx = pTable.pos;
-            for (int i = 0; i < sp_num; i++, bufIdx += UnitSize)
+            for (int i = 0; i < sp_num; i++)
             {
-                pStack[ i ] = pTable.bytes[bufIdx];
+                pStack[ i ] = new T();
             }
         }
 
