@@ -123,4 +123,25 @@ public class Core2Tests
         for (int i = 1; i < 60; i++) camera.Step();
         Assert.Equal(Mathf.PI / 2f, camera.GetAngle(), 3);
     }
+
+    // An emitter's instance table gives its registered object a stack of cells, sized by the
+    // object's instance size, and the emitter's step takes the objects it emits from that stack.
+    [Fact]
+    public void EmitterStepTakesItsObjectsFromTheInstanceStack()
+    {
+        mgCStack st = new mgCStack();
+        st.SetHeapMem(new BytePtr(new byte[1024]), 64);
+        st.SetBuffer(BytePtr.Null, 64);
+        geff.CEffectObject obj = new geff.CEffectObject();
+        obj.SetLifeTime(10f, 0f);
+        geff.CEffectEmitter emitter = new geff.CEffectEmitter();
+        emitter.SetLifeTime(10f, 0f);
+        emitter.SetEmittParam(2f, 1f, "", 0f);
+        emitter.RegistObject(obj);
+        geff.CEffEmitterInstance einst = emitter.CreateInstanceTable(st, 1)[0];
+
+        emitter.Step(1f, st, einst, new geff.CEffPoseInfo());
+        Assert.NotNull(einst.m_pObjInstTbl[0]);
+        Assert.NotNull(einst.m_pObjInstTbl[0].GetNext());
+    }
 }
