@@ -1319,7 +1319,7 @@ public class CEffectScriptMan : CppClass
 	}
 
 	// ベクトルを取得する
-	public int GetScriptVect1(Vector3 vect, int chr_id = -1, int tbl_no = -1)
+	public int GetScriptVect1(ref Vector3 vect, int chr_id = -1, int tbl_no = -1)
 	{
 		if (tbl_no >= 0)
 		{
@@ -1373,7 +1373,7 @@ public class CEffectScriptMan : CppClass
 	}
 
 	// ベクトルを取得する
-	public int GetScriptVect2(Vector3 vect, int chr_id = -1, int tbl_no = -1)
+	public int GetScriptVect2(ref Vector3 vect, int chr_id = -1, int tbl_no = -1)
 	{
 		if (tbl_no >= 0)
 		{
@@ -1427,7 +1427,7 @@ public class CEffectScriptMan : CppClass
 	}
 
 	// ターゲットキャラクタのIDを取得する
-	public int GetScriptTargetId(int tid, int chr_id = -1, int tbl_no = -1)
+	public int GetScriptTargetId(ref int tid, int chr_id = -1, int tbl_no = -1)
 	{
 		if (tbl_no >= 0)
 		{
@@ -1481,7 +1481,7 @@ public class CEffectScriptMan : CppClass
 	}
 
 	// ユーザ識別用のIDを取得する
-	public int GetScriptUserId(int uid, int chr_id = -1, int tbl_no = -1)
+	public int GetScriptUserId(ref int uid, int chr_id = -1, int tbl_no = -1)
 	{
 		if (tbl_no >= 0)
 		{
