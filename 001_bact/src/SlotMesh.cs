@@ -6,9 +6,8 @@ public class SlotMesh : MonoBehaviour
 	public Texture2D [] textures = new Texture2D[5];
 
 	/// <summary>
-	/// Replaces the main texture only on materials whose current one is named "slot01"; after the
-	/// first swap that name is gone unless textures[_Pattern] carries it too, so later calls may
-	/// match nothing.
+	/// Replaces the main texture on materials whose current one is named "slot01" or carries the
+	/// name of one of textures, so a later call finds the slot materials that an earlier one swapped.
 	/// </summary>
 	void ChangeTexturesInMeshes(GameObject _Object, int _Pattern)
 	{
@@ -29,7 +28,7 @@ public class SlotMesh : MonoBehaviour
 						if (texture) 
 						{
 							string name = texture.name;
-							if (name == "slot01") 
+							if (name == "slot01" || System.Array.Exists(textures, t => t != null && t.name == name)) 
 							{
 								material.SetTexture("_MainTex", textures [_Pattern]);
 							}
