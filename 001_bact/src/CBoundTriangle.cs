@@ -205,7 +205,7 @@ public class CBoundTriangle {
 								k = k%3;
 								Vector3 point1 = m_point[j].GetPosition();
 								Vector3 point2 = m_point[k].GetPosition();
-								dq_taru.BindPosition( point1, point2 , (m_dist[i]), m_k);
+								dq_taru.BindPosition( ref point1, ref point2 , (m_dist[i]), m_k);
 								m_point[j].SetPosition(point1);
 								m_point[k].SetPosition(point2);
 

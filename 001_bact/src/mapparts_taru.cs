@@ -137,9 +137,9 @@ public static bool CheckCollision4(		UnityEngine.Vector3 spos
 
 
 /// <summary>
-/// v0 and v1 are copies, so the moves at the end change only the local values.
+/// Pulls v0 and v1 toward init_dist apart; v1 takes the share a of the move and v0 the rest.
 /// </summary>
-public static void BindPosition(UnityEngine.Vector3 v0, UnityEngine.Vector3 v1, float init_dist, float a = 0.5f)
+public static void BindPosition(ref UnityEngine.Vector3 v0, ref UnityEngine.Vector3 v1, float init_dist, float a = 0.5f)
 {
 	UnityEngine.Vector3 d;
 	mg_calc.mgVu0SubVector(out d, v0, v1);
