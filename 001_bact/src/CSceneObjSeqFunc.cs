@@ -158,8 +158,8 @@ public partial class CSceneObjSeqFunc
 
     /// <summary>
     /// Snaps the object's height to the map by casting from val_epos above the current position
-    /// down to val_epos below it, or up to val_epos above when add_flag is set; val_scs is not
-    /// used. Height is left unchanged when nothing is hit.
+    /// down to val_epos below it, with or without add_flag; val_scs is not used. Height is left
+    /// unchanged when nothing is hit.
     /// </summary>
     protected void HitTestFunc(CSceneObjSeq scs, float val_scs, float val_epos, bool add_flag)
     {
@@ -170,7 +170,7 @@ public partial class CSceneObjSeqFunc
 
         if (add_flag)
         {
-            dest.y += val_epos;
+            dest.y -= val_epos;
         }
         else
         {
