@@ -130,7 +130,7 @@ public class CFindItemControl
 		if (dq_taru.GetTaru() != null)
 		{
 			// velo keeps its last value when there is no barrel.
-			dq_taru.GetTaru().GetCrashVelocity(velo);
+			dq_taru.GetTaru().GetCrashVelocity(out velo);
 		}
 		Vector3 start;
 		Vector3 end;

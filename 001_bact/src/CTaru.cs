@@ -1226,8 +1226,8 @@ public class CTaru : CppClass
     /// <summary>
     /// 持っているtriangleのvelocity取得（dq_taru.cpp：XXX()で使っていたやつ。いったん赤い方に持たせよう）
     /// </summary>
-    /// <param name="vel">Position.</param>
-    public void GetCrashVelocity(Vector3 vel)
+    /// <param name="vel">Velocity at the crash.</param>
+    public void GetCrashVelocity(out Vector3 vel)
     {
         vel = m_crash_velo;
     }
