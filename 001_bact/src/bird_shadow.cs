@@ -35,13 +35,11 @@ public class bird_shadow : MonoBehaviour
 				float vHeight = FieldUtility.GetGroundHeight(vpos, 2);
 				if (vHeight != float.NegativeInfinity)
 				{
-					// Makes each vertex follow the terrain under it relative to the object; points
-					// with no ground keep their old y and still get height added.
+					// Makes each vertex follow the terrain under it relative to the object, height
+					// above it; points with no ground keep their last y.
 					vertices[i].y = vHeight - groundHeight - offset;
+					vertices[i].y += height;
 				}
-				// Height is added every frame on top of the previous value, including at vertices
-				// with no ground hit.
-				vertices[i].y += height;
 			}
 			mesh.vertices = vertices;
 			mesh.RecalculateBounds();
