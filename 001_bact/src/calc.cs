@@ -122,7 +122,7 @@ public static class calc {
 	/// triangle, 2 when a vertex is inside the sphere, 3 when an edge crosses it. h gets the push
 	/// direction in xyz and the plane distance in w. n is assumed unit length.
 	/// </summary>
-	public static int IntersectionSpherePoly3(Vector4 sp, Vector3[] p, Vector3 n, Vector4 h)
+	public static int IntersectionSpherePoly3(Vector4 sp, Vector3[] p, Vector3 n, ref Vector4 h)
 	{
 		float radius = sp.w;
 		float radiusSq = radius * radius;
