@@ -439,7 +439,7 @@ public static class sollarex_vct
         _t = 1 / _t;
         ScaleVector0(out _v0, (sceVu0FVECTOR)_v1, _t);
     }
-    public static void NormalizeXY(sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
+    public static void NormalizeXY(out sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
     {
         float _t;
         _t = _v1.x * _v1.x + _v1.y * _v1.y;
@@ -451,7 +451,7 @@ public static class sollarex_vct
         _v0.z = _v0.w = 0;
         ScaleVector(out _v0, _v1, _t);
     }
-    public static void NormalizeYZ(sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
+    public static void NormalizeYZ(out sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
     {
         float _t;
         _t = _v1.y * _v1.y + _v1.z * _v1.z;
