@@ -144,4 +144,14 @@ public class Core2Tests
         Assert.NotNull(einst.m_pObjInstTbl[0]);
         Assert.NotNull(einst.m_pObjInstTbl[0].GetNext());
     }
+
+    // Two points 2 apart with a rest distance of 1, shared evenly: each moves 0.5 toward the other.
+    [Fact]
+    public void BindPositionPullsTwoPointsBackToTheirRestDistance()
+    {
+        Vector3 v0 = Vector3.zero, v1 = new Vector3(2f, 0f, 0f);
+        dq_taru.BindPosition(ref v0, ref v1, 1f, 0.5f);
+        Assert.Equal(0.5f, v0.x, 4);
+        Assert.Equal(1.5f, v1.x, 4);
+    }
 }
