@@ -154,4 +154,15 @@ public class Core2Tests
         Assert.Equal(0.5f, v0.x, 4);
         Assert.Equal(1.5f, v1.x, 4);
     }
+
+    // A sphere of radius 1 standing 0.5 above a flat triangle under its centre: contact inside the
+    // triangle, pushed 0.5 straight up.
+    [Fact]
+    public void SphereOnATriangleHandsBackItsPush()
+    {
+        Vector3[] tri = { new Vector3(-5f, 0f, -5f), new Vector3(0f, 0f, 5f), new Vector3(5f, 0f, -5f) };
+        Vector4 push = Vector4.zero;
+        Assert.Equal(1, calc.IntersectionSpherePoly3(new Vector4(0f, 0.5f, 0f, 1f), tri, Vector3.up, ref push));
+        Assert.Equal(new Vector4(0f, 0.5f, 0f, 0.5f), push);
+    }
 }
