@@ -165,4 +165,14 @@ public class Core2Tests
         Assert.Equal(1, calc.IntersectionSpherePoly3(new Vector4(0f, 0.5f, 0f, 1f), tri, Vector3.up, ref push));
         Assert.Equal(new Vector4(0f, 0.5f, 0f, 0.5f), push);
     }
+
+    // (3, 4) normalised in the XY plane is (0.6, 0.8), written to the destination.
+    [Fact]
+    public void NormalizeXYWritesTheUnitVector()
+    {
+        sceVu0FVECTOR unit;
+        sollarex_vct.NormalizeXY(out unit, new sceVu0FVECTOR(3f, 4f, 0f, 0f));
+        Assert.Equal(0.6f, unit.x, 4);
+        Assert.Equal(0.8f, unit.y, 4);
+    }
 }
