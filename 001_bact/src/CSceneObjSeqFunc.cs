@@ -158,8 +158,8 @@ public partial class CSceneObjSeqFunc
 
     /// <summary>
     /// Snaps the object's height to the map by casting from val_epos above the current position
-    /// down to val_epos below it, with or without add_flag; val_scs is not used. Height is left
-    /// unchanged when nothing is hit.
+    /// down to val_epos below it; val_scs and add_flag are not used. Height is left unchanged when
+    /// nothing is hit.
     /// </summary>
     protected void HitTestFunc(CSceneObjSeq scs, float val_scs, float val_epos, bool add_flag)
     {
@@ -167,15 +167,7 @@ public partial class CSceneObjSeqFunc
         source.y += val_epos;
 
         Vector3 dest = scs.mNowPos;
-
-        if (add_flag)
-        {
-            dest.y -= val_epos;
-        }
-        else
-        {
-            dest.y -= val_epos;
-        }
+        dest.y -= val_epos;
 
         RaycastHit _hit;
         if (move.UnityCheckHit(COL_SELECT.CHARA, 
