@@ -448,8 +448,8 @@ public static class sollarex_vct
         // or infinity.
         if (Mathf.Abs(_t) > ZEROf) _t = 1.0f / _t;
         else _t = 0.0f;
-        _v0.z = _v0.w = 0;
         ScaleVector(out _v0, _v1, _t);
+        _v0.z = _v0.w = 0;
     }
     public static void NormalizeYZ(out sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
     {
@@ -458,8 +458,8 @@ public static class sollarex_vct
         _t = Mathf.Sqrt(_t);
         if (Mathf.Abs(_t) > ZEROf) _t = 1.0f / _t;
         else _t = 0.0f;
-        _v0.x = _v0.w = 0;
         ScaleVector(out _v0, _v1, _t);
+        _v0.x = _v0.w = 0;
     }
     public static void NormalizeZX(out sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
     {
@@ -468,8 +468,8 @@ public static class sollarex_vct
         _t = Mathf.Sqrt(_t);
         if (Mathf.Abs(_t) > ZEROf) _t = 1.0f / _t;
         else _t = 0.0f;
-        _v0.y = _v0.w = 0;
         ScaleVector(out _v0, _v1, _t);
+        _v0.y = _v0.w = 0;
     }
     public static void Normalize0(out sceVu0FVECTOR _v0, sceVu0FVECTOR _v1)
     {
