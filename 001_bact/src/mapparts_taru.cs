@@ -241,8 +241,8 @@ public struct Sphere
 		Vector3	p = n * a.radius;
 		Vector3	q = n * b.radius;
 		// If b lies wholly inside a, the result is a; the next test is the same check the other
-		// way round.
-		if((v + q).sqrMagnitude <= a.sqr_radius) return a;
+		// way round. With one centre n is zero, so the radii decide.
+		if((v + q).sqrMagnitude <= a.sqr_radius && b.radius <= a.radius) return a;
 		if((v + p).sqrMagnitude <= b.sqr_radius) return b;
 
 		// c0 and c1 are the far points of each sphere along the line between centres; the result
