@@ -175,4 +175,18 @@ public class Core2Tests
         Assert.Equal(0.6f, unit.x, 4);
         Assert.Equal(0.8f, unit.y, 4);
     }
+
+    // Each plane normaliser leaves the axis outside its plane, and w, at zero: (3, 4) with 12 beside it is (0.6, 0.8).
+    [Fact]
+    public void PlaneNormalizersZeroTheThirdAxisAndW()
+    {
+        sceVu0FVECTOR xy, yz, zx;
+        sollarex_vct.NormalizeXY(out xy, new sceVu0FVECTOR(3f, 4f, 12f, 1f));
+        sollarex_vct.NormalizeYZ(out yz, new sceVu0FVECTOR(12f, 3f, 4f, 1f));
+        sollarex_vct.NormalizeZX(out zx, new sceVu0FVECTOR(4f, 12f, 3f, 1f));
+        Assert.True((Vector4)xy == new Vector4(0.6f, 0.8f, 0f, 0f), "XY " + (Vector4)xy);
+        Assert.True((Vector4)yz == new Vector4(0f, 0.6f, 0.8f, 0f), "YZ " + (Vector4)yz);
+        Assert.True((Vector4)zx == new Vector4(0.8f, 0f, 0.6f, 0f), "ZX " + (Vector4)zx);
+    }
+
 }
