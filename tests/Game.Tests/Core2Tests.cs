@@ -189,4 +189,12 @@ public class Core2Tests
         Assert.True((Vector4)zx == new Vector4(0.8f, 0f, 0.6f, 0f), "ZX " + (Vector4)zx);
     }
 
+    // Two spheres about one centre add up to the larger of them, whichever comes first.
+    [Fact]
+    public void SpheresAboutOneCentreAddUpToTheLarger()
+    {
+        dq_taru.Sphere small = new dq_taru.Sphere(Vector3.one, 1f), large = new dq_taru.Sphere(Vector3.one, 2f);
+        Assert.Equal(2f, (small + large).radius);
+        Assert.Equal(2f, (large + small).radius);
+    }
 }
