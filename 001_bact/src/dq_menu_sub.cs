@@ -1082,8 +1082,9 @@ public static class dq_menu_sub
 					text += string.Format(" {0}", easyString);
 				}
 			}
+			lines[i] = text;
 		}
-		string title = string.Format("{0}", dq_menu.GetEasyString(30));
+		string title = string.Format("{0}\n{1}\n{2}\n{3}", dq_menu.GetEasyString(30), lines[0], lines[1], lines[2]);
 		mes.PresetMesType(CDQMes._DQMES_WINTYPE._DQMES_WINTYPE_TITLE);
 		mes.MakeMesWin(title);
 		if (ref_mes)
