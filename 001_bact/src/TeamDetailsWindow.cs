@@ -391,9 +391,9 @@ public class TeamDetailsWindow : ListWindowBase
 	{
 		base.SetPageOne(current, num, setPhysicalPageIndex, currentLogicalPageIndex);
 		
-		// The physical page index is used as the team id. SetTeamNameAndTitleLabel and
-		// SetTeamProfileLabel read from this team id.
-		_teamId = setPhysicalPageIndex;
+		// The logical page index is the team id (the physical one only picks the recycled page
+		// object). SetTeamNameAndTitleLabel and SetTeamProfileLabel read from this team id.
+		_teamId = currentLogicalPageIndex;
 		
 		//表示内容用の登録内容を設定
 		bool active = circularManager.GetCircularPage(setPhysicalPageIndex).gameObject.activeSelf;
@@ -756,12 +756,13 @@ public class TeamDetailsWindow : ListWindowBase
 	{
 		GameObject obj = GetChild(ListIndex.ChildBG).gameObject;
 		
-		// The object is switched on only while its UISprite is read, then switched off again
-		// whatever its earlier state was.
+		// The object is switched on only while its UISprite is read, then given back its earlier
+		// state.
+		bool active = obj.activeSelf;
 		obj.SetActive(true);
 		UISprite sprite;
 		sprite = obj.GetComponent<UISprite>();
-		obj.SetActive(false);
+		obj.SetActive(active);
 		
 		return sprite.atlas;
 	}
