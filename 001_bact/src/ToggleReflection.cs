@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Every click, or every frame with any active touch, flips the mirror renderer's visibility.
+/// Every click, or every touch as it begins, flips the mirror renderer's visibility.
 /// </summary>
 public class ToggleReflection : MonoBehaviour {
 	
@@ -16,9 +16,9 @@ public class ToggleReflection : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// touchCount stays above zero while a finger is held down, so a held touch toggles on
-		// every frame.
-		if (Input.GetMouseButtonDown(0) || Input.touchCount > 0){
+		// touchCount stays above zero while a finger is held down, so only the touch's first
+		// frame toggles.
+		if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)){
 			toggle = !toggle;
 			mirror.renderer.enabled = toggle;
 		}
