@@ -188,4 +188,18 @@ public class UiTests : IDisposable
         pages.RemovePage(2);
         Assert.Equal(0, pages.currentPage);
     }
+
+    // The sound configuration's window: under its title a row each for the BGM, SE and voice volumes, its cursor glyph
+    // at the value's step of the six.
+    [Fact]
+    public void SoundConfigWindowShowsEachVolumeRowWithItsValueMarked()
+    {
+        TempMessageControl shown = new TempMessageControl();
+        dq_menu_sub.make_sound_config_mes(new CDQMes(shown), 2, 4, 5, 0, null, 0);
+        string cursor = string.Empty;
+        font.StrCatControlCode(ref cursor, font.CONTROL.GAIJI28);
+        string[] rows = string.Join("\n", shown.Text).Split('\n');
+        Assert.Equal(4, rows.Length);
+        Assert.Equal(new[] { 2, 4, 5 }, rows.Skip(1).Select(row => row.IndexOf(cursor) - 2));
+    }
 }
