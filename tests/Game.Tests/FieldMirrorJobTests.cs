@@ -39,4 +39,24 @@ public class FieldMirrorJobTests
         Assert.Equal("MAIN (LM_MENU, CM_PAD)", Program.LoopMode());
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
+
+    // The developers' mirror scene (ToggleReflection, from the host by name as DevJobTests start theirs): a finger held
+    // on the screen for four frames flips the mirror's renderer once, as a tap does, not once a frame.
+    [Fact]
+    public void HeldTouchFlipsTheDevMirrorOnce()
+    {
+        Program.RegisterScenes();
+        Application.LoadLevel("ToggleReflection");
+        GameHost.Step();
+        Renderer mirror = GameObject.Find("Mirror").renderer;
+        Assert.True(mirror.enabled);
+        for (int i = 0; i < 4; i++)
+        {
+            Input.FeedTouches(new Touch { position = new Vector2(480f, 320f), phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary });
+            GameHost.Step();
+        }
+        Input.FeedTouches();
+        GameHost.Step();
+        Assert.False(mirror.enabled);
+    }
 }
