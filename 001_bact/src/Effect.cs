@@ -109,9 +109,9 @@ public static class Effect
 			this.a_param2 = src.a_param2;
 			// The texture is shared by reference, not duplicated.
 			this.texture = src.texture;
-			// Array.Clone is shallow. The outer array is new, but the int[4] rows stay shared with
-			// src, so writing a rectangle in either object changes both.
-			this.tex_rect = (int[][])src.tex_rect.Clone();
+			// Each int[4] row is cloned as well, so writing a rectangle in either object leaves the
+			// other as it was.
+			this.tex_rect = System.Array.ConvertAll(src.tex_rect, row => (int[])row?.Clone());
 			this.get_type = src.get_type;
 			this.change_frm = src.change_frm;
 			this.gravity_flag = src.gravity_flag;
