@@ -373,7 +373,7 @@ public static partial class geff
 
                                     Vector4 emt_vert;
                                     emt_vert = new Vector4();
-                                    m_pEmVert.GetVertex( vert_pos, emt_vert );
+                                    m_pEmVert.GetVertex( vert_pos, ref emt_vert );
 
                                     // ゼロ治す
                                     emt_vert.w = 0.0f;

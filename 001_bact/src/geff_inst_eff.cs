@@ -31,13 +31,12 @@ public static partial class geff
         }
 
         // 値を取得する
-        public void GetVertex(int id, Vector4 v)
+        public void GetVertex(int id, ref Vector4 v)
         {
             if (id < 0 || id >= vert_num_)
             {
                 return;
             }
-            // v is a struct passed by value, so the assignment does not reach the caller.
             v = apVertex_[id];
         }
 
