@@ -552,10 +552,19 @@ public static partial class geff
                 }
 
                 // blub-dlistに挿し込む
-                CEffectDrawList.List l = dlist.Add(pobj.GetTexBlock(), dinfo);
-                if (l != null)
+                // Each live instance of the object is posed on the emitter's pose and gets its own
+                // entry.
+                CEffObjInstance r_obj = einst.m_pObjInstTbl[ o_cnt - 1 ];
+                while ( r_obj != null )
                 {
-                    draw_num++;
+                    CEffPoseInfo idinfo = new CEffPoseInfo();
+                    r_obj.ApplyPose(idinfo, dinfo);
+                    CEffectDrawList.List l = dlist.Add(pobj.GetTexBlock(), idinfo);
+                    if (l != null)
+                    {
+                        draw_num++;
+                    }
+                    r_obj = r_obj.GetNext();
                 }
 
                 pobj_list = pobj_list.GetNext();
