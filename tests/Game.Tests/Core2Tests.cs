@@ -197,4 +197,18 @@ public class Core2Tests
         Assert.Equal(2f, (small + large).radius);
         Assert.Equal(2f, (large + small).radius);
     }
+
+    // A parameter block seeded from another keeps its own texture rectangles: editing the copy's
+    // first rectangle leaves the source's as it was.
+    [Fact]
+    public void CopiedEffectParamKeepsItsOwnTextureRects()
+    {
+        Effect.EFFECT_PARAM src = new Effect.EFFECT_PARAM();
+        Effect.InitEffectParam(src);
+        src.tex_rect[0][0] = 5;
+        Effect.EFFECT_PARAM copy = new Effect.EFFECT_PARAM();
+        copy.Memcpy(src);
+        copy.tex_rect[0][0] = 9;
+        Assert.Equal(5, src.tex_rect[0][0]);
+    }
 }
