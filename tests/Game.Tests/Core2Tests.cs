@@ -211,4 +211,30 @@ public class Core2Tests
         copy.tex_rect[0][0] = 9;
         Assert.Equal(5, src.tex_rect[0][0]);
     }
+
+    // An emitter with a one-vertex table, emitting in sequence, places its object at that vertex.
+    [Fact]
+    public void EmitterPlacesItsObjectAtItsVertex()
+    {
+        mgCStack st = new mgCStack();
+        st.SetHeapMem(new BytePtr(new byte[1024]), 64);
+        st.SetBuffer(BytePtr.Null, 64);
+        geff.CEffectObject obj = new geff.CEffectObject();
+        obj.SetLifeTime(10f, 0f);
+        geff.CEmitterVertex vert = new geff.CEmitterVertex();
+        vert.CreateVertexTable(1);
+        vert.SetVertex(0, new Vector4(1f, 2f, 3f, 0f));
+        geff.CEffectEmitter emitter = new geff.CEffectEmitter();
+        emitter.SetLifeTime(10f, 0f);
+        emitter.SetEmittParam(1f, 1f, "", 0f);
+        emitter.SetEmitterVertexObject(vert);
+        emitter.SetEmitVertType("seq");
+        emitter.RegistObject(obj);
+        geff.CEffEmitterInstance einst = emitter.CreateInstanceTable(st, 1)[0];
+
+        emitter.Step(1f, st, einst, new geff.CEffPoseInfo());
+        Vector4 pos;
+        einst.m_pObjInstTbl[0].GetPos(out pos);
+        Assert.Equal(new Vector4(1f, 2f, 3f, 1f), pos);
+    }
 }
