@@ -2450,12 +2450,12 @@ public static class btl_ext_func
     	
     	BytePtr adr2;
     	adr2 = adr;
-    	adr = adr + stack.GetRemain();
+    	adr = adr + mg_memory.GetConvertSize(stack.GetRemain());
     	
-    	// Example: remain 0x1000 and size 0x200 give an address (0x200 >> 4) + 128 = 160 bytes
-    	// before the end. When that lands before the start, a warning is logged but the address is
-    	// still returned.
-    	adr = adr - ((size >> 4) + 128);
+    	// The remain and the step back are in 16-byte units. Example: size 0x200 gives
+    	// (0x200 >> 4) + 128 = 160 units, an address 2560 bytes before the end. When that lands
+    	// before the start, a warning is logged but the address is still returned.
+    	adr = adr - mg_memory.GetConvertSize((size >> 4) + 128);
     	
     	if (adr < adr2)
     	{
