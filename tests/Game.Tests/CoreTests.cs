@@ -156,4 +156,15 @@ public class CoreTests
         Assert.Null(field_sub.GetNpcFieldInfo(20));
         field_sub.InitFieldMemSubInfo();
     }
+
+    // A stack of 1024 units (16384 bytes): the bottom address for 0x200 bytes lies in its last
+    // 0x200 bytes plus the 128-unit margin, so the bytes written there end inside the stack.
+    [Fact]
+    public void StackBottomAddressLeavesTheSizeAtTheStackEnd()
+    {
+        mgCStack st = new mgCStack();
+        st.SetBuffer(BytePtr.Null, 1024);
+        BytePtr bottom = btl_ext_func.GetStackBottomAddress(st, 0x200);
+        Assert.InRange(16384 - bottom.pos, 0x200, 0x200 + 128 * 16);
+    }
 }
