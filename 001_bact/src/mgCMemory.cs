@@ -537,7 +537,7 @@ public class mgCMemory : CppClass
         else
         {
             mem = buff;
-            sp = heap.pos;
+            sp = 0;
         }
 
         stack_size = size;
