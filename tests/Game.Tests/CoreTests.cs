@@ -167,4 +167,16 @@ public class CoreTests
         BytePtr bottom = btl_ext_func.GetStackBottomAddress(st, 0x200);
         Assert.InRange(16384 - bottom.pos, 0x200, 0x200 + 128 * 16);
     }
+
+    // A memory whose heap pointer sits 32 bytes into its array, then bound to a buffer of its own:
+    // the first allocation is the buffer's start.
+    [Fact]
+    public void BoundBufferAllocatesFromItsStart()
+    {
+        mgCStack st = new mgCStack();
+        st.SetHeapMem(new BytePtr(new byte[64], 32), 2);
+        BytePtr buff = new BytePtr(new byte[256]);
+        st.SetBuffer(buff, 16);
+        Assert.Equal(0, st.Alloc(1).pos);
+    }
 }
