@@ -671,14 +671,14 @@ public class iBattleLoadReceptionUI : StateFieldFlowBase<iBattleLoadReceptionUI,
 		this.closeBtn.Close(0);
 		this.mMsgNoList.Clear();
 		this.mMsgNoList.TrimExcess();
-		// ComeAgain uses message +21 and Cancel uses +11.
+		// ComeAgain (declined before rank F) uses message +11 and Cancel (after rank F) uses +21.
 		switch (this.mFinMode)
 		{
 		case iBattleLoadReceptionUI.eFinMode.ComeAgain:
-			this.mMsgNoList.Add(this.mMsgBaseNo + 21);
+			this.mMsgNoList.Add(this.mMsgBaseNo + 11);
 			break;
 		case iBattleLoadReceptionUI.eFinMode.Cancel:
-			this.mMsgNoList.Add(this.mMsgBaseNo + 11);
+			this.mMsgNoList.Add(this.mMsgBaseNo + 21);
 			break;
 		}
 		this.mMsgNo = this.mMsgNoList.ToArray();
