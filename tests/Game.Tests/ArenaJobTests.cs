@@ -54,6 +54,30 @@ public class ArenaJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // Team 0 holds monster 1, before rank F is won: the greeting, no to rank F; the farewell is the one for before rank F
+    // (17011, CANCEL_RANK_F_B; 17021 is the one after it), and the walk goes on.
+    [Fact]
+    public void DecliningRankFBeforeItIsWonSaysTheBeforeFFarewell()
+    {
+        GameHost.Field();
+        int exceptions = GameHost.Exceptions;
+        dq_main.SaveData.MonsterTeam.AddStock(101);
+        dq_main.SaveData.MonsterTeam.SetPartyMember(0, 0, 101);
+        dq_menu.DQCmdArg.callmode = DQ_CMD.DQ_CMD_KAKUTOUJYO;
+        dq_main.OpenMenu(dq_menu.DQCmdArg.callmode, LM.LM_MENU_EVENT);
+        for (int i = 0; i < 300 && GameHost.MessageButton("Buttons2/Right") == null; i++)
+        {
+            if (i % 10 != 9) GameHost.Step();
+            else if (MessageWindowManager.IsOpened()) GameHost.Tap(GameHost.MessageWindowTapPoint());
+        }
+        GameHost.Tap(GameHost.MessageButton("Buttons2/Right"));
+        MessageWindow window = MessageWindowManager.Instance.WindowControl;
+        for (int i = 0; i < 60 && window.targetMessageArea.text != "17011"; i++) GameHost.Step();
+        Assert.Equal("17011", window.targetMessageArea.text);
+        ToTheWalk();
+        Assert.Equal(exceptions, GameHost.Exceptions);
+    }
+
     /// <summary>From the walk: the command button, tactics, monster team; the team's edit: stock row 0 into the team, the
     /// edit's end writes it to the save. The team screen's details window is returned.</summary>
     internal static Transform FirstStockIntoTeam0()
