@@ -667,9 +667,10 @@ using UnityEngine;
 		chr_id = ScriptFunc.GetStackInt(stack++);
 
 		CVillagerManager vill_man = ((dqCScene)mData.mEventScene).VillagerMan;
-		// This passes chr_id to GetSceneCharaID, the same call that _GET_VILL_CHARAID makes with a
-		// unique id.
-		int i = vill_man.GetSceneCharaID(chr_id);
+		// The reverse of _GET_VILL_CHARAID: the unique id of the villager with scene character id
+		// chr_id, or -1 when no villager has it.
+		CVillage_load_stateinfo info = vill_man.GetVillagerInfoCharaID(chr_id);
+		int i = (info != null) ? info.GetUniqueID() : -1;
 
 		ScriptFunc.SetStack(stack++, i);
 
