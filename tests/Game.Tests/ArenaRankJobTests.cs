@@ -72,6 +72,22 @@ public class ArenaRankJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
+    // e01's villagers (its disposition: unique id 50 as scene character 64, unique id 10 as 65): an event script's
+    // _GET_VILL_UNIQUE for scene character 64 writes unique id 50 to its variable, the reverse of _GET_VILL_CHARAID.
+    [Fact]
+    public void AVillagersUniqueIdIsFoundByItsSceneCharacter()
+    {
+        GameHost.Field();
+        ScriptStack stack = new ScriptStack(8);
+        stack.SetPos(1);
+        stack.PushInt(64);
+        stack.PushStackIdx(0);
+        stack.SetPos(1);
+        int retry = 0;
+        new ScriptExtFunctionCode()._GET_VILL_UNIQUE(stack, 2, ref retry, null);
+        Assert.Equal(50, stack.Ref(0).GetInt());
+    }
+
     internal const long Poison = 1L << (int)ACTION_STATUS_E.POISON;
 
     /// <summary>The party order of the first member standing and poisoned (whom the church cures), else -1.</summary>
