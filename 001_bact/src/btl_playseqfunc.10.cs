@@ -219,7 +219,7 @@ public static partial class btl_playseqfunc
 
 						// Facing angle from the attacker toward the first target, kept within the
 						// angle range.
-						float a = mg_calc.mgAngleLimit(Conversion.atan2f(act_pos.x - target_pos.x, act_pos.z - target_pos.z));
+						float a = mg_calc.mgAngleLimit(Conversion.atan2f(target_pos.x - act_pos.x, target_pos.z - act_pos.z));
 
 						chara.SetRotation(0.0f, a, 0.0f);
 					}
@@ -440,11 +440,13 @@ public static partial class btl_playseqfunc
 			case 1:
 				if (seq.cnt > 0)
 				{
+					btl_ext_func.SetCharaDrawFlag(scene, id, false);
 					scene.SetStatus(SCNID.CHARA, id, SCN_ST.SHADOW_OFF);
 				}
 				else
 				{
 					scene.ResetStatus(SCNID.CHARA, id, SCN_ST.SHADOW_OFF);
+					btl_ext_func.SetCharaDrawFlag(scene, id, true);
 					seq.End();
 				}
 				break;
