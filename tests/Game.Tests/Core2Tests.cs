@@ -125,9 +125,10 @@ public class Core2Tests
     }
 
     // An emitter's instance table gives its registered object a stack of cells, sized by the
-    // object's instance size, and the emitter's step takes the objects it emits from that stack.
+    // object's instance size, and the emitter's step takes the objects it emits from that stack;
+    // its draw then puts one entry in the list for each of them.
     [Fact]
-    public void EmitterStepTakesItsObjectsFromTheInstanceStack()
+    public void EmitterStepTakesItsObjectsFromTheInstanceStackAndDrawsEach()
     {
         mgCStack st = new mgCStack();
         st.SetHeapMem(new BytePtr(new byte[1024]), 64);
@@ -143,6 +144,9 @@ public class Core2Tests
         emitter.Step(1f, st, einst, new geff.CEffPoseInfo());
         Assert.NotNull(einst.m_pObjInstTbl[0]);
         Assert.NotNull(einst.m_pObjInstTbl[0].GetNext());
+        geff.CEffectDrawList dlist = new geff.CEffectDrawList();
+        dlist.Create(1, 0);
+        Assert.Equal(2, emitter.Draw(dlist, einst, new geff.CEffPoseInfo()));
     }
 
     // Two points 2 apart with a rest distance of 1, shared evenly: each moves 0.5 toward the other.
@@ -236,26 +240,5 @@ public class Core2Tests
         Vector4 pos;
         einst.m_pObjInstTbl[0].GetPos(out pos);
         Assert.Equal(new Vector4(1f, 2f, 3f, 1f), pos);
-    }
-
-    // An emitter that has emitted two objects puts one draw entry in the list for each of them.
-    [Fact]
-    public void EmitterDrawsItsLiveInstances()
-    {
-        mgCStack st = new mgCStack();
-        st.SetHeapMem(new BytePtr(new byte[1024]), 64);
-        st.SetBuffer(BytePtr.Null, 64);
-        geff.CEffectObject obj = new geff.CEffectObject();
-        obj.SetLifeTime(10f, 0f);
-        geff.CEffectEmitter emitter = new geff.CEffectEmitter();
-        emitter.SetLifeTime(10f, 0f);
-        emitter.SetEmittParam(2f, 1f, "", 0f);
-        emitter.RegistObject(obj);
-        geff.CEffEmitterInstance einst = emitter.CreateInstanceTable(st, 1)[0];
-        emitter.Step(1f, st, einst, new geff.CEffPoseInfo());
-        geff.CEffectDrawList dlist = new geff.CEffectDrawList();
-        dlist.Create(1, 0);
-
-        Assert.Equal(2, emitter.Draw(dlist, einst, new geff.CEffPoseInfo()));
     }
 }
