@@ -669,8 +669,7 @@ using UnityEngine;
 		CVillagerManager vill_man = ((dqCScene)mData.mEventScene).VillagerMan;
 		// The reverse of _GET_VILL_CHARAID: the unique id of the villager with scene character id
 		// chr_id, or -1 when no villager has it.
-		CVillage_load_stateinfo info = vill_man.GetVillagerInfoCharaID(chr_id);
-		int i = (info != null) ? info.GetUniqueID() : -1;
+		int i = vill_man.ConvertCharaIDtoUniqueID(chr_id);
 
 		ScriptFunc.SetStack(stack++, i);
 
