@@ -339,7 +339,9 @@ public static partial class geff
                                 if (pobj.GetWorldPosFlag())
                                 {
                                     Vector4 pos;
-                                    mg_calc.mgAddVector(out pos, pi.Matrix.GetRow(3), intp);
+                                    mg_calc.mgAddVector(out pos, pi.Matrix.GetColumn(3), intp);
+                                    dinfo_p = pi.Clone();
+                                    dinfo_p.Matrix.SetColumn(3, pos);
 
                                     pobj.InitCtrlParam( p_new, dinfo_p);
                                 }
