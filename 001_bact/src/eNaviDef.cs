@@ -37,7 +37,7 @@ public enum eNaviStatus
 }
 
 /// <summary>
-/// Default values are type NV_POS_NPC (0), kind NV_NULL and obj_type NV_OBJ_NULL.
+/// Default values are type NV_POS_NPC (0), kind DOOR (0) and obj_type NV_OBJ_NULL.
 /// </summary>
 public struct sNaviInfo
 {
