@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TitleTaps;
 
-/// <summary>Events and title (issue 32), from README's start by taps: e01's points 1350-1359 and the title's jobs.</summary>
+/// <summary>Events and title, from README's start by taps: e01's points 1350-1359 and the title's jobs.</summary>
 [Collection(GameHostCollection.Name)]
 public class EventsTitleJobTests
 {

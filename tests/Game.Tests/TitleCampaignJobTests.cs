@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static TitleTaps;
 
-/// <summary>The title's communication screen takes a campaign code on its keyboard (issue 17; see TitleJobTests).</summary>
+/// <summary>The title's communication screen takes a campaign code on its keyboard (see TitleJobTests).</summary>
 [Collection(GameHostCollection.Name)]
 public class TitleCampaignJobTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TitleTaps;
 
-/// <summary>The title's communication screen: campaign codes and the cloud backup (issue 17; see TitleJobTests).</summary>
+/// <summary>The title's communication screen: campaign codes and the cloud backup (see TitleJobTests).</summary>
 [Collection(GameHostCollection.Name)]
 public class TitleCommunicationJobTests
 {
@@ -53,7 +53,7 @@ public class TitleCommunicationJobTests
     }
 
     // The spring code taken for log 1 in an earlier start (the host in a process of its own, on the same device:
-    // savedata.bin keeps the code), then the summer code for log 1 now is granted (issue 68).
+    // savedata.bin keeps the code), then the summer code for log 1 now is granted.
     [Fact]
     public void AnotherCodeForTheLogThatTookOneInAnEarlierStartIsGranted()
     {

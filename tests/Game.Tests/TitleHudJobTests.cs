@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static TitleTaps;
 
-/// <summary>The field menu's clock, battery and gold (CommonOther; issue 17, see TitleJobTests).</summary>
+/// <summary>The field menu's clock, battery and gold (CommonOther; see TitleJobTests).</summary>
 [Collection(GameHostCollection.Name)]
 public class TitleHudJobTests
 {

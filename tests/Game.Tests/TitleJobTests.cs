@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The title and the way back (issue 17), through the host's scenes: taps and keys only. The field menu's buttons are
+/// The title and the way back, through the host's scenes: taps and keys only. The field menu's buttons are
 /// tapped where their windows show them, the title's where host/Scenes.Title.cs places them, the communication
 /// screen's where data/Resources/UI/Title/Communication.layout does. Each job's test is a class of its own (Title*JobTests),
 /// so that tests/run starts it in a process of its own: the game binds its resident parts to statics once (the message

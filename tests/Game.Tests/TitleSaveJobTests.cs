@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static TitleTaps;
 
-/// <summary>A save into an adventure log, then Continue from the title with that log (issue 17; see TitleJobTests).</summary>
+/// <summary>A save into an adventure log, then Continue from the title with that log (see TitleJobTests).</summary>
 [Collection(GameHostCollection.Name)]
 public class TitleSaveJobTests
 {

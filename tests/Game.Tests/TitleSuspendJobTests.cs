@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static TitleTaps;
 
-/// <summary>The suspend save and its resume from the title (issue 17; see TitleJobTests).</summary>
+/// <summary>The suspend save and its resume from the title (see TitleJobTests).</summary>
 [Collection(GameHostCollection.Name)]
 public class TitleSuspendJobTests
 {
@@ -51,8 +51,8 @@ public class TitleSuspendJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // The resume boots the map's start event 99: e01's places the villagers for the saved progress, as 1101 does
-    // (issue 67), so the pad's centre beside him (where the opening left the hero) runs his talk, 1102: message 1003.
+    // The resume boots the map's start event 99: e01's places the villagers for the saved progress, as 1101 does,
+    // so the pad's centre beside him (where the opening left the hero) runs his talk, 1102: message 1003.
     [Fact]
     public void AfterAResumeTheVillagerBesideTheHeroTalks()
     {
@@ -68,7 +68,7 @@ public class TitleSuspendJobTests
         Assert.Equal(exceptions, GameHost.Exceptions);
     }
 
-    // The resume puts the log's party NPC back into the scene (the title's init had emptied it; issue 71): his button
+    // The resume puts the log's party NPC back into the scene (the title's init had emptied it): his button
     // shows again and its tap runs his talk program 1103, message 1004.
     [Fact]
     public void AfterAResumeTheAccompanyingNPCsButtonShowsHisLine()
@@ -85,7 +85,7 @@ public class TitleSuspendJobTests
         Assert.Equal("1004", window.targetMessageArea.text);
     }
 
-    // After a resume the field's message window, not opened since, waits off screen (issue 66): a drag across the middle of
+    // After a resume the field's message window, not opened since, waits off screen: a drag across the middle of
     // the camera's upper area (x 160-480, y 340-620) turns the camera, as in a new game.
     [Fact]
     public void AfterAResumeADragAcrossTheCameraAreasMiddleTurnsTheCamera()
