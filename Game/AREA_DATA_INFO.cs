@@ -9,6 +9,6 @@ public class AREA_DATA_INFO : CppClass
   public void ClearA()
   {
     this.world_id = FIELD_AREA.INVALID;
-    this.sound_set = (short) -1;
+    this.sound_set = -1;
   }
 }

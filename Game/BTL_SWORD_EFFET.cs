@@ -85,7 +85,7 @@ public class BTL_SWORD_EFFET
 	
 		frm_p1 = pc_frm.SearchFrame( "ken01" ); frm_p0 = pc_frm.SearchFrame( "ken00" );
 		
-		dq_btleffect.StartSwordEffect( pc_pos, frm_p1,frm_p0, dat_wdt[(int)pc_pos], dat.len, 0 );
+		dq_btleffect.StartSwordEffect( pc_pos, frm_p1,frm_p0, dat_wdt[pc_pos], dat.len, 0 );
 	}	dat_bse[pc_pos] = tbl_hit;
 		
 		}

@@ -238,7 +238,7 @@ public class BattleMagicList : BattleListBase
 		Result.UseMagicId = actionId;
 
 		// The spell's target direction decides the next state: self, enemy choice, or ally choice.
-		TARGET_DIR targetDir = (TARGET_DIR)btl_act.bactGetActionData(actionId).direction;
+		TARGET_DIR targetDir = btl_act.bactGetActionData(actionId).direction;
 		switch (targetDir)
 		{
 			case TARGET_DIR.ME:		this.UseForMe(); break;

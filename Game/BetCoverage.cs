@@ -34,25 +34,25 @@ public class BetCoverage : MonoBehaviour
 			{
 				// Cell 1 + line*3 + column is centred relative to the middle cell. With cellWidth
 				// 146.67 and cellHeight 66.22, line 0 column 0 is centred at (251.3, 788.9).
-				rects[1 + line * 3 + column] = new Rect(BetCoverage.numberRect.x + cellWidth * (float)(column - 1), BetCoverage.numberRect.y - cellHeight * (float)(line - 4), cellWidth, cellHeight);
+				rects[1 + line * 3 + column] = new Rect(BetCoverage.numberRect.x + cellWidth * (column - 1), BetCoverage.numberRect.y - cellHeight * (line - 4), cellWidth, cellHeight);
 			}
 		}
 		float rowHeight = BetCoverage.rowRect.height / 3f;
 		for (int row = 0; row < 3; row++)
 		{
-			rects[28 + row] = new Rect(BetCoverage.rowRect.x, BetCoverage.rowRect.y - rowHeight * (float)(row - 1), BetCoverage.rowRect.width, rowHeight);
+			rects[28 + row] = new Rect(BetCoverage.rowRect.x, BetCoverage.rowRect.y - rowHeight * (row - 1), BetCoverage.rowRect.width, rowHeight);
 		}
 		float columnWidth = BetCoverage.columnRect.width / 3f;
 		for (int column = 0; column < 3; column++)
 		{
-			rects[31 + column] = new Rect(BetCoverage.columnRect.x + columnWidth * (float)(column - 1), BetCoverage.columnRect.y, columnWidth, BetCoverage.columnRect.height);
+			rects[31 + column] = new Rect(BetCoverage.columnRect.x + columnWidth * (column - 1), BetCoverage.columnRect.y, columnWidth, BetCoverage.columnRect.height);
 		}
 		float oddsHeight = BetCoverage.oddsRect.height / 4f;
 		for (int section = 0; section < 4; section++)
 		{
 			// Four sections are stacked about the centre, so the offsets are -1.5, -0.5, 0.5 and
 			// 1.5 section heights.
-			rects[34 + section] = new Rect(BetCoverage.oddsRect.x, BetCoverage.oddsRect.y - oddsHeight * ((float)section - 1.5f), BetCoverage.oddsRect.width, oddsHeight);
+			rects[34 + section] = new Rect(BetCoverage.oddsRect.x, BetCoverage.oddsRect.y - oddsHeight * (section - 1.5f), BetCoverage.oddsRect.width, oddsHeight);
 		}
 		this.tableRects = rects;
 	}
@@ -271,7 +271,7 @@ public class BetCoverage : MonoBehaviour
 		}
 		// The marker height is the mean of the covered cells. The x value is then pinned to the
 		// strip's right edge, with a smaller inset for a single line.
-		this.markerPosition /= (float)count;
+		this.markerPosition /= count;
 		this.markerPosition.x = BetCoverage.rowRect.x + BetCoverage.rowRect.width / 2f;
 		if (lineIndex == 0 && edge == -1)
 		{
@@ -435,7 +435,7 @@ public class BetCoverage : MonoBehaviour
 				this.markerPosition += new Vector2(this.tableRects[i].x, this.tableRects[i].y);
 			}
 		}
-		this.markerPosition /= (float)count;
+		this.markerPosition /= count;
 		// Zero is marked after the average is taken, so the marker sits halfway between the
 		// covered cells and the zero cell instead of being pulled in by it.
 		if (line == 0 && edgeY == -1)

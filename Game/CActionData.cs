@@ -393,7 +393,7 @@ public class CActionData
 		{
 			return -1;
 		}
-		return (int)m_ActionData.general_parameter[parameter_no];
+		return m_ActionData.general_parameter[parameter_no];
 	}
 
 

@@ -101,7 +101,7 @@ public class CBridge : CppClass {
 			}
 
 			//角度（パーセント）
-			a = -0.314f * (prpndclr[j] / (float)42);	//時計回りが要素として正
+			a = -0.314f * (prpndclr[j] / 42);	//時計回りが要素として正
 
 			//角度調整
 			{
@@ -127,7 +127,7 @@ public class CBridge : CppClass {
 				r = a;	//初期値 
 
 				//側面中央からの角度差
-				mg = Mathf.Abs((float)(idx[j] + 1) - (float)m_born_num / 2);
+				mg = Mathf.Abs((idx[j] + 1) - (float)m_born_num / 2);
 				mg = (float)(m_born_num - 1) / 2 - mg;
 				mg /= (float)(m_born_num - 1) / 2;
 				
@@ -156,7 +156,7 @@ public class CBridge : CppClass {
 					r = a;	//初期値
 					
 					//側面中央からの角度差
-					mg = Mathf.Abs((float)(id + 1) - (float)m_born_num / 2);
+					mg = Mathf.Abs((id + 1) - (float)m_born_num / 2);
 					mg = (float)m_born_num / 2 - mg;
 					mg /= (float)m_born_num / 2;
 					
@@ -342,7 +342,7 @@ public class CBridge : CppClass {
 		
 		// Base speed shrinks as the bridge gets longer. With 23 bones: -(-0.1125*23 + 2.675) =
 		// -0.0875, so a push points downward.
-		p.y = -(-0.1125f*((float)m_born_num)+2.675f);	//速度の調整(数値が小さい->ゆらゆら->デフォルト状態でおもしろいのは-0.1125fと2.675fのとき)
+		p.y = -(-0.1125f*(m_born_num)+2.675f);	//速度の調整(数値が小さい->ゆらゆら->デフォルト状態でおもしろいのは-0.1125fと2.675fのとき)
 		
 		p.y *= amp;
 		m_node[idx].AddVelocity(p);	//プレイヤー座標下２点の速度を調整
@@ -437,7 +437,7 @@ public class CBridge : CppClass {
 		// count, capped at BNUM.
 		while (m_born_num < BNUM)
 		{
-			m_born[m_born_num] = Utility.FindTransform(b0, "b" + (int)(m_born_num+1));	//骨をセット
+			m_born[m_born_num] = Utility.FindTransform(b0, "b" + (m_born_num+1));	//骨をセット
 			if (!m_born[m_born_num]) {
 				break;
 			}
@@ -510,7 +510,7 @@ public class CBridge : CppClass {
 		
 			//足場
 			//各質点の位置，速度，重量を設定
-			vt = new Vector3((float)(i*16), 0, 0);	//X座標をドラえもんの骨に合わせる
+			vt = new Vector3((i*16), 0, 0);	//X座標をドラえもんの骨に合わせる
 			m_node[n0].SetPosition(vt);		//位置
 			vt = Vector3.zero;
 			m_node[n0].SetVelocity(vt);		//速度
@@ -525,7 +525,7 @@ public class CBridge : CppClass {
 			}
 			
 			//つるし天井
-			vt.Set((float)(i*16), 6, 0);	//-z：奥，+y：上，-y：下
+			vt.Set((i*16), 6, 0);	//-z：奥，+y：上，-y：下
 			m_node[n1].SetPosition(vt);		//位置
 			vt = Vector3.zero;
 			m_node[n1].SetVelocity(vt);		//速度

@@ -398,8 +398,8 @@ public class CCharacter : CMotionObject {
 			mgCSet<mgCFrame> srcFrames = GetFrameSet();
 			mgCSet<mgCFrame> dstFrames = ShadowModel.GetFrameSet();
 			if (srcFrames != null && dstFrames != null) {
-				int srcCount = (int)srcFrames.GetSize();
-				int dstCount = (int)dstFrames.GetSize();
+				int srcCount = srcFrames.GetSize();
+				int dstCount = dstFrames.GetSize();
 				// GetFast is only used when every matched index fits both frame sets; otherwise
 				// each frame is looked up through GetFrame instead.
 				if (this.ShadowFrameMatching.max_src_id <= srcCount &&

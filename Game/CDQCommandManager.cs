@@ -88,7 +88,7 @@ public class CDQCommandManager : CWindowManager
 
 		// Only the first info.size bytes of the buffer are taken and installed as the shared
 		// message buffer, before the table entries are pointed at it.
-		byte[] msgBuff = info.buff.PeekBytePtr((int)info.size).bytes;
+		byte[] msgBuff = info.buff.PeekBytePtr(info.size).bytes;
 		MessageManager.SetCommonMsgBuff(msgBuff);
 
 		// mes_list_table is filled by Initialize with 14 entries and then nulls, so this loop
@@ -104,7 +104,7 @@ public class CDQCommandManager : CWindowManager
 		// called.
 		if (analyzeMes0Str == null)
 		{
-			msgBuff = dq_menu.cmd_shoptalk_message_data.buff.PeekBytePtr((int)dq_menu.cmd_shoptalk_message_data.size).bytes;
+			msgBuff = dq_menu.cmd_shoptalk_message_data.buff.PeekBytePtr(dq_menu.cmd_shoptalk_message_data.size).bytes;
 			analyzeMes0Str = MessageManager.SetBuff(msgBuff);
 		}
 		AnalyzeMes[0].SetBuff(analyzeMes0Str);
@@ -245,7 +245,7 @@ public class CDQCommandManager : CWindowManager
 			if (dq_menu.menuwin_man.CheckDrawMes(ListMes1))
 			{
 				ListMes1.DrawMes();
-				hitoashi_win_cur_cnt = (int)ListMes1.NowCursorTime;
+				hitoashi_win_cur_cnt = ListMes1.NowCursorTime;
 			}
 			if (dq_menu.menuwin_man.CheckDrawMes(ListMes2))
 			{
@@ -424,7 +424,7 @@ public class CDQCommandManager : CWindowManager
 			else {
 				dq_menu.MenuDefaultMotion();
 			}
-			guidmap.InitGuidMap(pScene, (mgCStack)pCmdEnv.getStack(), pCmdEnv.ext_cmd_texno);
+			guidmap.InitGuidMap(pScene, pCmdEnv.getStack(), pCmdEnv.ext_cmd_texno);
 			break;
 
 		case DQ_CMD.DQ_CMD_SHOP:
@@ -632,16 +632,16 @@ public class CDQCommandManager : CWindowManager
 					nameregi_len = 8;
 					nameregi_maxbyte = 16;
 				}
-				nameregi.DqNameRegistInit((mgCStack)pCmdEnv.getStack(), ref p_nameregi, nameregi_len, nameregi_maxbyte);
+				nameregi.DqNameRegistInit(pCmdEnv.getStack(), ref p_nameregi, nameregi_len, nameregi_maxbyte);
 			}
 			break;
 		case DQ_CMD.DQ_CMD_RENKIN_GAMA:
-			dq_menu.RenkinGamaInit((mgCStack)pCmdEnv.getStack(), pCmdEnv.ext_cmd_texno, 7, dq_menu.DQCmdArg.initvol[0]);
+			dq_menu.RenkinGamaInit(pCmdEnv.getStack(), pCmdEnv.ext_cmd_texno, 7, dq_menu.DQCmdArg.initvol[0]);
 			break;
 
 		case DQ_CMD.DQ_CMD_KAKUTOUJYO:
 			dq_menu.menuwin_man.InitClipInfo();
-			mos_team_arange.MonsTeamRankInit((mgCStack)pCmdEnv.getStack());
+			mos_team_arange.MonsTeamRankInit(pCmdEnv.getStack());
 			break;
 
 		case DQ_CMD.DQ_CMD_ENDING_SAVE:

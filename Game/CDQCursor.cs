@@ -19,14 +19,14 @@ public class CDQCursor : CppClass
 
 	public void SetPos(int[] p)
 	{
-		this.m_pos[0] = (float)p[0];
-		this.m_pos[1] = (float)p[1];
+		this.m_pos[0] = p[0];
+		this.m_pos[1] = p[1];
 	}
 
 	public void SetPos(int p1, int p2)
 	{
-		this.m_pos[0] = (float)p1;
-		this.m_pos[1] = (float)p2;
+		this.m_pos[0] = p1;
+		this.m_pos[1] = p2;
 	}
 
 	public void SetPos(sceVu0FVECTOR pos)

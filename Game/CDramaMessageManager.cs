@@ -392,7 +392,7 @@ public class CDramaMessageManager
 			{
 				continue;
 			}
-			if((int)this.GetStatus(ii) != 0)
+			if(this.GetStatus(ii) != 0)
 			{
 				ct++;
 			}
@@ -431,7 +431,7 @@ public class CDramaMessageManager
 			}
 		}
 		
-		return (int)(uiLevel / (uint)DRAMA_STREAM_NUM );
+		return (int)(uiLevel / DRAMA_STREAM_NUM );
 	}
 	//--------------------------------------------------------------
 	//	@brief 指定したハンドルの再生値を計算

@@ -279,7 +279,7 @@ public class CEffect : CppClass
 			if (this.m_param.count > 0f)
 			{
 				float delta = p1 / this.m_param.count * p2;
-				delta *= (float)this.m_count;
+				delta *= this.m_count;
 				pos += delta;
 			}
 			break;
@@ -287,7 +287,7 @@ public class CEffect : CppClass
 			if (this.m_param.count > 0f)
 			{
 				float delta = p1 / this.m_param.count * p2;
-				delta *= (float)this.m_count;
+				delta *= this.m_count;
 				pos -= delta;
 			}
 			break;
@@ -296,9 +296,9 @@ public class CEffect : CppClass
 			{
 				float span = this.m_param.count * p2;
 				float delta = p1 / span;
-				if ((float)this.m_count < span)
+				if (this.m_count < span)
 				{
-					delta *= (float)this.m_count;
+					delta *= this.m_count;
 					pos += delta;
 				}
 				else
@@ -313,11 +313,11 @@ public class CEffect : CppClass
 			{
 				float span = this.m_param.count * p2;
 				float delta = p1 / span;
-				if ((float)this.m_count > span)
+				if (this.m_count > span)
 				{
 					// Example: life 60, p2 0.5, p1 10. Span is 30, so at t 45 this gives 10/30*15
 					// = 5 subtracted.
-					delta *= (float)this.m_count - this.m_param.count * p2;
+					delta *= this.m_count - this.m_param.count * p2;
 					pos -= delta;
 				}
 			}
@@ -327,14 +327,14 @@ public class CEffect : CppClass
 			{
 				float span = this.m_param.count * p2;
 				float delta = p1 / span;
-				if ((float)this.m_count < span)
+				if (this.m_count < span)
 				{
-					delta *= (float)this.m_count;
+					delta *= this.m_count;
 					pos += delta;
 				}
-				else if ((float)this.m_count > (float)this.m_param.count - span)
+				else if (this.m_count > this.m_param.count - span)
 				{
-					delta *= (float)(this.m_param.count - this.m_count);
+					delta *= (this.m_param.count - this.m_count);
 					pos += delta;
 				}
 				else
@@ -347,8 +347,8 @@ public class CEffect : CppClass
 		case 6:
 			if (this.m_param.count > 0f)
 			{
-				float span = (float)this.m_param.count * p2;
-				float angle = (float)this.m_count * (360f / span);
+				float span = this.m_param.count * p2;
+				float angle = this.m_count * (360f / span);
 				pos += p1 * Conversion.sin(Effect.RADI(angle));
 			}
 			break;

@@ -321,10 +321,10 @@ public class CEffectCtrl
 					this.kp_rep_frame = this.rep_frame;
 					break;
 				case 1:
-					this.kp_rep_frame = (int)Effect.UniformityRand((float)this.rep_frame, this.rep_dispersion);
+					this.kp_rep_frame = (int)Effect.UniformityRand(this.rep_frame, this.rep_dispersion);
 					break;
 				case 2:
-					this.kp_rep_frame = (int)Effect.RegularityRand((float)this.rep_frame, this.rep_dispersion, this.rep_convergence);
+					this.kp_rep_frame = (int)Effect.RegularityRand(this.rep_frame, this.rep_dispersion, this.rep_convergence);
 					break;
 				}
 				this.rep_cnt = 0;
@@ -350,10 +350,10 @@ public class CEffectCtrl
 			spawnNum = this.num;
 			break;
 		case 1:
-			spawnNum = (int)Effect.UniformityRand((float)this.num, this.num_dispersion);
+			spawnNum = (int)Effect.UniformityRand(this.num, this.num_dispersion);
 			break;
 		case 2:
-			spawnNum = (int)Effect.RegularityRand((float)this.num, this.num_dispersion, this.num_convergence);
+			spawnNum = (int)Effect.RegularityRand(this.num, this.num_dispersion, this.num_convergence);
 			break;
 		}
 		for (i = 0; i < spawnNum; i++)
@@ -365,10 +365,10 @@ public class CEffectCtrl
 				param.count = this.count;
 				break;
 			case 1:
-				param.count = (int)Effect.UniformityRand((float)this.count, this.count_dispersion);
+				param.count = (int)Effect.UniformityRand(this.count, this.count_dispersion);
 				break;
 			case 2:
-				param.count = (int)Effect.RegularityRand((float)this.count, this.count_dispersion, this.count_convergence);
+				param.count = (int)Effect.RegularityRand(this.count, this.count_dispersion, this.count_convergence);
 				break;
 			}
 			param.width = this.width;

@@ -225,7 +225,7 @@ public class CEncountMonsters
 
 		int ptr_size;
 		string filename = "TileData_10.bin";
-		FileBytePtr ptr = (FileBytePtr)@file.GetPackFile( read_buff, filename, out ptr_size );
+		FileBytePtr ptr = @file.GetPackFile( read_buff, filename, out ptr_size );
 		if (!ptr.isNull)
 		{
 			if( ( 30720 ) <= ptr_size )
@@ -1008,7 +1008,7 @@ public class CEncountMonsters
 			if( m_pDataPtr[ 0 ].m_pAreaCode[ iSP ].code == iAreaCode )
 			{
 				iPointerCount   = (int)m_pDataPtr[ 0 ].m_pAreaCode[ iSP ].offset;
-				iTileCount	 = (int)m_pDataPtr[ 0 ].m_pAreaCode[ iSP ].num;
+				iTileCount	 = m_pDataPtr[ 0 ].m_pAreaCode[ iSP ].num;
 				break;
 			}
 		}

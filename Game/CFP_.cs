@@ -71,7 +71,7 @@ public class CFuncPointBase : CObjectFrameBase {
 
 	public virtual void Initialize() {
 		InitObjFrameBase();
-		name = (string)null;
+		name = null;
 		type = FP_TYPE.NOT;
 		on_flg = true;
 	}
@@ -209,7 +209,7 @@ public class CFuncPoint : CFuncPointBase {
 	public bool Check(CFuncPointCheck chk = null) {
 		if (on_flg == false) return false;
 
-		if (!(CppClass)chk) return true;
+		if (!chk) return true;
 
 		return mapfunc.CheckTime(chk.time, st, et);
 	}

@@ -65,7 +65,7 @@ public class CFieldCharaManager
 	 */
 	public int IsFieldCharaLoading()
 	{
-		return ((int)loadflag);
+		return (loadflag);
 	}
 
 	//! ポーズ
@@ -165,7 +165,7 @@ public class CFieldCharaManager
 			if(plamos.ptr_place_charainfo == null) { continue; }
 
 			//シナリオ進度チェック
-			if( plamos.ptr_place_charainfo.appear_flag == (sbyte)7 )
+			if( plamos.ptr_place_charainfo.appear_flag == 7 )
 			{
 				//登場フラグ7は専用のビットで判定
 				if ( ! scenario.GetBitFlag(601))
@@ -193,7 +193,7 @@ public class CFieldCharaManager
 			if( plamos.mos_id >= 100 ) { continue; }
 
 			//モンスターの名簿チェック
-			if( monsteam.CheckStock( (int)plamos.ptr_place_charainfo.enemy_info[0].id ) ) { continue; }
+			if( monsteam.CheckStock( plamos.ptr_place_charainfo.enemy_info[0].id ) ) { continue; }
 
 			//すでに同じID作られていたらそいつに任せる
 			bool exist_same_box =false;
@@ -578,7 +578,7 @@ public class CFieldCharaManager
 				p_field_chara_info.m_Cchara.SetMotion( "立ち", MTN.PLAY );
 				// A monster in the fading state is deleted only after it is drawn off and its
 				// alpha reaches zero.
-				if(((uint)p_field_chara_info.m_Cchara.GetDrawOffFlag() & 1) != 0)
+				if((p_field_chara_info.m_Cchara.GetDrawOffFlag() & 1) != 0)
 				{
 					if(p_field_chara_info.m_Cchara.GetFadeAlpha_pm() <= 0.0f)
 					{
@@ -603,8 +603,8 @@ public class CFieldCharaManager
 			action_param.m_fldchara = p_field_chara_info;
 			// move_speed is stored in hundredths; for example, 150 gives a top speed of 1.5 and a
 			// move speed of 6.0.
-			action_param._top_spd = (float)p_place_mons.move_speed / 100.0f;
-			action_param._mv_spd = (float)p_place_mons.move_speed / 100.0f * 4.0f;
+			action_param._top_spd = p_place_mons.move_speed / 100.0f;
+			action_param._mv_spd = p_place_mons.move_speed / 100.0f * 4.0f;
 
 			//モンスターのフィールドエネミー専用移動ロジックに数値を渡す
 			action_param.moveInfo.Initialize();

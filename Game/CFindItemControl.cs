@@ -346,12 +346,12 @@ public class CFindItemControl
 				}
 				// Assumes rand returns 0–32767, giving an angle from -π to π and a radius from 0.5
 				// to 1.5.
-				float ang = (float)Conversion.rand() * (Mathf.PI * 2f) / 32767f - Mathf.PI;
-				float len = (float)Conversion.rand() * 1f / 32767f + 0.5f;
+				float ang = Conversion.rand() * (Mathf.PI * 2f) / 32767f - Mathf.PI;
+				float len = Conversion.rand() * 1f / 32767f + 0.5f;
 				tail[j].pos.x = Conversion.sin(ang) * len + pos.x;
 				tail[j].pos.y = pos[1];
 				tail[j].pos.z = Conversion.cos(ang) * len + pos.z;
-				len = (float)Conversion.rand() * 0.3f / 32767f + 0.2f;
+				len = Conversion.rand() * 0.3f / 32767f + 0.2f;
 				tail[j].acc = new Vector3(0f, 0f - len, 0f);
 				tail[j].col = new sceVu0IVECTOR(128, 128, 128, col[3]);
 				tail[j].count = 0;
@@ -401,12 +401,12 @@ public class CFindItemControl
 				{
 					continue;
 				}
-				float tailAng = (float)Conversion.rand() * (Mathf.PI * 2f) / 32767f - Mathf.PI;
-				float tailLen = (float)Conversion.rand() * 1f / 32767f + 0.5f;
+				float tailAng = Conversion.rand() * (Mathf.PI * 2f) / 32767f - Mathf.PI;
+				float tailLen = Conversion.rand() * 1f / 32767f + 0.5f;
 				tail[l].pos.x = Conversion.sin(tailAng) * tailLen + pos.x;
 				tail[l].pos.y = pos[1];
 				tail[l].pos.z = Conversion.cos(tailAng) * tailLen + pos.z;
-				tailLen = (float)Conversion.rand() * 0.3f / 32767f + 0.2f;
+				tailLen = Conversion.rand() * 0.3f / 32767f + 0.2f;
 				mg_calc.mgSET_VECTOR4(out tail[l].acc, 0f, 0f - tailLen, 0f, 0f);
 				tail[l].col = new sceVu0IVECTOR(128, 128, 128, col[3]);
 				tail[l].count = 0;
@@ -514,8 +514,8 @@ public class CFindItemControl
 				// This item number is drawn at two thirds of the normal size.
 				one *= 0.6666667f;
 			}
-			float texW = uvRect.width * (float)tex.width;
-			float texH = uvRect.height * (float)tex.height;
+			float texW = uvRect.width * tex.width;
+			float texH = uvRect.height * tex.height;
 			// Shrinks the shorter axis so the texel aspect ratio is kept on the square quad.
 			if (texW > texH)
 			{
@@ -540,11 +540,11 @@ public class CFindItemControl
 		if (m_GameObj != null)
 		{
 			Color value;
-			value.r = (float)col[0] / 128f;
-			value.g = (float)col[1] / 128f;
-			value.b = (float)col[2] / 128f;
+			value.r = col[0] / 128f;
+			value.g = col[1] / 128f;
+			value.b = col[2] / 128f;
 			// Converts the 0–128 scale to Unity's 0–1, so 128 gives full strength.
-			value.a = (float)col[3] / 128f;
+			value.a = col[3] / 128f;
 			m_GameObj.renderer.material.SetColor("_TintColor", value);
 			m_GameObj.transform.localPosition = Conversion.DQ8ToUnityPos(pos);
 		}

@@ -195,7 +195,7 @@ public class CFuncPointMngr : CppClass {
     this.GetStart(type);
     int k = 0;
     CFuncPoint fp;
-    for (; (fp = (CFuncPoint)this.Get()) != null; )
+    for (; (fp = this.Get()) != null; )
       {
         fp.work_flag = fp.Check(chk);
         if (fp.work_flag)
@@ -241,7 +241,7 @@ public class CFuncPointMngr : CppClass {
         this.GetStart((FP_TYPE) l);
         FUNC_ST type = FUNC_ST.DISABLE;
         CFuncPoint fp;
-        for (; (fp = (CFuncPoint)this.Get()) != null; )
+        for (; (fp = this.Get()) != null; )
           {
             // ENABLE is set as soon as any type from 1 upward has at least one point.
             this.status |= FUNC_ST.ENABLE;

@@ -134,7 +134,7 @@ public class CMPARTS_PALLET : CMPARTS_ANIMEBASE
 				// one quarter period.
 				m_anime_info.m_param_c = (short)(5 * menu_draw_info.menu_draw_info_move_def_animecnt);
 			{
-				float t = (float)m_anime_info.m_param_c;
+				float t = m_anime_info.m_param_c;
 				// With t equal to the full count, ct*t is pi/4, so sin is about 0.707: red becomes
 				// about 0.86 and green and blue about 1.21, a cyan glow above 1.0.
 				float ct = 3.1415927f/(4 * (5 * menu_draw_info.menu_draw_info_move_def_animecnt));

@@ -128,19 +128,19 @@ public	class	CMonsterHabitat : CppClass
 			// tables may appear in any order in the file.
 			rawData.pos = readTop + m_pHeader.cDataOffset;
 			m_pData = new MONSTER_HABITAT_DATA[m_pHeader.cDataCount];
-			for(int iCnt = 0; iCnt < (int)m_pHeader.cDataCount; iCnt++) {
+			for(int iCnt = 0; iCnt < m_pHeader.cDataCount; iCnt++) {
 				m_pData[iCnt].Load(ref rawData);
 			}
 
 			rawData.pos = readTop + m_pHeader.cAreaDataOffset;
 			m_pAreaData = new MONSTER_HABITAT_AREA_DATA[m_pHeader.cAreaDataCount];
-			for(int iCnt = 0; iCnt < (int)m_pHeader.cAreaDataCount; iCnt++) {
+			for(int iCnt = 0; iCnt < m_pHeader.cAreaDataCount; iCnt++) {
 				m_pAreaData[iCnt].Load(ref rawData);
 			}
 
 			rawData.pos = readTop + m_pHeader.cEventTileDataOffset;
 			m_pEventTileData = new MONSTER_EVENT_TILE_DATA[m_pHeader.cEventTileDataCount];
-			for(int iCnt = 0; iCnt < (int)m_pHeader.cEventTileDataCount; iCnt++) {
+			for(int iCnt = 0; iCnt < m_pHeader.cEventTileDataCount; iCnt++) {
 				m_pEventTileData[iCnt].Load(ref rawData);
 			}
 		}

@@ -58,7 +58,7 @@ public class MONSTER_OWNER_HEADER {
 		rawData = rawData + 12;
 
 		data = new MONSTER_OWNER_DATA[cDataCount];
-		for(int iCnt = 0; iCnt < (int)data.Length; iCnt++) {
+		for(int iCnt = 0; iCnt < data.Length; iCnt++) {
 			data[iCnt].Load( ref rawData );
 		}
 	}
@@ -121,7 +121,7 @@ public	class	CMonsterOwner : CppClass
 			// The language table starts as a copy of the binary strings, so ids and fallback text
 			// exist even if the text file does not load.
 			m_pLangData = new MONSTER_OWNER_LANGEXTEND[m_pHeader.cDataCount];
-			for(int iCnt = 0; iCnt < (int)m_pHeader.cDataCount; iCnt++) {
+			for(int iCnt = 0; iCnt < m_pHeader.cDataCount; iCnt++) {
 				m_pLangData[iCnt].id          = m_pData[iCnt].id;
 				m_pLangData[iCnt].owner_name  = m_pData[iCnt].owner_name;
 				m_pLangData[iCnt].team_caption= m_pData[iCnt].team_caption;
@@ -239,7 +239,7 @@ public struct BTL_SPELL_COLOR_INFO_HEADER
 	public void Load(ref BytePtr rawData) {
 		num = rawData.GetInt32();
 		dat = new BTL_SPELL_COLOR[num];
-		for(int iCnt = 0; iCnt < (int)dat.Length; iCnt++) {
+		for(int iCnt = 0; iCnt < dat.Length; iCnt++) {
 			dat[iCnt].Load(ref rawData);
 		}
 	}

@@ -46,12 +46,12 @@ public	class	CMonsterParam : CppClass {
 
 			// Names are blanked first so that any entry LoadMonsterName leaves unfilled can be
 			// spotted and labelled "(Deleted)" below.
-			for(int iCnt = 0; iCnt < (int)m_pMonsterParamHeader.monster_num; iCnt++) {
+			for(int iCnt = 0; iCnt < m_pMonsterParamHeader.monster_num; iCnt++) {
 				m_pMonsterParam[iCnt].name = string.Empty;
 			}
 
 			dq_battle.LoadMonsterName((FileBytePtr)buf, true, false, null);
-			for(int iCnt = 0; iCnt < (int)m_pMonsterParamHeader.monster_num; iCnt++) {
+			for(int iCnt = 0; iCnt < m_pMonsterParamHeader.monster_num; iCnt++) {
 				if(m_pMonsterParam[iCnt].name == string.Empty) {
 					m_pMonsterParam[iCnt].name = "(Deleted)";
 				}
@@ -68,7 +68,7 @@ public	class	CMonsterParam : CppClass {
 			return null;
 		}
 
-		for (int i=0; i<(int)m_pMonsterParamHeader.monster_num; i++) {
+		for (int i=0; i<m_pMonsterParamHeader.monster_num; i++) {
 			if (unique_id == m_pMonsterParam[i].unique_id) {
 				return m_pMonsterParam[i];
 			}
@@ -86,7 +86,7 @@ public	class	CMonsterParam : CppClass {
 			return null;
 		}
 
-		for (int i=0; i<(int)m_pMonsterParamHeader.monster_num; i++) {
+		for (int i=0; i<m_pMonsterParamHeader.monster_num; i++) {
 			if (monster_id == m_pMonsterParam[i].monsterId) {
 				return m_pMonsterParam[i];
 			}
@@ -110,7 +110,7 @@ public	class	CMonsterParam : CppClass {
 		return m_pMonsterActionTable[0];
 	}
 
-	public	int	GetMonsterNum() { return (int)m_pMonsterParamHeader.monster_num; }
+	public	int	GetMonsterNum() { return m_pMonsterParamHeader.monster_num; }
 	
 	/// <summary>
 	/// Several params can share one book_id; this returns the one with the lowest unique_id, or
@@ -120,7 +120,7 @@ public	class	CMonsterParam : CppClass {
 	{
 		BTL_MONSTER_PARAM ret = null;
 		
-		for (int i = 0; i < (int)m_pMonsterParamHeader.monster_num; i++) {
+		for (int i = 0; i < m_pMonsterParamHeader.monster_num; i++) {
 			BTL_MONSTER_PARAM p = m_pMonsterParam[i];
 			if (p.book_id == book_id) {
 				if(! ret) {
@@ -135,7 +135,7 @@ public	class	CMonsterParam : CppClass {
 
 	public int MonsterIDtoUnitID(int monster_id)
 	{
-		for (int i = 0; i < (int)m_pMonsterParamHeader.monster_num; i++) {
+		for (int i = 0; i < m_pMonsterParamHeader.monster_num; i++) {
 			if (monster_id == m_pMonsterParam[i].monsterId) {
 				return m_pMonsterParam[i].unique_id;
 			}
@@ -145,7 +145,7 @@ public	class	CMonsterParam : CppClass {
 
 	public int UnitIDtoBookID(int unit_id)
 	{
-		for (int i=0; i<(int)m_pMonsterParamHeader.monster_num; i++) {
+		for (int i=0; i<m_pMonsterParamHeader.monster_num; i++) {
 			if (unit_id == m_pMonsterParam[i].unique_id) {
 				return m_pMonsterParam[i].book_id;
 			}

@@ -209,7 +209,7 @@ public class MONSTER_TEAM_INFO_EX : CppClass
 		// Two padding bytes follow rate_of_escape, so the formula sets start at an aligned offset.
 		rawData = rawData + 2;
 
-		for(int iCnt = 0; iCnt < (int)sts.Length; iCnt++) {
+		for(int iCnt = 0; iCnt < sts.Length; iCnt++) {
 			sts[iCnt].Load(ref rawData);
 		}
 
@@ -233,8 +233,8 @@ public class MONSTER_TEAM_INFO_EX_HEADER : CppClass {
 		// Two padding bytes follow the 16-bit count before the first record.
 		rawData					= rawData + 2;
 
-		dat						= mg_memory.NEW_TABLE<MONSTER_TEAM_INFO_EX>(null, (int)num);
-		for(int iCnt = 0; iCnt < (int)dat.Length; iCnt++) {
+		dat						= mg_memory.NEW_TABLE<MONSTER_TEAM_INFO_EX>(null, num);
+		for(int iCnt = 0; iCnt < dat.Length; iCnt++) {
 			dat[iCnt].Load(ref rawData);
 		}
 	}
@@ -272,7 +272,7 @@ public class CMonsterTeamInfoEx : CppClass {
 
 		MONSTER_TEAM_INFO_EX_HEADER teamInfo = m_buf;
 
-		for(int iCnt = 0; iCnt < (int)teamInfo.num; iCnt++) {
+		for(int iCnt = 0; iCnt < teamInfo.num; iCnt++) {
 			if(unique_id == teamInfo.dat[iCnt].GetID()) {
 				return teamInfo.dat[iCnt];
 			}

@@ -42,7 +42,7 @@ public class CMonsterTech
 		}
 		for (int i = 0; i < (int)this.m_pHeader.data_num; i++)
 		{
-			if ((int)this.m_pData[i].tech_id == tech_id)
+			if (this.m_pData[i].tech_id == tech_id)
 			{
 				return this.m_pData[i];
 			}
@@ -74,7 +74,7 @@ public class CMonsterTech
 		{
 			member_num = 3;
 		}
-		if (member_num < (int)tech_data.member_num)
+		if (member_num < tech_data.member_num)
 		{
 			return 0;
 		}
@@ -91,7 +91,7 @@ public class CMonsterTech
 		int important_num = 0;
 		for (int k = 0; k < 3; k++)
 		{
-			int important_id = (int)tech_data.important_member_id[k];
+			int important_id = tech_data.important_member_id[k];
 			if (important_id > 0)
 			{
 				important_num++;
@@ -105,7 +105,7 @@ public class CMonsterTech
 						break;
 					}
 				}
-				if (assign_num == (int)tech_data.member_num)
+				if (assign_num == tech_data.member_num)
 				{
 					break;
 				}
@@ -116,17 +116,17 @@ public class CMonsterTech
 		{
 			return 0;
 		}
-		if (assign_num < (int)tech_data.member_num)
+		if (assign_num < tech_data.member_num)
 		{
 			// 65535 is the offset value meaning this record has no support list.
 			if (tech_data.support_member_num == 0 || tech_data.support_member_offset == 65535)
 			{
 				return 0;
 			}
-			for (int m = 0; m < (int)tech_data.support_member_num; m++)
+			for (int m = 0; m < tech_data.support_member_num; m++)
 			{
-				int support_idx = (int)tech_data.support_member_offset + m;
-				int support_id = (int)this.m_pSupportMemberID[support_idx];
+				int support_idx = tech_data.support_member_offset + m;
+				int support_id = this.m_pSupportMemberID[support_idx];
 				if (support_id > 0)
 				{
 					for (int n = 0; n < member_num; n++)
@@ -139,14 +139,14 @@ public class CMonsterTech
 							break;
 						}
 					}
-					if (assign_num == (int)tech_data.member_num)
+					if (assign_num == tech_data.member_num)
 					{
 						break;
 					}
 				}
 			}
 		}
-		if (assign_num < (int)tech_data.member_num)
+		if (assign_num < tech_data.member_num)
 		{
 			return 0;
 		}
@@ -196,14 +196,14 @@ public class CMonsterTech
 		for (int i = 0; i < (int)this.m_pHeader.data_num; i++)
 		{
 			MONSTER_TECH_DATA tech_data = this.m_pData[i];
-			if (member_num >= (int)tech_data.member_num)
+			if (member_num >= tech_data.member_num)
 			{
-				if ((int)tech_data.action_id > 0)
+				if (tech_data.action_id > 0)
 				{
 					ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr((ACTION_LIST_E)tech_data.action_id);
 					// When bit 2 of the action's effect flags is set, members with state bit 32768
 					// are excluded from matching.
-					bool check_state = ((ulong)actionDataPtr.effect_flags & 2uL) != 0uL;
+					bool check_state = (actionDataPtr.effect_flags & 2uL) != 0uL;
 					int[] active_id = new int[3];
 					int active_num = 0;
 					for (int j = 0; j < member_num; j++)
@@ -248,7 +248,7 @@ public class CMonsterTech
 								all_ready = false;
 								break;
 							}
-							if ((int)chara.GetMp() < chara.GetUseMp(actionDataPtr.usedMP))
+							if (chara.GetMp() < chara.GetUseMp(actionDataPtr.usedMP))
 							{
 								all_ready = false;
 								break;
@@ -270,7 +270,7 @@ public class CMonsterTech
 							}
 							else
 							{
-								base_rate = (int)percent[tech_count];
+								base_rate = percent[tech_count];
 							}
 							int rate = base_rate;
 							if (DebugDefs.BATTLE_100P_TEAMTECH)
@@ -346,7 +346,7 @@ public class CMonsterTech
 		for (int i = 0; i < (int)this.m_pHeader.data_num; i++)
 		{
 			MONSTER_TECH_DATA tech_data = this.m_pData[i];
-			if (member_num >= (int)tech_data.member_num)
+			if (member_num >= tech_data.member_num)
 			{
 				int[] assign_id = new int[3];
 				int assign_num = this.IsMatchTeamMember(tech_data, member_id_list, member_num, assign_id, false);
@@ -375,7 +375,7 @@ public class CMonsterTech
 		for (int i = 0; i < (int)this.m_pHeader.data_num; i++)
 		{
 			MONSTER_TECH_DATA tech_data = this.m_pData[i];
-			if (member_num >= (int)tech_data.member_num)
+			if (member_num >= tech_data.member_num)
 			{
 				if (tech_data.team_caption != string.Empty)
 				{
@@ -396,11 +396,11 @@ public class CMonsterTech
 		{
 			return -1;
 		}
-		if (idx < 0 || (long)((ulong)this.m_pHeader.support_member_id_num) <= (long)idx)
+		if (idx < 0 || (long)((ulong)this.m_pHeader.support_member_id_num) <= idx)
 		{
 			return -1;
 		}
-		return (int)this.m_pSupportMemberID[idx];
+		return this.m_pSupportMemberID[idx];
 	}
 	public int GetSupportMemberID(int off, int idx)
 	{
@@ -439,13 +439,13 @@ public class CMonsterTech
 		for (int j = 0; j < (int)this.m_pHeader.data_num; j++)
 		{
 			MONSTER_TECH_DATA tech_data = this.m_pData[j];
-			if (member_num >= (int)tech_data.member_num)
+			if (member_num >= tech_data.member_num)
 			{
 				// Skips the matching cost when this record cannot raise any slot.
 				bool improvable = false;
 				for (int k = 0; k < 6; k++)
 				{
-					if (combi_bonus[k] < (int)tech_data.combi_bonus[k])
+					if (combi_bonus[k] < tech_data.combi_bonus[k])
 					{
 						improvable = true;
 						break;
@@ -460,9 +460,9 @@ public class CMonsterTech
 						result = true;
 						for (int l = 0; l < 6; l++)
 						{
-							if (combi_bonus[l] < (int)tech_data.combi_bonus[l])
+							if (combi_bonus[l] < tech_data.combi_bonus[l])
 							{
-								combi_bonus[l] = (int)tech_data.combi_bonus[l];
+								combi_bonus[l] = tech_data.combi_bonus[l];
 							}
 						}
 					}
@@ -562,7 +562,7 @@ public class CMonsterTech
 		}
 		// Rounds the summed turn values up; for example, 2.3 becomes 3.
 		round_count = (int)turn_total;
-		if ((float)round_count < turn_total)
+		if (round_count < turn_total)
 		{
 			round_count++;
 		}

@@ -258,7 +258,7 @@ public class CMotionControl : CppClass
     /// </summary>
     protected void SetMotion(CList<CMotionData> motion, int motion_id, MTN type)
     {
-        var md = (CMotionData)motion.pGetData();
+        var md = motion.pGetData();
         if (!md.CheckMotionID(motion_id))
             return;
 
@@ -303,7 +303,7 @@ public class CMotionControl : CppClass
         if (motion == null)
             return 0.0f;
 
-        var md = (CMotionData)motion.pGetData();
+        var md = motion.pGetData();
         if (md == null)
             return 0.0f;
 
@@ -315,7 +315,7 @@ public class CMotionControl : CppClass
         if (motion == null)
             return 0.0f;
 
-        var md = (CMotionData)motion.pGetData();
+        var md = motion.pGetData();
         if (md == null)
         {
             return 0.0f;
@@ -329,7 +329,7 @@ public class CMotionControl : CppClass
         if (motion == null)
             return 0.0f;
 
-        var md = (CMotionData)motion.pGetData();
+        var md = motion.pGetData();
         if (md == null)
         {
             return 0.0f;
@@ -356,7 +356,7 @@ public class CMotionControl : CppClass
 
         if (this.NowMotion)
         {
-            var md = (CMotionData)NowMotion.pGetData();
+            var md = NowMotion.pGetData();
             info.now_motion = md;
 
             info.now_key = md.LocalKeyToKey(this.NowMotionID, this.NowMotionKey);
@@ -364,7 +364,7 @@ public class CMotionControl : CppClass
 
         if (this.NextMotion)
         {
-            var md = (CMotionData)NextMotion.pGetData();
+            var md = NextMotion.pGetData();
             info.next_motion = md;
 
             info.next_key = md.LocalKeyToKey(this.NextMotionID, this.NextMotionKey);
@@ -385,7 +385,7 @@ public class CMotionControl : CppClass
             info.data_id = this.NowMotion.GetID();
 
             // モーションキー情報取得
-            var md = (CMotionData)NowMotion.pGetData();
+            var md = NowMotion.pGetData();
             info.motion = md.GetMotionKey(this.NowMotionID);
 
             // モーションのキーフレームを取得
@@ -465,7 +465,7 @@ public class CMotionControl : CppClass
         if (m_pGetNow == null)
             return null;
 
-        var d = (CMotionData)m_pGetNow.pGetData();
+        var d = m_pGetNow.pGetData();
         data_id = m_pGetNow.GetID();
         // The cursor moves past the node before the data is returned. The list should not be
         // changed during a walk.
@@ -1010,7 +1010,7 @@ public class CMotionControl : CppClass
 
             if (motion.GetDeleteKey() == (uint)del_key)
             {
-                var def = (CMotionData)motion.pGetData();
+                var def = motion.pGetData();
 
                 // Deleting the playing clip clears all playback state. Deleting the clip being
                 // blended to cancels only the blend.
@@ -1437,7 +1437,7 @@ public class CMotionManager : CppClass
         if (m_pGetNow == null)
             return null;
 
-        var d = (CMotionControl)m_pGetNow.pGetData();
+        var d = m_pGetNow.pGetData();
         parts_id = m_pGetNow.GetID();
         m_pGetNow = m_pGetNow.GetNext();
 

@@ -28,7 +28,7 @@ public class CPartyItemData
 		int i;
 
 		//-- 袋
-		if ( cid == (int)GameConst.HUKURO_ID ) {
+		if ( cid == GameConst.HUKURO_ID ) {
 			foreach ( USER_ITEM_DATA ud in hukuro ) {
 				ud.Init();
 			}
@@ -211,7 +211,7 @@ public class CPartyItemData
 				continue;
 			}
 
-			USER_ITEM_DATA hukuro_tmp = user_param.SearchUSER_ITEM_DATA(pdata[i].item_no, hukuro, (int)GameConst.POSE_LENGE);
+			USER_ITEM_DATA hukuro_tmp = user_param.SearchUSER_ITEM_DATA(pdata[i].item_no, hukuro, GameConst.POSE_LENGE);
 			if (null != hukuro_tmp) {
 				// A full bag stack at 999 still takes the item off the member, so the item is
 				// discarded rather than kept.
@@ -224,7 +224,7 @@ public class CPartyItemData
 					obtain_num++;
 				}
 			} else {
-				hukuro_tmp = user_param.SpaceUSER_ITEM_DATA(hukuro, (int)GameConst.POSE_LENGE);
+				hukuro_tmp = user_param.SpaceUSER_ITEM_DATA(hukuro, GameConst.POSE_LENGE);
 				if (null != hukuro_tmp) {
 					hukuro_tmp.item_no = pdata[i].item_no; // 袋の方に入れる
 					hukuro_tmp.num = 1;		// 1個
@@ -485,7 +485,7 @@ public class CPartyItemData
 					tmp_hukuro.Init();
 				}
 				// 袋をめくり直し
-				this.PackItem((int)GameConst.HUKURO_ID);
+				this.PackItem(GameConst.HUKURO_ID);
 
 
 				return del_num;     // 削除できなかった個数
@@ -567,7 +567,7 @@ public class CPartyItemData
 					tmp_hukuro.Init();
 					// 袋をめくり直し
 					if (pack) {
-						this.PackItem((int)GameConst.HUKURO_ID);
+						this.PackItem(GameConst.HUKURO_ID);
 					}
 					break;
 				}
@@ -610,7 +610,7 @@ public class CPartyItemData
 		int i;
 
 		//-- 袋
-		if ( (id_s == (int)GameConst.HUKURO_ID) && (id_d == (int)GameConst.HUKURO_ID) ) {
+		if ( (id_s == GameConst.HUKURO_ID) && (id_d == GameConst.HUKURO_ID) ) {
 			// Ignores listpos_d and moves the source bag slot to the top by successive swaps,
 			// shifting the slots above it down by one.
 			for ( i = listpos_s; i > 0; i-- ) {
@@ -893,7 +893,7 @@ public class CPartyItemData
 	/// <returns></returns>
 	public int GetItemListNo(int cid, int pos_no) {
 		//-- 袋の時
-		if ( cid == (int)GameConst.HUKURO_ID ) {
+		if ( cid == GameConst.HUKURO_ID ) {
 			if ( (pos_no < 0) || (GameConst.POSE_LENGE <= pos_no) ) {
 				return 0;
 			}
@@ -957,7 +957,7 @@ public class CPartyItemData
 		int ret = 0;
 
 		//-- 袋を指定された時
-		if ( cid == (int)GameConst.HUKURO_ID ) {
+		if ( cid == GameConst.HUKURO_ID ) {
 			USER_ITEM_DATA pHukuro = hukuro[0];
 			// Counts only the first 396 bag slots, independent of GameConst.HUKURO_MAX.
 			for ( i = 0; i < 396; i++ ) {
@@ -1000,7 +1000,7 @@ public class CPartyItemData
 		// 個人から持ってるアイテムの場所を検索する
 		// 持ってなければ-1を返す
 
-		if ( (cid < 0) || ((int)GameConst.HUKURO_ID <= cid) ) {
+		if ( (cid < 0) || (GameConst.HUKURO_ID <= cid) ) {
 			return -1;
 		}
 

@@ -552,7 +552,7 @@ protected void GetActionResult(BTL_CHARA_INFO action_chara)
 							
 							p_curr_partymem		= p_curr_partymem.nextQueue;				// グループリーダからの行動のみ配列にいれておきたい
 	
-							if(p_curr_partymem.priorityQueue == (int)UInt16.MaxValue)		// ＢＴＬCHARACTERの終端はこいつ！
+							if(p_curr_partymem.priorityQueue == UInt16.MaxValue)		// ＢＴＬCHARACTERの終端はこいつ！
 								break;
 							
 							if(p_curr_partymem.pCharInfo == null)
@@ -679,7 +679,7 @@ protected void GetActionResult(BTL_CHARA_INFO action_chara)
 								p_curr_partymem_inc		=	m_action_char_list;
 								while(p_curr_partymem_inc.nextQueue != null)
 								{
-									if(p_curr_partymem_inc.priorityQueue == (int)UInt16.MaxValue)		// ＢＴＬCHARACTERの終端はこいつ！
+									if(p_curr_partymem_inc.priorityQueue == UInt16.MaxValue)		// ＢＴＬCHARACTERの終端はこいつ！
 										break;
 	
 									p_curr_partymem_inc			= p_curr_partymem_inc.nextQueue;				// グループリーダからの行動のみ配列にいれておきたい
@@ -789,7 +789,7 @@ protected void GetActionResult(BTL_CHARA_INFO action_chara)
 												int target_unit		= info.GetTargetUnitID();
 												BTL_MONSTER_PARAM pBmp = btl_act.bactGetMonsterParam( target_unit );
 												if( pBmp != null		&&
-												( (int)pBmp.series & 0x02  ) != 0 )
+												( pBmp.series & 0x02  ) != 0 )
 												{
 													metal = true;
 												}
@@ -870,7 +870,7 @@ protected void GetActionResult(BTL_CHARA_INFO action_chara)
 								// A kill adds the damage, so the bigger kill wins. A non-kill adds
 								// 0xFFFF minus the remaining HP. Example: HP 100 and damage 30 add
 								// 65535-70=65465, so the target left with less HP ranks higher.
-								if(killer == true)	think.select_priority+= (int)think.dmg;		// 高いダメージを与えられるなら優先する
+								if(killer == true)	think.select_priority+= think.dmg;		// 高いダメージを与えられるなら優先する
 								else			think.select_priority+= (0xFFFF - (tcharainfo.GetHp() - think.dmg));			// ダメージ量が下回る場合には早く確実により大きなダメージを
 
 								if(temp_num == 0)	continue;

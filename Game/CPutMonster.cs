@@ -468,7 +468,7 @@ public class CPutMonster : CppClass
 		//敵キャラの配置に合わせて縮小
 		float x_dist = 0;
 		if (width < dwidth) {
-			x_dist = ((dwidth - width) / (float)(cnum+1));
+			x_dist = ((dwidth - width) / (cnum+1));
 			width = dwidth;
 		}
 		
@@ -572,7 +572,7 @@ public class CPutMonster : CppClass
 		//---配置---
 		CCharacter2	chara = null;
 		for (int i = 0; i < chr_num; i++) {
-			if( ( chara = scene.GetCharacter( (int) chr_inf[i].scene_id ) ) == null ) continue;
+			if( ( chara = scene.GetCharacter( chr_inf[i].scene_id ) ) == null ) continue;
 			chara.SetPosition(pos_result[i]);
 			chara.SetRotation(rot_result[i]);
 		}
@@ -714,7 +714,7 @@ public class CPutMonster : CppClass
 		}
 		ctr.x = 0;
 		ctr.y = 0;
-		ctr.z /= (float)num;
+		ctr.z /= num;
 		float max = 0;
 		float dist = -1;
 		int dist_pos = 0;

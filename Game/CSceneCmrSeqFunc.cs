@@ -1121,8 +1121,8 @@ public class CSceneCmrSeqFunc
 					Vector3 work = new Vector3();
 					// Amplitude shrinks linearly with the counter. Example: pos 4 over 8 frames
 					// gives amplitude 4 - 0.5*count, reaching zero at the end.
-					DivVector(ref work, seq.pos, (float) seq.iparam);	// 減速する処理.
-					MulVector(ref work, work, (float) scs.mQuakeCnt);
+					DivVector(ref work, seq.pos, seq.iparam);	// 減速する処理.
+					MulVector(ref work, work, scs.mQuakeCnt);
 					SubVector(ref scs.mQuake, seq.pos, work);
 				}
 				scs.mQuakeCnt++;
@@ -1161,7 +1161,7 @@ public class CSceneCmrSeqFunc
 
 				// On the first frame seq.pos is divided in place, changing the command's stored
 				// data; it becomes the per-frame decrement subtracted from the amplitude below.
-				DivVector(ref seq.pos, seq.pos, (float) seq.iparam);	// 減速する処理.
+				DivVector(ref seq.pos, seq.pos, seq.iparam);	// 減速する処理.
 			}
 
 			scs.mQuakePos = scs.mNowPos;

@@ -34,7 +34,7 @@ public class CampaignItem {
 			if( dq_main.SaveData.Load( s, (CDqSaveData)null ) != false )
 			{
 				for( int i=0; i<500; i++ ){
-					mUsedCodeIndex[ (int)( s ), i ] = ( int )dq_main.SaveData.UsedPresentCode.Code[ i ];
+					mUsedCodeIndex[ (int)( s ), i ] = dq_main.SaveData.UsedPresentCode.Code[ i ];
 				}
 				mIsLoadSuccess[ (int)( s ) ] = true;
 			}

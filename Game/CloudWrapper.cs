@@ -491,7 +491,7 @@ public class CloudWrapper : MonoBehaviour, OnStateLoadedListener {
 		AndroidJavaObject pm = app.Call<AndroidJavaObject>( "getPackageManager" );
 		int flags = new AndroidJavaClass( "android.content.pm.PackageManager" ).GetStatic<int>( "GET_META_DATA" );
 		AndroidJavaObject info = pm.Call<AndroidJavaObject>( "getPackageInfo", name, flags );
-		String versionName = (String)info.Get<string>( "versionName" );
+		String versionName = info.Get<string>( "versionName" );
 		GooglePlayGames.OurUtils.Logger.d( "versionName : " + versionName );
 
 		// Each dotted part takes three decimal digits: "1.2.3" becomes 1002003. A part of 1000 or
@@ -574,7 +574,7 @@ public class CloudWrapper : MonoBehaviour, OnStateLoadedListener {
 		int v = 0;
 		for ( int i=0; i<INT_SIZE; i++ ) {
 			// Little-endian read matching SetArray; byte 0 is the lowest-order byte.
-			v += ((int)a[offset+i] & 0xff) << ((8*i) & 0x1F);
+			v += (a[offset+i] & 0xff) << ((8*i) & 0x1F);
 		}
 		GooglePlayGames.OurUtils.Logger.d( string.Format("BYTE : {0:X2},{1:X2},{2:X2},{3:X2}", a[offset], a[offset+1], a[offset+2], a[offset+3] ) );
 		GooglePlayGames.OurUtils.Logger.d( string.Format("INT : {0:X8}", v ) );

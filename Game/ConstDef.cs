@@ -84,5 +84,5 @@ public static class ConstDef
 	//---
 	public const int SOUND_STRM_NUM = 8; /**< ストリーム再生数上限 */
 	public const int UCHAR_MAX = 255;
-	public const int INT_MAX = ((int)0x7fffffff);
+	public const int INT_MAX = (0x7fffffff);
 }

@@ -1209,7 +1209,7 @@ public class CtrlAlchemyPotRecipe
 
 			if (materialId != (int)eMaterialItemID.ID_NO_MATERIAL)
 			{
-				RecipeKnowledge knowledge = AlchemyPotUI.IsKnowRecipeInfo( recipe_info, (int)(materialKind+1) );
+				RecipeKnowledge knowledge = AlchemyPotUI.IsKnowRecipeInfo( recipe_info, (materialKind+1) );
 
 				if (knowledge == RecipeKnowledge.Full)
 				{
@@ -1657,7 +1657,7 @@ public class CtrlAlchemyPotRecipe
 		for( int materialKind = 0; materialKind < (int)eMaterialKind.MATERIAL_KIND_MAX; materialKind++ )
 		{
 			if( recipe_info.material[materialKind] != (int)eMaterialItemID.ID_NO_MATERIAL ){
-				RecipeKnowledge knowledge = AlchemyPotUI.IsKnowRecipeInfo( recipe_info, (int)materialKind + 1 );
+				RecipeKnowledge knowledge = AlchemyPotUI.IsKnowRecipeInfo( recipe_info, materialKind + 1 );
 				result &= (knowledge == RecipeKnowledge.Full);
 			}
 		}

@@ -1348,7 +1348,7 @@ public class CtrlBuy
 				// LoadEndCheck to go false before leaving.
 				dq_mainchara.GetEquipListMan().LoadCheck(
 						dq_menu.GetCmdEnvInfo().GetScene(), pCharSelWindow.CurUnitId,
-						(mgCStack)dq_menu.GetCmdEnvInfo().getStack(), true, false);
+						dq_menu.GetCmdEnvInfo().getStack(), true, false);
 				meStep = eStep.eStep_Update;
 				next = true;
 				break;

@@ -272,7 +272,7 @@ public class CtrlColculator
 	{
 		int money = 0;
 
-		if( (int)piBankUI.BankMode == (int)eBankMode.Deposit ) {
+		if( piBankUI.BankMode == (int)eBankMode.Deposit ) {
 			// Room left below the 99999999 cap, e.g. a bank balance of 99999000 leaves 999 that
 			// can still be deposited.
 			money = 99999999 - dq_main.SaveData.UserData.BankMoney;

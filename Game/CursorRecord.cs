@@ -198,12 +198,12 @@ public class TabedCursorRecordData : CursorRecordData
 	public override void Reset()
 	{
 		base.Reset();
-		tabIndex = (int)INVALID_TAB;
+		tabIndex = INVALID_TAB;
 	}
 
 	public virtual void ResetTab()
 	{
-		tabIndex = (int)INVALID_TAB;
+		tabIndex = INVALID_TAB;
 	}
 
 	public virtual void Set(int tabIdx, int pageIdx, int cursorIdx)
@@ -248,13 +248,13 @@ public class ToolPartyBagTabedCursorRecordData : TabedCursorRecordData
 	public override void Reset()
 	{
 		base.Reset();
-		tabIndex = (int)DEFAULT_TAB;
+		tabIndex = DEFAULT_TAB;
 		changeTab = TabSetStyle.None;
 	}
 
 	public override void ResetTab()
 	{
-		tabIndex = (int)DEFAULT_TAB;
+		tabIndex = DEFAULT_TAB;
 	}
 
 	/// <summary>

@@ -227,7 +227,7 @@ public class DQ_PERSON_STATUS_PARAM {
 	/// </summary>
 	/// <returns></returns>
 	public int GetLevel() {
-		return (int)Level;
+		return Level;
 	}
 	/// <summary>
 	/// Level加算
@@ -348,7 +348,7 @@ public class DQ_PERSON_STATUS_PARAM {
 
 		add_vol = set_param - old_point;
 
-		return (int)this.st_param[id];
+		return this.st_param[id];
 	}
 	/// <summary>
 	/// 能力値取得
@@ -370,7 +370,7 @@ public class DQ_PERSON_STATUS_PARAM {
 		}
 
 		ret_param = 0;
-		ret_param = (int)this.st_param[id];
+		ret_param = this.st_param[id];
 
 		return ret_param;
 	}
@@ -501,7 +501,7 @@ public class DQ_PERSON_STATUS_PARAM {
 	/// <param name="bit">The bit.</param>
 	/// <returns></returns>
 	public int CheckMagicBitDirect(UInt32 bit) {
-		if ( (this.magic_bit & (UInt64)bit) != 0 ) {
+		if ( (this.magic_bit & bit) != 0 ) {
 			return 1;
 		}
 		return 0;
@@ -515,7 +515,7 @@ public class DQ_PERSON_STATUS_PARAM {
 	public UInt64 SetMagicBit(UInt32 set_bit, bool orflg = true) {
 
 		if ( orflg ) {
-			this.magic_bit |= (UInt64)set_bit;
+			this.magic_bit |= set_bit;
 		} else {
 			// Replaces the whole mask with the 32-bit value, so any upper 32 learned bits are
 			// lost.

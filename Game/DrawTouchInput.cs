@@ -37,7 +37,7 @@ public class DrawTouchInput : MonoBehaviour
 
 	private Rect AdjustScreen(Rect rect)
 	{
-		float num = (float)Screen.width;
+		float num = Screen.width;
 		rect.x *= num;
 		rect.y *= num;
 		rect.width *= num;

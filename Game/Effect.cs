@@ -241,7 +241,7 @@ public static class Effect
 	public static float UniformityRand(float orig, float dispersion)
 	{
 		float num = 0f;
-		num = (float)Conversion.rand() / 32767f;
+		num = Conversion.rand() / 32767f;
 		num *= dispersion;
 		return orig + num - dispersion / 2f;
 	}
@@ -257,10 +257,10 @@ public static class Effect
 		float num = 0f;
 		for (int i = 0; i < convergence; i++)
 		{
-			num += (float)Conversion.rand() / 32767f;
-			num -= (float)Conversion.rand() / 32767f;
+			num += Conversion.rand() / 32767f;
+			num -= Conversion.rand() / 32767f;
 		}
-		num /= (float)convergence;
+		num /= convergence;
 		num *= dispersion;
 		return orig + num;
 	}

@@ -7,8 +7,8 @@ public static class field_info
 
   public static void LoadWorldBaseInfo(FileBytePtr read_adr, mgCStack stack)
   {
-    field_info.p_world_info_header = (WORLD_AREA_INFO_HEADER) null;
-    field_info.p_field_bgpack_head = (menu_mes.MES_STRING_VAR_TABLE) null;
+    field_info.p_world_info_header = null;
+    field_info.p_field_bgpack_head = null;
     // Both tables are cleared first, so a null address leaves them null and later lookups return
     // defaults.
     if (!(bool) read_adr)
@@ -16,18 +16,18 @@ public static class field_info
     file.ChangeDir("map/f01/");
     int num;
     if (file.LoadFile2("worldinfo4.bin", ref read_adr, out num))
-      field_info.p_world_info_header = WORLD_AREA_INFO_HEADER.LoadCreate((BytePtr) read_adr, (mgCStack) null);
+      field_info.p_world_info_header = WORLD_AREA_INFO_HEADER.LoadCreate((BytePtr) read_adr, null);
     if (file.LoadFile2("fbgpack.bin", ref read_adr, out num))
-      field_info.p_field_bgpack_head = menu_mes.MES_STRING_VAR_TABLE.LoadCreate((BytePtr) read_adr, (mgCStack) null);
+      field_info.p_field_bgpack_head = menu_mes.MES_STRING_VAR_TABLE.LoadCreate((BytePtr) read_adr, null);
     // Resets the working directory after reading from map/f01/.
-    file.ChangeDir((string) null);
+    file.ChangeDir(null);
   }
 
   public static WORLD_AREA_INFO[] GetWorldAreaDataInfoNum(out int world_area_num)
   {
     world_area_num = 0;
-    if ((CppClass) field_info.p_world_info_header == (CppClass) null)
-      return (WORLD_AREA_INFO[]) null;
+    if (field_info.p_world_info_header == null)
+      return null;
     // The count comes from the header, not from the array length.
     world_area_num = field_info.p_world_info_header.num;
     return field_info.p_world_info_header.data;
@@ -38,20 +38,20 @@ public static class field_info
     int world_area_num;
     WORLD_AREA_INFO[] areaDataInfoNum = field_info.GetWorldAreaDataInfoNum(out world_area_num);
     if (areaDataInfoNum == null)
-      return (WORLD_AREA_INFO) null;
+      return null;
     for (int index = 0; index < world_area_num; ++index)
     {
       WORLD_AREA_INFO data = areaDataInfoNum[index];
       if (world_area_id == data.area_id)
         return data;
     }
-    return (WORLD_AREA_INFO) null;
+    return null;
   }
 
   public static int GetFieldSoundID(FIELD_AREA world_id)
   {
     WORLD_AREA_INFO areaDataInfo = field_info.GetWorldAreaDataInfo(world_id);
-    if ((CppClass) areaDataInfo != (CppClass) null)
+    if (areaDataInfo != null)
       return areaDataInfo.sound_set_id;
     // 1600 is the fallback sound set when the area id is not in the table.
     return 1600;
@@ -59,26 +59,26 @@ public static class field_info
 
   public static bool GetFieldPackFile(string block_name, out string in_path, out string src_name, out FIELD_AREA world_id)
   {
-    in_path = (string) null;
-    src_name = (string) null;
+    in_path = null;
+    src_name = null;
     world_id = FIELD_AREA.NONE;
-    if (block_name == null || (CppClass) field_info.p_field_bgpack_head == (CppClass) null)
+    if (block_name == null || field_info.p_field_bgpack_head == null)
       return false;
     int index = 0;
     while (true)
     {
       // Entries use 10 string ids each, starting at 10: +0 block name, +1 pack file, +2 area id.
       // For index 2 these are 30, 31 and 32. The scan stops at the first missing block name.
-      string mesStringData1 = menu_mes.GetMesStringData((menu_mes.MES_STRING_VAR_TABLE) field_info.p_field_bgpack_head, 10 + index * 10);
+      string mesStringData1 = menu_mes.GetMesStringData(field_info.p_field_bgpack_head, 10 + index * 10);
       if (mesStringData1 != null)
       {
         if (block_name == mesStringData1)
         {
-          string mesStringData2 = menu_mes.GetMesStringData((menu_mes.MES_STRING_VAR_TABLE) field_info.p_field_bgpack_head, 10 + index * 10 + 1);
+          string mesStringData2 = menu_mes.GetMesStringData(field_info.p_field_bgpack_head, 10 + index * 10 + 1);
           src_name = mesStringData2;
           in_path = dq_fieldmap.GetFieldRootDir(MAPBG.MAPBG_FIELD) + "rula/" + mesStringData2;
           world_id = FIELD_AREA.NONE;
-          string mesStringData3 = menu_mes.GetMesStringData((menu_mes.MES_STRING_VAR_TABLE) field_info.p_field_bgpack_head, 10 + index * 10 + 2);
+          string mesStringData3 = menu_mes.GetMesStringData(field_info.p_field_bgpack_head, 10 + index * 10 + 2);
           // The area id is parsed only when a pack file name exists; otherwise it stays NONE.
           if (mesStringData2 != null)
             world_id = (FIELD_AREA) Conversion.atoi(mesStringData3, 0);
@@ -94,12 +94,12 @@ public static class field_info
 
   public static bool GetFieldScriptFileName(out string file_name, string area_name)
   {
-    file_name = (string) null;
-    WORLD_AREA_INFO worldAreaDataInfo = (WORLD_AREA_INFO) null;
+    file_name = null;
+    WORLD_AREA_INFO worldAreaDataInfo = null;
     FLDMEM_MAPTABLE memMapTable = field_sub.GetMemMapTable(dq_fieldmap.GetFieldCord(area_name), FIELD_AREA.NONE);
-    if ((CppClass) memMapTable != (CppClass) null)
+    if (memMapTable != null)
       worldAreaDataInfo = field_info.GetWorldAreaDataInfo(memMapTable.area_type);
-    if ((CppClass) worldAreaDataInfo != (CppClass) null)
+    if (worldAreaDataInfo != null)
       dq_fieldmap.GetFieldDataPath(worldAreaDataInfo.script_name, out file_name, MAPBG.MAPBG_NONE);
     else
       dq_fieldmap.GetFieldDataPath("f01dbg.stb", out file_name, MAPBG.MAPBG_NONE);

@@ -365,7 +365,7 @@ public class PartySelectDisplayPattern
 
 		// Any nonzero flag set means the ailment window may be shown; NoCure is the only value
 		// that hides it.
-		if ((int)m_cureStatus != (int)CureAbnormalStatus.NoCure)
+		if (m_cureStatus != (int)CureAbnormalStatus.NoCure)
 		{
 			isCure = true;
 		}

@@ -163,7 +163,7 @@ public class HAIKAI_MONSTER_NAME_HEADER
 		// Skips a 2-byte pad so the records start aligned.
 		rawData.GetInt16();
 
-		info = new HAIKAI_MONSTER_NAME[(int)monster_num];
+		info = new HAIKAI_MONSTER_NAME[monster_num];
 
 		for( int loop = 0; loop < info.Length; ++loop  )
 		{

@@ -56,7 +56,7 @@ public class FLD_BLOCK_DATA : CppClass
 		{
 			return;
 		}
-		now_subinfo = fld_block_info.GetFldNowSubInfo((int)scene.GetNowTimeBand());
+		now_subinfo = fld_block_info.GetFldNowSubInfo(scene.GetNowTimeBand());
 	}
 
 	/// <summary>

@@ -43,7 +43,7 @@ public class FieldMagcLuraWindow : FieldToolWindowBase
 		listPageData = ListPageData.Create(pageNum, RulaDestinationListPage.NumPerPage, new ListPageOne.CreateNewData(ListRulaDestinationOne.Create));
 		RulaDestinationListPage page = new RulaDestinationListPage();
 		page.SetListPageData(listPageData, new AbstractGetSetListPage.GetSourceData(page.GetRulaDestinationData), count);
-		circularManager.SetLogicalPageNum((int)listPageData.totalPageNum);
+		circularManager.SetLogicalPageNum(listPageData.totalPageNum);
 		circularManager.ResetPageManager(true, true);
 		itemListItem.SetUIAreaItemPanel(windowPrefabTag.areaItemPanelList[0], 0);
 		isPageNoItem = !page.SetUIAreaItemPanelFromListPageData(itemListItem.areaItemPanel, listPageData, 0);

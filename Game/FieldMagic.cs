@@ -503,7 +503,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus> {
                 BattleListResult result = partySelect.GetResult();
                 int tabcharacter = selectedTab;
                 // The target is the group list id chosen in partySelect, passed as toOrderIndex.
-                int toTarget = (int)result.TargetGroupListId;
+                int toTarget = result.TargetGroupListId;
                 int useMagicIndex = (int)useMagicId;
                 if(FieldMenuCommand.Get() != null) {
                     FieldMenuCommand.MCParam param;
@@ -591,7 +591,7 @@ public class FieldMagic : StateFieldFlowBase<FieldMagic, FieldMagicStatus> {
                 // Select Target 
                 int tabcharacter = selectedTab;
                 // Spells without a target selection always send target 0.
-                int toTarget = (int)0;
+                int toTarget = 0;
                 int useMagicIndex = (int)useMagicId;
         
                 if(FieldMenuCommand.Get() != null) {

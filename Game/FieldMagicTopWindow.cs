@@ -32,7 +32,7 @@ public class FieldMagicTopWindow : FieldToolWindowBase
 	{
 		playerOrder = order;
 		listPageData = utility.ApplyMagicSpellList(ListUtility.MagicListType.Field, order, NumPerPage);
-		circularManager.SetLogicalPageNum((int)listPageData.totalPageNum);
+		circularManager.SetLogicalPageNum(listPageData.totalPageNum);
 		circularManager.ResetPageManager(true, true);
 		ChangeCurrentUIAreaItemPanel(windowPrefabTag.areaItemPanelList[0], 0);
 		itemListItem.SetUIAreaItemPanel(windowPrefabTag.areaItemPanelList[0], 0);

@@ -138,11 +138,11 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		bool bag = GUIUtility.IsBagIndex(charIndex);
 		this.listPageData = bag ? this.utility.ApplyItemListForBag(this.narrowDownItemBuf, 6, this.tabCtrl.GetTabITEMTYPEInfo(this.SelectTabIndex))
 			: this.utility.ApplyItemList(charIndex, 6, FieldTool.Get().EquipList);
-		base.circularManager.SetLogicalPageNum((int)this.listPageData.totalPageNum);
+		base.circularManager.SetLogicalPageNum(this.listPageData.totalPageNum);
 		base.circularManager.ResetPageManager(true, true);
 		base.circularManager.InitPageNum(new PageCounter.ControlOtherDelegate(this.SetDispSortItemButton), PageCounter.PageNumberDisp.Text, new PageCounter.IsEnableDispDelegate(this.IsEnableDispPageChanger), new PageCounter.PageCounterActiveObjectDelegate(base.PageCounterActiveObject));
 		PartyBagListPage partyBagListPage = new PartyBagListPage();
-		AbstractGetSetListPage listPage = bag ? (AbstractGetSetListPage)partyBagListPage
+		AbstractGetSetListPage listPage = bag ? partyBagListPage
 			: FieldTool.Get().EquipList ? new CharacterEquipableItemNoTouchEmptyListPage() : new ToolItemListPage();
 		partyBagListPage.SetGUIWindow(this);
 		ToolPartyBagTabedCursorRecordData lastCursorRecordData = base.GetLastCursorRecordData() as ToolPartyBagTabedCursorRecordData;
@@ -156,7 +156,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 				// After stepping back past the first page of the next tab, the cursor goes to the
 				// last page of the new tab. With totalPageNum 3 that is page 2. An empty tab gives
 				// page -1, so the cursor is set to -1 as well, meaning no item is selected.
-				int num = (int)(this.listPageData.totalPageNum - 1);
+				int num = (this.listPageData.totalPageNum - 1);
 				if (num < 0)
 				{
 					b = -1;
@@ -215,13 +215,13 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		}
 		base.ChangeCurrentUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
 		this.itemListItem.SetUIAreaItemPanel(this.windowPrefabTag.areaItemPanelList[0], 0);
-		this.isPageNoItem = listPage.SetUIAreaItemPanelFromListPageData(this.itemListItem.areaItemPanel, this.listPageData, (int)lastCursorRecordData.GetPage(), new AbstractGetSetListPage.SetBlankPage(this.SetNoItemPageForBag));
-		this.RestoreCursor((int)lastCursorRecordData.GetCursor());
+		this.isPageNoItem = listPage.SetUIAreaItemPanelFromListPageData(this.itemListItem.areaItemPanel, this.listPageData, lastCursorRecordData.GetPage(), new AbstractGetSetListPage.SetBlankPage(this.SetNoItemPageForBag));
+		this.RestoreCursor(lastCursorRecordData.GetCursor());
 		base.circularManager.SetPageNum();
 		this.SetButtonStyle();
 		this.SetDescriptionText();
 		this.ResetFontColorByRate();
-		base.circularManager.RestartInitialPanel(base.circularManager.GetCircularPage(0), (int)lastCursorRecordData.GetPage());
+		base.circularManager.RestartInitialPanel(base.circularManager.GetCircularPage(0), lastCursorRecordData.GetPage());
 		// The page helper holds this window only while the list is being built. The reference is
 		// dropped at the end.
 		partyBagListPage.SetGUIWindow(null);
@@ -276,7 +276,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		CMessage cmessage = DescriptionMsg.AddLabel(label);
 		// A zero result from IsEnableEquipItem picks the precious-item description; any other
 		// result picks the ordinary bag-item text.
-		if (itemdata.IsEnableEquipItem((int)num) == 0)
+		if (itemdata.IsEnableEquipItem(num) == 0)
 		{
 			DescriptionMsg.ItemPrecious(cmessage, num);
 		}

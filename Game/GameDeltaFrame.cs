@@ -65,7 +65,7 @@ public static class GameDeltaFrame
 
 	public static int TIMESPEED_ADJUSTRATE(int _o)
 	{
-		return (int)((float)_o * mDeltaPer60);
+		return (int)(_o * mDeltaPer60);
 	}
 
 	public static float TSPEED_ADJUSTRATE_F(float _o)

@@ -273,7 +273,7 @@ public class MAIN_CTRL_INFO : CppClass
 
 	public int GetEncountBtlMapNo()
 	{
-		return (int)this.enc_poly.attr.btlmap;
+		return this.enc_poly.attr.btlmap;
 	}
 
 	/// <summary>
@@ -282,7 +282,7 @@ public class MAIN_CTRL_INFO : CppClass
 	/// </summary>
 	public int GetEncountTileNo()
 	{
-		int num = (int)this.enc_poly.attr.encountNo;
+		int num = this.enc_poly.attr.encountNo;
 		if (num < 0)
 		{
 			return 0;
@@ -311,18 +311,18 @@ public class MAIN_CTRL_INFO : CppClass
 			this.field_encflag = true;
 			// The env sound id is scaled by 4 to get a sequence number. When the player is off the
 			// ground, the polygon found by a vertical probe is used instead.
-			dq_ctrl.main_ctrl_info.env_seq_no = (int)this.g_MoveInfo.fpoly.attr.envSound * 4;
+			dq_ctrl.main_ctrl_info.env_seq_no = this.g_MoveInfo.fpoly.attr.envSound * 4;
 			if (!this.g_MoveInfo.foot)
 			{
 				CCPoly ccpoly = new CCPoly();
 				dq_move.CheckPositionY(scene, ref chara_pos, ccpoly, 2600f, 400f);
-				dq_ctrl.main_ctrl_info.env_seq_no = (int)ccpoly.attr.envSound * 4;
+				dq_ctrl.main_ctrl_info.env_seq_no = ccpoly.attr.envSound * 4;
 			}
 			scene.AutoChangeEnvOffset(dq_ctrl.main_ctrl_info.env_seq_no);
 			FIELD_AREA fieldActiveWorldID = dq_fieldmap.GetFieldActiveWorldID();
 			// In B_WORLD and C_WORLD, the foot polygon wins when it carries both an encounter and
 			// a battle map.
-			if ((fieldActiveWorldID == FIELD_AREA.B_WORLD || fieldActiveWorldID == FIELD_AREA.C_WORLD) && (int)this.g_MoveInfo.fpoly.attr.encountNo > 0 && (int)this.g_MoveInfo.fpoly.attr.btlmap > 0)
+			if ((fieldActiveWorldID == FIELD_AREA.B_WORLD || fieldActiveWorldID == FIELD_AREA.C_WORLD) && this.g_MoveInfo.fpoly.attr.encountNo > 0 && this.g_MoveInfo.fpoly.attr.btlmap > 0)
 			{
 				encPoly = this.g_MoveInfo.fpoly;
 			}
@@ -380,7 +380,7 @@ public class MAIN_CTRL_INFO : CppClass
 		{
 			encountNo = (short)(-encountNo);
 		}
-		return (int)(encountNo / 100);
+		return (encountNo / 100);
 	}
 
 	public CCTRL_SLIP GetSlipInfo()

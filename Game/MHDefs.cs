@@ -135,22 +135,22 @@ public class CGamePad : CppClass
 	
    public int	GetRX()
 	{
-		return input.AxisCalibration((int)pad.r3h);
+		return input.AxisCalibration(pad.r3h);
 	}
 	
    public int	GetRY()
 	{
-		return input.AxisCalibration((int)pad.r3v);
+		return input.AxisCalibration(pad.r3v);
 	}
 	
    public int	GetLX()
 	{
-		return input.AxisCalibration((int)pad.l3h);
+		return input.AxisCalibration(pad.l3h);
 	}
 	
    public int	GetLY()
 	{
-		return input.AxisCalibration((int)pad.l3v);
+		return input.AxisCalibration(pad.l3v);
 	}
 
 	public int AllOn()
@@ -231,7 +231,7 @@ public class CGamePad : CppClass
    public int	GetPadOn()
 	{
 		if( key_lock ) return (0);
-		return (int)pad.button;
+		return pad.button;
 	}
 		
    public int	GetPadDown()
@@ -239,13 +239,13 @@ public class CGamePad : CppClass
 		if( key_lock ) return (0);
 		// "Down" means pressed this frame and not pressed last frame. When key_lock is set, all
 		// queries return nothing.
-		return (int)(pad.button & ~old_pad.button);
+		return (pad.button & ~old_pad.button);
 	}
 
    public int	GetPadUp()
 	{
 		if( key_lock ) return (0);
-		return (int)(~pad.button & old_pad.button);
+		return (~pad.button & old_pad.button);
 	}
 	
 	//スティック入力を-1～1のfloatに合わせ込んで取得
@@ -583,7 +583,7 @@ public static class character
 			// wins, so duplicate names after it are never reached.
 			if( string.Compare(pinfo.fname, fname, true)== 0 ) {
 				size = pinfo.size;
-				return((BytePtr)pinfo.adr);
+				return(pinfo.adr);
 			}
 		}
 		return BytePtr.Null;
@@ -768,7 +768,7 @@ public static class character
 	//--------------------------------------------------
 	private static int _IMG(SPI_STACK st, int n)
 	{
-    	CCharacter chr = (CCharacter)ScanInfo.nowChr;
+    	CCharacter chr = ScanInfo.nowChr;
     	if(chr==null)   
 			return (0);
 		
@@ -959,7 +959,7 @@ public static class character
 	//--------------------------------------------------
 	private static int _OBJECT_NAME2(SPI_STACK st, int n)
 	{
-		CCharacter chr = (CCharacter)ScanInfo.nowChr;
+		CCharacter chr = ScanInfo.nowChr;
 		mgCStack stack = ScanInfo.LoadInfo.model_stack;
 		
 		if(!chr || !stack) return (0);

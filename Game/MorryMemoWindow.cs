@@ -66,12 +66,12 @@ public class MorryMemoWindow : GUIDelayWindow
 
         UILabel[] labels = windowPrefabTag.textList;
         // Only the value labels are set here. The caption labels keep their prefab text.
-        SetLabelText(labels[(int)ListIndex.LabelNicname], memoBase + (int)IdxNickName);
-        SetLabelText(labels[(int)ListIndex.LabelMonsterName], memoBase + (int)IdxName);
-        SetLabelText(labels[(int)ListIndex.LabelRaceName], memoBase + (int)IdxRace);
-        SetLabelText(labels[(int)ListIndex.LabelBattleTypeName], memoBase + (int)IdxBattleType);
-        SetLabelText(labels[(int)ListIndex.LabelInfoName], memoBase + (int)IdxInfo);
-        SetLabelText(labels[(int)ListIndex.LabelExplanationName], memoBase + (int)IdxExplanation);
+        SetLabelText(labels[(int)ListIndex.LabelNicname], memoBase + IdxNickName);
+        SetLabelText(labels[(int)ListIndex.LabelMonsterName], memoBase + IdxName);
+        SetLabelText(labels[(int)ListIndex.LabelRaceName], memoBase + IdxRace);
+        SetLabelText(labels[(int)ListIndex.LabelBattleTypeName], memoBase + IdxBattleType);
+        SetLabelText(labels[(int)ListIndex.LabelInfoName], memoBase + IdxInfo);
+        SetLabelText(labels[(int)ListIndex.LabelExplanationName], memoBase + IdxExplanation);
 
         //-----画像
         PrefabChildTag prefabChildTag = windowPrefabTag.prefabChildList[(int)ListIndex.ChildMonster];

@@ -18,8 +18,8 @@ public class _NAVI_SAVEFLAG_INFO_HEAD : CppClass
 		// Reads a 16-bit count and a padding short, then 4-byte records; a negative count throws.
 		this.num = p.GetInt16();
 		this.dmy = p.GetInt16();
-		this.data = new _NAVI_SAVEFLAG_INFO[(int)this.num];
-		for (int i = 0; i < (int)this.num; i++)
+		this.data = new _NAVI_SAVEFLAG_INFO[this.num];
+		for (int i = 0; i < this.num; i++)
 		{
 			this.data[i] = new _NAVI_SAVEFLAG_INFO(ref p);
 		}

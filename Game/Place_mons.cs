@@ -65,7 +65,7 @@ public static class place_mons
         {
             PLACEMONS_DATA data = FieldCharaMan.place_monsdata[i];
             FIELD_PLACE_CHARAINFO p_info = place_mons_data.GetFieldPlaceChrArrayData(i);
-            data.mos_id = (short)p_info.mons_id;
+            data.mos_id = p_info.mons_id;
             data.ptr_place_charainfo = p_info;
             data.place_id = 0;
             // A random spawn point is drawn only when there is more than one; with one point or
@@ -968,7 +968,7 @@ public static class place_mons
 
         bool move_think = true;
         // 回避
-        if ((arg.m_fldchara.think_bit & (int)FIELD_CHARA.THINK_BIT_PLAYER_AVOID) != 0)
+        if ((arg.m_fldchara.think_bit & FIELD_CHARA.THINK_BIT_PLAYER_AVOID) != 0)
         {
             if (0 < arg.m_fldchara.avoid_frm)
             {
@@ -977,13 +977,13 @@ public static class place_mons
             }
             else
             {
-                arg.m_fldchara.think_bit &= ~(int)FIELD_CHARA.THINK_BIT_PLAYER_AVOID;
+                arg.m_fldchara.think_bit &= ~FIELD_CHARA.THINK_BIT_PLAYER_AVOID;
             }
         }
         // プレイヤーに近づかれた感じの行動
-        if ((arg.m_fldchara.think_bit & (int)FIELD_CHARA.THINK_BIT_PLAYER_FIND) != 0)
+        if ((arg.m_fldchara.think_bit & FIELD_CHARA.THINK_BIT_PLAYER_FIND) != 0)
         {
-            if ((arg.m_fldchara.think_bit & (int)FIELD_CHARA.THINK_BIT_PLAYER_ACTION) != 0)
+            if ((arg.m_fldchara.think_bit & FIELD_CHARA.THINK_BIT_PLAYER_ACTION) != 0)
             {
                 move_think = false;
             }
@@ -1003,23 +1003,23 @@ public static class place_mons
                     // switch to escape.
                     if (to_dmin < 600.0f)
                     {
-                        arg.m_fldchara.think_bit |= (int)FIELD_CHARA.THINK_BIT_PLAYER_FIND;
+                        arg.m_fldchara.think_bit |= FIELD_CHARA.THINK_BIT_PLAYER_FIND;
                     }
                     if (to_dmin < 400.0f)
                     {
                         result = 3;
-                        arg.m_fldchara.think_bit |= (int)FIELD_CHARA.THINK_BIT_PLAYER_ACTION;
+                        arg.m_fldchara.think_bit |= FIELD_CHARA.THINK_BIT_PLAYER_ACTION;
                     }
                     break;
                 case (sbyte)PMONS_MOVE_TYPE.MOVE_ESCAPE:
                     if (to_dmin < 600.0f)
                     {
-                        arg.m_fldchara.think_bit |= (int)FIELD_CHARA.THINK_BIT_PLAYER_FIND;
+                        arg.m_fldchara.think_bit |= FIELD_CHARA.THINK_BIT_PLAYER_FIND;
                     }
                     if (to_dmin < 300.0f)
                     {
                         result = 4;
-                        arg.m_fldchara.think_bit |= (int)FIELD_CHARA.THINK_BIT_PLAYER_ACTION;
+                        arg.m_fldchara.think_bit |= FIELD_CHARA.THINK_BIT_PLAYER_ACTION;
                     }
                     break;
             }

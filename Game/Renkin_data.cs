@@ -318,11 +318,11 @@ public static class dq_renkin
         {
             if (pEnableItemList[i].item_no == item_no)
             {
-                if (((pEnableItemList[i].kyoka_bit & (int)RENKIN_KYOKA_V1) != 0) && (savedata.CheckRenkinLevel() < 2))
+                if (((pEnableItemList[i].kyoka_bit & RENKIN_KYOKA_V1) != 0) && (savedata.CheckRenkinLevel() < 2))
                 {
                     return true;
                 }
-                else if (((pEnableItemList[i].kyoka_bit & (int)RENKIN_KYOKA_V2) != 0) || ((pEnableItemList[i].kyoka_bit & (int)RENKIN_KYOKA_V1) != 0))
+                else if (((pEnableItemList[i].kyoka_bit & RENKIN_KYOKA_V2) != 0) || ((pEnableItemList[i].kyoka_bit & RENKIN_KYOKA_V1) != 0))
                 {
                     if (2 <= savedata.CheckRenkinLevel())
                     {

@@ -222,7 +222,7 @@ public static class ResumeExtensionData
                   if (0 < num) {
                         for (int lp = 0; lp < mEohHistory.Count; lp++) {
                               CObjectFrame target = GetResumeMapObj(table, num, mEohHistory[lp].mID.mID, mEohHistory[lp].mID.mName0, mEohHistory[lp].mID.mName1);
-                              if ((CppClass)target) {
+                              if (target) {
                                     Vector3 vec;
                                     vec = target.GetPosition();
                                     SetEohPos(mEohHistory[lp].mID.mID, mEohHistory[lp].mID.mName0, mEohHistory[lp].mID.mName1, vec);
@@ -342,7 +342,7 @@ public static class ResumeExtensionData
                   if (0 < num) {
                         for (lp = 0; lp < eoh.Length; lp++) {
                               CObjectFrame target = GetResumeMapObj(table, num, eoh[lp].m_id, eoh[lp].m_name0, eoh[lp].m_name1);
-                              if ((CppClass)target) {
+                              if (target) {
                                     if ((eoh[lp].m_type & 1) != 0)
                                           ResumeSetMapPos(target, eoh[lp].m_id, eoh[lp].m_name0, eoh[lp].m_name1, eoh[lp].m_posx, eoh[lp].m_posy, eoh[lp].m_posz);
                                     if ((eoh[lp].m_type & 2) != 0)
@@ -500,22 +500,22 @@ public static class ResumeExtensionData
                   if (id != -1) {
                         for (int lp = 0; lp < num; lp++) {
                               parts = table[lp].GetPlaceParts(id);
-                              if ((CppClass)parts) break;
+                              if (parts) break;
                         }
                   }
                   else {
                         for (int lp = 0; lp < num; lp++) {
                               parts = table[lp].GetPlaceParts(name0);
-                              if ((CppClass)parts) break;
+                              if (parts) break;
                         }
                   }
-                  if ((CppClass)parts) {
+                  if (parts) {
                         if (name1 == string.Empty) {
                               target = parts;
                         }
                         else {
                               piece = parts.SearchPiece(name1);
-                              if ((CppClass)piece) target = piece;
+                              if (piece) target = piece;
                         }
                   }
             }

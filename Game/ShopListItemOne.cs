@@ -17,7 +17,7 @@ public class ShopListItemOne : ListDataOne
 	public override void Init() {
 		base.Init();
 		this.num = 0;
-		this.equip = (byte)255;
+		this.equip = 255;
 		this.enable = true;
 	}
 	

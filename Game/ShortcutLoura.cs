@@ -81,7 +81,7 @@ public class ShortcutLoura
 			if ( StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().windowControl.IsCreateWindow == true &&
 				 StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().IsReady == true ) {
 				// The tab must be set before PressMagic so the magic window opens on the caster.
-				StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().selectedTab = (int)this.useCharacterIndex;
+				StateFlowBaseTemplate<FieldMagic, FieldMagicStatus>.Get().selectedTab = this.useCharacterIndex;
 				StateFlowBaseTemplate<FieldTopMenu, FieldTopMenuStatus>.Get().SendMessage("PressMagic");
 
 

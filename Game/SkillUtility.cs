@@ -108,7 +108,7 @@ public static class SkillUtility
         int val = dq_main.SaveData.UserData.GetSkillParam(unitId, skillSystemIndex);
 
         int skillPoint = 0;
-        int skillLevel = (int)player_grow.GetNowSkillLevel(unitId, (int)id, val, ref skillPoint);
+        int skillLevel = player_grow.GetNowSkillLevel(unitId, (int)id, val, ref skillPoint);
         return skillLevel;
     }
 

@@ -200,7 +200,7 @@ public class StaffRollUI : StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>, 
         // skipped movie is followed rather than frame time.
         float addTime = (float)((double)StaffRollUI._movie.GetNowTime() - this._playTimeCount);
         this._staffRollWindow.AdjustTweenFactor(addTime);
-        this._playTimeCount += (double)addTime;
+        this._playTimeCount += addTime;
         return false;
     }
 
@@ -250,7 +250,7 @@ public class StaffRollUI : StateFlowBaseTemplate<StaffRollUI, StaffRollStatus>, 
         // Scroll tween duration is the movie time left after all fixed waits, divided by the
         // scroll time at unit speed. For example, 4500 frames at 30 fps is 150 s; with 60 s fixed
         // and 45 s changeable the factor is 2.
-        float duration = (float)StaffRollUI._movieLength / App.FixedFrameRate;
+        float duration = StaffRollUI._movieLength / App.FixedFrameRate;
         UIDebug.Log("Movie Time : " + duration.ToString());
         duration -= this.CalcPlayTimeFixed();
         return duration / this.CalcPlayTimeChangeable();

@@ -17,7 +17,7 @@ public class TalkBalloonWindow : GUIDelayWindow
 		/// <summary>
 		/// Index 2 in tweenList: the two fade tweens come first, 0 and 1.
 		/// </summary>
-		NormalTweenScale = (int)ListIndex.FadeSprite + 2,
+		NormalTweenScale = ListIndex.FadeSprite + 2,
 	}
 
 	public BoxCollider balloonCollider;

@@ -16,7 +16,7 @@ public class TeamDetailsWindow : ListWindowBase
 	/// </summary>
 	private enum ListIndex
 	{
-		LabelTeamEdit = (int)TweenTeamName,
+		LabelTeamEdit = TweenTeamName,
 		TweenTeamName = 0,
 		TweenBG,
 		TweenBtnNextBack,
@@ -632,7 +632,7 @@ public class TeamDetailsWindow : ListWindowBase
 		
 		// The default name message is offset by the slot index, so slots 0 to 2 use three
 		// consecutive common messages.
-		string defaultname = MessageManager.GetCommonMsgBody((int)MessageManager.eCOMMON_IDX.eMSG_COMMON_32_081 + index);
+		string defaultname = MessageManager.GetCommonMsgBody(MessageManager.eCOMMON_IDX.eMSG_COMMON_32_081 + index);
 	
 		string spriteIconName;
 		spriteIconName = TeamInfomation.GetMonsterIconNameFromMonsterId(monsterId);

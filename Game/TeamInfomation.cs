@@ -197,7 +197,7 @@ public class TeamInfomation
 		profile.popularName = lang_func.GetSystemWordMonsterName(monsterId) ?? string.Empty;
 
 		MONSTER_TEAM_INFO_EX ex = dq_battle_data.btlMonsterTeamInfoEx.GetBattleMonsterTeamInfoEx(monsterId);
-		profile.tribeName = ((bool)(CppClass)ex ? MessageManager.GetCommonMsgBody(MSG_ID_LINEAGE + ex.GetType()) : null) ?? string.Empty;
+		profile.tribeName = ((bool)ex ? MessageManager.GetCommonMsgBody(MSG_ID_LINEAGE + ex.GetType()) : null) ?? string.Empty;
 		profile.groupName = mons_tech.MonsterTech.GetTeamCaption(new int[] { monsterId }, 1) ?? string.Empty;
 
 		SetBelongTeam(profile);
@@ -207,7 +207,7 @@ public class TeamInfomation
 		{
 			user_monsteam.MONSTER_TEAM_MEMBER_INFO info = dq_main.SaveData.MonsterTeam.GetTeamMateInfo(monsterId);
 			profile.hp = (info != null && info.IsDead()) ? 0 : sts.hp;
-			profile.mp = (info != null) ? System.Math.Min(info.mp, (int)sts.mp) : sts.mp;
+			profile.mp = (info != null) ? System.Math.Min(info.mp, sts.mp) : sts.mp;
 			profile.attack = sts.power;
 			profile.defence = sts.defence;
 			profile.speed = sts.agility;

@@ -228,7 +228,7 @@ public class EffectPartsData
 					}
 
 					// Alpha 128 counts as fully opaque here, so 64 gives a colour alpha of 0.5.
-					float ca = (float)para.m_alpha / 128.0f;
+					float ca = para.m_alpha / 128.0f;
 					GL.Color (new Color (1.0f, 1.0f, 1.0f, ca));
 
 					// Horizontal sway comes from the sine of the angle that Step advances.

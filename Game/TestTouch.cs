@@ -41,7 +41,7 @@ public class TestTouch : MonoBehaviour
 
 	private Rect AdjustScreen(Rect rect)
 	{
-		float num = (float)Screen.width;
+		float num = Screen.width;
 		rect.x *= num;
 		rect.y *= num;
 		rect.width *= num;

@@ -393,7 +393,7 @@ public class ToolMethod
         int targetItemId = partyItemData.GetItemListNo(charID, insideItemIndex);
         bool equipableItem = (itemdata.CheckEquipItemChara(targetItemId, charID) != itemdata.EQ_PARA.NOTEQUIP) ? true : false;
         bool equipedItem = (userData.CheckEquipListNo(charID, insideItemIndex) == user_param.EquipStatus.EQUIP) ? true : false;
-        bool cursedItem = (dq_menu_sub.IsCheckItemCurse(dq_menu_sub.CHK_CURSE.PLAYER, charID, (int)targetItemId));
+        bool cursedItem = (dq_menu_sub.IsCheckItemCurse(dq_menu_sub.CHK_CURSE.PLAYER, charID, targetItemId));
 
         if (equipableItem == false)
         {
@@ -428,7 +428,7 @@ public class ToolMethod
         CPartyItemData partyItemData = userData.PartyItemData;
         int charID = userData.GetPartyOrder(targetPlayerIndex);
         int targetItemId = partyItemData.GetItemListNo(charID, insideItemIndex);
-        if (dq_menu_sub.IsCheckItemCurse(dq_menu_sub.CHK_CURSE.PLAYER, charID, (int)targetItemId))
+        if (dq_menu_sub.IsCheckItemCurse(dq_menu_sub.CHK_CURSE.PLAYER, charID, targetItemId))
         {
             ret = true;
         }

@@ -104,7 +104,7 @@ public class VolumeSetting
     {
         // The file uses a 0..127 scale: 127 gives 1.0, 64 gives about 0.504. Values above 127 give
         // more than 1 and negatives give less than 0; nothing clamps them.
-        return (float)ps2vol / 127f;
+        return ps2vol / 127f;
     }
 
     // Token: 0x17000AC1 RID: 2753

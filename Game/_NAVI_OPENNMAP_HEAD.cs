@@ -4,7 +4,7 @@ public class _NAVI_OPENNMAP_HEAD : CppClass
 	{
 		// The count is read first, and GetInt16Array then fills exactly that many entries.
 		this.num = p.GetInt16();
-		this.data = new short[(int)this.num];
+		this.data = new short[this.num];
 		p.GetInt16Array(this.data);
 	}
 

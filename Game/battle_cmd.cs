@@ -753,7 +753,7 @@ public static class battle_cmd
 
 	private static bool BtlCmdPartySelect(int pushkey, CUserData userData, CMenuPartsGroupManager pPman, bool nextPtrStep)
 	{
-		int phase = (int)battle_cmd.PartyPhase;
+		int phase = battle_cmd.PartyPhase;
 		if (phase != 0 && phase == 1 && pushkey != 0)
 		{
 			if ((pushkey & 1) != 0)
@@ -981,7 +981,7 @@ public static class battle_cmd
 		{
 			return 0;
 		}
-		return (int)srcId;
+		return srcId;
 	}
 
 	/// <summary>
@@ -1130,7 +1130,7 @@ public static class battle_cmd
 		{
 			assignMessCls.MakeMesWinForce(21000 + dq_menu.magic_list_info.GetNowSelActID(index, 1));
 			menuPartsMan.SetMes2Abs(eMPTS_UNIQUE_ID.MUID_FRM_BTL_COMMENT2, 30, 112);
-			_chrinfo.GetUseMp((int)battle_cmd.NowSelectEnableMagicPoint);
+			_chrinfo.GetUseMp(battle_cmd.NowSelectEnableMagicPoint);
 			_chrinfo.GetMp();
 		}
 		int messGyouW = menuPartsMan.GetMessGyouW2(eMPTS_UNIQUE_ID.MUID_FRM_BTL_COMMENT2, 0);

@@ -576,7 +576,7 @@ public class brsCAction : CppClass {
         // The cast to CppClass makes the null test use CppClass's == rather than any comparison
         // declared on brsCBase; every typed getter below repeats it so an unset result gives
         // brsACT_NOT or null instead of a call on a null reference.
-        if ((CppClass)m_result == null) {
+        if (m_result == null) {
             return brsACTION_TYPE.brsACT_NOT;
         }
 
@@ -586,126 +586,126 @@ public class brsCAction : CppClass {
         // Interface is checked before the as cast so a subclass also answers for its base type;
         // for example a brsCCallFriend result returns true for brsACT_CALL_FRIEND, then
         // brsACT_CALL_FAMILY, so GetCallFamilyResult returns it as well.
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_DAMAGE)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_DAMAGE)) {
             return null;
         }
 
         return m_result as brsCDamage;
     }
     public brsCHeal GetHealResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_HEAL)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_HEAL)) {
             return null;
         }
 
         return m_result as brsCHeal;
     }
     public brsCMpDamage GetMpDamageResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_MP_DMG)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_MP_DMG)) {
             return null;
         }
 
         return m_result as brsCMpDamage;
     }
     public brsCMpHeal GetMpHealResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_MP_HEAL)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_MP_HEAL)) {
             return null;
         }
 
         return m_result as brsCMpHeal;
     }
     public brsCTame GetTameResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_TAME)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_TAME)) {
             return null;
         }
 
         return m_result as brsCTame;
     }
     public brsCStatusOnOff GetStatusOnOffResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_ST_ONOFF)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_ST_ONOFF)) {
             return null;
         }
 
         return m_result as brsCStatusOnOff;
     }
     public brsCDeath GetDeathResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_DEATH)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_DEATH)) {
             return null;
         }
 
         return m_result as brsCDeath;
     }
     public brsCRevival GetRevivalResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_REVIVAL)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_REVIVAL)) {
             return null;
         }
 
         return m_result as brsCRevival;
     }
     public brsCCallFamily GetCallFamilyResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_CALL_FAMILY)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_CALL_FAMILY)) {
             return null;
         }
 
         return m_result as brsCCallFamily;
     }
     public brsCCallFriend GetCallFriendResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_CALL_FRIEND)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_CALL_FRIEND)) {
             return null;
         }
 
         return m_result as brsCCallFriend;
     }
     public brsCMetamorphose GetMetamorphoseResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_METAMORPHOSE)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_METAMORPHOSE)) {
             return null;
         }
 
         return m_result as brsCMetamorphose;
     }
     public brsCFailed GetFailedResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_FAILED)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_FAILED)) {
             return null;
         }
 
         return m_result as brsCFailed;
     }
     public brsCNoAction GetNoActionResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_NOACTION)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_NOACTION)) {
             return null;
         }
 
         return m_result as brsCNoAction;
     }
     public brsCNG GetNGResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_NG)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_NG)) {
             return null;
         }
 
         return m_result as brsCNG;
     }
     public brsCEscape GetEscapeResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_ESCAPE)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_ESCAPE)) {
             return null;
         }
 
         return m_result as brsCEscape;
     }
     public brsCSteal GetStealResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_STEAL)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_STEAL)) {
             return null;
         }
 
         return m_result as brsCSteal;
     }
     public brsCParamUp GetParamUpResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_PARAM_UP)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_PARAM_UP)) {
             return null;
         }
 
         return m_result as brsCParamUp;
     }
     public brsCEtc GetEtcResult () {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_ETC)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_ETC)) {
             return null;
         }
 
@@ -804,7 +804,7 @@ public class brsCAction : CppClass {
 
     public brsCStatus GetStatusResult ()
     {
-        if ((CppClass)m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_STATUS)) {
+        if (m_result == null  ||  !m_result.Interface(brsACTION_TYPE.brsACT_STATUS)) {
             return null;
         }
         return m_result as brsCStatus;

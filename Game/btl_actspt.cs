@@ -649,7 +649,7 @@ public static class btl_actspt
 		var target = s_get_target(sinfo);
 
 		var mag = arg.pstack.pop_string(0);
-		var sort = (SPELL_DEFENCE) s_GetMagicSort(mag);
+		var sort = s_GetMagicSort(mag);
 
 		var det = target.GetSpellDefense(sort);
 		arg.pstack.ret_int(det);

@@ -130,7 +130,7 @@ public static class btl_cmn
 			BattleDebug.OrderBattleSelFlag = true;	// ShortCutボタンにて発動した
 
 			// Degrees to radians, for example 90 becomes π/2.
-			BattleDebug.FieldAngleF = (Mathf.PI * 2.0f) * ((float)BattleDebug.FieldAngle / 360.0f);
+			BattleDebug.FieldAngleF = (Mathf.PI * 2.0f) * (BattleDebug.FieldAngle / 360.0f);
 		}
 
 		//===============================================

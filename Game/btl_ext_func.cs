@@ -1531,7 +1531,7 @@ public static class btl_ext_func
 
             // hp[1] is passed as the current value and hp[0] as the maximum. Here the values from
             // before the round (br_) are used.
-            CheckNowStatus(scene, inf[i].scene_id, inf[i].ai_params.br_status_flag, (ACTION_SUBSTATUS_E)inf[i].ai_params.br_substatus[1],
+            CheckNowStatus(scene, inf[i].scene_id, inf[i].ai_params.br_status_flag, inf[i].ai_params.br_substatus[1],
     			inf[i].sts_param.br_hp[1], inf[i].sts_param.br_hp[0], -1);
     		// The pre-round status is stored so later status changes can be compared against it.
     		inf[i].pre_stat = inf[i].ai_params.br_status_flag;
@@ -1921,7 +1921,7 @@ public static class btl_ext_func
     		chr.Step(step_rate);
     		if (info.blur_scene_id >= 0)
     		{
-    			if ((chrblur = scene.GetCharacter((int)info.blur_scene_id)) != null)
+    			if ((chrblur = scene.GetCharacter(info.blur_scene_id)) != null)
     			{
     				chrblur.Step(step_rate);
     			}
@@ -2366,7 +2366,7 @@ public static class btl_ext_func
     		UnityEngine.Color loff, loff2;
     		if (!cl_info.isNull())
     		{
-    			loff2 = new UnityEngine.Color((float)cl_info.col[0], (float)cl_info.col[1], (float)cl_info.col[2], 255);
+    			loff2 = new UnityEngine.Color(cl_info.col[0], cl_info.col[1], cl_info.col[2], 255);
     		}
     		else
     		{

@@ -244,7 +244,7 @@ public static class btl_monsterteam {
 				Int32 unique_id = ref_par_unique_id[i];
 				mt_info.unique_id[i] = unique_id;
 				mt_info.mem_inf[i]   = team_inf.GetTeamMateInfo(unique_id);
-				mt_info.scene_id[i]  = btl_monsterteam.SCN_ID_MONSTER_TEAM_TOP+(Int32)i;
+				mt_info.scene_id[i]  = btl_monsterteam.SCN_ID_MONSTER_TEAM_TOP+i;
 								
 			} else {
 				mt_info.unique_id[i] = -1;
@@ -407,7 +407,7 @@ public static class btl_monsterteam {
 				// Each member owns a texture block, offset from TEXB_MONSTER_TEAM_TOP by its
 				// index. Any old block and any old scene character in that slot are deleted before
 				// loading.
-				tex_id= (Int32)TEXB_MONSTER_TEAM_TOP + uid ; 
+				tex_id= TEXB_MONSTER_TEAM_TOP + uid ; 
 				tex_man.DeleteBlock(tex_id) ; 
 							
 				scene.DeleteChara(scn_id[uid]) ; 
@@ -523,7 +523,7 @@ public static class btl_monsterteam {
 		Int32 num = mt_info.unit_num;
 		
 		float rad = dq_battle.btlMainInfo.field_angle;
-		if((int)dq_battle.btlMainInfo.rethis==0){
+		if(dq_battle.btlMainInfo.rethis==0){
 			
 			// センターとなる一覧を作る
 			
@@ -717,12 +717,12 @@ public static class btl_monsterteam {
 	// ここではモンスターチームに死んで合流したはずのちあきを消す。
 	public static void	DeleteChagosuInfoForMonsterTeamInfo(CBattleCharaMan btl_chr_man) 
 	{
-		if((bool)(CppClass)btl_chr_man)
+		if((bool)btl_chr_man)
 		{
 			// Clears any unit with id 901 that is still registered, since nothing else removes it
 			// after it joins the team.
 			BTL_CHARA_INFO chptr = btl_chr_man.SearchUnit(901, true, false);
-			if((bool)(CppClass)chptr)
+			if((bool)chptr)
 			{
 				chptr.ClearUnitInfo();
 			}
@@ -745,7 +745,7 @@ public static class btl_monsterteam {
 		}
 		
 		MONSTER_TEAM_INFO_EX ex = dq_battle_data.btlMonsterTeamInfoEx.GetBattleMonsterTeamInfoEx(unique_id);
-		if((bool)(CppClass)ex) {
+		if((bool)ex) {
 			BTL_MONSTER_BASIC_STS sp = ex.GetStsParam(level, (Int32)typ);
 		
 			Int32	tmp_hp		= sp.hp;
@@ -820,7 +820,7 @@ public static class btl_monsterteam {
 		
 		for(Int32 i=0; i<mt_info.unit_num; i++) {
 			cp = scene.GetCharacter(mt_info.scene_id[i]);
-			if((bool)(CppClass)cp){
+			if((bool)cp){
 				snd_mngr.sndDeleteBank(cp.GetSoundID()) ;
 			}
 
@@ -881,7 +881,7 @@ public static class btl_monsterteam {
 
 			CScan eohMother = btl_chr_mt_inf_dat[i].seq.mEohMother;
 			if( eohMother != null ) {
-				eohMother.Init((Int32)btl_chr_mt_inf_dat[i].scene_id);
+				eohMother.Init(btl_chr_mt_inf_dat[i].scene_id);
 			}
 
 			btl_chr_mt_inf_dat[i].seq.Clear() ;
@@ -923,7 +923,7 @@ public static class btl_monsterteam {
 	// 現在のキャラクター情報を情報をモンスターチーム情報へバックアップする
 	public static void	SaveMonsterTeamMemberInfo(BTL_CHARA_INFO inf, bool delete_info=true)
 	{
-		if( !(bool)(CppClass)inf ) return;
+		if( !(bool)inf ) return;
 
 		BTL_MONSTERTEAM_INFO mt_info = GetMTInfo() ; 
 
@@ -935,7 +935,7 @@ public static class btl_monsterteam {
 					if(inf.seq != null) {
 						CScan eohMother = inf.seq.mEohMother;
 						if(eohMother != null) {
-							eohMother.Init((Int32)inf.scene_id);
+							eohMother.Init(inf.scene_id);
 						}
 						inf.seq.Clear();
 						inf.seq = null;
@@ -949,7 +949,7 @@ public static class btl_monsterteam {
 
 	// MonsterTeamInfoを介さずにターゲットリストウィンドウからモンスターのHP/MPを取り出せるようになった
 	public static void	SaveMonsterTeamMemberInfoDirect(BTL_CHARA_INFO chara_info, bool delete_info = true) {
-		if( !(bool)(CppClass)chara_info ) return;
+		if( !(bool)chara_info ) return;
 
 		CMonsterTeamData team = dq_main.SaveData.MonsterTeam;
 		user_monsteam.MONSTER_TEAM_MEMBER_INFO team_mate_info = team.GetTeamMateInfo(chara_info.unit_id);
@@ -964,7 +964,7 @@ public static class btl_monsterteam {
 	/// battle unit is only skipped.
 	/// </summary>
 	public static void	SaveMonsterTeamMemberInfoDirectAll(CBattleCharaMan btl_chr_man) {
-		if( !(bool)(CppClass)btl_chr_man ) return;
+		if( !(bool)btl_chr_man ) return;
 
 Int32 myTID = dq_battle_cond.btlConditionMan.GetBattleLoadTeamID();
 CMonsterTeamData team = dq_main.SaveData.MonsterTeam;
@@ -978,13 +978,13 @@ for(Int32 i = 0; i < num; i++) {
 	BTL_CHARA_INFO chara_info;
 	
 	chara_info = btl_chr_man.SearchUnit(unique_id, true, false);
-	if( !(bool)(CppClass)chara_info ) {
+	if( !(bool)chara_info ) {
 		chara_info = btl_chr_man.SearchUnit(unique_id, true, true);
 	}
-	if( !(bool)(CppClass)chara_info ) {
+	if( !(bool)chara_info ) {
 		chara_info = btl_chr_man.SearchUnit(unique_id, true, true, -1, true);
 	}
-	if( !(bool)(CppClass)chara_info ) continue;
+	if( !(bool)chara_info ) continue;
 
 	team_mate_info.mp     = chara_info.GetMp();
 	team_mate_info.status = (chara_info.GetHp() > 0) ? user_monsteam.MOSMEMBER_STATUS.LIVE : user_monsteam.MOSMEMBER_STATUS.DEAD;

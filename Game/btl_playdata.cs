@@ -754,7 +754,7 @@ public static class btl_playdata
 			
 			// A fixed seed of 0 keeps the simulation deterministic, so repeated scoring of the
 			// same target gives the same damage.
-			bcalcRandAvg avg_rand = new bcalcRandAvg((uint)0);
+			bcalcRandAvg avg_rand = new bcalcRandAvg(0);
 			
 			BTL_ORDER_INFO order_info = new BTL_ORDER_INFO();
 			analyze.SetRand(avg_rand);
@@ -1893,7 +1893,7 @@ public static class btl_playdata
 					// four monster ids in general_parameter, tried in order.
 					for (int p = 0; p < 4; p++)
 					{
-						int monster_id = (int)caller.ai_params.p_action_data.general_parameter[p];
+						int monster_id = caller.ai_params.p_action_data.general_parameter[p];
 						int partner_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(monster_id);
 						for (int s = 0; s < side_num; s++)
 						{
@@ -3418,7 +3418,7 @@ public static class btl_playdata
 		VisInfo.Rewind();
 		while ((p_visobj = VisInfo.GetVISInfo()) != null)
 		{
-			for (int j = 0; j < (int)(p_visobj.target_idnum); j++)
+			for (int j = 0; j < p_visobj.target_idnum; j++)
 			{
 				BTL_ACTION_TARGETINFO target = p_visobj.target_info[j];
 
@@ -3664,8 +3664,8 @@ public static class btl_playdata
 		
 		VIS_TECH_INFO retinfo = new VIS_TECH_INFO();
 		retinfo.action_id = (ACTION_LIST_E)tech_data.action_id;
-		retinfo.act_num = (short)tech_data.member_num;
-		retinfo.exec_num = (short)tech_data.actor_num;
+		retinfo.act_num = tech_data.member_num;
+		retinfo.exec_num = tech_data.actor_num;
 		for (int j = 0; j < retinfo.act_num; j++)
 		{
 			retinfo.act_scene_id[j] = team_act_order[j].scene_id;

@@ -1425,7 +1425,7 @@ public static class btl_script2 {
 			unit_id = btl_ext_func.CheckPCUnitID(chr_ptr.unit_id);
 			// Pushes three values: scene id, unit id and action tag. All three are -1 when the
 			// actor is not found.
-			SetStack(sp++, (int)com_obj.act_scene_id);
+			SetStack(sp++, com_obj.act_scene_id);
 			SetStack(sp++, unit_id);
 			SetStack(sp++, (int)com_obj.action_tagid);
 		}

@@ -343,7 +343,7 @@ public class VIS_COMMAND	// 演出用情報
 		// against this value.
 		pVisObj.use_item_no = -1;
 		pVisObj.status_error_action = 0;
-		pVisObj.status_error_info = (int)0;
+		pVisObj.status_error_info = 0;
 		// The actor's state is captured now, before the action resolves. This lets playback show
 		// the status the action began with.
 		pVisObj.status_error_info_result = action_chara.GetState();

@@ -19,7 +19,7 @@ public static class btlitemdata {
   }
 
   private static WEAPON_LIST_INFO GetWeaponItemListInfo( int id ) {
-    if( !( CppClass )( weapon_file_bin ) ) { return null; }
+    if( !weapon_file_bin ) { return null; }
 
     // This rejects negative ids and ids at or beyond the record count, so callers only need to
     // handle null.
@@ -35,12 +35,12 @@ public static class btlitemdata {
     // Callers pass an item number, which is mapped to a battle item number before indexing the
     // table.
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0; }
+    if( !winfo ) { return 0; }
 
     arginf.type    = ( defbtlitem_param.WEPITEM_HOSEITYPE_ )winfo.hosei_type;
     arginf.bit     = ( uint )winfo.damage_bit;
     arginf.value_i = winfo.hosei_val;
-    float val      = ( float )arginf.value_i;
+    float val      = arginf.value_i;
     // hosei_val is a 9-bit field (0 to 511) scaled by 1/255, so 255 gives 1.0, 128 gives about
     // 0.502, and values above 255 give more than 1.0.
     arginf.value_f = val / 255.0f;
@@ -49,28 +49,28 @@ public static class btlitemdata {
 
   public static int getItemDamageFix( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0; }
+    if( !winfo ) { return 0; }
 
     return winfo.dm_fix;
   }
 
   public static defbtlitem_param.WEPITEM_DMGRYOU_ getItemDamageRyou( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return defbtlitem_param.WEPITEM_DMGRYOU_.WEPITEM_DMGRYOU_NONE; }
+    if( !winfo ) { return defbtlitem_param.WEPITEM_DMGRYOU_.WEPITEM_DMGRYOU_NONE; }
 
     return ( defbtlitem_param.WEPITEM_DMGRYOU_ )winfo.dm_ryou;
   }
 
   public static int getItemBattleRange( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0; }
+    if( !winfo ) { return 0; }
 
     return winfo.muchi;
   }
 
   public static float getItemDamageReturn( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0f; }
+    if( !winfo ) { return 0f; }
 
     // The 2-bit dm_return field indexes a 3-entry table: 0, one half, or all of the damage.
     return defbtlitem_param.btlitem_dmg_return_value[ winfo.dm_return ];
@@ -78,7 +78,7 @@ public static class btlitemdata {
 
   public static float getItemMikawashiRate( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0f; }
+    if( !winfo ) { return 0f; }
 
     // The 2-bit field covers all four entries, and index 0 means no evasion.
     return defbtlitem_param.btlitem_mikawashi_rate[ winfo.mikawashi ];
@@ -87,7 +87,7 @@ public static class btlitemdata {
   public static int getItemAttackNum( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
     // A missing item defaults to 1, a single attack, not 0.
-    if( !( CppClass )winfo ) { return 1; }
+    if( !winfo ) { return 1; }
 
     // fukusuukai is 2 bits, and index 1 gives two attacks.
     return defbtlitem_param.btlitem_attack_num[ winfo.fukusuukai ];
@@ -95,7 +95,7 @@ public static class btlitemdata {
 
   public static float getItemMahokantaRate( int item_no )	{
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0f; }
+    if( !winfo ) { return 0f; }
 
     // This is a 1-bit field: 0 means none, 1 means one third.
     return defbtlitem_param.btlitem_mahokanta_rate[ winfo.mahokanta ];
@@ -103,21 +103,21 @@ public static class btlitemdata {
 
   public static float getItemMahokiteRate( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0f; }
+    if( !winfo ) { return 0f; }
 
     return defbtlitem_param.btlitem_mahokite_rate[ winfo.mahokite ];
   }
 
   public static float getItemMitoreruRate( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0f; }
+    if( !winfo ) { return 0f; }
 
     return defbtlitem_param.btlitem_mitoreru_rate[ winfo.mitoreru ];
   }
 
   public static float getItemMissRate( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0f; }
+    if( !winfo ) { return 0f; }
 
     return defbtlitem_param.btlitem_action_miss_rate[ winfo.miss ];
   }
@@ -125,14 +125,14 @@ public static class btlitemdata {
   public static float getItemKaishinRateUp( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
     // A missing item defaults to 1, the neutral multiplier. The stored bit picks 1x or 4x.
-    if( !( CppClass )winfo ) { return 1f; }
+    if( !winfo ) { return 1f; }
 
     return defbtlitem_param.btlitem_kaishin_uprate[ winfo.kaishin_up ];
   }
 
   public static int getItemRoundAfterHP( int item_no ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return 0; }
+    if( !winfo ) { return 0; }
 
     // This is a 1-bit field: either no HP is added after the round, or 30 is added.
     return defbtlitem_param.btlitem_dmg_round_after_hp[ winfo.round_fin_hp_add ];
@@ -143,7 +143,7 @@ public static class btlitemdata {
     arginf.rate                = 0f;
     arginf.action_subeffect_id = 0;
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return false; }
+    if( !winfo ) { return false; }
 
     // skipturn_rate is 8 bits wide and indexes the 8-entry table, where 0 means never.
     arginf.rate                = defbtlitem_param.btlitem_skipturn_rate[ winfo.skipturn_rate ];
@@ -157,7 +157,7 @@ public static class btlitemdata {
 
   public static int getItemSpellDefence( int item_no, int spell_kind ) {
     WEAPON_LIST_INFO winfo = GetWeaponItemListInfo( itemdata.GetBtlItemNo( item_no ) );
-    if( !( CppClass )winfo ) { return -1; }
+    if( !winfo ) { return -1; }
 
     // Each spell kind takes a 4-bit slot, eight per int, so the four ints cover kinds 0 to 31.
     // Only the low 3 bits are read and 1 is subtracted, giving -1 to 6. A stored 0 gives -1, the

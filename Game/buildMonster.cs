@@ -87,7 +87,7 @@ public static void LineUpMonsters( dqCScene scene, CBattleCharaMan rCMan, CMonst
 
 	// バトル管理側の値にポインタで座標を渡して、その先の値を設定する
 	for( int i = 0; i < n; i++ ) {
-		if( ( chr = scene.GetCharacter( (int)info[i].scene_id ) ) == null ) { continue; }
+		if( ( chr = scene.GetCharacter( info[i].scene_id ) ) == null ) { continue; }
 
 		chr.SetPosition( v[i] );
 		info[i].pos_info.base_pos = v[i];
@@ -98,7 +98,7 @@ public static void LineUpMonsters( dqCScene scene, CBattleCharaMan rCMan, CMonst
 
 	// ユニットの向きを設定する
 	for( int i = 0; i < n; i++ ) {
-		if( ( chr = scene.GetCharacter( (int)info[i].scene_id ) ) == null ) { continue; }
+		if( ( chr = scene.GetCharacter( info[i].scene_id ) ) == null ) { continue; }
 
 		btl_ext_func.GetUnitBaseAngle( scene, ref add_angle[i], info[i].scene_id ); chr.SetRotation( add_angle[i] );
 		info[i].pos_info.baserot = add_angle[i].y;
@@ -131,7 +131,7 @@ public static void LineUpEventMonsters( dqCScene scene, CBattleCharaMan rCMan, C
 	}
 	// バトル管理側の値にポインタで座標を渡して、その先の値を設定する
 	for( int i = 0; i < n; i++ ) {
-		if( ( chr = scene.GetCharacter( (int)binfo[i].scene_id ) ) == null ) { continue; }
+		if( ( chr = scene.GetCharacter( binfo[i].scene_id ) ) == null ) { continue; }
 
 		chr.SetPosition( v[i] );
 		chr.SetRotation( add_angle[i] );

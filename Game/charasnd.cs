@@ -261,7 +261,7 @@ public static class charasnd {
 		if(ScanInfo.nowSeNum <= 0)
 			return 0;
 
-		CHRINFO.SE_HEADER_LIST list = chr.NewSeList(stack, ScanInfo.nowMotionDataID, (DELETE_KEY)(CppClass)stack);
+		CHRINFO.SE_HEADER_LIST list = chr.NewSeList(stack, ScanInfo.nowMotionDataID, (DELETE_KEY)stack);
 
 		if(list == null)
 			return 0;

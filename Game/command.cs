@@ -214,7 +214,7 @@ public class CListMan<T> : CppClass where T:class,new()
 		// Relies on the CppClass conversion to bool for the null test.
 		if (!add) return null;
 		
-		add.SetID((int)id);
+		add.SetID(id);
 		add.SetDeleteKey((uint)(dk));
 		
 		m_pWork = null;

@@ -342,7 +342,7 @@ public static class dq_btleffect
 			BtlDeadHitEffectChara.SetMotion( "ダメージ" , (MTN.NO_LOOP|MTN.NO_INT) );
 		}
 		BtlDeadHitInfo = mg_memory.NEW_TABLE<CBTL_EFFECT_BASE>( null , BTL_TODOMEHIT_NUM );
-		for( int i = (int)0 ; i < BTL_TODOMEHIT_NUM ; i++ )
+		for( int i = 0 ; i < BTL_TODOMEHIT_NUM ; i++ )
 		{
 			BtlDeadHitInfo[ i ].flag = false;
 		}
@@ -666,7 +666,7 @@ public static class dq_btleffect
 	************************************************************************/
 	public static void InitCharaWing()
 	{
-		for( int i = (int)0 ; i < WING_SHAKE_INFO_NUM ; i++ )
+		for( int i = 0 ; i < WING_SHAKE_INFO_NUM ; i++ )
 		{
 			WING_SHAKE_INFO info = wing_shake_info[ i ];
 			info.flag = false;
@@ -678,7 +678,7 @@ public static class dq_btleffect
 	************************************************************************/
 	public static WING_SHAKE_INFO SpaceWingShakeInfo()
 	{
-		for( int i = (int)0 ; i < WING_SHAKE_INFO_NUM ; i++ )
+		for( int i = 0 ; i < WING_SHAKE_INFO_NUM ; i++ )
 		{
 			WING_SHAKE_INFO info = wing_shake_info[ i ];
 			if( !info.flag ) return info;
@@ -718,7 +718,7 @@ public static class dq_btleffect
 	{
 		if( !scene ) return;
 
-		for( int i = (int)0 ; i < WING_SHAKE_INFO_NUM ; i++ ) {
+		for( int i = 0 ; i < WING_SHAKE_INFO_NUM ; i++ ) {
 			WING_SHAKE_INFO info = wing_shake_info[ i ];
 			if( !info.flag ) continue;
 			if( info.pWingInfo == null ) continue;
@@ -816,7 +816,7 @@ public static class dq_btleffect
 	************************************************************************/
 	public static void InitCharaFlushSeq() 
 	{
-		for( int i = (int)0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
+		for( int i = 0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
 			chara_flush[i].max_time = 0;
 			chara_flush[i].scene_id	= -1;
 			chara_flush[i].anime_type = CHRFLUSH_ANIME.ROUND_HALF;
@@ -829,7 +829,7 @@ public static class dq_btleffect
 	*---------------------------------------------------------------------------*/
 	public static CHARA_FLUSH SearchSpaceFlushSeq()
 	{
-		for( int i = (int)0; i < CHARA_FLUSH_SEQ_NUM; i++ ) {
+		for( int i = 0; i < CHARA_FLUSH_SEQ_NUM; i++ ) {
 			CHARA_FLUSH chara_flush = dq_btleffect.chara_flush[ i ];
 			if( chara_flush.scene_id < 0 ) {
 				chara_flush.delay_frame = 0;
@@ -845,7 +845,7 @@ public static class dq_btleffect
 	public static CHARA_FLUSH GetCharaFlushSeq( int id )
 	{
 		CHARA_FLUSH[] flush = chara_flush;
-		for( int i = (int)0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
+		for( int i = 0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
 			if( flush[ i ].scene_id == id ) return flush[ i ];
 		}
 		return null;
@@ -1006,7 +1006,7 @@ public static class dq_btleffect
 
 	public static void SetCharaFlushStep()
 	{
-		for( int i = (int)0; i < CHARA_FLUSH_SEQ_NUM; i++ ) {
+		for( int i = 0; i < CHARA_FLUSH_SEQ_NUM; i++ ) {
 			CHARA_FLUSH chara_flush = dq_btleffect.chara_flush[ i ];
 			if( chara_flush.scene_id < 0 ) continue;
 
@@ -1166,7 +1166,7 @@ public static class dq_btleffect
 	public static void InitializeSwordEffect()
 	{
 		sword_tex = null;
-		for( int i = (int)0; i < SW_EFFECT_NUM; i++ ) {
+		for( int i = 0; i < SW_EFFECT_NUM; i++ ) {
 			sw_effect2[ i ] = null;
 		}
 	}
@@ -1179,7 +1179,7 @@ public static class dq_btleffect
 		// The texture block is read once and shared by all four trails.
 		int sto_block = sword_tex.block;
 
-		for( int i = (int)0 ; i < SW_EFFECT_NUM ; i ++ ) {
+		for( int i = 0 ; i < SW_EFFECT_NUM ; i ++ ) {
 			sw_effect2[ i ] = new CSWordAfterEffect();
 			sw_effect2[ i ].Initialize( stack , 8 , 8 );
 		}
@@ -1210,7 +1210,7 @@ public static class dq_btleffect
 	{
 		if( !sword_tex ) return;
 
-		for( int i = (int)0 ; i < SW_EFFECT_NUM ; i ++ ) {
+		for( int i = 0 ; i < SW_EFFECT_NUM ; i ++ ) {
 			if( sw_effect2[ i ] != null ) sw_effect2[ i ].Step();
 		}
 	}
@@ -1336,7 +1336,7 @@ public static class dq_btleffect
 		if( !BtlDeadEffect[ 0 ]  || !BtlDeadEffect_small[ 0 ] ) return;
 
 		BtlDeadInfo = mg_memory.NEW_TABLE<CBTL_EFFECT_DEAD>( null , CHARA_FLUSH_SEQ_NUM );
-		for( int i = (int)0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
+		for( int i = 0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
 			CBTL_EFFECT_DEAD info = BtlDeadInfo[ i ];
 			info.flag = false;
 			info.scene_id = -1;
@@ -1403,7 +1403,7 @@ public static class dq_btleffect
 		if( BtlDeadInfo == null ) return;
 		if( !scene ) return;
 
-		for( int i = (int)0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
+		for( int i = 0 ; i < CHARA_FLUSH_SEQ_NUM ; i++ ) {
 			CBTL_EFFECT_DEAD info = BtlDeadInfo[ i ];
 			if( info == null ) continue;
 			if( info.flag ) continue;//起動中だったら飛ばす
@@ -1468,7 +1468,7 @@ public static class dq_btleffect
 		}
 	}
 
-	public static void BattleCharaMaterialWrite( CCharacter2 chara , BTL_MAT flag = (BTL_MAT)0 )
+	public static void BattleCharaMaterialWrite( CCharacter2 chara , BTL_MAT flag = 0 )
 	{
 		if( !chara ) return;
 	}

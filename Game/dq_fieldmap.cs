@@ -379,7 +379,7 @@ public static class dq_fieldmap
 		if (dq_move.CheckPositionY(scene, ref pos, p, 2600f, 400f) == 0) {
 			return false;
 		}
-		if ((int)p.attr.encountNo <= 0) {
+		if (p.attr.encountNo <= 0) {
 			return false;
 		}
 		poly = p;

@@ -187,7 +187,7 @@ public static class dq_mapinfo
 	{
 		if (btl_mapinfo == null)
 		{
-			return (BTL_MAPINFO)null;
+			return null;
 		}
 		for (int i = 0; i < BtlMapInfoNum; i++)
 		{
@@ -198,13 +198,13 @@ public static class dq_mapinfo
 				return p;
 			}
 		}
-		return (BTL_MAPINFO)null;
+		return null;
 	}
 
 	public static string GetMapName(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return (null);
 		}
@@ -214,7 +214,7 @@ public static class dq_mapinfo
 	public static string GetMapTitle(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return (null);
 		}
@@ -353,7 +353,7 @@ public static class dq_mapinfo
 	public static DQ_MT GetMapSelType(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return DQ_MT.NEW;
 		}
@@ -376,11 +376,11 @@ public static class dq_mapinfo
 	public static int GetMapSndDataID(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return -1;
 		}
-		int snd_data_index = ((int)p.sound);
+		int snd_data_index = (p.sound);
 		return (snd_data_index);
 	}
 
@@ -482,7 +482,7 @@ public static class dq_mapinfo
 		bool flg = false;
 
 		//fld_tak1以外ならtrue
-		if ((byte)((MAPINFO_BTL)GetMapBattleInfo(map_no) & (MAPINFO_BTL.BTLBIT_BIRD | MAPINFO_BTL.BTLBIT_TAKA)) != 0)
+		if ((GetMapBattleInfo(map_no) & (MAPINFO_BTL.BTLBIT_BIRD | MAPINFO_BTL.BTLBIT_TAKA)) != 0)
 		{
 			flg = true;
 		}
@@ -549,7 +549,7 @@ public static class dq_mapinfo
 	public static bool InIntriorMapName(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return false;
 		}
@@ -690,16 +690,16 @@ public static class dq_mapinfo
 	public static MAPINFO_BTL GetMapBattleInfo(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
-			return (MAPINFO_BTL)0;
+			return 0;
 		}
 		return p.battle_bit;
 	}
 
 	public static bool IsBootNormalEncount(int map_no)
 	{
-		if ((byte)((MAPINFO_BTL)GetMapBattleInfo(map_no) & MAPINFO_BTL.BTLBIT_NORMAL) != 0)
+		if ((GetMapBattleInfo(map_no) & MAPINFO_BTL.BTLBIT_NORMAL) != 0)
 		{
 			return true;
 		}
@@ -709,7 +709,7 @@ public static class dq_mapinfo
 	public static int GetBtlGenzanHosei(int map_no)
 	{
 		BTL_MAPINFO p = SearchBattleMapInfo(map_no);
-		if ((p == (BTL_MAPINFO)null))
+		if ((p == null))
 		{
 			return 0;
 		}
@@ -719,9 +719,9 @@ public static class dq_mapinfo
 	public static MAPINFO_ETC GetMapEtcInfo(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
-			return (MAPINFO_ETC)0;
+			return 0;
 		}
 		return (p.bit_etc);
 	}
@@ -729,7 +729,7 @@ public static class dq_mapinfo
 	public static bool GetMapTimeStep(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return false;
 		}
@@ -739,7 +739,7 @@ public static class dq_mapinfo
 	public static bool GetMapBGMFadeFlag(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return false;
 		}
@@ -763,7 +763,7 @@ public static class dq_mapinfo
 	public static float GetMapBGMFadeMin(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return 0;
 		}
@@ -810,7 +810,7 @@ public static class dq_mapinfo
 	public static bool IsHorseLoad(int map_no)
 	{
 		bool flg = false;
-		if ((byte)((MAPINFO_ETC)GetMapEtcInfo(map_no) & MAPINFO_ETC.LOAD_HORSE) != 0)
+		if ((GetMapEtcInfo(map_no) & MAPINFO_ETC.LOAD_HORSE) != 0)
 		{
 			flg = true;
 		}
@@ -853,7 +853,7 @@ public static class dq_mapinfo
 			{
 				int map = SearchMapNo(r_list[i]);
 				MAP_NAME p = GetMapNameInfo(map);
-				if ((p == (MAP_NAME)null))
+				if ((p == null))
 				{
 					continue;
 				}
@@ -932,7 +932,7 @@ public static class dq_mapinfo
 	public static REXE CheckRulaMap(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return REXE.RULA_ROOF;
 		}
@@ -942,11 +942,11 @@ public static class dq_mapinfo
 	public static bool CheckRelemitoMap(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return false;
 		}
-		if ((byte)((MAPINFO_ETC)p.bit_etc & MAPINFO_ETC.RILEMITO) != 0)
+		if ((p.bit_etc & MAPINFO_ETC.RILEMITO) != 0)
 		{
 			return true;
 		}
@@ -956,7 +956,7 @@ public static class dq_mapinfo
 	public static int GetRulaMapBitFlagNo(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return -1;
 		}
@@ -970,7 +970,7 @@ public static class dq_mapinfo
 		for (int i = 0; i < now_no; i++)
 		{
 			MAP_NAME p = GetMapNameInfo(i);
-			if ((p == (MAP_NAME)null))
+			if ((p == null))
 			{
 				continue;
 			}
@@ -990,7 +990,7 @@ public static class dq_mapinfo
 	public static string GetRulaShipPlaceBlock(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return null;
 		}
@@ -1000,7 +1000,7 @@ public static class dq_mapinfo
 	public static bool IsGoRulaMapEnable(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return false;
 		}
@@ -1017,22 +1017,22 @@ public static class dq_mapinfo
 	public static int GetMapExtMotType(int map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return -1;
 		}
-		return (int)(p.ext_mottype);
+		return p.ext_mottype;
 	}
 	public static int GetMapNPCTalkFile(int map_no, string[] path, int old_map_no)
 	{
 		MAP_NAME p = GetMapNameInfo(map_no);
-		if ((p == (MAP_NAME)null))
+		if ((p == null))
 		{
 			return 0;
 		}
 		MAP_NAME old_map_info = GetMapNameInfo(old_map_no);
 		string old_path = null;
-		if ((CppClass)old_map_info)
+		if (old_map_info)
 		{
 			old_path = old_map_info.npc_talk;
 		}
@@ -1099,7 +1099,7 @@ public static class dq_mapinfo
 			return (0);
 		}
 
-		MAPINFO_BTL battle_bit = (MAPINFO_BTL)0;
+		MAPINFO_BTL battle_bit = 0;
 		// Two 0/1 script columns are packed into battle_bit as bit 0 and bit 1. For example,
 		// columns 1 and 1 give 0b11. Any other value is truncated to a byte first.
 		battle_bit |= (MAPINFO_BTL)(byte)strinput.spiGetStackInt(st++);
@@ -1129,7 +1129,7 @@ public static class dq_mapinfo
 
 		// bit_etc is rebuilt from three separate flags: horse, the plain etc flag (bit value 2),
 		// and relemito. Each nonzero script value sets its bit.
-		p.bit_etc = (horse_flag != 0) ? MAPINFO_ETC.LOAD_HORSE : (MAPINFO_ETC)0;
+		p.bit_etc = (horse_flag != 0) ? MAPINFO_ETC.LOAD_HORSE : 0;
 		if ((etc_flag != 0))
 		{
 			p.bit_etc |= (MAPINFO_ETC)2;
@@ -1190,7 +1190,7 @@ public static class dq_mapinfo
 		// SearchMapNo. The getters rely on this to return their defaults.
 		if ((map_no < 0 || map_no >= MapNameNum))
 		{
-			return (MAP_NAME)null;
+			return null;
 		}
 		return map_name[map_no];
 	}
@@ -1336,7 +1336,7 @@ public static class dq_mapinfo
 
 		mgCTextureManager pTextureManager = mglib.mgGetTextureManager();
 		CEffectScriptMan scriptMan = dq_main.GetDqFootEffect();
-		if ((CppClass)scriptMan)
+		if (scriptMan)
 		{
 			// Only the level-1 effects set by BuildMapUseEffect are cleared, and texture block 212
 			// is deleted as well.

@@ -8,14 +8,14 @@ public static partial class dq_menu
 	public enum DQMENU_BANK_E
 	{
 		//! 操作キーに戻る (key handling of the main command screen)
-		DQMENU_BANK_FLD_SCRIPT_CONFIG		= (int)menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_MAIN,
+		DQMENU_BANK_FLD_SCRIPT_CONFIG		= menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_MAIN,
 		//! メニューを抜けてフィールドへ戻る (the whistle's 257 wait lives in this event)
-		DQMENU_BANK_FLD_ENDKEY				= (int)menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_RECOVER_WAIT,
+		DQMENU_BANK_FLD_ENDKEY				= menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_RECOVER_WAIT,
 		//! 装備画面を開く
-		DQMENU_BANK_FLD_CHARA_TACTIC		= (int)menu_drive_id.eMENU_EV_ID.MENUEVID_TACTICS_EQUIP_ON,
+		DQMENU_BANK_FLD_CHARA_TACTIC		= menu_drive_id.eMENU_EV_ID.MENUEVID_TACTICS_EQUIP_ON,
 		//! 装備画面を閉じる
-		DQMENU_BANK_FLD_CHARA_TACTIC_FIN	= (int)menu_drive_id.eMENU_EV_ID.MENUEVID_TACTICS_EQUIP_OFF,
+		DQMENU_BANK_FLD_CHARA_TACTIC_FIN	= menu_drive_id.eMENU_EV_ID.MENUEVID_TACTICS_EQUIP_OFF,
 		//! メニューを抜けてフィールドの操作に戻り、使用後のメッセージを出す (UIは出さない)
-		DQMENU_BANK_FLD_CHARA_CTRL_UPDATE	= (int)menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_RECOVER_NOUI_WAIT,
+		DQMENU_BANK_FLD_CHARA_CTRL_UPDATE	= menu_drive_id.eMENU_EV_ID.MENUEVID_NMLCMD_RECOVER_NOUI_WAIT,
 	}
 }

@@ -242,7 +242,7 @@ public static class dq_sound
 		// reverses this. The table ends at the first negative intro_on, so a number with no pair
 		// comes back unchanged.
 		for( int i = 0 ; conv_intro_bgm[i].intro_on >= 0 ; ++i ) {
-			if( conv_type == (INTRO_CHK)(0) && conv_intro_bgm[i].intro_on == bgm_no ) {
+			if( conv_type == 0 && conv_intro_bgm[i].intro_on == bgm_no ) {
 				trg = conv_intro_bgm[i].intro_off;
 				break;
 			} else if( conv_type == INTRO_CHK.INTRO_CHK_OFF && conv_intro_bgm[i].intro_off == bgm_no ) {
@@ -977,7 +977,7 @@ public static class dq_sound
 				sound_stack.Clear();
 			}
 
-			if( (int)snd_port == 0 ) {
+			if( snd_port == 0 ) {
 				SndReturnVal = (SND_ID)1;
 			} else 
 			{
@@ -1051,7 +1051,7 @@ public static class dq_sound
 
 	public static void SoundPortVolUpdate(DQSND_MCRPORT macro_port,int id)
 	{
-		if(macro_port < (DQSND_MCRPORT)0 || macro_port >= DQSND_MCRPORT.MAX)
+		if(macro_port < 0 || macro_port >= DQSND_MCRPORT.MAX)
 			return;
 		// Both user volume tables hold six entries, index 0 being mute, so ids outside 0..5 are
 		// dropped rather than indexing past the end.

@@ -178,7 +178,7 @@ public static class dq_title
         // to hand out.
         TitleScene.SetMainStackBuff(buff, size);
         // LZ展開された生データファイルの読み込みはスタックの最後側で、生データファイルが終わってからその後に隙間をあけて、展開が始まるようにする
-        BytePtr read_buf = buff + ((int)size - 200000) * 16;
+        BytePtr read_buf = buff + (size - 200000) * 16;
         // サイズを見て、必要なら展開先の方へ移動させる
         read_buf = mloop.AlignAddress(read_buf);
         TitleScene.SetReadStack(read_buf, 199936);
@@ -265,7 +265,7 @@ public static class dq_title
         CStrmManager pStrmMan = mloop.GetStrmManager();
         // Stream setup is skipped entirely when there is no stream manager, so the opening BGM
         // call below relies on the scene handling that case.
-        if ((bool)(CppClass)pStrmMan)
+        if ((bool)pStrmMan)
         {
             pStrmMan.Initialize();
 
@@ -290,7 +290,7 @@ public static class dq_title
         fix_stack.Align64();
 
         // タイトルBGM再生
-        TitleScene.OpenStreamBGM((int)TITLE_OPNENING_BGM);
+        TitleScene.OpenStreamBGM(TITLE_OPNENING_BGM);
 
         //イベントの読込とマップ設定
         ScriptFunc.InitEvent(TitleScene);
@@ -310,7 +310,7 @@ public static class dq_title
         // キャラクターのラインを合わせておく
         CUserData userData = dq_main.SaveData.UserData;
 
-        if ((bool)(CppClass)userData)
+        if ((bool)userData)
         {
             userData.InitJoinParyChara(CUserData.PTLINE.PTLINE_INIT);
         }
@@ -367,7 +367,7 @@ public static class dq_title
         }
 
         CStrmManager pStrmMan = mloop.GetStrmManager();
-        if ((bool)(CppClass)pStrmMan)
+        if ((bool)pStrmMan)
         {
             snd_strm.VolFadeOut(TitleScene, 1.2f);
             pStrmMan.Finish();
@@ -406,7 +406,7 @@ public static class dq_title
         // The work heap is emptied at the start of each frame, so nothing allocated from it may be
         // kept across frames.
         mgCStack wstack = (mgCStack)scene.GetWorkMemory();
-        if ((bool)(CppClass)wstack)
+        if ((bool)wstack)
         {
             wstack.ClearHeapMem();
         }
@@ -527,8 +527,8 @@ public static class dq_title
                     if (dq_main.SaveData.SuspendData.SuspendFlag == false)
                     {
                         // Without a suspend, the resume point is the saved map number.
-                        map_n = dq_mapinfo.GetMapName((int)dq_main.SaveData.SaveMapNo);	// 中でb9を除外してF01にしていたが、それも中にも移動しておく
-                        nextloop.MapNo = (int)dq_main.SaveData.SaveMapNo;
+                        map_n = dq_mapinfo.GetMapName(dq_main.SaveData.SaveMapNo);	// 中でb9を除外してF01にしていたが、それも中にも移動しておく
+                        nextloop.MapNo = dq_main.SaveData.SaveMapNo;
                     }
                     else
                     {
@@ -595,7 +595,7 @@ public static class dq_title
         scene.FadeDraw();
         scene.FadeStep();
 
-        if ((bool)(CppClass)pStrmMan)
+        if ((bool)pStrmMan)
         {
             pStrmMan.Step();
         }

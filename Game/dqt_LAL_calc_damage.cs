@@ -189,7 +189,7 @@ public static class dq_calc_damage
         // モンスターパーティに入っている場合
         var mikawashi = pDefence.ai_params.p_monster_data.mikawashi;
 
-        int rtRate = pBattleTable.aStepOutRate[(int)mikawashi];
+        int rtRate = pBattleTable.aStepOutRate[mikawashi];
         if (rtRate <= 0)
         {
             return (false);
@@ -232,7 +232,7 @@ public static class dq_calc_damage
 												    0.1f
     											};
 
-                    rate = tensionDefenceRate[(int)pDefence.ai_params.p_monster_data.aTensionDefence];
+                    rate = tensionDefenceRate[pDefence.ai_params.p_monster_data.aTensionDefence];
                 }
             }
         }

@@ -318,7 +318,7 @@ public static class field_sub
         // The pack file name carries the world area as a signed number, for example area 3 gives
         // "3fixobj3.bin".
         string fn = "3fixobj" + (sbyte)WorldAreaID + ".bin";
-        FileBytePtr read_buff = (FileBytePtr)(@file.GetPackFile(pack_adr, fn));
+        FileBytePtr read_buff = (@file.GetPackFile(pack_adr, fn));
         if (!read_buff)
         {
             return;

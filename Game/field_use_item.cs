@@ -214,7 +214,7 @@ public static class field_use_item
 		CRenkinData renkindata = dq_main.SaveData.RenkinData;
 
 		string map_name = dq_mapinfo.GetMapName( dq_mapjump.GetNowMapNo());
-		mgCStack cstack = (mgCStack)dq_menu.GetCmdEnvInfo().getStack();
+		mgCStack cstack = dq_menu.GetCmdEnvInfo().getStack();
 		cstack.Clear();
 
 		int szFile;

@@ -82,7 +82,7 @@ public void  Step()
 {
 	// The flame character can be missing when the base character lookup fails, so each use is
 	// guarded.
-	if((CppClass)m_fire_chr)
+	if(m_fire_chr)
 	{
 		m_fire_chr.Enable();
 		m_fire_chr.Step();
@@ -115,7 +115,7 @@ public void  ReInit()
 	// After this the torch draws nothing until Initialize runs again.
 	init_flag = false;
 
-	if((CppClass)m_fire_chr)
+	if(m_fire_chr)
 	{
 		m_fire_chr.Disable();
 		// The reference is dropped after Disable, so later Enable and Disable calls only set the
@@ -136,13 +136,13 @@ public void Enable()
 {
 	enable_flag = true;
 
-	if((CppClass)m_fire_chr) m_fire_chr.Enable();
+	if(m_fire_chr) m_fire_chr.Enable();
 }
 public void Disable()
 {
 	enable_flag = false;
 
-	if((CppClass)m_fire_chr) m_fire_chr.Disable();
+	if(m_fire_chr) m_fire_chr.Disable();
 }
 
 
@@ -153,7 +153,7 @@ public void Initialize()
 	enable_flag = true;
 	// init_flag is set only when this lookup returns a character.
 	m_fire_chr = dq_main.GetDqFootEffect().GetBaseChara("たいまつ炎");
-	if((CppClass)m_fire_chr) init_flag = true;
+	if(m_fire_chr) init_flag = true;
 }
 
 };

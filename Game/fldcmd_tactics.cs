@@ -658,11 +658,11 @@ public static class fldcmd_tactics
         // The cursor range covers the living party members only; s1 is count - 1.
         callarg.p_now.grid_wh.s1 = (short)(user_param.CheckNowPartyExistNum() - 1);
 
-        pPman.SyncPositionNext((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + (int)callarg.p_now.pos.y),
+        pPman.SyncPositionNext((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + callarg.p_now.pos.y),
                     eMPTS_UNIQUE_ID.MUID_CURSOR_BEGIN_ID,
                     -14, 18);
         pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_SUBWIN, true);
-        pPman.SyncPosition((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + (int)callarg.p_now.pos.y),
+        pPman.SyncPosition((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + callarg.p_now.pos.y),
                     eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_SUBWIN, 0, 0);
 
         fieldcmd_util.UpdateDrawPartyFaceSubWindowAnime(true);
@@ -675,10 +675,10 @@ public static class fldcmd_tactics
 
         if (0 != callarg.CheckSelectDif(menu_ctrl.eMKEY_SELDIF_MODE.MKEY_SELDIF_Y))
         {
-            pPman.SyncPositionNext((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + (int)callarg.p_now.pos.y),
+            pPman.SyncPositionNext((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + callarg.p_now.pos.y),
                         eMPTS_UNIQUE_ID.MUID_CURSOR_BEGIN_ID,
                         -14, 18);
-            pPman.SyncPosition((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + (int)callarg.p_now.pos.y),
+            pPman.SyncPosition((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_FLDCMD_HEADLIST_BEGIN + callarg.p_now.pos.y),
                         eMPTS_UNIQUE_ID.MUID_FLD_CHRSEL_SUBWIN, 0, 0);
         }
 
@@ -1127,7 +1127,7 @@ public static class fldcmd_tactics
         pPman.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_FLD_CMN_WINDOW, true);
 
         int sel_chara = _get_tactics_orderchange_charaid();
-        callarg.p_now.pos.y = (short)battle_cmd._convert_tactics_from_id(
+        callarg.p_now.pos.y = battle_cmd._convert_tactics_from_id(
             (PLAYER_AI_TYPE)dq_main.SaveData.UserData.GetTactics(sel_chara));
         // For the order value PARTY_NUMBER.MAX the cursor always starts on line 0.
         if (sel_chara == (int)PARTY_NUMBER.MAX)
@@ -1236,15 +1236,15 @@ public static class fldcmd_tactics
             // Each unit's part is attached under the order slot it was swapped into; order[1]
             // takes B and order[0] takes A.
             menu_parts_man.ChangeParent((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_HYOUJI_TOP + moveUnitB),
-                                        (eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + (int)tactics_party_change_chara_order[1]),
+                                        (eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + tactics_party_change_chara_order[1]),
                                         true);
             menu_parts_man.ChangeParent((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_HYOUJI_TOP + moveUnitA),
-                                        (eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + (int)tactics_party_change_chara_order[0]),
+                                        (eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + tactics_party_change_chara_order[0]),
                                         true);
 
             menu_parts_man.SetPos((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_HYOUJI_TOP + moveUnitA), 0, 0);
             menu_parts_man.SetPos((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_HYOUJI_TOP + moveUnitB), 0, 0);
-            fieldcmd_util.UpdateDrawPartyFaceActive((int)tactics_party_change_chara_order[1]);
+            fieldcmd_util.UpdateDrawPartyFaceActive(tactics_party_change_chara_order[1]);
             fieldcmd_util.UpdateDrawPartyFaceWindowAnime(true);
 
             CMenuEventDriven event_driven_man = dq_menu.GetMenuDriver();
@@ -1393,7 +1393,7 @@ public static class fldcmd_tactics
     public static void tac_equipchara_cursor_position(int pos_y, bool direct)
     {
         CMenuPartsGroupManager menu_parts_man = menu_base.GetMenuPartsMan();
-        int tgt_pos = (int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + (int)pos_y;
+        int tgt_pos = (int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + pos_y;
         if (direct == true)
             menu_parts_man.SyncPosition((eMPTS_UNIQUE_ID)tgt_pos,
                     eMPTS_UNIQUE_ID.MUID_CURSOR_BEGIN_ID,
@@ -1403,7 +1403,7 @@ public static class fldcmd_tactics
                     eMPTS_UNIQUE_ID.MUID_CURSOR_BEGIN_ID,
                     -10, 20);
 
-        fieldcmd_util.UpdateDrawPartyFaceActive((int)pos_y);
+        fieldcmd_util.UpdateDrawPartyFaceActive(pos_y);
     }
 
     /// <summary>
@@ -1513,7 +1513,7 @@ public static class fldcmd_tactics
 
                     if (playerid != tgt_charaid)
                     {
-                        GUIMan.SetNextAlpha((eMPTS_UNIQUE_ID)(int)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), 0, 0.1f);
+                        GUIMan.SetNextAlpha((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), 0, 0.1f);
                     }
                     else
                     {
@@ -1524,7 +1524,7 @@ public static class fldcmd_tactics
                 eUPDATEDRAW_FACELIST_DISPLAY.FACELIST_DISPLAY_PARAM,
                                                         0);
 
-                        GUIMan.SetNextPos((eMPTS_UNIQUE_ID)(int)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), r_move_x, r_move_y, 0.5f);
+                        GUIMan.SetNextPos((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), r_move_x, r_move_y, 0.5f);
                     }
                 }
 
@@ -1621,7 +1621,7 @@ public static class fldcmd_tactics
 
                     if (playerid != tgt_charaid)
                     {
-                        GUIMan.SetNextAlpha((eMPTS_UNIQUE_ID)(int)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), 1, 0.1f);
+                        GUIMan.SetNextAlpha((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), 1, 0.1f);
                     }
                     else
                     {
@@ -1632,7 +1632,7 @@ public static class fldcmd_tactics
                                                         eUPDATEDRAW_FACELIST_DISPLAY.FACELIST_DISPLAY_PARAM, 
                                                         i);
 
-                        GUIMan.SetNextPos((eMPTS_UNIQUE_ID)(int)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), r_move_x, r_move_y, 0);
+                        GUIMan.SetNextPos((eMPTS_UNIQUE_ID)((int)eMPTS_UNIQUE_ID.MUID_FRM_TACSELT_CHARA_ORDERTOP + i), r_move_x, r_move_y, 0);
                     }
                 }
 
@@ -1738,7 +1738,7 @@ public static class fldcmd_tactics
 
         int ax = 0;
         int ay = 0;
-        for (int i = 0; i < (int)VIEWSTS_SKILLLIST_MAX; i++)
+        for (int i = 0; i < VIEWSTS_SKILLLIST_MAX; i++)
         {
             int vi = convert_to_equipboard(i, ref ax, ref ay);
 
@@ -1888,7 +1888,7 @@ public static class fldcmd_tactics
 
 
         pMan.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_PCE_NOWITEM_SYMBOL, false);
-        pMan.MakeMess(eMPTS_UNIQUE_ID.MUID_FLD_ITEM_COMMENT, (string)null);
+        pMan.MakeMess(eMPTS_UNIQUE_ID.MUID_FLD_ITEM_COMMENT, null);
         pMan.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_ITEM_EQUIP_PARAMFONTGRAPHIC, false);
         pMan.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLD_ITEM_EQUIP_PARAMVALUE_CURSOR, false);
 

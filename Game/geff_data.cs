@@ -126,9 +126,9 @@ public static partial class geff
 
         public enum IT
         {
-            HOLD = (int)OPTION.IT_HOLD,		// リテラル
-            LINEAR = (int)OPTION.IT_LINEAR,			// リテラル
-            SPLINE = (int)OPTION.IT_SPLINE,			// リテラル
+            HOLD = OPTION.IT_HOLD,		// リテラル
+            LINEAR = OPTION.IT_LINEAR,			// リテラル
+            SPLINE = OPTION.IT_SPLINE,			// リテラル
         }
 
         protected CEmitterVertex m_pEmVert;				// 頂点テーブル

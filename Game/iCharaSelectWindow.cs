@@ -295,7 +295,7 @@ public class iCharaSelectWindow : ShopDelayWindow, IPartyPlayerWithBagTargetSele
                 disp_list[ num ] .item_no = (short)item_no;
                 if ( pPartyItemData .CheckEquipListNo( curUnitId, i ) != 0 )
                 {
-                    disp_list[ num ] .equip = (byte)user_param .equip_type_convert2( (int)item_no );
+                    disp_list[ num ] .equip = (byte)user_param .equip_type_convert2( item_no );
                 }
                 num += 1;
             }

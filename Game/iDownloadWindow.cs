@@ -212,7 +212,7 @@ public class iDownloadWindow : GUIWindow
         /// Registers the callback on tween twn_list_id before playing it; sw true plays forward
         /// (show), false plays in reverse (hide).
         /// </summary>
-        public virtual void MoveWindowAndFinished(bool sw, GameObject callTarget, string callMethod, System.Int32 twn_list_id = ((int)0))
+        public virtual void MoveWindowAndFinished(bool sw, GameObject callTarget, string callMethod, System.Int32 twn_list_id = (0))
         {
             SetPrefabTagTweenWhinished(twn_list_id, callTarget, callMethod);
             windowPrefabTag.tweenList[twn_list_id].Play(sw);    // Tween実行

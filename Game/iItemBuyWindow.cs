@@ -107,7 +107,7 @@ public class iItemBuyWindow : ShopListDelayWindow
             {
                 // Flat index into the item table. For example, page 1 with 6 buttons gives rows 6
                 // to 11. The table must hold pages times buttons entries.
-                drawTblIdx = (int)( page * btn_num ) + i;
+                drawTblIdx = ( page * btn_num ) + i;
                 
                 itemTag  = areaItem.listItems[ i ] .GetComponent< ListItemTag >();
                 nameShop.sItemInfo.GetInfo( set_tbl[ drawTblIdx ].id, false );
@@ -206,8 +206,8 @@ public class iItemBuyWindow : ShopListDelayWindow
         base.ActivateRadioButton();
         index = GetSelectedIndex();
         item_id = pItemTbl[index].id;
-        DispItemComment( (int)item_id );
-        pPartyItemWindow.SetPartyItemInfo( (int)item_id );
+        DispItemComment( item_id );
+        pPartyItemWindow.SetPartyItemInfo( item_id );
         OpenDescriptWindow();
         // The buy button follows the enable flag cached by abSetEnableItemPage.
         GUIUtility.EnableObject( GetInvoke((int)eInvoke.BuyBtn) .gameObject, pItemTbl[index].enable );
@@ -305,7 +305,7 @@ public class iItemBuyWindow : ShopListDelayWindow
             
             for (i = 0; i < btn_num; i++ )
             {
-                addr = (int)( page * btn_num ) + i;
+                addr = ( page * btn_num ) + i;
                 item_no = pItemTbl[ addr ].id;
                 nameShop.sItemInfo.GetInfo( item_no, false );
                 if( ShopUtility.IsShopMode() )

@@ -167,7 +167,7 @@ public class iPartyItemStatusWindow : ShopDelayWindow
 				if (nameShop.sItemInfo.IsPartyEquip(i, 0)) {
 					// Held and equipped: shows the bonus text and current stat value, with no
 					// before/after comparison.
-					EnablePartyItemInfoTween((int)pno, eListInfoTween.EquipNow);
+					EnablePartyItemInfoTween(pno, eListInfoTween.EquipNow);
 					// Maps the item's effect type to the parameter index that GetCharaParamOne
 					// expects.
 					mevalue_type	= user_param.convert_userparam_voltype(nameShop.sItemInfo.effectValue.type);
@@ -181,13 +181,13 @@ public class iPartyItemStatusWindow : ShopDelayWindow
 				}
 				else {
 					//装備中でない
-					EnablePartyItemInfoTween((int)pno, eListInfoTween.Nothing);
+					EnablePartyItemInfoTween(pno, eListInfoTween.Nothing);
 					list[(int)eListText.Nothing].text	= MessageManager.GetCommonMsgBody(63045, true);
 				}
 			}
 			else {
 				//装備できるマークが付いていない
-				EnablePartyItemInfoTween((int)pno, eListInfoTween.Nothing);
+				EnablePartyItemInfoTween(pno, eListInfoTween.Nothing);
 				list[(int)eListText.Nothing].text	= MessageManager.GetCommonMsgBody(63045, true);
 			}
 		}
@@ -195,7 +195,7 @@ public class iPartyItemStatusWindow : ShopDelayWindow
 			// 装備品を持っていない
 			if (nameShop.sItemInfo.CanPartyEquip(i, 0)) {
 				//装備できるかチェック
-				EnablePartyItemInfoTween((int)pno, eListInfoTween.Equip);
+				EnablePartyItemInfoTween(pno, eListInfoTween.Equip);
 				//===データ決定(本来はCategory関数で返した値を代入するだけ)======================================================================================================
 				mevalue_type	= user_param.convert_userparam_voltype(nameShop.sItemInfo.effectValue.type);
 				//算出結果mevalue_type
@@ -224,7 +224,7 @@ public class iPartyItemStatusWindow : ShopDelayWindow
 			}
 			else {
 				//装備できない状態
-				EnablePartyItemInfoTween((int)pno, eListInfoTween.Nothing);
+				EnablePartyItemInfoTween(pno, eListInfoTween.Nothing);
 				// Not held and not equippable shows message 63044.
 				list[(int)eListText.Nothing].text	= MessageManager.GetCommonMsgBody(63044, true);
 			}
@@ -234,7 +234,7 @@ public class iPartyItemStatusWindow : ShopDelayWindow
 	public void SetPartyItemInfoNone(int pno)
 	{
 		//none.
-		EnablePartyItemInfoTween((int)pno, eListInfoTween.Nothing);
+		EnablePartyItemInfoTween(pno, eListInfoTween.Nothing);
 		// Empty slots show the Nothing tween with blank text, so no stale message stays visible.
 		UILabel	label	= GetPrefabChild(pno).textList[(int)eListText.Nothing];
 		label.text = string.Empty;

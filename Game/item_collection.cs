@@ -340,8 +340,8 @@ public static class item_collection
 			{
 				// The column x lands in _y and the row y in _y2. The cursor uses them below; -40
 				// stays if the selection is not on this page.
-				_y = (int)(list_x[i % 2]);
-				_y2 =  (int)(starty);
+				_y = list_x[i % 2];
+				_y2 =  starty;
 			}
 			
 			// An odd index fills the right column, so the next entry starts a row 30 pixels lower.
@@ -890,8 +890,8 @@ public static class item_collection
 			
 			if (i == RecipeCmd.p_listsel)
 			{
-				_y = (int)(list_x[i % 2]);
-				_y2 =  (int)(starty);
+				_y = list_x[i % 2];
+				_y2 =  starty;
 			}
 			
 			if ((i % 2) == 1)
@@ -1085,7 +1085,7 @@ public static class item_collection
 			
 			// The scroll bar, heading and cursor are hidden during any animation and while the
 			// alert is up.
-			if (!RecipeCmd.alert && (int)RecipeCmd.m_wait_draw_type == (int)item_collection.RECIPE_WAIT_TYPE.RECIPE_WAIT_NONE)
+			if (!RecipeCmd.alert && RecipeCmd.m_wait_draw_type == (int)item_collection.RECIPE_WAIT_TYPE.RECIPE_WAIT_NONE)
 			{
 				DrawMenuBGScrlBar(478, 90, 270, RecipeCmd.p_top_line, RecipeCmd.p_listnum);
 				draw_syubetsu_mes(RecipeCmd.m_type_mes, scrn_offset != 0 || RecipeCmd.p_listnum < 1);
@@ -1236,7 +1236,7 @@ public static class item_collection
 			
 			if(c <= 0)
 			{
-				int _a = (int)(a + c);
+				int _a = (a + c);
 				p2 = _a/(float)total;
 				c = 0;
 			}

@@ -438,11 +438,11 @@ public static class itemdata
                 // example 100 gold at 7 gives 70.
                 if (11 <= sellnum)
                 {
-                    rated = (float)itemListInfo.money_sell * 0.3f;
+                    rated = itemListInfo.money_sell * 0.3f;
                     price = (int)rated;
                     // Rounds up, so a fractional price never drops to the lower integer; for
                     // example 5 * 0.3 = 1.5 gives 2.
-                    if ((float)price < rated)
+                    if (price < rated)
                     {
                         price++;
                     }
@@ -450,9 +450,9 @@ public static class itemdata
                 }
                 if (6 <= sellnum)
                 {
-                    rated = (float)itemListInfo.money_sell * 0.7f;
+                    rated = itemListInfo.money_sell * 0.7f;
                     price = (int)rated;
-                    if ((float)price < rated)
+                    if (price < rated)
                     {
                         price++;
                     }
@@ -463,9 +463,9 @@ public static class itemdata
                 // Mode 2: one unit sells at full price, two or more at 30 percent rounded up.
                 if (2 <= sellnum)
                 {
-                    rated = (float)itemListInfo.money_sell * 0.3f;
+                    rated = itemListInfo.money_sell * 0.3f;
                     price = (int)rated;
-                    if ((float)price < rated)
+                    if (price < rated)
                     {
                         price++;
                     }

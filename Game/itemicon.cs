@@ -489,8 +489,8 @@ public static class itemicon
 		// lines throw.
 		UIAtlas.Sprite grid_sprite_data = itemIconAtlas.GetSprite(sprite_name);
 
-		float atlas_w = (float)itemIconAtlas.texture.width;
-		float atlas_h = (float)itemIconAtlas.texture.height;
+		float atlas_w = itemIconAtlas.texture.width;
+		float atlas_h = itemIconAtlas.texture.height;
 		// The outputs are normalized UV bounds rather than width and height: x and w are the left
 		// and right edges, y and h the bottom and top edges. For example, with a 512-wide atlas
 		// and xMin 64, xMax 96, x is 0.125 and w is 0.1875.

@@ -630,7 +630,7 @@ public static class lang_func
 	*/
 	public static int GetSystemWordItem( out string buff, int item_id, int article, int num, int kaku )
 	{
-		return GetSystemWord( out buff, _WordTableOffset[(int)eWRD_OFFSET.WRD_OFFSET_ITEM] + item_id, (int)article, num, (eWORD_INFO_KAKU_GER)kaku );
+		return GetSystemWord( out buff, _WordTableOffset[(int)eWRD_OFFSET.WRD_OFFSET_ITEM] + item_id, article, num, (eWORD_INFO_KAKU_GER)kaku );
 	}
 
 	public static int MakeItemWordString_SGL( out string buff, int item_no, int unit_id )

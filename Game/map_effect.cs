@@ -158,7 +158,7 @@ public static class map_effect
 
 		if (name != null)
 		{
-			skyInfo.img[(int)id] = name;
+			skyInfo.img[id] = name;
 		}
 		
 		return 1;

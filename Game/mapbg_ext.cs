@@ -62,7 +62,7 @@ public static class mapbg_ext {
 	public static void DeleteBlockHeapImage() {
 		mgCTextureManager blocks = mglib.mgGetTextureManager();
 		for ( int i = 0; i < IMGMapUseTexNum; i++ ) {
-			blocks.DeleteBlock((int)(IMGMapUseTexTop+i));
+			blocks.DeleteBlock((IMGMapUseTexTop+i));
 		}
 	}
 
@@ -71,7 +71,7 @@ public static class mapbg_ext {
 		IMGMapSize = 0;
 		
 		// A missing stack leaves the image heap at null and size zero.
-		if ( (bool)(CppClass)stack ) {
+		if ( (bool)stack ) {
 			IMGMapAdr = stack.Alloc(alloc_size);
 			IMGMapSize = alloc_size;
 		}
@@ -89,10 +89,10 @@ public static class mapbg_ext {
 	}
 
 	static int cmpChkTexFree(TEXB_INFO_F ha, TEXB_INFO_F hb) {
-		if ( (int)ha.num > (int)hb.num ) {
+		if ( ha.num > hb.num ) {
 			return (1);
 		}
-		if ( (int)ha.num < (int)hb.num ) {
+		if ( ha.num < hb.num ) {
 			return (-1);
 		}
 		return (0);
@@ -114,10 +114,10 @@ public static class mapbg_ext {
 			if (string.IsNullOrEmpty(info.name) || info.name[0] == '\0') {
 				continue;
 			}
-			int start = (int)(info.texbNum[0]);
+			int start = info.texbNum[0];
 			// Marks each texture block a registered map already uses, from its start block
 			// texbNum[0] for texbNum[1] blocks.
-			for (int num = 0; num < (int)(info.texbNum[1]); ++num) {
+			for (int num = 0; num < info.texbNum[1]; ++num) {
 				used[start + num] = 1;
 			}
 		}
@@ -125,7 +125,7 @@ public static class mapbg_ext {
 		TEXB_INFO_F opt = null;
 		// Runs of free blocks are collected as (start, length); a used block closes the current
 		// run.
-		for ( int j = IMGMapUseTexTop; j < (int)(IMGMapUseTexTop+IMGMapUseTexNum); j++ ) {
+		for ( int j = IMGMapUseTexTop; j < (IMGMapUseTexTop+IMGMapUseTexNum); j++ ) {
 			if ( used[j] != 0 ) {
 				opt = null;
 			}else {

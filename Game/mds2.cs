@@ -146,17 +146,17 @@ public static class mds2
     /// <summary>
     /// Bits 1 and 2 hide the node with its children, or the children only.
     /// </summary>
-    public const int MDS_VISIBLE_OFF = (int)(0x00);
-    public const int MDS_VISIBLE_ON = (int)(0x01);
-    public const int MDS_VISIBLE_BRANCH_OFF = (int)(0x02);  //自分と子供を消す
-    public const int MDS_VISIBLE_T_BRANCH_OFF = (int)(0x04); //子供を消す
+    public const int MDS_VISIBLE_OFF = 0x00;
+    public const int MDS_VISIBLE_ON = 0x01;
+    public const int MDS_VISIBLE_BRANCH_OFF = 0x02;  //自分と子供を消す
+    public const int MDS_VISIBLE_T_BRANCH_OFF = 0x04; //子供を消す
 
     /// <summary>
     /// A separate flag set that reuses 1 and 2. Do not combine these with the VISIBLE_ON/BRANCH
     /// bits above.
     /// </summary>
-    public const int MDS_VISIBLE_ALL = (int)(0x0001);
-    public const int MDS_VISIBLE_OFFALL = (int)(0x0002);
+    public const int MDS_VISIBLE_ALL = 0x0001;
+    public const int MDS_VISIBLE_OFFALL = 0x0002;
 
     /// <summary>
     /// Per-object option bits. They can be ORed.

@@ -1315,8 +1315,8 @@ public class CMPARTS_MOVEINFO :CMPARTS_ANIMEBASE
 
     public void GetMoveAfterPos(out float x, out float y)
     {
-        x = (float)(m_after_xy[0]);
-        y = (float)(m_after_xy[1]);
+        x = m_after_xy[0];
+        y = m_after_xy[1];
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public static class menuutil
 	{
 		// The float is truncated toward zero, so with equal false and non-negative bounds the
 		// result lies in min..max-1; for example iRand(0, 3, false) gives 0, 1 or 2.
-		float value = menuutil.fRand((float)min, (float)max, equal);
+		float value = menuutil.fRand(min, max, equal);
 		return (int)value;
 	}
 
@@ -327,11 +327,11 @@ public static class menuutil
 		// side_or_ver 0 reads key bits 1 and 2, and 1 reads bits 4 and 8; any other value indexes
 		// past the four-entry table.
 		int keyIndex = side_or_ver * 2;
-		if ((long)(selkey & (long)((ulong)keyBits[keyIndex])) != 0L)
+		if ((selkey & (long)((ulong)keyBits[keyIndex])) != 0L)
 		{
 			select--;
 		}
-		if ((long)(selkey & (long)((ulong)keyBits[keyIndex + 1])) != 0L)
+		if ((selkey & (long)((ulong)keyBits[keyIndex + 1])) != 0L)
 		{
 			select++;
 		}

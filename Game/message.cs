@@ -2917,9 +2917,9 @@ public static class message
         }
 
         // ウィンドウモード修正分
-        if ((mes.WindowMode == ((int)message.MESWIN_TOUCH_BALLOON))
-                || (mes.WindowMode == (int)message.MESWIN_DQ_FUKIDASHI_NEW)
-                || (mes.WindowMode == (int)message.MESWIN_DQ_FUKIDASHI_SHOP))
+        if ((mes.WindowMode == (message.MESWIN_TOUCH_BALLOON))
+                || (mes.WindowMode == message.MESWIN_DQ_FUKIDASHI_NEW)
+                || (mes.WindowMode == message.MESWIN_DQ_FUKIDASHI_SHOP))
         {
             //　座標を出します。
             if (mes.AbsWinXFlg)
@@ -2946,7 +2946,7 @@ public static class message
             senddata.x = x;
             senddata.y = y;
 
-            if (mes.WindowMode == (int)message.MESWIN_DQ_FUKIDASHI_NEW)
+            if (mes.WindowMode == message.MESWIN_DQ_FUKIDASHI_NEW)
             {
                 // The width adds frame padding and one font width to the text width. Modes other
                 // than the new talk window add a second padding and font width on the right.

@@ -224,8 +224,8 @@ public class mgCFrame : CppClass
 
         int len0 = s0.Length;
         int len1 = s1.Length;
-        int ret = (int)0;
-        int cnt = (int)0;
+        int ret = 0;
+        int cnt = 0;
 
         // A name ends at its length or at the first "__". So "arm__L" and "arm" compare equal (0),
         // while "arm" and "arms" do not (1).

@@ -753,7 +753,7 @@ public class mgCMemory : CppClass
 
     public int GetBlockStatus(out uint start, out uint used, out uint next)
     {
-        start = (uint)(used = next = 0);
+        start = (used = next = 0);
         return (0);
     }
 

@@ -60,7 +60,7 @@ public static class mg_ps2
 	public static UInt32 VIF1_SET_UNPACK( UInt32 vuaddr, UInt32 num, UInt32 cmd) {
         // Bits 0-15 are the VU address, bits 16-23 the count, and bits 24-31 the UNPACK command
         // ORed with the format, so num must fit in 8 bits.
-        return (UInt32)(
+        return (
                 vuaddr
                 | (num << 16) 
                 | ((VIF_CMD_S_32 | cmd) << 24));
@@ -69,14 +69,14 @@ public static class mg_ps2
     // Tell how much to DMA depending on the type of data to be accessed
     public static UInt32 VIF1_SET_UNPACKR( UInt32 vuaddr, UInt32 num, UInt32 cmd ) {
         // 0x8000 sets the flag bit in the address field; otherwise this matches VIF1_SET_UNPACK.
-        return (UInt32)(vuaddr | 0x8000u 
+        return (vuaddr | 0x8000u 
             | (num << 16) | ((VIF_CMD_S_32 | cmd) << 24));
     }
 
     // Send the data you want to access as a single collection (& unpack)
     public static UInt32 VIF1_SET_UNPACKRU( UInt32 vuaddr, UInt32 num, UInt32 cmd) {
         // 0xC000 sets both upper address flag bits.
-        return (UInt32)(vuaddr | 0xC000u | (num << 16) | ((VIF_CMD_S_32 | cmd) << 24));
+        return (vuaddr | 0xC000u | (num << 16) | ((VIF_CMD_S_32 | cmd) << 24));
     }
 
 	/// macro that converts cache access to main memory space to non-cache access

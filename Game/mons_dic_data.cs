@@ -10,7 +10,7 @@ public static class mons_dic_data
 		for (int i = 0; i < mons_dic_data.p_mons_dic_header.num; i++)
 		{
 			MONC_DIC_LISTINFO info = mons_dic_data.p_mons_dic_header.data[i];
-			if ((int)info.unique_id == unique_id)
+			if (info.unique_id == unique_id)
 			{
 				return info;
 			}

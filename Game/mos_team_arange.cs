@@ -16,7 +16,7 @@ public static class mos_team_arange
 				notFound = false;
 				if (type == 0)
 				{
-					if (scenario.GetBitFlag((int)data.scn_flag_id))
+					if (scenario.GetBitFlag(data.scn_flag_id))
 					{
 						return 1;
 					}
@@ -24,7 +24,7 @@ public static class mos_team_arange
 				}
 				if (type == 1)
 				{
-					scenario.SetBitFlag((int)data.scn_flag_id, true);
+					scenario.SetBitFlag(data.scn_flag_id, true);
 				}
 				break;
 			}
@@ -106,7 +106,7 @@ public static class mos_team_arange
 		dq_menu.GetCmdArgInfo().endact = DQ_CMDENDACT.DQ_CMDENDACT_BTLLOAD_ENEMY;
 		dq_menu.GetCmdArgInfo().endvol[0] = sel_myteam;
 		dq_menu.GetCmdArgInfo().endvol[1] = rank;
-		dq_menu.GetCmdArgInfo().endvol[2] = (int)dq_shop.GetBtlLoadPrize(rank);
+		dq_menu.GetCmdArgInfo().endvol[2] = dq_shop.GetBtlLoadPrize(rank);
 		int encountId = 9100 + 3 * rank;
 		dq_menu.GetCmdArgInfo().endvol[3] = encountId;
 		for (int i = 0; i < 3; i++)
@@ -138,7 +138,7 @@ public static class mos_team_arange
 			encountTileInfo = dq_battle.EncountMonsters.GetTileInfoIndex(tileIndex);
 			int[] members = new int[3];
 			int memberNum = dq_main.SaveData.MonsterTeam.GetPartyInfo(sel_myteam, members);
-			ENCOUNT_SPECIAL_PARTY_INFO specialPartyInfo = dq_battle.EncountMonsters.GetSpecialPartyInfo((int)encountTileInfo.aSpecial[0].iParty);
+			ENCOUNT_SPECIAL_PARTY_INFO specialPartyInfo = dq_battle.EncountMonsters.GetSpecialPartyInfo(encountTileInfo.aSpecial[0].iParty);
 			for (int i = 0; i < 3; i++)
 			{
 				if (i < memberNum)

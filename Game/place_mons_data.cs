@@ -91,7 +91,7 @@ public static class place_mons_data
 		if (mos_place_table_header == null || mos_place_table_monster == null) return null;
 		// Negative indexes cast to large unsigned values, so a single comparison rejects both
 		// ends.
-		if ( (index < 0) || ((uint)mos_place_table_header.mos_num <= (uint)index) ) return null;
+		if ( (index < 0) || (mos_place_table_header.mos_num <= (uint)index) ) return null;
 
 		return mos_place_table_monster[index];
 	}
@@ -111,7 +111,7 @@ public static class place_mons_data
 
 		if(mos_place_table_header == null) return false;
 		// Out-of-range ids return false with pos set to zero and map_name null.
-		if ( ( place_id < 0 ) || ( (uint)mos_place_table_header.pos_num <= (uint)place_id ) ) return false;
+		if ( ( place_id < 0 ) || ( mos_place_table_header.pos_num <= (uint)place_id ) ) return false;
 
 		pos = mos_place_table_position[place_id].pos;
 		map_name = mos_place_table_map[place_id].map_name;

@@ -377,7 +377,7 @@ public static class player_grow
 		for (int i=0; i < player_skill_header.replace_num; ++i)  {
 			LEARN_SKILL_REPLACE replace_skill = player_skill_header.replace[i];
 			sbyte c_id = player_skill_header.replace_chara[i];
-			if( chara_id != (int)c_id ) continue;
+			if( chara_id != c_id ) continue;
 			if( replace_skill.dst_skill_id == skill_id ) return replace_skill;
 		}
 		return null;
@@ -404,7 +404,7 @@ public static class player_grow
 			if ((int)type < 1) break;		// 時間節約ブレイク
 			if (type != skill_id) continue;						// 種類が違う
 			if (skill.chara_id != chara_id) continue;				// キャラが違う
-			if ((int)skill.point > skill_point) continue;			// 技ポイントを満たしていない
+			if (skill.point > skill_point) continue;			// 技ポイントを満たしていない
 			if ((int)action <= 0) continue;						// 設定されてない
 			if((get_type_bit & SK_GET_USEABLE) == 0 && (int)action < 701) continue;		// 使用可能な技を取得しない時
 			if((get_type_bit & SK_GET_STATUS)== 0 && (int)action > 2000) continue;		// 状態異常回復関係の技を取得しない時

@@ -454,8 +454,8 @@ public class CSaveBattleData {
 				btl_savedata.SetTouchBtlFlag(0, this.GetFirstAttackNum());
 			}
 		}
-		if (0 < (int)(info.kaishin_num)) {
-			this.AddKaishinNum((int)(info.kaishin_num));
+		if (0 < info.kaishin_num) {
+			this.AddKaishinNum(info.kaishin_num);
 			if (nerawate == false) {
 				btl_savedata.SetTouchBtlFlag(1, this.GetKaishinNum());
 			}
@@ -476,7 +476,7 @@ public class CSaveBattleData {
 			}
 
 			// Money and drops are recorded only on WIN results.
-			this.AddBattleMoney( (int)(info.end_inf.gold) );
+			this.AddBattleMoney( info.end_inf.gold );
 
 			/* モンスター図鑑用.アイテム加算処理 */
 			for (int i = 0; i < btl_savedata.CHECK_BTL_ENC_NUM; i++) {
@@ -678,8 +678,8 @@ public class CSaveBattleData {
 	public void Step(float dist) {
 		this.field_walk_dist += dist;
 		// The cap is 9999 km at 20000 units per km.
-		if (( float )btl_savedata.DQ_FIELD_WALK_DISTANCE < (  this.field_walk_dist )) {
-			this.field_walk_dist = ( float )btl_savedata.DQ_FIELD_WALK_DISTANCE;
+		if (btl_savedata.DQ_FIELD_WALK_DISTANCE < (  this.field_walk_dist )) {
+			this.field_walk_dist = btl_savedata.DQ_FIELD_WALK_DISTANCE;
 		}
 		if( this.field_walk_dist < 0 ){
 			this.field_walk_dist = 0;

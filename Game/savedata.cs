@@ -47,8 +47,8 @@ public static class savedata
 
 		CUserBaseParam	user	= player_grow.UserBaseParam;
 
-		CUserData			ud	= (CUserData)sv.UserData;
-		CPartyItemData		api	= (CPartyItemData)ud.PartyItemData;
+		CUserData			ud	= sv.UserData;
+		CPartyItemData		api	= ud.PartyItemData;
 
 		switch ( flag )
 		{
@@ -152,11 +152,11 @@ public static class savedata
 			{
 				for (int jj = 0; jj < 12; jj++)
 				{
-					int no = api.GetItemListNo((int)ii, jj);
+					int no = api.GetItemListNo(ii, jj);
 					if (0 < no)
 					{
 						api.GetItemHukuro((short)no, 1);		// 袋から取り出して所持数を増やし
-						api.DeleteItemOrder( (int)ii, jj, 1, false );
+						api.DeleteItemOrder( ii, jj, 1, false );
 					}
 				}
 				api.InitItemList( ii );
@@ -400,7 +400,7 @@ public partial class CScenario : CppClass
 		// Flag numbers map to a 32-bit word and a bit in it. For example, no = 70 gives word 2,
 		// bit 6. There is no range check, so no must be from 0 up to FLAG_NUM minus 1.
 		int				bit_no	= no / COUNT_NUM;
-		UInt32	bit_data	= (UInt32)(1u << ((int)no % COUNT_NUM));
+		UInt32	bit_data	= (1u << (no % COUNT_NUM));
 		if (flag)
 		{
 			// フラグを立てる
@@ -416,7 +416,7 @@ public partial class CScenario : CppClass
 	public bool GetBitFlag(int no)
 	{
 		int				bit_no = no / COUNT_NUM;
-		UInt32	bit_data = (UInt32)(1u << ((int)no % COUNT_NUM));
+		UInt32	bit_data = (1u << (no % COUNT_NUM));
 		return ((BitFlag[bit_no] & bit_data) != 0);
 	}
 
@@ -438,7 +438,7 @@ public partial class CScenario : CppClass
 	{
 		// This uses the same word and bit mapping as SetBitFlag, in the key flag array.
 		int				bit_no = no / COUNT_NUM;
-		UInt32	bit_data = (UInt32)(1u << ((int)no % COUNT_NUM));
+		UInt32	bit_data = (1u << (no % COUNT_NUM));
 		if (flag)
 		{
 			// フラグを立てる
@@ -454,7 +454,7 @@ public partial class CScenario : CppClass
 	public bool GetKeyFlag(int no)
 	{
 		int				bit_no = no / COUNT_NUM;
-		UInt32	bit_data = (UInt32)(1u << ((int)no % COUNT_NUM));
+		UInt32	bit_data = (1u << (no % COUNT_NUM));
 		return ((KeyFlag[bit_no] & bit_data) != 0);
 	}
 
@@ -462,7 +462,7 @@ public partial class CScenario : CppClass
 	{
 		// This uses the same word and bit mapping as SetBitFlag, in the treasure flag array.
 		int				bit_no = no / COUNT_NUM;
-		UInt32	bit_data = (UInt32)(1u << ((int)no % COUNT_NUM));
+		UInt32	bit_data = (1u << (no % COUNT_NUM));
 		if (flag)
 		{
 			// フラグを立てる
@@ -478,7 +478,7 @@ public partial class CScenario : CppClass
 	public bool GetTreasureFlag(int no)
 	{
 		int				bit_no = no / COUNT_NUM;
-		UInt32	bit_data = (UInt32)(1u << ((int)no % COUNT_NUM));
+		UInt32	bit_data = (1u << (no % COUNT_NUM));
 		return ((TreasureFlag[bit_no] & bit_data) != 0);
 	}
     #endregion

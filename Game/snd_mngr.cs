@@ -486,7 +486,7 @@ public static class snd_mngr
 
 	public static int sndGetSeNo(SND_ID sid)
 	{
-		return (int)(((int)sid) & 0x0000ffff);
+		return (((int)sid) & 0x0000ffff);
 	}
 
 	public static SND_ID sndLoadSoundFPL(
@@ -620,8 +620,8 @@ public static class snd_mngr
 			return;
 		}
 		if(pinfo.sq_status == SND_SEQ.SQ_PAUSE) {
-			sndSqRePlay((int)pinfo.sq_port_no, (int)pinfo.sq_no);
-			sndSetSqVol((int)pinfo.sq_port_no, (int)pinfo.sq_no, (int)pinfo.sq_vol);
+			sndSqRePlay(pinfo.sq_port_no, pinfo.sq_no);
+			sndSetSqVol(pinfo.sq_port_no, pinfo.sq_no, pinfo.sq_vol);
 			pinfo.sq_status = SND_SEQ.PLAY;
 		}
 	}
@@ -1091,12 +1091,12 @@ public static class snd_mngr
 
 	public static int GetPortNo(SND_ID sid)
 	{
-		return (int)(((int)sid >> 24) & 0xff);
+		return (((int)sid >> 24) & 0xff);
 	}
 
 	public static int GetBankNo(SND_ID sid)
 	{
-		return (int)(((int)sid >> 16) & 0xff);
+		return (((int)sid >> 16) & 0xff);
 	}
 
 	public static SND_ID CreateID(int port, int bank)
@@ -1554,13 +1554,13 @@ public static class snd_mngr
             }
         }
         // This overwrites the mem_dir set by the RV case above with the setting's value.
-        pinfo.mem_dir = (int)SettingInfo.m_Port[(int)port].m_mem_dir;
+        pinfo.mem_dir = SettingInfo.m_Port[(int)port].m_mem_dir;
 
 		int i = (int)port;
 
 		if (SettingInfo.m_Port[i].m_CommonMemPort >= 0)
 		{
-			i = (int)SettingInfo.m_Port[i].m_CommonMemPort;
+			i = SettingInfo.m_Port[i].m_CommonMemPort;
 		}
 
 		// A port uses its own heap only if a fixed region was actually placed for it or for its

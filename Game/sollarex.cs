@@ -590,7 +590,7 @@ public static class sollarex
 			}
 		}
 
-		const int _test_count = (int)CHECK_MOVE_COUNT + 1;
+		const int _test_count = CHECK_MOVE_COUNT + 1;
 
 		UnityEngine.Vector3[] _i = new UnityEngine.Vector3[_test_count];
 		UnityEngine.Vector3[] _j = new UnityEngine.Vector3[_test_count];

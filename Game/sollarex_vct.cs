@@ -765,7 +765,7 @@ public static class sollarex_vct
     //--- 逆マトリックスを求める
     public static float InversVector(out Matrix4x4 _a, sceVu0FVECTOR _x, sceVu0FVECTOR _y, sceVu0FVECTOR _z, sceVu0FVECTOR _w)
     {
-        sceVu0FVECTOR _v = new sceVu0FVECTOR(0, 0, 0, (float)1);
+        sceVu0FVECTOR _v = new sceVu0FVECTOR(0, 0, 0, 1);
         sceVu0FVECTOR _d;
         sceVu0FVECTOR _x0 = _x;
         sceVu0FVECTOR _y0 = _y;

@@ -48,7 +48,7 @@ public static class strinput
 		switch (it.type)
 		{
 		case SPI_STACK.TYPE.INT:
-			return (float)it.ival;
+			return it.ival;
 		case SPI_STACK.TYPE.FLOAT:
 			return it.fval;
 		default:
@@ -57,7 +57,7 @@ public static class strinput
 				float fv;
 				if (CScriptInterpreter.ParseInt(it.sval, out iv))
 				{
-					return (float)iv;
+					return iv;
 				}
 				if (CScriptInterpreter.ParseFloat(it.sval, out fv))
 				{

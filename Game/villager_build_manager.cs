@@ -217,7 +217,7 @@ public class CVillage_load_stateinfo : CppClass
 
         if (!stb || !stack)
         {
-            ((CEvent)script).Initialize();
+            script.Initialize();
             script.Initialize();
             return false;
         }

@@ -149,14 +149,14 @@ namespace bact
 
             while (!String.IsNullOrEmpty(key) && (i++ < btl_actexp.IDENT_MAXLEN))
             {
-                hval += (uint)((int)key[0] << octet * 8);
+                hval += (uint)(key[0] << octet * 8);
                 key = key.Substring(1);
                 if (++octet >= 4)
                 {
                     octet = 0;
                 }
             }
-            return (uint)hval % HASHSIZE;
+            return hval % HASHSIZE;
         }
 
         /* hashdata の generator */

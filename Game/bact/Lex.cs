@@ -106,7 +106,7 @@ namespace bact
 
 			// A NONE code marks the end of the program; the output loop below stops at the first
 			// code whose IsFinishCode returns true, so this must be added last.
-			add_code(CODE.NONE, (TOKEN)(0), 0);
+			add_code(CODE.NONE, 0, 0);
 			
 			// 中間コードからVMコードを作成
 			assemble(this.m_code_top);
@@ -591,7 +591,7 @@ namespace bact
 				default:			return;		// ここでループを抜ける
 				}
 				expr6(ref lvalue);
-				add_code(code, (TOKEN)(0));
+				add_code(code, 0);
 				lvalue = false;
 			}
 		}
@@ -612,7 +612,7 @@ namespace bact
 				default:			return;				// ここでループを抜ける
 				}
 				expr7(ref lvalue);
-				add_code(code, (TOKEN)(0));
+				add_code(code, 0);
 				lvalue = false;
 			}
 		}
@@ -629,25 +629,25 @@ namespace bact
 			if (m_type == TOKEN.MINUS) 
 			{
 				expr7(ref lvalue);
-				add_code(CODE.CHG,(TOKEN)(0));
+				add_code(CODE.CHG,0);
 				lvalue = false;
 			}
 			else if (m_type == TOKEN.FLOAT)
 			{
 				expr7(ref lvalue);
-				add_code(CODE.CASTF, (TOKEN)(0));
+				add_code(CODE.CASTF, 0);
 				lvalue = false;
 			}
 			else if(m_type==TOKEN.INT)
 			{
 				expr7(ref lvalue);
-				add_code(CODE.CASTI, (TOKEN)(0));
+				add_code(CODE.CASTI, 0);
 				lvalue = false;
 			}
 			else if(m_type==TOKEN.NOT)
 			{
 				expr7(ref lvalue);
-				add_code(CODE._NOT_, (TOKEN)(0));
+				add_code(CODE._NOT_, 0);
 				lvalue = false;
 			}
 			else
@@ -745,7 +745,7 @@ namespace bact
 		
 			// The argument count goes in the token slot and the function id from the hash table
 			// goes in the integer operand.
-			add_code(CODE._EXT_CALL, (TOKEN)(num), (Int32)id);
+			add_code(CODE._EXT_CALL, (TOKEN)(num), id);
 		}
 
 		// ---------------------------- コード関数(アセンブラ)
@@ -815,7 +815,7 @@ namespace bact
 						{
 							error(String.Format("式文が ; で終了していません : {0} / {1} || {2}",m_unget_chr,m_now_ptr,m_top_ptr));
 						}
-						add_code(CODE._DROP, (TOKEN)(0));
+						add_code(CODE._DROP, 0);
 					}
 					break;
 				}
@@ -878,7 +878,7 @@ namespace bact
 			{
 				error("return文が ; で終っていません");
 			}
-		    add_code(CODE._RET, (TOKEN)(0));
+		    add_code(CODE._RET, 0);
 		}
 		
 		// エラー処理

@@ -22,8 +22,8 @@ namespace bact
         {
             this.code = CODE._END;
             this.a = TOKEN.IDENT;
-            this.b_i = (int)(0);
-            this.b_f = (float)(0);
+            this.b_i = 0;
+            this.b_f = 0;
             this.b_s = String.Empty;
         }
 
@@ -61,7 +61,7 @@ namespace bact
                             byte[] array = new byte[textSize]; //nullの\0を含む
                             for (int i = 0; i < textSize; ++i)
                             {
-                                array[i] = (byte)rawData.GetByte();
+                                array[i] = rawData.GetByte();
                             }
 
                             //-1はnullの\0を含めないため
@@ -109,10 +109,10 @@ namespace bact
 
                             //配列の長さにnullの\0分の+1しておく
                             int arrayLength = array.Length + 1;
-                            rawData.Set((int)arrayLength);
+                            rawData.Set(arrayLength);
                             foreach (byte b in array)
                             {
-                                rawData.Set((byte)b);
+                                rawData.Set(b);
                             }
                             rawData.Set((byte)0);
                             break;

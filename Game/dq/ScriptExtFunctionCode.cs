@@ -160,7 +160,7 @@ using UnityEngine;
                     rgb[0] = ScriptFunc.GetStackInt(stack++);
                     rgb[1] = ScriptFunc.GetStackInt(stack++);
                     rgb[2] = ScriptFunc.GetStackInt(stack++);
-                    mData.mEventScene.FadeIn(step, (float)rgb[0], (float)rgb[1], (float)rgb[2]);    // CSDK無いけど条件付きで可能にする.
+                    mData.mEventScene.FadeIn(step, rgb[0], rgb[1], rgb[2]);    // CSDK無いけど条件付きで可能にする.
                     break;
             }
 
