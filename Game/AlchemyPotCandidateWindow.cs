@@ -174,16 +174,16 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		{
 			this.candidateRecipeTable[i] = i;
 		}
-		int num2;
+		int clipRowNum;
 		if (this.allCandidateNum < 3)
 		{
-			num2 = this.allCandidateNum;
+			clipRowNum = this.allCandidateNum;
 		}
 		else
 		{
-			num2 = 3;
+			clipRowNum = 3;
 		}
-		int num3 = num2;
+		int num3 = clipRowNum;
 		this.clipTop = this.initPos.y + 92.5f;
 		// Example: 3 or more candidates gives clipBottom = clipTop - 555; with 2 it is clipTop -
 		// 370.
@@ -196,27 +196,27 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		this.draggablePanel.bounds = bounds;
 		// Rows shift by half the change in count so the list stays centred in the new bounds.
 		// Example: 5 to 8 candidates gives 555, so each row moves up 277.5.
-		float num4 = (float)(this.allCandidateNum - this.oldCandidateNum) * 185f;
+		float heightDiff = (float)(this.allCandidateNum - this.oldCandidateNum) * 185f;
 		this.oldCandidateNum = this.allCandidateNum;
-		Vector3 vector = Vector3.zero;
+		Vector3 rowPos = Vector3.zero;
 		for (int j = 0; j < this.drawCandidateNum; j++)
 		{
 			// Rows past the candidate count are hidden, so fewer than five candidates leaves spare
 			// rows inactive.
 			bool active = j < this.allCandidateNum && this.allCandidateNum != 0;
 			this.areaPanel.prefabChildList[j].gameObject.SetActive(active);
-			vector = this.initPos;
-			vector.y -= 185f * (float)j;
-			vector.y += num4 * 0.5f;
-			this.areaPanel.prefabChildList[j].gameObject.transform.position = vector;
+			rowPos = this.initPos;
+			rowPos.y -= 185f * (float)j;
+			rowPos.y += heightDiff * 0.5f;
+			this.areaPanel.prefabChildList[j].gameObject.transform.position = rowPos;
 		}
 		this.draggablePanel.SetDragAmount(0f, 0f, false);
-		vector = this.areaPanel.prefabChildList[0].gameObject.transform.position;
+		rowPos = this.areaPanel.prefabChildList[0].gameObject.transform.position;
 		// A row is recycled once it is one and a half rows beyond the first or last row's reset
 		// position.
-		this.upMoveBorder = vector.y + 185f + 92.5f;
-		vector = this.areaPanel.prefabChildList[this.drawCandidateNum - 1].gameObject.transform.position;
-		this.downMoveBorder = vector.y - 185f - 92.5f;
+		this.upMoveBorder = rowPos.y + 185f + 92.5f;
+		rowPos = this.areaPanel.prefabChildList[this.drawCandidateNum - 1].gameObject.transform.position;
+		this.downMoveBorder = rowPos.y - 185f - 92.5f;
 		this.upItemIndex = 0;
 		this.downItemIndex = this.drawCandidateNum - 1;
 		if (num == 0)
@@ -244,28 +244,28 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	/// </summary>
 	public void UpdateItem(AlchemyPotCandidateWindow.ScrollCallBack OnUpScroll, AlchemyPotCandidateWindow.ScrollCallBack OnDownScroll)
 	{
-		bool flag = false;
+		bool noneMoved = false;
 		// Loops until no row crosses a border, so a fast drag that skips several rows is fully
 		// caught up in one frame.
-		while (!flag)
+		while (!noneMoved)
 		{
-			flag = true;
+			noneMoved = true;
 			if (this.areaPanel.prefabChildList[this.upItemIndex].gameObject.transform.position.y >= this.upMoveBorder)
 			{
 				OnDownScroll();
 				this.MoveItem(this.upItemIndex, this.downItemIndex, 1);
-				flag = false;
+				noneMoved = false;
 			}
 			if (this.areaPanel.prefabChildList[this.downItemIndex].gameObject.transform.position.y <= this.downMoveBorder)
 			{
 				OnUpScroll();
 				this.MoveItem(this.downItemIndex, this.upItemIndex, -1);
-				flag = false;
+				noneMoved = false;
 			}
 		}
-		bool flag2 = this.inputManager.IsAnywherePress();
-		bool flag3 = this.inputManager.IsAnywhereClick();
-		if (flag2 || flag3)
+		bool isPress = this.inputManager.IsAnywherePress();
+		bool isClick = this.inputManager.IsAnywhereClick();
+		if (isPress || isClick)
 		{
 			GameObject gameObject = this.windowPrefabTag.setInvokeList[0].gameObject;
 			Vector2 nowTouchPos = this.inputManager.GetNowTouchPos();
@@ -284,16 +284,16 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 			{
 				return;
 			}
-			float num = this.colider[0].transform.position.x - 240f;
-			float num2 = this.colider[0].transform.position.x + 240f;
-			if (num <= beginTouchPos.x && beginTouchPos.x <= num2)
+			float leftEdge = this.colider[0].transform.position.x - 240f;
+			float rightEdge = this.colider[0].transform.position.x + 240f;
+			if (leftEdge <= beginTouchPos.x && beginTouchPos.x <= rightEdge)
 			{
 				for (int i = 0; i < this.colider.Length; i++)
 				{
-					bool flag4 = this.colider[i].IsPress(nowTouchPos);
-					if (flag4)
+					bool isRowPress = this.colider[i].IsPress(nowTouchPos);
+					if (isRowPress)
 					{
-						if (flag3)
+						if (isClick)
 						{
 							this.isPressedCandidate = true;
 						}
@@ -304,12 +304,12 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 						{
 							this.is_first_click = false;
 						}
-						else if (this.is_first_click && flag3)
+						else if (this.is_first_click && isClick)
 						{
 							this.PressDecideBtn();
 							SystemSeCall.Play(SystemSeCall.SystemSeId.SY_OK);
 						}
-						if (!this.is_first_click && flag3)
+						if (!this.is_first_click && isClick)
 						{
 							this.is_first_click = true;
 							SystemSeCall.Play(SystemSeCall.SystemSeId.SY_PS2_OK);
@@ -327,12 +327,12 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 				UISlicedSprite component = prefabChildList[0].GetComponent<UISlicedSprite>();
 				UISprite uisprite = prefabChildList[1].spriteList[0];
 				Color color = Color.white;
-				Color color2 = component.color;
+				Color nowColor = component.color;
 				// Cyan marks only the selection: a previous cyan goes back to white, while any
 				// other tint is kept.
-				if (color2 != Color.cyan)
+				if (nowColor != Color.cyan)
 				{
-					color = color2;
+					color = nowColor;
 				}
 				if (this.selectCandidateRecipeIndex == this.candidateRecipeTable[j])
 				{
@@ -378,14 +378,14 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	{
 		PrefabChildTag component = this.areaPanel.gameObject.GetComponent<PrefabChildTag>();
 		UILabel uilabel = null;
-		bool flag = material[2] == 0;
-		bool flag2 = material_num == 2;
+		bool noThirdMaterial = material[2] == 0;
+		bool twoMaterials = material_num == 2;
 		// The tween plays forward when the third material is 0 or when material_num is 2.
-		if (flag && flag2)
+		if (noThirdMaterial && twoMaterials)
 		{
 			component.prefabChildList[set_index].GetComponent<TweenDelayPlay>().PlayForward();
 		}
-		else if (flag || flag2)
+		else if (noThirdMaterial || twoMaterials)
 		{
 			component.prefabChildList[set_index].GetComponent<TweenDelayPlay>().PlayForward();
 		}
@@ -393,27 +393,27 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		{
 			component.prefabChildList[set_index].GetComponent<TweenDelayPlay>().PlayReverse();
 		}
-		int num = 0;
-		bool[] array = new bool[material_num];
+		int skipNum = 0;
+		bool[] inMaterialUsed = new bool[material_num];
 		for (int i = 0; i < 3; i++)
 		{
-			bool flag3 = false;
+			bool isInPot = false;
 			// Each entry of in_material can match only one recipe material, so duplicate materials
 			// are left out only as many times as they were put in.
 			for (int j = 0; j < material_num; j++)
 			{
-				if (!array[j] && material[i] == in_material[j])
+				if (!inMaterialUsed[j] && material[i] == in_material[j])
 				{
-					num++;
-					array[j] = true;
-					flag3 = true;
+					skipNum++;
+					inMaterialUsed[j] = true;
+					isInPot = true;
 					break;
 				}
 			}
-			if (!flag3)
+			if (!isInPot)
 			{
 				// Materials that are not left out are packed into the lowest free label slots.
-				uilabel = component.prefabChildList[set_index].textList[i - num].GetComponent<UILabel>();
+				uilabel = component.prefabChildList[set_index].textList[i - skipNum].GetComponent<UILabel>();
 				uilabel.color = material_color[i];
 				uilabel.text = material_name[i];
 			}
@@ -458,8 +458,8 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	/// </summary>
 	public void SetAlchemyPotInWindow(string[] material_name, int material_num)
 	{
-		bool flag = material_num == 2;
-		if (flag)
+		bool twoMaterials = material_num == 2;
+		if (twoMaterials)
 		{
 			this.windowPrefabTag.tweenSpecialPlayList[0].PlayForward();
 		}
@@ -473,9 +473,9 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 			this.windowPrefabTag.textList[i].text = material_name[i];
 		}
 		UILabel uilabel = this.windowPrefabTag.textList[i];
-		int num = 61922;
-		uilabel.messageId = num;
-		this.SetTagString(uilabel, 0, MessageManager.GetCommonMsgBody(num, true), true);
+		int msgId = 61922;
+		uilabel.messageId = msgId;
+		this.SetTagString(uilabel, 0, MessageManager.GetCommonMsgBody(msgId, true), true);
 	}
 
 	/// <summary>
