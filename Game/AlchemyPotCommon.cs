@@ -35,17 +35,17 @@ public class AlchemyPotCommon
 		snd_strm.VolFadeOut(handle, 1.2f, 0f, 0f, -1f);
 		snd_strm.VolFadeWait(handle);
 		FileBytePtr bytePointer = new FileBytePtr();
-		int num;
-		bool flag = @file.LoadFile2("snd2/sp/SP_300.snd", ref bytePointer, out num);
-		if (flag)
+		int size;
+		bool loaded = @file.LoadFile2("snd2/sp/SP_300.snd", ref bytePointer, out size);
+		if (loaded)
 		{
 			snd_mngr.sndInitPort(SND_PORT.SP);
 			sndId = snd_mngr.sndLoadSound(SND_PORT.SP, bytePointer);
 		}
 		// 36 frames at normal speed, scaled to the current game speed.
-		int num2 = 36;
-		num2 = GameDeltaFrame.TIMESPEED_ADJUSTRATE(num2);
-		mloop.GetMainScene().FadeOut(num2, 0f, 0f, 0f, true);
+		int fadeFrame = 36;
+		fadeFrame = GameDeltaFrame.TIMESPEED_ADJUSTRATE(fadeFrame);
+		mloop.GetMainScene().FadeOut(fadeFrame, 0f, 0f, 0f, true);
 	}
 
 	public void StopStream()
@@ -69,14 +69,14 @@ public class AlchemyPotCommon
 		strmManager.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_5, bytePtr, 102400);
 		strmManager.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_5, 2);
 		strmManager.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_5, dq_sound.GetSoundVolumeBGM());
-		string text = string.Empty;
-		dq_sound.GetStreamBGMFile(out text, 18);
-		strmManager.OpenStrm(eSTRMHDL_ID.STRM_HDL_ID_5, text, true);
+		string fileName = string.Empty;
+		dq_sound.GetStreamBGMFile(out fileName, 18);
+		strmManager.OpenStrm(eSTRMHDL_ID.STRM_HDL_ID_5, fileName, true);
 		strmManager.PlayStrm(eSTRMHDL_ID.STRM_HDL_ID_5, 1f, -1);
 		strmManager.SetReadTiming(eSTRMHDL_ID.STRM_HDL_ID_5, 0.6f);
-		int num = 36;
-		num = GameDeltaFrame.TIMESPEED_ADJUSTRATE(num);
-		mloop.GetMainScene().FadeIn(num);
+		int fadeFrame = 36;
+		fadeFrame = GameDeltaFrame.TIMESPEED_ADJUSTRATE(fadeFrame);
+		mloop.GetMainScene().FadeIn(fadeFrame);
 	}
 
 	public void FadeOutAlchemyPot()
@@ -91,9 +91,9 @@ public class AlchemyPotCommon
 		strmManager.StopStrm(eSTRMHDL_ID.STRM_HDL_ID_5);
 		snd_strm.VolFadeReset(handle);
 		strmManager.SetReadTiming(eSTRMHDL_ID.STRM_HDL_ID_5, 0.75f);
-		int num = 36;
-		num = GameDeltaFrame.TIMESPEED_ADJUSTRATE(num);
-		mloop.GetMainScene().FadeOut(num, 0f, 0f, 0f, true);
+		int fadeFrame = 36;
+		fadeFrame = GameDeltaFrame.TIMESPEED_ADJUSTRATE(fadeFrame);
+		mloop.GetMainScene().FadeOut(fadeFrame, 0f, 0f, 0f, true);
 	}
 
 	public void FadeInField()
@@ -108,8 +108,8 @@ public class AlchemyPotCommon
 		cstrmObj = strmManager.pGetStrm(eSTRMHDL_ID.STRM_HDL_ID_0);
 		snd_strm.VolFadeIn(cstrmObj.GetHandle(), 1.2f, 0.01f, 1f, 0f);
 		mainScene.PlayBGM(0, -1);
-		int num = 36;
-		num = GameDeltaFrame.TIMESPEED_ADJUSTRATE(num);
-		mloop.GetMainScene().FadeIn(num);
+		int fadeFrame = 36;
+		fadeFrame = GameDeltaFrame.TIMESPEED_ADJUSTRATE(fadeFrame);
+		mloop.GetMainScene().FadeIn(fadeFrame);
 	}
 }

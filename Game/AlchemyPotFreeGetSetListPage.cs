@@ -29,15 +29,15 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 		AlchemyPotBagItemData alchemyPotBagItemData = orginalDat as AlchemyPotBagItemData;
 		if (alchemyPotBagItemData != null)
 		{
-			AlchemyPotBagItemData alchemyPotBagItemData2 = getDat(getDatIndex) as AlchemyPotBagItemData;
-			cpp.Debug.Assert(!(alchemyPotBagItemData2 == null));
-			alchemyPotBagItemData.item_no = alchemyPotBagItemData2.item_no;
-			alchemyPotBagItemData.itemType = itemdata.GetItemType((int)alchemyPotBagItemData2.item_no);
+			AlchemyPotBagItemData sourceData = getDat(getDatIndex) as AlchemyPotBagItemData;
+			cpp.Debug.Assert(!(sourceData == null));
+			alchemyPotBagItemData.item_no = sourceData.item_no;
+			alchemyPotBagItemData.itemType = itemdata.GetItemType((int)sourceData.item_no);
 			// The item number is stored in optValue too, so list code that reads only optValue can
 			// still identify the item.
-			alchemyPotBagItemData.optValue = (int)alchemyPotBagItemData2.item_no;
+			alchemyPotBagItemData.optValue = (int)sourceData.item_no;
 			alchemyPotBagItemData.optIndex = currentIndex;
-			alchemyPotBagItemData.item_num = alchemyPotBagItemData2.item_num;
+			alchemyPotBagItemData.item_num = sourceData.item_num;
 			result = true;
 		}
 		return result;
@@ -67,48 +67,48 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 			setArea.listItemsOpt[dataIndex] = (int)alchemyPotBagItemData.item_no;
 			setArea.listItemsIndex[dataIndex] = alchemyPotBagItemData.optIndex;
 		}
-		int num = 0;
+		int itemNo = 0;
 		if (alchemyPotBagItemData != null)
 		{
-			num = (int)alchemyPotBagItemData.item_no;
+			itemNo = (int)alchemyPotBagItemData.item_no;
 		}
-		UILabel uilabel = listItemTag.textList[0];
-		UILabel uilabel2 = listItemTag.textList[1];
+		UILabel nameLabel = listItemTag.textList[0];
+		UILabel numLabel = listItemTag.textList[1];
 		UISprite uisprite = listItemTag.spriteList[0];
 		// An item number of 0 means an empty slot: its texts and icon are cleared and the line is
 		// disabled.
-		if (num != 0)
+		if (itemNo != 0)
 		{
-			string nameStringForItem = MsgUtility.GetNameStringForItem(num);
-			uilabel.text = nameStringForItem;
-			bool flag = CtrlAlchemyPotFree.IsExistItemInAlchemyPot((short)alchemyPotBagItemData.item_no);
-			bool flag2 = dq_renkin.IsCheckEnableRecipeItem(num);
-			Color white = Color.white;
+			string nameStringForItem = MsgUtility.GetNameStringForItem(itemNo);
+			nameLabel.text = nameStringForItem;
+			bool isInPot = CtrlAlchemyPotFree.IsExistItemInAlchemyPot((short)alchemyPotBagItemData.item_no);
+			bool isRecipeItem = dq_renkin.IsCheckEnableRecipeItem(itemNo);
+			Color itemColor = Color.white;
 			// Cyan for items already in the pot takes precedence over gray for items that no
 			// recipe can use.
-			if (flag)
+			if (isInPot)
 			{
-				white = Color.cyan;
+				itemColor = Color.cyan;
 			}
-			else if (!flag2)
+			else if (!isRecipeItem)
 			{
-				white = Color.gray;
+				itemColor = Color.gray;
 			}
-			uilabel.color = white;
-			uilabel2.color = white;
-			setArea.ListItemEnable(dataIndex, flag2);
-			int num2 = CtrlAlchemyPotFree.GetExistItemNumInAlchemyPot((short)alchemyPotBagItemData.item_no, null);
+			nameLabel.color = itemColor;
+			numLabel.color = itemColor;
+			setArea.ListItemEnable(dataIndex, isRecipeItem);
+			int inPotNum = CtrlAlchemyPotFree.GetExistItemNumInAlchemyPot((short)alchemyPotBagItemData.item_no, null);
 			// Shows the count left in the bag after subtracting what is already in the pot.
-			int value = (int)alchemyPotBagItemData.item_num - num2;
-			guiWindow.SetTagValue(uilabel2, dataIndex, value, true);
-			string iconNameByItemNo = ItemUtility.GetIconNameByItemNo((short)num);
+			int value = (int)alchemyPotBagItemData.item_num - inPotNum;
+			guiWindow.SetTagValue(numLabel, dataIndex, value, true);
+			string iconNameByItemNo = ItemUtility.GetIconNameByItemNo((short)itemNo);
 			uisprite.spriteName = iconNameByItemNo;
 			uisprite.enabled = true;
 		}
 		else
 		{
-			uilabel.text = string.Empty;
-			uilabel2.text = string.Empty;
+			nameLabel.text = string.Empty;
+			numLabel.text = string.Empty;
 			uisprite.enabled = false;
 			setArea.ListItemEnable(dataIndex, false);
 		}
@@ -123,8 +123,8 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 	public bool SearchItemInList(ref int existpage, ref int existindex, ListPageData dat, int itemID)
 	{
 		bool result = false;
-		int num = -1;
-		int num2 = -1;
+		int foundPage = -1;
+		int foundIndex = -1;
 		for (int i = 0; i < dat.totalPageNum && !result; i++)
 		{
 			ListPageOne page = dat.GetPage(i);
@@ -133,14 +133,14 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 				AlchemyPotBagItemData alchemyPotBagItemData = page.GetData(j) as AlchemyPotBagItemData;
 				if (alchemyPotBagItemData != null && (int)alchemyPotBagItemData.item_no == itemID)
 				{
-					num = i;
-					num2 = j;
+					foundPage = i;
+					foundIndex = j;
 					result = true;
 				}
 			}
 		}
-		existpage = num;
-		existindex = num2;
+		existpage = foundPage;
+		existindex = foundIndex;
 		return result;
 	}
 }

@@ -87,10 +87,10 @@ public class AlchemyPotRecipeWindow : AlchemyPotListWindowBase
 		UIButtonInvoke.SetInvokeParameter(listBtn.setInvokeList[0], this, "PressSortBtn", 0f);
 		UIButtonInvoke.SetInvokeParameter(listBtn.setInvokeList[1], this, "PressDisplayBtn", 0f);
 		UIButtonInvoke.SetInvokeParameter(windowPrefabTag.prefabChildList[CHILD_ALCHEMY_BTN].setInvokeList[0], this, "PressAlchemyBtn", 0f);
-		PrefabChildTag num = windowPrefabTag.prefabChildList[CHILD_NUM_SELECT];
-		UIButtonInvoke.SetInvokeParameter(num.setInvokeList[0], this, "PressIncBtn", 0f);
-		UIButtonInvoke.SetInvokeParameter(num.setInvokeList[1], this, "PressDecBtn", 0f);
-		UIButtonInvoke.SetInvokeParameter(num.setInvokeList[2], this, "PressDecideBtn", 0f);
+		PrefabChildTag numSelect = windowPrefabTag.prefabChildList[CHILD_NUM_SELECT];
+		UIButtonInvoke.SetInvokeParameter(numSelect.setInvokeList[0], this, "PressIncBtn", 0f);
+		UIButtonInvoke.SetInvokeParameter(numSelect.setInvokeList[1], this, "PressDecBtn", 0f);
+		UIButtonInvoke.SetInvokeParameter(numSelect.setInvokeList[2], this, "PressDecideBtn", 0f);
 	}
 
 	public override void Init()
@@ -187,21 +187,21 @@ public class AlchemyPotRecipeWindow : AlchemyPotListWindowBase
 
 	private void MakeRecipeList()
 	{
-		int num = RecipeCmd.p_listnum;
-		recipeBuf = new PARTYBAG_USER_ITEM_DATA[num];
-		for (int i = 0; i < num; i++)
+		int recipeNum = RecipeCmd.p_listnum;
+		recipeBuf = new PARTYBAG_USER_ITEM_DATA[recipeNum];
+		for (int i = 0; i < recipeNum; i++)
 		{
 			recipeBuf[i] = new PARTYBAG_USER_ITEM_DATA();
 			recipeBuf[i].item_no = RecipeCmd.recipe_comparable[i].recipe_index;
 			recipeBuf[i].num = 1;
 		}
 
-		int pageNum = (num / ITEM_NUM_PAR_PAGE) + ((num % ITEM_NUM_PAR_PAGE) != 0 ? 1 : 0);
+		int pageNum = (recipeNum / ITEM_NUM_PAR_PAGE) + ((recipeNum % ITEM_NUM_PAR_PAGE) != 0 ? 1 : 0);
 		listPageData = ListPageData.Create(pageNum, ITEM_NUM_PAR_PAGE, AlchemyPotRecipeItemData.Create);
 		AlchemyPotRecipeGetSetListPage setter = new AlchemyPotRecipeGetSetListPage();
 		setter.SetItemData(recipeBuf);
 		setter.SetGUIWindow(this);
-		setter.SetListPageData(listPageData, new AbstractGetSetListPage.GetSourceData(setter.GetBagItemData), num);
+		setter.SetListPageData(listPageData, new AbstractGetSetListPage.GetSourceData(setter.GetBagItemData), recipeNum);
 
 		if (circularManager == null)
 		{
