@@ -223,20 +223,20 @@ public class CtrlRecordOfBattleMonsterList
 		// field audio and unlocks the input that was locked while the jingle played.
 		if (!GUISound.MonitorMe())
 		{
-			bool flag = false;
+			bool addedMessage = false;
 			if (mons_dic.SudueMonsterList.mEventMsgProgress == 3)
 			{
 				mons_dic.SudueMonsterList.mEventMsgProgress = 4;
 				MessageWindowUtility.AddMessage(1281, false);
-				flag = true;
+				addedMessage = true;
 			}
 			else if (mons_dic.SudueMonsterList.mEventMsgProgress == 6)
 			{
 				mons_dic.SudueMonsterList.mEventMsgProgress = 7;
 				MessageWindowUtility.AddMessage(1282, false);
-				flag = true;
+				addedMessage = true;
 			}
-			if (flag)
+			if (addedMessage)
 			{
 				scene.LoadReverb();
 				scene.InitSeMe();
@@ -250,20 +250,20 @@ public class CtrlRecordOfBattleMonsterList
 		// cannot advance the progress value in the middle of the jingle.
 		if (MessageWindowManager.IsOpened())
 		{
-			bool flag2 = false;
+			bool startedJingle = false;
 			if (mons_dic.SudueMonsterList.mEventMsgProgress == 2)
 			{
 				mons_dic.SudueMonsterList.mEventMsgProgress = 3;
 				GUISound.PlayMe(0x3C, true);
-				flag2 = true;
+				startedJingle = true;
 			}
 			else if (mons_dic.SudueMonsterList.mEventMsgProgress == 5)
 			{
 				mons_dic.SudueMonsterList.mEventMsgProgress = 6;
 				GUISound.PlayMe(0x38, true);
-				flag2 = true;
+				startedJingle = true;
 			}
-			if (flag2)
+			if (startedJingle)
 			{
 				scene.StopBGM(0);
 				scene.StopEnvBGM();
@@ -356,12 +356,12 @@ public class CtrlRecordOfBattleMonsterList
 		// This value is stored so the detail page can show the same subtitle later.
 		this.subTitleMsgId = 61737;
 		this.pMonsterListWindow.SetSubTitleLabel(this.subTitleMsgId);
-		int num = 0x39;
-		int num2 = 0;
+		int categoryBase = 0x39;
+		int categoryOffset = 0;
 		// The cursor-memory slot is the base plus an offset. Habitat slots start at 14 plus the
 		// index, and lineage slots start at 0 plus the index, so the "all" list uses its own fixed
 		// slot.
-		this.pMonsterListWindow.RecordCursorCategory = num + num2;
+		this.pMonsterListWindow.RecordCursorCategory = categoryBase + categoryOffset;
 		this.pMonsterListWindow.SetMonsterList();
 		this.monsterListStatus = nsRecordOfBattle.eRecordOfBattleMonsterListStatus.InitMonsterSelect;
 	}
@@ -619,7 +619,7 @@ public class CtrlRecordOfBattleMonsterList
 		{
 			this.pMonsterDetailWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;
 			this.pMonsterModel.Remove();
-			mons_dic.CSudueMonsterList sudueMonsterList2 = mons_dic.SudueMonsterList;
+			mons_dic.CSudueMonsterList sudueMonsterList = mons_dic.SudueMonsterList;
 			mons_dic.SUBDUE_MONSTER_LIST nextMonster;
 			do
 			{
@@ -627,8 +627,8 @@ public class CtrlRecordOfBattleMonsterList
 				// 0 when mDispNum is 10. Like the backward step, this loops until it reaches an
 				// entry with kill > 0, so it depends on at least one defeated monster being in the
 				// display list.
-				this.putMons = (this.putMons + sudueMonsterList2.mDispNum + 1) % sudueMonsterList2.mDispNum;
-				nextMonster = sudueMonsterList2.mpDispList[this.putMons];
+				this.putMons = (this.putMons + sudueMonsterList.mDispNum + 1) % sudueMonsterList.mDispNum;
+				nextMonster = sudueMonsterList.mpDispList[this.putMons];
 			}
 			while (nextMonster.kill <= 0);
 			this.pMonsterDetailWindow.SetPageNum(this.GetPutMonsPage(), this.monsSelectKillNum);
@@ -643,24 +643,24 @@ public class CtrlRecordOfBattleMonsterList
 		if (this.pMonsterDetailWindow.PressBtn == nsRecordOfBattle.MonsterListPressBtnc.RotateLeft)
 		{
 			this.pMonsterDetailWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;
-			float num = this.pMonsterModel.GetRotateY();
+			float rotY = this.pMonsterModel.GetRotateY();
 			// Each press turns the model by ROTATION_UNIT degrees. Only the two models checked in
 			// RotateLimit are clamped; the others can turn without limit.
-			num = this.RotateLimit(num + 5.625f);
-			this.pMonsterModel.SetRotateY(num);
+			rotY = this.RotateLimit(rotY + 5.625f);
+			this.pMonsterModel.SetRotateY(rotY);
 		}
 		if (this.pMonsterDetailWindow.PressBtn == nsRecordOfBattle.MonsterListPressBtnc.RotateRight)
 		{
 			this.pMonsterDetailWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;
-			float num2 = this.pMonsterModel.GetRotateY();
-			num2 = this.RotateLimit(num2 - 5.625f);
-			this.pMonsterModel.SetRotateY(num2);
+			float rotY = this.pMonsterModel.GetRotateY();
+			rotY = this.RotateLimit(rotY - 5.625f);
+			this.pMonsterModel.SetRotateY(rotY);
 		}
 		if (this.pMonsterDetailWindow.PressBtn == nsRecordOfBattle.MonsterListPressBtnc.NormalItem)
 		{
 			this.pMonsterDetailWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;
-			mons_dic.CSudueMonsterList sudueMonsterList3 = mons_dic.SudueMonsterList;
-			mons_dic.SUBDUE_MONSTER_LIST normalMonster = sudueMonsterList3.mpDispList[this.putMons];
+			mons_dic.CSudueMonsterList sudueMonsterList = mons_dic.SudueMonsterList;
+			mons_dic.SUBDUE_MONSTER_LIST normalMonster = sudueMonsterList.mpDispList[this.putMons];
 			// When the detail window reports the Rare state, the normal-item button shows item[1]
 			// as well, the same item as the rare button.
 			if (this.pMonsterDetailWindow.GetItemGetState(this.putMons) == RecordOfBattleMonsterDetailWindow.ItemGetState.Rare)
@@ -675,8 +675,8 @@ public class CtrlRecordOfBattleMonsterList
 		if (this.pMonsterDetailWindow.PressBtn == nsRecordOfBattle.MonsterListPressBtnc.RareItem)
 		{
 			this.pMonsterDetailWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;
-			mons_dic.CSudueMonsterList sudueMonsterList4 = mons_dic.SudueMonsterList;
-			mons_dic.SUBDUE_MONSTER_LIST rareMonster = sudueMonsterList4.mpDispList[this.putMons];
+			mons_dic.CSudueMonsterList sudueMonsterList = mons_dic.SudueMonsterList;
+			mons_dic.SUBDUE_MONSTER_LIST rareMonster = sudueMonsterList.mpDispList[this.putMons];
 			this.pMonsterDetailWindow.SetItemDiscription(rareMonster.item[1]);
 		}
 	}
@@ -699,15 +699,15 @@ public class CtrlRecordOfBattleMonsterList
 	{
 		if (this.pMonsterModel.uniqueId == 0x10A || this.pMonsterModel.uniqueId == 0x1B7)
 		{
-			float num = 90f;
-			if (rot > num)
+			float limit = 90f;
+			if (rot > limit)
 			{
-				rot = num;
+				rot = limit;
 			}
-			num = -90f;
-			if (rot < num)
+			limit = -90f;
+			if (rot < limit)
 			{
-				rot = num;
+				rot = limit;
 			}
 		}
 		return rot;
@@ -734,19 +734,19 @@ public class CtrlRecordOfBattleMonsterList
 
 	private void UpdateSortFunc()
 	{
-		int num = 0;
-		bool flag = false;
+		int msgId = 0;
+		bool sorted = false;
 		switch (MessageWindowUtility.GetInputResult())
 		{
 		case MessageWindowUtility.InputResult.LeftOfSelect3:
 			this.pMonsterListWindow.SortType = mons_dic.CSudueMonsterList.SORT.SORT_ID_SEQUENCE;
-			num = 1273;
-			flag = true;
+			msgId = 1273;
+			sorted = true;
 			break;
 		case MessageWindowUtility.InputResult.CenterOfSelect3:
 			this.pMonsterListWindow.SortType = mons_dic.CSudueMonsterList.SORT.SORT_JPN_SYLLABRY;
-			num = 1274;
-			flag = true;
+			msgId = 1274;
+			sorted = true;
 			break;
 		case MessageWindowUtility.InputResult.RightOfSelect3:
 			this.monsterListStatus = nsRecordOfBattle.eRecordOfBattleMonsterListStatus.TermSort;
@@ -756,7 +756,7 @@ public class CtrlRecordOfBattleMonsterList
 		// After a sort choice, the list is re-sorted and the current filter is rebuilt from
 		// monsterListBackStatus. A confirmation message is shown, and the status only moves to
 		// TermSort when that message closes, through the delegate.
-		if (flag)
+		if (sorted)
 		{
 			this.pMonsterListWindow.SortedItem();
 			if (this.monsterListBackStatus == nsRecordOfBattle.eRecordOfBattleMonsterListStatus.InitCategorySelect)
@@ -772,7 +772,7 @@ public class CtrlRecordOfBattleMonsterList
 				this.SetupLineageMonsterDispList();
 			}
 			this.pMonsterListWindow.SetMonsterList();
-			MessageWindowUtility.Open(num, MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false, true);
+			MessageWindowUtility.Open(msgId, MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false, true);
 			MessageWindowUtility.SetCloseDelegate(delegate()
 			{
 				this.monsterListStatus = nsRecordOfBattle.eRecordOfBattleMonsterListStatus.TermSort;
@@ -807,9 +807,9 @@ public class CtrlRecordOfBattleMonsterList
 		// habitat id that matched more than one sorted entry, or more than 512 matches, would
 		// overfill the array.
 		short[] habitat = new short[256 * 2];
-		int num = 0;
+		int selectNum = 0;
 		int habitatByArea = dq_battle_data.btlMonsterHabitat.GetHabitatByArea(sudueMonsterList.mDisplyMap, ref habitat, 512);
-		mons_dic.SUBDUE_MONSTER_LIST[] array = new mons_dic.SUBDUE_MONSTER_LIST[256 * 2];
+		mons_dic.SUBDUE_MONSTER_LIST[] selectList = new mons_dic.SUBDUE_MONSTER_LIST[256 * 2];
 		// The outer loop runs over the sorted list, so the filtered result keeps the sort order
 		// rather than the habitat table's order.
 		for (int i = 0; i < sudueMonsterList.mSortNum; i++)
@@ -818,12 +818,12 @@ public class CtrlRecordOfBattleMonsterList
 			{
 				if (sudueMonsterList.mpSortList[i].unique_id == habitat[j])
 				{
-					array[num] = sudueMonsterList.mpSortList[i];
-					num++;
+					selectList[selectNum] = sudueMonsterList.mpSortList[i];
+					selectNum++;
 				}
 			}
 		}
-		mons_dic.EntryMonsterSelect(sudueMonsterList, array, num);
+		mons_dic.EntryMonsterSelect(sudueMonsterList, selectList, selectNum);
 		this.habitatMonsKillNum = this.GetMonsKillNum();
 		this.monsSelectKillNum = this.habitatMonsKillNum;
 	}
@@ -834,19 +834,19 @@ public class CtrlRecordOfBattleMonsterList
 		mons_dic.CSudueMonsterList sudueMonsterList = mons_dic.SudueMonsterList;
 		int selectIndex = this.pLineageListWindow.GetSelectIndex();
 		int monsterType = mons_dic.GetMonsterType(selectIndex);
-		int num = 0;
+		int selectNum = 0;
 		// This uses the same 512-entry buffer as the habitat filter and keeps the sort order,
 		// keeping only entries whose inherited value equals the selected monster type.
-		mons_dic.SUBDUE_MONSTER_LIST[] array = new mons_dic.SUBDUE_MONSTER_LIST[256 * 2];
+		mons_dic.SUBDUE_MONSTER_LIST[] selectList = new mons_dic.SUBDUE_MONSTER_LIST[256 * 2];
 		for (int i = 0; i < sudueMonsterList.mSortNum; i++)
 		{
 			if (sudueMonsterList.mpSortList[i].inherited == monsterType)
 			{
-				array[num] = sudueMonsterList.mpSortList[i];
-				num++;
+				selectList[selectNum] = sudueMonsterList.mpSortList[i];
+				selectNum++;
 			}
 		}
-		mons_dic.EntryMonsterSelect(sudueMonsterList, array, num);
+		mons_dic.EntryMonsterSelect(sudueMonsterList, selectList, selectNum);
 		this.lineageMonsKillNum = this.GetMonsKillNum();
 		this.monsSelectKillNum = this.lineageMonsKillNum;
 	}
@@ -874,17 +874,17 @@ public class CtrlRecordOfBattleMonsterList
 	/// </summary>
 	private int CountMonsKill(int max)
 	{
-		int num = 0;
+		int killNum = 0;
 		mons_dic.CSudueMonsterList sudueMonsterList = mons_dic.SudueMonsterList;
 		for (int i = 0; i < max; i++)
 		{
 			mons_dic.SUBDUE_MONSTER_LIST monster = sudueMonsterList.mpDispList[i];
 			if (monster.kill > 0)
 			{
-				num++;
+				killNum++;
 			}
 		}
-		return num;
+		return killNum;
 	}
 
 	public static int[] habitat_msg_ps2_to_touch_conv_tbl = new int[]

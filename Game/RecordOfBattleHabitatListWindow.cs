@@ -138,31 +138,31 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 			}
 		}
 		habitatListData = new RecordOfBattleHabitatListData[dispNum];
-		int num = 0;
+		int setNum = 0;
 		for (int j = 0; j < 43; j++)
 		{
 			if (sudueMonsterList.mHomeList[j].used)
 			{
-				habitatListData[num] = new RecordOfBattleHabitatListData();
+				habitatListData[setNum] = new RecordOfBattleHabitatListData();
 				// item_no keeps the habitat's index in mHomeList, so later map lookups use that
 				// index, not the position in the list.
-				habitatListData[num].item_no = j;
-				if (++num == dispNum)
+				habitatListData[setNum].item_no = j;
+				if (++setNum == dispNum)
 				{
 					break;
 				}
 			}
 		}
-		int num2;
+		int restPageNum;
 		if (dispNum % 4 != 0)
 		{
-			num2 = 1;
+			restPageNum = 1;
 		}
 		else
 		{
-			num2 = 0;
+			restPageNum = 0;
 		}
-		int num3 = num2;
+		int num3 = restPageNum;
 		// Rounds up to whole pages, e.g. 9 habitats give 9 / 4 + 1 = 3 pages, and 8 habitats give
 		// exactly 2.
 		int totalListNum = dispNum / 4 + num3;
@@ -173,23 +173,23 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 		circularManager.SetLogicalPageNum(listPageData.totalPageNum);
 		circularManager.ResetPageManager(true, true);
 		circularManager.InitPageNum(null, PageCounter.PageNumberDisp.Text, null, null);
-		RecordOfBattleGetSetHabitatListPage recordOfBattleGetSetHabitatListPage2 = new RecordOfBattleGetSetHabitatListPage();
+		RecordOfBattleGetSetHabitatListPage cursorSetter = new RecordOfBattleGetSetHabitatListPage();
 		CursorRecordData lastCursorRecordData = GetLastCursorRecordData();
 		// With no saved cursor an initial position is chosen; a saved one is checked against the
 		// current page data and corrected, or reset if it cannot be corrected.
 		if (!lastCursorRecordData.IsSet())
 		{
-			recordOfBattleGetSetHabitatListPage2.DecideInitialCursorPosition(listPageData, lastCursorRecordData);
+			cursorSetter.DecideInitialCursorPosition(listPageData, lastCursorRecordData);
 			lastCursorRecordData.Dump();
 		}
 		else
 		{
-			int num4 = recordOfBattleGetSetHabitatListPage2.CheckCursorPosition(listPageData, lastCursorRecordData);
-			if (num4 != 0)
+			int checkResult = cursorSetter.CheckCursorPosition(listPageData, lastCursorRecordData);
+			if (checkResult != 0)
 			{
 				UIDebug.Log("CusorData is invald.");
 				lastCursorRecordData.Dump();
-				if (!recordOfBattleGetSetHabitatListPage2.CorrectCursorPosition(num4, listPageData, lastCursorRecordData))
+				if (!cursorSetter.CorrectCursorPosition(checkResult, listPageData, lastCursorRecordData))
 				{
 					lastCursorRecordData.Reset();
 				}
@@ -198,7 +198,7 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 		}
 		// The page is filled before RestoreCursor so that the restored index points at items that
 		// already exist.
-		recordOfBattleGetSetHabitatListPage2.SetUIAreaItemPanelFromListPageData(itemListItem.areaItemPanel, listPageData, lastCursorRecordData.GetPage(), OnNoHabitatDat);
+		cursorSetter.SetUIAreaItemPanelFromListPageData(itemListItem.areaItemPanel, listPageData, lastCursorRecordData.GetPage(), OnNoHabitatDat);
 		RestoreCursor(lastCursorRecordData.GetCursor());
 		circularManager.SetPageNum();
 		circularManager.RestartInitialPanel(circularManager.CurrentPanel, lastCursorRecordData.GetPage());
@@ -243,16 +243,16 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 	{
 		// The page index times four plus the slot on that page gives a flat index into
 		// habitatListData, e.g. panel 2, slot 1 gives 9.
-		int num = 4 * circularManager.currentPanelIndex;
-		int num2 = areaItemPanel.selectBtnIndex;
-		int num3 = num + num2;
+		int pageTopIndex = 4 * circularManager.currentPanelIndex;
+		int slotIndex = areaItemPanel.selectBtnIndex;
+		int selectIndex = pageTopIndex + slotIndex;
 		// A total of -1 happens only on the first page with no selection; it falls back to the
 		// first entry.
-		if (num3 == -1)
+		if (selectIndex == -1)
 		{
 			return 0;
 		}
-		return num3;
+		return selectIndex;
 	}
 
 	public void PressDispBtn()
@@ -284,22 +284,22 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 		// Entries 0 to 35 each have their own map icon, found through the conversion table.
 		for (int i = 0; i < 36; i++)
 		{
-			int num = CtrlRecordOfBattleMonsterList.habitat_msg_ps2_to_touch_conv_tbl[i];
+			int tweenIndex = CtrlRecordOfBattleMonsterList.habitat_msg_ps2_to_touch_conv_tbl[i];
 			bool sw = sudueMonsterList.mHomeList[i].used;
-			component.tweenList[num].Play(sw);
+			component.tweenList[tweenIndex].Play(sw);
 		}
-		bool sw2 = false;
+		bool offMapSw = false;
 		// Entries 36 to 42 share one map icon at tween 36, shown if any of them is used.
 		for (int j = 0; j < 7; j++)
 		{
 			if (sudueMonsterList.mHomeList[36 + j].used)
 			{
-				sw2 = true;
+				offMapSw = true;
 				break;
 			}
 		}
-		int num2 = 36;
-		component.tweenList[num2].Play(sw2);
+		int offMapIndex = 36;
+		component.tweenList[offMapIndex].Play(offMapSw);
 	}
 
 	public void SetActiveArea()
@@ -312,12 +312,12 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 			// stopped.
 			if (i == habitatListData[selected].item_no)
 			{
-				int num = CtrlRecordOfBattleMonsterList.habitat_msg_ps2_to_touch_conv_tbl[i];
-				component.tweenSpecialPlayList[num].PlayForward();
+				int selectedTweenIndex = CtrlRecordOfBattleMonsterList.habitat_msg_ps2_to_touch_conv_tbl[i];
+				component.tweenSpecialPlayList[selectedTweenIndex].PlayForward();
 				continue;
 			}
-			int num2 = CtrlRecordOfBattleMonsterList.habitat_msg_ps2_to_touch_conv_tbl[i];
-			TweenDelayPlay tweenDelayPlay = component.tweenSpecialPlayList[num2] as TweenDelayPlay;
+			int tweenIndex = CtrlRecordOfBattleMonsterList.habitat_msg_ps2_to_touch_conv_tbl[i];
+			TweenDelayPlay tweenDelayPlay = component.tweenSpecialPlayList[tweenIndex] as TweenDelayPlay;
 			if (tweenDelayPlay != null)
 			{
 				tweenDelayPlay.ResetAndStopAllTween();
@@ -327,18 +327,18 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 				Debug.Log("Element is not \"TweenDelayPlay\"!");
 			}
 		}
-		int num3 = 36;
+		int offMapIndex = 36;
 		// Selected habitats at index 36 or above light the shared icon; otherwise that icon's
 		// highlight is stopped.
-		if (habitatListData[selected].item_no >= num3)
+		if (habitatListData[selected].item_no >= offMapIndex)
 		{
-			component.tweenSpecialPlayList[num3].PlayForward();
+			component.tweenSpecialPlayList[offMapIndex].PlayForward();
 			return;
 		}
-		TweenDelayPlay tweenDelayPlay2 = component.tweenSpecialPlayList[num3] as TweenDelayPlay;
-		if (tweenDelayPlay2 != null)
+		TweenDelayPlay offMapTweenDelayPlay = component.tweenSpecialPlayList[offMapIndex] as TweenDelayPlay;
+		if (offMapTweenDelayPlay != null)
 		{
-			tweenDelayPlay2.ResetAndStopAllTween();
+			offMapTweenDelayPlay.ResetAndStopAllTween();
 		}
 		else
 		{
@@ -373,11 +373,11 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 
 	public void SetSubTitleLabel()
 	{
-		int num = 61738;
-		string commonMsgBody = MessageManager.GetCommonMsgBody(num, true);
+		int msgId = 61738;
+		string commonMsgBody = MessageManager.GetCommonMsgBody(msgId, true);
 		UILabel component = subTitle.GetComponent<UILabel>();
 		component.text = commonMsgBody;
-		component.messageId = num;
+		component.messageId = msgId;
 	}
 
 	public int GetAreaId(int selected)
