@@ -34,9 +34,9 @@ public class CircularPageManager {
 		if (totalPageNum >= 2) {
 			oldPage = currentPage;
 			
-			int num2 = num % totalPageNum;
+			int step = num % totalPageNum;
 			
-			currentPage = currentPage + num2;
+			currentPage = currentPage + step;
 			if (currentPage >= totalPageNum) {
 				currentPage = currentPage - totalPageNum;
 			}
@@ -54,9 +54,9 @@ public class CircularPageManager {
 		if (totalPageNum >= 2) {
 			oldPage = currentPage;
 			
-			int num2 = num % totalPageNum;
+			int step = num % totalPageNum;
 			
-			currentPage = currentPage - num2;
+			currentPage = currentPage - step;
 			if (currentPage < 0) {
 				currentPage = currentPage + totalPageNum;
 			}

@@ -14,9 +14,9 @@ public class CircularPhysicalPageManager : CircularPageManager
 		{
 			oldPage = currentPage;
 			
-			int num2 = 1;
+			int step = 1;
 			
-			currentPage = currentPage + num2;
+			currentPage = currentPage + step;
 			if (currentPage >= totalPageNum)
 			{
 				currentPage = currentPage - totalPageNum;
@@ -34,9 +34,9 @@ public class CircularPhysicalPageManager : CircularPageManager
 		{
 			oldPage = currentPage;
 			
-			int num2 = 1;
+			int step = 1;
 			
-			currentPage = currentPage - num2;
+			currentPage = currentPage - step;
 			if (currentPage < 0)
 			{
 				currentPage = currentPage + totalPageNum;

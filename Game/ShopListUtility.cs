@@ -79,9 +79,9 @@ public class ShopListUtility : ListUtility
 		
 		// Ceiling division for the page count: 13 items at 6 per page give 2 + 1 = 3 pages; 0
 		// items give 0 pages.
-		int num3 = pDatTotalNum / numPerPage;
-		int num4 = (pDatTotalNum % numPerPage != 0)?1:0;
-		int pDatTotalPageNum = num3 + num4;
+		int fullPageNum = pDatTotalNum / numPerPage;
+		int restPageNum = (pDatTotalNum % numPerPage != 0)?1:0;
+		int pDatTotalPageNum = fullPageNum + restPageNum;
 		
 		// 格納数はデータ内の初期数
 		ListPageData listDat = ListPageData.Create(pDatTotalPageNum, numPerPage, new ListPageOne.CreateNewData(ShopListItemOne.Create));
@@ -120,9 +120,9 @@ public class ShopListUtility : ListUtility
 		} else {
 			pDatTotalNum = ItemUtility.HUKURO_SHIBORIKOMI_EXE(pDat, null);
 		}
-		int num = pDatTotalNum / numPerPage;
-		int num2 = (pDatTotalNum % numPerPage != 0)?1:0;
-		int pDatTotalPageNum = num + num2;
+		int fullPageNum = pDatTotalNum / numPerPage;
+		int restPageNum = (pDatTotalNum % numPerPage != 0)?1:0;
+		int pDatTotalPageNum = fullPageNum + restPageNum;
 		// 格納数はデータ内の初期数
 		ListPageData listDat = ListPageData.Create(pDatTotalPageNum, numPerPage, new ListPageOne.CreateNewData(ShopListItemOne.Create));
 		ShopSellBagListPage getClass = new ShopSellBagListPage();

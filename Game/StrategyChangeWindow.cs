@@ -128,15 +128,15 @@ public class StrategyChangeWindow : ListWindowBase, IUICommonSpecification03
         if (GUIUtility.IsPlayerIndex(this.targetPlayerIndex))
         {
             PLAYER_AI_TYPE tacticsByOrder = GUIUtility.GetTacticsByOrder(this.targetPlayerIndex);
-            int num = this.SearchPlayerAITypeIndex(tacticsByOrder);
+            int typeIndex = this.SearchPlayerAITypeIndex(tacticsByOrder);
             // Mark the member's current tactic (itemType 1) only if it is in the list and page 0
-            // holds that many entries; for example num 3 needs totalDataNum of at least 4.
-            if (num >= 0 && this.listPageData.totalPageNum >= 1)
+            // holds that many entries; for example typeIndex 3 needs totalDataNum of at least 4.
+            if (typeIndex >= 0 && this.listPageData.totalPageNum >= 1)
             {
                 ListPageOne page = this.listPageData.GetPage(0);
-                if (page.totalDataNum >= num + 1)
+                if (page.totalDataNum >= typeIndex + 1)
                 {
-                    ListDataOne data = page.GetData(num);
+                    ListDataOne data = page.GetData(typeIndex);
                     data.itemType = 1;
                 }
             }
@@ -158,12 +158,12 @@ public class StrategyChangeWindow : ListWindowBase, IUICommonSpecification03
         }
         else
         {
-            int num2 = battleTacticsListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
-            if (num2 != 0)
+            int checkResult = battleTacticsListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
+            if (checkResult != 0)
             {
                 UIDebug.Log("CusorData is invald.");
                 lastCursorRecordData.Dump();
-                if (!battleTacticsListPage.CorrectCursorPosition(num2, this.listPageData, lastCursorRecordData))
+                if (!battleTacticsListPage.CorrectCursorPosition(checkResult, this.listPageData, lastCursorRecordData))
                 {
                     lastCursorRecordData.Reset();
                 }

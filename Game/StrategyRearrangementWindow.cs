@@ -282,15 +282,15 @@ public class StrategyRearrangementWindow : GUIDelayWindow
     public bool DeleteListItem(int delIndexValue)
     {
         bool result = true;
-        int num = delIndexValue;
+        int orderIndex = delIndexValue;
         // decideOrderList keeps the chosen order, and recordOrderList keeps the pick history that
         // undo reads.
-        this.decideOrderList.Add(num);
-        this.currentOrderList.Remove(num);
-        this.recordOrderList.Add(num);
-        this.SetListItemPositionOutside(num);
-        int unitId = GUIUtility.GetUnitIDByOrder(num);
-        this.SetFaceAfterSelection(this.decideOrderList.Count - 1, unitId, num);
+        this.decideOrderList.Add(orderIndex);
+        this.currentOrderList.Remove(orderIndex);
+        this.recordOrderList.Add(orderIndex);
+        this.SetListItemPositionOutside(orderIndex);
+        int unitId = GUIUtility.GetUnitIDByOrder(orderIndex);
+        this.SetFaceAfterSelection(this.decideOrderList.Count - 1, unitId, orderIndex);
         // Highlights the radio slot for the next pick, which is one past the last chosen slot.
         this.SetCurrentNumber(this.decideOrderList.Count);
         this.SetCurrentOrderList();
@@ -353,17 +353,17 @@ public class StrategyRearrangementWindow : GUIDelayWindow
     /// </summary>
     private void SetCurrentOrderList()
     {
-        int num = 0;
+        int posIndex = 0;
         for (int i = 0; i < this.originalOrderList.Count; i++)
         {
-            int num2 = this.originalOrderList[i];
+            int orderIndex = this.originalOrderList[i];
             for (int j = 0; j < this.currentOrderList.Count; j++)
             {
-                int num3 = this.currentOrderList[j];
-                if (num2 == num3)
+                int currentOrder = this.currentOrderList[j];
+                if (orderIndex == currentOrder)
                 {
-                    this.SetListItemPositionByOrder(num, num2);
-                    num++;
+                    this.SetListItemPositionByOrder(posIndex, orderIndex);
+                    posIndex++;
                 }
             }
         }

@@ -279,19 +279,19 @@ public class CPlayerAIFlow : CppClass
 		    // example, with FlowHead at 0x100 and three nonzero records after the first, the table
 		    // gets 2 + 3 = 5 entries.
 		    rawData.pos += (FlowHead + CPlayerAIFlow.DATA_BYTES);
-		    int i2 = 2;
+		    int flowNum = 2;
 		    CPlayerAIFlow flow = new CPlayerAIFlow();
 		    while(flow.Load(ref rawData))
 		    {
-		    	i2++;
+		    	flowNum++;
 		    }
 
-		    PlayerAIFlows = mg_memory.NEW_TABLE<CPlayerAIFlow>(null, i2);
+		    PlayerAIFlows = mg_memory.NEW_TABLE<CPlayerAIFlow>(null, flowNum);
 		    // The second pass rewinds to FlowHead itself, so table index 0 is the skipped first
 		    // record and the terminating record is loaded as the last entry.
 		    rawData = startAdr;
 		    rawData.pos += FlowHead;
-		    for(int i = 0; i < i2; i++)
+		    for(int i = 0; i < flowNum; i++)
 		    {
 		        PlayerAIFlows[i].Load(ref rawData);
 		    }
