@@ -183,11 +183,10 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		{
 			clipRowNum = 3;
 		}
-		int num3 = clipRowNum;
 		this.clipTop = this.initPos.y + 92.5f;
 		// Example: 3 or more candidates gives clipBottom = clipTop - 555; with 2 it is clipTop -
 		// 370.
-		this.clipBottom = this.clipTop - (float)num3 * 185f;
+		this.clipBottom = this.clipTop - (float)clipRowNum * 185f;
 		this.draggablePanel.SetDragAmount(0f, 0f, false);
 		Bounds bounds = this.draggablePanel.bounds;
 		Vector3 size = bounds.size;
@@ -290,8 +289,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 			{
 				for (int i = 0; i < this.colider.Length; i++)
 				{
-					bool isRowPress = this.colider[i].IsPress(nowTouchPos);
-					if (isRowPress)
+					if (this.colider[i].IsPress(nowTouchPos))
 					{
 						if (isClick)
 						{
@@ -458,8 +456,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	/// </summary>
 	public void SetAlchemyPotInWindow(string[] material_name, int material_num)
 	{
-		bool twoMaterials = material_num == 2;
-		if (twoMaterials)
+		if (material_num == 2)
 		{
 			this.windowPrefabTag.tweenSpecialPlayList[0].PlayForward();
 		}

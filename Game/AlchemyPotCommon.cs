@@ -36,8 +36,7 @@ public class AlchemyPotCommon
 		snd_strm.VolFadeWait(handle);
 		FileBytePtr bytePointer = new FileBytePtr();
 		int size;
-		bool loaded = @file.LoadFile2("snd2/sp/SP_300.snd", ref bytePointer, out size);
-		if (loaded)
+		if (@file.LoadFile2("snd2/sp/SP_300.snd", ref bytePointer, out size))
 		{
 			snd_mngr.sndInitPort(SND_PORT.SP);
 			sndId = snd_mngr.sndLoadSound(SND_PORT.SP, bytePointer);

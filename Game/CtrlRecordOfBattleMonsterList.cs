@@ -854,8 +854,7 @@ public class CtrlRecordOfBattleMonsterList
 	private int GetMonsKillNum()
 	{
 		mons_dic.CSudueMonsterList sudueMonsterList = mons_dic.SudueMonsterList;
-		int result = this.CountMonsKill(sudueMonsterList.mDispNum);
-		return result;
+		return this.CountMonsKill(sudueMonsterList.mDispNum);
 	}
 
 	private int GetPutMonsPage()
@@ -863,8 +862,7 @@ public class CtrlRecordOfBattleMonsterList
 		// The page number is the count of defeated entries before putMons, so it is zero-based
 		// among defeated monsters. Example: if the display list has kill values {0, 3, 0, 5},
 		// putMons = 3 gives page 1.
-		int result = this.CountMonsKill(this.putMons);
-		return result;
+		return this.CountMonsKill(this.putMons);
 	}
 
 	/// <summary>

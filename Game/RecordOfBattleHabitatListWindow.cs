@@ -162,10 +162,9 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 		{
 			restPageNum = 0;
 		}
-		int num3 = restPageNum;
 		// Rounds up to whole pages, e.g. 9 habitats give 9 / 4 + 1 = 3 pages, and 8 habitats give
 		// exactly 2.
-		int totalListNum = dispNum / 4 + num3;
+		int totalListNum = dispNum / 4 + restPageNum;
 		listPageData = ListPageData.Create(totalListNum, 4, RecordOfBattleHabitatListData.Create);
 		RecordOfBattleGetSetHabitatListPage recordOfBattleGetSetHabitatListPage = new RecordOfBattleGetSetHabitatListPage();
 		recordOfBattleGetSetHabitatListPage.SetItemData(habitatListData);
@@ -215,14 +214,12 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 
 	public void OpenHabitatList()
 	{
-		int num = 0;
-		base.windowPrefabTag.tweenSpecialPlayList[num].PlayForward();
+		base.windowPrefabTag.tweenSpecialPlayList[(int)SpecialTweenIndex.HABITAT_LIST_MOVE].PlayForward();
 	}
 
 	public void CloseHabitatList()
 	{
-		int num = 0;
-		base.windowPrefabTag.tweenSpecialPlayList[num].PlayReverse();
+		base.windowPrefabTag.tweenSpecialPlayList[(int)SpecialTweenIndex.HABITAT_LIST_MOVE].PlayReverse();
 	}
 
 	public override bool Open()
