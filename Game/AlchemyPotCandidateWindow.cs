@@ -18,8 +18,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	/// </summary>
 	public const int CLIP_NUM = 3;
 	/// <summary>
-	/// Size of the recycled row pool; Init and ResetCandidateRecipe hard-code 5, so they must
-	/// change together with this.
+	/// Size of the recycled row pool.
 	/// </summary>
 	public const int INIT_LIST_ITEM_NUM = 5;
 	private GameInputManager inputManager;
@@ -141,9 +140,9 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		this.initPos = this.areaPanel.prefabChildList[0].gameObject.transform.position;
 		// Starting at 5 matches the pool size, so the first SetDraggablePanel offsets rows against
 		// the prefab layout.
-		this.oldCandidateNum = 5;
-		this.candidateRecipeTable = new int[5];
-		this.colider = new AlchemyPotCandidateCollision[5];
+		this.oldCandidateNum = INIT_LIST_ITEM_NUM;
+		this.candidateRecipeTable = new int[INIT_LIST_ITEM_NUM];
+		this.colider = new AlchemyPotCandidateCollision[INIT_LIST_ITEM_NUM];
 		for (int i = 0; i < this.colider.Length; i++)
 		{
 			this.colider[i] = this.areaPanel.prefabChildList[i].GetComponent<AlchemyPotCandidateCollision>();
@@ -175,27 +174,27 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 			this.candidateRecipeTable[i] = i;
 		}
 		int clipRowNum;
-		if (this.allCandidateNum < 3)
+		if (this.allCandidateNum < CLIP_NUM)
 		{
 			clipRowNum = this.allCandidateNum;
 		}
 		else
 		{
-			clipRowNum = 3;
+			clipRowNum = CLIP_NUM;
 		}
 		this.clipTop = this.initPos.y + 92.5f;
 		// Example: 3 or more candidates gives clipBottom = clipTop - 555; with 2 it is clipTop -
 		// 370.
-		this.clipBottom = this.clipTop - (float)clipRowNum * 185f;
+		this.clipBottom = this.clipTop - (float)clipRowNum * RECIPE_WIDGET_SPACE_HEIGHT;
 		this.draggablePanel.SetDragAmount(0f, 0f, false);
 		Bounds bounds = this.draggablePanel.bounds;
 		Vector3 size = bounds.size;
-		size.y = 185f * (float)this.allCandidateNum;
+		size.y = RECIPE_WIDGET_SPACE_HEIGHT * (float)this.allCandidateNum;
 		bounds.size = size;
 		this.draggablePanel.bounds = bounds;
 		// Rows shift by half the change in count so the list stays centred in the new bounds.
 		// Example: 5 to 8 candidates gives 555, so each row moves up 277.5.
-		float heightDiff = (float)(this.allCandidateNum - this.oldCandidateNum) * 185f;
+		float heightDiff = (float)(this.allCandidateNum - this.oldCandidateNum) * RECIPE_WIDGET_SPACE_HEIGHT;
 		this.oldCandidateNum = this.allCandidateNum;
 		Vector3 rowPos = Vector3.zero;
 		for (int j = 0; j < this.drawCandidateNum; j++)
@@ -205,7 +204,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 			bool active = j < this.allCandidateNum && this.allCandidateNum != 0;
 			this.areaPanel.prefabChildList[j].gameObject.SetActive(active);
 			rowPos = this.initPos;
-			rowPos.y -= 185f * (float)j;
+			rowPos.y -= RECIPE_WIDGET_SPACE_HEIGHT * (float)j;
 			rowPos.y += heightDiff * 0.5f;
 			this.areaPanel.prefabChildList[j].gameObject.transform.position = rowPos;
 		}
@@ -213,9 +212,9 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		rowPos = this.areaPanel.prefabChildList[0].gameObject.transform.position;
 		// A row is recycled once it is one and a half rows beyond the first or last row's reset
 		// position.
-		this.upMoveBorder = rowPos.y + 185f + 92.5f;
+		this.upMoveBorder = rowPos.y + RECIPE_WIDGET_SPACE_HEIGHT + 92.5f;
 		rowPos = this.areaPanel.prefabChildList[this.drawCandidateNum - 1].gameObject.transform.position;
-		this.downMoveBorder = rowPos.y - 185f - 92.5f;
+		this.downMoveBorder = rowPos.y - RECIPE_WIDGET_SPACE_HEIGHT - 92.5f;
 		this.upItemIndex = 0;
 		this.downItemIndex = this.drawCandidateNum - 1;
 		if (num == 0)
@@ -353,7 +352,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	private void MoveItem(int move_index, int move_to_index, int index_step)
 	{
 		Vector3 vector = this.areaPanel.prefabChildList[move_to_index].gameObject.transform.position;
-		vector.y -= 185f * (float)index_step;
+		vector.y -= RECIPE_WIDGET_SPACE_HEIGHT * (float)index_step;
 		this.areaPanel.prefabChildList[move_index].gameObject.transform.position = vector;
 		this.candidateRecipeTable[move_index] = this.candidateRecipeTable[move_to_index] + index_step;
 		this.UpdateIndex(index_step);
@@ -429,7 +428,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	{
 		PrefabChildTag component = this.areaPanel.gameObject.GetComponent<PrefabChildTag>();
 		UILabel uilabel = null;
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < INIT_LIST_ITEM_NUM; i++)
 		{
 			for (int j = 0; j < 3; j++)
 			{

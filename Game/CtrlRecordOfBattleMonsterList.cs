@@ -646,14 +646,14 @@ public class CtrlRecordOfBattleMonsterList
 			float rotY = this.pMonsterModel.GetRotateY();
 			// Each press turns the model by ROTATION_UNIT degrees. Only the two models checked in
 			// RotateLimit are clamped; the others can turn without limit.
-			rotY = this.RotateLimit(rotY + 5.625f);
+			rotY = this.RotateLimit(rotY + ROTATION_UNIT);
 			this.pMonsterModel.SetRotateY(rotY);
 		}
 		if (this.pMonsterDetailWindow.PressBtn == nsRecordOfBattle.MonsterListPressBtnc.RotateRight)
 		{
 			this.pMonsterDetailWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;
 			float rotY = this.pMonsterModel.GetRotateY();
-			rotY = this.RotateLimit(rotY - 5.625f);
+			rotY = this.RotateLimit(rotY - ROTATION_UNIT);
 			this.pMonsterModel.SetRotateY(rotY);
 		}
 		if (this.pMonsterDetailWindow.PressBtn == nsRecordOfBattle.MonsterListPressBtnc.NormalItem)
@@ -699,12 +699,12 @@ public class CtrlRecordOfBattleMonsterList
 	{
 		if (this.pMonsterModel.uniqueId == 0x10A || this.pMonsterModel.uniqueId == 0x1B7)
 		{
-			float limit = 90f;
+			float limit = SPECIFIC_ROTATION_LIMIT;
 			if (rot > limit)
 			{
 				rot = limit;
 			}
-			limit = -90f;
+			limit = -SPECIFIC_ROTATION_LIMIT;
 			if (rot < limit)
 			{
 				rot = limit;
@@ -725,7 +725,7 @@ public class CtrlRecordOfBattleMonsterList
 		// A three-choice window: left is id order, centre is syllabary order, right leaves without
 		// sorting. The back/close button is moved out of the way while it is open, and
 		// TermSortFunc moves it back.
-		MessageWindowUtility.Open(1270, MessageWindow.Style.MessageWithSelect3, MessageWindow.Position.Upper, false, true);
+		MessageWindowUtility.Open(MSG_ID_SORT_HEAD, MessageWindow.Style.MessageWithSelect3, MessageWindow.Position.Upper, false, true);
 		MessageWindowUtility.SetButtonString(MessageWindow.Style.MessageWithSelect3, args);
 		MessageWindowUtility.FadeBgWithRevert(false, null);
 		this.pMonsterListWindow.PressBtn = nsRecordOfBattle.MonsterListPressBtnc.None;

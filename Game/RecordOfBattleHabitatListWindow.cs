@@ -154,7 +154,7 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 			}
 		}
 		int restPageNum;
-		if (dispNum % 4 != 0)
+		if (dispNum % ITEM_NUM_PER_PAGE != 0)
 		{
 			restPageNum = 1;
 		}
@@ -164,8 +164,8 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 		}
 		// Rounds up to whole pages, e.g. 9 habitats give 9 / 4 + 1 = 3 pages, and 8 habitats give
 		// exactly 2.
-		int totalListNum = dispNum / 4 + restPageNum;
-		listPageData = ListPageData.Create(totalListNum, 4, RecordOfBattleHabitatListData.Create);
+		int totalListNum = dispNum / ITEM_NUM_PER_PAGE + restPageNum;
+		listPageData = ListPageData.Create(totalListNum, ITEM_NUM_PER_PAGE, RecordOfBattleHabitatListData.Create);
 		RecordOfBattleGetSetHabitatListPage recordOfBattleGetSetHabitatListPage = new RecordOfBattleGetSetHabitatListPage();
 		recordOfBattleGetSetHabitatListPage.SetItemData(habitatListData);
 		recordOfBattleGetSetHabitatListPage.SetListPageData(listPageData, recordOfBattleGetSetHabitatListPage.GetBagItemData, dispNum);
@@ -240,7 +240,7 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 	{
 		// The page index times four plus the slot on that page gives a flat index into
 		// habitatListData, e.g. panel 2, slot 1 gives 9.
-		int pageTopIndex = 4 * circularManager.currentPanelIndex;
+		int pageTopIndex = ITEM_NUM_PER_PAGE * circularManager.currentPanelIndex;
 		int slotIndex = areaItemPanel.selectBtnIndex;
 		int selectIndex = pageTopIndex + slotIndex;
 		// A total of -1 happens only on the first page with no selection; it falls back to the
@@ -295,7 +295,7 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 				break;
 			}
 		}
-		int offMapIndex = 36;
+		int offMapIndex = (int)ListIndex.OFF_MAP;
 		component.tweenList[offMapIndex].Play(offMapSw);
 	}
 
@@ -324,7 +324,7 @@ public class RecordOfBattleHabitatListWindow : RecordOfBattleListWindowBase
 				Debug.Log("Element is not \"TweenDelayPlay\"!");
 			}
 		}
-		int offMapIndex = 36;
+		int offMapIndex = (int)ListIndex.OFF_MAP;
 		// Selected habitats at index 36 or above light the shared icon; otherwise that icon's
 		// highlight is stopped.
 		if (habitatListData[selected].item_no >= offMapIndex)
