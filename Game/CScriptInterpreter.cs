@@ -20,7 +20,7 @@ public partial class CScriptInterpreter
 	private int script_top;
 	private int script_size;
 
-	// SetTag(SPI_TAG_PARAM2[], object): see CScriptInterpreter.2.cs
+	// SetTag(SPI_TAG_PARAM2[], object): see CScriptInterpreter.TagsWithParam.cs
 	private System.Func<string, SPI_STACK, int, bool> call_ext;
 
 	private int pos;
