@@ -18,15 +18,15 @@ public partial class ScriptExtFunctionCode
 	{
 		int aFlagNo = ScriptFunc.GetStackInt(stack++);
 		int aFlagSet = ScriptFunc.GetStackInt(stack++);
-		int num = 0;
+		int setDirect = 0;
 		if (argc >= 3)
 		{
-			num = ScriptFunc.GetStackInt(stack++);
+			setDirect = ScriptFunc.GetStackInt(stack++);
 		}
 		// A nonzero third argument sets the flag directly. Otherwise fs.cfg is loaded and parsed,
 		// which throws if the buffer cannot be loaded. With only two arguments, the file path is
 		// taken.
-		if (num != 0)
+		if (setDirect != 0)
 		{
 			CFlagShop.SetFlagSet(aFlagNo, aFlagSet);
 		}
@@ -45,18 +45,18 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _EVCHR_NOTICE_MODE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int num = ScriptFunc.GetStackInt(stack++);
+		int charaNo = ScriptFunc.GetStackInt(stack++);
 		CTurnHead cTurnHead;
-		if (num < 4)
+		if (charaNo < 4)
 		{
-			cTurnHead = dq_mainchara.GetMainCharaHead(num);
+			cTurnHead = dq_mainchara.GetMainCharaHead(charaNo);
 		}
 		else
 		{
 			// Numbers below 4 select a main character head. Anything else is treated as event
 			// character 64 upward, so 64 reads slot 0 and 65 reads slot 1.
-			int num2 = num - 64;
-			cTurnHead = this.mData.mEvCharaTurnHead[num2];
+			int evCharaIndex = charaNo - 64;
+			cTurnHead = this.mData.mEvCharaTurnHead[evCharaIndex];
 		}
 		// When there is no head, the command ends here and none of the remaining arguments are
 		// read.
@@ -76,16 +76,16 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_GET_PTT_MES_CODE: Invalid arg num[" + argc + "]");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		int stackInt3 = ScriptFunc.GetStackInt(stack++);
-		int stackInt4 = ScriptFunc.GetStackInt(stack++);
+		int vid = ScriptFunc.GetStackInt(stack++);
+		int ch = ScriptFunc.GetStackInt(stack++);
+		int time = ScriptFunc.GetStackInt(stack++);
+		int count = ScriptFunc.GetStackInt(stack++);
 		CPartyTalkMesManager partyTalkMesMan = ScriptFunc.GetPartyTalkMesMan();
 		if (partyTalkMesMan == null)
 		{
 			throw new ScriptAssertException("_GET_PTT_MES_CODE: CPartyTalkMesManager() fail");
 		}
-		int messageCode = partyTalkMesMan.GetMessageCode(stackInt, stackInt2, stackInt3, stackInt4);
+		int messageCode = partyTalkMesMan.GetMessageCode(vid, ch, time, count);
 		ScriptFunc.SetStack(stack++, messageCode);
 		return true;
 	}
@@ -98,26 +98,26 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_PTT_TALK_COUNT: CPartyTalkMesManager() fail");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
+		int cid = ScriptFunc.GetStackInt(stack++);
 		// Both modes read the talk index first. Mode 0 then reads a count to store, and mode 1
 		// writes the stored count back.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
-				int stackInt3 = ScriptFunc.GetStackInt(stack++);
-				partyTalkMesMan.SetTalkCount(stackInt2, stackInt3);
+				int talkCount = ScriptFunc.GetStackInt(stack++);
+				partyTalkMesMan.SetTalkCount(cid, talkCount);
 				break;
 			}
 			case 1:
 			{
-				int stackInt3 = partyTalkMesMan.GetTalkCount(stackInt2);
-				ScriptFunc.SetStack(stack++, stackInt3);
+				int talkCount = partyTalkMesMan.GetTalkCount(cid);
+				ScriptFunc.SetStack(stack++, talkCount);
 				break;
 			}
 			default:
-				throw new ScriptAssertException("_PTT_TALK_COUNT: wrong mode=" + stackInt);
+				throw new ScriptAssertException("_PTT_TALK_COUNT: wrong mode=" + mode);
 		}
 		return true;
 	}
@@ -162,32 +162,32 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_PTT_INTERRUPT_CODE: CPartyTalkMesManager() fail");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		switch (stackInt)
+		int mode = ScriptFunc.GetStackInt(stack++);
+		switch (mode)
 		{
 			case 0:
 			{
-				int stackInt2 = ScriptFunc.GetStackInt(stack++);
-				int stackInt3 = ScriptFunc.GetStackInt(stack++);
+				int interCode = ScriptFunc.GetStackInt(stack++);
+				int interMode = ScriptFunc.GetStackInt(stack++);
 				// The third value picks how much more is read. NONE reads nothing and passes -1 as
 				// the code. FLOOR uses the code alone. STEPS reads a position and a distance, four
 				// floats in all. Other values read nothing and set nothing.
-				switch ((CPartyTalkMesManager.INTER_MODE)stackInt3)
+				switch ((CPartyTalkMesManager.INTER_MODE)interMode)
 				{
 					case CPartyTalkMesManager.INTER_MODE.INTER_MODE_NONE:
-						ScriptFunc.PTT_INTERRUPT_CODE(-1, stackInt3, 0f, 0f, 0f, 0f);
+						ScriptFunc.PTT_INTERRUPT_CODE(-1, interMode, 0f, 0f, 0f, 0f);
 						break;
 					case CPartyTalkMesManager.INTER_MODE.INTER_MODE_FLOOR:
-						ScriptFunc.PTT_INTERRUPT_CODE(stackInt2, stackInt3, 0f, 0f, 0f, 0f);
+						ScriptFunc.PTT_INTERRUPT_CODE(interCode, interMode, 0f, 0f, 0f, 0f);
 						break;
 					case CPartyTalkMesManager.INTER_MODE.INTER_MODE_STEPS:
 					{
-						Vector3 vector;
-						vector.x = ScriptFunc.GetStackFloat(stack++);
-						vector.y = ScriptFunc.GetStackFloat(stack++);
-						vector.z = ScriptFunc.GetStackFloat(stack++);
+						Vector3 pos;
+						pos.x = ScriptFunc.GetStackFloat(stack++);
+						pos.y = ScriptFunc.GetStackFloat(stack++);
+						pos.z = ScriptFunc.GetStackFloat(stack++);
 						float aDist = ScriptFunc.GetStackFloat(stack++);
-						ScriptFunc.PTT_INTERRUPT_CODE(stackInt2, stackInt3, vector.x, vector.y, vector.z, aDist);
+						ScriptFunc.PTT_INTERRUPT_CODE(interCode, interMode, pos.x, pos.y, pos.z, aDist);
 						break;
 					}
 				}
@@ -195,12 +195,12 @@ public partial class ScriptExtFunctionCode
 			}
 			case 1:
 			{
-				int stackInt2 = partyTalkMesMan.GetInterCode();
-				ScriptFunc.SetStack(stack++, stackInt2);
+				int interCode = partyTalkMesMan.GetInterCode();
+				ScriptFunc.SetStack(stack++, interCode);
 				break;
 			}
 			default:
-				throw new ScriptAssertException("_PTT_INTERRUPT_CODE: wrong mode=" + stackInt);
+				throw new ScriptAssertException("_PTT_INTERRUPT_CODE: wrong mode=" + mode);
 		}
 		return true;
 	}
@@ -213,25 +213,25 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_PTT_OUTLINE_FLAG: CPartyTalkMesManager() fail");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		switch (stackInt)
+		int mode = ScriptFunc.GetStackInt(stack++);
+		switch (mode)
 		{
 			case 0:
 			{
-				int stackInt2 = ScriptFunc.GetStackInt(stack++);
-				partyTalkMesMan.SetOutlineFlag(stackInt2 != 0);
+				int flagValue = ScriptFunc.GetStackInt(stack++);
+				partyTalkMesMan.SetOutlineFlag(flagValue != 0);
 				break;
 			}
 			case 1:
 			{
 				bool outlineFlag = partyTalkMesMan.GetOutlineFlag();
 				// The flag is returned to the script as 1 or 0.
-				int stackInt2 = (!outlineFlag) ? 0 : 1;
-				ScriptFunc.SetStack(stack++, stackInt2);
+				int flagValue = (!outlineFlag) ? 0 : 1;
+				ScriptFunc.SetStack(stack++, flagValue);
 				break;
 			}
 			default:
-				throw new ScriptAssertException("_PTT_OUTLINE_FLAG: wrong mode=" + stackInt);
+				throw new ScriptAssertException("_PTT_OUTLINE_FLAG: wrong mode=" + mode);
 		}
 		return true;
 	}
@@ -239,9 +239,9 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _PTT_NOW_TALK_CHRID(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 		// Mode 1 is accepted but reads and returns nothing. Any mode other than 0 or 1 throws.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
@@ -254,7 +254,7 @@ public partial class ScriptExtFunctionCode
 				break;
 			}
 			default:
-				throw new ScriptAssertException("_PTT_NOW_TALK_CHRID: wrong mode=" + stackInt);
+				throw new ScriptAssertException("_PTT_NOW_TALK_CHRID: wrong mode=" + mode);
 		}
 		return true;
 	}
@@ -264,17 +264,17 @@ public partial class ScriptExtFunctionCode
 	{
 		int aSndPort = ScriptFunc.GetStackInt(stack++);
 		float aVolume = ScriptFunc.GetStackFloat(stack++);
-		float num = 0f;
+		float aFadeTime = 0f;
 
 		if (argc >= 3)
 		{
-			num = ScriptFunc.GetStackFloat(stack++);
+			aFadeTime = ScriptFunc.GetStackFloat(stack++);
 		}
 		// Any negative volume resets the port to its normal control instead of fading. If the
 		// third argument is left out, the fade time is 0.
 		if (aVolume >= 0f)
 		{
-			((dqCScene)(object)this.mData.mEventScene).SetEventCtrlSndFade((SND_PORT)aSndPort, aVolume, num / 59.94f);
+			((dqCScene)(object)this.mData.mEventScene).SetEventCtrlSndFade((SND_PORT)aSndPort, aVolume, aFadeTime / 59.94f);
 
 		}
 		else
@@ -333,20 +333,20 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _TV_WIDE_MODE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
-				int num = ScriptFunc.GetStackInt(stack++);
+				int wideMode = ScriptFunc.GetStackInt(stack++);
 				break;
 			}
 			case 1:
 			{
 				// The query mode always reports 0.
-				int stackInt2 = 0;
-				ScriptFunc.SetStack(stack++, stackInt2);
+				int wideMode = 0;
+				ScriptFunc.SetStack(stack++, wideMode);
 				break;
 			}
 		}
@@ -367,11 +367,11 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _SAVE_BGM(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 
 		// Mode 0 stores a BGM number and mode 1 returns it. Other modes do nothing and read no
 		// more arguments.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
@@ -394,9 +394,9 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _SET_EVENT_BGM_MODE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 
-		if (stackInt == 0)
+		if (mode == 0)
 		{
 			((dqCScene)(object)this.mData.mEventScene).CancelEventBgmMode();
 
@@ -427,33 +427,33 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_CHECK_SWORD_TYPE: dq_main.SaveData.UserData fail");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		ScriptFunc.SetStack(stack++, userData.CheckSwordType(stackInt));
+		int cid = ScriptFunc.GetStackInt(stack++);
+		ScriptFunc.SetStack(stack++, userData.CheckSwordType(cid));
 		return true;
 	}
 
 	
 	public bool _GET_AREA_NO(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int num = 0;
+		int mode = 0;
 		if (argc == 2)
 		{
-			num = ScriptFunc.GetStackInt(stack++);
+			mode = ScriptFunc.GetStackInt(stack++);
 		}
 		int encountTileNo = dq_ctrl.main_ctrl_info.GetEncountTileNo();
 		// With two arguments, mode 1 returns the encounter tile. One argument, or mode 0, returns
 		// the area number. Every other combination throws.
-		if (argc == 2 && num == 1)
+		if (argc == 2 && mode == 1)
 		{
 			ScriptFunc.SetStack(stack++, encountTileNo);
 		}
 		else
 		{
-			if (argc != 1 && (argc != 2 || num != 0))
+			if (argc != 1 && (argc != 2 || mode != 0))
 			{
-				throw new ScriptAssertException("_GET_AREA_NO: wrong mode=" + num + " : argc=" + argc);
+				throw new ScriptAssertException("_GET_AREA_NO: wrong mode=" + mode + " : argc=" + argc);
 			}
-			int num2 = 0;
+			int areaNo = 0;
 			int areaCode = dq_ctrl.main_ctrl_info.GetAreaCode();
 
 			// Turns the area code into a script area number. Several codes share a number (6 and 7
@@ -462,61 +462,61 @@ public partial class ScriptExtFunctionCode
 			switch (areaCode)
 			{
 				case 0:
-					num2 = 0;
+					areaNo = 0;
 					break;
 				case 1:
-					num2 = 1;
+					areaNo = 1;
 					break;
 				case 3:
-					num2 = 2;
+					areaNo = 2;
 					break;
 				case 4:
-					num2 = 3;
+					areaNo = 3;
 					break;
 				case 6:
 				case 7:
-					num2 = 4;
+					areaNo = 4;
 					break;
 				case 2:
 				case 5:
-					num2 = 5;
+					areaNo = 5;
 					break;
 				case 9:
-					num2 = 6;
+					areaNo = 6;
 					break;
 				case 10:
-					num2 = 7;
+					areaNo = 7;
 					break;
 				case 15:
-					num2 = 8;
+					areaNo = 8;
 					break;
 				case 11:
-					num2 = 9;
+					areaNo = 9;
 					break;
 				case 16:
-					num2 = 10;
+					areaNo = 10;
 					break;
 				case 13:
-					num2 = 11;
+					areaNo = 11;
 					break;
 				case 14:
-					num2 = 12;
+					areaNo = 12;
 					break;
 				case 17:
 				case 27:
-					num2 = 13;
+					areaNo = 13;
 					break;
 				case 8:
-					num2 = 14;
+					areaNo = 14;
 					break;
 				case 18:
-					num2 = 15;
+					areaNo = 15;
 					break;
 				default:
-					num2 = 0;
+					areaNo = 0;
 					break;
 			}
-			ScriptFunc.SetStack(stack++, num2);
+			ScriptFunc.SetStack(stack++, areaNo);
 		}
 		return true;
 	}
@@ -524,12 +524,12 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _SET_MES_STR_MONS_TEAM(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = GetMes(stackInt);
+		int mesWinNo = ScriptFunc.GetStackInt(stack++);
+		int strSlot = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = GetMes(mesWinNo);
 		if (mes == null)
 		{
-			throw new ScriptAssertException("_SET_MES_STR_MONS_TEAM: GetMes() fail mes_win_no=" + stackInt);
+			throw new ScriptAssertException("_SET_MES_STR_MONS_TEAM: GetMes() fail mes_win_no=" + mesWinNo);
 		}
 		if (dq_main.SaveData == null)
 		{
@@ -541,10 +541,10 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException("_SET_MES_STR_MONS_TEAM: MonsterTeam fail");
 		}
 		// The team index is read only after the message window and save data have been checked.
-		int stackInt3 = ScriptFunc.GetStackInt(stack++);
-		string teamName = monsterTeam.GetTeamName(stackInt3);
+		int teamId = ScriptFunc.GetStackInt(stack++);
+		string teamName = monsterTeam.GetTeamName(teamId);
 		// The script counts slots from 1, so slot 1 writes string slot 0.
-		mes.SetStr(stackInt2 - 1, teamName);
+		mes.SetStr(strSlot - 1, teamName);
 		return true;
 	}
 
@@ -560,32 +560,32 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_SET_MONS_TEAM_NAME: MonsterTeam fail");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		string text;
+		int mode = ScriptFunc.GetStackInt(stack++);
+		int teamId = ScriptFunc.GetStackInt(stack++);
+		string name;
 		// Mode 0 looks up a system string by ID, and mode 1 takes a literal string. Any other mode
 		// leaves the name empty and throws below, so an empty lookup result also throws.
-		if (stackInt != 0)
+		if (mode != 0)
 		{
-			if (stackInt != 1)
+			if (mode != 1)
 			{
-				text = string.Empty;
+				name = string.Empty;
 			}
 			else
 			{
-				text = ScriptFunc.GetStackString(stack++);
+				name = ScriptFunc.GetStackString(stack++);
 			}
 		}
 		else
 		{
 			int anNameID = ScriptFunc.GetStackInt(stack++);
-			text = mloop.GetSystemString(anNameID);
+			name = mloop.GetSystemString(anNameID);
 		}
-		if (text == string.Empty)
+		if (name == string.Empty)
 		{
 			throw new ScriptAssertException("_SET_MONS_TEAM_NAME: no name");
 		}
-		monsterTeam.SetTeamName(stackInt2, text);
+		monsterTeam.SetTeamName(teamId, name);
 		return true;
 	}
 	
@@ -599,18 +599,18 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _LOAD_WEAPON(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int[] array = new int[2];
+		int[] charaNo = new int[2];
 
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		int stackInt3 = ScriptFunc.GetStackInt(stack++);
-		string stackString = ScriptFunc.GetStackString(stack++);
-		array[0] = ScriptFunc.GetStackInt(stack++);
-		array[1] = ScriptFunc.GetStackInt(stack++);
+		int stackId = ScriptFunc.GetStackInt(stack++);
+		int wid = ScriptFunc.GetStackInt(stack++);
+		int cid = ScriptFunc.GetStackInt(stack++);
+		string cfgName = ScriptFunc.GetStackString(stack++);
+		charaNo[0] = ScriptFunc.GetStackInt(stack++);
+		charaNo[1] = ScriptFunc.GetStackInt(stack++);
 		string filepath = string.Empty;
 		// The first call with true gives the pack file to load. The second call, with false, gives
 		// the base name of the two models inside it: "<name>.chr" and "<name>s.chr".
-		dq_mainchara.GetWeaponFileName(ref filepath, stackInt3, stackInt2, true);
+		dq_mainchara.GetWeaponFileName(ref filepath, cid, wid, true);
 		filepath += ".chr";
 		// While the pack is not ready the command returns here and reports success, and the retry
 		// value decides whether the script runs it again. Nothing has been loaded yet, so a repeat
@@ -624,46 +624,46 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_LOAD_WEAPON: Read data error filename=" + filepath);
 		}
-		dq_mainchara.GetWeaponFileName(ref filepath, stackInt3, stackInt2, false);
-		string str = filepath + ".chr";
-		string str2 = filepath + "s.chr";
-		FileBytePtr[] array2 = new FileBytePtr[2];
-		array2[0] = file.GetPackFile(loadBGBuff, str);
-		array2[1] = file.GetPackFile(loadBGBuff, str2);
-		array2[0].filepath = file.ReplaceFilename(loadBGBuff.filepath, str);
-		array2[1].filepath = file.ReplaceFilename(loadBGBuff.filepath, str2);
+		dq_mainchara.GetWeaponFileName(ref filepath, cid, wid, false);
+		string chrName = filepath + ".chr";
+		string chrNameS = filepath + "s.chr";
+		FileBytePtr[] chrFile = new FileBytePtr[2];
+		chrFile[0] = file.GetPackFile(loadBGBuff, chrName);
+		chrFile[1] = file.GetPackFile(loadBGBuff, chrNameS);
+		chrFile[0].filepath = file.ReplaceFilename(loadBGBuff.filepath, chrName);
+		chrFile[1].filepath = file.ReplaceFilename(loadBGBuff.filepath, chrNameS);
 
-		mgCStack stack2 = mData.mEventScene.GetStack(mData.mEvInfo.stack_id[stackInt]);
+		mgCStack loadStack = mData.mEventScene.GetStack(mData.mEvInfo.stack_id[stackId]);
 
 		// Both character numbers must be in 0..127. The stack lookup above has already run by this
 		// point.
-		if (array[0] < 0 || 128 <= array[0])
+		if (charaNo[0] < 0 || 128 <= charaNo[0])
 		{
-			throw new ScriptAssertException("_LOAD_WEAPON: chara_no[0]=" + array[0]);
+			throw new ScriptAssertException("_LOAD_WEAPON: chara_no[0]=" + charaNo[0]);
 		}
-		if (array[1] < 0 || 128 <= array[1])
+		if (charaNo[1] < 0 || 128 <= charaNo[1])
 		{
-			throw new ScriptAssertException("_LOAD_WEAPON: chara_no[1]=" + array[1]);
+			throw new ScriptAssertException("_LOAD_WEAPON: chara_no[1]=" + charaNo[1]);
 		}
 		// Maps the character number to a texture block, offset by 132 - 96 = 36: character 0 uses
 		// block 36 and character 127 uses block 163. The block is cleared before either model
 		// loads.
-		int num = 132 + array[0] - 96;
+		int textureBlock = 132 + charaNo[0] - 96;
 
 		mgCTextureManager textureManager = mglib.mgGetTextureManager();
-		textureManager.DeleteBlock(num);
+		textureManager.DeleteBlock(textureBlock);
 
-		string aTextureNameCat = "_ev" + array[0];
+		string aTextureNameCat = "_ev" + charaNo[0];
 		// Characters 64 to 127 get "_ev<no>" added to their texture names, so the suffix follows
 		// the first number only. It is switched off again after both loads so later loads are not
 		// renamed.
-		if (64 <= array[0])
+		if (64 <= charaNo[0])
 		{
 			textureManager.TextureNameCat(aTextureNameCat);
 		}
-		((dqCScene)(object)mData.mEventScene).LoadChara(array[0], array2[0], stackString, stack2, true);
-		((dqCScene)(object)mData.mEventScene).LoadChara(array[1], array2[1], stackString, stack2, true);
-		if (64 <= array[0])
+		((dqCScene)(object)mData.mEventScene).LoadChara(charaNo[0], chrFile[0], cfgName, loadStack, true);
+		((dqCScene)(object)mData.mEventScene).LoadChara(charaNo[1], chrFile[1], cfgName, loadStack, true);
+		if (64 <= charaNo[0])
 		{
 			textureManager.TextureNameCat(null);
 		}
@@ -674,9 +674,9 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _FIELD_AUTO_ONOFF_SWITCH(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int onOff = ScriptFunc.GetStackInt(stack++);
 
-		dq_fieldmap.FieldMapAutoOnOffSwitch(stackInt != 0);
+		dq_fieldmap.FieldMapAutoOnOffSwitch(onOff != 0);
 
 		return true;
 	}
@@ -687,11 +687,11 @@ public partial class ScriptExtFunctionCode
 		dqCScene scMainScene = (dqCScene)mData.mEventScene;
 		
 		CChrBlurInfo charaBlurInfo = scMainScene.GetCharaBlurInfo();
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 
 		// Modes 0 to 4 change the shared blur info, and modes 10 to 12 act on the whole scene.
 		// Other modes are ignored without reading more arguments.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
@@ -700,8 +700,8 @@ public partial class ScriptExtFunctionCode
 			}
 			case 1:
 			{
-				int stackInt2 = ScriptFunc.GetStackInt(stack++);
-				if (stackInt2 != 0)
+				int value = ScriptFunc.GetStackInt(stack++);
+				if (value != 0)
 				{
 					charaBlurInfo.Enable();
 				}
@@ -723,14 +723,14 @@ public partial class ScriptExtFunctionCode
 			}
 			case 3:
 			{
-				int stackInt2 = ScriptFunc.GetStackInt(stack++);
-				charaBlurInfo.SetAlphaBlend(stackInt2);
+				int value = ScriptFunc.GetStackInt(stack++);
+				charaBlurInfo.SetAlphaBlend(value);
 				break;
 			}
 			case 4:
 			{
-				int stackInt2 = ScriptFunc.GetStackInt(stack++);
-				charaBlurInfo.TexMapOff(stackInt2 != 0);
+				int value = ScriptFunc.GetStackInt(stack++);
+				charaBlurInfo.TexMapOff(value != 0);
 				break;
 			}
 			case 10:
@@ -756,11 +756,11 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _SET_CHARA_BLUR(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		float stackFloat = ScriptFunc.GetStackFloat(stack++);
+		int charaId = ScriptFunc.GetStackInt(stack++);
+		int on = ScriptFunc.GetStackInt(stack++);
+		float ratio = ScriptFunc.GetStackFloat(stack++);
 
-		((dqCScene)(object)this.mData.mEventScene).SetCharaBlur(stackInt, stackInt2 != 0, stackFloat, false);
+		((dqCScene)(object)this.mData.mEventScene).SetCharaBlur(charaId, on != 0, ratio, false);
 
 		return true;
 	}
@@ -787,22 +787,22 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _SAVE_BGM_MCLOAD(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int num = 0;
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mcLoad = 0;
+		int mode = ScriptFunc.GetStackInt(stack++);
 
 		// Mode 0 stores the flag as nonzero or zero, and mode 1 returns it as 1 or 0.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
-				num = ScriptFunc.GetStackInt(stack++);
-				savedata.SetSaveDataBgmMcLoad(num != 0);
+				mcLoad = ScriptFunc.GetStackInt(stack++);
+				savedata.SetSaveDataBgmMcLoad(mcLoad != 0);
 				break;
 			}
 			case 1:
 			{
-				num = ((!savedata.GetSaveDataBgmMcLoad()) ? 0 : 1);
-				ScriptFunc.SetStack(stack++, num);
+				mcLoad = ((!savedata.GetSaveDataBgmMcLoad()) ? 0 : 1);
+				ScriptFunc.SetStack(stack++, mcLoad);
 				break;
 			}
 		}
@@ -813,24 +813,24 @@ public partial class ScriptExtFunctionCode
 	public bool _DRAW_MONEY_FLAG(ScriptStack stack, int argc, ref int retry, object obj)
 	{
 		CDQMes moneyMes = dq_mes.GetMoneyMes();
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		switch (stackInt)
+		int mode = ScriptFunc.GetStackInt(stack++);
+		int on = ScriptFunc.GetStackInt(stack++);
+		switch (mode)
 		{
 			case 0:
 			{
 				// The scissor is reset only when the display is turned on, and before the draw
 				// flag is set.
-				if (stackInt2 != 0 && moneyMes != null)
+				if (on != 0 && moneyMes != null)
 				{
 					moneyMes.ResetScissorY();
 				}
-				dq_mes.MoneyDrawSet(stackInt2 != 0);
+				dq_mes.MoneyDrawSet(on != 0);
 				break;
 			}
 			case 1:
 			{
-				dq_mes.MoneyDrawActive(stackInt2 != 0);
+				dq_mes.MoneyDrawActive(on != 0);
 				break;
 			}
 		}
@@ -853,14 +853,14 @@ public partial class ScriptExtFunctionCode
 	public bool _CREATE_EFFECT_SPT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
 		string fpath = ScriptFunc.GetStackString(stack++);
-		Vector3 vector;
-		vector.x = ScriptFunc.GetStackFloat(stack++);
-		vector.y = ScriptFunc.GetStackFloat(stack++);
-		vector.z = ScriptFunc.GetStackFloat(stack++);
+		Vector3 pos;
+		pos.x = ScriptFunc.GetStackFloat(stack++);
+		pos.y = ScriptFunc.GetStackFloat(stack++);
+		pos.z = ScriptFunc.GetStackFloat(stack++);
 
 		CEffectScriptMan dqFootEffect = dq_main.GetDqFootEffect();
 		dqFootEffect.CreateEffSpt(fpath, -1, false, 0);
-		dqFootEffect.SetScriptVect1(vector, -1, -1);
+		dqFootEffect.SetScriptVect1(pos, -1, -1);
 		
 		return true;
 	}
@@ -881,9 +881,9 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_LEAVE_PARTY_CHARA: UserDataManager fail");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int unitId = ScriptFunc.GetStackInt(stack++);
 
-		userData.LeavePartyChara(stackInt);
+		userData.LeavePartyChara(unitId);
 		// The party line is checked again after a member leaves, so it matches the new party.
 		userData.CheckPartyLine();
 		return true;
@@ -904,28 +904,28 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _CASINO_COIN(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int num = 0;
+		int coin = 0;
 
 		if (dq_main.SaveData == null)
 		{
 			throw new ScriptAssertException("_CASINO_COIN: GetSaveData() fail");
 		}
 
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 		// Mode 0 stores the coin count exactly as given, with no range check. Mode 1 returns it.
 		// Other modes do nothing.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 			{
-				num = ScriptFunc.GetStackInt(stack++);
-				dq_main.SaveData.CasinoData.Coin = num;
+				coin = ScriptFunc.GetStackInt(stack++);
+				dq_main.SaveData.CasinoData.Coin = coin;
 				break;
 			}
 			case 1:
 			{
-				num = dq_main.SaveData.CasinoData.Coin;
-				ScriptFunc.SetStack(stack++, num);
+				coin = dq_main.SaveData.CasinoData.Coin;
+				ScriptFunc.SetStack(stack++, coin);
 				break;
 			}
 		}
@@ -937,10 +937,10 @@ public partial class ScriptExtFunctionCode
 	{
 		dqCScene scMainScene = (dqCScene)mData.mEventScene;
 
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 		// Only 1 sets ride mode up. Any other value turns ride mode off before deleting the ride
 		// object.
-		if (stackInt == 1)
+		if (mode == 1)
 		{
 			dq_main.scRideObjInit();
 		}
@@ -964,29 +964,29 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _T03_ZOU_POS(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int num = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
+		int zouNo = ScriptFunc.GetStackInt(stack++);
 		// The index is checked before the mode, so a bad index throws even for an unknown mode.
 		// After that, mode 0 stores x, y, z, mode 1 returns them, and any other mode throws.
-		if (num < 0 || ScriptExtFunctionCode.T03_ZOU_NUM <= num)
+		if (zouNo < 0 || ScriptExtFunctionCode.T03_ZOU_NUM <= zouNo)
 		{
-			throw new ScriptAssertException("_T03_ZOU_POS: zou_no= " + num);
+			throw new ScriptAssertException("_T03_ZOU_POS: zou_no= " + zouNo);
 		}
 
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
-				ScriptExtFunctionCode.T03ZouPos[num, 0] = ScriptFunc.GetStackFloat(stack++);
-				ScriptExtFunctionCode.T03ZouPos[num, 1] = ScriptFunc.GetStackFloat(stack++);
-				ScriptExtFunctionCode.T03ZouPos[num, 2] = ScriptFunc.GetStackFloat(stack++);
+				ScriptExtFunctionCode.T03ZouPos[zouNo, 0] = ScriptFunc.GetStackFloat(stack++);
+				ScriptExtFunctionCode.T03ZouPos[zouNo, 1] = ScriptFunc.GetStackFloat(stack++);
+				ScriptExtFunctionCode.T03ZouPos[zouNo, 2] = ScriptFunc.GetStackFloat(stack++);
 				return true;
 			case 1:
-				ScriptFunc.SetStack(stack++, ScriptExtFunctionCode.T03ZouPos[num, 0]);
-				ScriptFunc.SetStack(stack++, ScriptExtFunctionCode.T03ZouPos[num, 1]);
-				ScriptFunc.SetStack(stack++, ScriptExtFunctionCode.T03ZouPos[num, 2]);
+				ScriptFunc.SetStack(stack++, ScriptExtFunctionCode.T03ZouPos[zouNo, 0]);
+				ScriptFunc.SetStack(stack++, ScriptExtFunctionCode.T03ZouPos[zouNo, 1]);
+				ScriptFunc.SetStack(stack++, ScriptExtFunctionCode.T03ZouPos[zouNo, 2]);
 				return true;
 		}
-		throw new ScriptAssertException("_T03_ZOU_POS: mode= " + stackInt);
+		throw new ScriptAssertException("_T03_ZOU_POS: mode= " + mode);
 	}
 
 	
@@ -998,22 +998,22 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException("_GET_HP: UserDataManager fail");
 		}
 
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
+		int cid = ScriptFunc.GetStackInt(stack++);
 
 		// Modes 0 and 1 pass the mode through as the HP parameter, and mode 2 returns the HP rate
 		// check instead.
-		if (stackInt == 0 || stackInt == 1)
+		if (mode == 0 || mode == 1)
 		{
-			ScriptFunc.SetStack(stack++, userData.GetHp(stackInt2, (GETUSER_PARAM)stackInt));
+			ScriptFunc.SetStack(stack++, userData.GetHp(cid, (GETUSER_PARAM)mode));
 			return true;
 		}
-		if (stackInt == 2)
+		if (mode == 2)
 		{
-			ScriptFunc.SetStack(stack++, userData.CheckHpRate(stackInt2));
+			ScriptFunc.SetStack(stack++, userData.CheckHpRate(cid));
 			return true;
 		}
-		throw new ScriptAssertException("_GET_HP: mode= " + stackInt);
+		throw new ScriptAssertException("_GET_HP: mode= " + mode);
 	}
 
 	
@@ -1024,9 +1024,9 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_GET_VILL_PROG_NO: argc error");
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int uniqueId = ScriptFunc.GetStackInt(stack++);
 
-		int villagerProgNo = npcload.GetVillagerProgNo(stackInt);
+		int villagerProgNo = npcload.GetVillagerProgNo(uniqueId);
 		ScriptFunc.SetStack(stack++, villagerProgNo);
 		return true;
 	}
@@ -1034,23 +1034,23 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _VOL_FADE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		float stackFloat = ScriptFunc.GetStackFloat(stack++);
-		float stackFloat2 = ScriptFunc.GetStackFloat(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
+		int ctrlId = ScriptFunc.GetStackInt(stack++);
+		float time = ScriptFunc.GetStackFloat(stack++);
+		float wait = ScriptFunc.GetStackFloat(stack++);
 		float stackFloat3 = ScriptFunc.GetStackFloat(stack++);
 		float stackFloat4 = ScriptFunc.GetStackFloat(stack++);
 
 		// All six arguments are read before the mode is checked, so the stack is used the same way
 		// in both modes. Modes other than 0 and 1 do nothing.
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
-				((dqCScene)(object)this.mData.mEventScene).SndCtrlFadeIn(stackInt2, stackFloat, stackFloat2, stackFloat3, stackFloat4);
+				((dqCScene)(object)this.mData.mEventScene).SndCtrlFadeIn(ctrlId, time, wait, stackFloat3, stackFloat4);
 
 				break;
 			case 1:
-				((dqCScene)(object)this.mData.mEventScene).SndCtrlFadeOut(stackInt2, stackFloat, stackFloat2, stackFloat3, stackFloat4);
+				((dqCScene)(object)this.mData.mEventScene).SndCtrlFadeOut(ctrlId, time, wait, stackFloat3, stackFloat4);
 
 				break;
 		}
@@ -1060,9 +1060,9 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _SAVE_DATA_CTRL(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int preset = ScriptFunc.GetStackInt(stack++);
 
-		savedata.SaveDataCtrl(dq_main.SaveData, (SVCTRL_PRESET)stackInt);
+		savedata.SaveDataCtrl(dq_main.SaveData, (SVCTRL_PRESET)preset);
 
 		return true;
 	}
@@ -1070,9 +1070,9 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _TORODE_CTRL(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mode = ScriptFunc.GetStackInt(stack++);
 
-		switch (stackInt)
+		switch (mode)
 		{
 			case 0:
 				if (!dq_ctrl_ext.TorodeCtrlBegin((dqCScene)mData.mEventScene))
@@ -1109,19 +1109,19 @@ public partial class ScriptExtFunctionCode
 	
 	public bool _LOAD_MONSTER(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int num = ScriptFunc.GetStackInt(stack++);
+		int level = ScriptFunc.GetStackInt(stack++);
+		int monsterId = ScriptFunc.GetStackInt(stack++);
 		string aTextureNameCat = ScriptFunc.GetStackString(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
+		int charaNo = ScriptFunc.GetStackInt(stack++);
 
-		MONSTER_DATA mONSTER_DATA = dq_battle_data.btlMonsterID.GetData(num);
-		if (mONSTER_DATA == null)
+		MONSTER_DATA monsterData = dq_battle_data.btlMonsterID.GetData(monsterId);
+		if (monsterData == null)
 		{
 			throw new ScriptAssertException("_LOAD_MONSTER: MONSTER_DATA is null");
 		}
 		// The model file comes from the monster's data entry, so an unknown ID throws before any
 		// file access.
-		string filepath = "chara/" + mONSTER_DATA.szCHRFileName;
+		string filepath = "chara/" + monsterData.szCHRFileName;
 		// Same retry rule as weapon loading: return without loading until the file is ready.
 		if (!ReadyFileRead(filepath, ref retry))
 		{
@@ -1135,10 +1135,10 @@ public partial class ScriptExtFunctionCode
 				"_LOAD_MONSTER: Read data error fpath=",
 				filepath,
 				": unique=",
-				num
+				monsterId
 			}));
 		}
-		bool flag = _LOAD_CHARA_sub(stackInt, aTextureNameCat, stackInt2, bg);
+		bool flag = _LOAD_CHARA_sub(level, aTextureNameCat, charaNo, bg);
 		if (!flag)
 		{
 			throw new ScriptAssertException("_LOAD_MONSTER: _LOAD_CHARA_sub() fail");
