@@ -10,14 +10,14 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _SET_MES_DRAWSPEED(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			throw new ScriptAssertException("_SET_MES_DRAWSPEED:No Message");
 		}
-		float stackFloat = ScriptFunc.GetStackFloat(stack++);
-		if (Math.Sign(stackFloat) == -1)
+		float speed = ScriptFunc.GetStackFloat(stack++);
+		if (Math.Sign(speed) == -1)
 		{
 			// The window table advances only when the skip flag goes from off to on. Repeated
 			// negative speeds therefore advance it once, not once per call.
@@ -29,7 +29,7 @@ public partial class ScriptExtFunctionCode
 		}
 		else
 		{
-			eventMessage.SetDrawSpeed(stackFloat);
+			eventMessage.SetDrawSpeed(speed);
 		}
 		return true;
 	}
@@ -40,62 +40,62 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _SET_MES_CURSOR(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			return true;
 		}
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		eventMessage.SetCursorGyou(stackInt2);
+		int gyou = ScriptFunc.GetStackInt(stack++);
+		eventMessage.SetCursorGyou(gyou);
 		return true;
 	}
 
 	public bool _CHECK_MES_COMPLETE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_CHECK_MES_COMPLETE:No Message");
 		}
 		// Pushes 1 only when the state is 3, else 0. _CHECK_MES_WAIT tests 5 and _CHECK_MES tests
 		// 0 the same way.
-		int num = (mes.State() != 3) ? 0 : 1;
-		ScriptFunc.SetStack(stack++, num);
+		int result = (mes.State() != 3) ? 0 : 1;
+		ScriptFunc.SetStack(stack++, result);
 		return true;
 	}
 
 	public bool _CHECK_MES_WAIT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_CHECK_MES_WAIT:No Message");
 		}
-		int num = (mes.State() != 5) ? 0 : 1;
-		ScriptFunc.SetStack(stack++, num);
+		int result = (mes.State() != 5) ? 0 : 1;
+		ScriptFunc.SetStack(stack++, result);
 		return true;
 	}
 
 	public bool _CHECK_MES(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_CHECK_MES:No Message");
 		}
-		int num = (mes.State() != 0) ? 0 : 1;
-		ScriptFunc.SetStack(stack++, num);
+		int result = (mes.State() != 0) ? 0 : 1;
+		ScriptFunc.SetStack(stack++, result);
 		return true;
 	}
 
 	public bool _SET_MES_OKURI(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_OKURI:No Message");
@@ -106,8 +106,8 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SET_MES_WIN_FLAG(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_WIN_FLAG:No Message");
@@ -122,13 +122,13 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_SET_CAMERA_POS:Empty camera");
 		}
-		Vector4 vector;
-		vector.x = ScriptFunc.GetStackFloat(stack++);
-		vector.y = ScriptFunc.GetStackFloat(stack++);
-		vector.z = ScriptFunc.GetStackFloat(stack++);
+		Vector4 pos;
+		pos.x = ScriptFunc.GetStackFloat(stack++);
+		pos.y = ScriptFunc.GetStackFloat(stack++);
+		pos.z = ScriptFunc.GetStackFloat(stack++);
 		// Scripts pass only x, y and z; w is always 1.
-		vector.w = 1f;
-		camera.SetPos(vector);
+		pos.w = 1f;
+		camera.SetPos(pos);
 		return true;
 	}
 
@@ -213,8 +213,8 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SET_MES_WINDOW_MODE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			throw new ScriptAssertException("_SET_MES_WINDOW_MODE:No Message");
@@ -225,21 +225,21 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SET_MES_PRESET(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			throw new ScriptAssertException("_SET_MES_PRESET:No Message");
 		}
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		eventMessage.Preset(stackInt2);
+		int preset = ScriptFunc.GetStackInt(stack++);
+		eventMessage.Preset(preset);
 		return true;
 	}
 
 	public bool _SET_MES_ITEM_DIRECT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			throw new ScriptAssertException("_SET_MES_ITEM_DIRECT:No Message");
@@ -247,53 +247,53 @@ public partial class ScriptExtFunctionCode
 		// The slot is 1-based in scripts and 0-based in SetItemNo: slot 1 goes to index 0. The
 		// item number is passed as given, whereas _SET_MES_ITEM maps it through
 		// itemdata.GetItemNameSystemNo.
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		int stackInt3 = ScriptFunc.GetStackInt(stack++);
-		eventMessage.SetItemNo(stackInt2 - 1, stackInt3);
+		int slot = ScriptFunc.GetStackInt(stack++);
+		int item_no = ScriptFunc.GetStackInt(stack++);
+		eventMessage.SetItemNo(slot - 1, item_no);
 		return true;
 	}
 
 	public bool _SET_MES_ITEM(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		int stackInt3 = ScriptFunc.GetStackInt(stack++);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
+		int slot = ScriptFunc.GetStackInt(stack++);
+		int item_no = ScriptFunc.GetStackInt(stack++);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_ITEM:No Message");
 		}
-		mes.SetItemNo(stackInt2 - 1, itemdata.GetItemNameSystemNo(stackInt3));
+		mes.SetItemNo(slot - 1, itemdata.GetItemNameSystemNo(item_no));
 		return true;
 	}
 
 	public bool _SET_MES_VALUE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		int stackInt3 = ScriptFunc.GetStackInt(stack++);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
+		int slot = ScriptFunc.GetStackInt(stack++);
+		int value = ScriptFunc.GetStackInt(stack++);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_VALUE:No Message");
 		}
 		// Slot 0 selects the single-value overload. Otherwise the slot is 1-based, so slot 2
 		// writes index 1.
-		if (stackInt2 == 0)
+		if (slot == 0)
 		{
-			mes.SetValue(stackInt3);
+			mes.SetValue(value);
 		}
 		else
 		{
-			mes.SetValue(stackInt2 - 1, stackInt3, 0);
+			mes.SetValue(slot - 1, value, 0);
 		}
 		return true;
 	}
 
 	public bool _GET_MES_STATUS(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			throw new ScriptAssertException("_GET_MES_STATUS:No Message");
@@ -317,8 +317,8 @@ public partial class ScriptExtFunctionCode
 
 	public bool _GET_MES_WINDOW_MODE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_GET_MES_WINDOW_MODE:No Message");
@@ -337,8 +337,8 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SET_MES_QUESTION_GYOU(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_QUESTION_GYOU:No Message");
@@ -348,8 +348,8 @@ public partial class ScriptExtFunctionCode
 
 	public bool _GET_MES_QUESTION_GYOU(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_GET_MES_QUESTION_GYOU:No Message");
@@ -360,8 +360,8 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SET_MES_CLOSE_CNT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_CLOSE_CNT:No Message");
@@ -375,12 +375,12 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	protected string MsgCombine(string msg, int msg_no)
 	{
-		string text = string.Empty;
+		string separator = string.Empty;
 		if (msg.Length != 0)
 		{
-			text = "\n";
+			separator = "\n";
 		}
-		return msg + text + mloop.GetSystemString(msg_no);
+		return msg + separator + mloop.GetSystemString(msg_no);
 	}
 
 	/// <summary>
@@ -390,8 +390,8 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _SET_MES_ETC(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			throw new ScriptAssertException("_SET_MES_ETC:No Message");
@@ -510,14 +510,14 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _GET_MES_ETC(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage eventMessage = this.mData.GetEventMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage eventMessage = this.mData.GetEventMessage(mes_id);
 		if (eventMessage == null)
 		{
 			return true;
 		}
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		switch (stackInt2)
+		int type = ScriptFunc.GetStackInt(stack++);
+		switch (type)
 		{
 		case 0:
 			ScriptFunc.SetStack(stack++, eventMessage.AutoCenteringH);
@@ -551,22 +551,22 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_LOAD_MES:No Message");
 		}
-		int num;
-		if ((num = ScriptFunc.GetStackInt(stack++)) <= -1)
+		int stack_index;
+		if ((stack_index = ScriptFunc.GetStackInt(stack++)) <= -1)
 		{
 			eventMessage.SetMesFileBuff((byte[])null, 0);
 			return true;
 		}
-		mgCStack mgCStack;
+		mgCStack mes_stack;
 		int size;
 		string path = ScriptFunc.GetStackString(stack++);
 		byte[] bytes;
 		string filePath = EVENT_TEXT_PACK_FILE_NAME;
-		string text;
-		lang_func.ConvertLanguageFilePath(filePath, out text);
+		string lang_path;
+		lang_func.ConvertLanguageFilePath(filePath, out lang_path);
 		// The localized event text pack is loaded first. A failed BytePtr converts to false, and
 		// that is treated as a hard load error, even though the named file might exist on its own.
-		if (!(bool)(bytePtr = this.GetLoadBGBuff(text, out size)))
+		if (!(bool)(bytePtr = this.GetLoadBGBuff(lang_path, out size)))
 		{
 			throw new ScriptAssertException("_LOAD_MES:Load error");
 		}
@@ -579,14 +579,14 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_LOAD_MES:no data");
 		}
-		if ((mgCStack = this.mData.mEventScene.GetStack(this.mData.mEvInfo.stack_id[num])) == null)
+		if ((mes_stack = this.mData.mEventScene.GetStack(this.mData.mEvInfo.stack_id[stack_index])) == null)
 		{
 			throw new ScriptAssertException("_LOAD_MES:Stack empty");
 		}
 		// The stack is aligned to 64 before allocating. size / 16 + 1 rounds up and always adds
 		// one, even on an exact multiple: 100 gives 7 and 32 gives 3.
-		mgCStack.Align64();
-		if ((bytes = mgCStack.Alloc(size / 16 + 1).bytes) == null)
+		mes_stack.Align64();
+		if ((bytes = mes_stack.Alloc(size / 16 + 1).bytes) == null)
 		{
 			throw new ScriptAssertException("_LOAD_MES:Memory alloc error");
 		}
@@ -603,11 +603,11 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _MES_SE_PLAY(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		bool flag = true;
+		bool play_kind0 = true;
 		if (argc == 2)
 		{
-			int stackInt = ScriptFunc.GetStackInt(stack++);
-			CMessage message = ((dqCScene)this.mData.mEventScene).GetMessage(stackInt);
+			int mes_id = ScriptFunc.GetStackInt(stack++);
+			CMessage message = ((dqCScene)this.mData.mEventScene).GetMessage(mes_id);
 			if (message == null)
 			{
 				throw new ScriptAssertException("_MES_SE_PLAY:Message is NULL");
@@ -616,14 +616,14 @@ public partial class ScriptExtFunctionCode
 			// check.
 			if (message.GetWindowCloseFlg() && message.GetNowPage() == 0)
 			{
-				flag = false;
+				play_kind0 = false;
 			}
 		}
-		int num = ScriptFunc.GetStackInt(stack++);
-		switch (num)
+		int kind = ScriptFunc.GetStackInt(stack++);
+		switch (kind)
 		{
 		case 0:
-			if (flag)
+			if (play_kind0)
 			{
 				snd_mngr.sndSePlay(dq_sound.GetSystemSndID(), 0, 0);
 			}
@@ -636,23 +636,23 @@ public partial class ScriptExtFunctionCode
 		case 3:
 			break;
 		default:
-			throw new ScriptAssertException("_MES_SE_PLAY:Invalid kind type[" + num + "]");
+			throw new ScriptAssertException("_MES_SE_PLAY:Invalid kind type[" + kind + "]");
 		}
 		return true;
 	}
 
 	public bool _SET_MES_STR(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_SET_MES_STR:No Message");
 		}
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		string stackString = ScriptFunc.GetStackString(stack++);
+		int slot = ScriptFunc.GetStackInt(stack++);
+		string str = ScriptFunc.GetStackString(stack++);
 		// The string slot is 1-based, as with the item and value slots.
-		mes.SetStr(stackInt2 - 1, stackString);
+		mes.SetStr(slot - 1, str);
 		return true;
 	}
 
@@ -662,8 +662,8 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_GET_MES_OKURI: Invalid argc=" + argc);
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
 			throw new ScriptAssertException("_GET_MES_OKURI:No Message");
@@ -680,16 +680,16 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_CHECK_MES_NO: Invalid argc=" + argc);
 		}
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
-		CMessage mes = this.GetMes(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		int mes_no = ScriptFunc.GetStackInt(stack++);
+		CMessage mes = this.GetMes(mes_id);
 		if (mes == null)
 		{
-			throw new ScriptAssertException("_CHECK_MES_NO: GetMes( mes_id) fail mes_id=" + stackInt);
+			throw new ScriptAssertException("_CHECK_MES_NO: GetMes( mes_id) fail mes_id=" + mes_id);
 		}
-		bool flag = mes.CheckMesNo(stackInt2);
-		int num = (!flag) ? 0 : 1;
-		ScriptFunc.SetStack(stack++, num);
+		bool matched = mes.CheckMesNo(mes_no);
+		int result = (!matched) ? 0 : 1;
+		ScriptFunc.SetStack(stack++, result);
 		return true;
 	}
 
@@ -699,8 +699,8 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _MES_MAKE_ADD(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		CMessage message = ((dqCScene)this.mData.mEventScene).GetMessage(stackInt);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
+		CMessage message = ((dqCScene)this.mData.mEventScene).GetMessage(mes_id);
 		if (message == null)
 		{
 			throw new ScriptAssertException("_MES_MAKE_ADD:Message is NULL");
@@ -708,11 +708,11 @@ public partial class ScriptExtFunctionCode
 		SCRIPT_DATA_TYPE stackType = stack.GetStackType();
 		if (stackType == SCRIPT_DATA_TYPE.TYPE_INT)
 		{
-			int stackInt2 = ScriptFunc.GetStackInt(stack++);
+			int mes_no = ScriptFunc.GetStackInt(stack++);
 			// -1 adds to the current window instead of picking a message by number.
-			if (stackInt2 == -1)
+			if (mes_no == -1)
 			{
-				message.MakeMesWinAdd(stackInt2);
+				message.MakeMesWinAdd(mes_no);
 			}
 			else
 			{
@@ -731,7 +731,7 @@ public partial class ScriptExtFunctionCode
 					{
 						throw new ScriptAssertException("_MES_MAKE_ADD:Message is NULL");
 					}
-					string buffMesIdPtr = CMessage.GetBuffMesIdPtr(mesFileBuff, mesFileSize, stackInt2);
+					string buffMesIdPtr = CMessage.GetBuffMesIdPtr(mesFileBuff, mesFileSize, mes_no);
 					message.SetMesMakePtr(buffMesIdPtr);
 					// MakeMesWin2 gets the pointer back as the message stores it, not the raw
 					// lookup result.
@@ -740,24 +740,24 @@ public partial class ScriptExtFunctionCode
 				}
 				else
 				{
-					message.MakeMesWin(stackInt2);
+					message.MakeMesWin(mes_no);
 				}
 			}
 		}
 		else if (stackType == SCRIPT_DATA_TYPE.TYPE_STR)
 		{
-			string stackString = ScriptFunc.GetStackString(stack++);
-			message.MakeMesWin2(stackString, false);
+			string mes_str = ScriptFunc.GetStackString(stack++);
+			message.MakeMesWin2(mes_str, false);
 		}
 		return true;
 	}
 
 	public bool _SET_MES_VOICE_SE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int mes_id = ScriptFunc.GetStackInt(stack++);
 		int stackInt2 = ScriptFunc.GetStackInt(stack++);
 		CMessage mes;
-		if ((mes = this.GetMes(stackInt)) == null)
+		if ((mes = this.GetMes(mes_id)) == null)
 		{
 			throw new ScriptAssertException("_SET_MES_VOICE_SE:No Message");
 		}
@@ -905,11 +905,11 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SPRITE_INIT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_INIT:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_INIT:Empty sprite2 [" + sprite_id + "]");
 		}
 		eventSprite.Initialize();
 		return true;
@@ -921,41 +921,41 @@ public partial class ScriptExtFunctionCode
 	/// </summary>
 	public bool _SPRITE_SET_DRAW(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		bool stackBool = ScriptFunc.GetStackBool(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
+		bool draw = ScriptFunc.GetStackBool(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_DRAW:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_DRAW:Empty sprite2 [" + sprite_id + "]");
 		}
-		eventSprite.SetDrawFlag(stackBool);
+		eventSprite.SetDrawFlag(draw);
 		return true;
 	}
 
 	public bool _SPRITE_SET_TYPE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		int stackInt2 = ScriptFunc.GetStackInt(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
+		int type = ScriptFunc.GetStackInt(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_TYPE:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_TYPE:Empty sprite2 [" + sprite_id + "]");
 		}
 		// The int is cast to SPRITETYPE without range checking; C# enum casts accept any value.
-		eventSprite.SetSpriteType((CEventSprite2.SPRITETYPE)stackInt2);
+		eventSprite.SetSpriteType((CEventSprite2.SPRITETYPE)type);
 		return true;
 	}
 
 	public bool _SPRITE_SET_TEXTURE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
 		int mipmapbias;
 		string texName = ScriptFunc.GetStackString(stack++);
 		mipmapbias = ScriptFunc.GetStackInt(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_TEXTURE:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_TEXTURE:Empty sprite2 [" + sprite_id + "]");
 		}
 		eventSprite.SetTexture(texName, mipmapbias);
 		return true;
@@ -963,34 +963,34 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SPRITE_SET_POS(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
-		Vector3 zero = Vector3.zero;
-		zero[0] = ScriptFunc.GetStackFloat(stack++);
-		zero[1] = ScriptFunc.GetStackFloat(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
+		Vector3 pos = Vector3.zero;
+		pos[0] = ScriptFunc.GetStackFloat(stack++);
+		pos[1] = ScriptFunc.GetStackFloat(stack++);
 		// z is read only when there are four or more arguments; otherwise it stays 0 from
 		// Vector3.zero.
 		if (argc >= 4)
 		{
-			zero[2] = ScriptFunc.GetStackFloat(stack++);
+			pos[2] = ScriptFunc.GetStackFloat(stack++);
 		}
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_POS:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_POS:Empty sprite2 [" + sprite_id + "]");
 		}
-		eventSprite.SetPosition(zero);
+		eventSprite.SetPosition(pos);
 		return true;
 	}
 
 	public bool _SPRITE_SET_PUTSIZE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
 		int px = ScriptFunc.GetStackInt(stack++);
 		int py = ScriptFunc.GetStackInt(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_PUTSIZE:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_PUTSIZE:Empty sprite2 [" + sprite_id + "]");
 		}
 		eventSprite.SetPutSize(px, py);
 		return true;
@@ -998,15 +998,15 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SPRITE_SET_UVSIZE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
 		int u = ScriptFunc.GetStackInt(stack++);
 		int v = ScriptFunc.GetStackInt(stack++);
 		int w = ScriptFunc.GetStackInt(stack++);
 		int h = ScriptFunc.GetStackInt(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_UVSIZE:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_UVSIZE:Empty sprite2 [" + sprite_id + "]");
 		}
 		eventSprite.SetUvSize(u, v, w, h);
 		return true;
@@ -1014,20 +1014,20 @@ public partial class ScriptExtFunctionCode
 
 	public bool _SPRITE_SET_COLOR(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		Vector4 zero = new Vector4();
-		int stackInt = ScriptFunc.GetStackInt(stack++);
+		Vector4 color = new Vector4();
+		int sprite_id = ScriptFunc.GetStackInt(stack++);
 		// The Vector4 indexer maps 0 to 3 onto x, y, z, w, so scripts push the four components in
 		// that order.
-		zero[0] = ScriptFunc.GetStackFloat(stack++);
-		zero[1] = ScriptFunc.GetStackFloat(stack++);
-		zero[2] = ScriptFunc.GetStackFloat(stack++);
-		zero[3] = ScriptFunc.GetStackFloat(stack++);
+		color[0] = ScriptFunc.GetStackFloat(stack++);
+		color[1] = ScriptFunc.GetStackFloat(stack++);
+		color[2] = ScriptFunc.GetStackFloat(stack++);
+		color[3] = ScriptFunc.GetStackFloat(stack++);
 		CEventSprite2 eventSprite;
-		if ((eventSprite = this.GetEventSprite(stackInt)) == null)
+		if ((eventSprite = this.GetEventSprite(sprite_id)) == null)
 		{
-			throw new ScriptAssertException("_SPRITE_SET_COLOR:Empty sprite2 [" + stackInt + "]");
+			throw new ScriptAssertException("_SPRITE_SET_COLOR:Empty sprite2 [" + sprite_id + "]");
 		}
-		eventSprite.SetColor(zero);
+		eventSprite.SetColor(color);
 		return true;
 	}
 }
