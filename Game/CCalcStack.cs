@@ -424,7 +424,7 @@ public class CCalcStack
 		// than a new opener.
 		if (sentence_mode > 0)
 		{
-			int num = 0;
+			int group_count = 0;
             switch (sentence_mode)
 			{
 			case AI_DATA_SENTENCE.PARTY:
@@ -433,11 +433,11 @@ public class CCalcStack
                 pGetValChar = dq_player_ai.SearchAlivePlayerCharacter(pGetValChar);
                 // Party size for the ratio form of the threshold. It counts the same alive heroes
                 // the loop walks over, capped at the stack size.
-                num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, false, false, -1, false);
+                group_count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, false, false, -1, false);
                 break;
 			case AI_DATA_SENTENCE.ENEMY:
                 pGetValChar = dq_player_ai.SearchEnemyCharacter(pGetValChar);
-                num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, CALC_STACK_SIZE, true, false, false, -1, false);
+                group_count = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, CALC_STACK_SIZE, true, false, false, -1, false);
                 break;
 			// ACTOR and TARGET blocks never loop. Closing them only restores the value source to
 			// the target and clears the mode, leaving the body's own result on the stack.
@@ -457,7 +457,7 @@ public class CCalcStack
             // A threshold of zero or more is an absolute count of passing characters. A negative
             // threshold is a negated fraction of the group: with -0.5 and 4 alive heroes, 2 passes
             // give 2/4 >= 0.5 and the loop succeeds early.
-            if (val2 >= 0 && sentence_count >= val2.GetInt() || val2 < 0 && (float)sentence_count / (float)num >= -val2.GetFloat())
+            if (val2 >= 0 && sentence_count >= val2.GetInt() || val2 < 0 && (float)sentence_count / (float)group_count >= -val2.GetFloat())
             {
                 // Success pushes 1 and hands value lookups back to the target, so tokens after the
                 // loop read the target again.
@@ -944,30 +944,30 @@ public class CCalcStack
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PLAYER_NUM_DEAD()
 	{
-		int num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, false, true, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_DEAD {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		int count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, false, true, false, -1, false);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_DEAD {0} = {1}\n", (object)m_ValueID, (object)count));
+        return new VARIANT_DATA(count);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PLAYER_NUM_ALIVE()
 	{
-		int num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, false, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_ALIVE {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		int count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, false, false, -1, false);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_ALIVE {0} = {1}\n", (object)m_ValueID, (object)count));
+        return new VARIANT_DATA(count);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PLAYER_NUM()
 	{
-		int num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, true, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		int count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, true, false, -1, false);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM {0} = {1}\n", (object)m_ValueID, (object)count));
+        return new VARIANT_DATA(count);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_ENEMY_NUM_ALIVE()
 	{
-		int num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, CALC_STACK_SIZE, true, false, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_NUM_ALIVE {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		int count = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, CALC_STACK_SIZE, true, false, false, -1, false);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_NUM_ALIVE {0} = {1}\n", (object)m_ValueID, (object)count));
+        return new VARIANT_DATA(count);
 	}
 	
 	/// <summary>
@@ -1453,25 +1453,25 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_HITRATE()
 	{
-		float num = 0f;
+		float hit_rate = 0f;
         if (dmg_rslt || heal_rslt || mpheal_rslt || tame_rslt || mpdmg_rslt)
         {
-            num = 1f;
+            hit_rate = 1f;
         }
         else if (stsonoff_rslt)
         {
-            num = stsonoff_rslt.GetProb();
+            hit_rate = stsonoff_rslt.GetProb();
         }
         else if (death_rslt)
         {
-            num = death_rslt.GetProb();
+            hit_rate = death_rslt.GetProb();
         }
         else if (rev_rslt)
         {
-            num = rev_rslt.GetHealHpRate();
+            hit_rate = rev_rslt.GetHealHpRate();
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_HITRATE {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_HITRATE {0} = {1}\n", (object)m_ValueID, (object)hit_rate));
+        return new VARIANT_DATA(hit_rate);
 	}
 	
 	/// <summary>
@@ -1480,40 +1480,40 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_DMG()
 	{
-		int num = 0;
+		int damage = 0;
         if (dmg_rslt)
         {
-            num = dmg_rslt.GetResultValue();
-            if (num <= 1)
+            damage = dmg_rslt.GetResultValue();
+            if (damage <= 1)
             {
                 // Only reached when dmg_rslt is set, which Calc takes from result, so result is
                 // non-null here.
                 ACTION_LIST_E actionID = result.GetActionID();
                 if (actionID == normal_action_id)
                 {
-                    num = 1;
+                    damage = 1;
                 }
                 else if (actionID == ACTION_LIST_E.METAL_GIRI)
                 {
-                    BTL_CHARA_INFO charaInfoPtrScene = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetTargetInfoID());
-                    if (charaInfoPtrScene)
+                    BTL_CHARA_INFO target_chara = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetTargetInfoID());
+                    if (target_chara)
                     {
                         int targetUnitID = result.GetTargetUnitID();
                         BTL_MONSTER_PARAM monster_param = btl_act.bactGetMonsterParam(targetUnitID);
                         if (!monster_param)
                         {
-                            num = 0;
+                            damage = 0;
                         }
                         else if ((monster_param.series & 2) != 0)
                         {
-                            num = 2;
+                            damage = 2;
                         }
                     }
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DMG {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DMG {0} = {1}\n", (object)m_ValueID, (object)damage));
+        return new VARIANT_DATA(damage);
 	}
 	
 	/// <summary>
@@ -1522,38 +1522,38 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_RMG_RATE()
 	{
-		int num = 0;
+		int damage = 0;
         if (dmg_rslt)
         {
-            num = dmg_rslt.GetResultValue();
+            damage = dmg_rslt.GetResultValue();
             ACTION_LIST_E actionID = result.GetActionID();
-            if (num <= 1)
+            if (damage <= 1)
             {
                 if (actionID == normal_action_id)
                 {
-                    num = 1;
+                    damage = 1;
                 }
                 else if (actionID == ACTION_LIST_E.METAL_GIRI)
                 {
-                    BTL_CHARA_INFO charaInfoPtrScene = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetTargetInfoID());
-                    if (charaInfoPtrScene)
+                    BTL_CHARA_INFO target_chara = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetTargetInfoID());
+                    if (target_chara)
                     {
                         int targetUnitID = result.GetTargetUnitID();
                         BTL_MONSTER_PARAM monster_param = btl_act.bactGetMonsterParam(targetUnitID);
                         if (!monster_param)
                         {
-                            num = 0;
+                            damage = 0;
                         }
                         else if ((monster_param.series & 2) != 0)
                         {
-                            num = 2;
+                            damage = 2;
                         }
                     }
                 }
             }
         }
         // Evaluated even without a damage result, in which case the rate is 0 divided by the HP.
-        float rate = (float)num / (float)b_info.GetHP();
+        float rate = (float)damage / (float)b_info.GetHP();
         dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_RMG_RATE {0} = {1}\n", (object)m_ValueID, (object)rate));
         return new VARIANT_DATA(rate);
 	}
@@ -1566,13 +1566,13 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_KILL()
 	{
 		ACTION_LIST_E actionID = result.GetActionID();
-        int num = 0;
+        int kill = 0;
         string arg = string.Empty;
         if (dmg_rslt)
         {
-            BTL_CHARA_INFO charaInfoPtrScene = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetActorInfoID());
+            BTL_CHARA_INFO actor_chara = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetActorInfoID());
             int resultValue = dmg_rslt.GetResultValue();
-            if (charaInfoPtrScene)
+            if (actor_chara)
             {
                 switch (actionID)
                 {
@@ -1584,7 +1584,7 @@ public class CCalcStack
                             // value of 50 (giving 60) and a power of 70 give (40 + 70) / 4 = 27,
                             // truncated.
                             float orign_value = dmg_rslt.GetOrignValue() * 1.2f;
-                            float current_power = dq_monster_ai._g_getCurrentPower(charaInfoPtrScene);
+                            float current_power = dq_monster_ai._g_getCurrentPower(actor_chara);
                             float larger;
                             if (orign_value > current_power)
                             {
@@ -1602,7 +1602,7 @@ public class CCalcStack
                             // is no more than the recomputed damage.
                             if (b_info.GetHP() <= resultValue)
                             {
-                                num = 1;
+                                kill = 1;
                             }
                             break;
                         }
@@ -1610,7 +1610,7 @@ public class CCalcStack
                     case ACTION_LIST_E.DAI_MAJIN_GIRI:
                         {
                             float orign_value = dmg_rslt.GetOrignValue() * 1.2f;
-                            float current_power = dq_monster_ai._g_getCurrentPower(charaInfoPtrScene);
+                            float current_power = dq_monster_ai._g_getCurrentPower(actor_chara);
                             float larger;
                             if (orign_value > current_power)
                             {
@@ -1628,7 +1628,7 @@ public class CCalcStack
                             arg = string.Format("D {0} = {1} + {2} / 2", (object)resultValue, (object)base_value, (object)add_value);
                             if (b_info.GetHP() <= resultValue)
                             {
-                                num = 1;
+                                kill = 1;
                             }
                             break;
                         }
@@ -1637,15 +1637,15 @@ public class CCalcStack
                             // All other actions rely on the predicted after-state.
                             if (a_info.IsDead())
                             {
-                                num = 1;
+                                kill = 1;
                             }
                             break;
                         }
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_KILL {0} = {1} {2}\n", (object)m_ValueID, (object)num, (object)arg));
-        return new VARIANT_DATA(num);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_KILL {0} = {1} {2}\n", (object)m_ValueID, (object)kill, (object)arg));
+        return new VARIANT_DATA(kill);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_DEATH()
@@ -1698,7 +1698,7 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_REVIVE()
 	{
-		float num = 0f;
+		float weight = 0f;
         if (rev_rslt && !rev_rslt.TargetIsAlive())
         {
             // Action availability is checked against this character's AI parameters, loaded fresh
@@ -1707,78 +1707,78 @@ public class CCalcStack
             user_param.GetPlayerAiActionParam(m_pGetCharInfo.scene_id, ai_param, -1, true);
             if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.ZAORIKU, ai_param, false))
             {
-                num = 3.3f;
+                weight = 3.3f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.FUKKATSU_STAFF, ai_param, false))
             {
-                num = 3.1f;
+                weight = 3.1f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.ZAORAL, ai_param, false))
             {
-                num = 2.9f;
+                weight = 2.9f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.MEGAZARU, ai_param, false))
             {
-                num = 2.7f;
+                weight = 2.7f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.BEHOMAZUN, ai_param, false))
             {
-                num = 2.5f;
+                weight = 2.5f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.KENJA_STONE, ai_param, false))
             {
-                num = 2.3f;
+                weight = 2.3f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.BEHOMARA, ai_param, false))
             {
-                num = 2.1f;
+                weight = 2.1f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.HASSLE_DANCE, ai_param, false))
             {
-                num = 1.9f;
+                weight = 1.9f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.BEHOMA, ai_param, false))
             {
-                num = 1.7f;
+                weight = 1.7f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.KEIRON_BOW, ai_param, false))
             {
-                num = 1.5f;
+                weight = 1.5f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.SYUKUHUKU_TUE, ai_param, false))
             {
-                num = 1.3f;
+                weight = 1.3f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.BEHOIMI, ai_param, false))
             {
-                num = 1.1f;
+                weight = 1.1f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.CHIKARA_SHIELD, ai_param, false))
             {
-                num = 0.9f;
+                weight = 0.9f;
             }
             else if (dq_player_ai.CanUseAction(m_pGetCharInfo, ACTION_LIST_E.HOIMI, ai_param, false))
             {
-                num = 0.7f;
+                weight = 0.7f;
             }
             else
             {
-                num = 0.5f;
+                weight = 0.5f;
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE {0} = {1}\n", (object)m_ValueID, (object)weight));
+        return new VARIANT_DATA(weight);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_REVIVE_HP_RATE()
 	{
-		float num = 0f;
+		float heal_rate = 0f;
         if (rev_rslt && !rev_rslt.TargetIsAlive())
         {
-            num = rev_rslt.GetHealHpRate();
+            heal_rate = rev_rslt.GetHealHpRate();
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE_HP_RATE {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE_HP_RATE {0} = {1}\n", (object)m_ValueID, (object)heal_rate));
+        return new VARIANT_DATA(heal_rate);
 	}
 	
 	/// <summary>
@@ -1857,9 +1857,9 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_ACTIONMP_S()
 	{
-		float num = ai_used_mp / 100f;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTIONMP_S {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		float mp_rate = ai_used_mp / 100f;
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTIONMP_S {0} = {1}\n", (object)m_ValueID, (object)mp_rate));
+        return new VARIANT_DATA(mp_rate);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_DEF_HENKA()
@@ -1968,8 +1968,8 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_HP_RATE()
 	{
-		float num = (float)a_info.GetHP();
-        float rate = num / (float)a_info.GetMaxHP();
+		float hp = (float)a_info.GetHP();
+        float rate = hp / (float)a_info.GetMaxHP();
         dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HP_RATE {0} = {1}\n", (object)m_ValueID, (object)rate));
         return new VARIANT_DATA(rate);
 	}
@@ -1994,17 +1994,17 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_STATE_LOW()
 	{
-		int num = (int)a_info.GetStatus();
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_LOW {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		int status_low = (int)a_info.GetStatus();
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_LOW {0} = {1}\n", (object)m_ValueID, (object)status_low));
+        return new VARIANT_DATA(status_low);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_STATE_HIGH()
 	{
 		// The high word of the status, shifted down into 32 bits.
-		int num = (int)(a_info.GetStatus() >> 32);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_HIGH {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+		int status_high = (int)(a_info.GetStatus() >> 32);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_HIGH {0} = {1}\n", (object)m_ValueID, (object)status_high));
+        return new VARIANT_DATA(status_high);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_TAME()
@@ -2069,7 +2069,7 @@ public class CCalcStack
 		int i_id = result.GetActorUnitID() - 1000;
         ACTION_LIST_E actionID = result.GetActionID();
         ACTION_DATA a_data = dq_battle.monsterAI.getActionDataPtr(actionID);
-        float num = 1f;
+        float rate = 1f;
         if (actionID != normal_action_id && a_data != null)
         {
             switch (a_data.effectType)
@@ -2091,7 +2091,7 @@ public class CCalcStack
                         {
                             sukara_count = sukara_rates.Length - 1;
                         }
-                        num = sukara_rates[sukara_count];
+                        rate = sukara_rates[sukara_count];
                         break;
                     }
                 case ACTION_EFFECT_E.DEFENCE_DOWN:
@@ -2109,7 +2109,7 @@ public class CCalcStack
                         {
                             rukani_count = rukani_rates.Length - 1;
                         }
-                        num = rukani_rates[rukani_count];
+                        rate = rukani_rates[rukani_count];
                         break;
                     }
                 case ACTION_EFFECT_E.BAIKIRUTO:
@@ -2126,7 +2126,7 @@ public class CCalcStack
                         {
                             bikiru_count = bikiru_rates.Length - 1;
                         }
-                        num = bikiru_rates[bikiru_count];
+                        rate = bikiru_rates[bikiru_count];
                         break;
                     }
             }
@@ -2144,11 +2144,11 @@ public class CCalcStack
         {
             if (actionID == dq_player_ai.PlayerAIParam.GetAICommandHistory(i_id, i))
             {
-                num = history_rates[i];
+                rate = history_rates[i];
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_HISTORY {0} = {1}\n", (object)m_ValueID, (object)num));
-        return new VARIANT_DATA(num);
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_HISTORY {0} = {1}\n", (object)m_ValueID, (object)rate));
+        return new VARIANT_DATA(rate);
 	}
 	
 	/// <summary>
