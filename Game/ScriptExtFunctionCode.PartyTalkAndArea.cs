@@ -46,25 +46,25 @@ public partial class ScriptExtFunctionCode
 	public bool _EVCHR_NOTICE_MODE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
 		int charaNo = ScriptFunc.GetStackInt(stack++);
-		CTurnHead cTurnHead;
+		CTurnHead turnHead;
 		if (charaNo < 4)
 		{
-			cTurnHead = dq_mainchara.GetMainCharaHead(charaNo);
+			turnHead = dq_mainchara.GetMainCharaHead(charaNo);
 		}
 		else
 		{
 			// Numbers below 4 select a main character head. Anything else is treated as event
 			// character 64 upward, so 64 reads slot 0 and 65 reads slot 1.
 			int evCharaIndex = charaNo - 64;
-			cTurnHead = this.mData.mEvCharaTurnHead[evCharaIndex];
+			turnHead = this.mData.mEvCharaTurnHead[evCharaIndex];
 		}
 		// When there is no head, the command ends here and none of the remaining arguments are
 		// read.
-		if (cTurnHead == null)
+		if (turnHead == null)
 		{
 			return true;
 		}
-		App.mainEvent.SetNoticeMode(ref stack, argc, cTurnHead);
+		App.mainEvent.SetNoticeMode(ref stack, argc, turnHead);
 		return true;
 	}
 
@@ -293,7 +293,7 @@ public partial class ScriptExtFunctionCode
 		{
 			throw new ScriptAssertException("_CREATE_BOUND_BOX: Empty main map");
 		}
-		CMapParts cMapParts = null;
+		CMapParts parts = null;
 		// The type of the next stack entry decides whether the part is found by number or by name.
 		// Either lookup throws when no part matches.
 		SCRIPT_DATA_TYPE stackType = stack.GetStackType();
@@ -301,9 +301,9 @@ public partial class ScriptExtFunctionCode
 		{
 			case SCRIPT_DATA_TYPE.TYPE_INT:
 			{
-				int stackInt = ScriptFunc.GetStackInt(stack++);
-				cMapParts = mainMap.GetPlaceParts(stackInt);
-				if (cMapParts == null)
+				int partsNo = ScriptFunc.GetStackInt(stack++);
+				parts = mainMap.GetPlaceParts(partsNo);
+				if (parts == null)
 				{
 					throw new ScriptAssertException("_CREATE_BOUND_BOX: GetPlaceParts() fail");
 				}
@@ -314,8 +314,8 @@ public partial class ScriptExtFunctionCode
 				string aName = ScriptFunc.GetStackString(stack++);
 				if (aName != string.Empty)
 				{
-					cMapParts = mainMap.GetPlaceParts(aName);
-					if (cMapParts == null)
+					parts = mainMap.GetPlaceParts(aName);
+					if (parts == null)
 					{
 						throw new ScriptAssertException("_CREATE_BOUND_BOX: GetPlaceParts() fail");
 					}
@@ -323,9 +323,9 @@ public partial class ScriptExtFunctionCode
 				break;
 			}
 		}
-		if (cMapParts != null)
+		if (parts != null)
 		{
-			cMapParts.CreateBoundBox();
+			parts.CreateBoundBox();
 		}
 		return true;
 	}
@@ -894,8 +894,8 @@ public partial class ScriptExtFunctionCode
 	{
 		// Turns the active barrel's effect off, then resets thrown objects and clears level-1 foot
 		// effects.
-		CTaru cTaru = dq_ctrl.pGetActiveTaru();
-		cTaru.JoroOff();
+		CTaru taru = dq_ctrl.pGetActiveTaru();
+		taru.JoroOff();
 		dq_main.DqTrowObjMan.Initialize();
 		dq_main.GetDqFootEffect().ClearEffectFromLevel(1);
 		return true;
