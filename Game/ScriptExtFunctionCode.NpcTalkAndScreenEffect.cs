@@ -116,8 +116,8 @@ public partial class ScriptExtFunctionCode
         }
 
         scrWkIdx = ScriptFunc.GetStackInt(stack++);
-        CSceneObjSeq cSceneObjSeq = GetObjSeq(scrWkIdx);
-        if (cSceneObjSeq == null)
+        CSceneObjSeq objseq = GetObjSeq(scrWkIdx);
+        if (objseq == null)
         {
             throw new ScriptAssertException("_VCMD_OPERATION: CSceneObjSeq is NULL");
         }
@@ -126,19 +126,19 @@ public partial class ScriptExtFunctionCode
         switch (opcode)
         {
             case (int)VILL_COMM.PTYPE.MOT_R_START:
-                cSceneObjSeq.SetMotion(mcode.str.Substring(11), MTN.PLAY);
+                objseq.SetMotion(mcode.str.Substring(11), MTN.PLAY);
                 break;
 
             case (int)VILL_COMM.PTYPE.CHG_MOT_N:
-                cSceneObjSeq.NextMotion(mcode.str.Substring(12), MTN.PLAY);
+                objseq.NextMotion(mcode.str.Substring(12), MTN.PLAY);
                 break;
 
             case (int)VILL_COMM.PTYPE.UVSET_R:
-                cSceneObjSeq.TexAnime(mcode.str.Substring(13), 1);
+                objseq.TexAnime(mcode.str.Substring(13), 1);
                 break;
 
             case (int)VILL_COMM.PTYPE.UVSET:
-                cSceneObjSeq.TexAnime(mcode.str.Substring(14), 0);
+                objseq.TexAnime(mcode.str.Substring(14), 0);
                 break;
         }
 

@@ -201,9 +201,9 @@ public partial class ScriptExtFunctionCode
 	{
 		int eoh_no = ScriptFunc.GetStackInt(stack++);
 		int fShadow = ScriptFunc.GetStackInt(stack++);
-		bool flag = fShadow != 0 ? true : false;
+		bool shadow_on = fShadow != 0 ? true : false;
 		
-		bool ret = mData.mObjHandle.SetShadow(eoh_no, flag);
+		bool ret = mData.mObjHandle.SetShadow(eoh_no, shadow_on);
 		if (!ret)
 		{
 			throw new ScriptAssertException("_EOH_SET_SHADOW: mData.mObjHandle.SetShadow() fail");
@@ -858,10 +858,10 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException("_ATAN2F:Invalid arg num[" + argc + "]");
 		}
 
-		float f1 = ScriptFunc.GetStackFloat(stack++);
-		float f2 = ScriptFunc.GetStackFloat(stack++);
+		float y = ScriptFunc.GetStackFloat(stack++);
+		float x = ScriptFunc.GetStackFloat(stack++);
 		
-		ScriptFunc.SetStack(stack++, Mathf.Atan2(f1, f2));
+		ScriptFunc.SetStack(stack++, Mathf.Atan2(y, x));
 		
 		return true;
 	}
@@ -960,7 +960,7 @@ public partial class ScriptExtFunctionCode
 
 	public bool _ADD_CHARA_POS(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		Vector3 v, v2;
+		Vector3 v, pos;
 		int chr_no = ScriptFunc.GetStackInt(stack++);
 		v = stack.GetVector();
  		stack.Add(3);
@@ -971,15 +971,15 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException("_ADD_CHARA_POS: Character is NULL chr_no=" + chr_no);
 		}
 
-		v2 = pChar.GetPosition();
- 		mg_calc.mgVu0AddVector(out v2, v2, v);
- 		pChar.SetPosition(v2);
+		pos = pChar.GetPosition();
+ 		mg_calc.mgVu0AddVector(out pos, pos, v);
+ 		pChar.SetPosition(pos);
  		return true;
  	}
  
  	public bool _ADD_CHARA_ROT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		Vector3 v, v2;
+		Vector3 v, rot;
 		int chrno = ScriptFunc.GetStackInt(stack++);
 		v = stack.GetVector();
  		stack.Add(3);
@@ -990,20 +990,20 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException("_ADD_CHARA_ROT: Character is NULL chr_no=" + chrno);
 		}
 
-		v2 = pChar.GetRotation();
-  		mg_calc.mgVu0AddVector(out v2, v2, v);
+		rot = pChar.GetRotation();
+  		mg_calc.mgVu0AddVector(out rot, rot, v);
  		// Each component is limited after the addition so repeated relative turns keep the
  		// rotation in the range mgAngleLimit returns.
- 		v2[0] = mg_calc.mgAngleLimit(v2[0]);
- 		v2[1] = mg_calc.mgAngleLimit(v2[1]);
- 		v2[2] = mg_calc.mgAngleLimit(v2[2]);
- 		pChar.SetRotation(v2);
+ 		rot[0] = mg_calc.mgAngleLimit(rot[0]);
+ 		rot[1] = mg_calc.mgAngleLimit(rot[1]);
+ 		rot[2] = mg_calc.mgAngleLimit(rot[2]);
+ 		pChar.SetRotation(rot);
 		return true;
 	}
  
  	public bool _GET_PARTS_ORIGIN(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int i, num;
+		int i, part_num;
 		CMapParts[] parts = new CMapParts[8];
 		Vector3 v;
 		v.x = ScriptFunc.GetStackFloat(stack++);
@@ -1027,32 +1027,32 @@ public partial class ScriptExtFunctionCode
 		}
  		// At most 8 parts are collected; the one whose position is nearest v is returned, not the
  		// nearest among all parts on the map.
- 		num = pmap.GetPlaceParts(box, parts, 8);
- 		if (num <= 0)
+ 		part_num = pmap.GetPlaceParts(box, parts, 8);
+ 		if (part_num <= 0)
 		{
 			throw new ScriptAssertException("_GET_PARTS_ORIGIN: GetPlaceParts() fail");
 		}
 	 
- 		Vector3 v2 = Vector3.zero;
+ 		Vector3 nearest_pos = Vector3.zero;
  		// Starting at float.MaxValue ensures the first part found always becomes the current
  		// nearest.
  		float distance = float.MaxValue;
 
-		for (i = 0; i < num; i++)
+		for (i = 0; i < part_num; i++)
 		{
-			Vector3 v3 = parts[i].GetPosition();
+			Vector3 part_pos = parts[i].GetPosition();
 
-			float dist = Vector3.Distance(v, v3);
+			float dist = Vector3.Distance(v, part_pos);
 			if( dist < distance )
 			{
-				v2 = v3;
+				nearest_pos = part_pos;
 				distance = dist;
 			}
 		}
 
-		ScriptFunc.SetStack(stack++, v2.x);
-		ScriptFunc.SetStack(stack++, v2.y);
-		ScriptFunc.SetStack(stack++, v2.z);
+		ScriptFunc.SetStack(stack++, nearest_pos.x);
+		ScriptFunc.SetStack(stack++, nearest_pos.y);
+		ScriptFunc.SetStack(stack++, nearest_pos.z);
 
 		return true;
 	}

@@ -189,26 +189,26 @@ public partial class ScriptExtFunctionCode
 	//_CHARA_ACTIVE
 	public bool _CHARA_ACTIVE(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		bool flag;
+		bool active;
 		int no;
 		
 		switch (argc)
 		{
 			case 1:
-				flag = true;
+				active = true;
 				no = ScriptFunc.GetStackInt(stack++);
 				break;
 		
 			// With two arguments the flag comes first, then the character number.
 			case 2:
-				flag = ScriptFunc.GetStackBool(stack++);
+				active = ScriptFunc.GetStackBool(stack++);
 				no = ScriptFunc.GetStackInt(stack++);
 				break;
 				
 			default:
 				throw new ScriptAssertException("_CHARA_ACTIVE:Invalid arg num[" + argc + "]");
 		}
-		if (flag)
+		if (active)
 			mData.mEventScene.SetActive(SCNID.CHARA, no);
 		else
 			mData.mEventScene.ResetActive(SCNID.CHARA, no);
@@ -596,27 +596,27 @@ public partial class ScriptExtFunctionCode
 			switch (stack.GetStackType())
 			{
 				case SCRIPT_DATA_TYPE.TYPE_INT:
-					int flag = ScriptFunc.GetStackInt(stack++);
-					switch (flag)
+					int kind = ScriptFunc.GetStackInt(stack++);
+					switch (kind)
 					{
 						case 0:
 							// The numeric forms use two slots: a flag and a number. argc is
 							// lowered once per pair, so the loop counts files rather than slots.
 							// For example, argc 4 with (0, 5, 1, 3) runs twice.
-							int num0 = ScriptFunc.GetStackInt(stack++);
+							int se_no = ScriptFunc.GetStackInt(stack++);
 							argc--;
 							// If the lookup fails, this entry loads nothing.
-							if (((dqCScene)mData.mEventScene).GetDefEventSeFile(num0,out fn_n) == false)
+							if (((dqCScene)mData.mEventScene).GetDefEventSeFile(se_no,out fn_n) == false)
 								continue;
 							fn = fn_n;
 							break;
 						
 						case 1:
-							int num1 = ScriptFunc.GetStackInt(stack++);
+							int bgm_no = ScriptFunc.GetStackInt(stack++);
 							argc--;
-							if (((dqCScene)mData.mEventScene).PreLoadBGMFile(num1) == false)
+							if (((dqCScene)mData.mEventScene).PreLoadBGMFile(bgm_no) == false)
 								continue;
-							((dqCScene)mData.mEventScene).GetBgmFile(out fn_n, num1);
+							((dqCScene)mData.mEventScene).GetBgmFile(out fn_n, bgm_no);
 							fn = fn_n;
 							break;
 					}
@@ -671,14 +671,14 @@ public partial class ScriptExtFunctionCode
 	{
 		int padd_no	= ScriptFunc.GetStackInt(stack++);
 		int item_no	= ScriptFunc.GetStackInt(stack++);
-		int num		= ScriptFunc.GetStackInt(stack++);
+		int count		= ScriptFunc.GetStackInt(stack++);
 		CUserData ud = dq_main.SaveData.UserData;
 		
 		if (ud == null)
 			throw new ScriptAssertException("_ADD_ITEM:Empty CUserDataManager");
 		
 		// A count of 0 takes the add branch.
-		if (0 <= num)
+		if (0 <= count)
 		{
 			if (padd_no < 0)
 			{
@@ -688,26 +688,26 @@ public partial class ScriptExtFunctionCode
 				// member 4 is not placed.
 				for (int i = 0; i <= 4; i++)
 				{
-					num -= ud.GetItem(i, (short)item_no, num);
-					if (num <= 0)
+					count -= ud.GetItem(i, (short)item_no, count);
+					if (count <= 0)
 						break;
 				}
 			}
 			else
-				ud.GetItem(padd_no,(short)item_no,num);
+				ud.GetItem(padd_no,(short)item_no,count);
 		}
 		else
 		{
 			// A negative count removes its absolute value. Without a member, the removal uses the
 			// overload that takes no member.
-			num = -num;
+			count = -count;
 			if (padd_no < 0)
 			{
-				ud.DeleteItem(item_no, num);
+				ud.DeleteItem(item_no, count);
 			}
 			else
 			{
-				ud.DeleteItem(padd_no, item_no, num);
+				ud.DeleteItem(padd_no, item_no, count);
 			}
 		}
 		
@@ -788,7 +788,7 @@ public partial class ScriptExtFunctionCode
 	//_SET_ACTIVE_LIGHT
 	public bool _SET_ACTIVE_LIGHT(ScriptStack stack, int argc, ref int retry, object obj)
 	{
-		int num	= ScriptFunc.GetStackInt(stack++);
+		int light_no	= ScriptFunc.GetStackInt(stack++);
 		
 		CMap[] actmaplist = new CMap[8];
 		int getmax = 8;
@@ -797,7 +797,7 @@ public partial class ScriptExtFunctionCode
 			throw new ScriptAssertException("_SET_ACTIVE_LIGHT: GetActiveMap() fail");
 		}
 		// Up to 8 active maps are fetched, but the light number is applied only to the first.
-		actmaplist[0].SetActiveLightNo(num);
+		actmaplist[0].SetActiveLightNo(light_no);
 		
 		return true;
 	}
