@@ -436,12 +436,12 @@ public class ScriptFunc
 	//
 	public static bool _RESET_CAMERA(ScriptStack sp, int num, ref int retry, object obj = null) {
 		// 37 and 563 are extended-function numbers dispatched through mExtFunc.
-		return EXT_FUNC( 37, sp, num, ref retry, obj ) ; 
+		return EXT_FUNC( ScriptExtFunctionTable.RESET_CAMERA, sp, num, ref retry, obj ) ; 
 	}
 
 	//	引数無しの専用バージョン
 	public static bool _CAMERA_MINDIST_BYPASS(ScriptStack sp, int num, ref int retry, object obj = null) {
-		return EXT_FUNC( 563, sp, num, ref retry, obj ) ; 
+		return EXT_FUNC( ScriptExtFunctionTable.CAMERA_MINDIST_BYPASS, sp, num, ref retry, obj ) ; 
 	}
 
 	//=============================================================================
