@@ -231,9 +231,7 @@ public class CEffectScriptMan : CppClass
 
 	public int BuildBaseEffSpt(ParamsOfLoadBaseEffSpt load_params)
 	{
-		int ret = this.BuildBase(load_params.index, load_params.buf1, load_params.fsize1, (BytePtr)load_params.buf2, load_params.fsize2, load_params.stack, load_params.texb);
-
-		return ret;
+		return this.BuildBase(load_params.index, load_params.buf1, load_params.fsize1, (BytePtr)load_params.buf2, load_params.fsize2, load_params.stack, load_params.texb);
 	}
 
 	// 読みこみとビルド

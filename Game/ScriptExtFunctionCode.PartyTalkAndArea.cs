@@ -345,8 +345,7 @@ public partial class ScriptExtFunctionCode
 			case 1:
 			{
 				// The query mode always reports 0.
-				int wideMode = 0;
-				ScriptFunc.SetStack(stack++, wideMode);
+				ScriptFunc.SetStack(stack++, 0);
 				break;
 			}
 		}
@@ -1138,8 +1137,7 @@ public partial class ScriptExtFunctionCode
 				monsterId
 			}));
 		}
-		bool flag = _LOAD_CHARA_sub(level, aTextureNameCat, charaNo, bg);
-		if (!flag)
+		if (!_LOAD_CHARA_sub(level, aTextureNameCat, charaNo, bg))
 		{
 			throw new ScriptAssertException("_LOAD_MONSTER: _LOAD_CHARA_sub() fail");
 		}

@@ -143,9 +143,7 @@ public class ScriptFunctionData
 	// ベクトル × 行列(3x3)
 	protected Vector3 VectMatMul( Vector3 vec, Matrix4x4 mat )
 	{
-		Vector3 set = mat.MultiplyVector( vec ) ;
-
-		return set ;
+		return mat.MultiplyVector( vec ) ;
 	}
 
 	//=============================================================================
