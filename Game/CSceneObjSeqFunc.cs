@@ -192,7 +192,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mPosCnt >= seq.iparam)
         {
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mPosCnt++;
         return 1;
@@ -202,7 +202,7 @@ public partial class CSceneObjSeqFunc
     public int scsSetPos(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mNowPos = seq.vect;
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -225,7 +225,7 @@ public partial class CSceneObjSeqFunc
             }
 
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         // First frame only computes the per-frame delta and does not move, so the object moves on
@@ -266,7 +266,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mPosCnt >= (seq.iparam + pos_as_frame))
         {
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         // Sets up an eased move: mOnePos is the cruise speed, and mVeloPos is the change in speed
@@ -335,21 +335,21 @@ public partial class CSceneObjSeqFunc
     public int scsInitPas(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mChrPas.Initialize();
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsSetPasFrm(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mChrPas.SetFrame(seq.iparam);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsAddPas(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mChrPas.AddCharaPas(seq.vect);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -376,7 +376,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mChrPas.CheckEnd())
         {
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         return 1;
     }
@@ -398,7 +398,7 @@ public partial class CSceneObjSeqFunc
         {
             scs.mNowPos = scs.mJumpEpos;
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mPosCnt++;
         EventETC.CalcPosParabolicJump(out scs.mNowPos, scs.mJumpSpos, scs.mJumpEpos, seq.param, seq.iparam2, scs.mPosCnt);
@@ -413,7 +413,7 @@ public partial class CSceneObjSeqFunc
         // When the frame position cannot be read, the step ends at once without resetting mPosCnt.
         if (!scs.mEohMother.GetFramePos(seq.iparam, seq.name, ref framepos))
         {
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         AddVector(ref scs.mNowPos, framepos, seq.vect);
@@ -423,7 +423,7 @@ public partial class CSceneObjSeqFunc
         if (seq.iparam2 >= 0 && scs.mPosCnt >= seq.iparam2)
         {
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         if (seq.iparam2 > 0)
         {
@@ -438,7 +438,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mPosCnt >= seq.iparam)
         {
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         AddVector(ref scs.mNowPos, scs.mNowPos, seq.vect);
@@ -458,7 +458,7 @@ public partial class CSceneObjSeqFunc
         if (seq.iparam2 >= 0 && scs.mPosCnt >= seq.iparam2)
         {
             scs.mPosCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         CCameraControl camctrl = (CCameraControl)App.mainEvent.mScriptData.GetActiveCamera();
@@ -483,7 +483,7 @@ public partial class CSceneObjSeqFunc
     public int scsResetDAPosition(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mEohMother.ResetDAPosition(scs.mEohNo, seq.iparam);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -492,7 +492,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mRotCnt >= seq.iparam)
         {
             scs.mRotCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mRotCnt++;
         return 1;
@@ -502,7 +502,7 @@ public partial class CSceneObjSeqFunc
     public int scsSetRot(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mNowRot = seq.vect;
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -535,7 +535,7 @@ public partial class CSceneObjSeqFunc
             {
                 scs.mNowRot = seq.vect;
                 scs.mRotCnt = 0;
-                return 0;
+                return RETCODE_NEXT_SEQ;
             }
 
             if (scs.mRotCnt <= 0)
@@ -595,7 +595,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mRotCnt >= (seq.iparam + rot_as_frame))
         {
             scs.mRotCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         if (scs.mRotCnt <= 0)
@@ -698,7 +698,7 @@ public partial class CSceneObjSeqFunc
                 scs.mNowRot = seq.vect;
             }
             scs.mRotCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         if (scs.mRotCnt <= 0)
@@ -760,7 +760,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mMotCnt >= seq.iparam)
         {
             scs.mMotCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mMotCnt++;
         return 1;
@@ -782,14 +782,14 @@ public partial class CSceneObjSeqFunc
                 if (seq.next.code == (int)SOBJSID.SOBJSID_SET_CHANGE_STEP ||
                     seq.next.code == (int)SOBJSID.SOBJSID_NORMAL_DRIVE)
                 {
-                    return 0;
+                    return RETCODE_NEXT_SEQ;
                 }
             }
             App.mainEvent.scsExit = 1;
             seq.iparam3 = 1;
             return 1;
         }
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -807,7 +807,7 @@ public partial class CSceneObjSeqFunc
                 {
                     if (seq.next.code == (int)SOBJSID.SOBJSID_SET_CHANGE_STEP)
                     {
-                        return 0;
+                        return RETCODE_NEXT_SEQ;
                     }
                 }
                 App.mainEvent.scsExit = 1;
@@ -816,7 +816,7 @@ public partial class CSceneObjSeqFunc
             }
             return 1;
         }
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -824,7 +824,7 @@ public partial class CSceneObjSeqFunc
     {
         if (scs.mEohMother.CheckMotionEnd(scs.mEohNo))
         {
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         return 1;
     }
@@ -833,7 +833,7 @@ public partial class CSceneObjSeqFunc
     public int scsMotionTrg(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mEohMother.SetMotionTrg(scs.mEohNo);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -841,41 +841,41 @@ public partial class CSceneObjSeqFunc
     {
         scs.mEohMother.SetStep(scs.mEohNo, seq.param);
         App.mainEvent.scsExit = 1;
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsSetMotChangeStep(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mEohMother.SetChangeStep(scs.mEohNo, seq.param);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsResetMotion(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mEohMother.ResetMotion(scs.mEohNo);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsSetMotionNowTime(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mEohMother.SetMotionNowTime(scs.mEohNo, seq.param);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsSetMotionWaitTime(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         scs.mEohMother.SetMotionWaitTime(scs.mEohNo, seq.param);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
     public int scsNormalDrive(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -891,7 +891,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mAnmCnt >= seq.iparam)
         {
             scs.mAnmCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mAnmCnt++;
         return 1;
@@ -909,7 +909,7 @@ public partial class CSceneObjSeqFunc
         {
             scs.mEohMother.SetTexAnim(scs.mEohNo, (seq.iparam != 0), seq.name);
         }
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
@@ -918,7 +918,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mColCnt >= seq.iparam)
         {
             scs.mColCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mColCnt++;
         return 1;
@@ -957,7 +957,7 @@ public partial class CSceneObjSeqFunc
         {
             scs.mEohMother.SetColor(scs.mEohNo, seq.color);
             scs.mColCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         return 1;
     }
@@ -968,7 +968,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mScaleCnt >= seq.iparam)
         {
             scs.mScaleCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mScaleCnt++;
         return 1;
@@ -981,7 +981,7 @@ public partial class CSceneObjSeqFunc
         {
             scs.mEohMother.SetScale(scs.mEohNo, seq.vect);
             scs.mScaleCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
 
         if (scs.mScaleCnt <= 0)
@@ -1012,7 +1012,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mSeCnt >= seq.iparam)
         {
             scs.mSeCnt = 0;
-            return 0;
+            return RETCODE_NEXT_SEQ;
         }
         scs.mSeCnt++;
         return 1;
@@ -1023,13 +1023,13 @@ public partial class CSceneObjSeqFunc
     {
         // iparam is the sound id, and iparam2 is passed through unchanged.
         snd_mngr.sndSePlay((SND_ID)seq.iparam, (int)seq.iparam2, 0);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     public int scsSeStop(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         snd_mngr.sndSeStop((SND_ID)seq.iparam, (int)seq.iparam2, 0);
-        return 0;
+        return RETCODE_NEXT_SEQ;
     }
 
     //----------------------------------------------------
