@@ -274,7 +274,7 @@ public partial class ScriptExtFunctionCode {
 
         // At most eight map parts are examined; parts beyond eight inside the box are ignored.
         CMapParts[] parts = new CMapParts[8];
-        int num;
+        int part_num;
         mgVu0FBOX box;
 
         box = new mgVu0FBOX();
@@ -286,8 +286,8 @@ public partial class ScriptExtFunctionCode {
             box.min[i] = position[i] - position.w;
         }
 
-        num = mp.GetPlaceParts(box, parts, 8);
-        if (num <= 0)
+        part_num = mp.GetPlaceParts(box, parts, 8);
+        if (part_num <= 0)
         {
             throw new ScriptAssertException("_GET_PARTS_FUNC_POS: GetPlaceParts() fail");
         }
@@ -298,7 +298,7 @@ public partial class ScriptExtFunctionCode {
         // A part farther than this from the position is never chosen as nearest.
         float dist_min = 1000000f;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < part_num; i++)
         {
             Vector3 p = parts[i].GetPosition();
             float dist = mg_calc.mgDistVector(position, p);

@@ -354,20 +354,20 @@ public partial class ScriptExtFunctionCode
     {
         int size = ScriptFunc.GetStackInt(stack++);
         dqCScene _scene = (dqCScene)mData.mEventScene;
-        int nest1 = _scene.GetChildStack("test");
-        mgCStack stack2 = _scene.GetStack(nest1);
+        int nest = _scene.GetChildStack("test");
+        mgCStack child_stack = _scene.GetStack(nest);
         // Without the child stack named "test", the file cache is set up empty and nothing is
         // cached.
-        if (stack2 == null)
+        if (child_stack == null)
         {
             @file.InitFileCache(BytePtr.Null, 0, -1);
             return true;
         }
 
         // 1 MiB (1024 * 1024 bytes) cache buffer.
-        byte[] array = new byte[1048576];
-        BytePtr begin = new BytePtr(array);
-        BytePtr end = begin + array.Length;
+        byte[] buffer = new byte[1048576];
+        BytePtr begin = new BytePtr(buffer);
+        BytePtr end = begin + buffer.Length;
         @file.InitFileCache(begin, end);
         // Any background read in progress is broken off before the new cache is used.
         @file.BreakReadBG();
@@ -759,8 +759,8 @@ public partial class ScriptExtFunctionCode
 
 		dqCScene scene = (dqCScene)mData.mEventScene;
 		int nest = scene.GetChildStack("test");
-		mgCStack stack2 = scene.GetStack(nest);
-		if (stack2 == null)
+		mgCStack child_stack = scene.GetStack(nest);
+		if (child_stack == null)
 		{
 			@file.InitFileCache(BytePtr.Null, 0, -1);
 			return true;
@@ -1155,8 +1155,8 @@ public partial class ScriptExtFunctionCode
 			stack_no = scene.GetChildStack(VILLCHILDSTACK);
 		}
 
-		mgCStack stack2 = scene.GetStack(stack_no);
-		npcload.LoadVillagerScript(scene, map_no, stack2);
+		mgCStack vill_stack = scene.GetStack(stack_no);
+		npcload.LoadVillagerScript(scene, map_no, vill_stack);
 		mData.mEvInfo.stack_id[0] = stack_no;
 		return true;
 	}
