@@ -145,15 +145,15 @@ public class CBtlMessage : CppClass
 			meslist.wait_cnt = btl_mess.BTLMES_WAITTIME_CNT_AUTO;
 		}
 		meslist.message = this.copy_string(str);
-		bool flag = true;
+		bool set_wait_cnt = true;
 		// An explicit positive wait_cnt wins, so the per-type default in set_mestype is skipped. A
 		// value of 0 or below keeps the type default.
 		if (wait_cnt > 0)
 		{
 			meslist.wait_cnt = wait_cnt;
-			flag = false;
+			set_wait_cnt = false;
 		}
-		this.set_mestype(meslist, mestype, flag);
+		this.set_mestype(meslist, mestype, set_wait_cnt);
 		if (visobj != null)
 		{
 			BTL_ACTION_TARGETINFO visTarget = null;
@@ -161,13 +161,13 @@ public class CBtlMessage : CppClass
 			// a whole.
 			if (sub_unique_id > 0)
 			{
-				foreach (BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO in visobj.target_info)
+				foreach (BTL_ACTION_TARGETINFO candidate in visobj.target_info)
 				{
 					// The match compares against a short cast of the id. Ids beyond the short
 					// range would wrap before comparing.
-					if (btl_ACTION_TARGETINFO.sub_unique_id == (short)sub_unique_id)
+					if (candidate.sub_unique_id == (short)sub_unique_id)
 					{
-						visTarget = btl_ACTION_TARGETINFO;
+						visTarget = candidate;
 						break;
 					}
 				}
@@ -348,8 +348,8 @@ public class CBtlMessage : CppClass
 	/// </summary>
 	public bool RoundEnd(bool force = true)
 	{
-		bool flag = this.IsBusy();
-		if (flag && !force)
+		bool is_busy = this.IsBusy();
+		if (is_busy && !force)
 		{
 			return false;
 		}
@@ -457,38 +457,38 @@ public class CBtlMessage : CppClass
 			this.make_blank_msg(ref info);
 			return;
 		}
-		ACTION_LIST_E action_LIST_E = info.visobj.action_tagid;
-		ACTION_LIST_E action_LIST_E2 = info.visobj.action_tagid_org;
+		ACTION_LIST_E action_id = info.visobj.action_tagid;
+		ACTION_LIST_E org_action_id = info.visobj.action_tagid_org;
 		if (info.visobj.msg_info_act.is_use_action_id_msg)
 		{
-			action_LIST_E = (ACTION_LIST_E)info.visobj.msg_info_act.action_id_msg;
+			action_id = (ACTION_LIST_E)info.visobj.msg_info_act.action_id_msg;
 		}
 		// Ids of 3000 and above are folded back into 0..2999 for lookup. For example, 3105 becomes
 		// 105.
-		if (3000 <= (int)action_LIST_E)
+		if (3000 <= (int)action_id)
 		{
-			action_LIST_E = (ACTION_LIST_E)((int)action_LIST_E % 3000);
+			action_id = (ACTION_LIST_E)((int)action_id % 3000);
 		}
-		if (action_LIST_E <= ACTION_LIST_E.NULL || action_LIST_E == ACTION_LIST_E.NOTICE_STATUS)
+		if (action_id <= ACTION_LIST_E.NULL || action_id == ACTION_LIST_E.NOTICE_STATUS)
 		{
 			return;
 		}
-		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_LIST_E);
+		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_id);
 		// When the folded id has no data of its own (it resolves to the NULL entry), the original
 		// action id's data is used instead.
 		if (object.ReferenceEquals(actionDataPtr, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.NULL)))
 		{
-			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_LIST_E2);
+			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(org_action_id);
 		}
-		ACTION_EFFECT_E action_EFFECT_E = ACTION_EFFECT_E.NULL;
-		ACTION_SUBEFFECT_E action_SUBEFFECT_E = ACTION_SUBEFFECT_E.NULL;
+		ACTION_EFFECT_E effect_id = ACTION_EFFECT_E.NULL;
+		ACTION_SUBEFFECT_E subeffect_id = ACTION_SUBEFFECT_E.NULL;
 		if (actionDataPtr)
 		{
-			action_EFFECT_E = actionDataPtr.effectType;
-			action_SUBEFFECT_E = actionDataPtr.subEffectType;
+			effect_id = actionDataPtr.effectType;
+			subeffect_id = actionDataPtr.subEffectType;
 		}
 		CBtlMessage.MESLIST meslist = null;
-		bool flag = this.m_use_mode == BTLMES_MODE.NORMAL;
+		bool normal_mode = this.m_use_mode == BTLMES_MODE.NORMAL;
 		ACTION_MESSAGE_SCENE_TYPE action_mes_sc_ty = ACTION_MESSAGE_SCENE_TYPE.ACT;
 		// With no acting character, the scene type stays ACT. Otherwise it is split by side, and
 		// by whether any target succeeded.
@@ -516,13 +516,13 @@ public class CBtlMessage : CppClass
 			string text = string.Empty;
 			// Ids above 2000 are tried first as their own message set. An empty result falls back
 			// to the original id with its effect type.
-			if (2000 < (int)action_LIST_E)
+			if (2000 < (int)action_id)
 			{
-				text = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_mes_sc_ty, (int)info.visobj.msg_special_id, flag, i);
+				text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_mes_sc_ty, (int)info.visobj.msg_special_id, normal_mode, i);
 			}
 			if (string.IsNullOrEmpty(text))
 			{
-				text = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, action_EFFECT_E, action_SUBEFFECT_E, action_mes_sc_ty, (int)info.visobj.msg_special_id, flag, i);
+				text = btl_msg_act.ActionMessageMan.GetMessage(org_action_id, effect_id, subeffect_id, action_mes_sc_ty, (int)info.visobj.msg_special_id, normal_mode, i);
 			}
 			if (string.IsNullOrEmpty(text))
 			{
@@ -536,7 +536,7 @@ public class CBtlMessage : CppClass
 		// that line is shown.
 		if (this.m_use_mode == BTLMES_MODE.NORMAL)
 		{
-			if (action_LIST_E == ACTION_LIST_E.WHITLE)
+			if (action_id == ACTION_LIST_E.WHITLE)
 			{
 				if (meslist != null)
 				{
@@ -545,13 +545,13 @@ public class CBtlMessage : CppClass
 			}
 			else
 			{
-				bool flag2 = false;
-				ACTION_DATA actionDataPtr2 = dq_battle.monsterAI.getActionDataPtr(action_LIST_E);
-				if (actionDataPtr2 != null && actionDataPtr2.actionType == ACTION_TYPE.ATTACK)
+				bool is_attack = false;
+				ACTION_DATA action_data = dq_battle.monsterAI.getActionDataPtr(action_id);
+				if (action_data != null && action_data.actionType == ACTION_TYPE.ATTACK)
 				{
-					flag2 = true;
+					is_attack = true;
 				}
-				if (flag2 && meslist != null)
+				if (is_attack && meslist != null)
 				{
 					meslist.snd_id = CBtlMessage.BTLMES_SNDCTRL.SPELL;
 				}
@@ -561,22 +561,22 @@ public class CBtlMessage : CppClass
 		// the main lines.
 		for (int j = 0; j < 20; j++)
 		{
-			string text2 = string.Empty;
-			if (2000 < (int)action_LIST_E)
+			string trail_text = string.Empty;
+			if (2000 < (int)action_id)
 			{
-				text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_mes_sc_ty, 1, flag, j);
+				trail_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_mes_sc_ty, 1, normal_mode, j);
 			}
-			if (string.IsNullOrEmpty(text2))
+			if (string.IsNullOrEmpty(trail_text))
 			{
-				text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, action_EFFECT_E, action_SUBEFFECT_E, action_mes_sc_ty, 1, flag, j);
+				trail_text = btl_msg_act.ActionMessageMan.GetMessage(org_action_id, effect_id, subeffect_id, action_mes_sc_ty, 1, normal_mode, j);
 			}
-			if (string.IsNullOrEmpty(text2))
+			if (string.IsNullOrEmpty(trail_text))
 			{
 				break;
 			}
-			string messtr2 = this.get_strwork();
-			btl_mess.make_btl_message(text2, ref messtr2, ref this.m_mesmake_info, null);
-			this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr2, CBtlMessage.MESTYPE.NORMAL, 0, null);
+			string trail_messtr = this.get_strwork();
+			btl_mess.make_btl_message(trail_text, ref trail_messtr, ref this.m_mesmake_info, null);
+			this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, trail_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		}
 	}
 
@@ -613,44 +613,44 @@ public class CBtlMessage : CppClass
 	{
 		eDQ_LANG_CODE languageCode = lang_func.GetLanguageCode();
 		string messtr = this.get_strwork();
-		int[] array = new int[4];
-		int[] array2 = new int[4];
-		int num = 0;
-		bool flag = false;
+		int[] group_unit_id = new int[4];
+		int[] group_chara_num = new int[4];
+		int group_num = 0;
+		bool mixed_unit = false;
 		// Counts up to 32 monsters on the monster side. This total is used as the plural count for
 		// the first-strike name.
-		int num2 = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, 32, true, false, false, -1, false);
+		int monster_num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, 32, true, false, false, -1, false);
 		// Scans monster groups 2..5 until the first empty one. For each group it records the first
-		// unit id and the head count. flag is set when any group's unit differs from group 0's
+		// unit id and the head count. mixed_unit is set when any group's unit differs from group 0's
 		// unit.
 		for (int i = 0; i < 4; i++)
 		{
-			array[i] = -1;
-			array2[i] = 0;
-			BTL_CHARA_INFO[] array3 = new BTL_CHARA_INFO[32];
-			int num3 = dq_battle.btlChrMan.ChooseGroup((GROUP_ID)(2 + i), array3, 32, true, false, false, -1, false);
-			if (num3 <= 0)
+			group_unit_id[i] = -1;
+			group_chara_num[i] = 0;
+			BTL_CHARA_INFO[] group_charas = new BTL_CHARA_INFO[32];
+			int chara_num = dq_battle.btlChrMan.ChooseGroup((GROUP_ID)(2 + i), group_charas, 32, true, false, false, -1, false);
+			if (chara_num <= 0)
 			{
 				break;
 			}
-			array[i] = array3[0].first_unit_id;
-			array2[i] = num3;
-			num++;
-			if (array[i] != array[0])
+			group_unit_id[i] = group_charas[0].first_unit_id;
+			group_chara_num[i] = chara_num;
+			group_num++;
+			if (group_unit_id[i] != group_unit_id[0])
 			{
-				flag = true;
+				mixed_unit = true;
 			}
 		}
 		// A battle-load team fight replaces the per-group names with a team caption and name.
 		if (dq_battle_cond.btlConditionMan.BattleLoadInMyParty())
 		{
-			CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-			btl_MESMAKE_INFO.Initialize();
+			CBtlMessage.BTL_MESMAKE_INFO team_info = new CBtlMessage.BTL_MESMAKE_INFO();
+			team_info.Initialize();
 			string btlCaption = dq_battle_cond.btlConditionMan.GetBattleLoadTeamCaption();
 			string battleLoadTeamName = dq_battle_cond.btlConditionMan.GetBattleLoadTeamName();
 			if (btlCaption != null)
 			{
-				btl_MESMAKE_INFO.team_caption = btlCaption;
+				team_info.team_caption = btlCaption;
 				switch (languageCode)
 				{
 				// These languages join caption and name with no separator. All others get "; "
@@ -661,68 +661,68 @@ public class CBtlMessage : CppClass
 				case eDQ_LANG_CODE.LANG_NIPPON:
 					break;
 				default:
-					btl_MESMAKE_INFO.team_caption += "; ";
+					team_info.team_caption += "; ";
 					break;
 				}
 			}
 			if (battleLoadTeamName != null)
 			{
-				btl_MESMAKE_INFO.team_name = battleLoadTeamName;
+				team_info.team_name = battleLoadTeamName;
 			}
-			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.APPEAR_MONSTERTEAM), ref messtr, ref btl_MESMAKE_INFO, null);
+			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.APPEAR_MONSTERTEAM), ref messtr, ref team_info, null);
 		}
-		else if (num <= 3)
+		else if (group_num <= 3)
 		{
 			string text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.APPEAR_MONSTER);
-			bool flag2 = false;
+			bool boss_wording = false;
 			if (boss_btl)
 			{
-				flag2 = true;
+				boss_wording = true;
 				// The boss wording is used only for boss fights that do not count as sudden
 				// appearances.
-				if (btl_mess.CheckBossEnemySudden(array[0]))
+				if (btl_mess.CheckBossEnemySudden(group_unit_id[0]))
 				{
-					flag2 = false;
+					boss_wording = false;
 				}
 			}
-			if (flag2)
+			if (boss_wording)
 			{
 				text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.APPEAR_MONSTER_BOSS);
 			}
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < group_num; j++)
 			{
-				CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO2 = new CBtlMessage.BTL_MESMAKE_INFO();
-				btl_MESMAKE_INFO2.Initialize();
-				string text2 = string.Empty;
+				CBtlMessage.BTL_MESMAKE_INFO name_info = new CBtlMessage.BTL_MESMAKE_INFO();
+				name_info.Initialize();
+				string group_str = string.Empty;
 				string name;
-				btl_mess.GetBtlCharaName(array[j], out name, GROUP_ABSID.MONSTER);
-				btl_MESMAKE_INFO2.target_name.m_num = array2[j];
+				btl_mess.GetBtlCharaName(group_unit_id[j], out name, GROUP_ABSID.MONSTER);
+				name_info.target_name.m_num = group_chara_num[j];
 				if (lang_func.SearchHashWordInfo(name) != null)
 				{
 					// Grammatical form 2 is used for plurals in English-locale and Spanish. Other
 					// languages use form 0 with the unit id as the count.
-					if (1 < array2[j])
+					if (1 < group_chara_num[j])
 					{
 						if (languageCode == eDQ_LANG_CODE.LANG_USA || languageCode == eDQ_LANG_CODE.LANG_EUROPE || languageCode == eDQ_LANG_CODE.LANG_SPN)
 						{
-							lang_func.GetSystemWord(out btl_MESMAKE_INFO2.target_name.m_name, name, 2, array[j], eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+							lang_func.GetSystemWord(out name_info.target_name.m_name, name, 2, group_unit_id[j], eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 						}
 						else
 						{
-							lang_func.GetSystemWord(out btl_MESMAKE_INFO2.target_name.m_name, name, 0, array[j], eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+							lang_func.GetSystemWord(out name_info.target_name.m_name, name, 0, group_unit_id[j], eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 						}
 					}
-					else if (languageCode == eDQ_LANG_CODE.LANG_EUROPE && btl_chrinfo.get_unit_category(array[j]) == UNIT_CATEGORY.MONSTER_EX)
+					else if (languageCode == eDQ_LANG_CODE.LANG_EUROPE && btl_chrinfo.get_unit_category(group_unit_id[j]) == UNIT_CATEGORY.MONSTER_EX)
 					{
-						lang_func.GetSystemWord(out btl_MESMAKE_INFO2.target_name.m_name, name, 1, 1, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+						lang_func.GetSystemWord(out name_info.target_name.m_name, name, 1, 1, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 					}
 					else
 					{
-						lang_func.GetSystemWord(out btl_MESMAKE_INFO2.target_name.m_name, name, 0, 1, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+						lang_func.GetSystemWord(out name_info.target_name.m_name, name, 0, 1, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 					}
 				}
-				btl_mess.make_btl_message(text, ref text2, ref btl_MESMAKE_INFO2, null);
-				messtr += text2;
+				btl_mess.make_btl_message(text, ref group_str, ref name_info, null);
+				messtr += group_str;
 			}
 		}
 		else
@@ -742,42 +742,42 @@ public class CBtlMessage : CppClass
 		case FIRST_ATTACK.PLAYER:
 		case FIRST_ATTACK.MONSTER:
 		{
-			CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO3 = new CBtlMessage.BTL_MESMAKE_INFO();
-			btl_MESMAKE_INFO3.Initialize();
+			CBtlMessage.BTL_MESMAKE_INFO first_atk_info = new CBtlMessage.BTL_MESMAKE_INFO();
+			first_atk_info.Initialize();
 			// Mixed groups use the generic horde name with a count of 2, so the plural wording is
 			// chosen.
-			if (flag)
+			if (mixed_unit)
 			{
-				btl_MESMAKE_INFO3.actor_name.m_name = btl_mess.get_mamononomure();
-				btl_MESMAKE_INFO3.actor_name.m_num = 2;
-				btl_MESMAKE_INFO3.mixed_unit = true;
-				btl_MESMAKE_INFO3.action_chara_num = 2;
-				btl_MESMAKE_INFO3.actor_name.SetWordInfo();
+				first_atk_info.actor_name.m_name = btl_mess.get_mamononomure();
+				first_atk_info.actor_name.m_num = 2;
+				first_atk_info.mixed_unit = true;
+				first_atk_info.action_chara_num = 2;
+				first_atk_info.actor_name.SetWordInfo();
 			}
 			else
 			{
-				btl_mess.GetBtlCharaName(array[0], out btl_MESMAKE_INFO3.actor_name.m_name, GROUP_ABSID.MONSTER);
-				btl_MESMAKE_INFO3.actor_name.m_num = num2;
-				btl_MESMAKE_INFO3.actor_name.SetWordInfo();
-				if (lang_func.SearchHashWordInfo(btl_MESMAKE_INFO3.actor_name.m_name) != null)
+				btl_mess.GetBtlCharaName(group_unit_id[0], out first_atk_info.actor_name.m_name, GROUP_ABSID.MONSTER);
+				first_atk_info.actor_name.m_num = monster_num;
+				first_atk_info.actor_name.SetWordInfo();
+				if (lang_func.SearchHashWordInfo(first_atk_info.actor_name.m_name) != null)
 				{
-					lang_func.GetSystemWord(out btl_MESMAKE_INFO3.actor_name.m_name, btl_MESMAKE_INFO3.actor_name.m_name, 1, num2, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+					lang_func.GetSystemWord(out first_atk_info.actor_name.m_name, first_atk_info.actor_name.m_name, 1, monster_num, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 				}
-				btl_MESMAKE_INFO3.action_chara_num = num2;
+				first_atk_info.action_chara_num = monster_num;
 			}
-			string text3 = string.Empty;
+			string first_atk_text = string.Empty;
 			// One of two wordings is picked at random. Message ids 100/101 are for a player first
 			// strike and 110/111 for a monster first strike.
-			int num4 = Conversion.rand() % 2;
+			int variant = Conversion.rand() % 2;
 			if (appear_type == FIRST_ATTACK.PLAYER)
 			{
-				text3 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(100 + num4));
+				first_atk_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(100 + variant));
 			}
 			if (appear_type == FIRST_ATTACK.MONSTER)
 			{
-				text3 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(110 + num4));
+				first_atk_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(110 + variant));
 			}
-			btl_mess.make_btl_message(text3, ref messtr, ref btl_MESMAKE_INFO3, null);
+			btl_mess.make_btl_message(first_atk_text, ref messtr, ref first_atk_info, null);
 			meslist = this.add_meslist(null, 0, 0, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 			if (meslist)
 			{
@@ -812,41 +812,41 @@ public class CBtlMessage : CppClass
 	{
 		if (event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_2B || event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_3B || event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_4B || event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_5B || event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_6B || event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_7B || event_battle_id == EV_BTL.EV_BTL_URABOSS_RYUJINO_8H)
 		{
-			BTL_CHARA_INFO[] array = new BTL_CHARA_INFO[1];
-			int num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.MONSTERS1, array, 1, true, true, false, -1, true);
-			if (num == 1)
+			BTL_CHARA_INFO[] group_charas = new BTL_CHARA_INFO[1];
+			int chara_num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.MONSTERS1, group_charas, 1, true, true, false, -1, true);
+			if (chara_num == 1)
 			{
-				CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-				btl_MESMAKE_INFO.Initialize();
+				CBtlMessage.BTL_MESMAKE_INFO appear_info = new CBtlMessage.BTL_MESMAKE_INFO();
+				appear_info.Initialize();
 				string name;
-				btl_mess.GetBtlCharaName(array[0].unit_id, out name, GROUP_ABSID.MONSTER);
-				btl_MESMAKE_INFO.target_name.m_num = 1;
+				btl_mess.GetBtlCharaName(group_charas[0].unit_id, out name, GROUP_ABSID.MONSTER);
+				appear_info.target_name.m_num = 1;
 				if (lang_func.SearchHashWordInfo(name) != null)
 				{
 					// m_num was just set to 1, so the plural branch is never taken here.
-					if (1 < btl_MESMAKE_INFO.target_name.m_num)
+					if (1 < appear_info.target_name.m_num)
 					{
 						eDQ_LANG_CODE languageCode = lang_func.GetLanguageCode();
 						if (languageCode == eDQ_LANG_CODE.LANG_USA || languageCode == eDQ_LANG_CODE.LANG_EUROPE || languageCode == eDQ_LANG_CODE.LANG_SPN)
 						{
-							lang_func.GetSystemWord(out btl_MESMAKE_INFO.target_name.m_name, name, 2, btl_MESMAKE_INFO.target_name.m_num, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+							lang_func.GetSystemWord(out appear_info.target_name.m_name, name, 2, appear_info.target_name.m_num, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 						}
 						else
 						{
-							lang_func.GetSystemWord(out btl_MESMAKE_INFO.target_name.m_name, name, 0, btl_MESMAKE_INFO.target_name.m_num, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+							lang_func.GetSystemWord(out appear_info.target_name.m_name, name, 0, appear_info.target_name.m_num, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 						}
 					}
 					else
 					{
-						lang_func.GetSystemWord(out btl_MESMAKE_INFO.target_name.m_name, name, 0, 1, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
+						lang_func.GetSystemWord(out appear_info.target_name.m_name, name, 0, 1, eWORD_INFO_KAKU_GER.WIK_SYUKAKU);
 					}
 				}
 				else
 				{
-					btl_MESMAKE_INFO.target_name.m_name = name;
+					appear_info.target_name.m_name = name;
 				}
 				string messtr = this.get_strwork();
-				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SPECIAL_APPEAR_MONSTER), ref messtr, ref btl_MESMAKE_INFO, null);
+				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SPECIAL_APPEAR_MONSTER), ref messtr, ref appear_info, null);
 				CBtlMessage.MESLIST meslist = this.add_meslist(null, 0, 0, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 				if (meslist != null)
 				{
@@ -892,11 +892,11 @@ public class CBtlMessage : CppClass
 		int target_idnum = info.visobj.target_idnum;
 		for (int i = 0; i < target_idnum; i++)
 		{
-			BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO = info.visobj.target_info[i];
-			if (!btl_ACTION_TARGETINFO.msg_info.hide_msg && !btl_ACTION_TARGETINFO.msg_info.show_blank_msg)
+			BTL_ACTION_TARGETINFO vis_target = info.visobj.target_info[i];
+			if (!vis_target.msg_info.hide_msg && !vis_target.msg_info.show_blank_msg)
 			{
-				BTL_CHARA_INFO p_chara_info = btl_ACTION_TARGETINFO.p_chara_info;
-				BTL_CHARA_INFO migawari_from = btl_ACTION_TARGETINFO.migawari_from;
+				BTL_CHARA_INFO p_chara_info = vis_target.p_chara_info;
+				BTL_CHARA_INFO migawari_from = vis_target.migawari_from;
 				if (migawari_from != null)
 				{
 					info.summary_action_effect = 0;
@@ -923,11 +923,11 @@ public class CBtlMessage : CppClass
 			btl_mess.automake_chara_name(end_status_supplier.unit_id, end_status_supplier, ref this.m_mesmake_info.target_name, true);
 		}
 		string text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(700 + (int)end_status));
-		string text2 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(800 + (int)end_status));
+		string follow_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(800 + (int)end_status));
 		if (info.visobj.msg_special_id > 0)
 		{
 			text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(750 + (int)end_status));
-			text2 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(850 + (int)end_status));
+			follow_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(850 + (int)end_status));
 		}
 		int mes_no = 0;
 		switch (end_status)
@@ -946,8 +946,8 @@ public class CBtlMessage : CppClass
 				{
 					btlmessage_id = (BTLMES_ID)709;
 				}
-				string btlExtMessageText2 = btl_msg_act.GetBtlExtMessageText(btlmessage_id);
-				btl_mess.make_btl_message(btlExtMessageText2, ref messtr, ref this.m_mesmake_info, null);
+				string odoroki_text = btl_msg_act.GetBtlExtMessageText(btlmessage_id);
+				btl_mess.make_btl_message(odoroki_text, ref messtr, ref this.m_mesmake_info, null);
 			}
 			else
 			{
@@ -956,18 +956,18 @@ public class CBtlMessage : CppClass
 			break;
 		case BTL_END_STAT.RUNAWAY_NG:
 		{
-			CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-			btl_MESMAKE_INFO.Initialize();
-			btl_MESMAKE_INFO.Copy(this.m_mesmake_info);
-			btl_MESMAKE_INFO.action_chara_num = 1;
+			CBtlMessage.BTL_MESMAKE_INFO runaway_info = new CBtlMessage.BTL_MESMAKE_INFO();
+			runaway_info.Initialize();
+			runaway_info.Copy(this.m_mesmake_info);
+			runaway_info.action_chara_num = 1;
 			// When more than one hero is in the party, the plural suffix is appended and the
 			// plural count is set.
 			if (1 < dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, 32, true, false, false, -1, false))
 			{
-				btl_MESMAKE_INFO.actor_name.m_name += btl_mess.get_plural_suffix();
-				btl_MESMAKE_INFO.action_chara_num = 2;
+				runaway_info.actor_name.m_name += btl_mess.get_plural_suffix();
+				runaway_info.action_chara_num = 2;
 			}
-			btl_mess.make_btl_message(text, ref messtr, ref btl_MESMAKE_INFO, null);
+			btl_mess.make_btl_message(text, ref messtr, ref runaway_info, null);
 			mes_no = 0;
 			break;
 		}
@@ -1011,9 +1011,9 @@ public class CBtlMessage : CppClass
 		}
 		this.add_meslist(info.visobj, info.unique_id, 0, mes_no, BTLMES_WAIT.AUTO, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		// The follow-up text is queued raw, without the field substitution used for the main line.
-		if (!string.IsNullOrEmpty(text2))
+		if (!string.IsNullOrEmpty(follow_text))
 		{
-			this.add_meslist(info.visobj, info.unique_id, 0, 1, BTLMES_WAIT.AUTO, text2, CBtlMessage.MESTYPE.NORMAL, 0, null);
+			this.add_meslist(info.visobj, info.unique_id, 0, 1, BTLMES_WAIT.AUTO, follow_text, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		}
 	}
 
@@ -1027,20 +1027,20 @@ public class CBtlMessage : CppClass
 		string text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(200 + err));
 		if (!string.IsNullOrEmpty(text))
 		{
-			CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-			btl_MESMAKE_INFO.Initialize();
+			CBtlMessage.BTL_MESMAKE_INFO err_info = new CBtlMessage.BTL_MESMAKE_INFO();
+			err_info.Initialize();
 			switch ((BTL_CHECK_ACTSTS)err)
 			{
 			case BTL_CHECK_ACTSTS.NOT_CALLTEAM:
 				// The team index is read from target slot 3's result_point, so target_info must
 				// have at least four entries.
-				btl_MESMAKE_INFO.team_name = dq_main.SaveData.MonsterTeam.GetTeamName(info.visobj.target_info[3].result_point);
-				btl_mess.make_btl_message(text, ref messtr, ref btl_MESMAKE_INFO, null);
+				err_info.team_name = dq_main.SaveData.MonsterTeam.GetTeamName(info.visobj.target_info[3].result_point);
+				btl_mess.make_btl_message(text, ref messtr, ref err_info, null);
 				break;
 			case BTL_CHECK_ACTSTS.NGMP:
 			case BTL_CHECK_ACTSTS.MAHOTON:
-				btl_mess.convert_mesmake_info(ref info, ref btl_MESMAKE_INFO, true, false, false, false, false);
-				btl_mess.make_btl_message(text, ref messtr, ref btl_MESMAKE_INFO, null);
+				btl_mess.convert_mesmake_info(ref info, ref err_info, true, false, false, false, false);
+				btl_mess.make_btl_message(text, ref messtr, ref err_info, null);
 				break;
 			default:
 				messtr = text;
@@ -1049,22 +1049,22 @@ public class CBtlMessage : CppClass
 		}
 		// mes_no is dropped to 0 when either the previous or the new text would take more than one
 		// line. That keeps multi-line text out of the second window.
-		int num = 1;
+		int mes_no = 1;
 		// list_now.message is read without a null check. A current slot with a null message would
 		// throw here.
 		if (this.list_now)
 		{
-			int num2 = this.list_now.message.IndexOf("\n");
-			if (0 <= num2)
+			int newline_pos = this.list_now.message.IndexOf("\n");
+			if (0 <= newline_pos)
 			{
-				num = 0;
+				mes_no = 0;
 			}
 			if (this.CheckMessageGyou(messtr))
 			{
-				num = 0;
+				mes_no = 0;
 			}
 		}
-		this.add_meslist(info.visobj, info.unique_id, 0, num, BTLMES_WAIT.AUTO, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
+		this.add_meslist(info.visobj, info.unique_id, 0, mes_no, BTLMES_WAIT.AUTO, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 	}
 
 	public void make_threaten_msg(ref CBtlMessage.BTL_MESMAKE_ARGINFO info, int err)
@@ -1172,160 +1172,161 @@ public class CBtlMessage : CppClass
 		{
 			return;
 		}
-		bool flag = this.m_use_mode == BTLMES_MODE.NORMAL;
-		int num = info.visobj.target_idnum;
-		BTL_ACTION_TARGETINFO[] array = info.visobj.target_info;
+		bool normal_mode = this.m_use_mode == BTLMES_MODE.NORMAL;
+		int target_num = info.visobj.target_idnum;
+		BTL_ACTION_TARGETINFO[] targets = info.visobj.target_info;
 		if (info.for_selfreaction)
 		{
-			num = info.visobj.selfreaction_num;
-			array = info.visobj.selfreaction_info;
+			target_num = info.visobj.selfreaction_num;
+			targets = info.visobj.selfreaction_info;
 		}
-		if (num <= 0)
+		if (target_num <= 0)
 		{
 			return;
 		}
-		if (array == null)
+		if (targets == null)
 		{
 			return;
 		}
-		ACTION_LIST_E action_LIST_E = info.visobj.action_tagid;
-		ACTION_LIST_E action_LIST_E2 = info.visobj.action_tagid_org;
-		if (3000 <= (int)action_LIST_E)
+		ACTION_LIST_E action_id = info.visobj.action_tagid;
+		ACTION_LIST_E action_id_org = info.visobj.action_tagid_org;
+		if (3000 <= (int)action_id)
 		{
-			action_LIST_E = (ACTION_LIST_E)((int)action_LIST_E % 3000);
+			action_id = (ACTION_LIST_E)((int)action_id % 3000);
 		}
-		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_LIST_E);
+		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_id);
 		if (object.ReferenceEquals(actionDataPtr, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.NULL)))
 		{
-			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_LIST_E2);
+			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_id_org);
 		}
 		int unit_id = info.visobj.unit_id;
-		bool flag2 = false;
-		// flag2 means per-target messages. It is cleared when the action carries misc flag 16,
+		bool per_target_msg = false;
+		// per_target_msg asks for per-target messages. It is cleared when the action carries misc flag 16,
 		// which requests a grouped summary, and for self-reactions.
 		if (actionDataPtr != null && ((actionDataPtr.misc_flags & 16u) == 0u))
 		{
-			flag2 = true;
+			per_target_msg = true;
 		}
 		if (info.for_selfreaction)
 		{
-			flag2 = false;
+			per_target_msg = false;
 		}
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
-		int num8 = 0;
-		int num9 = 0;
-		int num10 = 0;
-		BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO = null;
-		BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO2 = null;
-		BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO3 = null;
-		BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO4 = null;
-		bool flag3 = false;
-		// This first pass only counts targets by outcome. num2 counts hits, num3 deaths, num4
-		// instant kills, num5 no-damage or plain faints, num6 dodges, num7 reflects and num8
-		// criticals. The first target of each kind is kept as its representative.
-		for (int i = 0; i < num; i++)
+		int hit_num = 0;
+		int dead_num = 0;
+		int sokushi_num = 0;
+		int miss_num = 0;
+		int mikawashi_num = 0;
+		int mahokanta_num = 0;
+		int kaishin_num = 0;
+		int not_mahokanta_num = 0;
+		int other_effect_num = 0;
+		BTL_ACTION_TARGETINFO first_hit = null;
+		BTL_ACTION_TARGETINFO first_dead = null;
+		BTL_ACTION_TARGETINFO first_miss = null;
+		BTL_ACTION_TARGETINFO first_mikawashi = null;
+		bool is_dark_barrier = false;
+		// This first pass only counts targets by outcome. hit_num counts hits, dead_num deaths,
+		// sokushi_num instant kills, miss_num no-damage or plain faints, mikawashi_num dodges,
+		// mahokanta_num reflects and kaishin_num criticals. The first target of each kind is kept as
+		// its representative.
+		for (int i = 0; i < target_num; i++)
 		{
-			BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO5 = array[i];
-			if (btl_ACTION_TARGETINFO5.msg_info.default_effect == ACTION_EFFECT_E.DAMAGE || btl_ACTION_TARGETINFO5.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
+			BTL_ACTION_TARGETINFO tally_tar = targets[i];
+			if (tally_tar.msg_info.default_effect == ACTION_EFFECT_E.DAMAGE || tally_tar.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
 			{
-				if (btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.DMG || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.DMG2)
+				if (tally_tar.reaction == BTL_DMG_REACT.DMG || tally_tar.reaction == BTL_DMG_REACT.DMG2)
 				{
-					num2++;
-					if (btl_ACTION_TARGETINFO == null)
+					hit_num++;
+					if (first_hit == null)
 					{
-						btl_ACTION_TARGETINFO = btl_ACTION_TARGETINFO5;
+						first_hit = tally_tar;
 					}
 				}
-				if (btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.DEAD || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.DEAD2)
+				if (tally_tar.reaction == BTL_DMG_REACT.DEAD || tally_tar.reaction == BTL_DMG_REACT.DEAD2)
 				{
-					num3++;
-					if (btl_ACTION_TARGETINFO2 == null)
+					dead_num++;
+					if (first_dead == null)
 					{
-						btl_ACTION_TARGETINFO2 = btl_ACTION_TARGETINFO5;
+						first_dead = tally_tar;
 					}
 					// A death from regular damage is also counted as a hit, so the summary damage
 					// line still appears. Instant-kill deaths are not counted as hits.
-					if (btl_ACTION_TARGETINFO5.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
+					if (tally_tar.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
 					{
-						num4++;
+						sokushi_num++;
 					}
 					else
 					{
-						num2++;
-						if (btl_ACTION_TARGETINFO == null)
+						hit_num++;
+						if (first_hit == null)
 						{
-							btl_ACTION_TARGETINFO = btl_ACTION_TARGETINFO5;
+							first_hit = tally_tar;
 						}
 					}
 				}
-				if (btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.NODMG || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.NODMG2 || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.NODMG_SHIELD || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.NODMG2_SHIELD || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.NODMG_SHIELD_NON || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.NODMG2_SHIELD_NON)
+				if (tally_tar.reaction == BTL_DMG_REACT.NODMG || tally_tar.reaction == BTL_DMG_REACT.NODMG2 || tally_tar.reaction == BTL_DMG_REACT.NODMG_SHIELD || tally_tar.reaction == BTL_DMG_REACT.NODMG2_SHIELD || tally_tar.reaction == BTL_DMG_REACT.NODMG_SHIELD_NON || tally_tar.reaction == BTL_DMG_REACT.NODMG2_SHIELD_NON)
 				{
-					num5++;
-					if (btl_ACTION_TARGETINFO3 == null)
+					miss_num++;
+					if (first_miss == null)
 					{
-						btl_ACTION_TARGETINFO3 = btl_ACTION_TARGETINFO5;
+						first_miss = tally_tar;
 					}
 				}
-				if (btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.FAINT || btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.FAINT2)
+				if (tally_tar.reaction == BTL_DMG_REACT.FAINT || tally_tar.reaction == BTL_DMG_REACT.FAINT2)
 				{
-					if (btl_ACTION_TARGETINFO5.msg_info.is_mikawashi)
+					if (tally_tar.msg_info.is_mikawashi)
 					{
-						num6++;
-						if (btl_ACTION_TARGETINFO4 == null)
+						mikawashi_num++;
+						if (first_mikawashi == null)
 						{
-							btl_ACTION_TARGETINFO4 = btl_ACTION_TARGETINFO5;
+							first_mikawashi = tally_tar;
 						}
 					}
 					else
 					{
-						num5++;
-						if (btl_ACTION_TARGETINFO3 == null)
+						miss_num++;
+						if (first_miss == null)
 						{
-							btl_ACTION_TARGETINFO3 = btl_ACTION_TARGETINFO5;
+							first_miss = tally_tar;
 						}
 					}
 				}
-				if (btl_ACTION_TARGETINFO5.reaction == BTL_DMG_REACT.MAHOKANTA)
+				if (tally_tar.reaction == BTL_DMG_REACT.MAHOKANTA)
 				{
-					num7++;
+					mahokanta_num++;
 				}
 				else
 				{
-					num9++;
+					not_mahokanta_num++;
 				}
-				if (btl_ACTION_TARGETINFO5.kaishin_flag)
+				if (tally_tar.kaishin_flag)
 				{
-					num8++;
+					kaishin_num++;
 				}
 				// Set when a target in another scene reports the special result bit. Miss handling
 				// then switches to the barrier event line.
-				if (info.visobj.act_scene_id != btl_ACTION_TARGETINFO5.target_scene_id && (btl_ACTION_TARGETINFO5.result_status & 274877906944L) != 0L)
+				if (info.visobj.act_scene_id != tally_tar.target_scene_id && (tally_tar.result_status & 274877906944L) != 0L)
 				{
-					flag3 = true;
+					is_dark_barrier = true;
 				}
 			}
 			else
 			{
-				num10++;
+				other_effect_num++;
 			}
 		}
 		// For this action, the damage representative becomes the first non-fainted target with a
 		// positive value.
-		if (action_LIST_E == ACTION_LIST_E.TEAM_MIND_BREAK)
+		if (action_id == ACTION_LIST_E.TEAM_MIND_BREAK)
 		{
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < target_num; j++)
 			{
-				BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO6 = array[j];
-				if (btl_ACTION_TARGETINFO6.reaction != BTL_DMG_REACT.FAINT && btl_ACTION_TARGETINFO6.reaction != BTL_DMG_REACT.FAINT2)
+				BTL_ACTION_TARGETINFO mind_break_tar = targets[j];
+				if (mind_break_tar.reaction != BTL_DMG_REACT.FAINT && mind_break_tar.reaction != BTL_DMG_REACT.FAINT2)
 				{
-					if (0 < btl_ACTION_TARGETINFO6.add_point)
+					if (0 < mind_break_tar.add_point)
 					{
-						btl_ACTION_TARGETINFO = btl_ACTION_TARGETINFO6;
+						first_hit = mind_break_tar;
 						break;
 					}
 				}
@@ -1333,50 +1334,50 @@ public class CBtlMessage : CppClass
 		}
 		// These track which kinds of summary line have already been written: damage, death, miss
 		// and dodge. Each kind is written once per command even though the loop runs per target.
-		current_msg_is current_msg_is = current_msg_is.none;
+		current_msg_is current_msg = current_msg_is.none;
 		CBtlMessage.MESLIST meslist = null;
-		bool flag4 = false;
-		bool flag5 = false;
-		bool flag6 = false;
-		bool flag7 = false;
-		bool flag8 = false;
-		for (int k = 0; k < num; k++)
+		bool damage_msg_done = false;
+		bool dead_msg_done = false;
+		bool already_miss_msg = false;
+		bool mikawashi_msg_done = false;
+		bool kaishin_msg_done = false;
+		for (int k = 0; k < target_num; k++)
 		{
-			BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO7 = array[k];
-			if (!btl_ACTION_TARGETINFO7.msg_info.hide_msg)
+			BTL_ACTION_TARGETINFO vis_tar = targets[k];
+			if (!vis_tar.msg_info.hide_msg)
 			{
-				if (btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.DEAD_ALREADY)
+				if (vis_tar.reaction != BTL_DMG_REACT.DEAD_ALREADY)
 				{
-					if (btl_ACTION_TARGETINFO7.msg_info.show_blank_msg)
+					if (vis_tar.msg_info.show_blank_msg)
 					{
 						this.make_blank_msg(ref info);
 					}
 					else
 					{
-						BTL_CHARA_INFO p_chara_info = btl_ACTION_TARGETINFO7.p_chara_info;
-						GROUP_ABSID group_ABSID;
+						BTL_CHARA_INFO p_chara_info = vis_tar.p_chara_info;
+						GROUP_ABSID side;
 						if (p_chara_info != null)
 						{
-							group_ABSID = p_chara_info.IsSide();
+							side = p_chara_info.IsSide();
 						}
 						else
 						{
-							group_ABSID = GROUP_ABSID.UNKNOWN;
+							side = GROUP_ABSID.UNKNOWN;
 						}
-						GROUP_ABSID group_ABSID2 = group_ABSID;
+						GROUP_ABSID target_side = side;
 						// The critical-hit line is added once, and only for hero actors. Its
 						// window (mes_no) is 0 when the current text is already multi-line.
-						if (0 < num8 && !flag8 && btl_chrinfo.get_unit_category(unit_id) == UNIT_CATEGORY.HERO)
+						if (0 < kaishin_num && !kaishin_msg_done && btl_chrinfo.get_unit_category(unit_id) == UNIT_CATEGORY.HERO)
 						{
-							bool flag9 = false;
-							bool flag10 = false;
+							bool has_newline = false;
+							bool too_many_lines = false;
 							if (this.list_now != null && !string.IsNullOrEmpty(this.list_now.message))
 							{
-								flag9 = (0 <= this.list_now.message.IndexOf("\n"));
-								flag10 = this.CheckMessageGyou(this.list_now.message);
+								has_newline = (0 <= this.list_now.message.IndexOf("\n"));
+								too_many_lines = this.CheckMessageGyou(this.list_now.message);
 							}
 							int mes_no_kaishin;
-							if (flag9 || flag10)
+							if (has_newline || too_many_lines)
 							{
 								mes_no_kaishin = 0;
 							}
@@ -1387,37 +1388,37 @@ public class CBtlMessage : CppClass
 							int mes_no = mes_no_kaishin;
 							string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.KAISHIN);
 							this.add_meslist(info.visobj, info.unique_id, 0, mes_no, BTLMES_WAIT.CNT, btlExtMessageText, CBtlMessage.MESTYPE.BEFORE_EFFECT, btl_mess.BTLMES_WAITTIME_CNT_KAISHIN, null);
-							flag8 = true;
+							kaishin_msg_done = true;
 						}
-						bool flag11 = false;
+						bool msg_changed = false;
 						// Summary damage line, written once using the first hit target as the
 						// subject.
-						if (!flag2 && 0 < num2 && btl_ACTION_TARGETINFO != null && !flag4 && !info.visobj.hide_damage_msg)
+						if (!per_target_msg && 0 < hit_num && first_hit != null && !damage_msg_done && !info.visobj.hide_damage_msg)
 						{
-							int num11 = 1;
+							int damage_effect = 1;
 							info.summary_action_effect = 1;
 							btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, true, false, false, true);
-							ACTION_MESSAGE_SCENE_TYPE messageSceneType = btl_mess.GetMessageSceneType(btl_ACTION_TARGETINFO);
-							int num12 = 0;
-							// num12 counts targets with any non-zero value. A single such target
+							ACTION_MESSAGE_SCENE_TYPE messageSceneType = btl_mess.GetMessageSceneType(first_hit);
+							int affected_num = 0;
+							// affected_num counts targets with any non-zero value. A single such target
 							// allows the single-target wording below.
-							for (int l = 0; l < num; l++)
+							for (int l = 0; l < target_num; l++)
 							{
-								if (array[l].add_point != 0)
+								if (targets[l].add_point != 0)
 								{
-									num12++;
+									affected_num++;
 								}
 							}
 							for (int j = 0; j < 20; j++)
 							{
 								string text = null;
-								if (2000 < (int)action_LIST_E)
+								if (2000 < (int)action_id)
 								{
-									text = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType, btl_ACTION_TARGETINFO.msg_special_id, flag, j);
+									text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType, first_hit.msg_special_id, normal_mode, j);
 								}
 								if (string.IsNullOrEmpty(text))
 								{
-									text = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, (ACTION_EFFECT_E)num11, ACTION_SUBEFFECT_E.NULL, messageSceneType, btl_ACTION_TARGETINFO.msg_special_id, flag, j);
+									text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)damage_effect, ACTION_SUBEFFECT_E.NULL, messageSceneType, first_hit.msg_special_id, normal_mode, j);
 								}
 								if (string.IsNullOrEmpty(text))
 								{
@@ -1430,7 +1431,7 @@ public class CBtlMessage : CppClass
 								// With one target or one affected target, the area variants of two
 								// fixed texts are swapped for their single-target forms. The
 								// comparison uses text equality.
-								if (num == 1 || num12 == 1 || (!string.IsNullOrEmpty(this.m_mesmake_info.avg_header) && Conversion.strcmp(this.m_mesmake_info.avg_header, btl_mess.get_summary_caption()) == 0))
+								if (target_num == 1 || affected_num == 1 || (!string.IsNullOrEmpty(this.m_mesmake_info.avg_header) && Conversion.strcmp(this.m_mesmake_info.avg_header, btl_mess.get_summary_caption()) == 0))
 								{
 									if (text == btl_msg_act.ActionMessageMan.GetMessage(ACTION_LIST_E.ATTACK_BOOMERANG, ACTION_MESSAGE_SCENE_TYPE.M_OK, 0, false, 0))
 									{
@@ -1445,7 +1446,7 @@ public class CBtlMessage : CppClass
 								btl_mess.make_btl_message(text, ref messtr, ref this.m_mesmake_info, null);
 								int mesListWait;
 								// Two or more hit targets use the wider wait.
-								if (2 <= num2)
+								if (2 <= hit_num)
 								{
 									mesListWait = btl_mess.BTLMES_WAITTIME_CNT_ATTACK_WIDE;
 								}
@@ -1453,59 +1454,59 @@ public class CBtlMessage : CppClass
 								{
 									mesListWait = btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE;
 								}
-								meslist = this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, mesListWait, null);
+								meslist = this.add_meslist(info.visobj, info.unique_id, first_hit.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, mesListWait, null);
 							}
-							current_msg_is = current_msg_is.damage;
-							flag4 = true;
-							flag11 = true;
+							current_msg = current_msg_is.damage;
+							damage_msg_done = true;
+							msg_changed = true;
 						}
 						// Summary death line. It is only written when some deaths were not instant
 						// kills, and never when the representative target is on the player side.
-						if (!flag2 && 0 < num3 && num3 > num4 && btl_ACTION_TARGETINFO2 != null && !flag5)
+						if (!per_target_msg && 0 < dead_num && dead_num > sokushi_num && first_dead != null && !dead_msg_done)
 						{
-							if (group_ABSID2 != GROUP_ABSID.PLAYER)
+							if (target_side != GROUP_ABSID.PLAYER)
 							{
 								info.summary_action_effect = 0;
 								btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, true, false, false);
-								ACTION_MESSAGE_SCENE_TYPE action_MESSAGE_SCENE_TYPE = ACTION_MESSAGE_SCENE_TYPE.DEAD_M;
-								int num13 = 1;
-								string text2 = null;
-								if (2000 < (int)action_LIST_E)
+								ACTION_MESSAGE_SCENE_TYPE summary_dead_scene = ACTION_MESSAGE_SCENE_TYPE.DEAD_M;
+								int summary_dead_ofs = 1;
+								string summary_dead_text = null;
+								if (2000 < (int)action_id)
 								{
-									text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE, btl_ACTION_TARGETINFO2.msg_special_id, false, 0);
+									summary_dead_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, summary_dead_scene, first_dead.msg_special_id, false, 0);
 								}
-								if (string.IsNullOrEmpty(text2))
+								if (string.IsNullOrEmpty(summary_dead_text))
 								{
-									text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE, btl_ACTION_TARGETINFO2.msg_special_id, false, 0);
+									summary_dead_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, summary_dead_scene, first_dead.msg_special_id, false, 0);
 								}
-								if (string.IsNullOrEmpty(text2))
+								if (string.IsNullOrEmpty(summary_dead_text))
 								{
-									text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE, 0, false, 0);
+									summary_dead_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, summary_dead_scene, 0, false, 0);
 								}
 								string messtr = this.get_strwork();
-								if (!string.IsNullOrEmpty(text2))
+								if (!string.IsNullOrEmpty(summary_dead_text))
 								{
-									btl_mess.make_btl_message(text2, ref messtr, ref this.m_mesmake_info, null);
+									btl_mess.make_btl_message(summary_dead_text, ref messtr, ref this.m_mesmake_info, null);
 								}
 								else
 								{
-									text2 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(210 + num13));
+									summary_dead_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(210 + summary_dead_ofs));
 									string empty;
 									btl_mess.make_dead_charaname(ref this.m_mesmake_info.target_name, out empty);
-									btl_mess.make_btl_message(text2, ref messtr, ref this.m_mesmake_info, null);
+									btl_mess.make_btl_message(summary_dead_text, ref messtr, ref this.m_mesmake_info, null);
 								}
 								CBtlMessage.MESLIST nextlist = null;
 								int mes_no = 0;
 								// A one-line death text can join the one-line damage text already
 								// queued, so both show together. Otherwise a new slot starts and
 								// the chain state is reset.
-								if (current_msg_is == current_msg_is.damage && meslist != null)
+								if (current_msg == current_msg_is.damage && meslist != null)
 								{
-									bool flag12 = 0 <= meslist.message.IndexOf("\n");
-									bool flag13 = 0 <= text2.IndexOf("\n");
-									if (!flag12 && !flag13)
+									bool summary_prev_multiline = 0 <= meslist.message.IndexOf("\n");
+									bool summary_dead_multiline = 0 <= summary_dead_text.IndexOf("\n");
+									if (!summary_prev_multiline && !summary_dead_multiline)
 									{
-										if (!flag5)
+										if (!dead_msg_done)
 										{
 											nextlist = meslist;
 										}
@@ -1515,53 +1516,53 @@ public class CBtlMessage : CppClass
 									{
 										meslist = null;
 										mes_no = 0;
-										current_msg_is = current_msg_is.none;
+										current_msg = current_msg_is.none;
 									}
 								}
 								else
 								{
 									meslist = null;
 									mes_no = 0;
-									current_msg_is = current_msg_is.none;
+									current_msg = current_msg_is.none;
 								}
-								this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO2.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist);
-								flag5 = true;
-								flag11 = true;
+								this.add_meslist(info.visobj, info.unique_id, first_dead.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist);
+								dead_msg_done = true;
+								msg_changed = true;
 							}
 						}
-						if (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.DMG || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.DMG2 || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.DEAD || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.DEAD2)
+						if (vis_tar.reaction == BTL_DMG_REACT.DMG || vis_tar.reaction == BTL_DMG_REACT.DMG2 || vis_tar.reaction == BTL_DMG_REACT.DEAD || vis_tar.reaction == BTL_DMG_REACT.DEAD2)
 						{
 							// Per-target damage is written in per-target mode, and instant kills
 							// are always written.
-							if (flag2 && !info.visobj.hide_damage_msg || btl_ACTION_TARGETINFO7.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
+							if (per_target_msg && !info.visobj.hide_damage_msg || vis_tar.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
 							{
-								int num14;
+								int effect_sel;
 								// 3 selects the instant-kill effect table and 1 the damage table.
-								if (btl_ACTION_TARGETINFO7.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
+								if (vis_tar.msg_info.default_effect == ACTION_EFFECT_E.SOKUSHI)
 								{
-									num14 = 3;
+									effect_sel = 3;
 								}
 								else
 								{
-									num14 = 1;
+									effect_sel = 1;
 								}
-								int num15 = num14;
+								int effect_table = effect_sel;
 								this.m_mesmake_info.avg_header = string.Empty;
-								btl_mess.automake_chara_name(btl_ACTION_TARGETINFO7.target_unit_id, btl_ACTION_TARGETINFO7.p_chara_info, ref this.m_mesmake_info.target_name, true);
-								this.m_mesmake_info.SetValue(0, btl_ACTION_TARGETINFO7.add_point, 0);
-								ACTION_MESSAGE_SCENE_TYPE messageSceneType2 = btl_mess.GetMessageSceneType(btl_ACTION_TARGETINFO7);
+								btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref this.m_mesmake_info.target_name, true);
+								this.m_mesmake_info.SetValue(0, vis_tar.add_point, 0);
+								ACTION_MESSAGE_SCENE_TYPE messageSceneType2 = btl_mess.GetMessageSceneType(vis_tar);
 								for (int j = 0; ; j++)
 								{
-									string text3 = null;
-									if (2000 < (int)action_LIST_E)
+									string damage_text = null;
+									if (2000 < (int)action_id)
 									{
-										text3 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType2, btl_ACTION_TARGETINFO7.msg_special_id, flag, j);
+										damage_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType2, vis_tar.msg_special_id, normal_mode, j);
 									}
-									if (string.IsNullOrEmpty(text3))
+									if (string.IsNullOrEmpty(damage_text))
 									{
-										text3 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, (ACTION_EFFECT_E)num15, ACTION_SUBEFFECT_E.NULL, messageSceneType2, btl_ACTION_TARGETINFO7.msg_special_id, flag, j);
+										damage_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)effect_table, ACTION_SUBEFFECT_E.NULL, messageSceneType2, vis_tar.msg_special_id, normal_mode, j);
 									}
-									if (string.IsNullOrEmpty(text3))
+									if (string.IsNullOrEmpty(damage_text))
 									{
 										break;
 									}
@@ -1570,9 +1571,9 @@ public class CBtlMessage : CppClass
 										break;
 									}
 									string messtr = this.get_strwork();
-									btl_mess.make_btl_message(text3, ref messtr, ref this.m_mesmake_info, null);
+									btl_mess.make_btl_message(damage_text, ref messtr, ref this.m_mesmake_info, null);
 									int mesListWait;
-									if (2 <= num2)
+									if (2 <= hit_num)
 									{
 										mesListWait = btl_mess.BTLMES_WAITTIME_CNT_ATTACK_WIDE;
 									}
@@ -1580,77 +1581,77 @@ public class CBtlMessage : CppClass
 									{
 										mesListWait = btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE;
 									}
-									meslist = this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO7.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, mesListWait, null);
+									meslist = this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, mesListWait, null);
 								}
-								if (num15 == 1)
+								if (effect_table == 1)
 								{
-									current_msg_is = current_msg_is.damage;
-									flag4 = true;
+									current_msg = current_msg_is.damage;
+									damage_msg_done = true;
 								}
-								if (num15 == 3)
+								if (effect_table == 3)
 								{
-									current_msg_is = current_msg_is.sokushi;
+									current_msg = current_msg_is.sokushi;
 								}
-								flag11 = true;
+								msg_changed = true;
 							}
 						}
-						if (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.DEAD || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.DEAD2)
+						if (vis_tar.reaction == BTL_DMG_REACT.DEAD || vis_tar.reaction == BTL_DMG_REACT.DEAD2)
 						{
 							// Per-target deaths are written in per-target mode. Player-side deaths
 							// are always written, even in summary mode.
-							if (flag2 || group_ABSID2 == GROUP_ABSID.PLAYER)
+							if (per_target_msg || target_side == GROUP_ABSID.PLAYER)
 							{
-								if (!btl_ACTION_TARGETINFO7.msg_info.hide_dead_msg)
+								if (!vis_tar.msg_info.hide_dead_msg)
 								{
-									btl_mess.automake_chara_name(btl_ACTION_TARGETINFO7.target_unit_id, btl_ACTION_TARGETINFO7.p_chara_info, ref this.m_mesmake_info.target_name, true);
-									ACTION_MESSAGE_SCENE_TYPE action_MESSAGE_SCENE_TYPE3 = ACTION_MESSAGE_SCENE_TYPE.DEAD;
-									int num16 = 0;
+									btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref this.m_mesmake_info.target_name, true);
+									ACTION_MESSAGE_SCENE_TYPE dead_scene = ACTION_MESSAGE_SCENE_TYPE.DEAD;
+									int dead_ofs = 0;
 									// Player deaths use scene DEAD_P with fallback id 210. Monster
 									// deaths use DEAD_M with fallback id 211.
-									if (group_ABSID2 == GROUP_ABSID.PLAYER)
+									if (target_side == GROUP_ABSID.PLAYER)
 									{
-										action_MESSAGE_SCENE_TYPE3 = ACTION_MESSAGE_SCENE_TYPE.DEAD_P;
-										num16 = 0;
+										dead_scene = ACTION_MESSAGE_SCENE_TYPE.DEAD_P;
+										dead_ofs = 0;
 									}
 									else
 									{
-										action_MESSAGE_SCENE_TYPE3 = ACTION_MESSAGE_SCENE_TYPE.DEAD_M;
-										num16 = 1;
+										dead_scene = ACTION_MESSAGE_SCENE_TYPE.DEAD_M;
+										dead_ofs = 1;
 									}
 									string messtr = this.get_strwork();
-									string text4 = null;
-									if (2000 < (int)action_LIST_E)
+									string dead_text = null;
+									if (2000 < (int)action_id)
 									{
-										text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE3, btl_ACTION_TARGETINFO7.msg_special_id, false, 0);
+										dead_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, dead_scene, vis_tar.msg_special_id, false, 0);
 									}
-									if (string.IsNullOrEmpty(text4))
+									if (string.IsNullOrEmpty(dead_text))
 									{
-										text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE3, btl_ACTION_TARGETINFO7.msg_special_id, false, 0);
+										dead_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, dead_scene, vis_tar.msg_special_id, false, 0);
 									}
-									if (string.IsNullOrEmpty(text4))
+									if (string.IsNullOrEmpty(dead_text))
 									{
-										text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE3, 0, false, 0);
+										dead_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, dead_scene, 0, false, 0);
 									}
-									if (!string.IsNullOrEmpty(text4))
+									if (!string.IsNullOrEmpty(dead_text))
 									{
-										btl_mess.make_btl_message(text4, ref messtr, ref this.m_mesmake_info, null);
+										btl_mess.make_btl_message(dead_text, ref messtr, ref this.m_mesmake_info, null);
 									}
 									else
 									{
-										text4 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(210 + num16));
+										dead_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(210 + dead_ofs));
 										string empty2;
 										btl_mess.make_dead_charaname(ref this.m_mesmake_info.target_name, out empty2);
-										btl_mess.make_btl_message(text4, ref messtr, ref this.m_mesmake_info, null);
+										btl_mess.make_btl_message(dead_text, ref messtr, ref this.m_mesmake_info, null);
 									}
 									CBtlMessage.MESLIST nextlist2 = null;
 									int mes_no = 0;
-									if (current_msg_is == current_msg_is.damage && meslist != null)
+									if (current_msg == current_msg_is.damage && meslist != null)
 									{
-										bool flag14 = 0 <= meslist.message.IndexOf("\n");
-										bool flag15 = 0 <= text4.IndexOf("\n");
-										if (!flag14 && !flag15)
+										bool prev_multiline = 0 <= meslist.message.IndexOf("\n");
+										bool dead_multiline = 0 <= dead_text.IndexOf("\n");
+										if (!prev_multiline && !dead_multiline)
 										{
-											if (!flag5)
+											if (!dead_msg_done)
 											{
 												nextlist2 = meslist;
 											}
@@ -1660,27 +1661,27 @@ public class CBtlMessage : CppClass
 										{
 											meslist = null;
 											mes_no = 0;
-											current_msg_is = current_msg_is.none;
+											current_msg = current_msg_is.none;
 										}
 									}
 									else
 									{
 										meslist = null;
 										mes_no = 0;
-										current_msg_is = current_msg_is.none;
+										current_msg = current_msg_is.none;
 									}
-									this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO7.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist2);
-									flag5 = true;
-									flag11 = true;
+									this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist2);
+									dead_msg_done = true;
+									msg_changed = true;
 								}
 							}
 						}
 						// Summary miss line. It appears only when nothing was hit or killed.
-						if (!flag2 && num2 == 0 && num3 == 0 && num5 > 0 && btl_ACTION_TARGETINFO3 != null && !flag6)
+						if (!per_target_msg && hit_num == 0 && dead_num == 0 && miss_num > 0 && first_miss != null && !already_miss_msg)
 						{
 							info.summary_action_effect = 0;
 							btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, false, false, false);
-							if (flag3)
+							if (is_dark_barrier)
 							{
 								string added_str_special = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_RAPUSON_EVENT);
 								if (string.IsNullOrEmpty(added_str_special))
@@ -1691,16 +1692,16 @@ public class CBtlMessage : CppClass
 								}
 								string messtr = this.get_strwork();
 								btl_mess.make_btl_message(added_str_special, ref messtr, ref this.m_mesmake_info, null);
-								this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO3.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
+								this.add_meslist(info.visobj, info.unique_id, first_miss.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
 							}
 							else
 							{
-								ACTION_MESSAGE_SCENE_TYPE messageSceneTypeMiss = btl_mess.GetMessageSceneType(btl_ACTION_TARGETINFO3);
+								ACTION_MESSAGE_SCENE_TYPE messageSceneTypeMiss = btl_mess.GetMessageSceneType(first_miss);
 								// This action picks its miss scene from the target's side instead
 								// of the target's own scene type.
-								if (action_LIST_E == ACTION_LIST_E.NOROI_ATTACK)
+								if (action_id == ACTION_LIST_E.NOROI_ATTACK)
 								{
-									if (btl_ACTION_TARGETINFO3.p_chara_info.IsSide() == GROUP_ABSID.PLAYER)
+									if (first_miss.p_chara_info.IsSide() == GROUP_ABSID.PLAYER)
 									{
 										messageSceneTypeMiss = ACTION_MESSAGE_SCENE_TYPE.P_NG;
 									}
@@ -1712,13 +1713,13 @@ public class CBtlMessage : CppClass
 								for (int j = 0; ; j++)
 								{
 									string textMiss = null;
-									if (2000 < (int)action_LIST_E)
+									if (2000 < (int)action_id)
 									{
-										textMiss = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneTypeMiss, btl_ACTION_TARGETINFO3.msg_special_id, flag, j);
+										textMiss = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneTypeMiss, first_miss.msg_special_id, normal_mode, j);
 									}
 									if (string.IsNullOrEmpty(textMiss))
 									{
-										textMiss = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, messageSceneTypeMiss, btl_ACTION_TARGETINFO3.msg_special_id, flag, j);
+										textMiss = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL, messageSceneTypeMiss, first_miss.msg_special_id, normal_mode, j);
 									}
 									if (string.IsNullOrEmpty(textMiss))
 									{
@@ -1730,102 +1731,102 @@ public class CBtlMessage : CppClass
 									}
 									string messtr = this.get_strwork();
 									btl_mess.make_btl_message(textMiss, ref messtr, ref this.m_mesmake_info, null);
-									this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO3.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
+									this.add_meslist(info.visobj, info.unique_id, first_miss.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
 								}
 							}
-							if (current_msg_is != current_msg_is.miss)
+							if (current_msg != current_msg_is.miss)
 							{
-								flag11 = true;
+								msg_changed = true;
 							}
-							current_msg_is = current_msg_is.miss;
-							flag6 = true;
+							current_msg = current_msg_is.miss;
+							already_miss_msg = true;
 						}
 						// Summary dodge line, written only when every damage-kind target dodged.
-						if (!flag2 && num2 == 0 && num3 == 0 && num5 == 0 && num6 > 0 && btl_ACTION_TARGETINFO4 != null && !flag7)
+						if (!per_target_msg && hit_num == 0 && dead_num == 0 && miss_num == 0 && mikawashi_num > 0 && first_mikawashi != null && !mikawashi_msg_done)
 						{
 							info.summary_action_effect = 0;
 							btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, false, false, false);
-							string text5 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)511);
-							string messtr2 = this.get_strwork();
-							btl_mess.make_btl_message(text5, ref messtr2, ref this.m_mesmake_info, null);
-							this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO4.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr2, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
-							if (current_msg_is != current_msg_is.mikawashi)
+							string mikawashi_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)511);
+							string mikawashi_messtr = this.get_strwork();
+							btl_mess.make_btl_message(mikawashi_text, ref mikawashi_messtr, ref this.m_mesmake_info, null);
+							this.add_meslist(info.visobj, info.unique_id, first_mikawashi.sub_unique_id, 0, BTLMES_WAIT.CNT, mikawashi_messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
+							if (current_msg != current_msg_is.mikawashi)
 							{
-								flag11 = true;
+								msg_changed = true;
 							}
-							current_msg_is = current_msg_is.mikawashi;
-							flag7 = true;
+							current_msg = current_msg_is.mikawashi;
+							mikawashi_msg_done = true;
 						}
-						if (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NONE && btl_ACTION_TARGETINFO7.react_status == 0L || (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NODMG || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NODMG2 || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NODMG_SHIELD || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NODMG2_SHIELD || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NODMG_SHIELD_NON || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.NODMG2_SHIELD_NON))
+						if (vis_tar.reaction == BTL_DMG_REACT.NONE && vis_tar.react_status == 0L || (vis_tar.reaction == BTL_DMG_REACT.NODMG || vis_tar.reaction == BTL_DMG_REACT.NODMG2 || vis_tar.reaction == BTL_DMG_REACT.NODMG_SHIELD || vis_tar.reaction == BTL_DMG_REACT.NODMG2_SHIELD || vis_tar.reaction == BTL_DMG_REACT.NODMG_SHIELD_NON || vis_tar.reaction == BTL_DMG_REACT.NODMG2_SHIELD_NON))
 						{
-							if (flag2)
+							if (per_target_msg)
 							{
                                 // Per-target miss for a target with no reaction and no status
                                 // change, or for any no-damage reaction.
                                 this.make_action_faction_damage_INTERNAL_MAKE_DAMAE_MISS_MESSAGE(ref info
-                                    , btl_ACTION_TARGETINFO7
-                                    , action_LIST_E, action_LIST_E2
-                                    , flag3, flag
-                                    , ref current_msg_is, ref flag11, ref flag6
+                                    , vis_tar
+                                    , action_id, action_id_org
+                                    , is_dark_barrier, normal_mode
+                                    , ref current_msg, ref msg_changed, ref already_miss_msg
                                 );
 							}
 						}
-						if (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.FAINT || btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.FAINT2)
+						if (vis_tar.reaction == BTL_DMG_REACT.FAINT || vis_tar.reaction == BTL_DMG_REACT.FAINT2)
 						{
-							if (flag2)
+							if (per_target_msg)
 							{
-								if (!btl_ACTION_TARGETINFO7.msg_info.is_mikawashi)
+								if (!vis_tar.msg_info.is_mikawashi)
 								{
                                     this.make_action_faction_damage_INTERNAL_MAKE_DAMAE_MISS_MESSAGE(ref info
-                                        , btl_ACTION_TARGETINFO7
-                                        , action_LIST_E, action_LIST_E2
-                                        , flag3, flag
-                                        , ref current_msg_is, ref flag11, ref flag6
+                                        , vis_tar
+                                        , action_id, action_id_org
+                                        , is_dark_barrier, normal_mode
+                                        , ref current_msg, ref msg_changed, ref already_miss_msg
                                     );
 									// The miss helper never changes reaction, so this condition is
 									// never true after a faint.
-									if (btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.FAINT && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.FAINT2)
+									if (vis_tar.reaction != BTL_DMG_REACT.FAINT && vis_tar.reaction != BTL_DMG_REACT.FAINT2)
 									{
 										break;
 									}
 								}
-								btl_mess.automake_chara_name(btl_ACTION_TARGETINFO7.target_unit_id, btl_ACTION_TARGETINFO7.p_chara_info, ref this.m_mesmake_info.target_name, true);
-								if (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.FAINT2)
+								btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref this.m_mesmake_info.target_name, true);
+								if (vis_tar.reaction == BTL_DMG_REACT.FAINT2)
 								{
 									btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, false, false, false);
 								}
-								string text6 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)511);
-								if (string.IsNullOrEmpty(text6))
+								string faint_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)511);
+								if (string.IsNullOrEmpty(faint_text))
 								{
 									// This break leaves the target loop, as above.
 									break;
 								}
-								string messtr3 = this.get_strwork();
-								btl_mess.make_btl_message(text6, ref messtr3, ref this.m_mesmake_info, null);
-								this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO7.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr3, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
-								if (current_msg_is != current_msg_is.mikawashi)
+								string faint_messtr = this.get_strwork();
+								btl_mess.make_btl_message(faint_text, ref faint_messtr, ref this.m_mesmake_info, null);
+								this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, 0, BTLMES_WAIT.CNT, faint_messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, null);
+								if (current_msg != current_msg_is.mikawashi)
 								{
-									flag11 = true;
+									msg_changed = true;
 								}
-								current_msg_is = current_msg_is.mikawashi;
-								flag7 = true;
+								current_msg = current_msg_is.mikawashi;
+								mikawashi_msg_done = true;
 							}
 						}
-						if (btl_ACTION_TARGETINFO7.reaction == BTL_DMG_REACT.MAHOKANTA)
+						if (vis_tar.reaction == BTL_DMG_REACT.MAHOKANTA)
 						{
-							bool flag16 = false;
-							bool flag17 = false;
-							if (flag2)
+							bool write_reflect = false;
+							bool name_only = false;
+							if (per_target_msg)
 							{
-								flag16 = true;
-								flag17 = true;
+								write_reflect = true;
+								name_only = true;
 							}
-							if (flag16)
+							if (write_reflect)
 							{
-								if (flag17)
+								if (name_only)
 								{
 									// Only the name string is filled here, not the full name info.
-									btl_mess.automake_chara_name(btl_ACTION_TARGETINFO7.target_unit_id, btl_ACTION_TARGETINFO7.p_chara_info, ref this.m_mesmake_info.target_name.m_name, true);
+									btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref this.m_mesmake_info.target_name.m_name, true);
 								}
 								else
 								{
@@ -1833,7 +1834,7 @@ public class CBtlMessage : CppClass
 									btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, false, false, false);
 								}
 								string added_str = null;
-								if (group_ABSID2 == GROUP_ABSID.PLAYER)
+								if (target_side == GROUP_ABSID.PLAYER)
 								{
 									added_str = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_REFLECT_MAHOKANTA_P);
 								}
@@ -1847,42 +1848,42 @@ public class CBtlMessage : CppClass
 								}
 								string messtr = this.get_strwork();
 								btl_mess.make_btl_message(added_str, ref messtr, ref this.m_mesmake_info, null);
-								this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO7.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_MAHOKANTA, null);
-								if (current_msg_is != current_msg_is.mahokanta)
+								this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_MAHOKANTA, null);
+								if (current_msg != current_msg_is.mahokanta)
 								{
-									flag11 = true;
+									msg_changed = true;
 								}
-								current_msg_is = current_msg_is.mahokanta;
+								current_msg = current_msg_is.mahokanta;
 							}
 						}
 						// Any other reaction in per-target mode shows the target's own successful
 						// non-damage effect lines. mes_no walks the table until an empty entry.
-						if (btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.DMG && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.DMG2 && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.DEAD && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.DEAD2 && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.NODMG && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.NODMG2 && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.NODMG_SHIELD && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.NODMG2_SHIELD && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.NODMG_SHIELD_NON && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.NODMG2_SHIELD_NON && btl_ACTION_TARGETINFO7.reaction != BTL_DMG_REACT.MAHOKANTA)
+						if (vis_tar.reaction != BTL_DMG_REACT.DMG && vis_tar.reaction != BTL_DMG_REACT.DMG2 && vis_tar.reaction != BTL_DMG_REACT.DEAD && vis_tar.reaction != BTL_DMG_REACT.DEAD2 && vis_tar.reaction != BTL_DMG_REACT.NODMG && vis_tar.reaction != BTL_DMG_REACT.NODMG2 && vis_tar.reaction != BTL_DMG_REACT.NODMG_SHIELD && vis_tar.reaction != BTL_DMG_REACT.NODMG2_SHIELD && vis_tar.reaction != BTL_DMG_REACT.NODMG_SHIELD_NON && vis_tar.reaction != BTL_DMG_REACT.NODMG2_SHIELD_NON && vis_tar.reaction != BTL_DMG_REACT.MAHOKANTA)
 						{
-							if (flag2)
+							if (per_target_msg)
 							{
-								ACTION_EFFECT_E default_effect = btl_ACTION_TARGETINFO7.msg_info.default_effect;
-								ACTION_SUBEFFECT_E default_sub_effect = btl_ACTION_TARGETINFO7.msg_info.default_sub_effect;
-								if (0 <= (int)default_effect && default_effect != ACTION_EFFECT_E.DAMAGE && default_effect != ACTION_EFFECT_E.SOKUSHI && btl_ACTION_TARGETINFO7.msg_info.is_success)
+								ACTION_EFFECT_E default_effect = vis_tar.msg_info.default_effect;
+								ACTION_SUBEFFECT_E default_sub_effect = vis_tar.msg_info.default_sub_effect;
+								if (0 <= (int)default_effect && default_effect != ACTION_EFFECT_E.DAMAGE && default_effect != ACTION_EFFECT_E.SOKUSHI && vis_tar.msg_info.is_success)
 								{
-									ACTION_MESSAGE_SCENE_TYPE messageSceneType3 = btl_mess.GetMessageSceneType(btl_ACTION_TARGETINFO7);
-									CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-									btl_MESMAKE_INFO.Initialize();
+									ACTION_MESSAGE_SCENE_TYPE messageSceneType3 = btl_mess.GetMessageSceneType(vis_tar);
+									CBtlMessage.BTL_MESMAKE_INFO effect_info = new CBtlMessage.BTL_MESMAKE_INFO();
+									effect_info.Initialize();
 									info.summary_action_effect = 0;
-									btl_mess.convert_mesmake_info(ref info, ref btl_MESMAKE_INFO, false, true, false, false, true);
-									btl_mess.automake_chara_name(btl_ACTION_TARGETINFO7.target_unit_id, btl_ACTION_TARGETINFO7.p_chara_info, ref btl_MESMAKE_INFO.target_name, true);
-									btl_MESMAKE_INFO.SetValue(0, btl_ACTION_TARGETINFO7.add_point, 0);
+									btl_mess.convert_mesmake_info(ref info, ref effect_info, false, true, false, false, true);
+									btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref effect_info.target_name, true);
+									effect_info.SetValue(0, vis_tar.add_point, 0);
 									int mes_no = 0;
 									for (;;)
 									{
-										string text7 = btl_msg_act.ActionMessageMan.GetMessage(default_effect, default_sub_effect, messageSceneType3, btl_ACTION_TARGETINFO7.msg_special_id, flag, mes_no);
-										if (string.IsNullOrEmpty(text7))
+										string effect_text = btl_msg_act.ActionMessageMan.GetMessage(default_effect, default_sub_effect, messageSceneType3, vis_tar.msg_special_id, normal_mode, mes_no);
+										if (string.IsNullOrEmpty(effect_text))
 										{
 											break;
 										}
-										string messtr4 = this.get_strwork();
-										btl_mess.make_btl_message(text7, ref messtr4, ref btl_MESMAKE_INFO, null);
-										this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO7.sub_unique_id, 0, BTLMES_WAIT.AUTO, messtr4, CBtlMessage.MESTYPE.NORMAL, 0, null);
+										string effect_messtr = this.get_strwork();
+										btl_mess.make_btl_message(effect_text, ref effect_messtr, ref effect_info, null);
+										this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, 0, BTLMES_WAIT.AUTO, effect_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 										mes_no++;
 									}
 								}
@@ -1894,48 +1895,48 @@ public class CBtlMessage : CppClass
 		}
 		// In summary mode, secondary effects are listed after all the summary lines. Targets at 0
 		// HP are skipped unless the effect is a steal.
-		if (!flag2)
+		if (!per_target_msg)
 		{
-			for (int k = 0; k < num; k++)
+			for (int k = 0; k < target_num; k++)
 			{
-				BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO8 = array[k];
-				if (!btl_ACTION_TARGETINFO8.msg_info.hide_msg)
+				BTL_ACTION_TARGETINFO effect_tar = targets[k];
+				if (!effect_tar.msg_info.hide_msg)
 				{
-					if (!btl_ACTION_TARGETINFO8.msg_info.show_blank_msg)
+					if (!effect_tar.msg_info.show_blank_msg)
 					{
-						if (btl_ACTION_TARGETINFO8.msg_info.is_success)
+						if (effect_tar.msg_info.is_success)
 						{
-							ACTION_EFFECT_E default_effect2 = btl_ACTION_TARGETINFO8.msg_info.default_effect;
-							ACTION_SUBEFFECT_E default_sub_effect2 = btl_ACTION_TARGETINFO8.msg_info.default_sub_effect;
+							ACTION_EFFECT_E default_effect2 = effect_tar.msg_info.default_effect;
+							ACTION_SUBEFFECT_E default_sub_effect2 = effect_tar.msg_info.default_sub_effect;
 							if (0 <= (int)default_effect2 && default_effect2 != ACTION_EFFECT_E.DAMAGE)
 							{
 								if (default_effect2 != ACTION_EFFECT_E.SOKUSHI)
 								{
-									if (btl_ACTION_TARGETINFO8.p_chara_info.GetHp() <= 0)
+									if (effect_tar.p_chara_info.GetHp() <= 0)
 									{
 										if (default_effect2 != ACTION_EFFECT_E.STEAL)
 										{
 											continue;
 										}
 									}
-									ACTION_MESSAGE_SCENE_TYPE messageSceneType4 = btl_mess.GetMessageSceneType(btl_ACTION_TARGETINFO8);
-									CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO2 = new CBtlMessage.BTL_MESMAKE_INFO();
-									btl_MESMAKE_INFO2.Initialize();
+									ACTION_MESSAGE_SCENE_TYPE messageSceneType4 = btl_mess.GetMessageSceneType(effect_tar);
+									CBtlMessage.BTL_MESMAKE_INFO side_effect_info = new CBtlMessage.BTL_MESMAKE_INFO();
+									side_effect_info.Initialize();
 									info.summary_action_effect = 0;
-									btl_mess.convert_mesmake_info(ref info, ref btl_MESMAKE_INFO2, false, true, false, false, true);
-									btl_mess.automake_chara_name(btl_ACTION_TARGETINFO8.target_unit_id, btl_ACTION_TARGETINFO8.p_chara_info, ref btl_MESMAKE_INFO2.target_name, true);
-									btl_MESMAKE_INFO2.SetValue(0, btl_ACTION_TARGETINFO8.add_point, 0);
+									btl_mess.convert_mesmake_info(ref info, ref side_effect_info, false, true, false, false, true);
+									btl_mess.automake_chara_name(effect_tar.target_unit_id, effect_tar.p_chara_info, ref side_effect_info.target_name, true);
+									side_effect_info.SetValue(0, effect_tar.add_point, 0);
 									int mes_no2 = 0;
 									for (;;)
 									{
-										string text8 = btl_msg_act.ActionMessageMan.GetMessage(default_effect2, default_sub_effect2, messageSceneType4, (int)btl_ACTION_TARGETINFO8.msg_special_id, flag, mes_no2);
-										if (string.IsNullOrEmpty(text8))
+										string side_effect_text = btl_msg_act.ActionMessageMan.GetMessage(default_effect2, default_sub_effect2, messageSceneType4, (int)effect_tar.msg_special_id, normal_mode, mes_no2);
+										if (string.IsNullOrEmpty(side_effect_text))
 										{
 											break;
 										}
-										string messtr5 = this.get_strwork();
-										btl_mess.make_btl_message(text8, ref messtr5, ref btl_MESMAKE_INFO2, null);
-										this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.AUTO, messtr5, CBtlMessage.MESTYPE.NORMAL, 0, null);
+										string side_effect_messtr = this.get_strwork();
+										btl_mess.make_btl_message(side_effect_text, ref side_effect_messtr, ref side_effect_info, null);
+										this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.AUTO, side_effect_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 										mes_no2++;
 									}
 								}
