@@ -1963,47 +1963,47 @@ public class CBtlMessage : CppClass
 		{
 			return;
 		}
-		bool flag = this.m_use_mode == BTLMES_MODE.NORMAL;
-		int num = info.visobj.target_idnum;
-		BTL_ACTION_TARGETINFO[] array = info.visobj.target_info;
+		bool normal_mode = this.m_use_mode == BTLMES_MODE.NORMAL;
+		int target_num = info.visobj.target_idnum;
+		BTL_ACTION_TARGETINFO[] targets = info.visobj.target_info;
 		if (info.for_selfreaction)
 		{
-			num = info.visobj.selfreaction_num;
-			array = info.visobj.selfreaction_info;
+			target_num = info.visobj.selfreaction_num;
+			targets = info.visobj.selfreaction_info;
 		}
-		ACTION_LIST_E action_LIST_E = info.visobj.action_tagid;
-		ACTION_LIST_E action_LIST_E2 = info.visobj.action_tagid_org;
-		if (3000 <= (int)action_LIST_E)
+		ACTION_LIST_E action_id = info.visobj.action_tagid;
+		ACTION_LIST_E action_id_org = info.visobj.action_tagid_org;
+		if (3000 <= (int)action_id)
 		{
-			action_LIST_E = (ACTION_LIST_E)((int)action_LIST_E % 3000);
+			action_id = (ACTION_LIST_E)((int)action_id % 3000);
 		}
-		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_LIST_E);
+		ACTION_DATA actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_id);
 		if (object.ReferenceEquals(actionDataPtr, dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.NULL)))
 		{
-			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_LIST_E2);
+			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(action_id_org);
 		}
-		ACTION_EFFECT_E action_EFFECT_E = ACTION_EFFECT_E.NULL;
-		ACTION_SUBEFFECT_E action_SUBEFFECT_E = ACTION_SUBEFFECT_E.NULL;
+		ACTION_EFFECT_E effect_id = ACTION_EFFECT_E.NULL;
+		ACTION_SUBEFFECT_E subeffect_id = ACTION_SUBEFFECT_E.NULL;
 		if (actionDataPtr)
 		{
-			action_EFFECT_E = actionDataPtr.effectType;
-			action_SUBEFFECT_E = actionDataPtr.subEffectType;
+			effect_id = actionDataPtr.effectType;
+			subeffect_id = actionDataPtr.subEffectType;
 		}
 		// Threaten and run-away commands clear their targets and add nothing. Their messages come
 		// from other calls.
-		if (action_LIST_E == ACTION_LIST_E.THREATEN_P)
+		if (action_id == ACTION_LIST_E.THREATEN_P)
 		{
 			info.visobj.target_idnum = 0;
 			return;
 		}
-		if (action_LIST_E == ACTION_LIST_E.RUNAWAY_P || action_LIST_E == ACTION_LIST_E.RUNAWAY_P_FAILURE || action_LIST_E == ACTION_LIST_E.RUNAWAY_P_FAILURE_2)
+		if (action_id == ACTION_LIST_E.RUNAWAY_P || action_id == ACTION_LIST_E.RUNAWAY_P_FAILURE || action_id == ACTION_LIST_E.RUNAWAY_P_FAILURE_2)
 		{
 			info.visobj.target_idnum = 0;
 			return;
 		}
-		if (action_LIST_E == ACTION_LIST_E.TEAM_CALL)
+		if (action_id == ACTION_LIST_E.TEAM_CALL)
 		{
-			string text = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_MESSAGE_SCENE_TYPE.M_OK, 0, flag, 0);
+			string text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_MESSAGE_SCENE_TYPE.M_OK, 0, normal_mode, 0);
 			if (!string.IsNullOrEmpty(text))
 			{
 				int unit_id;
@@ -2028,66 +2028,66 @@ public class CBtlMessage : CppClass
 		}
 		else
 		{
-			int num2 = 0;
-			int num3 = 0;
-			// num2 counts visible targets. num3 counts those that ended with no effect, a reflect,
-			// a curse guard or an outright failure.
-			for (int i = 0; i < num; i++)
+			int shown_num = 0;
+			int no_effect_num = 0;
+			// shown_num counts visible targets. no_effect_num counts those that ended with no effect,
+			// a reflect, a curse guard or an outright failure.
+			for (int i = 0; i < target_num; i++)
 			{
-				BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO = array[i];
-				if (!btl_ACTION_TARGETINFO.msg_info.hide_msg)
+				BTL_ACTION_TARGETINFO tally_tar = targets[i];
+				if (!tally_tar.msg_info.hide_msg)
 				{
-					num2++;
-					if (btl_ACTION_TARGETINFO.reaction == BTL_DMG_REACT.NONE || btl_ACTION_TARGETINFO.reaction == BTL_DMG_REACT.MAHOKANTA || btl_ACTION_TARGETINFO.reaction == BTL_DMG_REACT.NOROI_GUARD || btl_ACTION_TARGETINFO.reaction == BTL_DMG_REACT.ABOUT_FAILURE)
+					shown_num++;
+					if (tally_tar.reaction == BTL_DMG_REACT.NONE || tally_tar.reaction == BTL_DMG_REACT.MAHOKANTA || tally_tar.reaction == BTL_DMG_REACT.NOROI_GUARD || tally_tar.reaction == BTL_DMG_REACT.ABOUT_FAILURE)
 					{
-						num3++;
+						no_effect_num++;
 					}
 				}
 			}
-			if (num2 > 0)
+			if (shown_num > 0)
 			{
-				int num4 = 2;
-				CBtlMessage.CBTLMES_NAMEINFO[] array2 = new CBtlMessage.CBTLMES_NAMEINFO[num4];
+				int name_max = 2;
+				CBtlMessage.CBTLMES_NAMEINFO[] target_names = new CBtlMessage.CBTLMES_NAMEINFO[name_max];
 				// Collects names for at most the first two visible, non-blank targets. These are
 				// used as name slots in make_btl_message.
-				for (int j = 0, num5 = 0; num5 < num; num5++)
+				for (int j = 0, tar_idx = 0; tar_idx < target_num; tar_idx++)
 				{
-					if (j < num4)
+					if (j < name_max)
 					{
-						BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO2 = array[num5];
-						if (btl_ACTION_TARGETINFO2.msg_info.hide_msg)
+						BTL_ACTION_TARGETINFO name_tar = targets[tar_idx];
+						if (name_tar.msg_info.hide_msg)
 						{
 							continue;
 						}
-						if (btl_ACTION_TARGETINFO2.msg_info.show_blank_msg)
+						if (name_tar.msg_info.show_blank_msg)
 						{
 							continue;
 						}
-						btl_mess.automake_chara_name(btl_ACTION_TARGETINFO2.target_unit_id, btl_ACTION_TARGETINFO2.p_chara_info, ref array2[j], true);
+						btl_mess.automake_chara_name(name_tar.target_unit_id, name_tar.p_chara_info, ref target_names[j], true);
 						j++;
 					}
 				}
-				GROUP_ABSID group_ABSID = GROUP_ABSID.UNKNOWN;
-				if (0 < num)
+				GROUP_ABSID first_side = GROUP_ABSID.UNKNOWN;
+				if (0 < target_num)
 				{
-					BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO3 = array[0];
-					if (btl_ACTION_TARGETINFO3.p_chara_info != null)
+					BTL_ACTION_TARGETINFO first_tar = targets[0];
+					if (first_tar.p_chara_info != null)
 					{
-						group_ABSID = btl_ACTION_TARGETINFO3.p_chara_info.IsSide();
+						first_side = first_tar.p_chara_info.IsSide();
 					}
 				}
-				if (action_LIST_E == ACTION_LIST_E.ITETSUKU_HADOU)
+				if (action_id == ACTION_LIST_E.ITETSUKU_HADOU)
 				{
 					info.summary_action_effect = 0;
 					btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, false, true, false, false, false);
 					ACTION_MESSAGE_SCENE_TYPE messageSceneType;
 					if (0 < info.visobj.success_cnt)
 					{
-						if (group_ABSID == GROUP_ABSID.PLAYER)
+						if (first_side == GROUP_ABSID.PLAYER)
 						{
 							messageSceneType = ACTION_MESSAGE_SCENE_TYPE.P_OK;
 						}
-						else if (group_ABSID == GROUP_ABSID.MONSTER)
+						else if (first_side == GROUP_ABSID.MONSTER)
 						{
 							messageSceneType = ACTION_MESSAGE_SCENE_TYPE.M_OK;
 						}
@@ -2096,11 +2096,11 @@ public class CBtlMessage : CppClass
 							messageSceneType = ACTION_MESSAGE_SCENE_TYPE.OK;
 						}
 					}
-					else if (group_ABSID == GROUP_ABSID.PLAYER)
+					else if (first_side == GROUP_ABSID.PLAYER)
 					{
 						messageSceneType = ACTION_MESSAGE_SCENE_TYPE.P_NG;
 					}
-					else if (group_ABSID == GROUP_ABSID.MONSTER)
+					else if (first_side == GROUP_ABSID.MONSTER)
 					{
 						messageSceneType = ACTION_MESSAGE_SCENE_TYPE.M_NG;
 					}
@@ -2108,19 +2108,19 @@ public class CBtlMessage : CppClass
 					{
 						messageSceneType = ACTION_MESSAGE_SCENE_TYPE.NG;
 					}
-					string text2 = null;
-					if (2000 < (int)action_LIST_E)
+					string hadou_text = null;
+					if (2000 < (int)action_id)
 					{
-						text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType, 0, flag, 0);
+						hadou_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType, 0, normal_mode, 0);
 					}
-					if (string.IsNullOrEmpty(text2))
+					if (string.IsNullOrEmpty(hadou_text))
 					{
-						text2 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType, 0, flag, 0);
+						hadou_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType, 0, normal_mode, 0);
 					}
-					if (!string.IsNullOrEmpty(text2))
+					if (!string.IsNullOrEmpty(hadou_text))
 					{
 						string messtr = this.get_strwork();
-						btl_mess.make_btl_message(text2, ref messtr, ref this.m_mesmake_info, null);
+						btl_mess.make_btl_message(hadou_text, ref messtr, ref this.m_mesmake_info, null);
 						this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 					}
 				}
@@ -2129,90 +2129,90 @@ public class CBtlMessage : CppClass
 					// When a party-wide heal fails on everyone, and the action's radius bit for
 					// the current mode is set, one P_NG line (special id 1) replaces the
 					// per-target lines.
-					if (action_LIST_E == ACTION_LIST_E.BEHOMARA || action_LIST_E == ACTION_LIST_E.BEHOMAZUN || action_LIST_E == ACTION_LIST_E.SEKAIJU_SHIZUKU || action_LIST_E == ACTION_LIST_E.MANGETSUSOU)
+					if (action_id == ACTION_LIST_E.BEHOMARA || action_id == ACTION_LIST_E.BEHOMAZUN || action_id == ACTION_LIST_E.SEKAIJU_SHIZUKU || action_id == ACTION_LIST_E.MANGETSUSOU)
 					{
 						if (info.visobj.success_cnt <= 0)
 						{
-							bool flag2 = false;
+							bool single_ng_line = false;
 							if ( !btl_playdata.IsBattlePlayMode() && (actionDataPtr.actionRadius & 4U) != 0U)
 							{
-								flag2 = true;
+								single_ng_line = true;
 							}
 							if (btl_playdata.IsBattlePlayMode() && (actionDataPtr.actionRadius & 8U) != 0U)
 							{
-								flag2 = true;
+								single_ng_line = true;
 							}
-							if (flag2)
+							if (single_ng_line)
 							{
 								info.summary_action_effect = 0;
 								btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, false, true, false, false, false);
 								ACTION_MESSAGE_SCENE_TYPE messageType = ACTION_MESSAGE_SCENE_TYPE.P_NG;
 								int mes_no = 1;
-								string text3 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageType, mes_no, flag, 0);
-								if (!string.IsNullOrEmpty(text3))
+								string ng_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageType, mes_no, normal_mode, 0);
+								if (!string.IsNullOrEmpty(ng_text))
 								{
-									string messtr2 = this.get_strwork();
-									btl_mess.make_btl_message(text3, ref messtr2, ref this.m_mesmake_info, null);
-									this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr2, CBtlMessage.MESTYPE.NORMAL, 0, null);
+									string ng_messtr = this.get_strwork();
+									btl_mess.make_btl_message(ng_text, ref ng_messtr, ref this.m_mesmake_info, null);
+									this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, ng_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 								}
 								return;
 							}
 						}
 					}
-					int num6 = 0;
-					for (int k = 0; k < num; k++)
+					int written_num = 0;
+					for (int k = 0; k < target_num; k++)
 					{
-						BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO4 = array[k];
-						if (!btl_ACTION_TARGETINFO4.msg_info.hide_msg)
+						BTL_ACTION_TARGETINFO vis_tar = targets[k];
+						if (!vis_tar.msg_info.hide_msg)
 						{
-							if (btl_ACTION_TARGETINFO4.msg_info.show_blank_msg)
+							if (vis_tar.msg_info.show_blank_msg)
 							{
 								this.make_blank_msg(ref info);
 							}
 							else
 							{
-								bool flag3 = true;
+								bool gets_line = true;
 								// For summary actions (misc flag 16) and self-reactions, only the
 								// first target that produced a message gets a line. Later targets
 								// are skipped unless they are reflects or player deaths.
-								if ((actionDataPtr.misc_flags & 16u) != 0u && num6 > 0)
+								if ((actionDataPtr.misc_flags & 16u) != 0u && written_num > 0)
 								{
-									flag3 = false;
+									gets_line = false;
 								}
-								if (info.for_selfreaction && num6 > 0)
+								if (info.for_selfreaction && written_num > 0)
 								{
-									flag3 = false;
+									gets_line = false;
 								}
-								bool flag4 = false;
+								bool personal_msg = false;
 								if ((actionDataPtr.misc_flags & 16u) == 0u)
 								{
-									flag4 = true;
+									personal_msg = true;
 								}
 								if (info.visobj.need_personal_msg)
 								{
-									flag4 = true;
+									personal_msg = true;
 								}
 								if (info.visobj.need_total_msg)
 								{
-									flag4 = false;
+									personal_msg = false;
 								}
 								// Player deaths always get their own named line.
-								if (btl_ACTION_TARGETINFO4.reaction == BTL_DMG_REACT.DEAD || btl_ACTION_TARGETINFO4.reaction == BTL_DMG_REACT.DEAD2)
+								if (vis_tar.reaction == BTL_DMG_REACT.DEAD || vis_tar.reaction == BTL_DMG_REACT.DEAD2)
 								{
-									if (btl_ACTION_TARGETINFO4.p_chara_info.IsSide() == GROUP_ABSID.PLAYER)
+									if (vis_tar.p_chara_info.IsSide() == GROUP_ABSID.PLAYER)
 									{
-										flag4 = true;
-										flag3 = true;
+										personal_msg = true;
+										gets_line = true;
 									}
 								}
-								bool flag5 = false;
-								if (btl_ACTION_TARGETINFO4.reaction == BTL_DMG_REACT.MAHOKANTA)
+								bool is_mahokanta = false;
+								if (vis_tar.reaction == BTL_DMG_REACT.MAHOKANTA)
 								{
-									flag5 = true;
+									is_mahokanta = true;
 								}
-								if (flag3 || flag5)
+								if (gets_line || is_mahokanta)
 								{
-									if (!flag4 && !flag5)
+									if (!personal_msg && !is_mahokanta)
 									{
 										info.summary_action_effect = 0;
 										btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, true, false, false, false);
@@ -2221,135 +2221,135 @@ public class CBtlMessage : CppClass
 									{
 										info.summary_action_effect = 0;
 										btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, false, false, false, false, false);
-										btl_mess.automake_chara_name(btl_ACTION_TARGETINFO4.target_unit_id, btl_ACTION_TARGETINFO4.p_chara_info, ref this.m_mesmake_info.target_name, true);
+										btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref this.m_mesmake_info.target_name, true);
 									}
-									string text4 = null;
-									int num7 = 0;
-									bool flag6 = false;
-									switch (btl_ACTION_TARGETINFO4.reaction)
+									string react_text = null;
+									int wait_cnt = 0;
+									bool from_table = false;
+									switch (vis_tar.reaction)
 									{
 									case BTL_DMG_REACT.DEAD_ALREADY:
-										if (num == 1)
+										if (target_num == 1)
 										{
-											text4 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)521);
-											num7 = 0;
+											react_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)521);
+											wait_cnt = 0;
 										}
 										break;
 									case BTL_DMG_REACT.HUKKATSU_FAIL:
-										text4 = btl_msg_act.GetBtlActionMessageText((BTLMES_ID)614);
-										num7 = 0;
+										react_text = btl_msg_act.GetBtlActionMessageText((BTLMES_ID)614);
+										wait_cnt = 0;
 										break;
 									case BTL_DMG_REACT.ACCUMLATE:
 									{
-										int tame_level = btl_ACTION_TARGETINFO4.tame_level;
+										int tame_level = vis_tar.tame_level;
 										if (tame_level > 0)
 										{
 											// Charge levels 1..n map to messages 270..270+n-1. For
 											// example, level 2 gives 271.
-											text4 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(270 + tame_level - 1));
-											num7 = 0;
+											react_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(270 + tame_level - 1));
+											wait_cnt = 0;
 										}
 										break;
 									}
 									case BTL_DMG_REACT.TENSION_SAGE:
 									{
-										int tame_level2 = btl_ACTION_TARGETINFO4.tame_level;
+										int tame_level2 = vis_tar.tame_level;
 										if (tame_level2 > 0)
 										{
-											text4 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TENSION_SAGE);
-											num7 = 0;
+											react_text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TENSION_SAGE);
+											wait_cnt = 0;
 										}
 										else
 										{
-											text4 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TENSION_RESET);
-											num7 = 0;
+											react_text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TENSION_RESET);
+											wait_cnt = 0;
 										}
 										break;
 									}
 									case BTL_DMG_REACT.MAHOKANTA:
-										if (btl_ACTION_TARGETINFO4.p_chara_info.IsSide() == GROUP_ABSID.PLAYER)
+										if (vis_tar.p_chara_info.IsSide() == GROUP_ABSID.PLAYER)
 										{
-											text4 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_REFLECT_MAHOKANTA_P);
+											react_text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_REFLECT_MAHOKANTA_P);
 										}
 										else
 										{
-											text4 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_REFLECT_MAHOKANTA_M);
+											react_text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_REFLECT_MAHOKANTA_M);
 										}
-										num7 = btl_mess.BTLMES_WAITTIME_CNT_MAHOKANTA;
+										wait_cnt = btl_mess.BTLMES_WAITTIME_CNT_MAHOKANTA;
 										break;
 									default:
 									{
-										string text5 = btl_mess.get_reaction_str((short)btl_ACTION_TARGETINFO4.reaction, ref info, btl_ACTION_TARGETINFO4);
-										if (!string.IsNullOrEmpty(text5))
+										string reaction_str = btl_mess.get_reaction_str((short)vis_tar.reaction, ref info, vis_tar);
+										if (!string.IsNullOrEmpty(reaction_str))
 										{
-											text4 = text5;
-											num7 = 0;
+											react_text = reaction_str;
+											wait_cnt = 0;
 										}
 										break;
 									}
 									}
-									if (btl_ACTION_TARGETINFO4.msg_info.is_mikawashi)
+									if (vis_tar.msg_info.is_mikawashi)
 									{
-										text4 = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)511);
-										num7 = 0;
+										react_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)511);
+										wait_cnt = 0;
 									}
 									// A target in another scene with the special result bit set
 									// overrides any text chosen above.
-									if (info.visobj.act_scene_id != btl_ACTION_TARGETINFO4.target_scene_id && (btl_ACTION_TARGETINFO4.result_status & 274877906944L) != 0L)
+									if (info.visobj.act_scene_id != vis_tar.target_scene_id && (vis_tar.result_status & 274877906944L) != 0L)
 									{
-										text4 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_RAPUSON_EVENT);
+										react_text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_RAPUSON_EVENT);
 									}
-									ACTION_MESSAGE_SCENE_TYPE action_MESSAGE_SCENE_TYPE = ACTION_MESSAGE_SCENE_TYPE.UNKNOWN;
-									if (string.IsNullOrEmpty(text4))
+									ACTION_MESSAGE_SCENE_TYPE scene_type = ACTION_MESSAGE_SCENE_TYPE.UNKNOWN;
+									if (string.IsNullOrEmpty(react_text))
 									{
-										action_MESSAGE_SCENE_TYPE = btl_mess.GetMessageSceneType(btl_ACTION_TARGETINFO4);
-										ACTION_LIST_E action_LIST_E3 = action_LIST_E;
-										int num8 = (int)actionDataPtr.effectType;
-										int num9 = (int)actionDataPtr.subEffectType;
-										if (0 < (int)btl_ACTION_TARGETINFO4.msg_info.default_effect)
+										scene_type = btl_mess.GetMessageSceneType(vis_tar);
+										ACTION_LIST_E msg_action_id = action_id;
+										int effect_no = (int)actionDataPtr.effectType;
+										int subeffect_no = (int)actionDataPtr.subEffectType;
+										if (0 < (int)vis_tar.msg_info.default_effect)
 										{
-											num8 = (int)btl_ACTION_TARGETINFO4.msg_info.default_effect;
-											num9 = (int)btl_ACTION_TARGETINFO4.msg_info.default_sub_effect;
+											effect_no = (int)vis_tar.msg_info.default_effect;
+											subeffect_no = (int)vis_tar.msg_info.default_sub_effect;
 										}
-										if (btl_ACTION_TARGETINFO4.msg_info.is_use_action_id_target)
+										if (vis_tar.msg_info.is_use_action_id_target)
 										{
-											action_LIST_E3 = btl_ACTION_TARGETINFO4.msg_info.action_id_target;
+											msg_action_id = vis_tar.msg_info.action_id_target;
 										}
-										if (btl_ACTION_TARGETINFO4.msg_info.is_use_only_default_effect)
+										if (vis_tar.msg_info.is_use_only_default_effect)
 										{
-											action_LIST_E3 = ACTION_LIST_E.NULL;
-											num8 = (int)btl_ACTION_TARGETINFO4.msg_info.default_effect;
-											num9 = (int)btl_ACTION_TARGETINFO4.msg_info.default_sub_effect;
+											msg_action_id = ACTION_LIST_E.NULL;
+											effect_no = (int)vis_tar.msg_info.default_effect;
+											subeffect_no = (int)vis_tar.msg_info.default_sub_effect;
 										}
 										// A sub effect of 0 is passed as -1. Presumably this means
 										// "any sub effect" to the lookup, so the effect-only entry
 										// is matched.
-										if (num9 == 0)
+										if (subeffect_no == 0)
 										{
-											num9 = -1;
+											subeffect_no = -1;
 										}
-										text4 = null;
-										if (btl_ACTION_TARGETINFO4.msg_info.is_use_only_default_effect)
+										react_text = null;
+										if (vis_tar.msg_info.is_use_only_default_effect)
 										{
-											text4 = btl_msg_act.ActionMessageMan.GetMessage(ACTION_LIST_E.NULL, (ACTION_EFFECT_E)num8, (ACTION_SUBEFFECT_E)num9, action_MESSAGE_SCENE_TYPE, (int)btl_ACTION_TARGETINFO4.msg_special_id, flag, 0);
+											react_text = btl_msg_act.ActionMessageMan.GetMessage(ACTION_LIST_E.NULL, (ACTION_EFFECT_E)effect_no, (ACTION_SUBEFFECT_E)subeffect_no, scene_type, (int)vis_tar.msg_special_id, normal_mode, 0);
 										}
 										else
 										{
-											if (2000 < (int)action_LIST_E3)
+											if (2000 < (int)msg_action_id)
 											{
-												text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E3, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE, (int)btl_ACTION_TARGETINFO4.msg_special_id, flag, 0);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(msg_action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, scene_type, (int)vis_tar.msg_special_id, normal_mode, 0);
 											}
-											if (string.IsNullOrEmpty(text4))
+											if (string.IsNullOrEmpty(react_text))
 											{
-												text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, (ACTION_EFFECT_E)num8, (ACTION_SUBEFFECT_E)num9, action_MESSAGE_SCENE_TYPE, (int)btl_ACTION_TARGETINFO4.msg_special_id, flag, 0);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)effect_no, (ACTION_SUBEFFECT_E)subeffect_no, scene_type, (int)vis_tar.msg_special_id, normal_mode, 0);
 											}
 										}
-										flag6 = true;
-										num7 = 0;
+										from_table = true;
+										wait_cnt = 0;
 									}
 									// When no text is found, the target adds nothing and is not
-									// counted in num6.
-									if (string.IsNullOrEmpty(text4))
+									// counted in written_num.
+									if (string.IsNullOrEmpty(react_text))
 									{
 										continue;
 									}
@@ -2359,7 +2359,7 @@ public class CBtlMessage : CppClass
 									// to 0.
 									if ((actionDataPtr.misc_flags & 16u) == 0u)
 									{
-										point = btl_ACTION_TARGETINFO4.add_point;
+										point = vis_tar.add_point;
 									}
 									else
 									{
@@ -2367,39 +2367,39 @@ public class CBtlMessage : CppClass
 									}
 									this.m_mesmake_info.SetValue(mes_no, point, 0);
 									CBtlMessage.MESLIST meslist = null;
-									int num10 = 0;
+									int line_no = 0;
 									for (;;)
 									{
-										if (btl_ACTION_TARGETINFO4.msg_info.hide_standard_msg)
+										if (vis_tar.msg_info.hide_standard_msg)
 										{
 											break;
 										}
 										// Later lines are looked up with the action's own effect,
 										// not the per-target default.
-										if (num10 >= 1)
+										if (line_no >= 1)
 										{
-											text4 = null;
-											if (2000 < (int)action_LIST_E)
+											react_text = null;
+											if (2000 < (int)action_id)
 											{
-												text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_MESSAGE_SCENE_TYPE, (int)btl_ACTION_TARGETINFO4.msg_special_id, flag, num10);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, scene_type, (int)vis_tar.msg_special_id, normal_mode, line_no);
 											}
-											if (string.IsNullOrEmpty(text4))
+											if (string.IsNullOrEmpty(react_text))
 											{
-												text4 = btl_msg_act.ActionMessageMan.GetMessage(action_LIST_E2, action_EFFECT_E, action_SUBEFFECT_E, action_MESSAGE_SCENE_TYPE, (int)btl_ACTION_TARGETINFO4.msg_special_id, flag, num10);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, effect_id, subeffect_id, scene_type, (int)vis_tar.msg_special_id, normal_mode, line_no);
 											}
-											if (string.IsNullOrEmpty(text4))
+											if (string.IsNullOrEmpty(react_text))
 											{
 												break;
 											}
 										}
-										string messtr3 = this.get_strwork();
-										btl_mess.make_btl_message(text4, ref messtr3, ref this.m_mesmake_info, array2);
-										if (flag4 || btl_ACTION_TARGETINFO4.is_alone)
+										string line_messtr = this.get_strwork();
+										btl_mess.make_btl_message(react_text, ref line_messtr, ref this.m_mesmake_info, target_names);
+										if (personal_msg || vis_tar.is_alone)
 										{
-											num7 = btl_mess.BTLMES_WAITTIME_CNT_ACTION_ALONE;
+											wait_cnt = btl_mess.BTLMES_WAITTIME_CNT_ACTION_ALONE;
 										}
-										meslist = this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO4.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr3, CBtlMessage.MESTYPE.NORMAL, num7, null);
-										if (action_LIST_E == ACTION_LIST_E.BEHOMARA || action_LIST_E == ACTION_LIST_E.BEHOMAZUN)
+										meslist = this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, 0, BTLMES_WAIT.CNT, line_messtr, CBtlMessage.MESTYPE.NORMAL, wait_cnt, null);
+										if (action_id == ACTION_LIST_E.BEHOMARA || action_id == ACTION_LIST_E.BEHOMAZUN)
 										{
 											if ( !btl_playdata.IsBattlePlayMode())
 											{
@@ -2409,47 +2409,47 @@ public class CBtlMessage : CppClass
 												}
 											}
 										}
-										// Only table-driven text (flag6) has follow-up lines.
+										// Only table-driven text (from_table) has follow-up lines.
 										// Fixed reaction texts stop after one line.
-										if (!flag6)
+										if (!from_table)
 										{
 											break;
 										}
-										if (action_MESSAGE_SCENE_TYPE == ACTION_MESSAGE_SCENE_TYPE.UNKNOWN)
+										if (scene_type == ACTION_MESSAGE_SCENE_TYPE.UNKNOWN)
 										{
 											break;
 										}
-										num10++;
+										line_no++;
 									}
 									// The heal sound is tied to the last heal line for action ids
 									// 0..700 in NORMAL mode.
-									if (this.m_use_mode == BTLMES_MODE.NORMAL && (int)action_LIST_E >= 0 && (int)action_LIST_E < 701 && (actionDataPtr.effectType == ACTION_EFFECT_E.KAIFUKU || actionDataPtr.effectType == ACTION_EFFECT_E.ZENKAIFUKU))
+									if (this.m_use_mode == BTLMES_MODE.NORMAL && (int)action_id >= 0 && (int)action_id < 701 && (actionDataPtr.effectType == ACTION_EFFECT_E.KAIFUKU || actionDataPtr.effectType == ACTION_EFFECT_E.ZENKAIFUKU))
 									{
-										if (btl_ACTION_TARGETINFO4.reaction == BTL_DMG_REACT.HEAL && meslist != null)
+										if (vis_tar.reaction == BTL_DMG_REACT.HEAL && meslist != null)
 										{
 											meslist.snd_id = CBtlMessage.BTLMES_SNDCTRL.HOIMI;
 										}
 									}
-									if (!btl_ACTION_TARGETINFO4.msg_info.hide_extended_msg)
+									if (!vis_tar.msg_info.hide_extended_msg)
 									{
-										if (btl_ACTION_TARGETINFO4.tension_level == TENSION_LEVEL.HIGH || btl_ACTION_TARGETINFO4.tension_level == TENSION_LEVEL.SUPER)
+										if (vis_tar.tension_level == TENSION_LEVEL.HIGH || vis_tar.tension_level == TENSION_LEVEL.SUPER)
 										{
-											int num11 = -1;
-											if (btl_ACTION_TARGETINFO4.tension_level == TENSION_LEVEL.HIGH)
+											int tension_ofs = -1;
+											if (vis_tar.tension_level == TENSION_LEVEL.HIGH)
 											{
-												num11 = 0;
+												tension_ofs = 0;
 											}
-											else if (btl_ACTION_TARGETINFO4.tension_level == TENSION_LEVEL.SUPER)
+											else if (vis_tar.tension_level == TENSION_LEVEL.SUPER)
 											{
-												num11 = 1;
+												tension_ofs = 1;
 											}
-											if (0 <= num11)
+											if (0 <= tension_ofs)
 											{
 												// When the standard line is hidden, two blank lines
 												// are queued first.
-												if (btl_ACTION_TARGETINFO4.msg_info.hide_standard_msg)
+												if (vis_tar.msg_info.hide_standard_msg)
 												{
-													if (btl_ACTION_TARGETINFO4.tension_level == TENSION_LEVEL.SUPER || btl_ACTION_TARGETINFO4.tension_level == TENSION_LEVEL.HIGH)
+													if (vis_tar.tension_level == TENSION_LEVEL.SUPER || vis_tar.tension_level == TENSION_LEVEL.HIGH)
 													{
 														this.make_blank_msg(ref info);
 														this.make_blank_msg(ref info);
@@ -2457,24 +2457,24 @@ public class CBtlMessage : CppClass
 												}
 												string messtr = this.get_strwork();
 												// Tension HIGH uses message 278 and SUPER uses 279.
-												btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(278 + num11)), ref messtr, ref this.m_mesmake_info, null);
-												meslist = this.add_meslist(info.visobj, info.unique_id, btl_ACTION_TARGETINFO4.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.AFTER_EFFECT, 0, null);
+												btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(278 + tension_ofs)), ref messtr, ref this.m_mesmake_info, null);
+												meslist = this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.AFTER_EFFECT, 0, null);
 											}
 										}
 									}
-									num6++;
+									written_num++;
 								}
 							}
 						}
 					}
 					// With several targets, when every target was unaffected and none produced a
 					// line, one shared "nothing changed" line is added.
-					if (num > 1 && num3 == num && num6 == 0)
+					if (target_num > 1 && no_effect_num == target_num && written_num == 0)
 					{
-						string added_str2 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_NOTCHANGE_VALUE_0);
-						string messtr4 = this.get_strwork();
-						btl_mess.make_btl_message(added_str2, ref messtr4, ref this.m_mesmake_info, null);
-						this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr4, CBtlMessage.MESTYPE.NORMAL, 0, null);
+						string notchange_str = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_NOTCHANGE_VALUE_0);
+						string notchange_messtr = this.get_strwork();
+						btl_mess.make_btl_message(notchange_str, ref notchange_messtr, ref this.m_mesmake_info, null);
+						this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, notchange_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 					}
 				}
 			}
@@ -2505,12 +2505,12 @@ public class CBtlMessage : CppClass
 		{
 			unit_id = info.visobj.unit_id;
 		}
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
-		btl_mess.automake_chara_name(unit_id, info.action_chara, ref btl_MESMAKE_INFO.actor_name, true);
+		CBtlMessage.BTL_MESMAKE_INFO recover_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		recover_info.Initialize();
+		btl_mess.automake_chara_name(unit_id, info.action_chara, ref recover_info.actor_name, true);
 		// Each entry holds a mask, the required value and a message id. The last entry, with
 		// int.MaxValue as the mask, ends the walk.
-		CBtlMessage.STATUS_REV[] array = new CBtlMessage.STATUS_REV[]
+		CBtlMessage.STATUS_REV[] rev_table = new CBtlMessage.STATUS_REV[]
 		{
 			new CBtlMessage.STATUS_REV(4L, 4L, 452),
 			new CBtlMessage.STATUS_REV(24L, 24L, 453),
@@ -2542,12 +2542,12 @@ public class CBtlMessage : CppClass
 			new CBtlMessage.STATUS_REV(137438953472L, 137438953472L, 487),
 			new CBtlMessage.STATUS_REV(2147483647L, 2147483647L, -1)
 		};
-		int num = 0;
+		int rev_idx = 0;
 		for (;;)
 		{
-			long mask_status = array[num].mask_status;
-			long off_status = array[num].off_status;
-			int message_id = array[num].message_id;
+			long mask_status = rev_table[rev_idx].mask_status;
+			long off_status = rev_table[rev_idx].off_status;
+			int message_id = rev_table[rev_idx].message_id;
 			if (mask_status == 2147483647L)
 			{
 				break;
@@ -2556,11 +2556,11 @@ public class CBtlMessage : CppClass
 			if ((status_bit & mask_status) == off_status)
 			{
 				string btlExtMessageText = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)message_id);
-				string messtr2 = this.get_strwork();
-				btl_mess.make_btl_message(btlExtMessageText, ref messtr2, ref btl_MESMAKE_INFO, null);
-				this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr2, CBtlMessage.MESTYPE.NORMAL, 0, null);
+				string line_messtr = this.get_strwork();
+				btl_mess.make_btl_message(btlExtMessageText, ref line_messtr, ref recover_info, null);
+				this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, line_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 			}
-			num++;
+			rev_idx++;
 		}
 	}
 
@@ -2583,27 +2583,27 @@ public class CBtlMessage : CppClass
 		{
 			return;
 		}
-		string empty = string.Empty;
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
-		btl_mess.automake_chara_name(take_item_target.unit_id, take_item_target, ref btl_MESMAKE_INFO.target_name, true);
-		btl_MESMAKE_INFO.item_name.m_unit_id = take_item_id;
-		itemdata.GetItemNameString(take_item_id, ref btl_MESMAKE_INFO.item_name.m_name, 0);
-		btl_MESMAKE_INFO.item_name.SetWordInfo();
-		btl_mess.GetBtlCharaName(take_item_actor.unit_id, out btl_MESMAKE_INFO.actor_name.m_name, GROUP_ABSID.PLAYER);
-		empty = this.get_strwork();
-		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TREASURE), ref empty, ref btl_MESMAKE_INFO, null);
-		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.KEY, empty, CBtlMessage.MESTYPE.NORMAL, 0, null);
-		empty = this.get_strwork();
+		string messtr = string.Empty;
+		CBtlMessage.BTL_MESMAKE_INFO item_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		item_info.Initialize();
+		btl_mess.automake_chara_name(take_item_target.unit_id, take_item_target, ref item_info.target_name, true);
+		item_info.item_name.m_unit_id = take_item_id;
+		itemdata.GetItemNameString(take_item_id, ref item_info.item_name.m_name, 0);
+		item_info.item_name.SetWordInfo();
+		btl_mess.GetBtlCharaName(take_item_actor.unit_id, out item_info.actor_name.m_name, GROUP_ABSID.PLAYER);
+		messtr = this.get_strwork();
+		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TREASURE), ref messtr, ref item_info, null);
+		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
+		messtr = this.get_strwork();
 		if (take_item_in_hukuro)
 		{
-			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)251), ref empty, ref btl_MESMAKE_INFO, null);
+			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)251), ref messtr, ref item_info, null);
 		}
 		else
 		{
-			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)252), ref empty, ref btl_MESMAKE_INFO, null);
+			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)252), ref messtr, ref item_info, null);
 		}
-		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.KEY, empty, CBtlMessage.MESTYPE.NORMAL, 0, null);
+		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 	}
 
 	public void make_break_item_msg(ref CBtlMessage.BTL_MESMAKE_ARGINFO info, int break_item_id)
@@ -2653,17 +2653,17 @@ public class CBtlMessage : CppClass
 			visobj_unit_id = info.visobj.unit_id;
 			if (info.visobj.target_info != null)
 			{
-				BTL_ACTION_TARGETINFO btl_ACTION_TARGETINFO = info.visobj.target_info[0];
-				if (btl_ACTION_TARGETINFO != null)
+				BTL_ACTION_TARGETINFO first_target = info.visobj.target_info[0];
+				if (first_target != null)
 				{
-					if (!btl_ACTION_TARGETINFO.msg_info.is_tame_reset)
+					if (!first_target.msg_info.is_tame_reset)
 					{
-						if (0 < btl_ACTION_TARGETINFO.tame_level || btl_ACTION_TARGETINFO.msg_info.default_effect == ACTION_EFFECT_E.TENSION_SAGE)
+						if (0 < first_target.tame_level || first_target.msg_info.default_effect == ACTION_EFFECT_E.TENSION_SAGE)
 						{
 							ACTION_MESSAGE_SCENE_TYPE messageType;
 							if (info.action_chara && info.action_chara.IsSide() == GROUP_ABSID.PLAYER)
 							{
-								if (btl_ACTION_TARGETINFO.msg_info.is_success)
+								if (first_target.msg_info.is_success)
 								{
 									messageType = ACTION_MESSAGE_SCENE_TYPE.P_OK;
 								}
@@ -2672,7 +2672,7 @@ public class CBtlMessage : CppClass
 									messageType = ACTION_MESSAGE_SCENE_TYPE.P_NG;
 								}
 							}
-							else if (btl_ACTION_TARGETINFO.msg_info.is_success)
+							else if (first_target.msg_info.is_success)
 							{
 								messageType = ACTION_MESSAGE_SCENE_TYPE.M_OK;
 							}
@@ -2683,11 +2683,11 @@ public class CBtlMessage : CppClass
 							string text = btl_msg_act.ActionMessageMan.GetMessage(ACTION_EFFECT_E.TENSION_SAGE, ACTION_SUBEFFECT_E.NULL, messageType, 0, false, 0);
 							if (!string.IsNullOrEmpty(text))
 							{
-								CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-								btl_MESMAKE_INFO.Initialize();
-								btl_mess.automake_chara_name(visobj_unit_id, info.action_chara, ref btl_MESMAKE_INFO.target_name, true);
-								btl_MESMAKE_INFO.SetValue(0, btl_ACTION_TARGETINFO.GetChngPoint(), 0);
-								btl_mess.make_btl_message(text, ref messtr, ref btl_MESMAKE_INFO, null);
+								CBtlMessage.BTL_MESMAKE_INFO sage_info = new CBtlMessage.BTL_MESMAKE_INFO();
+								sage_info.Initialize();
+								btl_mess.automake_chara_name(visobj_unit_id, info.action_chara, ref sage_info.target_name, true);
+								sage_info.SetValue(0, first_target.GetChngPoint(), 0);
+								btl_mess.make_btl_message(text, ref messtr, ref sage_info, null);
 								this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.AUTO, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 								return;
 							}
@@ -2697,48 +2697,48 @@ public class CBtlMessage : CppClass
 			}
 		}
 		string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TENSION_RESET);
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO2 = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO2.Initialize();
-		btl_mess.automake_chara_name(visobj_unit_id, info.action_chara, ref btl_MESMAKE_INFO2.target_name, true);
-		btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref btl_MESMAKE_INFO2, null);
+		CBtlMessage.BTL_MESMAKE_INFO reset_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		reset_info.Initialize();
+		btl_mess.automake_chara_name(visobj_unit_id, info.action_chara, ref reset_info.target_name, true);
+		btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref reset_info, null);
 		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 	}
 
 	public void make_self_recover_hp(ref CBtlMessage.BTL_MESMAKE_ARGINFO info, BTL_ACTION_TARGETINFO pVisTarget)
 	{
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
+		CBtlMessage.BTL_MESMAKE_INFO recover_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		recover_info.Initialize();
 		info.summary_action_effect = 0;
-		btl_mess.convert_mesmake_info(ref info, ref btl_MESMAKE_INFO, false, false, false, false, false);
-		btl_mess.automake_chara_name(pVisTarget.target_unit_id, pVisTarget.p_chara_info, ref btl_MESMAKE_INFO.target_name, true);
-		btl_MESMAKE_INFO.SetValue(0, pVisTarget.add_point, 0);
-		btl_MESMAKE_INFO.avg_header = string.Empty;
+		btl_mess.convert_mesmake_info(ref info, ref recover_info, false, false, false, false, false);
+		btl_mess.automake_chara_name(pVisTarget.target_unit_id, pVisTarget.p_chara_info, ref recover_info.target_name, true);
+		recover_info.SetValue(0, pVisTarget.add_point, 0);
+		recover_info.avg_header = string.Empty;
 		string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.HP_RECOVER);
 		string messtr = this.get_strwork();
-		btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref btl_MESMAKE_INFO, null);
+		btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref recover_info, null);
 		this.add_meslist(info.visobj, info.unique_id, pVisTarget.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 	}
 
 	public void make_self_recover_mp(ref CBtlMessage.BTL_MESMAKE_ARGINFO info, BTL_ACTION_TARGETINFO pVisTarget)
 	{
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
+		CBtlMessage.BTL_MESMAKE_INFO recover_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		recover_info.Initialize();
 		info.summary_action_effect = 0;
-		btl_mess.convert_mesmake_info(ref info, ref btl_MESMAKE_INFO, false, false, false, false, false);
-		btl_mess.automake_chara_name(pVisTarget.target_unit_id, pVisTarget.p_chara_info, ref btl_MESMAKE_INFO.target_name, true);
-		btl_MESMAKE_INFO.SetValue(0, pVisTarget.add_point, 0);
-		btl_MESMAKE_INFO.avg_header = string.Empty;
+		btl_mess.convert_mesmake_info(ref info, ref recover_info, false, false, false, false, false);
+		btl_mess.automake_chara_name(pVisTarget.target_unit_id, pVisTarget.p_chara_info, ref recover_info.target_name, true);
+		recover_info.SetValue(0, pVisTarget.add_point, 0);
+		recover_info.avg_header = string.Empty;
 		string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.MP_RECOVER);
 		string messtr = this.get_strwork();
-		btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref btl_MESMAKE_INFO, null);
+		btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref recover_info, null);
 		this.add_meslist(info.visobj, info.unique_id, pVisTarget.sub_unique_id, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 	}
 
 	public void make_kairyu_event(ref CBtlMessage.BTL_MESMAKE_ARGINFO info)
 	{
 		string messtr = this.get_strwork();
-		string messtr2 = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_START);
-		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr2, CBtlMessage.MESTYPE.NORMAL, 50, null);
+		string start_messtr = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_START);
+		this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, start_messtr, CBtlMessage.MESTYPE.NORMAL, 50, null);
 		string name = string.Empty;
 		int unit_id = 0;
 		GROUP_ABSID side = GROUP_ABSID.UNKNOWN;
@@ -2813,16 +2813,16 @@ public class CBtlMessage : CppClass
 	public int MakeMsgLose()
 	{
 		string messtr = this.get_strwork();
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
-		btl_mess.GetBtlCharaName(1000, out btl_MESMAKE_INFO.actor_name.m_name, GROUP_ABSID.PLAYER);
-		BTLMES_ID btlmes_ID = BTLMES_ID.LOOSE;
-		int num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.PLAYER, null, 32, true, true, false, -1, false);
-		if (num < 2)
+		CBtlMessage.BTL_MESMAKE_INFO lose_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		lose_info.Initialize();
+		btl_mess.GetBtlCharaName(1000, out lose_info.actor_name.m_name, GROUP_ABSID.PLAYER);
+		BTLMES_ID lose_msg_id = BTLMES_ID.LOOSE;
+		int party_num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.PLAYER, null, 32, true, true, false, -1, false);
+		if (party_num < 2)
 		{
-			btlmes_ID = (BTLMES_ID)231;
+			lose_msg_id = (BTLMES_ID)231;
 		}
-		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(btlmes_ID), ref messtr, ref btl_MESMAKE_INFO, null);
+		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(lose_msg_id), ref messtr, ref lose_info, null);
 		this.add_meslist(null, 10000, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		return 0;
 	}
@@ -2839,60 +2839,60 @@ public class CBtlMessage : CppClass
 		AfterBattle afterBattle = StateFlowBaseTemplate<AfterBattle, AfterBattleStatus>.Get();
 		CHK_BTLROUND_INFO result = Result.GetResult();
 		CUserData saveData_Dangerous = dq_main.SaveData.UserData;
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
-		bool eventBattleEnemyName = btl_mess.GetEventBattleEnemyName(ref btl_MESMAKE_INFO.target_name);
+		CBtlMessage.BTL_MESMAKE_INFO victory_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		victory_info.Initialize();
+		bool eventBattleEnemyName = btl_mess.GetEventBattleEnemyName(ref victory_info.target_name);
 		if (!eventBattleEnemyName)
 		{
 			// When more monsters were defeated in total than of the lead kind, the generic horde
 			// name is used with the total count.
 			if (result.defeat_p_unit_num < result.defeat_p_unit_num2)
 			{
-				btl_MESMAKE_INFO.target_name.m_name = btl_mess.get_mamononomure();
-				btl_MESMAKE_INFO.target_name.m_num = result.defeat_p_unit_num2;
-				btl_MESMAKE_INFO.target_name.SetWordInfo();
+				victory_info.target_name.m_name = btl_mess.get_mamononomure();
+				victory_info.target_name.m_num = result.defeat_p_unit_num2;
+				victory_info.target_name.SetWordInfo();
 			}
 			else
 			{
-				btl_MESMAKE_INFO.target_name.m_num = result.defeat_p_unit_num;
-				BTL_CHARA_INFO btl_CHARA_INFO = new BTL_CHARA_INFO();
-				btl_CHARA_INFO.Initialize();
-				btl_CHARA_INFO.group_id = GROUP_ID.MONSTERS1;
-				btl_mess.automake_chara_name(result.defeat_p_unit_id, btl_CHARA_INFO, ref btl_MESMAKE_INFO.target_name, false);
-				btl_MESMAKE_INFO.target_name.m_num = result.defeat_p_unit_num;
+				victory_info.target_name.m_num = result.defeat_p_unit_num;
+				BTL_CHARA_INFO name_chara = new BTL_CHARA_INFO();
+				name_chara.Initialize();
+				name_chara.group_id = GROUP_ID.MONSTERS1;
+				btl_mess.automake_chara_name(result.defeat_p_unit_id, name_chara, ref victory_info.target_name, false);
+				victory_info.target_name.m_num = result.defeat_p_unit_num;
 			}
 		}
 		text = this.get_strwork();
 		// Message id is 310 plus the defeat type.
-		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(310 + (int)result.defeat_type)), ref text, ref btl_MESMAKE_INFO, null);
+		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(310 + (int)result.defeat_type)), ref text, ref victory_info, null);
 		meslist = this.add_meslist(null, msg_id, 0, 0, BTLMES_WAIT.KEY, text, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		if (meslist != null)
 		{
 			this.ChangeWindowMode(BTLMES_WIN.WINMODE, meslist);
 		}
-		bool flag = false;
+		bool leveled_up = false;
 		if (result.result_type == 0)
 		{
 			if (result.exp > 0)
 			{
-				CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO2 = new CBtlMessage.BTL_MESMAKE_INFO();
-				btl_MESMAKE_INFO2.Initialize();
-				btl_MESMAKE_INFO2.SetValue(0, result.exp, 0);
-				int num = 0;
-				BTL_CHARA_INFO[] array = new BTL_CHARA_INFO[32];
-				int num2 = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, array, 32, true, true, true, -1, false);
-				for (int i = 0; i < num2; i++)
+				CBtlMessage.BTL_MESMAKE_INFO exp_info = new CBtlMessage.BTL_MESMAKE_INFO();
+				exp_info.Initialize();
+				exp_info.SetValue(0, result.exp, 0);
+				int alive_hero_num = 0;
+				BTL_CHARA_INFO[] heroes = new BTL_CHARA_INFO[32];
+				int hero_num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, heroes, 32, true, true, true, -1, false);
+				for (int i = 0; i < hero_num; i++)
 				{
 					// The actor name ends as the last living hero. The count picks message 130 for
 					// several heroes and 131 for one.
-					if (0 < array[i].GetHp())
+					if (0 < heroes[i].GetHp())
 					{
-						btl_mess.GetBtlCharaName(1000 + array[i].scene_id, out btl_MESMAKE_INFO2.actor_name.m_name, GROUP_ABSID.PLAYER);
-						num++;
+						btl_mess.GetBtlCharaName(1000 + heroes[i].scene_id, out exp_info.actor_name.m_name, GROUP_ABSID.PLAYER);
+						alive_hero_num++;
 					}
 				}
 				BTLMES_ID btlmessage_id;
-				if (1 < num)
+				if (1 < alive_hero_num)
 				{
 					btlmessage_id = (BTLMES_ID)130;
 				}
@@ -2900,82 +2900,82 @@ public class CBtlMessage : CppClass
 				{
 					btlmessage_id = (BTLMES_ID)131;
 				}
-				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(btlmessage_id), ref text, ref btl_MESMAKE_INFO2, null);
+				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(btlmessage_id), ref text, ref exp_info, null);
 				afterBattle.AddMessageGetExp(text);
 			}
             for (int j = 0; j < 4; j++)
             {
-                int num3 = saveData_Dangerous.GetPartyOrder(j);
-                if (!saveData_Dangerous.CheckCharaNowParty(num3))
+                int chara_id = saveData_Dangerous.GetPartyOrder(j);
+                if (!saveData_Dangerous.CheckCharaNowParty(chara_id))
                 {
                     continue;
                 }
-				if (saveData_Dangerous.GetHp(num3, GETUSER_PARAM.GETUSER_PARAM_NOW) < 1)
+				if (saveData_Dangerous.GetHp(chara_id, GETUSER_PARAM.GETUSER_PARAM_NOW) < 1)
 				{
 					continue;
 				}
-				int num4 = result.exp;
-				DQ_PERSON_STATUS_PARAM unitParamCharaID = saveData_Dangerous.GetUnitParamCharaID(num3);
+				int exp_left = result.exp;
+				DQ_PERSON_STATUS_PARAM unitParamCharaID = saveData_Dangerous.GetUnitParamCharaID(chara_id);
 				// Experience is applied one level at a time. For example, 500 exp with 120 needed
 				// for the next level gives one level-up and carries 380 into the next step.
-				while (0 < num4)
+				while (0 < exp_left)
 				{
-					int num5 = unitParamCharaID.GetLevel() + 1;
+					int next_level = unitParamCharaID.GetLevel() + 1;
 					// Past level 98 the remaining experience is added in one step, and no further
 					// level-ups are processed.
-					if (98 < num5)
+					if (98 < next_level)
 					{
-						unitParamCharaID.AddExp(num4);
+						unitParamCharaID.AddExp(exp_left);
 						break;
 					}
-					int nextExp = player_grow.GetNextExp(num3, num5);
-					int num6 = nextExp - (int)unitParamCharaID.GetExp();
-					if (num4 < num6)
+					int nextExp = player_grow.GetNextExp(chara_id, next_level);
+					int need_exp = nextExp - (int)unitParamCharaID.GetExp();
+					if (exp_left < need_exp)
 					{
-						unitParamCharaID.AddExp(num4);
+						unitParamCharaID.AddExp(exp_left);
 						break;
 					}
 					text = this.get_strwork();
-					num4 -= num6;
-					unitParamCharaID.AddExp(num6);
-					CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO3 = new CBtlMessage.BTL_MESMAKE_INFO();
-					btl_MESMAKE_INFO3.Initialize();
-					btl_mess.GetBtlCharaName(1000 + num3, out btl_MESMAKE_INFO3.actor_name.m_name, GROUP_ABSID.PLAYER);
-					btl_MESMAKE_INFO3.SetValue(0, num5 + 1, 0);
-					flag = true;
+					exp_left -= need_exp;
+					unitParamCharaID.AddExp(need_exp);
+					CBtlMessage.BTL_MESMAKE_INFO lvup_info = new CBtlMessage.BTL_MESMAKE_INFO();
+					lvup_info.Initialize();
+					btl_mess.GetBtlCharaName(1000 + chara_id, out lvup_info.actor_name.m_name, GROUP_ABSID.PLAYER);
+					lvup_info.SetValue(0, next_level + 1, 0);
+					leveled_up = true;
 					CUserData.LEVELUP_INFO levelup_info = new CUserData.LEVELUP_INFO();
-					saveData_Dangerous.LevelUp(num3, levelup_info);
-					// flag was set just above, so the level-up is always recorded.
-					if (flag)
+					saveData_Dangerous.LevelUp(chara_id, levelup_info);
+					// leveled_up was set just above, so the level-up is always recorded.
+					if (leveled_up)
 					{
 						afterBattle.AddLvUp(j, levelup_info);
 					}
-					CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO4 = new CBtlMessage.BTL_MESMAKE_INFO();
-					btl_MESMAKE_INFO4.Initialize();
-					btl_mess.GetBtlCharaName(1000 + num3, out btl_MESMAKE_INFO4.actor_name.m_name, GROUP_ABSID.PLAYER);
+					CBtlMessage.BTL_MESMAKE_INFO learn_info = new CBtlMessage.BTL_MESMAKE_INFO();
+					learn_info.Initialize();
+					btl_mess.GetBtlCharaName(1000 + chara_id, out learn_info.actor_name.m_name, GROUP_ABSID.PLAYER);
 					int[] new_action_table = new int[128];
-					int num7 = user_param.CheckUserActMagicTable(num3, unitParamCharaID, new_action_table, ACTION_TYPE.SPELL);
-					if (0 < num7)
+					int learn_num = user_param.CheckUserActMagicTable(chara_id, unitParamCharaID, new_action_table, ACTION_TYPE.SPELL);
+					if (0 < learn_num)
 					{
-						afterBattle.SetLearnList(j, new_action_table, num7);
+						afterBattle.SetLearnList(j, new_action_table, learn_num);
 					}
-					num7 = user_param.CheckUserActMagicTable(num3, unitParamCharaID, new_action_table, ACTION_TYPE.SKILL);
-					if (0 < num7)
+					learn_num = user_param.CheckUserActMagicTable(chara_id, unitParamCharaID, new_action_table, ACTION_TYPE.SKILL);
+					if (0 < learn_num)
 					{
-						afterBattle.SetLearnList(j, new_action_table, num7);
+						afterBattle.SetLearnList(j, new_action_table, learn_num);
 					}
-					int[] array2 = new int[8];
+					int[] powerup_table = new int[8];
 
-					user_param.CheckPowerupUserAct(num3, num5 + 1, array2, 8, 2);
+					user_param.CheckPowerupUserAct(chara_id, next_level + 1, powerup_table, 8, 2);
                 }
 			}
 			if (result.gold > 0)
 			{
 				text = this.get_strwork();
-				CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO5 = new CBtlMessage.BTL_MESMAKE_INFO();
-				btl_MESMAKE_INFO5.Initialize();
-				btl_MESMAKE_INFO5.SetValue(0, result.gold, 0);
-				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.GETGOLD), ref text, ref btl_MESMAKE_INFO5, null);
+				CBtlMessage.BTL_MESMAKE_INFO gold_info = new CBtlMessage.BTL_MESMAKE_INFO();
+				gold_info.Initialize();
+				gold_info.SetValue(0, result.gold, 0);
+				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.GETGOLD), ref text, ref gold_info, null);
 				afterBattle.AddMessageForAll(text, false);
 			}
 			bool item_check = false;
@@ -2990,64 +2990,64 @@ public class CBtlMessage : CppClass
 			// unit id are positive.
 			for (int k = 0; k < 4; k++)
 			{
-				int num8 = result.unit_id[k];
-				int num9 = result.item[k];
-				if (num9 > 0 && num8 > 0)
+				int target_unit_id = result.unit_id[k];
+				int item_id = result.item[k];
+				if (item_id > 0 && target_unit_id > 0)
 				{
-					int num10 = -1;
-					bool flag2 = false;
-					btl_playdata.TakeItemImmediately(num9, ref num10, num8, ref flag2, false);
-					CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO6 = new CBtlMessage.BTL_MESMAKE_INFO();
-					btl_MESMAKE_INFO6.Initialize();
-					BTL_CHARA_INFO btl_CHARA_INFO2 = new BTL_CHARA_INFO();
-					btl_CHARA_INFO2.Initialize();
-					btl_CHARA_INFO2.group_id = GROUP_ID.MONSTERS1;
-					btl_mess.automake_chara_name(num8, btl_CHARA_INFO2, ref btl_MESMAKE_INFO6.target_name, false);
-					btl_MESMAKE_INFO6.item_name.m_unit_id = num9;
-					itemdata.GetItemNameString(num9, ref btl_MESMAKE_INFO6.item_name.m_name, 0);
-					btl_MESMAKE_INFO6.item_name.SetWordInfo();
-					btl_mess.GetBtlCharaName(num10, out btl_MESMAKE_INFO6.actor_name.m_name, GROUP_ABSID.PLAYER);
+					int taker_unit_id = -1;
+					bool in_hukuro = false;
+					btl_playdata.TakeItemImmediately(item_id, ref taker_unit_id, target_unit_id, ref in_hukuro, false);
+					CBtlMessage.BTL_MESMAKE_INFO item_info = new CBtlMessage.BTL_MESMAKE_INFO();
+					item_info.Initialize();
+					BTL_CHARA_INFO owner_chara = new BTL_CHARA_INFO();
+					owner_chara.Initialize();
+					owner_chara.group_id = GROUP_ID.MONSTERS1;
+					btl_mess.automake_chara_name(target_unit_id, owner_chara, ref item_info.target_name, false);
+					item_info.item_name.m_unit_id = item_id;
+					itemdata.GetItemNameString(item_id, ref item_info.item_name.m_name, 0);
+					item_info.item_name.SetWordInfo();
+					btl_mess.GetBtlCharaName(taker_unit_id, out item_info.actor_name.m_name, GROUP_ABSID.PLAYER);
 					text = this.get_strwork();
-					btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TREASURE), ref text, ref btl_MESMAKE_INFO6, null);
+					btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TREASURE), ref text, ref item_info, null);
 					afterBattle.AddMessageForAll(text, false);
 					text = this.get_strwork();
-					if (flag2)
+					if (in_hukuro)
 					{
-						btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)251), ref text, ref btl_MESMAKE_INFO6, null);
+						btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)251), ref text, ref item_info, null);
 					}
 					else
 					{
-						btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)252), ref text, ref btl_MESMAKE_INFO6, null);
+						btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)252), ref text, ref item_info, null);
 					}
 					afterBattle.AddMessageForAll(text, true);
 				}
 			}
-			user_monsteam.MONS_STORY_PROG mONS_STORY_PROG = user_monsteam.CheckMonsterTeamProgress();
+			user_monsteam.MONS_STORY_PROG story_prog = user_monsteam.CheckMonsterTeamProgress();
 			int monsId = 500;
-			bool flag3 = false;
+			bool join_monster = false;
 			// The body does not depend on l, so it runs once at most.
 			for (int l = 0; l < 3; l++)
 			{
 				if (btl_chrinfo.get_unit_category(result.defeat_p_unit_id) == UNIT_CATEGORY.MONSTER_EX)
 				{
 					monsId = result.defeat_p_unit_id;
-					if (mONS_STORY_PROG == user_monsteam.MONS_STORY_PROG.TEAM1)
+					if (story_prog == user_monsteam.MONS_STORY_PROG.TEAM1)
 					{
-						flag3 = true;
+						join_monster = true;
 					}
-					if (mONS_STORY_PROG == user_monsteam.MONS_STORY_PROG.FLG1 && mos_team_arange.CheckInitPlaceMonster(monsId, 0) == 0)
+					if (story_prog == user_monsteam.MONS_STORY_PROG.FLG1 && mos_team_arange.CheckInitPlaceMonster(monsId, 0) == 0)
 					{
-						flag3 = true;
+						join_monster = true;
 					}
 					break;
 				}
 			}
 			// A monster that is already in stock is not offered to join.
-			if (flag3 && dq_main.SaveData.MonsterTeam.CheckStock(monsId))
+			if (join_monster && dq_main.SaveData.MonsterTeam.CheckStock(monsId))
 			{
-				flag3 = false;
+				join_monster = false;
 			}
-			if (flag3)
+			if (join_monster)
 			{
 				afterBattle.SetJoinMonster(monsId);
 			}
@@ -3112,8 +3112,8 @@ public class CBtlMessage : CppClass
 		{
 			this.m_mesmake_info.team_name = battleLoadTeamName;
 		}
-		BTLMES_ID btlmes_ID = (BTLMES_ID)50015;
-		messtr = btl_msg_act.GetBtlExtMessageText(btlmes_ID);
+		BTLMES_ID lose_msg_id = (BTLMES_ID)50015;
+		messtr = btl_msg_act.GetBtlExtMessageText(lose_msg_id);
 		CBtlMessage.MESLIST meslist = this.add_meslist(null, 10000, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		if (meslist != null)
 		{
@@ -3121,7 +3121,7 @@ public class CBtlMessage : CppClass
 		}
 		// 50017 is filled using the text of 50015 as its work string and queued as a second
 		// key-wait line.
-		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(btlmes_ID + 2), ref messtr, ref this.m_mesmake_info, null);
+		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(lose_msg_id + 2), ref messtr, ref this.m_mesmake_info, null);
 		meslist = this.add_meslist(null, 10000, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		if (meslist != null)
 		{
@@ -3161,21 +3161,21 @@ public class CBtlMessage : CppClass
 		{
 			// The final battle queues 50012, then sends 50013 (filled with the rank name) and
 			// 50014 to the after-battle screen.
-			BTLMES_ID btlmes_ID = (BTLMES_ID)50012;
-			messtr = btl_msg_act.GetBtlExtMessageText(btlmes_ID);
+			BTLMES_ID final_msg_id = (BTLMES_ID)50012;
+			messtr = btl_msg_act.GetBtlExtMessageText(final_msg_id);
 			CBtlMessage.MESLIST meslist = this.add_meslist(null, 10000, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 			if (meslist != null)
 			{
 				this.ChangeWindowMode(BTLMES_WIN.WINMODE, meslist);
 			}
-			string added_str = btl_msg_act.GetBtlExtMessageText(btlmes_ID + 1);
+			string added_str = btl_msg_act.GetBtlExtMessageText(final_msg_id + 1);
 			if (!btl_mess.ReplaceSprintf(ref added_str, ref messtr, 2, new string[] {battleLoadRankName}))
 			{
 				BattleDebug.Log(string.Format("substitution of sprintf ERROR? ({0})", added_str));
 			}
 			afterBattle.AddMessageForAll(messtr, false);
 			messtr = this.get_strwork();
-			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(btlmes_ID + 2), ref messtr, ref this.m_mesmake_info, null);
+			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(final_msg_id + 2), ref messtr, ref this.m_mesmake_info, null);
 			afterBattle.AddMessageForAll(messtr, false);
 		}
 		return 0;
@@ -3186,14 +3186,14 @@ public class CBtlMessage : CppClass
 		string messtr = this.get_strwork();
 		this.m_mesmake_info.Initialize();
 		btl_mess.automake_player_name(out this.m_mesmake_info.alive_player_top, true, false);
-		BTLMES_ID btlmes_ID = (BTLMES_ID)50015;
-		messtr = btl_msg_act.GetBtlExtMessageText(btlmes_ID);
+		BTLMES_ID victory_msg_id = (BTLMES_ID)50015;
+		messtr = btl_msg_act.GetBtlExtMessageText(victory_msg_id);
 		CBtlMessage.MESLIST meslist = this.add_meslist(null, 10000, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		if (meslist != null)
 		{
 			this.ChangeWindowMode(BTLMES_WIN.WINMODE, meslist);
 		}
-		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(btlmes_ID + 1), ref messtr, ref this.m_mesmake_info, null);
+		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(victory_msg_id + 1), ref messtr, ref this.m_mesmake_info, null);
 		StateFlowBaseTemplate<AfterBattle, AfterBattleStatus>.Get().AddMessageForAll(messtr, false);
 		return 0;
 	}
@@ -3202,16 +3202,16 @@ public class CBtlMessage : CppClass
 	{
 		AfterBattle afterBattle = StateFlowBaseTemplate<AfterBattle, AfterBattleStatus>.Get();
 		string messtr = this.get_strwork();
-		BTLMES_ID btlmes_ID = BTLMES_ID.BATTLELOARD_HIKIWAKE;
-		messtr = btl_msg_act.GetBtlExtMessageText(btlmes_ID);
+		BTLMES_ID hikiwake_msg_id = BTLMES_ID.BATTLELOARD_HIKIWAKE;
+		messtr = btl_msg_act.GetBtlExtMessageText(hikiwake_msg_id);
 		CBtlMessage.MESLIST meslist = this.add_meslist(null, 10000, 0, 0, BTLMES_WAIT.KEY, messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
 		if (meslist != null)
 		{
 			this.ChangeWindowMode(BTLMES_WIN.WINMODE, meslist);
 		}
-		messtr = btl_msg_act.GetBtlExtMessageText(btlmes_ID + 1);
+		messtr = btl_msg_act.GetBtlExtMessageText(hikiwake_msg_id + 1);
 		afterBattle.AddMessageForAll(messtr, false);
-		messtr = btl_msg_act.GetBtlExtMessageText(btlmes_ID + 2);
+		messtr = btl_msg_act.GetBtlExtMessageText(hikiwake_msg_id + 2);
 		afterBattle.AddMessageForAll(messtr, false);
 		return 0;
 	}
@@ -3243,26 +3243,26 @@ public class CBtlMessage : CppClass
 		{
 			string messtr = this.get_strwork();
 			string text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.POWERUP);
-			CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-			btl_MESMAKE_INFO.Initialize();
+			CBtlMessage.BTL_MESMAKE_INFO powerup_info = new CBtlMessage.BTL_MESMAKE_INFO();
+			powerup_info.Initialize();
 
-			btl_mess.GetBtlCharaName(1000 + unit_id, out btl_MESMAKE_INFO.actor_name.m_name, GROUP_ABSID.PLAYER);
-			btl_MESMAKE_INFO.SetActionName((ACTION_LIST_E)powerup_action_table[i]);
-			btl_mess.make_btl_message(text, ref messtr, ref btl_MESMAKE_INFO, null);
+			btl_mess.GetBtlCharaName(1000 + unit_id, out powerup_info.actor_name.m_name, GROUP_ABSID.PLAYER);
+			powerup_info.SetActionName((ACTION_LIST_E)powerup_action_table[i]);
+			btl_mess.make_btl_message(text, ref messtr, ref powerup_info, null);
 			
-			CBtlMessage.MESLIST array = search_space_meslist();
-			if (array == null)
+			CBtlMessage.MESLIST slot = search_space_meslist();
+			if (slot == null)
 			{
 				break;
 			}
-			array.unique_id = unique_id;
-			array.wait_cord = BTLMES_WAIT.KEY;
-			array.snd_id = CBtlMessage.BTLMES_SNDCTRL.NONE;
-			array.message = this.copy_string(messtr);
-			prev_list.next = array;
-			array.next = next;
-			prev_list = array;
-			result = array;
+			slot.unique_id = unique_id;
+			slot.wait_cord = BTLMES_WAIT.KEY;
+			slot.snd_id = CBtlMessage.BTLMES_SNDCTRL.NONE;
+			slot.message = this.copy_string(messtr);
+			prev_list.next = slot;
+			slot.next = next;
+			prev_list = slot;
+			result = slot;
 		}
 		return result;
 	}
@@ -3288,16 +3288,16 @@ public class CBtlMessage : CppClass
 		if (result.is_acted_genki)
 		{
 			string text = this.get_strwork();
-			CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-			btl_MESMAKE_INFO.Initialize();
+			CBtlMessage.BTL_MESMAKE_INFO genki_info = new CBtlMessage.BTL_MESMAKE_INFO();
+			genki_info.Initialize();
 			if (result.genki_rest > 0)
 			{
-				btl_MESMAKE_INFO.SetValue(0, result.genki_rest, 0);
-				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.GENKI_REST), ref text, ref btl_MESMAKE_INFO, null);
+				genki_info.SetValue(0, result.genki_rest, 0);
+				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.GENKI_REST), ref text, ref genki_info, null);
 			}
 			else
 			{
-				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.GENKI_END), ref text, ref btl_MESMAKE_INFO, null);
+				btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.GENKI_END), ref text, ref genki_info, null);
 			}
 			if (for_list)
 			{
@@ -3328,18 +3328,18 @@ public class CBtlMessage : CppClass
 			return 0;
 		}
 		// When list_top is null, nothing links the new slot, so it is filled but unreachable.
-		for (CBtlMessage.MESLIST meslist2 = this.list_top; meslist2 != null; meslist2 = meslist2.next)
+		for (CBtlMessage.MESLIST last = this.list_top; last != null; last = last.next)
 		{
-			if (meslist2.next == null)
+			if (last.next == null)
 			{
-				meslist2.next = meslist;
+				last.next = meslist;
 				break;
 			}
 		}
-		CBtlMessage.BTL_MESMAKE_INFO btl_MESMAKE_INFO = new CBtlMessage.BTL_MESMAKE_INFO();
-		btl_MESMAKE_INFO.Initialize();
-		btl_mess.automake_player_name(out btl_MESMAKE_INFO.alive_player_top, true, false);
-		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.RECIPENOTE), ref messtr, ref btl_MESMAKE_INFO, null);
+		CBtlMessage.BTL_MESMAKE_INFO recipe_info = new CBtlMessage.BTL_MESMAKE_INFO();
+		recipe_info.Initialize();
+		btl_mess.automake_player_name(out recipe_info.alive_player_top, true, false);
+		btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.RECIPENOTE), ref messtr, ref recipe_info, null);
 		meslist.unique_id = 11000;
 		meslist.wait_cord = BTLMES_WAIT.KEY;
 		meslist.snd_id = CBtlMessage.BTLMES_SNDCTRL.NONE;
@@ -3348,14 +3348,14 @@ public class CBtlMessage : CppClass
 		{
 			// The hint is linked after the recipe line, but its own next is left as reset by the
 			// search.
-			CBtlMessage.MESLIST meslist2 = this.search_space_meslist();
-			if (meslist2 != null)
+			CBtlMessage.MESLIST hint_list = this.search_space_meslist();
+			if (hint_list != null)
 			{
-				meslist.next = meslist2;
-				meslist2.unique_id = 11001;
-				meslist2.wait_cord = BTLMES_WAIT.KEY;
-				meslist2.snd_id = CBtlMessage.BTLMES_SNDCTRL.NONE;
-				meslist2.message = this.copy_string(messtr);
+				meslist.next = hint_list;
+				hint_list.unique_id = 11001;
+				hint_list.wait_cord = BTLMES_WAIT.KEY;
+				hint_list.snd_id = CBtlMessage.BTLMES_SNDCTRL.NONE;
+				hint_list.message = this.copy_string(messtr);
 			}
 		}
 		return 1;
@@ -3390,23 +3390,23 @@ public class CBtlMessage : CppClass
 			return false;
 		}
 		int mes_cls_no = (int)this.list_now.mes_cls_no;
-		int result = this.m_mes[mes_cls_no].State();
-		bool result2 = false;
-		if (result == 2)
+		int mes_state = this.m_mes[mes_cls_no].State();
+		bool is_busy = false;
+		if (mes_state == 2)
 		{
-			result2 = true;
+			is_busy = true;
 		}
-		else if (result == 3)
+		else if (mes_state == 3)
 		{
 			if (this.list_now.wait_cord == BTLMES_WAIT.AUTO || this.list_now.wait_cord == BTLMES_WAIT.CNT)
 			{
 				if (this.list_now.wait_cnt > 0)
 				{
-					result2 = true;
+					is_busy = true;
 				}
 			}
 		}
-		return result2;
+		return is_busy;
 	}
 
 	/// <summary>
@@ -3427,7 +3427,7 @@ public class CBtlMessage : CppClass
 			if (this.snd_cnt == 2)
 			{
 				
-				dqCScene dqCScene = mloop.GetMainScene();
+				dqCScene main_scene = mloop.GetMainScene();
 				if (dqCScene.GetLvUpMe() != null)
 				{
 					snd_mngr.sndDeletePort(SND_PORT.SP);
@@ -3443,9 +3443,9 @@ public class CBtlMessage : CppClass
 			if (this.snd_cnt == 153)
 			{
 				this.OkuriCursorSwitch(true, (int)this.list_now.mes_no);
-				dqCScene dqCScene2 = mloop.GetMainScene();
-				dqCScene2.SndCtrlFadeIn(-257, 0.25f, 0f, 1f, 0f);
-				dqCScene2.RePlayBGM();
+				dqCScene main_scene = mloop.GetMainScene();
+				main_scene.SndCtrlFadeIn(-257, 0.25f, 0f, 1f, 0f);
+				main_scene.RePlayBGM();
 			}
 			if (this.snd_cnt <= 154)
 			{
@@ -3705,7 +3705,7 @@ public class CBtlMessage : CppClass
 		{
 			return;
 		}
-		bool flag = false;
+		bool first_msg = false;
 		if (this.list_now)
 		{
 			if (this.list_now.unique_id < 0)
@@ -3739,7 +3739,7 @@ public class CBtlMessage : CppClass
 			// slot ends playback.
 			if (this.m_play_state == CBtlMessage.MESPLAY.NOT)
 			{
-				flag = true;
+				first_msg = true;
 				this.list_now = this.meslist[0];
 				this.m_play_state = CBtlMessage.MESPLAY.NOW;
 			}
@@ -3775,20 +3775,20 @@ public class CBtlMessage : CppClass
 			this.reserve_regulation = false;
 			this.regulation_unique_id = this.list_now.unique_id;
 		}
-		BTLMES_WIN btlmes_WIN = BTLMES_WIN.NONE;
-		int num = -1;
+		BTLMES_WIN win_mode = BTLMES_WIN.NONE;
+		int chng_idx = -1;
 		for (int i = 0; i < 4; i++)
 		{
 			if (object.ReferenceEquals(this.list_now, this.chng_mode_info[i].ptr))
 			{
-				num = i;
-				btlmes_WIN = BTLMES_WIN.WINMODE;
+				chng_idx = i;
+				win_mode = BTLMES_WIN.WINMODE;
 				break;
 			}
 		}
-		if (0 <= num)
+		if (0 <= chng_idx)
 		{
-			switch (this.chng_mode_info[num].mode)
+			switch (this.chng_mode_info[chng_idx].mode)
 			{
 			case BTLMES_WIN.WINMODE:
 				this.m_mes[0].ResetAbsWinXY();
@@ -3819,7 +3819,7 @@ public class CBtlMessage : CppClass
 				this.m_default_mes_speed = 3f * mloop.getMessDrawSpeedRate() * mloop_sub.GetStepRateByFrameRate();
 				this.m_mes[0].SetFontDrawSpeed(3f);
 				this.m_mes[1].SetFontDrawSpeed(3f);
-				btlmes_WIN = BTLMES_WIN.WINMODE;
+				win_mode = BTLMES_WIN.WINMODE;
 				break;
 			case BTLMES_WIN.WINMODE_EXT_00:
 				this.m_mes[0].ResetAbsWinXY();
@@ -3839,7 +3839,7 @@ public class CBtlMessage : CppClass
 				this.m_mes[1].SetWindowMode(10);
 				this.m_mes[0].SetControl(MessageWindowManager.Instance.Controller);
 				this.m_mes[1].SetControl(MessageWindowManager.Instance.Controller);
-				btlmes_WIN = BTLMES_WIN.WINMODE_EXT_00;
+				win_mode = BTLMES_WIN.WINMODE_EXT_00;
 				break;
 			}
 		}
@@ -3853,7 +3853,7 @@ public class CBtlMessage : CppClass
 		string text = string.Empty;
 		// On a mode change the window is rebuilt from scratch. Within the same mode, lines are
 		// added onto the open window unless this is the first message of the round.
-		if (0 <= (int)btlmes_WIN && this.m_now_window_mode != btlmes_WIN)
+		if (0 <= (int)win_mode && this.m_now_window_mode != win_mode)
 		{
 			if (this.list_now.next == null)
 			{
@@ -3863,7 +3863,7 @@ public class CBtlMessage : CppClass
 			{
 				this.OkuriCursorSwitch(true, (int)this.list_now.mes_cls_no);
 			}
-			if ( btl_playdata.IsFieldPlayMode() || btlmes_WIN == BTLMES_WIN.WINMODE || btlmes_WIN == BTLMES_WIN.WINMODE_EXT_00)
+			if ( btl_playdata.IsFieldPlayMode() || win_mode == BTLMES_WIN.WINMODE || win_mode == BTLMES_WIN.WINMODE_EXT_00)
 			{
 				text = text + this.list_now.message + "\n";
 				cmessage.MakeMesWin(text);
@@ -3876,24 +3876,24 @@ public class CBtlMessage : CppClass
 			{
 				cmessage.MakeMesWin(this.list_now.message);
 			}
-			this.m_now_window_mode = btlmes_WIN;
+			this.m_now_window_mode = win_mode;
 		}
 		else
 		{
-			bool flag2 = false;
+			bool show_cursor = false;
 			if (this.list_now.next == null)
 			{
 				cmessage.DrawOkuri = false;
 				if (this.m_now_window_mode == BTLMES_WIN.NOWIN && this.list_now.wait_cord == BTLMES_WAIT.KEY)
 				{
-					flag2 = true;
+					show_cursor = true;
 				}
 			}
 			else if (this.m_now_window_mode == BTLMES_WIN.WINMODE || this.m_now_window_mode == BTLMES_WIN.WINMODE_EXT_00 || (this.m_now_window_mode != BTLMES_WIN.WINMODE && this.list_now.wait_cord == BTLMES_WAIT.KEY))
 			{
-				flag2 = true;
+				show_cursor = true;
 			}
-			if (flag2)
+			if (show_cursor)
 			{
 				this.OkuriCursorSwitch(true, (int)this.list_now.mes_cls_no);
 			}
@@ -3904,7 +3904,7 @@ public class CBtlMessage : CppClass
 			if ( btl_playdata.IsFieldPlayMode() || this.m_now_window_mode == BTLMES_WIN.WINMODE || this.m_now_window_mode == BTLMES_WIN.WINMODE_EXT_00)
 			{
 				text = text + this.list_now.message + "\n";
-				if (flag)
+				if (first_msg)
 				{
 					cmessage.MakeMesWin(text);
 				}
@@ -4037,20 +4037,20 @@ public class CBtlMessage : CppClass
 		{
 			this.m_play_state = CBtlMessage.MESPLAY.NOW;
 		}
-		CBtlMessage.MESLIST meslist = this.list_now;
-		CBtlMessage.MESLIST meslist2 = null;
+		CBtlMessage.MESLIST saved_now = this.list_now;
+		CBtlMessage.MESLIST prev = null;
 		this.list_now = this.meslist[0];
-		bool flag = false;
+		bool found = false;
 		while (this.list_now != null)
 		{
 			if (this.list_now.unique_id == cmd_unique_id)
 			{
-				flag = true;
+				found = true;
 				if (set_prev_list)
 				{
 					// If the command starts at meslist[0], list_now becomes null, and StepNext
 					// then restarts from slot 0 only while the state is still NOT.
-					this.list_now = meslist2;
+					this.list_now = prev;
 					this.ReserveRegulation();
 				}
 				else
@@ -4061,12 +4061,12 @@ public class CBtlMessage : CppClass
 				}
 				break;
 			}
-			meslist2 = this.list_now;
+			prev = this.list_now;
 			this.list_now = this.list_now.next;
 		}
-		if (!flag)
+		if (!found)
 		{
-			this.list_now = meslist;
+			this.list_now = saved_now;
 		}
 	}
 
@@ -4117,8 +4117,8 @@ public class CBtlMessage : CppClass
 					if (0 < this.list_now.wait_cnt)
 					{
 						CBtlMessage.MESLIST meslist = this.list_now;
-						int num = meslist.wait_cnt;
-						meslist.wait_cnt = num - 1;
+						int wait_cnt = meslist.wait_cnt;
+						meslist.wait_cnt = wait_cnt - 1;
 					}
 				}
 			}
@@ -4207,9 +4207,9 @@ public class CBtlMessage : CppClass
 		this.m_mesmake_info.Clear();
 		this.list_now = null;
 		this.list_top = null;
-		foreach (CBtlMessage.MODE_CHNG_STR mode_CHNG_STR in this.chng_mode_info)
+		foreach (CBtlMessage.MODE_CHNG_STR chng_info in this.chng_mode_info)
 		{
-			mode_CHNG_STR.ptr = null;
+			chng_info.ptr = null;
 		}
 		foreach (CMessage cmessage in this.m_mes)
 		{
