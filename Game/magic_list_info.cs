@@ -39,7 +39,7 @@ public class MAGIC_LIST_INFO : CppClass
         P_ACTLIST_TABLE actListInfo = player_grow.GetActListInfo(this.scene_id);
         this.sort_list_num = 0;
         Conversion.memset<short>(this.list_tbl_sort, 0);
-        short[] array = new short[]
+        short[] grid_map = new short[]
         {
             0,
             2,
@@ -48,7 +48,7 @@ public class MAGIC_LIST_INFO : CppClass
             3,
             5
         };
-        int num = 0;
+        int max_slot = 0;
         switch (type)
         {
             case ACTLIST_SORT.BTLMAGIC:
@@ -56,17 +56,17 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_magic_act[i] >= 1)
                     {
-                        int num2 = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[i], this.list_tbl, this.list_num);
-                        if (0 <= num2)
+                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[i], this.list_tbl, this.list_num);
+                        if (0 <= list_idx)
                         {
                             // The slot comes from the grid slot of sort_list_num, so with the
                             // 0,2,4,1,3,5 map a page of six fills two rows of three. For
                             // example, sort_list_num = 8 gives 6 + 4 = 10.
-                            int num3 = (int)(this.sort_list_num / 6) * 6 + (int)array[(int)(this.sort_list_num % 6)];
-                            this.list_tbl_sort[num3] = (short)this.list_tbl[num2];
-                            if (num < num3)
+                            int slot = (int)(this.sort_list_num / 6) * 6 + (int)grid_map[(int)(this.sort_list_num % 6)];
+                            this.list_tbl_sort[slot] = (short)this.list_tbl[list_idx];
+                            if (max_slot < slot)
                             {
-                                num = num3;
+                                max_slot = slot;
                             }
                         }
                         // This counts every magic entry that is set, even when its ID is not in
@@ -77,32 +77,32 @@ public class MAGIC_LIST_INFO : CppClass
                 }
                 // The total is one past the highest slot written, so the gaps count toward it. If
                 // nothing is found it is 1.
-                this.sort_list_totalnum = (short)(num + 1);
+                this.sort_list_totalnum = (short)(max_slot + 1);
                 break;
             case ACTLIST_SORT.BTLTOKUGI:
                 for (int j = 0; j < 24; j++)
                 {
                     if (actListInfo.btl_tokugi_act[j] >= 1)
                     {
-                        int num4 = dq_menu_sub.search_list_sameid((int)actListInfo.btl_tokugi_act[j], this.list_tbl, this.list_num);
-                        if (num4 < 0)
+                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_tokugi_act[j], this.list_tbl, this.list_num);
+                        if (list_idx < 0)
                         {
                             // A skill not in the usable list is looked up through its replacement
                             // skill, so that a learned replacement takes the original's slot.
-                            LEARN_SKILL_REPLACE learn_SKILL_REPLACE = player_grow.search_replace_skill_dst((int)actListInfo.btl_tokugi_act[j], this.scene_id);
-                            if (learn_SKILL_REPLACE != null)
+                            LEARN_SKILL_REPLACE replace = player_grow.search_replace_skill_dst((int)actListInfo.btl_tokugi_act[j], this.scene_id);
+                            if (replace != null)
                             {
-                                num4 = dq_menu_sub.search_list_sameid(learn_SKILL_REPLACE.dst_skill_id, this.list_tbl, this.list_num);
+                                list_idx = dq_menu_sub.search_list_sameid(replace.dst_skill_id, this.list_tbl, this.list_num);
                             }
                         }
-                        if (0 <= num4)
+                        if (0 <= list_idx)
                         {
-                            int num5 = (int)(this.sort_list_num / 6);
-                            int num6 = num5 * 6 + (int)array[(int)(this.sort_list_num % 6)];
-                            this.list_tbl_sort[num6] = (short)this.list_tbl[num4];
-                            if (num < num6)
+                            int page = (int)(this.sort_list_num / 6);
+                            int slot = page * 6 + (int)grid_map[(int)(this.sort_list_num % 6)];
+                            this.list_tbl_sort[slot] = (short)this.list_tbl[list_idx];
+                            if (max_slot < slot)
                             {
-                                num = num6;
+                                max_slot = slot;
                             }
                             this.sort_list_num += 1;
                         }
@@ -110,8 +110,8 @@ public class MAGIC_LIST_INFO : CppClass
                 }
                 // Unlike the magic case, sort_list_num ends as one past the highest slot, not as
                 // the count of skills found.
-                this.sort_list_num = (short)(num + 1);
-                this.sort_list_totalnum = (short)(num + 1);
+                this.sort_list_num = (short)(max_slot + 1);
+                this.sort_list_totalnum = (short)(max_slot + 1);
                 break;
             case ACTLIST_SORT.NML:
                 for (int k = 0; k < 10; k++)
@@ -122,13 +122,13 @@ public class MAGIC_LIST_INFO : CppClass
                     {
                         break;
                     }
-                    int num7 = dq_menu_sub.search_list_sameid((int)actListInfo.nml_act[k], this.list_tbl, this.list_num);
-                    if (0 <= num7)
+                    int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.nml_act[k], this.list_tbl, this.list_num);
+                    if (0 <= list_idx)
                     {
-                        short[] array2 = this.list_tbl_sort;
-                        short num8 = this.sort_list_num;
-                        this.sort_list_num = (short)(num8 + 1);
-                        array2[(int)num8] = actListInfo.nml_act[k];
+                        short[] sort_tbl = this.list_tbl_sort;
+                        short pos = this.sort_list_num;
+                        this.sort_list_num = (short)(pos + 1);
+                        sort_tbl[(int)pos] = actListInfo.nml_act[k];
                     }
                 }
                 break;
@@ -137,13 +137,13 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_magic_act[l] >= 1)
                     {
-                        int num9 = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[l], this.list_tbl, this.list_num);
-                        if (0 <= num9)
+                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[l], this.list_tbl, this.list_num);
+                        if (0 <= list_idx)
                         {
-                            short[] array3 = this.list_tbl_sort;
-                            short num8 = this.sort_list_num;
-                            this.sort_list_num = (short)(num8 + 1);
-                            array3[(int)num8] = actListInfo.btl_magic_act[l];
+                            short[] sort_tbl = this.list_tbl_sort;
+                            short pos = this.sort_list_num;
+                            this.sort_list_num = (short)(pos + 1);
+                            sort_tbl[(int)pos] = actListInfo.btl_magic_act[l];
                         }
                     }
                 }
@@ -156,25 +156,25 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_tokugi_act[m] >= 1)
                     {
-                        int num10 = (int)actListInfo.btl_tokugi_act[m];
-                        int num11 = dq_menu_sub.search_list_sameid((int)actListInfo.btl_tokugi_act[m], this.list_tbl, this.list_num);
-                        if (num11 < 0)
+                        int act_id = (int)actListInfo.btl_tokugi_act[m];
+                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_tokugi_act[m], this.list_tbl, this.list_num);
+                        if (list_idx < 0)
                         {
-                            LEARN_SKILL_REPLACE learn_SKILL_REPLACE2 = player_grow.search_replace_skill_dst((int)actListInfo.btl_tokugi_act[m], this.scene_id);
-                            if (learn_SKILL_REPLACE2 != null)
+                            LEARN_SKILL_REPLACE replace = player_grow.search_replace_skill_dst((int)actListInfo.btl_tokugi_act[m], this.scene_id);
+                            if (replace != null)
                             {
-                                num11 = dq_menu_sub.search_list_sameid(learn_SKILL_REPLACE2.dst_skill_id, this.list_tbl, this.list_num);
+                                list_idx = dq_menu_sub.search_list_sameid(replace.dst_skill_id, this.list_tbl, this.list_num);
                                 // The stored ID is the replacement's ID, so the status view shows
                                 // the skill the character can actually use.
-                                num10 = learn_SKILL_REPLACE2.dst_skill_id;
+                                act_id = replace.dst_skill_id;
                             }
                         }
-                        if (0 <= num11)
+                        if (0 <= list_idx)
                         {
-                            short[] array4 = this.list_tbl_sort;
-                            short num8 = this.sort_list_num;
-                            this.sort_list_num = (short)(num8 + 1);
-                            array4[(int)num8] = (short)num10;
+                            short[] sort_tbl = this.list_tbl_sort;
+                            short pos = this.sort_list_num;
+                            this.sort_list_num = (short)(pos + 1);
+                            sort_tbl[(int)pos] = (short)act_id;
                         }
                     }
                 }
