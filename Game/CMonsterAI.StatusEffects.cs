@@ -190,49 +190,49 @@ public partial class CMonsterAI : CppClass
 		{
 			return false;
 		}
-		int num = 0;
-		int num2 = 0;
+		int turn_min = 0;
+		int turn_max = 0;
 		if (action_status == null)
 		{
 			action_status = this.getActionStatusDataPtr((ACTION_STATUS_E)iStatus);
 		}
 		if (action_status != null && action_status.action_status_id > ACTION_STATUS_E.NULL)
 		{
-			num = action_status.turn_count_min;
-			num2 = action_status.turn_count_max;
+			turn_min = action_status.turn_count_min;
+			turn_max = action_status.turn_count_max;
 		}
 		// A substatus duration overrides the status duration when both are present.
 		if (action_substatus != null && action_substatus.action_substatus_id > ACTION_SUBSTATUS_E.NULL)
 		{
-			num = action_substatus.turn_count_min;
-			num2 = action_substatus.turn_count_max;
+			turn_min = action_substatus.turn_count_min;
+			turn_max = action_substatus.turn_count_max;
 		}
-		int num3 = num;
-		int num4 = num2 - num;
-		if (num4 < 0)
+		int turns = turn_min;
+		int turn_range = turn_max - turn_min;
+		if (turn_range < 0)
 		{
-			num4 = 0;
+			turn_range = 0;
 		}
-		if (num4 > 0)
+		if (turn_range > 0)
 		{
-			// Adds a random 0..num4 turns, so min 2 and max 4 gives 2, 3 or 4 turns. When max is
+			// Adds a random 0..turn_range turns, so min 2 and max 4 gives 2, 3 or 4 turns. When max is
 			// below min, the minimum is used unchanged.
-			num3 += Conversion.rand() % (num4 + 1);
+			turns += Conversion.rand() % (turn_range + 1);
 		}
 		// A status placed on its own caster gets one extra turn. This is likely because the
 		// caster's current turn ends right away and counts down the timer. SELF never gets the
 		// extra turn, and REFLECT skips it for statuses 3, 4 and 18.
-		if (num3 > 0 && pCharInfo == actionChara)
+		if (turns > 0 && pCharInfo == actionChara)
 		{
 			switch (status_effect_type)
 			{
 			case STATUS_EFFECT_TYPE.NORMAL:
-				num3++;
+				turns++;
 				break;
 			case STATUS_EFFECT_TYPE.REFLECT:
 				if (iStatus != 3 && iStatus != 4 && iStatus != 18)
 				{
-					num3++;
+					turns++;
 				}
 				break;
 			case STATUS_EFFECT_TYPE.SELF:
@@ -240,20 +240,20 @@ public partial class CMonsterAI : CppClass
 			}
 		}
 		BTL_AI_PARAM ai_params = pCharInfo.ai_params;
-		SET_STATUS_FLAGS set_STATUS_FLAGS = dq_monster_ai.g_aStatusFlags[iStatus];
+		SET_STATUS_FLAGS set_flags = dq_monster_ai.g_aStatusFlags[iStatus];
 		long status_flag = ai_params.status_flag;
 		// Bits are cleared before they are set, so a bit listed in both off and on ends up set.
-		long num5 = status_flag;
-		num5 &= ~set_STATUS_FLAGS.off;
-		num5 |= set_STATUS_FLAGS.on;
+		long new_status_flag = status_flag;
+		new_status_flag &= ~set_flags.off;
+		new_status_flag |= set_flags.on;
 		// In test mode nothing on the fighter is written. Only result_status and result_substatus
 		// report what would have happened.
 		if (!is_test)
 		{
-			ai_params.status_flag = num5;
+			ai_params.status_flag = new_status_flag;
 			// The duration is stored negated so that statRecover can count up and treat zero or
 			// above as expired. A value of 0 means no turns remain.
-			ai_params.status_timer[iStatus] = -num3;
+			ai_params.status_timer[iStatus] = -turns;
 		}
 		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
 		if (action_substatus != null && action_substatus.action_substatustype_id > ACTION_SUBSTATUSTYPE_E.NULL && action_substatus.action_substatus_id > ACTION_SUBSTATUS_E.NULL)
@@ -268,19 +268,19 @@ public partial class CMonsterAI : CppClass
 		{
 			ai_params.cause_stat_chg[iStatus] = actionID;
 			ai_params.stat_chg_by[iStatus] = actionChara;
-			if ((set_STATUS_FLAGS.on & 137438953472L) != (long)0)
+			if ((set_flags.on & 137438953472L) != (long)0)
 			{
 				pCharInfo.CalcDefence();
 			}
-			if ((set_STATUS_FLAGS.off & 8388608L) != (long)0)
+			if ((set_flags.off & 8388608L) != (long)0)
 			{
 				pCharInfo.RecoverDefense();
 			}
-			if ((set_STATUS_FLAGS.off & 16777216L) != (long)0)
+			if ((set_flags.off & 16777216L) != (long)0)
 			{
 				pCharInfo.RecoverAgility();
 			}
-			if ((set_STATUS_FLAGS.off & 4096L) != (long)0)
+			if ((set_flags.off & 4096L) != (long)0)
 			{
 				pCharInfo.ResetTameLevel();
 			}
@@ -288,16 +288,16 @@ public partial class CMonsterAI : CppClass
 			// compare the old state with the new one.
 			pCharInfo.AdjustStatusAll(status_flag, false, false, false);
 		}
-		result_status = num5;
+		result_status = new_status_flag;
 		result_substatus = actionSubStatusE;
 		return true;
 	}
 
 	public bool statTurnOn(BTL_CHARA_INFO pCharInfo, int iStatus, ACTION_LIST_E actionID, BTL_CHARA_INFO actionChara, STATUS_EFFECT_TYPE status_effect_type)
 	{
-		long num = 0L;
+		long result_status = 0L;
 		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
-		return this.statTurnOn(pCharInfo, iStatus, actionID, actionChara, status_effect_type, null, null, false, ref num, ref actionSubStatusE);
+		return this.statTurnOn(pCharInfo, iStatus, actionID, actionChara, status_effect_type, null, null, false, ref result_status, ref actionSubStatusE);
 	}
 
 	public bool statTurnOn(BTL_CHARA_INFO pCharInfo, ACTION_LIST_E actionID, ACTION_EFFECT_E action_effect_id, ACTION_SUBEFFECT_E action_subeffect_id, BTL_CHARA_INFO actionChara, STATUS_EFFECT_TYPE status_effect_type, bool is_test, ref long result_status, ref ACTION_SUBSTATUS_E result_substatus)
@@ -314,16 +314,16 @@ public partial class CMonsterAI : CppClass
 
 	public bool statTurnOn(BTL_CHARA_INFO pCharInfo, ACTION_LIST_E actionID, ACTION_EFFECT_E action_effect_id, ACTION_SUBEFFECT_E action_subeffect_id, BTL_CHARA_INFO actionChara)
 	{
-		long num = 0L;
+		long result_status = 0L;
 		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
-		return this.statTurnOn(pCharInfo, actionID, action_effect_id, action_subeffect_id, actionChara, STATUS_EFFECT_TYPE.NORMAL, false, ref num, ref actionSubStatusE);
+		return this.statTurnOn(pCharInfo, actionID, action_effect_id, action_subeffect_id, actionChara, STATUS_EFFECT_TYPE.NORMAL, false, ref result_status, ref actionSubStatusE);
 	}
 
 	public bool statTurnOn(BTL_CHARA_INFO pCharInfo, ACTION_LIST_E actionID, ACTION_EFFECT_E action_effect_id, ACTION_SUBEFFECT_E action_subeffect_id, BTL_CHARA_INFO actionChara, STATUS_EFFECT_TYPE status_effect)
 	{
-		long num = 0L;
+		long result_status = 0L;
 		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
-		return this.statTurnOn(pCharInfo, actionID, action_effect_id, action_subeffect_id, actionChara, status_effect, false, ref num, ref actionSubStatusE);
+		return this.statTurnOn(pCharInfo, actionID, action_effect_id, action_subeffect_id, actionChara, status_effect, false, ref result_status, ref actionSubStatusE);
 	}
 
 	public bool statTurnOn(BTL_CHARA_INFO pCharInfo, int iStatus, ACTION_LIST_E actionID, BTL_CHARA_INFO actionChara, STATUS_EFFECT_TYPE status_effect_type, bool is_test, ref long result_status, ref ACTION_SUBSTATUS_E result_substatus)
@@ -340,129 +340,129 @@ public partial class CMonsterAI : CppClass
 
 	public bool statTurnOn(BTL_CHARA_INFO pCharInfo, int iStatus, ACTION_LIST_E actionID, BTL_CHARA_INFO actionChara)
 	{
-		long num = 0L;
+		long result_status = 0L;
 		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
-		return this.statTurnOn(pCharInfo, iStatus, actionID, actionChara, STATUS_EFFECT_TYPE.NORMAL, false, ref num, ref actionSubStatusE);
+		return this.statTurnOn(pCharInfo, iStatus, actionID, actionChara, STATUS_EFFECT_TYPE.NORMAL, false, ref result_status, ref actionSubStatusE);
 	}
 
 	public bool statTurnOff(BTL_CHARA_INFO pCharInfo, int iStatus, bool is_test, ref long result_status, ref ACTION_SUBSTATUS_E result_substatus)
 	{
 		BTL_AI_PARAM ai_params = pCharInfo.ai_params;
-		SET_STATUS_FLAGS set_STATUS_FLAGS = dq_monster_ai.g_aStatusFlags[iStatus];
+		SET_STATUS_FLAGS set_flags = dq_monster_ai.g_aStatusFlags[iStatus];
 		long status_flag = ai_params.status_flag;
-		long num = status_flag;
-		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
-		ACTION_SUBSTATUS_E actionSubStatusE2 = ACTION_SUBSTATUS_E.NULL;
+		long new_status_flag = status_flag;
+		ACTION_SUBSTATUS_E old_substatus = ACTION_SUBSTATUS_E.NULL;
+		ACTION_SUBSTATUS_E new_substatus = ACTION_SUBSTATUS_E.NULL;
 		// A substatus type of 0 means the status has no substatus slot.
-		int num2 = this.convStatusToSubStatusType(iStatus);
-		if (num2 > 0)
+		int substatus_type = this.convStatusToSubStatusType(iStatus);
+		if (substatus_type > 0)
 		{
-			actionSubStatusE = ai_params.substatus[num2];
-			actionSubStatusE2 = actionSubStatusE;
+			old_substatus = ai_params.substatus[substatus_type];
+			new_substatus = old_substatus;
 		}
-		long num3 = set_STATUS_FLAGS.on;
+		long on_bits = set_flags.on;
 		// The fighter changes only if one of the status's on bits is currently set. Otherwise the
 		// timer, substatus and cause are left unchanged.
-		if ((num & num3) != (long)0)
+		if ((new_status_flag & on_bits) != (long)0)
 		{
-			num &= ~num3;
-			if (num2 > 0)
+			new_status_flag &= ~on_bits;
+			if (substatus_type > 0)
 			{
-				actionSubStatusE2 = ACTION_SUBSTATUS_E.NULL;
+				new_substatus = ACTION_SUBSTATUS_E.NULL;
 			}
 			if (!is_test)
 			{
-				ai_params.status_flag = num;
-				if ((num3 & 8388608L) != (long)0)
+				ai_params.status_flag = new_status_flag;
+				if ((on_bits & 8388608L) != (long)0)
 				{
 					pCharInfo.RecoverDefense();
 				}
-				if ((num3 & 16777216L) != (long)0)
+				if ((on_bits & 16777216L) != (long)0)
 				{
 					pCharInfo.RecoverAgility();
 				}
-				if ((num3 & 4096L) != (long)0)
+				if ((on_bits & 4096L) != (long)0)
 				{
 					pCharInfo.ResetTameLevel();
 				}
 				ai_params.status_timer[iStatus] = 0;
-				if (num2 > 0)
+				if (substatus_type > 0)
 				{
-					ai_params.substatus[num2] = actionSubStatusE2;
+					ai_params.substatus[substatus_type] = new_substatus;
 				}
 				ai_params.cause_stat_chg[iStatus] = ACTION_LIST_E.NULL;
 				ai_params.stat_chg_by[iStatus] = null;
 				pCharInfo.AdjustStatusAll(status_flag, false, false, false);
 			}
 		}
-		result_status = num;
-		result_substatus = actionSubStatusE2;
+		result_status = new_status_flag;
+		result_substatus = new_substatus;
 		// Returns true only if the flags or the substatus actually changed. In test mode the
 		// comparison is made against the values it would have written.
-		return status_flag != num || actionSubStatusE != actionSubStatusE2;
+		return status_flag != new_status_flag || old_substatus != new_substatus;
 	}
 
 	public bool statTurnOff(BTL_CHARA_INFO pCharInfo, int iStatus)
 	{
-		long num = 0L;
+		long result_status = 0L;
 		ACTION_SUBSTATUS_E actionSubStatusE = ACTION_SUBSTATUS_E.NULL;
-		return this.statTurnOff(pCharInfo, iStatus, false, ref num, ref actionSubStatusE);
+		return this.statTurnOff(pCharInfo, iStatus, false, ref result_status, ref actionSubStatusE);
 	}
 
 	public bool statRecover(BTL_CHARA_INFO pCharInfo, int iStatus, bool another_recovered = false)
 	{
 		BTL_AI_PARAM ai_params = pCharInfo.ai_params;
-		RECOVER_PATTERN rECOVER_PATTERN = RECOVER_PATTERN.NULL;
+		RECOVER_PATTERN recover_pattern = RECOVER_PATTERN.NULL;
 		ACTION_STATUS actionStatusDataPtr = this.getActionStatusDataPtr((ACTION_STATUS_E)iStatus);
 		if (actionStatusDataPtr != null)
 		{
-			rECOVER_PATTERN = actionStatusDataPtr.recover_pattern_id;
+			recover_pattern = actionStatusDataPtr.recover_pattern_id;
 		}
 		// ETERNAL statuses never tick or expire here. They can only be removed by statTurnOff.
-		if (rECOVER_PATTERN == RECOVER_PATTERN.ETERNAL)
+		if (recover_pattern == RECOVER_PATTERN.ETERNAL)
 		{
 			return false;
 		}
 		// The timer counts up towards zero: statTurnOn stores the duration as a negative number,
 		// so after 3 turns a timer set to -3 reaches 0.
-		int num = ++ai_params.status_timer[iStatus];
+		int timer = ++ai_params.status_timer[iStatus];
 		// When another status already recovered this turn, an expired timer is left alone. Only a
 		// timer still below zero may roll for recovery.
-		if (another_recovered && num >= 0)
+		if (another_recovered && timer >= 0)
 		{
 			return false;
 		}
 		bool result = false;
-		if (rECOVER_PATTERN >= RECOVER_PATTERN.A && rECOVER_PATTERN <= RECOVER_PATTERN.C)
+		if (recover_pattern >= RECOVER_PATTERN.A && recover_pattern <= RECOVER_PATTERN.C)
 		{
-			if (num > 0)
+			if (timer > 0)
 			{
-				// Late turns (num3 of 4 or more) fall outside the rate table and use 8. Because
+				// Late turns (turn_idx of 4 or more) fall outside the rate table and use 8. Because
 				// AIRandI(1, 8) never exceeds 8, recovery is then certain, assuming AIRandI
 				// returns a value in 1..8. Inside the table, a rate of 4 gives a 4-in-8 chance.
-				int num2 = 8;
-				int num3 = num - 1;
-				if (num3 < 4)
+				int rate = 8;
+				int turn_idx = timer - 1;
+				if (turn_idx < 4)
 				{
-					BATTLE_TABLE.RECOVER_STAT_RATE recover_STAT_RATE = this.getBattleTablePtr().aRecoverStatRate[(int)(rECOVER_PATTERN - RECOVER_PATTERN.A), num3];
+					BATTLE_TABLE.RECOVER_STAT_RATE stat_rate = this.getBattleTablePtr().aRecoverStatRate[(int)(recover_pattern - RECOVER_PATTERN.A), turn_idx];
 					byte b;
 					if (pCharInfo.IsSide() == GROUP_ABSID.PLAYER)
 					{
-						b = recover_STAT_RATE.player;
+						b = stat_rate.player;
 					}
 					else
 					{
-						b = recover_STAT_RATE.monster;
+						b = stat_rate.monster;
 					}
-					num2 = (int)b;
+					rate = (int)b;
 				}
-				if (num2 >= dq_monster_ai.AIRandI(1, 8))
+				if (rate >= dq_monster_ai.AIRandI(1, 8))
 				{
 					result = true;
 				}
 			}
 		}
-		else if (num >= 0)
+		else if (timer >= 0)
 		{
 			result = true;
 		}
@@ -483,39 +483,39 @@ public partial class CMonsterAI : CppClass
 		{
 			return 0L;
 		}
-		long num = dq_monster_ai._g_getCurrentStatus(this.m_pCurrent.pCharInfo);
+		long cur_status = dq_monster_ai._g_getCurrentStatus(this.m_pCurrent.pCharInfo);
 		BTL_AI_PARAM ai_params = this.m_pCurrent.pCharInfo.ai_params;
 		long status_flag = ai_params.status_flag;
 		if (ai_params.end_status == BTL_END_STAT.RUNAWAY_NG)
 		{
 			return 0L;
 		}
-		bool flag = false;
+		bool recovered = false;
 		// At most one of these statuses is checked per turn start, in the order 3, then 4, then
 		// 18. Status 18 is checked only when the 524288 bit is clear.
-		if ((num & 8L) != (long)0)
+		if ((cur_status & 8L) != (long)0)
 		{
-			flag = this.statRecover(this.m_pCurrent.pCharInfo, 3, false);
+			recovered = this.statRecover(this.m_pCurrent.pCharInfo, 3, false);
 		}
-		else if ((num & 16L) != (long)0)
+		else if ((cur_status & 16L) != (long)0)
 		{
-			flag = this.statRecover(this.m_pCurrent.pCharInfo, 4, false);
+			recovered = this.statRecover(this.m_pCurrent.pCharInfo, 4, false);
 		}
-		else if ((num & 524288L) == (long)0 && (num & 262144L) != (long)0)
+		else if ((cur_status & 524288L) == (long)0 && (cur_status & 262144L) != (long)0)
 		{
-			flag = this.statRecover(this.m_pCurrent.pCharInfo, 18, false);
+			recovered = this.statRecover(this.m_pCurrent.pCharInfo, 18, false);
 		}
 		// When a recovery happened, statTurnOff has already called AdjustStatusAll, so it runs
 		// here only when nothing recovered.
-		if (!flag)
+		if (!recovered)
 		{
 			this.m_pCurrent.pCharInfo.AdjustStatusAll(status_flag, false, false, false);
 		}
-		long status_flag2 = ai_params.status_flag;
-		long num2 = status_flag ^ status_flag2;
+		long new_status_flag = ai_params.status_flag;
+		long changed_bits = status_flag ^ new_status_flag;
 		// The return value is the bits that were set before and are now clear, that is, the
 		// statuses that were just removed.
-		return status_flag & num2;
+		return status_flag & changed_bits;
 	}
 
 	public long checkStatusRecovery_forTurnEnd()
@@ -528,28 +528,28 @@ public partial class CMonsterAI : CppClass
 		{
 			return 0L;
 		}
-		long num = dq_monster_ai._g_getCurrentStatus(this.m_pCurrent.pCharInfo);
+		long cur_status = dq_monster_ai._g_getCurrentStatus(this.m_pCurrent.pCharInfo);
 		BTL_AI_PARAM ai_params = this.m_pCurrent.pCharInfo.ai_params;
 		long status_flag = ai_params.status_flag;
 		// While the 524288 bit is set, no end-of-turn recovery happens.
-		if ((num & 524288L) != (long)0)
+		if ((cur_status & 524288L) != (long)0)
 		{
 			return 0L;
 		}
-		bool value = false;
+		bool another_recovered = false;
 		for (int i = 0; i < CMonsterAI.ai_prm_pair_tbl.Length; i++)
 		{
-			if ((num & CMonsterAI.ai_prm_pair_tbl[i].bs) != (long)0)
+			if ((cur_status & CMonsterAI.ai_prm_pair_tbl[i].bs) != (long)0)
 			{
 				// The result is passed along, so once one status recovers, later statuses in the
 				// table can recover only if their timer is still negative. The last result is the
 				// one carried forward, so a later miss resets it to false.
-				value = this.statRecover(this.m_pCurrent.pCharInfo, CMonsterAI.ai_prm_pair_tbl[i].si, value);
+				another_recovered = this.statRecover(this.m_pCurrent.pCharInfo, CMonsterAI.ai_prm_pair_tbl[i].si, another_recovered);
 			}
 		}
-		long status_flag2 = ai_params.status_flag;
-		long num2 = status_flag ^ status_flag2;
-		return status_flag & num2;
+		long new_status_flag = ai_params.status_flag;
+		long changed_bits = status_flag ^ new_status_flag;
+		return status_flag & changed_bits;
 	}
 
 	public long checkStatusRecovery_forTurnEnd2()
@@ -562,22 +562,22 @@ public partial class CMonsterAI : CppClass
 		{
 			return 0L;
 		}
-		long num = dq_monster_ai._g_getCurrentStatus(this.m_pCurrent.pCharInfo);
+		long cur_status = dq_monster_ai._g_getCurrentStatus(this.m_pCurrent.pCharInfo);
 		BTL_AI_PARAM ai_params = this.m_pCurrent.pCharInfo.ai_params;
 		long status_flag = ai_params.status_flag;
 		bool another_recovered = false;
-		if ((num & 524288L) != (long)0)
+		if ((cur_status & 524288L) != (long)0)
 		{
 			another_recovered = this.statRecover(this.m_pCurrent.pCharInfo, 19, false);
 		}
 		// Status 8 is skipped in any turn where status 19 recovered.
-		if (!another_recovered && (num & 256L) != (long)0)
+		if (!another_recovered && (cur_status & 256L) != (long)0)
 		{
 			another_recovered = this.statRecover(this.m_pCurrent.pCharInfo, 8, another_recovered);
 		}
-		long status_flag2 = ai_params.status_flag;
-		long num2 = status_flag ^ status_flag2;
-		return status_flag & num2;
+		long new_status_flag = ai_params.status_flag;
+		long changed_bits = status_flag ^ new_status_flag;
+		return status_flag & changed_bits;
 	}
 
 	public long checkStatusRecovery_forRoundEnd2()
@@ -623,9 +623,9 @@ public partial class CMonsterAI : CppClass
 		this.statTurnOff(this.m_pCurrent.pCharInfo, 13);
 		this.statTurnOff(this.m_pCurrent.pCharInfo, 32);
 		this.statTurnOff(this.m_pCurrent.pCharInfo, 34);
-		long status_flag2 = ai_params.status_flag;
-		long num = status_flag ^ status_flag2;
-		return status_flag & num;
+		long new_status_flag = ai_params.status_flag;
+		long changed_bits = status_flag ^ new_status_flag;
+		return status_flag & changed_bits;
 	}
 
 	public void purge_round_info()
@@ -643,17 +643,17 @@ public partial class CMonsterAI : CppClass
 		long status_flag = ai_params.status_flag;
 		this.statTurnOff(pCharInfo, 4);
 		this.statTurnOff(pCharInfo, 18);
-		long status_flag2 = ai_params.status_flag;
-		long num = status_flag ^ status_flag2;
-		long num2 = status_flag & num;
+		long new_status_flag = ai_params.status_flag;
+		long changed_bits = status_flag ^ new_status_flag;
+		long cleared_bits = status_flag & changed_bits;
 		// The 262160 mask covers the bits of statuses 4 and 18 together, so this block runs only
 		// when one of them was really cleared.
-		if ((num2 & 262160L) != (long)0)
+		if ((cleared_bits & 262160L) != (long)0)
 		{
 			ai_params.roundFlags |= 256;
 			pCharInfo.AdjustStatusAll(status_flag, false, false, false);
 		}
-		return num2;
+		return cleared_bits;
 	}
 
 	public int convStatusToSubStatusType(int iStatus)
