@@ -238,7 +238,7 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                 }
             case AfterBattleStatus.CheckLevelUp:
                 {
-                    bool flag = false;
+                    bool found = false;
                     // Walks the party in order and stops at the first member who still has pending
                     // level-ups. When none are left, the flow moves on to gold and items.
                     for (int i = this._checkPlayerIndex; i < GUIUtility.GetCurrentPartyPlayerNum(); i++)
@@ -259,10 +259,10 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                             // exceeds 500. Example: total 480 with 30 earned gives 20. If the
                             // total is already at or above 500 the result is 0 or negative, and a
                             // value of 0 or less skips the skill point message in MessageLearn.
-                            int num = 500 - SkillUtility.GetAllSkillPoint(unitIDByOrder);
-                            if (this._newGetSkillPoint > num)
+                            int point_limit = 500 - SkillUtility.GetAllSkillPoint(unitIDByOrder);
+                            if (this._newGetSkillPoint > point_limit)
                             {
-                                this._newGetSkillPoint = num;
+                                this._newGetSkillPoint = point_limit;
                             }
                         }
                         // The capped points are added to the working record, and before and after
@@ -277,10 +277,10 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                         // 0 are skipped.
                         this._checkPlayerIndex = i + 1;
                         this._targetPlayerIndex = i;
-                        flag = true;
+                        found = true;
                         break;
                     }
-                    if (flag)
+                    if (found)
                     {
                         base.SetNextStatus(AfterBattleStatus.LevelUpMePlayBegin);
                     }
@@ -1064,15 +1064,15 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                                 // The sum here is not capped at 500 as it is in CheckLevelUp. So a
                                 // member at the skill point cap can still be marked GetSkillPoint
                                 // even though no skill point message will be shown for them.
-                                int num = 0;
+                                int bp_total = 0;
                                 if (field_use_item.CheckSkillUpEnable(GUIUtility.GetUnitIDByOrder(i)))
                                 {
                                     foreach (CUserData.LEVELUP_INFO current in this._lvUpData[i].infoList)
                                     {
-                                        num += current.bp;
+                                        bp_total += current.bp;
                                     }
                                 }
-                                if (num > 0)
+                                if (bp_total > 0)
                                 {
                                     this._lastMessagePhase = (AfterBattle.MessagePhase)(10 + i);
                                 }
@@ -1098,24 +1098,25 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
         int unitIDByOrder = GUIUtility.GetUnitIDByOrder(partyOrder);
         CUserData userData = dq_main.SaveData.UserData;
         DQ_PERSON_STATUS_PARAM unitParamCharaID = userData.GetUnitParamCharaID(unitIDByOrder);
-        int num = unitParamCharaID.GetLevel() + 1;
-        // num is the current level + 1 and num2 is num minus the number of level-ups gained. Their
-        // difference is the level-up count. A single level-up uses the LVUP text; several use
-        // LVUP_MULTI with both levels. Example: level 11, 3 level-ups gives num 12 and num2 9.
-        int num2 = num - this._lvUpData[partyOrder].count;
+        int level_to = unitParamCharaID.GetLevel() + 1;
+        // level_to is the current level + 1 and level_from is level_to minus the number of
+        // level-ups gained. Their difference is the level-up count. A single level-up uses the LVUP
+        // text; several use LVUP_MULTI with both levels. Example: level 11, 3 level-ups gives
+        // level_to 12 and level_from 9.
+        int level_from = level_to - this._lvUpData[partyOrder].count;
         string mes = string.Empty;
         CBtlMessage.BTL_MESMAKE_INFO mINFO = default(CBtlMessage.BTL_MESMAKE_INFO);
         mINFO.Initialize();
         mINFO.actor_name.m_name = GUIUtility.GetNameByOrder(partyOrder);
-        if (num - num2 == 1)
+        if (level_to - level_from == 1)
         {
-            mINFO.SetValue(0, num, 0);
+            mINFO.SetValue(0, level_to, 0);
             btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.LVUP), ref mes, ref mINFO, null);
         }
         else
         {
-            mINFO.SetValue(0, num2, 0);
-            mINFO.SetValue(1, num, 0);
+            mINFO.SetValue(0, level_from, 0);
+            mINFO.SetValue(1, level_to, 0);
             btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.LVUP_MULTI), ref mes, ref mINFO, null);
         }
         this._msgWinWrapper.PrepareMessageWindow(mes, MessageWindow.Style.MessageClick, false, true);
@@ -1222,14 +1223,14 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
     {
         CBtlMessage.BTL_MESMAKE_INFO infoStruct = default(CBtlMessage.BTL_MESMAKE_INFO);
         infoStruct.Initialize();
-        // num selects the result text as 290 + num. It is 0 when the monster joins, 1 when it
+        // result_no selects the result text as 290 + result_no. It is 0 when the monster joins, 1 when it
         // joins at progress 3 or more (this adds the nickname), and 2 when it is declined.
-        int num = 0;
+        int result_no = 0;
         if (scout_result)
         {
             if (3 <= (int)user_monsteam.CheckMonsterTeamProgress())
             {
-                num = 1;
+                result_no = 1;
             }
             // The monster is added to stock here as a side effect of showing the message. join_in
             // also selects the walk-away animation.
@@ -1238,16 +1239,16 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
         }
         else
         {
-            num = 2;
+            result_no = 2;
         }
         this.join_in = scout_result;
         this.SetMonsterNameActor(monster_id, ref infoStruct);
         btl_mess.GetBtlCharaName(1000, out infoStruct.target_name.m_name, GROUP_ABSID.PLAYER);
-        if (num == 1)
+        if (result_no == 1)
         {
             this.SetMonsterNameNickName(monster_id, ref infoStruct);
         }
-        BTLMES_ID message_id = (BTLMES_ID)(290 + num);
+        BTLMES_ID message_id = (BTLMES_ID)(290 + result_no);
         string mes = string.Empty;
         btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(message_id), ref mes, ref infoStruct, null);
         this._msgWinWrapper.PrepareMessageWindow(mes, MessageWindow.Style.MessageClick, false, true);
@@ -1348,17 +1349,17 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
         // applies the new points, so the comparison is against the values from before this commit.
         for (int i = 0; i < 5; i++)
         {
-            int num = i;
-            SkillKindRecord skillKindRecord = skillRecord.records[num];
+            int kind = i;
+            SkillKindRecord skillKindRecord = skillRecord.records[kind];
             // A fresh 128-entry buffer is created for each skill kind, and the learned skills are
             // written into it.
-            LEARN_SKILL_INFO[] array = new LEARN_SKILL_INFO[128];
-            player_grow.GetLearningSkill(unitIDByOrder, skillKindRecord.skillId, skillKindRecord.afterPoint, level, array, 3, true);
-            if (!result && SkillDivideUpCommon.IsSkillUp(partyOrder, skillKindRecord, num))
+            LEARN_SKILL_INFO[] learn_skills = new LEARN_SKILL_INFO[128];
+            player_grow.GetLearningSkill(unitIDByOrder, skillKindRecord.skillId, skillKindRecord.afterPoint, level, learn_skills, 3, true);
+            if (!result && SkillDivideUpCommon.IsSkillUp(partyOrder, skillKindRecord, kind))
             {
                 result = true;
             }
-            SkillDivideUpCommon.UpdateSkillSystem(partyOrder, skillKindRecord, num);
+            SkillDivideUpCommon.UpdateSkillSystem(partyOrder, skillKindRecord, kind);
         }
         SkillDivideUpCommon.CommitSkillRecord(skillRecord);
         SkillDivideUpCommon.SetSkillPoint(partyOrder, skillRecord);
@@ -1401,23 +1402,23 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
     /// </summary>
     private bool MonsterAnimation()
     {
-        bool flag = false;
-        Vector3 zero = Vector3.zero;
-        Vector3 zero2 = Vector3.zero;
+        bool move = false;
+        Vector3 pos = Vector3.zero;
+        Vector3 rot = Vector3.zero;
         if (this.m_MonsChara)
         {
-            zero = this.m_MonsChara.GetPosition();
-            zero2 = this.m_MonsChara.GetRotation();
+            pos = this.m_MonsChara.GetPosition();
+            rot = this.m_MonsChara.GetRotation();
         }
-        float num = dq_battle.btlMainInfo.field_angle;
-        float num2 = 2.3999999f;
+        float target_angle = dq_battle.btlMainInfo.field_angle;
+        float speed = 2.3999999f;
         string motName = AfterBattle.mot_table[0];
         // A joining monster walks away from the field angle at 0.6 per frame. A declined one runs
         // along the field angle at 2.4.
         if (this.join_in)
         {
-            num = mg_calc.mgAngleLimit(dq_battle.btlMainInfo.field_angle + 3.14159274f);
-            num2 = 0.59999996f;
+            target_angle = mg_calc.mgAngleLimit(dq_battle.btlMainInfo.field_angle + 3.14159274f);
+            speed = 0.59999996f;
             motName = AfterBattle.mot_table[1];
         }
         int stepCnt;
@@ -1434,14 +1435,14 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                 break;
             case 1:
                 stepCnt = 9;
-                zero2.y = mg_calc.mgAngleInterpolate(zero2.y, num, (float)stepCnt, 1);
+                rot.y = mg_calc.mgAngleInterpolate(rot.y, target_angle, (float)stepCnt, 1);
                 if (this.m_MonsChara)
                 {
-                    this.m_MonsChara.SetRotation(zero2);
+                    this.m_MonsChara.SetRotation(rot);
                 }
                 // The turn ends when it is within 0.01 radians, when there is no model, or when
                 // the monster is joining.
-                if ((double)mg_calc.mgAbs(num - zero2.y) < 0.009999999776482582 || !this.m_MonsChara || this.join_in)
+                if ((double)mg_calc.mgAbs(target_angle - rot.y) < 0.009999999776482582 || !this.m_MonsChara || this.join_in)
                 {
                     this.progress++;
                     if (this.m_MonsChara)
@@ -1462,7 +1463,7 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                 {
                     return true;
                 }
-                flag = true;
+                move = true;
                 if (this.m_MonsChara)
                 {
                     if (this.mons_cnt <= GameDeltaFrame.TIMESPEED_ADJUSTRATE(14) && !this.isFaded)
@@ -1482,11 +1483,11 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                 }
                 break;
         }
-        if (flag && this.m_MonsChara)
+        if (move && this.m_MonsChara)
         {
-            Vector3 vector = dq_ctrl.GetRotVector(zero2.y, num2 * GameDeltaFrame.MOTSPEED_ADJUSTRATE());
-            mg_calc.mgVu0AddVector(out zero, zero, vector);
-            this.m_MonsChara.SetPosition(zero);
+            Vector3 step_vec = dq_ctrl.GetRotVector(rot.y, speed * GameDeltaFrame.MOTSPEED_ADJUSTRATE());
+            mg_calc.mgVu0AddVector(out pos, pos, step_vec);
+            this.m_MonsChara.SetPosition(pos);
         }
         return false;
     }
