@@ -47,7 +47,7 @@ public class CBtlPCInfo {
 	public bool LoadBGWeapon(mgCStack read_stack) {
 		int num;
 		string fileName = string.Empty;
-		string text = string.Empty;
+		string motion_name = string.Empty;
 		switch (this.m_chr_id) {
 		case 1:
 			if (dq_main.SaveData.UserData.CheckSwordType(this.m_chr_id) != 5) {
@@ -55,7 +55,7 @@ public class CBtlPCInfo {
 			}
 			num = dq_main.SaveData.UserData.GetNowEquipNo(this.m_chr_id, 0);
 			dq_mainchara.GetBtlWeaponFileName(out fileName, this.m_chr_id, num, 0, true);
-			text = "chara/c002_ext5_tama.chr";
+			motion_name = "chara/c002_ext5_tama.chr";
 			break;
 		case 2:
 			if (dq_main.SaveData.UserData.CheckSwordType(this.m_chr_id) != 11) {
@@ -63,7 +63,7 @@ public class CBtlPCInfo {
 			}
 			num = dq_main.SaveData.UserData.GetNowEquipNo(this.m_chr_id, 0);
 			dq_mainchara.GetBtlWeaponFileName(out fileName, this.m_chr_id, num, 0, true);
-			text = "chara/c004_ext1_c4w001b2.chr";
+			motion_name = "chara/c004_ext1_c4w001b2.chr";
 			break;
 		default:
 			return false;
@@ -75,7 +75,7 @@ public class CBtlPCInfo {
 		read_stack.Alloc((num >> 4) + 1);
 		read_stack.Align64();
 		FileBytePtr buf2 = (FileBytePtr)read_stack.GetAddress();
-		file.LoadFileBG(text, ref buf2, out num);
+		file.LoadFileBG(motion_name, ref buf2, out num);
 		read_stack.Alloc((num >> 4) + 1);
 		read_stack.Align64();
 		return true;
@@ -85,43 +85,43 @@ public class CBtlPCInfo {
 		if (scene == null) {
 			return false;
 		}
-		CCharacter2 character = scene.GetCharacter(this.m_chr_id);
+		CCharacter2 owner = scene.GetCharacter(this.m_chr_id);
 		// The previous appended model is removed before the id is cleared, so a rebuild never
 		// leaves a stale one behind.
 		scene.DeleteChara(this.m_wpn_id[1]);
-		if (character == null) {
+		if (owner == null) {
 			return false;
 		}
 		this.m_stack.Clear();
 		string fileName = string.Empty;
 		string motion_name = string.Empty;
-		string text = string.Empty;
+		string frm_name = string.Empty;
 		int[] wpn_id = this.m_wpn_id;
 		int num2;
 		this.m_wpn_id[1] = (num2 = -1);
 		wpn_id[0] = num2;
-		int num;
+		int equip_no;
 		switch (this.m_chr_id) {
 		case 1:
 			if (dq_main.SaveData.UserData.CheckSwordType(this.m_chr_id) != 5) {
 				return false;
 			}
-			num = dq_main.SaveData.UserData.GetNowEquipNo(this.m_chr_id, 0);
-			dq_mainchara.GetBtlWeaponFileName(out fileName, this.m_chr_id, num, 0, true);
+			equip_no = dq_main.SaveData.UserData.GetNowEquipNo(this.m_chr_id, 0);
+			dq_mainchara.GetBtlWeaponFileName(out fileName, this.m_chr_id, equip_no, 0, true);
 			this.m_wpn_id[0] = 11;
 			this.m_wpn_id[1] = 183;
-			text = "mu";
+			frm_name = "mu";
 			motion_name = "chara/c002_ext5_tama.chr";
 			break;
 		case 2:
 			if (dq_main.SaveData.UserData.CheckSwordType(this.m_chr_id) != 11) {
 				return false;
 			}
-			num = dq_main.SaveData.UserData.GetNowEquipNo(this.m_chr_id, 0);
-			dq_mainchara.GetBtlWeaponFileName(out fileName, this.m_chr_id, num, 0, true);
+			equip_no = dq_main.SaveData.UserData.GetNowEquipNo(this.m_chr_id, 0);
+			dq_mainchara.GetBtlWeaponFileName(out fileName, this.m_chr_id, equip_no, 0, true);
 			this.m_wpn_id[0] = 14;
 			this.m_wpn_id[1] = 184;
-			text = "ze";
+			frm_name = "ze";
 			motion_name = "chara/c004_ext1_c4w001b2.chr";
 			break;
 		default:
@@ -133,9 +133,9 @@ public class CBtlPCInfo {
 		}
 		scene.LoadChara(this.m_wpn_id[1], readBGFile.GetFileBytePtr(), mloop._chara_build_cfgname, this.m_stack, false);
 		scene.SetType(SCNID.CHARA, this.m_wpn_id[1], SCN_TYPE.CHARA);
-		CCharacter2 character2 = scene.GetCharacter(this.m_wpn_id[0]);
-		CCharacter2 character3 = scene.GetCharacter(this.m_wpn_id[1]);
-		if (character2 == null || character3 == null) {
+		CCharacter2 wpn_chr = scene.GetCharacter(this.m_wpn_id[0]);
+		CCharacter2 ext_chr = scene.GetCharacter(this.m_wpn_id[1]);
+		if (wpn_chr == null || ext_chr == null) {
 			int[] wpn_id2 = this.m_wpn_id;
 			int num3;
 			this.m_wpn_id[1] = (num3 = -1);
@@ -143,9 +143,9 @@ public class CBtlPCInfo {
 			return false;
 		}
 		// The weapon models inherit the owner's active state.
-		bool flag = scene.IsActive(SCNID.CHARA, this.m_chr_id);
-		btl_pcinfo.SetReferance(character, text, character3, null);
-		if (flag) {
+		bool is_active = scene.IsActive(SCNID.CHARA, this.m_chr_id);
+		btl_pcinfo.SetReferance(owner, frm_name, ext_chr, null);
+		if (is_active) {
 			scene.SetActive(SCNID.CHARA, this.m_wpn_id[0]);
 			scene.SetActive(SCNID.CHARA, this.m_wpn_id[1]);
 		}
