@@ -92,10 +92,10 @@ public class CBtlResultList : CppClass {
 		if (!chara_info) {
 			return false;
 		}
-		int num = dq_battle_cond.GetCurrentBattleRound();
+		int cur_round = dq_battle_cond.GetCurrentBattleRound();
 		int currentTurnCnt = btl_playdata.GetCurrentTurnCnt();
 		chara_info.had_been_dead = true;
-		chara_info.dead_round = num;
+		chara_info.dead_round = cur_round;
 		chara_info.dead_turn = (short)currentTurnCnt;
 
 		if (chara_info.IsSide() != GROUP_ABSID.MONSTER) {
@@ -107,23 +107,23 @@ public class CBtlResultList : CppClass {
 		if (!actionDataPtr) {
 			actionDataPtr = dq_battle.monsterAI.getActionDataPtr(ACTION_LIST_E.NULL);
 		}
-		bool flag = false;
+		bool omiyage = false;
 		// Bit 2 of misc_flags marks an action whose kills grant rewards; both reward flags start
 		// from it.
 		if ((actionDataPtr.misc_flags & 2u) != 0u) {
-			flag = true;
+			omiyage = true;
 		}
 
-		bool flag2 = false;
-		if (flag) {
-			flag2 = true;
+		bool omiyage_item = false;
+		if (omiyage) {
+			omiyage_item = true;
 		}
 		DEFEAT_MESSAGE defeatMessage = actionDataPtr.defeatMessage;
 		// A monster flagged absolutelyOmiyage always grants rewards and always counts as a plain
 		// DEAD defeat, whatever the killing action was.
 		if (monsterParam && monsterParam.absolutelyOmiyage != 0) {
-			flag = true;
-			flag2 = true;
+			omiyage = true;
+			omiyage_item = true;
 			defeatMessage = DEFEAT_MESSAGE.DEAD;
 		}
 
@@ -136,7 +136,7 @@ public class CBtlResultList : CppClass {
 				defeat_INFO_STR.identification = chara_info.identification;
 				defeat_INFO_STR.appear_round = (short)chara_info.appear_round;
 				defeat_INFO_STR.dead_count = 1;
-				defeat_INFO_STR.dead_round = (short)num;
+				defeat_INFO_STR.dead_round = (short)cur_round;
 				defeat_INFO_STR.dead_turn = (short)currentTurnCnt;
 				// Without a known attacker, the kill is credited to the defeated unit itself.
 				if (caused_by) {
@@ -145,13 +145,13 @@ public class CBtlResultList : CppClass {
 					defeat_INFO_STR.action_chara_id = chara_info.scene_id;
 				}
 				defeat_INFO_STR.action_id = (short)cause_action_id;
-				defeat_INFO_STR.omiyage_flag = flag;
-				defeat_INFO_STR.omiyage_item_flag = flag2;
+				defeat_INFO_STR.omiyage_flag = omiyage;
+				defeat_INFO_STR.omiyage_item_flag = omiyage_item;
 				defeat_INFO_STR.is_item_stolen = chara_info.ai_params.is_stole_item;
 				defeat_INFO_STR.defeat_type = defeatMessage;
 				// With no monster param or no reward flag, exp and gold stay 0 and tame_hit_lv
 				// keeps its reset values.
-				if (monsterParam && flag) {
+				if (monsterParam && omiyage) {
 					defeat_INFO_STR.exp = (uint)chara_info.sts_param.exp;
 					defeat_INFO_STR.gold = (uint)chara_info.sts_param.gold;
 					for (int j = 0; j < 4; j++) {
@@ -181,17 +181,17 @@ public class CBtlResultList : CppClass {
 	}
 
 	public int GetDefeatedCount() {
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < 99; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			// Counting stops at the first free slot, since slots fill in order.
 			if (defeat_INFO_STR.unit_id > 0) {
-				num++;
+				count++;
 			} else {
 				i = 99;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public void UpdateTameHit(BTL_CHARA_INFO inf, int cid, int tame_level) {
@@ -210,45 +210,45 @@ public class CBtlResultList : CppClass {
 	/// win outside battle load. Always returns true.
 	/// </summary>
 	public bool CalcResult(BTL_ROUND_RESULT result) {
-		CHK_BTLROUND_INFO cHK_BTLROUND_INFO = this.result_info;
-		cHK_BTLROUND_INFO.result = result;
+		CHK_BTLROUND_INFO round_info = this.result_info;
+		round_info.result = result;
 		this.result_info.defeat_p_unit_id = -1;
 		this.result_info.defeat_p_unit_num = 0;
 		this.result_info.defeat_p_unit_num2 = 0;
 		this.result_info.defeat_unit_types = 0;
-		cHK_BTLROUND_INFO.exp = 0;
-		cHK_BTLROUND_INFO.gold = 0;
+		round_info.exp = 0;
+		round_info.gold = 0;
 		for (int i = 0; i < 8; i++) {
 			this.result_info.defeat_unit_id[i] = -1;
 			this.result_info.defeat_unit_num[i] = 0;
 		}
 		for (int i = 0; i < 4; i++) {
-			cHK_BTLROUND_INFO.unit_id[i] = -1;
-			cHK_BTLROUND_INFO.item[i] = -1;
+			round_info.unit_id[i] = -1;
+			round_info.item[i] = -1;
 		}
-		bool[] array = new bool[4];
+		bool[] group_item_done = new bool[4];
 		for (int i = 0; i < 4; i++) {
-			array[i] = false;
+			group_item_done[i] = false;
 		}
 
-		bool flag = false;
-		if (cHK_BTLROUND_INFO.result == BTL_ROUND_RESULT.WIN) {
-			flag = true;
+		bool give_rewards = false;
+		if (round_info.result == BTL_ROUND_RESULT.WIN) {
+			give_rewards = true;
 		}
 		if (dq_battle_cond.btlConditionMan.IsInBattleLoad()) {
-			flag = false;
+			give_rewards = false;
 		}
 		
-		if (flag) {
-			cHK_BTLROUND_INFO.exp = 0;
-			cHK_BTLROUND_INFO.gold = 0;
+		if (give_rewards) {
+			round_info.exp = 0;
+			round_info.gold = 0;
 			for (int i = 0; i < 99; i++) {
 				CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 				// Reset slots hold -1, so >= 0 selects filled slots.
 				if (defeat_INFO_STR.unit_id >= 0) {
 					if (defeat_INFO_STR.omiyage_item_flag) {
-						cHK_BTLROUND_INFO.exp += (int)defeat_INFO_STR.exp;
-						cHK_BTLROUND_INFO.gold += (int)defeat_INFO_STR.gold;
+						round_info.exp += (int)defeat_INFO_STR.exp;
+						round_info.gold += (int)defeat_INFO_STR.gold;
 						for (int j = 0; j < 4; j++) {
 							dq_battle.btlChrMan.GetCharaInfoPtrScene(j);
 						}
@@ -259,31 +259,31 @@ public class CBtlResultList : CppClass {
 						// group_id 2..5 maps to array index 0..3; any other value would index out
 						// of range. Each group can yield at most one item, and only from a unit
 						// present at encounter start.
-						int num = (int)(defeat_INFO_STR.group_id - 2);
-						if (!array[num] && defeat_INFO_STR.is_exist_on_encount) {
-							array[num] = true;
-							bool flag2 = false;
+						int group_idx = (int)(defeat_INFO_STR.group_id - 2);
+						if (!group_item_done[group_idx] && defeat_INFO_STR.is_exist_on_encount) {
+							group_item_done[group_idx] = true;
+							bool special_item_given = false;
 							// A MONSTER_EX unit gives its special item once per save, recorded
 							// through AddSpecialItem; after that it falls back to a normal drop
 							// roll.
 							if (btl_chrinfo.get_unit_category((int)defeat_INFO_STR.unit_id) == UNIT_CATEGORY.MONSTER_EX && !dq_main.SaveData.CheckSpecialItem((int)defeat_INFO_STR.unit_id)) {
 								MONSTER_TEAM_INFO_EX battleMonsterTeamInfoEx = dq_battle_data.btlMonsterTeamInfoEx.GetBattleMonsterTeamInfoEx((int)defeat_INFO_STR.unit_id);
 								if (battleMonsterTeamInfoEx) {
-									flag2 = true;
+									special_item_given = true;
 									// item_cnt is not reset here, so the item and unit_id arrays
 									// (size 4) rely on Initialize having zeroed it beforehand.
-									cHK_BTLROUND_INFO.item[cHK_BTLROUND_INFO.item_cnt] = battleMonsterTeamInfoEx.GetSpecialItemID();
-									cHK_BTLROUND_INFO.unit_id[cHK_BTLROUND_INFO.item_cnt] = (int)defeat_INFO_STR.unit_id;
-									cHK_BTLROUND_INFO.item_cnt++;
+									round_info.item[round_info.item_cnt] = battleMonsterTeamInfoEx.GetSpecialItemID();
+									round_info.unit_id[round_info.item_cnt] = (int)defeat_INFO_STR.unit_id;
+									round_info.item_cnt++;
 									dq_main.SaveData.AddSpecialItem((int)defeat_INFO_STR.unit_id, true);
 								}
 							}
-							if (!flag2 && defeat_INFO_STR.is_exist_on_encount) {
-								int num2 = dq_battle.monsterAI.JudgeDropItem((int)defeat_INFO_STR.unit_id, 100, BattleDebug.DropItemConfig);
-								if (num2 > 0) {
-									cHK_BTLROUND_INFO.item[cHK_BTLROUND_INFO.item_cnt] = num2;
-									cHK_BTLROUND_INFO.unit_id[cHK_BTLROUND_INFO.item_cnt] = (int)defeat_INFO_STR.unit_id;
-									cHK_BTLROUND_INFO.item_cnt++;
+							if (!special_item_given && defeat_INFO_STR.is_exist_on_encount) {
+								int drop_item_id = dq_battle.monsterAI.JudgeDropItem((int)defeat_INFO_STR.unit_id, 100, BattleDebug.DropItemConfig);
+								if (drop_item_id > 0) {
+									round_info.item[round_info.item_cnt] = drop_item_id;
+									round_info.unit_id[round_info.item_cnt] = (int)defeat_INFO_STR.unit_id;
+									round_info.item_cnt++;
 								}
 							}
 						}
@@ -303,31 +303,31 @@ public class CBtlResultList : CppClass {
 		for (int i = 0; i < 99; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			if (defeat_INFO_STR.unit_id >= 0) {
-				CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM2 = null;
+				CBtlResultList.DEFEAT_INFO_SUM match_sum = null;
 				// Finds a matching group or claims the first empty one. If all 14 are taken by
 				// other groups, this defeat is left out of the summary.
 				for (int j = 0; j < 14; j++) {
-					CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM3 = this.defeat_info_sum[j];
-					if (defeat_INFO_SUM3.unit_id == defeat_INFO_STR.first_unit_id && defeat_INFO_SUM3.group_id == defeat_INFO_STR.group_id && defeat_INFO_SUM3.defeat_type == defeat_INFO_STR.defeat_type) {
-						defeat_INFO_SUM2 = defeat_INFO_SUM3;
-						defeat_INFO_SUM2.defeat_unit_num += 1;
+					CBtlResultList.DEFEAT_INFO_SUM slot_sum = this.defeat_info_sum[j];
+					if (slot_sum.unit_id == defeat_INFO_STR.first_unit_id && slot_sum.group_id == defeat_INFO_STR.group_id && slot_sum.defeat_type == defeat_INFO_STR.defeat_type) {
+						match_sum = slot_sum;
+						match_sum.defeat_unit_num += 1;
 						break;
 					}
-					if (defeat_INFO_SUM3.unit_id < 0) {
-						defeat_INFO_SUM2 = defeat_INFO_SUM3;
-						defeat_INFO_SUM2.unit_id = defeat_INFO_STR.first_unit_id;
-						defeat_INFO_SUM2.group_id = defeat_INFO_STR.group_id;
-						defeat_INFO_SUM2.defeat_type = defeat_INFO_STR.defeat_type;
-						defeat_INFO_SUM2.defeat_unit_num = 1;
+					if (slot_sum.unit_id < 0) {
+						match_sum = slot_sum;
+						match_sum.unit_id = defeat_INFO_STR.first_unit_id;
+						match_sum.group_id = defeat_INFO_STR.group_id;
+						match_sum.defeat_type = defeat_INFO_STR.defeat_type;
+						match_sum.defeat_unit_num = 1;
 						break;
 					}
 				}
-				if (defeat_INFO_SUM2) {
+				if (match_sum) {
 					if (defeat_INFO_STR.is_exist_on_encount) {
-						defeat_INFO_SUM2.is_exist_on_encount = true;
+						match_sum.is_exist_on_encount = true;
 					}
 					if (defeat_INFO_STR.omiyage_flag) {
-						defeat_INFO_SUM2.omiyage_flag = true;
+						match_sum.omiyage_flag = true;
 					}
 				}
 			}
@@ -336,86 +336,86 @@ public class CBtlResultList : CppClass {
 		// The primary group has the lowest defeat_type; on a tie, the larger count wins, and on an
 		// equal count, the earlier slot wins.
 		for (int i = 0; i < 14; i++) {
-			CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM4 = this.defeat_info_sum[i];
-			if (defeat_INFO_SUM4.unit_id > 0) {
+			CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
+			if (sum.unit_id > 0) {
 				if (!this.defeat_info_sum_prim) {
-					this.defeat_info_sum_prim = defeat_INFO_SUM4;
-				} else if (this.defeat_info_sum_prim.defeat_type > defeat_INFO_SUM4.defeat_type) {
-					this.defeat_info_sum_prim = defeat_INFO_SUM4;
-				} else if (this.defeat_info_sum_prim.defeat_type == defeat_INFO_SUM4.defeat_type && this.defeat_info_sum_prim.defeat_unit_num < defeat_INFO_SUM4.defeat_unit_num) {
-					this.defeat_info_sum_prim = defeat_INFO_SUM4;
+					this.defeat_info_sum_prim = sum;
+				} else if (this.defeat_info_sum_prim.defeat_type > sum.defeat_type) {
+					this.defeat_info_sum_prim = sum;
+				} else if (this.defeat_info_sum_prim.defeat_type == sum.defeat_type && this.defeat_info_sum_prim.defeat_unit_num < sum.defeat_unit_num) {
+					this.defeat_info_sum_prim = sum;
 				}
 			}
 		}
 		if (this.defeat_info_sum_prim) {
-			cHK_BTLROUND_INFO.defeat_p_unit_id = (int)this.defeat_info_sum_prim.unit_id;
+			round_info.defeat_p_unit_id = (int)this.defeat_info_sum_prim.unit_id;
 		}
 		// defeat_p_unit_num counts the primary unit for the primary defeat type;
 		// defeat_p_unit_num2 counts every unit with that defeat type.
 		if (this.defeat_info_sum_prim) {
 			for (int i = 0; i < 14; i++) {
-				CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM5 = this.defeat_info_sum[i];
-				if (this.defeat_info_sum_prim.defeat_type == defeat_INFO_SUM5.defeat_type) {
-					if (cHK_BTLROUND_INFO.defeat_p_unit_id == (int)defeat_INFO_SUM5.unit_id) {
-						this.result_info.defeat_p_unit_num += (int)defeat_INFO_SUM5.defeat_unit_num;
+				CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
+				if (this.defeat_info_sum_prim.defeat_type == sum.defeat_type) {
+					if (round_info.defeat_p_unit_id == (int)sum.unit_id) {
+						this.result_info.defeat_p_unit_num += (int)sum.defeat_unit_num;
 					}
-					this.result_info.defeat_p_unit_num2 += (int)defeat_INFO_SUM5.defeat_unit_num;
+					this.result_info.defeat_p_unit_num2 += (int)sum.defeat_unit_num;
 				}
 			}
 		}
 		// Only DEAD-type groups are listed, merged by unit_id across groups; at most 8 distinct
 		// unit types fit.
 		for (int i = 0; i < 14; i++) {
-			CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM6 = this.defeat_info_sum[i];
-			if (defeat_INFO_SUM6.unit_id > 0) {
-				if (defeat_INFO_SUM6.defeat_type == DEFEAT_MESSAGE.DEAD) {
-					bool flag3 = false;
+			CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
+			if (sum.unit_id > 0) {
+				if (sum.defeat_type == DEFEAT_MESSAGE.DEAD) {
+					bool merged = false;
 					for (int j = 0; j < 8; j++) {
-						if (cHK_BTLROUND_INFO.defeat_unit_id[j] == (int)defeat_INFO_SUM6.unit_id) {
-							flag3 = true;
-							cHK_BTLROUND_INFO.defeat_unit_num[j] += (int)defeat_INFO_SUM6.defeat_unit_num;
+						if (round_info.defeat_unit_id[j] == (int)sum.unit_id) {
+							merged = true;
+							round_info.defeat_unit_num[j] += (int)sum.defeat_unit_num;
 							break;
 						}
 					}
-					if (!flag3) {
+					if (!merged) {
 						int defeat_unit_types = this.result_info.defeat_unit_types;
 						this.result_info.defeat_unit_types = defeat_unit_types + 1;
-						cHK_BTLROUND_INFO.defeat_unit_id[defeat_unit_types] = (int)defeat_INFO_SUM6.unit_id;
-						cHK_BTLROUND_INFO.defeat_unit_num[defeat_unit_types] = (int)defeat_INFO_SUM6.defeat_unit_num;
+						round_info.defeat_unit_id[defeat_unit_types] = (int)sum.unit_id;
+						round_info.defeat_unit_num[defeat_unit_types] = (int)sum.defeat_unit_num;
 					}
 				}
 			}
 		}
-		if (cHK_BTLROUND_INFO.result == BTL_ROUND_RESULT.WIN) {
-			cHK_BTLROUND_INFO.defeat_type = DEFEAT_MESSAGE.DEAD;
+		if (round_info.result == BTL_ROUND_RESULT.WIN) {
+			round_info.defeat_type = DEFEAT_MESSAGE.DEAD;
 			// A win in which nothing was killed outright is reported as NOTBTL.
-			cHK_BTLROUND_INFO.result_type = BTL_ROUND_WIN_TYPE.NOTBTL;
+			round_info.result_type = BTL_ROUND_WIN_TYPE.NOTBTL;
 			if (this.defeat_info_sum_prim) {
-				cHK_BTLROUND_INFO.defeat_type = this.defeat_info_sum_prim.defeat_type;
+				round_info.defeat_type = this.defeat_info_sum_prim.defeat_type;
 				if (this.defeat_info_sum_prim.defeat_type == DEFEAT_MESSAGE.DEAD) {
-					cHK_BTLROUND_INFO.result_type = BTL_ROUND_WIN_TYPE.NORMAL;
+					round_info.result_type = BTL_ROUND_WIN_TYPE.NORMAL;
 				}
 			}
 		} else {
-			cHK_BTLROUND_INFO.defeat_type = DEFEAT_MESSAGE.DEAD;
-			cHK_BTLROUND_INFO.result_type = BTL_ROUND_WIN_TYPE.NORMAL;
+			round_info.defeat_type = DEFEAT_MESSAGE.DEAD;
+			round_info.result_type = BTL_ROUND_WIN_TYPE.NORMAL;
 		}
-		bool flag4 = false;
+		bool genki_double = false;
 		// Under genki, escape or loss always doubles rewards. A win doubles only if exp or gold is
 		// nonzero; for example, 120 exp and 40 gold become 240 and 80.
 		if (BattleUtility.IsAtGenki() && !dq_battle_cond.btlConditionMan.IsInBattleLoad()) {
-			if (cHK_BTLROUND_INFO.result == BTL_ROUND_RESULT.ESCAPE || cHK_BTLROUND_INFO.result == BTL_ROUND_RESULT.LOSE) {
-				flag4 = true;
+			if (round_info.result == BTL_ROUND_RESULT.ESCAPE || round_info.result == BTL_ROUND_RESULT.LOSE) {
+				genki_double = true;
 			} else {
-				flag4 = (cHK_BTLROUND_INFO.exp > 0 || cHK_BTLROUND_INFO.gold > 0);
+				genki_double = (round_info.exp > 0 || round_info.gold > 0);
 			}
 		}
-		if (flag4) {
-			cHK_BTLROUND_INFO.exp *= 2;
-			cHK_BTLROUND_INFO.gold *= 2;
-			cHK_BTLROUND_INFO.genki_count = BattleUtility.GetGenkiCount();
+		if (genki_double) {
+			round_info.exp *= 2;
+			round_info.gold *= 2;
+			round_info.genki_count = BattleUtility.GetGenkiCount();
 		} else {
-			cHK_BTLROUND_INFO.genki_count = 0;
+			round_info.genki_count = 0;
 		}
 		return true;
 	}
