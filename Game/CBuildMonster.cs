@@ -312,8 +312,8 @@ public partial class CBuildMonster
 
     private CCharacter2 BuildChara(int unit_id, mgCStack stack, bool direct)
     {
-        int num = -1;
-        CCharacter2 origin = this.GetOriginChara(unit_id, ref num);
+        int origin_unit_id = -1;
+        CCharacter2 origin = this.GetOriginChara(unit_id, ref origin_unit_id);
         // Each new origin takes the next texture block number, starting from 230.
         int tex_b = 230 + this.origin_num;
         CCharacter2 character = (CCharacter2)null;
@@ -334,7 +334,7 @@ public partial class CBuildMonster
             // A copy reuses the origin's motion info when its own unit_id has no entry yet, copied
             // from the origin unit found by name.
             if (btl_motinfo.btlMotInfoMan.Search(unit_id, false) == null)
-                btl_motinfo.btlMotInfoMan.Copy(unit_id, num);
+                btl_motinfo.btlMotInfoMan.Copy(unit_id, origin_unit_id);
         }
         if (character != null)
         {
@@ -407,12 +407,12 @@ public partial class CBuildMonster
         }
         if (fileStackPtr1.isNull)
             return (CCharacter2)null;
-        int num1 = 0;
-        // num2 is always 1 here, so the texture name prefix is always "btl1".
-        int num2 = num1 + 1;
-        if (num2 > 32)
-            num2 = 0;
-        string name = "btl" + num2;
+        int last_tex_no = 0;
+        // tex_no is always 1 here, so the texture name prefix is always "btl1".
+        int tex_no = last_tex_no + 1;
+        if (tex_no > 32)
+            tex_no = 0;
+        string name = "btl" + tex_no;
         mgCTextureManager textureManager = mglib.mgGetTextureManager();
         textureManager.TextureNameCat(name);
         newChara = mg_memory.NEW<CCharacter2>(stack);
@@ -472,17 +472,17 @@ public partial class CBuildMonster
     {
         chr = (CCharacter2)null;
         blur = (CCharacter2)null;
-        int num1 = 0;
-        int num2 = 0;
+        int origin_cnt = 0;
+        int copy_cnt = 0;
         for (int index = 0; index < 6; ++index)
         {
-            if (this.origin_unit_id[index] >= 0) ++num1;
+            if (this.origin_unit_id[index] >= 0) ++origin_cnt;
         }
         for (int index = 0; index < 32; ++index)
         {
-            if (this.cpy_unit_id[index] >= 0) ++num2;
+            if (this.cpy_unit_id[index] >= 0) ++copy_cnt;
         }
-        string msg = string.Format("buildMonster GetChara():\n  now regist unit num\n  origin = {0}\n  copy   = {1}\n", (object)num1, (object)num2);
+        string msg = string.Format("buildMonster GetChara():\n  now regist unit num\n  origin = {0}\n  copy   = {1}\n", (object)origin_cnt, (object)copy_cnt);
         BattleDebug.Log(msg);
         for (int index = 0; index < 32; ++index)
         {
@@ -611,7 +611,7 @@ public partial class CBuildMonster
     public int MemoryCheck(int[] unit_id, int num)
     {
         CCharacter2 ret_origin_chr = (CCharacter2)null;
-        bool flag = false;
+        bool copy_only = false;
         BytePtr[] ptrArray = new BytePtr[2 * 12];
         int ret_memory_size1 = 0;
         int mem_num = 0;
@@ -623,16 +623,16 @@ public partial class CBuildMonster
         for (index1 = 0; index1 < num; ++index1)
         {
             ret_origin_chr = this.GetOriginChara(unit_id[index1]);
-            // flag is set per unit, so only a unit that is a duplicate or has an origin is sized
+            // copy_only is set per unit, so only a unit that is a duplicate or has an origin is sized
             // as a copy only.
-            flag = ret_origin_chr != null;
-            if (!flag)
+            copy_only = ret_origin_chr != null;
+            if (!copy_only)
             {
                 for (int index2 = 0; index2 < index1; ++index2)
                 {
                     if (unit_id[index2] == unit_id[index1])
                     {
-                        flag = true;
+                        copy_only = true;
                         break;
                     }
                 }
@@ -642,7 +642,7 @@ public partial class CBuildMonster
             // both in 16-byte units.
             UseMemorySize = (UseMemorySize + 48 + 2) * 1024 / 16;
             ret_memory_size1 = (ret_memory_size1 + 24 + 2) * 1024 / 16;
-            if (!flag)
+            if (!copy_only)
             {
                 ptrArray[mem_num] = this.stack.Malloc(UseMemorySize);
                 if (ptrArray[mem_num].isNull)
