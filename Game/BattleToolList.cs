@@ -64,12 +64,12 @@ public class BattleToolList : BattleListBase
 		}
 		else
 		{
-			int num = this._itemListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
-			if (num != 0)
+			int cursor_check = this._itemListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
+			if (cursor_check != 0)
 			{
 				UIDebug.Log("CusorData is invald.");
 				lastCursorRecordData.Dump();
-				if (!this._itemListPage.CorrectCursorPosition(num, this.listPageData, lastCursorRecordData))
+				if (!this._itemListPage.CorrectCursorPosition(cursor_check, this.listPageData, lastCursorRecordData))
 				{
 					lastCursorRecordData.Reset();
 				}
@@ -330,7 +330,7 @@ public class BattleToolList : BattleListBase
 		CUserData userData = dq_main.SaveData.UserData;
 		int unitIDByOrder = GUIUtility.GetUnitIDByOrder((int)this.PlayerOrder);
 		int listItemsOption = this.itemListItem.GetListItemsOption();
-		int num = user_param.equip_type_convert2(listItemsOption);
+		int equip_type = user_param.equip_type_convert2(listItemsOption);
 		// ITEMONLY checks whether the item itself is cursed; PLAYER decides whether it can be
 		// removed. Both are read before the curse override below, which may replace them.
 		this._isCurse = dq_menu_sub.IsCheckItemCurse(dq_menu_sub.CHK_CURSE.ITEMONLY, unitIDByOrder, listItemsOption);
@@ -338,20 +338,20 @@ public class BattleToolList : BattleListBase
 		// If the slot already holds cursed gear, it cannot come off. The action becomes an unequip
 		// that removes nothing, the curse flags are forced on, and the message names the item that
 		// is worn, not the one selected.
-		if (user_param.NowCurseEquip(unitIDByOrder, (EQUIP_ITEM)num, 0) != 0)
+		if (user_param.NowCurseEquip(unitIDByOrder, (EQUIP_ITEM)equip_type, 0) != 0)
 		{
 			equip = false;
 			this._isCurse = true;
 			this._isNotRemove = true;
-			listItemsOption = (int)userData.GetNowEquipNo(unitIDByOrder, num);
+			listItemsOption = (int)userData.GetNowEquipNo(unitIDByOrder, equip_type);
 		}
 		// Slot index across all pages; one page holds ItemNumInPage entries. With 8 per page,
 		// panel 1 and button 3 give slot 11.
-		int num2 = this.circularManager.currentPanelIndex * this.ItemNumInPage + this.CurrentAreaItemPanel.selectBtnIndex;
+		int slot_index = this.circularManager.currentPanelIndex * this.ItemNumInPage + this.CurrentAreaItemPanel.selectBtnIndex;
 		if (equip)
 		{
-			userData.EquipItem(unitIDByOrder, num2);
-			BattleGUIMenu.Get().Process.CheckChangeEquip((EQUIP_ITEM)num);
+			userData.EquipItem(unitIDByOrder, slot_index);
+			BattleGUIMenu.Get().Process.CheckChangeEquip((EQUIP_ITEM)equip_type);
 			StateFlowBaseTemplate<BattleCommandMenuTool, BattleCommandMenuToolStatus>.Get().ToEquip();
 		}
 		else
@@ -361,8 +361,8 @@ public class BattleToolList : BattleListBase
 			if (!this._isNotRemove)
 			{
 				this._isCurse = false;
-				userData.RemoveEquip(unitIDByOrder, num2, 1);
-				BattleGUIMenu.Get().Process.CheckChangeEquip((EQUIP_ITEM)num);
+				userData.RemoveEquip(unitIDByOrder, slot_index, 1);
+				BattleGUIMenu.Get().Process.CheckChangeEquip((EQUIP_ITEM)equip_type);
 			}
 			StateFlowBaseTemplate<BattleCommandMenuTool, BattleCommandMenuToolStatus>.Get().ToUnequip();
 		}
@@ -519,21 +519,21 @@ public class BattleToolList : BattleListBase
 	}
 	private bool CheckCanUseCheese()
 	{
-		bool flag = true;
+		bool can_use = true;
 		int val = 0;
 		// The condition check comes first, so when both checks fail, message 1080 is shown rather
 		// than 1081.
 		if (!dq_battle_cond.btlConditionMan.CanConsumeCheese(1))
 		{
 			val = 1080;
-			flag = false;
+			can_use = false;
 		}
 		else if (GUIUtility.GetUnitIDByOrder(this.PlayerOrder) != 0)
 		{
 			val = 1081;
-			flag = false;
+			can_use = false;
 		}
-		if (!flag)
+		if (!can_use)
 		{
 			App.captureNGUI.Enable(App.cameraManager.GetActiveUnityCamera(), false);
 			MessageWindowUtility.Open(val, MessageWindow.Style.MessageClick, MessageWindow.Position.Upper, false, true);
@@ -546,7 +546,7 @@ public class BattleToolList : BattleListBase
 				App.captureNGUI.Disable();
 			});
 		}
-		return flag;
+		return can_use;
 	}
 	public override void Dispose()
 	{
