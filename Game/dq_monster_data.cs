@@ -119,15 +119,15 @@ public class CMonsterID : CppClass {
 	    this.m_header.Load(ref ptr);
 	}
 	if (@file.LoadFile2("mons_mem.txt", ref read_buff, out file_length)) {
-	    int num = 0;
-	    int num2 = 700;
+	    int mem_num = 0;
+	    int max_num = 700;
 	    if (this.m_pMonsMemTbl == null) {
-		num2 = 0;
+		max_num = 0;
 	    }
-	    BytePtr ptr2 = read_buff;
+	    BytePtr text_ptr = read_buff;
 	    // Carriage returns are stripped so CRLF and LF files split into the same lines; empty
 	    // lines are dropped by RemoveEmptyEntries.
-	    string text = ptr2.GetFileString(file_length).Replace("\r", string.Empty);
+	    string text = text_ptr.GetFileString(file_length).Replace("\r", string.Empty);
 	    string[] separator = new string[]
 	    {
 		"\n"
@@ -138,7 +138,7 @@ public class CMonsterID : CppClass {
 		string lines = array2[i];
 		// Checked before the END test, so a table holding exactly 700 rows followed by END still
 		// asserts.
-		Debug.AssertMsg(num < num2, "MONSTER MEM TABLE OVER!!!!!: mem_num:" + num + " max_num:" + num2 + "\n");
+		Debug.AssertMsg(mem_num < max_num, "MONSTER MEM TABLE OVER!!!!!: mem_num:" + mem_num + " max_num:" + max_num + "\n");
 		if (Conversion.strcmp(lines, "END") == 0) {
 		    break;
 		}
@@ -148,20 +148,20 @@ public class CMonsterID : CppClass {
 		};
 		// Each line must hold at least three tab-separated unsigned 16-bit numbers: id, size in
 		// KB, copy size in KB.
-		string[] array3 = lines.Split(separator2, StringSplitOptions.RemoveEmptyEntries);
-		MONSTER_MEM_SIZE mem_size = this.m_pMonsMemTbl[num];
-		mem_size.id = ushort.Parse(array3[0]);
-		mem_size.size_kb = ushort.Parse(array3[1]);
-		mem_size.copy_kb = ushort.Parse(array3[2]);
-		num++;
+		string[] fields = lines.Split(separator2, StringSplitOptions.RemoveEmptyEntries);
+		MONSTER_MEM_SIZE mem_size = this.m_pMonsMemTbl[mem_num];
+		mem_size.id = ushort.Parse(fields[0]);
+		mem_size.size_kb = ushort.Parse(fields[1]);
+		mem_size.copy_kb = ushort.Parse(fields[2]);
+		mem_num++;
 	    }
-	    this.m_MonsMemNum = num;
+	    this.m_MonsMemNum = mem_num;
 	    // Sorting is required because GetUseMemorySize binary-searches by id; only the filled
-	    // range 0..num is sorted so unused slots stay at the end.
+	    // range 0..mem_num is sorted so unused slots stay at the end.
 	    if (this.m_pMonsMemTbl == null) {
 		this.m_MonsMemNum = 0;
 	    } else {
-		System.Array.Sort(this.m_pMonsMemTbl, 0, num, new MONSTER_MEM_SIZE_COMPARER());
+		System.Array.Sort(this.m_pMonsMemTbl, 0, mem_num, new MONSTER_MEM_SIZE_COMPARER());
 	    }
 	}
     }
