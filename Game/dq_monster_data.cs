@@ -99,7 +99,7 @@ public class CMonsterID : CppClass {
     /// this must run first or the memory table is never read.
     /// </summary>
     public void SecureMemory(mgCStack stack) {
-	this.m_pMonsMemTbl = mg_memory.NEW_TABLE<MONSTER_MEM_SIZE>(null, 700);
+	this.m_pMonsMemTbl = mg_memory.NEW_TABLE<MONSTER_MEM_SIZE>(null, dq_battle_data.BTL_MONSTER_MEM_TABLE_NUM);
 	this.m_MonsMemNum = 0;
     }
 
@@ -108,7 +108,7 @@ public class CMonsterID : CppClass {
 	// The model table is read in order: version block first, then the monster header and records.
 	// A file of 81920 bytes or more trips the assert, matching BTL_MONSTER_ID_BUFFSIZE.
 	if (@file.LoadFile2("btl_monster_id_6.bin", ref read_buff, out file_length)) {
-	    if (81920 <= file_length) {
+	    if (dq_battle_data.BTL_MONSTER_ID_BUFFSIZE <= file_length) {
 		Debug.AssertMsg(false, "\n\n\n\nMONSTER_ID.bin SIZEOVER!!!! size:" + file_length + "byte\n\n\n\n");
 	    }
 	    BytePtr ptr = read_buff;
@@ -120,7 +120,7 @@ public class CMonsterID : CppClass {
 	}
 	if (@file.LoadFile2("mons_mem.txt", ref read_buff, out file_length)) {
 	    int mem_num = 0;
-	    int max_num = 700;
+	    int max_num = dq_battle_data.BTL_MONSTER_MEM_TABLE_NUM;
 	    if (this.m_pMonsMemTbl == null) {
 		max_num = 0;
 	    }
