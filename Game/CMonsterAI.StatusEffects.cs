@@ -672,10 +672,10 @@ public partial class CMonsterAI : CppClass
 		ACTION_STATUS_NAME[] action_status_name = dq_monster_ai.action_status_name;
 		for (int i = 0; i < action_status_name.Length; i++)
 		{
-			ACTION_STATUS_NAME action_STATUS_NAME = action_status_name[i];
-			if (action_STATUS_NAME.status_id == status_id)
+			ACTION_STATUS_NAME status_name = action_status_name[i];
+			if (status_name.status_id == status_id)
 			{
-				return action_STATUS_NAME.name;
+				return status_name.name;
 			}
 		}
 		return null;
@@ -683,75 +683,75 @@ public partial class CMonsterAI : CppClass
 
 	public string GetStatusMarkAll(long status)
 	{
-		string text = string.Empty;
+		string marks = string.Empty;
 		ACTION_STATUS_NAME[] action_status_name = dq_monster_ai.action_status_name;
-		int num = action_status_name.Length;
-		for (int i = 0; i < num; i++)
+		int name_num = action_status_name.Length;
+		for (int i = 0; i < name_num; i++)
 		{
 			// Walks the name table backwards, so marks appear in reverse table order.
-			ACTION_STATUS_NAME aCTION_STATUS_NAME = action_status_name[num - (i + 1)];
-			if ((aCTION_STATUS_NAME.status & status) != (long)0)
+			ACTION_STATUS_NAME status_name = action_status_name[name_num - (i + 1)];
+			if ((status_name.status & status) != (long)0)
 			{
-				text += aCTION_STATUS_NAME.mark;
+				marks += status_name.mark;
 			}
 		}
-		return text;
+		return marks;
 	}
 
 	public string GetStatusMarkAll(long status, int[] status_timer)
 	{
-		string text = string.Empty;
+		string marks = string.Empty;
 		ACTION_STATUS_NAME[] action_status_name = dq_monster_ai.action_status_name;
-		int num = action_status_name.Length;
-		for (int i = 0; i < num; i++)
+		int name_num = action_status_name.Length;
+		for (int i = 0; i < name_num; i++)
 		{
-			ACTION_STATUS_NAME aCTION_STATUS_NAME = action_status_name[num - (i + 1)];
-			if ((aCTION_STATUS_NAME.status & status) != (long)0 && !string.IsNullOrEmpty(aCTION_STATUS_NAME.mark))
+			ACTION_STATUS_NAME status_name = action_status_name[name_num - (i + 1)];
+			if ((status_name.status & status) != (long)0 && !string.IsNullOrEmpty(status_name.mark))
 			{
-				text += aCTION_STATUS_NAME.mark;
-				int num2 = status_timer[(int)aCTION_STATUS_NAME.status_id];
-				if (num2 < 0)
+				marks += status_name.mark;
+				int timer = status_timer[(int)status_name.status_id];
+				if (timer < 0)
 				{
 					// A turn count shown as '0' plus the count is a single digit only for counts
 					// up to 9. Larger counts produce other characters.
-					text += (char)(48 + Conversion.abs(num2));
+					marks += (char)(48 + Conversion.abs(timer));
 				}
 				else
 				{
-					ACTION_STATUS actionStatusDataPtr = this.getActionStatusDataPtr(aCTION_STATUS_NAME.status_id);
+					ACTION_STATUS actionStatusDataPtr = this.getActionStatusDataPtr(status_name.status_id);
 					RECOVER_PATTERN recover_pattern_id = actionStatusDataPtr.recover_pattern_id;
 					switch (recover_pattern_id)
 					{
 					case RECOVER_PATTERN.NULL:
 						break;
 					case RECOVER_PATTERN.A:
-						text += 'A';
+						marks += 'A';
 						break;
 					case RECOVER_PATTERN.B:
-						text += 'B';
+						marks += 'B';
 						break;
 					case RECOVER_PATTERN.C:
-						text += 'C';
+						marks += 'C';
 						break;
 					case RECOVER_PATTERN.ETERNAL:
-						text += 'e';
+						marks += 'e';
 						break;
 					default:
 						// An unknown pattern is shown as a letter computed from its value,
 						// followed by '?'.
-						text += (char)(64 + recover_pattern_id);
-						text += '?';
+						marks += (char)(64 + recover_pattern_id);
+						marks += '?';
 						break;
 					}
-					if (num2 > 0)
+					if (timer > 0)
 					{
-						text += '+';
-						text += (char)(48 + num2);
+						marks += '+';
+						marks += (char)(48 + timer);
 					}
 				}
 			}
 		}
-		return text;
+		return marks;
 	}
 
 	public string GetSubstatusName(ACTION_STATUS_E status_id, ACTION_SUBSTATUS_E substatus_id)
@@ -760,10 +760,10 @@ public partial class CMonsterAI : CppClass
 		ACTION_SUBSTATUS_NAME[] action_substatus_name = dq_monster_ai.action_substatus_name;
 		for (int i = 0; i < action_substatus_name.Length; i++)
 		{
-			ACTION_SUBSTATUS_NAME aCTION_SUBSTATUS_NAME = action_substatus_name[i];
-			if (aCTION_SUBSTATUS_NAME.substatustype_id == substatustype_id && aCTION_SUBSTATUS_NAME.substatus_id == substatus_id)
+			ACTION_SUBSTATUS_NAME substatus_name = action_substatus_name[i];
+			if (substatus_name.substatustype_id == substatustype_id && substatus_name.substatus_id == substatus_id)
 			{
-				return aCTION_SUBSTATUS_NAME.name;
+				return substatus_name.name;
 			}
 		}
 		return null;
@@ -794,29 +794,29 @@ public partial class CMonsterAI : CppClass
 			{
 			case 1:
 			{
-				int num = monsterDataPtr.aItem[1];
-				int num2 = monsterDataPtr.aItem[0];
-				if (num > 0 && num2 > 0)
+				int item_slot1 = monsterDataPtr.aItem[1];
+				int item_slot0 = monsterDataPtr.aItem[0];
+				if (item_slot1 > 0 && item_slot0 > 0)
 				{
 					int result;
 					// When both items are set, each has a 50% chance.
 					if (Conversion.rand() % 2 == 0)
 					{
-						result = num;
+						result = item_slot1;
 					}
 					else
 					{
-						result = num2;
+						result = item_slot0;
 					}
 					return result;
 				}
-				if (num > 0)
+				if (item_slot1 > 0)
 				{
-					return num;
+					return item_slot1;
 				}
-				if (num2 > 0)
+				if (item_slot0 > 0)
 				{
-					return num2;
+					return item_slot0;
 				}
 				break;
 			}
@@ -830,24 +830,24 @@ public partial class CMonsterAI : CppClass
 				// roll.
 				for (int i = 0; i < 2; i++)
 				{
-					int num3 = monsterDataPtr.aItem[i];
-					if (num3 > 0)
+					int item_id = monsterDataPtr.aItem[i];
+					if (item_id > 0)
 					{
-						int num4 = monsterDataPtr.aItemProbability[i];
-						int num5 = monsterActionTable.aItemRate[num4];
+						int prob_idx = monsterDataPtr.aItemProbability[i];
+						int rate = monsterActionTable.aItemRate[prob_idx];
 						// A table rate of 0, or of 4096 and above, means the item never drops.
 						// Otherwise the chance is 1 in rate*100/adjust_rate. For example, rate 64
 						// with adjust_rate 200 gives 1 in 32.
-						if (num5 > 0 && num5 < 4096)
+						if (rate > 0 && rate < 4096)
 						{
-							int num6 = num5 * 100 / adjust_rate;
-							if (num6 == 0)
+							int odds = rate * 100 / adjust_rate;
+							if (odds == 0)
 							{
-								num6 = 1;
+								odds = 1;
 							}
-							if (Conversion.rand() % num6 == 0)
+							if (Conversion.rand() % odds == 0)
 							{
-								return num3;
+								return item_id;
 							}
 						}
 					}
