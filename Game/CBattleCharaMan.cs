@@ -160,18 +160,18 @@ public partial class CBattleCharaMan : CppClass
 
 	int Choose(System.Predicate<BTL_CHARA_INFO> match, BTL_CHARA_INFO[] list, int max, bool choose_live, bool choose_dead, bool choose_standby, int except_scene_id, bool with_escape)
 	{
-		int num = 0;
-		for (int i = 0; i < CHARA_MAX && num < max; i++) {
+		int count = 0;
+		for (int i = 0; i < CHARA_MAX && count < max; i++) {
 			BTL_CHARA_INFO info = m_chara_info[i];
 			if (!match(info) || !IsPicked(info, choose_live, choose_dead, choose_standby, except_scene_id, with_escape)) {
 				continue;
 			}
-			if (list != null && num < list.Length) {
-				list[num] = info;
+			if (list != null && count < list.Length) {
+				list[count] = info;
 			}
-			num++;
+			count++;
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -234,19 +234,19 @@ public partial class CBattleCharaMan : CppClass
 				per_group[i] = 0;
 			}
 		}
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < CHARA_MAX; i++) {
 			BTL_CHARA_INFO info = m_chara_info[i];
 			if (info.unit_id != unit_id || !IsChosen(info, alive_only, with_standby, with_extinct, except_scene_id, with_escape)) {
 				continue;
 			}
-			num++;
+			count++;
 			int g = (int)info.group_id;
 			if (per_group != null && g >= 0 && g < per_group.Length) {
 				per_group[g]++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public System.Collections.Generic.List<BTL_CHARA_INFO> GetAliveMonsters()

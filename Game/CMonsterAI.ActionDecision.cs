@@ -489,36 +489,36 @@ public partial class CMonsterAI : CppClass {
 			return ret;
 		}
 
-		bool flag = true;
+		bool check_charm = true;
 
 		bool slp_flag = (BattleDebug.MonsterDefaultSTEFF == STATUS_EFF.UTTORI);
 
 		// Charm is not checked when the monsters strike first or when this monster was provoked to
 		// attack.
 		if (m_firstAtk == FIRST_ATTACK.MONSTER || pCharInfo.ai_params.threaten == THREATEN.ATTACK) {
-			flag = false;
+			check_charm = false;
 		}
 
 		if (pCharInfo.CanAction () == false ||
 		    pCharInfo.ai_params.end_status != 0 ||
 		    pCharInfo.ai_params.roundFlags != 0
 		) {
-			flag = false;
+			check_charm = false;
 		}
 
 		if ((pCharInfo.ai_params.status_flag & 0x20080196L)
 			!= 0
 		) {
-			flag = false;
+			check_charm = false;
 		}
 
 		// A skip-turn defence of 3 or more blocks charm, except when the debug default status
 		// forces it.
 		if (( getSpellDefence(pCharInfo,SPELL_DEFENCE.SKIPTURN) >= 3) && !slp_flag ) {
-			flag = false;
+			check_charm = false;
 		}
 
-		if (flag) {
+		if (check_charm) {
 			ACTION_CHAR_LIST phead = m_head;
 			BTL_CHARA_INFO pTarget = null;
 
@@ -601,8 +601,8 @@ public partial class CMonsterAI : CppClass {
 
 				ITEM_SKIPTURN_INFO skipInfo = new ITEM_SKIPTURN_INFO();
 
-				bool b = btlitemdata.getItemSkipturn (iItemid, skipInfo);
-				if (b) {
+				bool has_skip = btlitemdata.getItemSkipturn (iItemid, skipInfo);
+				if (has_skip) {
 					// Example: a skip rate of 0.25 gives 64, so rolls 0..63 in 0..255 trigger.
 					int rate = (int)(0x100 * skipInfo.rate);
 

@@ -1337,12 +1337,12 @@ public partial class CMonsterAI : CppClass
             BTL_CHARA_INFO target = null;
             BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[32];
             // The chosen target is looked up on the user's own side to get its unit_id.
-            int num = dq_battle.btlChrMan.ChooseSide(m_pOwn.IsSide(), list, 32, false, true, false, -1, false);
-            if (num <= 0)
+            int sideNum = dq_battle.btlChrMan.ChooseSide(m_pOwn.IsSide(), list, 32, false, true, false, -1, false);
+            if (sideNum <= 0)
             {
                 return false;
             }
-            for (int ii = 0; ii < num; ii++)
+            for (int ii = 0; ii < sideNum; ii++)
             {
                 target = list[ii];
                 if (target.group_id == m_pOwn.ai_params.target_group_id && target.group_list_id == m_pOwn.ai_params.target_group_list_id)
@@ -1385,14 +1385,14 @@ public partial class CMonsterAI : CppClass
             }
             BTL_CHARA_INFO chara = null;
             BTL_CHARA_INFO[] list = new BTL_CHARA_INFO[32];
-            int num = dq_battle.btlChrMan.ChooseSide(m_pOwn.IsSide(), list, 32, false, true, false, -1, false);
-            if (num <= 0)
+            int sideNum = dq_battle.btlChrMan.ChooseSide(m_pOwn.IsSide(), list, 32, false, true, false, -1, false);
+            if (sideNum <= 0)
             {
                 return false;
             }
             int[] units = new int[12];
             int unitNum = 0;
-            for (int ii = 0; ii < num; ii++)
+            for (int ii = 0; ii < sideNum; ii++)
             {
                 chara = list[ii];
                 if (chara.GetUnitCategory() != UNIT_CATEGORY.HERO)

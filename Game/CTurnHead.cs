@@ -24,20 +24,20 @@ public static class btl_turnhead {
 	/// </summary>
 	public static void CheckSetDefTarget() {
 		var btlChrMan = dq_battle.btlChrMan;
-		int num = 0;
+		int aliveNum = 0;
 		int id = -1;
 		var	infoList = btlChrMan.GetCharaInfoPtr();
 		for(int i = 0; i < btlChrMan.GetCharaInfoNum(); i++ ) {
 			var chr = infoList[i];
 			if( chr.IsSide() != GROUP_ABSID.MONSTER ) continue;
 			if( 0 >= chr.GetHp() )	continue;		//死亡中はダメなの
-			num++;
+			aliveNum++;
 			id = chr.scene_id;
 		}
 		for( int i = 0; i < 4; i++ ) {
 			btl_turn_head[ i ].ResetDefTargetID();
 		}
-		if( num == 1 ) {					//一体の場合のみ、その一体にターンを起こさせるの。個体の絶対位置取得でモーション起動時に
+		if( aliveNum == 1 ) {					//一体の場合のみ、その一体にターンを起こさせるの。個体の絶対位置取得でモーション起動時に
 			for( int i = 0; i < 4; i++ ) {
 				btl_turn_head[ i ].SetDefTargetID( id );
 			}
