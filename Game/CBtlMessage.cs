@@ -1491,11 +1491,11 @@ public class CBtlMessage : CppClass
 								else
 								{
 									summary_dead_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(210 + summary_dead_ofs));
-									string empty;
-									btl_mess.make_dead_charaname(ref this.m_mesmake_info.target_name, out empty);
+									string summary_dead_plain;
+									btl_mess.make_dead_charaname(ref this.m_mesmake_info.target_name, out summary_dead_plain);
 									btl_mess.make_btl_message(summary_dead_text, ref messtr, ref this.m_mesmake_info, null);
 								}
-								CBtlMessage.MESLIST nextlist = null;
+								CBtlMessage.MESLIST summary_nextlist = null;
 								int mes_no = 0;
 								// A one-line death text can join the one-line damage text already
 								// queued, so both show together. Otherwise a new slot starts and
@@ -1508,7 +1508,7 @@ public class CBtlMessage : CppClass
 									{
 										if (!dead_msg_done)
 										{
-											nextlist = meslist;
+											summary_nextlist = meslist;
 										}
 										mes_no = 1;
 									}
@@ -1525,7 +1525,7 @@ public class CBtlMessage : CppClass
 									mes_no = 0;
 									current_msg = current_msg_is.none;
 								}
-								this.add_meslist(info.visobj, info.unique_id, first_dead.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist);
+								this.add_meslist(info.visobj, info.unique_id, first_dead.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, summary_nextlist);
 								dead_msg_done = true;
 								msg_changed = true;
 							}
@@ -1550,17 +1550,17 @@ public class CBtlMessage : CppClass
 								this.m_mesmake_info.avg_header = string.Empty;
 								btl_mess.automake_chara_name(vis_tar.target_unit_id, vis_tar.p_chara_info, ref this.m_mesmake_info.target_name, true);
 								this.m_mesmake_info.SetValue(0, vis_tar.add_point, 0);
-								ACTION_MESSAGE_SCENE_TYPE messageSceneType2 = btl_mess.GetMessageSceneType(vis_tar);
+								ACTION_MESSAGE_SCENE_TYPE damage_scene = btl_mess.GetMessageSceneType(vis_tar);
 								for (int j = 0; ; j++)
 								{
 									string damage_text = null;
 									if (2000 < (int)action_id)
 									{
-										damage_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, messageSceneType2, vis_tar.msg_special_id, normal_mode, j);
+										damage_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, damage_scene, vis_tar.msg_special_id, normal_mode, j);
 									}
 									if (string.IsNullOrEmpty(damage_text))
 									{
-										damage_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)effect_table, ACTION_SUBEFFECT_E.NULL, messageSceneType2, vis_tar.msg_special_id, normal_mode, j);
+										damage_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)effect_table, ACTION_SUBEFFECT_E.NULL, damage_scene, vis_tar.msg_special_id, normal_mode, j);
 									}
 									if (string.IsNullOrEmpty(damage_text))
 									{
@@ -1639,11 +1639,11 @@ public class CBtlMessage : CppClass
 									else
 									{
 										dead_text = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(210 + dead_ofs));
-										string empty2;
-										btl_mess.make_dead_charaname(ref this.m_mesmake_info.target_name, out empty2);
+										string dead_plain;
+										btl_mess.make_dead_charaname(ref this.m_mesmake_info.target_name, out dead_plain);
 										btl_mess.make_btl_message(dead_text, ref messtr, ref this.m_mesmake_info, null);
 									}
-									CBtlMessage.MESLIST nextlist2 = null;
+									CBtlMessage.MESLIST nextlist = null;
 									int mes_no = 0;
 									if (current_msg == current_msg_is.damage && meslist != null)
 									{
@@ -1653,7 +1653,7 @@ public class CBtlMessage : CppClass
 										{
 											if (!dead_msg_done)
 											{
-												nextlist2 = meslist;
+												nextlist = meslist;
 											}
 											mes_no = 1;
 										}
@@ -1670,7 +1670,7 @@ public class CBtlMessage : CppClass
 										mes_no = 0;
 										current_msg = current_msg_is.none;
 									}
-									this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist2);
+									this.add_meslist(info.visobj, info.unique_id, vis_tar.sub_unique_id, mes_no, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.NORMAL, btl_mess.BTLMES_WAITTIME_CNT_ATTACK_ALONE, nextlist);
 									dead_msg_done = true;
 									msg_changed = true;
 								}
@@ -1866,7 +1866,7 @@ public class CBtlMessage : CppClass
 								ACTION_SUBEFFECT_E default_sub_effect = vis_tar.msg_info.default_sub_effect;
 								if (0 <= (int)default_effect && default_effect != ACTION_EFFECT_E.DAMAGE && default_effect != ACTION_EFFECT_E.SOKUSHI && vis_tar.msg_info.is_success)
 								{
-									ACTION_MESSAGE_SCENE_TYPE messageSceneType3 = btl_mess.GetMessageSceneType(vis_tar);
+									ACTION_MESSAGE_SCENE_TYPE effect_scene = btl_mess.GetMessageSceneType(vis_tar);
 									CBtlMessage.BTL_MESMAKE_INFO effect_info = new CBtlMessage.BTL_MESMAKE_INFO();
 									effect_info.Initialize();
 									info.summary_action_effect = 0;
@@ -1876,7 +1876,7 @@ public class CBtlMessage : CppClass
 									int mes_no = 0;
 									for (;;)
 									{
-										string effect_text = btl_msg_act.ActionMessageMan.GetMessage(default_effect, default_sub_effect, messageSceneType3, vis_tar.msg_special_id, normal_mode, mes_no);
+										string effect_text = btl_msg_act.ActionMessageMan.GetMessage(default_effect, default_sub_effect, effect_scene, vis_tar.msg_special_id, normal_mode, mes_no);
 										if (string.IsNullOrEmpty(effect_text))
 										{
 											break;
@@ -1906,30 +1906,30 @@ public class CBtlMessage : CppClass
 					{
 						if (effect_tar.msg_info.is_success)
 						{
-							ACTION_EFFECT_E default_effect2 = effect_tar.msg_info.default_effect;
-							ACTION_SUBEFFECT_E default_sub_effect2 = effect_tar.msg_info.default_sub_effect;
-							if (0 <= (int)default_effect2 && default_effect2 != ACTION_EFFECT_E.DAMAGE)
+							ACTION_EFFECT_E side_default_effect = effect_tar.msg_info.default_effect;
+							ACTION_SUBEFFECT_E side_default_sub_effect = effect_tar.msg_info.default_sub_effect;
+							if (0 <= (int)side_default_effect && side_default_effect != ACTION_EFFECT_E.DAMAGE)
 							{
-								if (default_effect2 != ACTION_EFFECT_E.SOKUSHI)
+								if (side_default_effect != ACTION_EFFECT_E.SOKUSHI)
 								{
 									if (effect_tar.p_chara_info.GetHp() <= 0)
 									{
-										if (default_effect2 != ACTION_EFFECT_E.STEAL)
+										if (side_default_effect != ACTION_EFFECT_E.STEAL)
 										{
 											continue;
 										}
 									}
-									ACTION_MESSAGE_SCENE_TYPE messageSceneType4 = btl_mess.GetMessageSceneType(effect_tar);
+									ACTION_MESSAGE_SCENE_TYPE side_effect_scene = btl_mess.GetMessageSceneType(effect_tar);
 									CBtlMessage.BTL_MESMAKE_INFO side_effect_info = new CBtlMessage.BTL_MESMAKE_INFO();
 									side_effect_info.Initialize();
 									info.summary_action_effect = 0;
 									btl_mess.convert_mesmake_info(ref info, ref side_effect_info, false, true, false, false, true);
 									btl_mess.automake_chara_name(effect_tar.target_unit_id, effect_tar.p_chara_info, ref side_effect_info.target_name, true);
 									side_effect_info.SetValue(0, effect_tar.add_point, 0);
-									int mes_no2 = 0;
+									int side_mes_no = 0;
 									for (;;)
 									{
-										string side_effect_text = btl_msg_act.ActionMessageMan.GetMessage(default_effect2, default_sub_effect2, messageSceneType4, (int)effect_tar.msg_special_id, normal_mode, mes_no2);
+										string side_effect_text = btl_msg_act.ActionMessageMan.GetMessage(side_default_effect, side_default_sub_effect, side_effect_scene, (int)effect_tar.msg_special_id, normal_mode, side_mes_no);
 										if (string.IsNullOrEmpty(side_effect_text))
 										{
 											break;
@@ -1937,7 +1937,7 @@ public class CBtlMessage : CppClass
 										string side_effect_messtr = this.get_strwork();
 										btl_mess.make_btl_message(side_effect_text, ref side_effect_messtr, ref side_effect_info, null);
 										this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.AUTO, side_effect_messtr, CBtlMessage.MESTYPE.NORMAL, 0, null);
-										mes_no2++;
+										side_mes_no++;
 									}
 								}
 							}
@@ -2253,8 +2253,8 @@ public class CBtlMessage : CppClass
 									}
 									case BTL_DMG_REACT.TENSION_SAGE:
 									{
-										int tame_level2 = vis_tar.tame_level;
-										if (tame_level2 > 0)
+										int tame_level = vis_tar.tame_level;
+										if (tame_level > 0)
 										{
 											react_text = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.TENSION_SAGE);
 											wait_cnt = 0;
