@@ -348,8 +348,7 @@ public class CBtlMessage : CppClass
 	/// </summary>
 	public bool RoundEnd(bool force = true)
 	{
-		bool is_busy = this.IsBusy();
-		if (is_busy && !force)
+		if (this.IsBusy() && !force)
 		{
 			return false;
 		}
@@ -876,8 +875,7 @@ public class CBtlMessage : CppClass
 		{
 			info.summary_action_effect = 0;
 			btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, false, false, false);
-			string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_ALREADY_KONRAN_ACTION);
-			btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref this.m_mesmake_info, null);
+			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_ALREADY_KONRAN_ACTION), ref messtr, ref this.m_mesmake_info, null);
 			this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.BEFORE_ACTION, btl_mess.BTLMES_WAITTIME_CNT_CONFUSE, null);
 		}
 	}
@@ -901,8 +899,7 @@ public class CBtlMessage : CppClass
 				{
 					info.summary_action_effect = 0;
 					btl_mess.convert_mesmake_info_for_migawari(ref info, ref this.m_mesmake_info, p_chara_info, migawari_from);
-					string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_MIGAWARI);
-					btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref this.m_mesmake_info, null);
+					btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText(BTLMES_ID.SP_MIGAWARI), ref messtr, ref this.m_mesmake_info, null);
 					this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.CNT, messtr, CBtlMessage.MESTYPE.BEFORE_EFFECT, btl_mess.BTLMES_WAITTIME_CNT_MIGAWARI, null);
 				}
 			}
@@ -1054,8 +1051,7 @@ public class CBtlMessage : CppClass
 		// throw here.
 		if (this.list_now)
 		{
-			int newline_pos = this.list_now.message.IndexOf("\n");
-			if (0 <= newline_pos)
+			if (0 <= this.list_now.message.IndexOf("\n"))
 			{
 				mes_no = 0;
 			}
@@ -1075,8 +1071,7 @@ public class CBtlMessage : CppClass
 			string messtr = this.get_strwork();
 			info.summary_action_effect = 0;
 			btl_mess.convert_mesmake_info(ref info, ref this.m_mesmake_info, true, false, false, false, false);
-			string btlExtMessageText = btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(410 + err));
-			btl_mess.make_btl_message(btlExtMessageText, ref messtr, ref this.m_mesmake_info, null);
+			btl_mess.make_btl_message(btl_msg_act.GetBtlExtMessageText((BTLMES_ID)(410 + err)), ref messtr, ref this.m_mesmake_info, null);
 			this.add_meslist(info.visobj, info.unique_id, 0, 0, BTLMES_WAIT.AUTO, messtr, CBtlMessage.MESTYPE.BEFORE_ACTION, btl_mess.BTLMES_WAITTIME_CNT_IKINARI_OSOU, null);
 		}
 	}
@@ -1385,9 +1380,8 @@ public class CBtlMessage : CppClass
 							{
 								mes_no_kaishin = 1;
 							}
-							int mes_no = mes_no_kaishin;
 							string btlExtMessageText = btl_msg_act.GetBtlExtMessageText(BTLMES_ID.KAISHIN);
-							this.add_meslist(info.visobj, info.unique_id, 0, mes_no, BTLMES_WAIT.CNT, btlExtMessageText, CBtlMessage.MESTYPE.BEFORE_EFFECT, btl_mess.BTLMES_WAITTIME_CNT_KAISHIN, null);
+							this.add_meslist(info.visobj, info.unique_id, 0, mes_no_kaishin, BTLMES_WAIT.CNT, btlExtMessageText, CBtlMessage.MESTYPE.BEFORE_EFFECT, btl_mess.BTLMES_WAITTIME_CNT_KAISHIN, null);
 							kaishin_msg_done = true;
 						}
 						bool msg_changed = false;
