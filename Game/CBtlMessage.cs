@@ -239,7 +239,7 @@ public class CBtlMessage : CppClass
 	/// </summary>
 	protected void init_meslist()
 	{
-		for (int i = 0; i < 196; i++)
+		for (int i = 0; i < CBtlMessage.MESLIST_NUM; i++)
 		{
 			CBtlMessage.MESLIST meslist = this.meslist[i];
 			meslist.message = null;
@@ -286,7 +286,7 @@ public class CBtlMessage : CppClass
 		// Base draw speed is 2 scaled by the user speed rate and the frame-rate step. For example,
 		// a rate of 1 and a step of 0.5 give a speed of 1.0.
 		this.m_default_mes_speed = 2f * mloop.getMessDrawSpeedRate() * mloop_sub.GetStepRateByFrameRate();
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < CBtlMessage.BTLMESS_MES_NUM; i++)
 		{
 			CMessage cmessage = this.m_mes[i];
 			cmessage.Init();
@@ -353,7 +353,7 @@ public class CBtlMessage : CppClass
 			return false;
 		}
 		this.m_flag = false;
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < CBtlMessage.BTLMESS_MES_NUM; i++)
 		{
 			CMessage cmessage = this.m_mes[i];
 			cmessage.Init();
@@ -4096,7 +4096,7 @@ public class CBtlMessage : CppClass
 		{
 			return;
 		}
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < CBtlMessage.BTLMESS_MES_NUM; i++)
 		{
 			this.m_mes[i].Step();
 		}
@@ -4138,7 +4138,7 @@ public class CBtlMessage : CppClass
 		{
 			return;
 		}
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < CBtlMessage.BTLMESS_MES_NUM; i++)
 		{
 			// With enforced positioning on, only window 0 is drawn.
 			if (this.ApplyEnforcePosition && i != 0)
@@ -4152,7 +4152,7 @@ public class CBtlMessage : CppClass
 	public void DebugPrint()
 	{
 		CBtlMessage.MESLIST meslist = this.meslist[0];
-		for (int i = 0; i < 196; i++)
+		for (int i = 0; i < CBtlMessage.MESLIST_NUM; i++)
 		{
 			meslist = this.meslist[i];
 			if (!string.IsNullOrEmpty(meslist.message))
@@ -4173,7 +4173,7 @@ public class CBtlMessage : CppClass
 	{
 		if (this.m_mes == null)
 		{
-			this.m_mes = mg_memory.NEW_TABLE<CMessage>(null, 2);
+			this.m_mes = mg_memory.NEW_TABLE<CMessage>(null, CBtlMessage.BTLMESS_MES_NUM);
 		}
 		else
 		{
@@ -4184,7 +4184,7 @@ public class CBtlMessage : CppClass
 		}
 		if (this.meslist == null)
 		{
-			this.meslist = mg_memory.NEW_TABLE<CBtlMessage.MESLIST>(null, 196);
+			this.meslist = mg_memory.NEW_TABLE<CBtlMessage.MESLIST>(null, CBtlMessage.MESLIST_NUM);
 		}
 		else
 		{
