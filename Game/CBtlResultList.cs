@@ -13,7 +13,7 @@ public class CBtlResultList : CppClass {
 	/// One slot per defeat, filled in order from index 0; once all 99 are used, Add returns false
 	/// and further defeats go unrecorded.
 	/// </summary>
-	protected CBtlResultList.DEFEAT_INFO_STR[] defeat_info = mg_memory.NEW_TABLE<CBtlResultList.DEFEAT_INFO_STR>(null, 99);
+	protected CBtlResultList.DEFEAT_INFO_STR[] defeat_info = mg_memory.NEW_TABLE<CBtlResultList.DEFEAT_INFO_STR>(null, CBtlResultList.DEFEAT_INFO_STRNUM);
 
 	protected CHK_BTLROUND_INFO result_info = new CHK_BTLROUND_INFO();
 
@@ -21,7 +21,7 @@ public class CBtlResultList : CppClass {
 	/// Defeats grouped by first_unit_id, group_id and defeat_type; rebuilt on every CalcResult
 	/// call.
 	/// </summary>
-	protected CBtlResultList.DEFEAT_INFO_SUM[] defeat_info_sum = mg_memory.NEW_TABLE<CBtlResultList.DEFEAT_INFO_SUM>(null, 14);
+	protected CBtlResultList.DEFEAT_INFO_SUM[] defeat_info_sum = mg_memory.NEW_TABLE<CBtlResultList.DEFEAT_INFO_SUM>(null, CBtlResultList.DEFEAT_INFO_SUM_NUM);
 
 	protected class DEFEAT_INFO_STR : CppClass {
 		public int identification;
@@ -127,7 +127,7 @@ public class CBtlResultList : CppClass {
 			defeatMessage = DEFEAT_MESSAGE.DEAD;
 		}
 
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			if (defeat_INFO_STR.unit_id <= 0) {
 				defeat_INFO_STR.unit_id = (short)chara_info.unit_id;
@@ -170,7 +170,7 @@ public class CBtlResultList : CppClass {
 	}
 
 	public void UpdateStealItem(BTL_CHARA_INFO chara_info) {
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			// Marks only the first slot whose identification matches.
 			if (defeat_INFO_STR.identification == chara_info.identification) {
@@ -182,20 +182,20 @@ public class CBtlResultList : CppClass {
 
 	public int GetDefeatedCount() {
 		int count = 0;
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			// Counting stops at the first free slot, since slots fill in order.
 			if (defeat_INFO_STR.unit_id > 0) {
 				count++;
 			} else {
-				i = 99;
+				i = CBtlResultList.DEFEAT_INFO_STRNUM;
 			}
 		}
 		return count;
 	}
 
 	public void UpdateTameHit(BTL_CHARA_INFO inf, int cid, int tame_level) {
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			if (defeat_INFO_STR.identification == inf.identification) {
 				// cid indexes the 4-entry tame_hit_lv array and must be 0..3. Every slot with a
@@ -242,7 +242,7 @@ public class CBtlResultList : CppClass {
 		if (give_rewards) {
 			round_info.exp = 0;
 			round_info.gold = 0;
-			for (int i = 0; i < 99; i++) {
+			for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 				CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 				// Reset slots hold -1, so >= 0 selects filled slots.
 				if (defeat_INFO_STR.unit_id >= 0) {
@@ -291,7 +291,7 @@ public class CBtlResultList : CppClass {
 				}
 			}
 		}
-		for (int i = 0; i < 14; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_SUM_NUM; i++) {
 			CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM = this.defeat_info_sum[i];
 			defeat_INFO_SUM.unit_id = -1;
 			defeat_INFO_SUM.group_id = -1;
@@ -300,13 +300,13 @@ public class CBtlResultList : CppClass {
 			defeat_INFO_SUM.omiyage_flag = false;
 			defeat_INFO_SUM.defeat_unit_num = 0;
 		}
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			if (defeat_INFO_STR.unit_id >= 0) {
 				CBtlResultList.DEFEAT_INFO_SUM match_sum = null;
 				// Finds a matching group or claims the first empty one. If all 14 are taken by
 				// other groups, this defeat is left out of the summary.
-				for (int j = 0; j < 14; j++) {
+				for (int j = 0; j < CBtlResultList.DEFEAT_INFO_SUM_NUM; j++) {
 					CBtlResultList.DEFEAT_INFO_SUM slot_sum = this.defeat_info_sum[j];
 					if (slot_sum.unit_id == defeat_INFO_STR.first_unit_id && slot_sum.group_id == defeat_INFO_STR.group_id && slot_sum.defeat_type == defeat_INFO_STR.defeat_type) {
 						match_sum = slot_sum;
@@ -335,7 +335,7 @@ public class CBtlResultList : CppClass {
 		this.defeat_info_sum_prim = null;
 		// The primary group has the lowest defeat_type; on a tie, the larger count wins, and on an
 		// equal count, the earlier slot wins.
-		for (int i = 0; i < 14; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_SUM_NUM; i++) {
 			CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
 			if (sum.unit_id > 0) {
 				if (!this.defeat_info_sum_prim) {
@@ -353,7 +353,7 @@ public class CBtlResultList : CppClass {
 		// defeat_p_unit_num counts the primary unit for the primary defeat type;
 		// defeat_p_unit_num2 counts every unit with that defeat type.
 		if (this.defeat_info_sum_prim) {
-			for (int i = 0; i < 14; i++) {
+			for (int i = 0; i < CBtlResultList.DEFEAT_INFO_SUM_NUM; i++) {
 				CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
 				if (this.defeat_info_sum_prim.defeat_type == sum.defeat_type) {
 					if (round_info.defeat_p_unit_id == (int)sum.unit_id) {
@@ -365,7 +365,7 @@ public class CBtlResultList : CppClass {
 		}
 		// Only DEAD-type groups are listed, merged by unit_id across groups; at most 8 distinct
 		// unit types fit.
-		for (int i = 0; i < 14; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_SUM_NUM; i++) {
 			CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
 			if (sum.unit_id > 0) {
 				if (sum.defeat_type == DEFEAT_MESSAGE.DEAD) {
@@ -436,7 +436,7 @@ public class CBtlResultList : CppClass {
 	/// Returns false when a stolen-item unit died on this exact round and turn; otherwise true.
 	/// </summary>
 	public bool IsEnableDropItemCheck(int _round, int _turn) {
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			if (defeat_INFO_STR.unit_id <= 0) {
 				return true;
@@ -457,7 +457,7 @@ public class CBtlResultList : CppClass {
 	/// checks and item_cnt start clean.
 	/// </summary>
 	public void Initialize() {
-		for (int i = 0; i < 99; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_STRNUM; i++) {
 			CBtlResultList.DEFEAT_INFO_STR defeat_INFO_STR = this.defeat_info[i];
 			defeat_INFO_STR.unit_id = -1;
 			defeat_INFO_STR.group_id = -1;
@@ -479,7 +479,7 @@ public class CBtlResultList : CppClass {
 				defeat_INFO_STR.tame_hit_lv[j] = 0;
 			}
 		}
-		for (int i = 0; i < 14; i++) {
+		for (int i = 0; i < CBtlResultList.DEFEAT_INFO_SUM_NUM; i++) {
 			CBtlResultList.DEFEAT_INFO_SUM defeat_INFO_SUM = this.defeat_info_sum[i];
 			defeat_INFO_SUM.unit_id = -1;
 			defeat_INFO_SUM.group_id = -1;
