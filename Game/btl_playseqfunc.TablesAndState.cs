@@ -13,7 +13,7 @@ public static partial class btl_playseqfunc
 	/// </summary>
 	public static bool bPreload = false;
 
-	// The build takes btl_playseqfunc.15's delegates (the ones the tables' handlers match); these
+	// The build takes the delegates of btl_playseqfunc.BaseMotionAndDelegates.cs (the ones the tables' handlers match); these
 	// two duplicate copies stay out unless BTL_PLAYSEQ_OBJECT_DELEGATES is defined.
 	/// <summary>
 	/// Handler type for the start tables. The argument and result are untyped objects, so each
