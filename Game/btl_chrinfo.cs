@@ -53,27 +53,27 @@ public static class btl_chrinfo
 	}
 	public static int check_same_btlgroup(GROUP_ID src_grp_id, GROUP_ID des_grp_id)
 	{
-		bool flag = src_grp_id == GROUP_ID.PLAYER || GROUP_ID.NPC == src_grp_id;
-		bool flag2 = des_grp_id == GROUP_ID.PLAYER || GROUP_ID.NPC == des_grp_id;
+		bool src_on_player_side = src_grp_id == GROUP_ID.PLAYER || GROUP_ID.NPC == src_grp_id;
+		bool des_on_player_side = des_grp_id == GROUP_ID.PLAYER || GROUP_ID.NPC == des_grp_id;
 		// Returns 1 when the two groups are on opposite sides, with PLAYER and NPC counted as one
 		// side, and 0 when they share a side.
-		return (flag != flag2) ? 1 : 0;
+		return (src_on_player_side != des_on_player_side) ? 1 : 0;
 	}
 	public static int _unitid_to_monstertypeid(int unit_id)
 	{
-		int num = 0;
+		int type_id = 0;
 		BTL_MONSTER_PARAM monsterDataPtr = dq_battle.monsterAI.getMonsterDataPtr(unit_id);
 		if ((bool)monsterDataPtr)
 		{
-			num = monsterDataPtr.book_id;
+			type_id = monsterDataPtr.book_id;
 		}
-		if (num <= 0)
+		if (type_id <= 0)
 		{
 			// Without a positive book_id the type id is made from the unit id, so unit 120 becomes
 			// 120000.
-			num = unit_id * 1000;
+			type_id = unit_id * 1000;
 		}
-		return num;
+		return type_id;
 	}
 	public static UNIT_CATEGORY get_unit_category(int unit_id)
 	{
@@ -121,7 +121,7 @@ public static class btl_chrinfo
 	}
 	public static int get_spell_defence(int unit_id, SPELL_DEFENCE spell_id)
 	{
-		int num = 0;
+		int defence = 0;
 		if (spell_id >= SPELL_DEFENCE.max)
 		{
 			Debug.Assert(false);
@@ -135,13 +135,13 @@ public static class btl_chrinfo
 			if ((bool)actionTablePtr)
 			{
 				// Hero ids start at BTL_USER_UNIT_ID, so 1000 to 1003 become rows 0 to 3.
-				int num2 = unit_id - 1000;
+				int hero_row = unit_id - BTL_USER_UNIT_ID;
 				// Each entry packs four 2-bit values with the first id at the top; for example id
 				// 5 reads entry 1 with a shift of (3 - 1) * 2 = 2.
-				int num3 = (int)spell_id >> 2;
-				int num4 = (3 - ((int)spell_id & 3)) * 2;
-				num = actionTablePtr.aSpellDefence[num2][num3];
-				num = (num >> num4 & 3);
+				int entry_idx = (int)spell_id >> 2;
+				int shift = (3 - ((int)spell_id & 3)) * 2;
+				defence = actionTablePtr.aSpellDefence[hero_row][entry_idx];
+				defence = (defence >> shift & 3);
 			}
 		}
 		else
@@ -149,13 +149,13 @@ public static class btl_chrinfo
 			BTL_MONSTER_PARAM monsterDataPtr = dq_battle.monsterAI.getMonsterDataPtr(unit_id);
 			if ((bool)monsterDataPtr)
 			{
-				int num5 = (int)spell_id >> 2;
-				int num6 = (3 - ((int)spell_id & 3)) * 2;
-				num = monsterDataPtr.aSpellDefence[num5];
-				num = (num >> num6 & 3);
+				int entry_idx = (int)spell_id >> 2;
+				int shift = (3 - ((int)spell_id & 3)) * 2;
+				defence = monsterDataPtr.aSpellDefence[entry_idx];
+				defence = (defence >> shift & 3);
 			}
 		}
-		return num;
+		return defence;
 	}
 	public static float get_tame_power_rate(GROUP_ABSID side, int tame_level)
 	{
@@ -166,22 +166,22 @@ public static class btl_chrinfo
 		ACTION_TABLE actionTablePtr = dq_battle.monsterAI.getActionTablePtr(0);
 		// Levels are clamped to 0..4 and the rate never drops below 1, so charging cannot weaken
 		// an attack.
-		int num = btl_chrinfo.IN_RANGE(tame_level, 0, 4);
-		float num2 = actionTablePtr.aTamePower[(int)side, num];
-		if (num2 < 1f)
+		int level = btl_chrinfo.IN_RANGE(tame_level, 0, 4);
+		float rate = actionTablePtr.aTamePower[(int)side, level];
+		if (rate < 1f)
 		{
-			num2 = 1f;
+			rate = 1f;
 		}
-		return num2;
+		return rate;
 	}
 	public static float get_tension_volume(int tame_level)
 	{
-		int num = btl_chrinfo.IN_RANGE(tame_level, 0, 4);
-		if (num == 0)
+		int level = btl_chrinfo.IN_RANGE(tame_level, 0, 4);
+		if (level == 0)
 		{
 			return 0f;
 		}
 		// Level 0 gives no tension; levels 1 to 4 map to 5, 20, 50 and 100 in TensionVolumeList.
-		return (float)btl_chrinfo.TensionVolumeList[num - 1];
+		return (float)btl_chrinfo.TensionVolumeList[level - 1];
 	}
 }
