@@ -57,11 +57,11 @@ public class CBtlPlaySeq
 
 	public CBtlPlaySeq()
 	{
-		this.tmpobj = mg_memory.NEW_TABLE<BTL_TMP_OBJ_INFO>(null, 24);
+		this.tmpobj = mg_memory.NEW_TABLE<BTL_TMP_OBJ_INFO>(null, btl_playseq.BTL_TMP_OBJ_NUM);
 		this.read_stack = new mgCStack();
 		this.copy_stack = new mgCStack();
-		this.seq_obj_list = mg_memory.NEW_TABLE<BTL_PLAY_SEQ>(null, 32);
-		this.tmp_mot_info_id = new int[4];
+		this.seq_obj_list = mg_memory.NEW_TABLE<BTL_PLAY_SEQ>(null, btl_playseq.BTL_PLAY_SEQ_NUM);
+		this.tmp_mot_info_id = new int[btl_playseq.BTL_PLAY_SEQ_TMP_MOTION_INFO_NUM];
 		this.impact_eff = new string[5, 2];
 		this.impact_mot = new string[5];
 		this.impact_eff_delay = new int[5];
@@ -80,7 +80,7 @@ public class CBtlPlaySeq
 	public bool anyOtherSequenceIsWorking(int number = 0)
 	{
 		int i = 0;
-		while (i < 32)
+		while (i < btl_playseq.BTL_PLAY_SEQ_NUM)
 		{
 			BTL_PLAY_SEQ seq = this.seq_obj_list[i];
 			if (seq.number != number && seq.seq_id != BTL_PLAY_SEQ_ID.BPS_NONE)
@@ -116,7 +116,7 @@ public class CBtlPlaySeq
 	public void Run(dqCScene scene)
 	{
 		int i = 0;
-		while (i < 32)
+		while (i < btl_playseq.BTL_PLAY_SEQ_NUM)
 		{
 			this.current_seq_number = i;
 			BTL_PLAY_SEQ seq = this.seq_obj_list[i];
@@ -148,7 +148,7 @@ public class CBtlPlaySeq
 	/// </summary>
 	public BTL_PLAY_SEQ GetSeq()
 	{
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			BTL_PLAY_SEQ seq = this.seq_obj_list[i];
 			if (seq.seq_id == BTL_PLAY_SEQ_ID.BPS_NONE)
@@ -175,7 +175,7 @@ public class CBtlPlaySeq
 			}
 		}
 		// Logs that the pool is exhausted, giving the 32-slot limit.
-		BattleDebug.Log(string.Format("ERROR : CBtlPlaySeq::GetSeq() : シーケンスオブジェクトが不足しています。（最大 : {0}）\n", 32));
+		BattleDebug.Log(string.Format("ERROR : CBtlPlaySeq::GetSeq() : シーケンスオブジェクトが不足しています。（最大 : {0}）\n", btl_playseq.BTL_PLAY_SEQ_NUM));
 		return null;
 	}
 
@@ -198,7 +198,7 @@ public class CBtlPlaySeq
 		// no sequence outlives the objects it loaded.
 		this.DeleteTmpObjAll(scene);
 		btl_script2.ResetCameraScript(BytePtr.Null);
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			BTL_PLAY_SEQ seq = this.seq_obj_list[i];
 			switch (seq.seq_id)
@@ -219,7 +219,7 @@ public class CBtlPlaySeq
 
 	public void InitSeqAll()
 	{
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			this.seq_obj_list[i].Init();
 		}
@@ -251,7 +251,7 @@ public class CBtlPlaySeq
 
 	public void DeleteSeqFromActID(int act_scene_id)
 	{
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			BTL_PLAY_SEQ seq = this.seq_obj_list[i];
 			if (seq.act_scene_id == act_scene_id)
@@ -318,7 +318,7 @@ public class CBtlPlaySeq
 
 	public void InitTmpObjAll()
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			this.InitTmpObj(this.tmpobj[i]);
 		}
@@ -346,7 +346,7 @@ public class CBtlPlaySeq
 	/// </summary>
 	public BTL_TMP_OBJ_INFO GetTmpObjInfo()
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			if (!this.tmpobj[i].used)
 			{
@@ -411,7 +411,7 @@ public class CBtlPlaySeq
 
 	public void DeleteTmpObjAll(dqCScene scene)
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			this.DeleteTmpObj(scene, this.tmpobj[i]);
 		}
@@ -425,7 +425,7 @@ public class CBtlPlaySeq
 	public void ClearTmpObjStack(dqCScene scene)
 	{
 		mgCTextureManager textureManager = mglib.mgGetTextureManager();
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			BTL_TMP_OBJ_INFO info = this.tmpobj[i];
 			switch (info.type)
@@ -475,7 +475,7 @@ public class CBtlPlaySeq
 	{
 		int count = 0;
 		string b = path;
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			if (this.tmpobj[i].used)
 			{
@@ -495,7 +495,7 @@ public class CBtlPlaySeq
 
 	public BTL_TMP_OBJ_INFO SearchTmpObj(string path)
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			if (this.tmpobj[i].used)
 			{
@@ -511,7 +511,7 @@ public class CBtlPlaySeq
 
 	public bool IsLoading()
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			if (this.tmpobj[i].used)
 			{
@@ -530,7 +530,7 @@ public class CBtlPlaySeq
 	/// </summary>
 	public bool IsLoadWait()
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			if (this.tmpobj[i].used)
 			{
@@ -545,7 +545,7 @@ public class CBtlPlaySeq
 
 	public bool IsEmpty()
 	{
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			if (this.seq_obj_list[i].seq_id != BTL_PLAY_SEQ_ID.BPS_NONE)
 			{
@@ -558,7 +558,7 @@ public class CBtlPlaySeq
 	public int SearchSeq(BTL_PLAY_SEQ_ID seq_id)
 	{
 		int count = 0;
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			if (this.seq_obj_list[i].seq_id != BTL_PLAY_SEQ_ID.BPS_NONE)
 			{
@@ -578,7 +578,7 @@ public class CBtlPlaySeq
 	public int SearchSeq(BTL_PLAY_SEQ_ID seq_id, BTL_PLAY_SEQ[] seq, int num)
 	{
 		int count = 0;
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			if (this.seq_obj_list[i].seq_id != BTL_PLAY_SEQ_ID.BPS_NONE)
 			{
@@ -598,7 +598,7 @@ public class CBtlPlaySeq
 
 	public void DeleteSeq(BTL_PLAY_SEQ_ID seq_id)
 	{
-		for (int i = 0; i < 32; i++)
+		for (int i = 0; i < btl_playseq.BTL_PLAY_SEQ_NUM; i++)
 		{
 			BTL_PLAY_SEQ seq = this.seq_obj_list[i];
 			if (seq.seq_id != BTL_PLAY_SEQ_ID.BPS_NONE)
