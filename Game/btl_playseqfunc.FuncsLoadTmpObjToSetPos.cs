@@ -46,7 +46,7 @@ public static partial class btl_playseqfunc
       case BTL_PLAY_SEQ_ID.BPS_LOAD_BLUR:
         // Character-type effects take consecutive scene ids starting at 166. The counter is
         // advanced only on paths that really load, so skipped commands do not use up an id.
-        objInf.scene_id = 166 + btl_playseq.btlPlaySeq.scn_id_num++;
+        objInf.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
         objInf.type = BTL_TMP_OBJ_TYPE.CHARA;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_EFFECT_MONSTER:
@@ -58,7 +58,7 @@ public static partial class btl_playseqfunc
           btl_playseq.btlPlaySeq.InitTmpObj(objInf);
           return 1;
         }
-        objInf.scene_id = 166 + btl_playseq.btlPlaySeq.scn_id_num++;
+        objInf.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
         objInf.type = BTL_TMP_OBJ_TYPE.CHARA;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_EXT_MOT:
@@ -87,11 +87,11 @@ public static partial class btl_playseqfunc
         objInf.type = BTL_TMP_OBJ_TYPE.MOT;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_CAMERA_OBJECT:
-        objInf.scene_id = 182;
+        objInf.scene_id = btl_playseq.BTL_CAMERA_OBJECT_ID;
         objInf.type = BTL_TMP_OBJ_TYPE.CAM;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_MOT_CAM:
-        objInf.scene_id = 182;
+        objInf.scene_id = btl_playseq.BTL_CAMERA_OBJECT_ID;
         objInf.type = BTL_TMP_OBJ_TYPE.CAM;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_CRITICAL_EFF:
@@ -99,22 +99,22 @@ public static partial class btl_playseqfunc
         // Otherwise the object is deleted and 0 is returned, so the script goes on as if the
         // command had succeeded.
         VIS_COMMAND_OBJ visComObj1 = ctrl_seq.vis_com_obj;
-        bool flag1 = false;
+        bool hasKaishinTarget = false;
         for (int index = 0; index < visComObj1.target_idnum; ++index)
         {
           if (visComObj1.target_info[index].kaishin_flag)
           {
-            flag1 = true;
+            hasKaishinTarget = true;
             break;
           }
         }
-        if (!flag1)
+        if (!hasKaishinTarget)
         {
           btl_playseq.btlPlaySeq.DeleteTmpObj(scene, objInf);
           seq.End();
           return 0;
         }
-        objInf.scene_id = 166 + btl_playseq.btlPlaySeq.scn_id_num++;
+        objInf.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
         objInf.type = BTL_TMP_OBJ_TYPE.CHARA;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_CAMERA_SCRIPT:
@@ -142,19 +142,19 @@ public static partial class btl_playseqfunc
           seq.End();
           return 0;
         }
-        objInf.scene_id = 166 + btl_playseq.btlPlaySeq.scn_id_num++;
+        objInf.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
         objInf.type = BTL_TMP_OBJ_TYPE.CHARA;
         break;
       case BTL_PLAY_SEQ_ID.BPS_LOAD_CURSE_BREAK:
         // The curse-break effect needs the character in scene 0 to exist and be alive.
-        BTL_CHARA_INFO scene1 = dq_battle.btlChrMan.GetCharaInfoPtrScene(0);
-        if (scene1 == null || !scene1.IsAlive())
+        BTL_CHARA_INFO scene0Info = dq_battle.btlChrMan.GetCharaInfoPtrScene(0);
+        if (scene0Info == null || !scene0Info.IsAlive())
         {
           btl_playseq.btlPlaySeq.DeleteTmpObj(scene, objInf);
           seq.End();
           return 0;
         }
-        objInf.scene_id = 166 + btl_playseq.btlPlaySeq.scn_id_num++;
+        objInf.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
         objInf.type = BTL_TMP_OBJ_TYPE.CHARA;
         break;
       default:
@@ -188,18 +188,18 @@ public static partial class btl_playseqfunc
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))
       return 1;
     BIC_ARG bicArg1 = ppBic.GetArg();
-    string str = bicArg1.dat.PeekStringAll();
+    string effName = bicArg1.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
     string path = bicArg2.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg3 = ppBic.GetArg();
-    MTN num = (MTN) bicArg3.dat.PeekInt32();
+    MTN mtnFlags = (MTN) bicArg3.dat.PeekInt32();
     ppBic.NextArg();
     BIC_ARG bicArg4 = ppBic.GetArg();
     int btlpose_base_id = bicArg4.dat.PeekInt32();
     ppBic.NextArg();
-    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(str);
+    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(effName);
     CCharacter2 character;
     if ((character = scene.GetCharacter(tmpObjId)) == null)
       return 1;
@@ -207,15 +207,15 @@ public static partial class btl_playseqfunc
     // first frame of the new motion.
     scene.SetActive(SCNID.CHARA, tmpObjId);
     character.ResetMotion();
-    character.SetMotion(path, num);
-    PlaySeqFuncLog(string.Format("\t{0}\n", (object) str), false);
+    character.SetMotion(path, mtnFlags);
+    PlaySeqFuncLog(string.Format("\t{0}\n", (object) effName), false);
     PlaySeqFuncLog(string.Format("BPS_MOTION_EFFECT_FUNC : SetMotion() {0}\n", (object) path), false);
     if (btlpose_base_id != 0)
     {
-      UnityEngine.Vector3 vector3;
+      UnityEngine.Vector3 posePos;
       UnityEngine.Vector3 rotation;
-      btl_ext_func.GetBtlPose(scene, out vector3, out rotation, btlpose_base_id);
-      character.SetPosition(vector3);
+      btl_ext_func.GetBtlPose(scene, out posePos, out rotation, btlpose_base_id);
+      character.SetPosition(posePos);
       character.SetRotation(rotation);
     }
     return 0;
@@ -236,7 +236,7 @@ public static partial class btl_playseqfunc
     if (!GetBicCode(ctrl_seq, out ppBic))
       return 1;
     BIC_ARG bicArg1 = ppBic.GetArg();
-    string str = bicArg1.dat.PeekStringAll();
+    string effName = bicArg1.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
     string name = bicArg2.dat.PeekStringAll();
@@ -245,24 +245,24 @@ public static partial class btl_playseqfunc
     if (visComObj == null)
       return 1;
     int actSceneId = ctrl_seq.act_scene_id;
-    CCharacter2 character1 = scene.GetCharacter(actSceneId);
-    if (character1 == null)
+    CCharacter2 actChara = scene.GetCharacter(actSceneId);
+    if (actChara == null)
       return 1;
-    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(str);
-    CCharacter2 character2 = scene.GetCharacter(tmpObjId);
-    if (character2 == null)
+    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(effName);
+    CCharacter2 effChara = scene.GetCharacter(tmpObjId);
+    if (effChara == null)
       return 1;
-    mgCFrame frame1 = character1.GetFrame();
-    mgCFrame frame2 = character2.GetFrame();
-    if (frame1 == null || frame2 == null)
+    mgCFrame actFrame = actChara.GetFrame();
+    mgCFrame effFrame = effChara.GetFrame();
+    if (actFrame == null || effFrame == null)
       return 1;
     if (!(name == "null"))
     {
-      frame1 = frame1.SearchFrame(name);
-      if (frame1 == null)
+      actFrame = actFrame.SearchFrame(name);
+      if (actFrame == null)
         return 1;
     }
-    frame2.SetReference(frame1, null);
+    effFrame.SetReference(actFrame, null);
     return 0;
   }
 
@@ -286,13 +286,13 @@ public static partial class btl_playseqfunc
     seq.iprm[0] = (short) bicArg1.dat.PeekInt32();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
-    int num = bicArg2.dat.PeekInt32();
+    int blurFrame = bicArg2.dat.PeekInt32();
     ppBic.NextArg();
     seq.iprm[2] = (short) ppBic.GetArg().dat.PeekInt32();
     ppBic.NextArg();
     // The time-speed adjustment is applied before the value is stored in step, so the blur lasts
     // the same real time at any game speed.
-    seq.iprm[1] = (short) GameDeltaFrame.TIMESPEED_ADJUSTRATE(num);
+    seq.iprm[1] = (short) GameDeltaFrame.TIMESPEED_ADJUSTRATE(blurFrame);
     seq.step = (int) seq.iprm[1];
     return 0;
   }
@@ -304,37 +304,37 @@ public static partial class btl_playseqfunc
   public static int BPS_TO_FACE_FANC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
   {
     int actSceneId = ctrl_seq.act_scene_id;
-    int sceneId = ctrl_seq.vis_com_obj.target_info[btl_playseq.btlPlaySeq.target_index].target_scene_id;
+    int tgtSceneId = ctrl_seq.vis_com_obj.target_info[btl_playseq.btlPlaySeq.target_index].target_scene_id;
     CCharacter2 character = scene.GetCharacter(actSceneId);
-    CCharacter2 targetCharacter = scene.GetCharacter(sceneId);
-    BTL_CHARA_INFO scene1_1 = dq_battle.btlChrMan.GetCharaInfoPtrScene(actSceneId);
-    BTL_CHARA_INFO scene1_2 = dq_battle.btlChrMan.GetCharaInfoPtrScene(sceneId);
-    UnityEngine.Vector3 vector1_1;
-    scene1_1.GetBasePosAtk(out vector1_1);
-    UnityEngine.Vector3 vector1_2;
-    scene1_2.GetBasePosAtk(out vector1_2);
-    UnityEngine.Vector3 vector3;
-    mg_calc.mgVu0SubVector(out vector3, vector1_2, vector1_1);
-    mg_calc.mgVu0Normalize(out vector3, vector3);
-    int num;
+    CCharacter2 targetCharacter = scene.GetCharacter(tgtSceneId);
+    BTL_CHARA_INFO actInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(actSceneId);
+    BTL_CHARA_INFO tgtInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(tgtSceneId);
+    UnityEngine.Vector3 actPos;
+    actInfo.GetBasePosAtk(out actPos);
+    UnityEngine.Vector3 tgtPos;
+    tgtInfo.GetBasePosAtk(out tgtPos);
+    UnityEngine.Vector3 dir;
+    mg_calc.mgVu0SubVector(out dir, tgtPos, actPos);
+    mg_calc.mgVu0Normalize(out dir, dir);
+    int rotFrame;
     if (st_arg.arg_num == 0)
     {
       // With no argument the turn takes 5 frames. A count of 0 or less snaps the rotation at once
       // instead of interpolating.
-      num = 5;
+      rotFrame = 5;
     }
     else
     {
-      num = st_arg.iprm[0];
+      rotFrame = st_arg.iprm[0];
     }
     // The yaw comes from atan2(x, z) of the normalized direction. For example, direction (1, 0, 0)
     // gives a quarter turn about the Y axis.
-    UnityEngine.Vector3 angle = new UnityEngine.Vector3(0.0f, Conversion.atan2f(vector3.x, vector3.z), 0.0f);
-    if (num > 0)
-      scene1_1.seq.Rotation2(angle, num, 0, 0.5f);
+    UnityEngine.Vector3 angle = new UnityEngine.Vector3(0.0f, Conversion.atan2f(dir.x, dir.z), 0.0f);
+    if (rotFrame > 0)
+      actInfo.seq.Rotation2(angle, rotFrame, 0, 0.5f);
     else
       character.SetRotation(angle);
-    BTL_MOTION_PARAM battleActionParam = dq_battle_data.btlActParam.GetBattleActionParam(scene1_2.unit_id);
+    BTL_MOTION_PARAM battleActionParam = dq_battle_data.btlActParam.GetBattleActionParam(tgtInfo.unit_id);
     if (battleActionParam != null && !battleActionParam.IsImpactRot())
       return 0;
     VIS_COMMAND_OBJ visComObj = ctrl_seq.vis_com_obj;
@@ -345,14 +345,14 @@ public static partial class btl_playseqfunc
       BTL_CHARA_INFO charaInfoPtrScene = dq_battle.btlChrMan.GetCharaInfoPtrScene(visComObj.target_info[btl_playseq.btlPlaySeq.target_index].target_scene_id);
       if (charaInfoPtrScene != null)
       {
-        UnityEngine.Vector3 vector1_3;
-        charaInfoPtrScene.GetBasePosAtk(out vector1_3);
-        UnityEngine.Vector3 vector3_2;
-        mg_calc.mgVu0SubVector(out vector3_2, vector1_1, vector1_3);
-        mg_calc.mgVu0Normalize(out vector3_2, vector3_2);
-        UnityEngine.Vector3 angle2 = new UnityEngine.Vector3(0.0f, Conversion.atan2f(vector3_2.x, vector3_2.z), 0.0f);
-        if (num > 0)
-          charaInfoPtrScene.seq.Rotation2(angle2, num, 0, 0.5f);
+        UnityEngine.Vector3 targetPos;
+        charaInfoPtrScene.GetBasePosAtk(out targetPos);
+        UnityEngine.Vector3 dirToAct;
+        mg_calc.mgVu0SubVector(out dirToAct, actPos, targetPos);
+        mg_calc.mgVu0Normalize(out dirToAct, dirToAct);
+        UnityEngine.Vector3 angle2 = new UnityEngine.Vector3(0.0f, Conversion.atan2f(dirToAct.x, dirToAct.z), 0.0f);
+        if (rotFrame > 0)
+          charaInfoPtrScene.seq.Rotation2(angle2, rotFrame, 0, 0.5f);
         else
           targetCharacter.SetRotation(angle2);
       }
@@ -372,8 +372,8 @@ public static partial class btl_playseqfunc
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))
       return 1;
     // The single argument is an entry in the battle's basic sound bank.
-    int num = ppRes.dat.PeekInt32();
-    snd_mngr.sndSePlay(dq_battle.btlMainInfo.BasicSndID, num, 0);
+    int seNo = ppRes.dat.PeekInt32();
+    snd_mngr.sndSePlay(dq_battle.btlMainInfo.BasicSndID, seNo, 0);
     return 0;
   }
 
@@ -407,10 +407,10 @@ public static partial class btl_playseqfunc
     int sceneID = GetSceneID(st_arg.sprm[0], ctrl_seq);
     if (sceneID < 0)
       return 1;
-    BTL_CHARA_INFO scene1 = dq_battle.btlChrMan.GetCharaInfoPtrScene(sceneID);
-    if (scene1 == null)
+    BTL_CHARA_INFO charaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(sceneID);
+    if (charaInfo == null)
       return 1;
-    int unitId = scene1.unit_id;
+    int unitId = charaInfo.unit_id;
     ACTION_LIST_E psActlst = (ACTION_LIST_E) st_arg.iprm[0];
     BPS_EXT_CTRL_START(scene, ctrl_seq.vis_com_obj, unitId, psActlst, sceneID);
     return 0;
@@ -424,8 +424,8 @@ public static partial class btl_playseqfunc
     if (ppBic.arg == null)
       return 1;
     BIC_ARG bicArg = ppBic.GetArg();
-    int num = bicArg.dat.PeekInt32();
-    btl_ext_func.BtlResetPositionAll(scene, num);
+    int resetType = bicArg.dat.PeekInt32();
+    btl_ext_func.BtlResetPositionAll(scene, resetType);
     // Pending rotation sequences are deleted so that they do not pull characters away from the
     // positions that were just reset.
     btl_playseq.btlPlaySeq.DeleteSeq(BTL_PLAY_SEQ_ID.BPS_ROTATION);
@@ -448,14 +448,14 @@ public static partial class btl_playseqfunc
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))
       return 1;
     BIC_ARG bicArg1 = ppBic.GetArg();
-    string str = bicArg1.dat.PeekStringAll();
+    string effName = bicArg1.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
-    int num = bicArg2.dat.PeekInt32();
+    int activeFlag = bicArg2.dat.PeekInt32();
     ppBic.NextArg();
-    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(str);
+    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(effName);
     // A flag of 0 hides the effect object and any other value shows it.
-    if (num == 0)
+    if (activeFlag == 0)
       scene.ResetActive(SCNID.CHARA, tmpObjId);
     else
       scene.SetActive(SCNID.CHARA, tmpObjId);
@@ -511,50 +511,50 @@ public static partial class btl_playseqfunc
       return 1;
     ppRes = ppBic.GetArg();
     // A null argument becomes an empty string or 0, so trailing parameters can be left out.
-    string str = !ppRes.isNull() ? ppRes.dat.PeekStringAll() : string.Empty;
+    string effPath = !ppRes.isNull() ? ppRes.dat.PeekStringAll() : string.Empty;
     ppBic.NextArg();
     BIC_ARG bicArg1 = ppBic.GetArg();
     string path = !bicArg1.isNull() ? bicArg1.dat.PeekStringAll() : string.Empty;
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
-    int num1 = !bicArg2.isNull() ? bicArg2.dat.PeekInt32() : 0;
+    int interval = !bicArg2.isNull() ? bicArg2.dat.PeekInt32() : 0;
     ppBic.NextArg();
     BIC_ARG bicArg3 = ppBic.GetArg();
     string strInfo = !bicArg3.isNull() ? bicArg3.dat.PeekStringAll() : string.Empty;
     ppBic.NextArg();
-    int num2 = 0;
+    int posType = 0;
     // Only the exact text "CENTER" switches on centred placement.
     if (!string.IsNullOrEmpty(strInfo) && strInfo == "CENTER")
-      num2 = 1;
+      posType = 1;
     VIS_COMMAND_OBJ visComObj = ctrl_seq.vis_com_obj;
     // There is room for 16 targets, so target_idnum must not exceed 16.
     int[] targetIds = new int[16];
     for (int index = 0; index < visComObj.target_idnum; ++index)
       targetIds[index] = visComObj.target_info[index].target_scene_id;
-    BPS_EACH_EFFECT_START(scene, ctrl_seq.vis_com_obj, targetIds, visComObj.target_idnum, str, path, num1, num2);
+    BPS_EACH_EFFECT_START(scene, ctrl_seq.vis_com_obj, targetIds, visComObj.target_idnum, effPath, path, interval, posType);
     return 0;
   }
 
   public static int BPS_CHARA_MOTION_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
   {
-    string[] strArray = new string[4];
+    string[] motName = new string[4];
     BIC_CODE ppBic;
     BIC_ARG ppRes;
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))
       return 1;
     BIC_ARG bicArg1 = ppBic.GetArg();
-    int num = bicArg1.dat.PeekInt32();
+    int motNum = bicArg1.dat.PeekInt32();
     ppBic.NextArg();
     for (int index = 0; index < 4; ++index)
     {
       BIC_ARG bicArg2 = ppBic.GetArg();
-      strArray[index] = bicArg2.dat.PeekStringAll();
+      motName[index] = bicArg2.dat.PeekStringAll();
       ppBic.NextArg();
     }
     // The arguments are always read in full before a count of 0 causes a return of 1.
-    if (num == 0)
+    if (motNum == 0)
       return 1;
-    BPS_CHARA_MOTION_START(scene, ctrl_seq.act_scene_id, strArray, num, 0);
+    BPS_CHARA_MOTION_START(scene, ctrl_seq.act_scene_id, motName, motNum, 0);
     return 0;
   }
 
@@ -566,25 +566,25 @@ public static partial class btl_playseqfunc
   public static int BPS_SPELL_MOTION_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
   {
     int actSceneId = ctrl_seq.act_scene_id;
-    BTL_CHARA_INFO scene1 = dq_battle.btlChrMan.GetCharaInfoPtrScene(actSceneId);
+    BTL_CHARA_INFO actInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(actSceneId);
     CCharacter2 character = scene.GetCharacter(actSceneId);
-    if (scene1 == null)
+    if (actInfo == null)
       return 1;
     if (character == null)
       return 1;
-    int unitId = scene1.unit_id;
+    int unitId = actInfo.unit_id;
     // Unit ids from 1000 upward are player-character ids that are mapped back through
     // CheckPCUnitID.
-    if (unitId >= 1000)
-      unitId = btl_ext_func.CheckPCUnitID(unitId - 1000);
+    if (unitId >= btl_chrinfo.BTL_USER_UNIT_ID)
+      unitId = btl_ext_func.CheckPCUnitID(unitId - btl_chrinfo.BTL_USER_UNIT_ID);
     BTL_MOTION_PARAM battleActionParam = dq_battle_data.btlActParam.GetBattleActionParam(unitId);
     if (battleActionParam == null)
       return 1;
-    BTL_PLAY_SEQ[] list = new BTL_PLAY_SEQ[32];
+    BTL_PLAY_SEQ[] list = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
     // Earlier character-motion sequences for this actor are ended first so that they cannot
     // overwrite the spell pose. At most 32 are looked at.
-    int num = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION, list, 32);
-    for (int index = 0; index < num; ++index)
+    int seqNum = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION, list, btl_playseq.BTL_PLAY_SEQ_NUM);
+    for (int index = 0; index < seqNum; ++index)
     {
       if (list[index].iprm[0] == actSceneId)
         list[index].End();
@@ -609,19 +609,19 @@ public static partial class btl_playseqfunc
     if (btl_ext_func.SetMonsterSpellEffect(scene, actSceneId, ctrl_seq.vis_com_obj.action_tagid))
     {
       MOTION_KEY keyData = btl_ext_func.GetMotionKey(character, "攻撃2");
-      int num1 = 0;
+      int delay = 0;
       if (keyData != null)
       {
         // The delay is a fraction of the "攻撃2" motion length in frames. For example, keys 0 to 60
         // with step 2 give 30 frames, and a spell_timing of 0.5 gives a delay of 15.
-        int num2 = (int) ((keyData.end_key - keyData.start_key) / keyData.step);
-        BTL_MOTION_PARAM battleActionParam1 = dq_battle_data.btlActParam.GetBattleActionParam(scene1.unit_id);
-        if (battleActionParam1 != null)
-          num1 = (int) (num2 * battleActionParam1.spell_timing);
+        int motFrames = (int) ((keyData.end_key - keyData.start_key) / keyData.step);
+        BTL_MOTION_PARAM unitActionParam = dq_battle_data.btlActParam.GetBattleActionParam(actInfo.unit_id);
+        if (unitActionParam != null)
+          delay = (int) (motFrames * unitActionParam.spell_timing);
       }
       string[] seqFileName = new string[2]{ def_name[60], null };
       // The effect motion plays on scene 181 after the delay that was computed above.
-      BPS_CHARA_MOTION_START(scene, 181, seqFileName, 1, num1);
+      BPS_CHARA_MOTION_START(scene, 181, seqFileName, 1, delay);
     }
     return 0;
   }
@@ -719,67 +719,67 @@ public static partial class btl_playseqfunc
     objName = bicArg1.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
-    int num = bicArg2.dat.PeekInt32();
+    int interval = bicArg2.dat.PeekInt32();
     ppBic.NextArg();
     int targetIdnum = ctrl_seq.vis_com_obj.target_idnum;
-    BPS_EACH_EXT_SE_START(objName, targetIdnum, num);
+    BPS_EACH_EXT_SE_START(objName, targetIdnum, interval);
     return 0;
   }
 
   public static int BPS_SET_SCALE_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
   {
-    UnityEngine.Vector3 vector3;
+    UnityEngine.Vector3 scale;
     BIC_CODE ppBic;
     BIC_ARG ppRes;
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))
       return 1;
     BIC_ARG bicArg1 = ppBic.GetArg();
-    string str = bicArg1.dat.PeekStringAll();
+    string effName = bicArg1.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
-    vector3.x = bicArg2.dat.PeekFloat();
+    scale.x = bicArg2.dat.PeekFloat();
     ppBic.NextArg();
     BIC_ARG bicArg3 = ppBic.GetArg();
-    vector3.y = bicArg3.dat.PeekFloat();
+    scale.y = bicArg3.dat.PeekFloat();
     ppBic.NextArg();
     BIC_ARG bicArg4 = ppBic.GetArg();
-    vector3.z = bicArg4.dat.PeekFloat();
+    scale.z = bicArg4.dat.PeekFloat();
     ppBic.NextArg();
     // The "shuchusen" object is scaled to a tenth of the scripted values.
-    if (str == "shuchusen")
-      vector3 *= 0.1f;
-    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(str);
+    if (effName == "shuchusen")
+      scale *= 0.1f;
+    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(effName);
     CCharacter2 character;
     if ((character = scene.GetCharacter(tmpObjId)) == null)
       return 1;
-    character.SetScale(vector3);
+    character.SetScale(scale);
     return 0;
   }
 
   public static int BPS_SET_POS_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
   {
-    UnityEngine.Vector3 vector;
+    UnityEngine.Vector3 pos;
     BIC_CODE ppBic;
     BIC_ARG ppRes;
     if (!GetBicCodeArg(ctrl_seq, out ppBic, out ppRes))
       return 1;
     BIC_ARG bicArg1 = ppBic.GetArg();
-    string str = bicArg1.dat.PeekStringAll();
+    string effName = bicArg1.dat.PeekStringAll();
     ppBic.NextArg();
     BIC_ARG bicArg2 = ppBic.GetArg();
-    vector.x = bicArg2.dat.PeekFloat();
+    pos.x = bicArg2.dat.PeekFloat();
     ppBic.NextArg();
     BIC_ARG bicArg3 = ppBic.GetArg();
-    vector.y = bicArg3.dat.PeekFloat();
+    pos.y = bicArg3.dat.PeekFloat();
     ppBic.NextArg();
     BIC_ARG bicArg4 = ppBic.GetArg();
-    vector.z = bicArg4.dat.PeekFloat();
+    pos.z = bicArg4.dat.PeekFloat();
     ppBic.NextArg();
-    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(str);
+    int tmpObjId = btl_playseq.btlPlaySeq.SearchTmpObjID(effName);
     CCharacter2 character;
     if ((character = scene.GetCharacter(tmpObjId)) == null)
       return 1;
-    character.SetPosition(vector);
+    character.SetPosition(pos);
     return 0;
   }
 }
