@@ -331,10 +331,10 @@ public static partial class btl_playseqfunc
 
 		if( st_arg.sprm[0] == "ALL" ) {
 
-			int[] scene_ids= new int[ 32 ];
+			int[] scene_ids= new int[ CBattleCharaMan.CHARA_MAX ];
 			for( int i = 0 ; i < scene_ids.Length ; i++ ) scene_ids[ i ] = -1;
 			GetSceneIDAll( ctrl_seq , scene_ids );
-			for( int i=0 ; i < 32 && scene_ids[i] > -1 ; i++ ) {
+			for( int i=0 ; i < CBattleCharaMan.CHARA_MAX && scene_ids[i] > -1 ; i++ ) {
 				if( st_arg.sprm[1] == "ON"  ) btl_ext_func.SetCharaAlphaDistFadeFlag( scene , scene_ids[i] , true );
 				if( st_arg.sprm[1] == "OFF" ) btl_ext_func.SetCharaAlphaDistFadeFlag( scene , scene_ids[i] , false );
 			} // end for

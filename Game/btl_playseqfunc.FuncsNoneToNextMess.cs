@@ -131,8 +131,8 @@ public static partial class btl_playseqfunc
 		btl_playseqfunc.PlaySeqFuncLog(string.Format("BPS_MOTION_FUNC : SetMotion() {0} : {1} : {2}\n", mname, act_scene_id, startRate), false);
 		// Other BPS_CHARA_MOTION sequences on the same actor are ended so they cannot override the
 		// motion set here. At most 32 are checked.
-		BTL_PLAY_SEQ[] seqList = new BTL_PLAY_SEQ[32];
-		int seqCount = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION, seqList, 32);
+		BTL_PLAY_SEQ[] seqList = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
+		int seqCount = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION, seqList, btl_playseq.BTL_PLAY_SEQ_NUM);
 		for (int i = 0; i < seqCount; i++)
 		{
 			if (seqList[i].iprm[0] == act_scene_id)

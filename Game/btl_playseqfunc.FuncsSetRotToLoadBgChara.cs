@@ -444,9 +444,9 @@ public static partial class btl_playseqfunc {
 	/// </summary>
 	private static void killSameSceneIDSeq_BPS_MOVE2_Internal(int scene_id)
 	{
-		BTL_PLAY_SEQ[] move_seq = new BTL_PLAY_SEQ[32];
+		BTL_PLAY_SEQ[] move_seq = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
 
-		int move_nseq = btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_MOVE2, move_seq, 32);
+		int move_nseq = btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_MOVE2, move_seq, btl_playseq.BTL_PLAY_SEQ_NUM);
 		for ( int i = 0; i < move_nseq; i++ ) {
 			if ( move_seq[i].iprm[0] == scene_id ) {
 				move_seq[i].End();

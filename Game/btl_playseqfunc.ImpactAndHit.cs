@@ -859,8 +859,8 @@ public static partial class btl_playseqfunc
 		// A missing chara info returns 1. Unit ids of 1000 or more are reduced by 1000
 		// before the PC unit lookup.
 		int unitID = tgt_chr_inf.unit_id;
-		if (unitID >= 1000) {
-			unitID = btl_ext_func.CheckPCUnitID(unitID - 1000);
+		if (unitID >= btl_chrinfo.BTL_USER_UNIT_ID) {
+			unitID = btl_ext_func.CheckPCUnitID(unitID - btl_chrinfo.BTL_USER_UNIT_ID);
 		}
 		BTL_MOTION_PARAM result = dq_battle_data.btlActParam.GetBattleActionParam(unitID);
 		if (result == null) {

@@ -144,7 +144,7 @@ public static partial class btl_playseqfunc {
 				// Each loaded model takes the next texture block from 242 on, so the third load
 				// uses 244; the block is cleared first so that stale textures under that number
 				// are not reused.
-				p.tex_no = (short)(242 + btl_playseq.btlPlaySeq.tex_num++);
+				p.tex_no = (short)(btl_playseq.BTL_TMP_OBJ_EFF_TEXB_TOP_NO + btl_playseq.btlPlaySeq.tex_num++);
 				textman.DeleteBlock(p.tex_no);
 
 				int num = 0;
@@ -211,7 +211,7 @@ public static partial class btl_playseqfunc {
 					num = stack.GetUsed();
 					// Copies get scene ids counting up from 166, so the first copy in a battle is
 					// 166 and the next is 167.
-					tmp_info.scene_id = 166 + btl_playseq.btlPlaySeq.scn_id_num++;
+					tmp_info.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
 				
 					tmp_info.tex_no = p.tex_no;
 					tmp_info.path = p.path;
@@ -420,9 +420,9 @@ public static partial class btl_playseqfunc {
 		}
 		int monster_id = binfo.unit_id;
 		// Unit ids of 1000 and up share action params with id minus 1000, e.g. 1423 looks up 423.
-		if(monster_id >= 1000)
+		if(monster_id >= btl_chrinfo.BTL_USER_UNIT_ID)
 		{ 
-			monster_id -= 1000;
+			monster_id -= btl_chrinfo.BTL_USER_UNIT_ID;
 		}
 		BTL_MOTION_PARAM act_param = dq_battle_data.btlActParam.GetBattleActionParam(monster_id);
 		CCharacter2 shadow_chara;
@@ -441,10 +441,10 @@ public static partial class btl_playseqfunc {
 			//死亡対象の再行動シーケンス中断
 			//死亡対象が行動シーケンス中の場合は、
 			//中断しておかないとだめぽ・・・
-			BTL_PLAY_SEQ[] seq_table = new BTL_PLAY_SEQ[32];
+			BTL_PLAY_SEQ[] seq_table = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
 			// Motion sequences already running for the dying character are ended first, so they
 			// cannot override the death motion.
-			int seq_num = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION , seq_table , 32);
+			int seq_num = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION , seq_table , btl_playseq.BTL_PLAY_SEQ_NUM);
 			for(int i = 0 ; i < seq_num ; i++)
 			{
 				if(seq_table[i].iprm[0] == scn_id)
@@ -672,7 +672,7 @@ public static partial class btl_playseqfunc {
 	public static int BPS_EACH_EFFECT_RUN(dqCScene scene, BTL_PLAY_SEQ seq) {
 		
 		VIS_COMMAND_OBJ comobj = seq.vis_com_obj;
-		int[] tmpids = new int[24];
+		int[] tmpids = new int[btl_playseq.BTL_TMP_OBJ_NUM];
 
 		// work[0] is a startup delay counted in calls, not in adjusted frames.
 		if(seq.work[0] > 0){
@@ -687,7 +687,7 @@ public static partial class btl_playseqfunc {
 		//登録された一時オブジェクトの数を取得。
 		int tmpnum;
 		// The temp objects registered under str[0] are the pool; with none, nothing can be shown.
-		if((tmpnum = btl_playseq.btlPlaySeq.SearchTmpObjID(seq.str[0], tmpids, 24)) == 0){
+		if((tmpnum = btl_playseq.btlPlaySeq.SearchTmpObjID(seq.str[0], tmpids, btl_playseq.BTL_TMP_OBJ_NUM)) == 0){
 			seq.End();
 			return 1;
 		}

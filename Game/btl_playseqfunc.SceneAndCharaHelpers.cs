@@ -324,7 +324,7 @@ public static partial class btl_playseqfunc
 	{
 		BTL_CHARA_INFO[] _chinf = dq_battle.btlChrMan.GetCharaInfoPtr();
 
-        for (int ent_no = 0; ent_no < 32; ent_no++)
+        for (int ent_no = 0; ent_no < CBattleCharaMan.CHARA_MAX; ent_no++)
         {
 			// Only enabled, living characters that have not escaped are written. The other entries
 			// of _pbuf keep whatever the caller put there, and the buffer must hold 32 entries.
@@ -422,7 +422,7 @@ public static partial class btl_playseqfunc
 
 			BTL_CHARA_INFO[] chara_info = dq_battle.btlChrMan.GetCharaInfoPtr();
 
-			for (int i = 0; i < 32; i++)
+			for (int i = 0; i < CBattleCharaMan.CHARA_MAX; i++)
 			{
 				if (!chara_info[i].IsEnable())
 				{
@@ -516,8 +516,8 @@ public static partial class btl_playseqfunc
 			// A name that matches no prefix is looked up among the 24 temporary objects. eff_index
 			// picks which of the matches to use, and -1 comes back when it is out of range for the
 			// number found.
-			int index_num = 24;
-			int[] scene_id = new int[24];
+			int index_num = btl_playseq.BTL_TMP_OBJ_NUM;
+			int[] scene_id = new int[btl_playseq.BTL_TMP_OBJ_NUM];
 			int index = btl_playseq.btlPlaySeq.eff_index;
 
 			int num = btl_playseq.btlPlaySeq.SearchTmpObjID(str, scene_id, index_num);
@@ -1200,7 +1200,7 @@ public static partial class btl_playseqfunc
 
 		// The offset goes only to temporary objects of type NONE, CHARA or MOT, and only when a
 		// character exists in their scene.
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			switch (btl_playseq.btlPlaySeq.tmpobj[i].type)
 			{

@@ -46,9 +46,9 @@ public static partial class btl_playseqfunc
 		{
 			unit_id = btl_ext_func.CheckPCUnitID(unit_id);
 		}
-		if (unit_id >= 1000)
+		if (unit_id >= btl_chrinfo.BTL_USER_UNIT_ID)
 		{
-			unit_id = btl_ext_func.CheckPCUnitID(unit_id - 1000);
+			unit_id = btl_ext_func.CheckPCUnitID(unit_id - btl_chrinfo.BTL_USER_UNIT_ID);
 		}
 		if ((seq.mot_info = btl_motinfo.btlMotInfoMan.Search(unit_id, true)) == null)
 		{
@@ -608,10 +608,10 @@ public static partial class btl_playseqfunc
 		{
 			return 1;
 		}
-		BTL_PLAY_SEQ[] motionSeqs = new BTL_PLAY_SEQ[32];
+		BTL_PLAY_SEQ[] motionSeqs = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
 		// Any motion sequence already running for this scene id is ended, so only one remains per
 		// character.
-		int motionSeqNum = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION, motionSeqs, 32);
+		int motionSeqNum = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_CHARA_MOTION, motionSeqs, btl_playseq.BTL_PLAY_SEQ_NUM);
 		for (int j = 0; j < motionSeqNum; j++)
 		{
 			if (motionSeqs[j].iprm[0] == scene_id)
@@ -807,8 +807,8 @@ public static partial class btl_playseqfunc
 		int fadeFrm = GameDeltaFrame.TIMESPEED_ADJUSTRATE(frm);
 		float diff = alpha - dq_battle.btlMainInfo.bl_alpha;
 		float stepAlpha = diff / (float)fadeFrm;
-		BTL_PLAY_SEQ[] fadeSeqs = new BTL_PLAY_SEQ[32];
-		int fadeSeqNum = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_BG_FADE, fadeSeqs, 32);
+		BTL_PLAY_SEQ[] fadeSeqs = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
+		int fadeSeqNum = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_BG_FADE, fadeSeqs, btl_playseq.BTL_PLAY_SEQ_NUM);
 		// Running background fades are ended so that a new fade does not compete with an old one.
 		for (int i = 0; i < fadeSeqNum; i++)
 		{
