@@ -132,16 +132,16 @@ public static partial class btl_playseqfunc {
 
         int scnID = GetSceneID(st_arg.sprm[0], ctrl_seq);
         int extMotion = st_arg.iprm[0];
-        CCharacter2 obj = scene.GetCharacter(scnID);
+        CCharacter2 chara = scene.GetCharacter(scnID);
 
-        if (obj == null) {
+        if (chara == null) {
             return 1;
         }
 
-        dq_mainchara.DeleteExtCharaData(obj, (DEF_DQ_MOTID)extMotion);
+        dq_mainchara.DeleteExtCharaData(chara, (DEF_DQ_MOTID)extMotion);
         dq_mainchara.RecoverSwordMat(scene, scnID);
         // Puts the character back into the standing motion once the extra motion is gone.
-        obj.SetMotion("立ち", MTN.NO_INT);
+        chara.SetMotion("立ち", MTN.NO_INT);
 
         // Delete Attachment sword
         if (scnID >= 0 && scnID < 4) {
@@ -175,21 +175,21 @@ public static partial class btl_playseqfunc {
         int sceneID;
         CMapParts mapParts;
         CMapPiece mapPiece;
-        CCharacter2 obj = null;
+        CCharacter2 chara = null;
         int scaleNumber = -1;
 
         // The name is tried first as a character. If that fails it is tried as map parts, and
         // then, if a block name is given, as a piece of those parts. scaleNumber tells SET_SCALING
         // which one: 0 character, 1 map parts, 2 map piece.
         if ((sceneID = GetSceneID(chrName, ctrl_seq)) > -1) {
-            obj = scene.GetCharacter(sceneID);
+            chara = scene.GetCharacter(sceneID);
 
-            if (obj == null) {
+            if (chara == null) {
                 return 1;
             }
 
             scaleNumber = 0;
-            SET_SCALING(scene, scaleNumber, obj, eScale0, eScale1, eScale2, scaleType, blockName);
+            SET_SCALING(scene, scaleNumber, chara, eScale0, eScale1, eScale2, scaleType, blockName);
         } else if ((mapParts = btl_ext_func.SearchBtlMapParts(scene, chrName)) != null) {
             if (blockName != null && (mapPiece = mapParts.SearchPiece(blockName)) != null) {
                 scaleNumber = 2;

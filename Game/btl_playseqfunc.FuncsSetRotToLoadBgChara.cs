@@ -264,11 +264,11 @@ public static partial class btl_playseqfunc {
 		// null check, so the actor must still exist.
 		if ( st_arg.sprm[0] == "CHR_ACT_GRP" ) {
 			BTL_CHARA_INFO info = btlChrMan.GetCharaInfoPtrScene( ctrl_seq.act_scene_id );
-			BTL_CHARA_INFO[] array = new BTL_CHARA_INFO[ 32 ];
+			BTL_CHARA_INFO[] group_members = new BTL_CHARA_INFO[ 32 ];
 
-			int array_num = btlChrMan.ChooseGroup( info.group_id, array, 32, true, true, false, -1, true );
-			for ( int i = 0; i < array_num; i++ ) {
-				int scene_id = array[ i ].scene_id;
+			int group_member_num = btlChrMan.ChooseGroup( info.group_id, group_members, 32, true, true, false, -1, true );
+			for ( int i = 0; i < group_member_num; i++ ) {
+				int scene_id = group_members[ i ].scene_id;
 
 				// Each member is snapped to the labelled position before its motion starts, so the
 				// motion begins from the new spot.
@@ -279,7 +279,7 @@ public static partial class btl_playseqfunc {
 					}
 				}
 
-				BPS_CHARA_MOTION_START( scene, array[ i ].scene_id, motion, motion_num, 0 );
+				BPS_CHARA_MOTION_START( scene, group_members[ i ].scene_id, motion, motion_num, 0 );
 			}
 		} else if ( st_arg.sprm[0] != null ) {
 			int scene_id = GetSceneID( st_arg.sprm[0], ctrl_seq );

@@ -317,14 +317,14 @@ public static partial class btl_playseqfunc
         VIS_COMMAND_OBJ                      cmd_obj        = ctrl_seq.vis_com_obj;
         BTL_ACTION_TARGETINFO[]    targetInfo    = cmd_obj.target_info;
         {
-            int                    num    = cmd_obj.target_idnum;
+            int                    tgt_num    = cmd_obj.target_idnum;
 
             // メンバー化第２弾
             BTL_CHARA_INFO cinfo;
             int scene_id;
             int unit_id;
 
-            for (int idx = 0; idx < num; ++idx)
+            for (int idx = 0; idx < tgt_num; ++idx)
             {
                 scene_id = targetInfo[idx].target_scene_id;
                 unit_id = targetInfo[idx].target_unit_id;
@@ -444,7 +444,7 @@ public static partial class btl_playseqfunc
         if ( vis_tech == null )
             return(1);
 
-        int                num     = 0;
+        int                actor_num     = 0;
         // Room for 16 actors; more valid entries than that in act_num would overrun this array.
         int[]    sceneIDs = new int[16];
 
@@ -454,14 +454,14 @@ public static partial class btl_playseqfunc
             // packed.
             if ( vis_tech.act_scene_id[lp] != -1)
             {
-                sceneIDs[num] = vis_tech.act_scene_id[lp];
-                num++;
+                sceneIDs[actor_num] = vis_tech.act_scene_id[lp];
+                actor_num++;
             }
         }
         BPS_EACH_EFFECT_START(scene,
             ctrl_seq.vis_com_obj,
             sceneIDs,
-            num,
+            actor_num,
             effect_name,
             himo_name,
             index,
@@ -908,13 +908,13 @@ public static partial class btl_playseqfunc
         VIS_COMMAND_OBJ                      cmd_obj        = ctrl_seq.vis_com_obj;
         BTL_ACTION_TARGETINFO[]    targetInfo    = cmd_obj.target_info;
         {
-            int                    num    = cmd_obj.target_idnum;
+            int                    tgt_num    = cmd_obj.target_idnum;
 
             BTL_CHARA_INFO cinfo;
             int scene_id;
             int unit_id;
 
-            for (int idx = 0; idx < num; ++idx)
+            for (int idx = 0; idx < tgt_num; ++idx)
             {
                 scene_id = targetInfo[idx].target_scene_id;
                 unit_id = targetInfo[idx].target_unit_id;
@@ -1047,14 +1047,14 @@ public static partial class btl_playseqfunc
         parts = btl_ext_func.SearchBtlMapParts(scene, st_arg.sprm[1]);    //　マップ物を検索
         if (parts == null)    return (1); //　マップ物がステージ上にない
 
-        bool flag = (st_arg.sprm[0] == "ON");
+        bool show = (st_arg.sprm[0] == "ON");
         // sprm[2] may name a single piece; when it is missing or not found, the whole map part is
         // shown or hidden.
         CMapPiece piece = parts.SearchPiece(st_arg.sprm[2]);
         if (piece == null)
-            parts.Show(flag);
+            parts.Show(show);
         else
-            piece.Show(flag);
+            piece.Show(show);
 
         return(0);
     }
@@ -1079,7 +1079,7 @@ public static partial class btl_playseqfunc
     public static int BPS_CHARA_BLUR_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
     {
         int scene_id;
-        bool flag = false;
+        bool blur_on = false;
 
         if(st_arg.sprm[0] == null)    return 1;    // Target指定なし
         if(st_arg.sprm[1] == null)     return 1;    // 動作指定なし
@@ -1087,7 +1087,7 @@ public static partial class btl_playseqfunc
         scene_id = GetSceneID(st_arg.sprm[0], ctrl_seq);
         BTL_CHARA_INFO cinfo = btlChrMan.GetCharaInfoPtrScene(scene_id);
 
-        if (st_arg.sprm[1] == "ON") flag = true;
+        if (st_arg.sprm[1] == "ON") blur_on = true;
         float blur_power = st_arg.fprm[0];
         if (cinfo != null)
         {
@@ -1097,16 +1097,16 @@ public static partial class btl_playseqfunc
             if (st_arg.inum == 0 || st_arg.iprm[0] == 0)
             {
                 if (!cinfo.chr_blur)
-                    scene.SetCharaBlur(scene_id, flag, blur_power, false);
+                    scene.SetCharaBlur(scene_id, blur_on, blur_power, false);
             }
             else
             {
-                cinfo.chr_blur = flag;
-                scene.SetCharaBlur(scene_id, flag, blur_power, true);
+                cinfo.chr_blur = blur_on;
+                scene.SetCharaBlur(scene_id, blur_on, blur_power, true);
             }
         }
         else
-            scene.SetCharaBlur(scene_id, flag, blur_power, false);
+            scene.SetCharaBlur(scene_id, blur_on, blur_power, false);
 
         return(0);
     }

@@ -362,8 +362,8 @@ public static partial class btl_playseqfunc
 					// index 0. Impacts 1, 2, 3 and 4 give stream offsets 0, 4, 8 and 0 again.
 					// InitImpactCnt resets the cycle.
 					int index = (gImpactCounter - 1) % 3;
-					short[] num = {0, 4, 8};
-					BPS_STREAM_PLAY(tgt_chr_inf.scene_id, (short)0, num[index]);
+					short[] delay_tbl = {0, 4, 8};
+					BPS_STREAM_PLAY(tgt_chr_inf.scene_id, (short)0, delay_tbl[index]);
 				}
 			
 				//2体目消去 ※仮

@@ -96,7 +96,7 @@ public static partial class btl_playseqfunc
 		String motion = seq.str[seq.step];
 		
 		//モーションフラグ算出
-		MTN flag = MTN.NO_LOOP | MTN.NO_INT;
+		MTN mot_flag = MTN.NO_LOOP | MTN.NO_INT;
 
 		//次のシーケンスにキーがあるかチェック
 		if (seq.step < seq.iprm[1]-1)
@@ -105,9 +105,9 @@ public static partial class btl_playseqfunc
 			{
 				switch (key1)
 				{
-					case "LOOP":	flag = MTN.NO_INT;		seq.step++;		break;
-					case "PLAY":	flag = MTN.PLAY;		seq.step++;		break;
-					case "STOP":	flag = MTN.STOP|MTN.NO_INT;	seq.step++;	break;
+					case "LOOP":	mot_flag = MTN.NO_INT;		seq.step++;		break;
+					case "PLAY":	mot_flag = MTN.PLAY;		seq.step++;		break;
+					case "STOP":	mot_flag = MTN.STOP|MTN.NO_INT;	seq.step++;	break;
 				}
 			}
 		}
@@ -118,7 +118,7 @@ public static partial class btl_playseqfunc
 		//アクションの実行者と受け手を取得する
 		if (dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.iprm[0]) != null)
 		{
-			btl_ext_func.BattleChangeMotion(scene, seq.iprm[0], motion, flag);
+			btl_ext_func.BattleChangeMotion(scene, seq.iprm[0], motion, mot_flag);
 		}
 		else
 		{
@@ -237,7 +237,7 @@ public static partial class btl_playseqfunc
 			}
 
 			//バトルキャラではないので、専用処理は行わずそのまま
-			chara.SetMotion(motion, flag);
+			chara.SetMotion(motion, mot_flag);
 		}
 
 
@@ -257,7 +257,7 @@ public static partial class btl_playseqfunc
 
 		//起動ログ
 		PlaySeqFuncLog(string.Format("BPS_CHARA_MOTION_RUN() : モーション開始 : scene_id = {0}, mot_name = {1}  {2:X}\n",
-									seq.iprm[0], motion, flag), false);
+									seq.iprm[0], motion, mot_flag), false);
 
 		// Moves on to the next name; with a LOOP, PLAY or STOP word, step has already gone past
 		// it.
@@ -571,11 +571,11 @@ public static partial class btl_playseqfunc
 	public static int temp_func(int[] ret)
 	{
 		int i;
-		BTL_MONSTERTEAM_INFO ptr;
+		BTL_MONSTERTEAM_INFO mt_info;
 		int makimasu_kazu;
 
-		ptr = btl_monsterteam.GetMTInfo();
-		makimasu_kazu = ptr.unit_num;
+		mt_info = btl_monsterteam.GetMTInfo();
+		makimasu_kazu = mt_info.unit_num;
 
 		for (i = 0; i < makimasu_kazu; i++)
 		{
@@ -587,9 +587,9 @@ public static partial class btl_playseqfunc
 		{
 			MONSTER_DATA pm0, pm1, pm2;
 
-			pm0 = dq_battle_data.btlMonsterID.GetData(ptr.unique_id[0]);
-			pm1 = dq_battle_data.btlMonsterID.GetData(ptr.unique_id[1]);
-			pm2 = dq_battle_data.btlMonsterID.GetData(ptr.unique_id[2]);
+			pm0 = dq_battle_data.btlMonsterID.GetData(mt_info.unique_id[0]);
+			pm1 = dq_battle_data.btlMonsterID.GetData(mt_info.unique_id[1]);
+			pm2 = dq_battle_data.btlMonsterID.GetData(mt_info.unique_id[2]);
 
 			if ((pm0.szCHRFileName == pm2.szCHRFileName)
 				&& (pm0.szCHRFileName != pm1.szCHRFileName))

@@ -147,7 +147,7 @@ public static partial class btl_playseqfunc {
 				p.tex_no = (short)(btl_playseq.BTL_TMP_OBJ_EFF_TEXB_TOP_NO + btl_playseq.btlPlaySeq.tex_num++);
 				textman.DeleteBlock(p.tex_no);
 
-				int num = 0;
+				int stack_used = 0;
 
 				LoadChrInfo.PresetInfo[] preset = mg_memory.NEW_TABLE<LoadChrInfo.PresetInfo>(null, 8);
 				int preset_num = 8;
@@ -208,7 +208,7 @@ public static partial class btl_playseqfunc {
 				for(i = 0 ; i < seq.iprm[0] ; i++){
 					if((tmp_info = btl_playseq.btlPlaySeq.GetTmpObjInfo()) == null) break;
 
-					num = stack.GetUsed();
+					stack_used = stack.GetUsed();
 					// Copies get scene ids counting up from 166, so the first copy in a battle is
 					// 166 and the next is 167.
 					tmp_info.scene_id = btl_playseq.BTL_TMP_OBJ_EFF_TOP_ID + btl_playseq.btlPlaySeq.scn_id_num++;
@@ -232,7 +232,7 @@ public static partial class btl_playseqfunc {
 					
 					// The difference in used stack units is multiplied by 16 and divided by 1024,
 					// giving kilobytes; 128 units is shown as 2 K.
-					PlaySeqFuncLog(string.Format("BPS_LOAD_TMP_OBJ_RUN() : ***Used Memory(Copy) : {0} K***\n" , (stack.GetUsed() - num) * 16 / 1024));
+					PlaySeqFuncLog(string.Format("BPS_LOAD_TMP_OBJ_RUN() : ***Used Memory(Copy) : {0} K***\n" , (stack.GetUsed() - stack_used) * 16 / 1024));
 					btl_playseq.btlPlaySeq.eff_num++;
 				}
 				

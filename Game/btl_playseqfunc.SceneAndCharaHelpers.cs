@@ -520,8 +520,8 @@ public static partial class btl_playseqfunc
 			int[] scene_id = new int[btl_playseq.BTL_TMP_OBJ_NUM];
 			int index = btl_playseq.btlPlaySeq.eff_index;
 
-			int num = btl_playseq.btlPlaySeq.SearchTmpObjID(str, scene_id, index_num);
-			if ((0 <= index) && (index < num))
+			int found_num = btl_playseq.btlPlaySeq.SearchTmpObjID(str, scene_id, index_num);
+			if ((0 <= index) && (index < found_num))
 			{
 				return scene_id[index];
 			}
@@ -797,11 +797,11 @@ public static partial class btl_playseqfunc
 					}
 					else
 					{
-						string str = string.Empty;
+						string lang_name = string.Empty;
 						// 言語ファイルが存在したら言語ファイル名に変換
-						if (GetBtlLanguageDataFile(inf.path, ref str))
+						if (GetBtlLanguageDataFile(inf.path, ref lang_name))
 						{
-							path = string.Format("effect/{0}.chr", str);
+							path = string.Format("effect/{0}.chr", lang_name);
 						}
 						else
 						{
@@ -1234,10 +1234,10 @@ public static partial class btl_playseqfunc
 		}
 
 		// At most 4 SE entries are read from the window from 0 to 0.01 on the motion.
-		int num = chara.SearchSeInfo(mot_name, 0f, 0.01f, adr, 4);
+		int se_num = chara.SearchSeInfo(mot_name, 0f, 0.01f, adr, 4);
 		float vol, pan;
 		chara.GetVolPan(out vol, out pan);
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < se_num; i++)
 		{
 			// キャラからの外部SE
 			if (adr[i].se_type == 2)

@@ -728,13 +728,13 @@ public static partial class btl_playseqfunc
 				selfChara.SetScale(scaleXZ, scaleY, scaleXZ);
 			}
 		}
-		string text = string.Empty;
+		string mot_log = string.Empty;
 		for (int l = 0; l < num; l++)
 		{
-			text += string.Format("\tmot_name[{0}] = {1}\n", l, seq.str[l]);
+			mot_log += string.Format("\tmot_name[{0}] = {1}\n", l, seq.str[l]);
 		}
 		PlaySeqFuncLog(string.Format("BPS_CHARA_MOTION_START() : キャラモーションを開始 : scene = {0}\n", seq.iprm[0]), displayLog: false);
-		PlaySeqFuncLog("\n" + text, displayLog: false);
+		PlaySeqFuncLog("\n" + mot_log, displayLog: false);
 		return 0;
 	}
 
