@@ -827,7 +827,7 @@ public static class btl_motion
                 seq.seq_step++;
                 break;
             case 1:
-                bool flag = false;
+                bool found_dead = false;
                 for (int i = 0; i < dq_battle.btlMainInfo.vis_com_obj.target_idnum; i++)
                 {
                     BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(dq_battle.btlMainInfo.vis_com_obj.target_info[i].target_scene_id);
@@ -840,13 +840,13 @@ public static class btl_motion
                         dq_battle.btlMainInfo.vis_com_obj.target_info[i].reaction == BTL_DMG_REACT.DEAD2
                         )
                     {
-                        flag = true;
+                        found_dead = true;
                         InitDressChangeBase(dq_battle.btlMainInfo.vis_com_obj.target_info[i].target_scene_id);
                         seq.unit1_id = dq_battle.btlMainInfo.vis_com_obj.target_info[i].target_scene_id;
                         break;
                     }
                 }
-                if (flag)
+                if (found_dead)
                 {
                     seq.seq_step = 0;
                 }
@@ -983,12 +983,12 @@ public static class btl_motion
             case 0:
                 {
                     BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
-                    BTL_CHARA_INFO[] info = new BTL_CHARA_INFO[3];
+                    BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[3];
                     // Up to 3 side members, alive or dead, standby excluded; slot i of btl_tmp_obj
                     // belongs to member i.
-                    int num = (dq_battle.btlChrMan.ChooseSide(info_own.IsSide(), info, 3, choose_live: true, choose_dead: true, choose_standby: false, -1));
+                    int member_num = (dq_battle.btlChrMan.ChooseSide(info_own.IsSide(), members, 3, choose_live: true, choose_dead: true, choose_standby: false, -1));
                     InitBtlTmpObj(scene);
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < member_num; i++)
                     {
                         btl_tmp_obj[i].Set("effect/mt_hatudo_kira.chr", 4);
                     }
@@ -1005,10 +1005,10 @@ public static class btl_motion
                         break;
                     btl_script2.btlCamera2.RunScript(scene, 5);
                     dq_battle.btlChrMan.ResetBasePosCmdAll(scene);
-                    BTL_CHARA_INFO info_own2 = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
-                    BTL_CHARA_INFO info2 = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit2_id);
-                    CheckBaseMotionGroup(scene, info_own2.group_id, MTN.NO_INT);
-                    dq_battle.btlChrMan.SetCharaDrawSide(scene, info2.IsSide(), visible: false);
+                    BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
+                    BTL_CHARA_INFO tgt_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit2_id);
+                    CheckBaseMotionGroup(scene, info_own.group_id, MTN.NO_INT);
+                    dq_battle.btlChrMan.SetCharaDrawSide(scene, tgt_info.IsSide(), visible: false);
                     seq.cnt_step = 0;
                     seq.seq_step++;
                     // val[0] is the index of the member whose sparkle is being shown in steps 2
@@ -1022,15 +1022,15 @@ public static class btl_motion
                     CCharacter2 tmp_chr = scene.GetCharacter(tmp_scene_id);
                     // The model may not exist yet; the step is retried on the next call.
                     if (tmp_chr == null) { break; }
-                    BTL_CHARA_INFO info_own3 = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
-                    BTL_CHARA_INFO[] info3 = new BTL_CHARA_INFO[3];
-                    int num3 = dq_battle.btlChrMan.ChooseSide(info_own3.IsSide(), info3, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
+                    BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
+                    BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[3];
+                    int member_num = dq_battle.btlChrMan.ChooseSide(info_own.IsSide(), members, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
                     // The member list is chosen again each step and val[0] indexes into it, so it
                     // must keep the same order as in step 0.
-                    info3[seq.val[0]].GetBasePosCmd(out UnityEngine.Vector3 pos);
-                    if (info_own3.mons_dat != null)
+                    members[seq.val[0]].GetBasePosCmd(out UnityEngine.Vector3 pos);
+                    if (info_own.mons_dat != null)
                     {
-                        pos.y += info_own3.mons_dat.height;
+                        pos.y += info_own.mons_dat.height;
                     }
                     tmp_chr.SetPosition(pos);
                     tmp_chr.ResetMotion();
@@ -1049,11 +1049,11 @@ public static class btl_motion
                     break;
                 }
                 {
-                    BTL_CHARA_INFO info_own4 = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
-                    BTL_CHARA_INFO[] info4 = new BTL_CHARA_INFO[3];
-                    int num4 = dq_battle.btlChrMan.ChooseSide(info_own4.IsSide(), info4, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
+                    BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
+                    BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[3];
+                    int member_num = dq_battle.btlChrMan.ChooseSide(info_own.IsSide(), members, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
                     seq.val[0]++;
-                    if (seq.val[0] >= num4)
+                    if (seq.val[0] >= member_num)
                     {
                         seq.seq_step++;
                     }
@@ -1069,14 +1069,14 @@ public static class btl_motion
                     // Waits until the count reaches the value of EZMOS_MODE_ESCAPE (10).
                     if (seq.cnt_step < EZMOS_MODE_ESCAPE)
                         break;
-                    BTL_CHARA_INFO info_own5 = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
-                    BTL_CHARA_INFO[] info5 = new BTL_CHARA_INFO[3];
-                    int num5 = dq_battle.btlChrMan.ChooseSide(info_own5.IsSide(), info5, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
+                    BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
+                    BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[3];
+                    int member_num = dq_battle.btlChrMan.ChooseSide(info_own.IsSide(), members, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
                     float attack_step = 0f;
-                    for (int j = 0; j < num5; j++)
+                    for (int j = 0; j < member_num; j++)
                     {
-                        CCharacter2 chr = info5[j].GetCharacter(scene);
-                        BTL_MOTION_PARAM param = dq_battle_data.btlActParam.GetBattleActionParam(info5[j].unit_id);
+                        CCharacter2 chr = members[j].GetCharacter(scene);
+                        BTL_MOTION_PARAM param = dq_battle_data.btlActParam.GetBattleActionParam(members[j].unit_id);
                         if (param == null) { continue; }
                         if (param.atkinfo_num == 0) { continue; }
                         DQ_ACTION_MOT_ATKINFO atkinfo = param.atk_info[0];
@@ -1092,20 +1092,20 @@ public static class btl_motion
                         float start = atkinfo.GetStartStep() * mot_mul;
                         float move = atkinfo.GetMoveStep() * mot_mul;
 
-                        info5[j].GetBasePosCmd(out pos2);
+                        members[j].GetBasePosCmd(out pos2);
 
                         // Each attacker runs 100 units forward from its base position after
                         // waiting its start step.
-                        mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec, dq_battle.btlMainInfo.abs_dir[(int)info_own5.IsSide()], 100f);
+                        mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec, dq_battle.btlMainInfo.abs_dir[(int)info_own.IsSide()], 100f);
                         mg_calc.mgVu0AddVector(out pos2, pos2, vec);
                         chr.SetMotion(atkinfo.atk_mot_name, MTN.NO_LOOP | MTN.NO_INT);
-                        info5[j].seq.PosDelay((int)start);
-                        info5[j].seq.Move(pos2, (int)move, 0);
+                        members[j].seq.PosDelay((int)start);
+                        members[j].seq.Move(pos2, (int)move, 0);
                         attack_step += start;
                     }
                     // Average start step of all members; step 5 waits that many calls before
                     // cleanup. With 12 and 18 the wait is 15.
-                    seq.cnt_step = (int)(attack_step / num5);
+                    seq.cnt_step = (int)(attack_step / member_num);
                     seq.seq_step++;
                     break;
                 }
@@ -1174,10 +1174,10 @@ public static class btl_motion
                 break;
             case 3:
                 {
-                    VIS_COMMAND_OBJ visobj2 = seq.vis_obj;
-                    BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj2.act_scene_id);
-                    BTL_CHARA_INFO info4 = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj2.target_info[0].target_scene_id);
-                    GROUP_ABSID side = info4.IsSide();
+                    VIS_COMMAND_OBJ visobj = seq.vis_obj;
+                    BTL_CHARA_INFO info_own = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj.act_scene_id);
+                    BTL_CHARA_INFO tgt_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj.target_info[0].target_scene_id);
+                    GROUP_ABSID side = tgt_info.IsSide();
                     seq.cnt_step += (int)GameDeltaFrame.MOTSPEED_ADJUSTRATE();
                     // Waits at least the value of EZMOS_MODE_ESCAPE (10) and until the impact
                     // model is loaded.
@@ -1229,7 +1229,7 @@ public static class btl_motion
                         if (btl_ext_func.CheckRapsoon())
                         {
                             sceVu0FVECTOR lpos = new sceVu0FVECTOR(0f, 0f, 60f, 1f);
-                            CCharacter2 def_chr = scene.GetCharacter(info4.scene_id);
+                            CCharacter2 def_chr = scene.GetCharacter(tgt_info.scene_id);
                             mgCFrame frame = null;
                             if (def_chr != null)
                             {
@@ -1243,8 +1243,8 @@ public static class btl_motion
                         }
                         else
                         {
-                            info4.GetBasePosAtk(out attack_pos);
-                            length = btl_ext_func.GetBtlDistance(scene, bank_info[i], info4) + move_mul;
+                            tgt_info.GetBasePosAtk(out attack_pos);
+                            length = btl_ext_func.GetBtlDistance(scene, bank_info[i], tgt_info) + move_mul;
                         }
                         mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec, dir, length);
                         mg_calc.mgVu0AddVector(out attack_pos, attack_pos, vec);
@@ -1254,9 +1254,9 @@ public static class btl_motion
                         float start_cmn3 = start + move - (start_cmn - start_cmn2);
                         if (start_cmn3 > 0f)
                         {
-                            mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec2, dir, start_cmn3 * move_mul);
-                            mg_calc.mgVu0AddVector(out vec2, attack_pos, vec2);
-                            attacker.SetPosition(vec2);
+                            mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 start_pos, dir, start_cmn3 * move_mul);
+                            mg_calc.mgVu0AddVector(out start_pos, attack_pos, start_pos);
+                            attacker.SetPosition(start_pos);
                             bank_info[i].seq.Move(attack_pos, (int)start_cmn3, 0);
                             bank_info[i].seq.PosDelay((int)attack);
                         }
@@ -1266,9 +1266,9 @@ public static class btl_motion
                             bank_info[i].seq.PosDelay((int)(attack + start_cmn3));
                         }
                         // After the attack each one moves back 100 units along its own direction.
-                        mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 vec3, dir, pos);
-                        mg_calc.mgVu0AddVector(out vec3, attack_pos, vec3);
-                        bank_info[i].seq.Move(vec3, (int)back, 0);
+                        mg_calc.mgVu0ScaleVector(out UnityEngine.Vector3 back_pos, dir, pos);
+                        mg_calc.mgVu0AddVector(out back_pos, attack_pos, back_pos);
+                        bank_info[i].seq.Move(back_pos, (int)back, 0);
                         // Faces the attacker toward the target, opposite its offset direction.
                         attacker.SetRotation(0f, Conversion.atan2f(0f - dir.x, 0f - dir.z), 0f);
                         dir = mtx.MultiplyVector(dir);
@@ -1287,10 +1287,10 @@ public static class btl_motion
                 }
                 else
                 {
-                    VIS_COMMAND_OBJ visobj3 = seq.vis_obj;
-                    if (visobj3 != null)
+                    VIS_COMMAND_OBJ visobj = seq.vis_obj;
+                    if (visobj != null)
                     {
-                        btl_playseqfunc.Hit(scene, visobj3.act_scene_id, visobj3.target_info[0]);
+                        btl_playseqfunc.Hit(scene, visobj.act_scene_id, visobj.target_info[0]);
                     }
                     seq.cnt_step = 0;
                     seq.seq_step++;
@@ -1307,9 +1307,9 @@ public static class btl_motion
 
                     scene_chr.SetMotion("ダメージ", MTN.NO_LOOP | MTN.NO_INT);
                     scene.SetActive(SCNID.CHARA, btl_tmp_obj[0].scene_id);
-                    VIS_COMMAND_OBJ visobj4 = seq.vis_obj;
-                    BTL_CHARA_INFO info4 = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj4.target_info[0].target_scene_id);
-                    info4.GetBasePosAtk(out UnityEngine.Vector3 pos);
+                    VIS_COMMAND_OBJ visobj = seq.vis_obj;
+                    BTL_CHARA_INFO tgt_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj.target_info[0].target_scene_id);
+                    tgt_info.GetBasePosAtk(out UnityEngine.Vector3 pos);
                     scene_chr.SetPosition(pos);
                     snd_mngr.sndSePlay(dq_battle.btlMainInfo.snd_se_id, 1, 0);
                     if (dq_battle.btlMainInfo.vis_com_obj != null)
@@ -1328,19 +1328,19 @@ public static class btl_motion
                     // EZMOS_MODE_ESCAPE3 (20).
                     if (seq.cnt_step < EZMOS_MODE_ESCAPE3)
                         break;
-                    VIS_COMMAND_OBJ visobj5 = seq.vis_obj;
-                    BTL_CHARA_INFO info5 = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj5.act_scene_id);
-                    BTL_CHARA_INFO info6 = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj5.target_info[0].target_scene_id);
-                    BTL_CHARA_INFO[] info_own2 = new BTL_CHARA_INFO[3];
-                    int num_side = dq_battle.btlChrMan.ChooseSide(info5.IsSide(), info_own2, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
+                    VIS_COMMAND_OBJ visobj = seq.vis_obj;
+                    BTL_CHARA_INFO act_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj.act_scene_id);
+                    BTL_CHARA_INFO tgt_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj.target_info[0].target_scene_id);
+                    BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[3];
+                    int num_side = dq_battle.btlChrMan.ChooseSide(act_info.IsSide(), members, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
                     for (int k = 0; k < num_side; k++)
                     {
-                        info_own2[k].ResetSeq(scene);
-                        CCharacter2 chr3 = info_own2[k].GetCharacter(scene);
-                        chr3.SetRotation(0f, info_own2[k].pos_info.baserot, 0f);
+                        members[k].ResetSeq(scene);
+                        CCharacter2 member_chr = members[k].GetCharacter(scene);
+                        member_chr.SetRotation(0f, members[k].pos_info.baserot, 0f);
                     }
-                    CCharacter2 chr4 = info6.GetCharacter(scene);
-                    chr4.SetRotation(0f, info6.pos_info.baserot, 0f);
+                    CCharacter2 tgt_chr = tgt_info.GetCharacter(scene);
+                    tgt_chr.SetRotation(0f, tgt_info.pos_info.baserot, 0f);
                     dq_battle.btlChrMan.ResetBasePosAtKAll(scene, true);
                     btl_script2.btlCamera2.NextCut();
                     seq.cnt_step = 0;
@@ -1349,28 +1349,28 @@ public static class btl_motion
                 }
             case 7:
                 {
-                    VIS_COMMAND_OBJ visobj6 = seq.vis_obj;
-                    BTL_CHARA_INFO info7 = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj6.act_scene_id);
-                    BTL_CHARA_INFO[] info_own3 = new BTL_CHARA_INFO[3];
-                    int num_side2 = dq_battle.btlChrMan.ChooseSide(info7.IsSide(), info_own3, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
-                    for (int j = 0; j < num_side2; j++)
+                    VIS_COMMAND_OBJ visobj = seq.vis_obj;
+                    BTL_CHARA_INFO act_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(visobj.act_scene_id);
+                    BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[3];
+                    int num_side = dq_battle.btlChrMan.ChooseSide(act_info.IsSide(), members, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
+                    for (int j = 0; j < num_side; j++)
                     {
-                        CCharacter2 chr2 = scene.GetCharacter(info_own3[j].scene_id);
+                        CCharacter2 member_chr = scene.GetCharacter(members[j].scene_id);
                         // Members whose attack motion has ended go back to their base pose now;
                         // the rest are forced to it when the step ends.
-                        if (chr2 != null && chr2.CheckMotionEnd())
+                        if (member_chr != null && member_chr.CheckMotionEnd())
                         {
-                            btl_ext_func.SetBaseMotion(scene, info_own3[j].scene_id, MTN.NO_INT);
+                            btl_ext_func.SetBaseMotion(scene, members[j].scene_id, MTN.NO_INT);
                         }
                     }
                     seq.cnt_step += (int)GameDeltaFrame.MOTSPEED_ADJUSTRATE();
                     if (seq.cnt_step < EZMOS_MODE_GUARD)
                         break;
                     DeleteBtlTmpObj(scene);
-                    for (int l = 0; l < num_side2; l++)
+                    for (int l = 0; l < num_side; l++)
                     {
-                        info_own3[l].ResetSeq(scene);
-                        btl_ext_func.SetBaseMotion(scene, info_own3[l].scene_id, MTN.NO_INT);
+                        members[l].ResetSeq(scene);
+                        btl_ext_func.SetBaseMotion(scene, members[l].scene_id, MTN.NO_INT);
                     }
                     seq.mode = EZMOS_MODE_NONE;
                     break;
@@ -1568,14 +1568,14 @@ public static class btl_motion
     {
         EZMOS_SEQ seq = EzMosGetSeq();
         BTL_CHARA_INFO[] infos = new BTL_CHARA_INFO[3];
-        int num = 3;
+        int member_num = 3;
         int my_id = seq_arg.visobj.act_scene_id;
         int act_id = seq_arg.visobj.target_info[0].target_scene_id;
         seq.unit1_id = my_id;
         seq.unit2_id = act_id;
         infos[0] = dq_battle.btlChrMan.GetCharaInfoPtrScene(seq.unit1_id);
         GROUP_ID group = infos[0].group_id;
-        num = dq_battle.btlChrMan.ChooseGroup(group, infos, num, choose_live: true, choose_dead: true, choose_standby: false, -1);
+        member_num = dq_battle.btlChrMan.ChooseGroup(group, infos, member_num, choose_live: true, choose_dead: true, choose_standby: false, -1);
         seq.mode = EZMOS_MODE_TEAM_ATTACK_START;
         seq.seq_step = 0;
         return 0;
@@ -1766,11 +1766,11 @@ public static class btl_motion
 
     public static void CheckBaseMotionGroup(CScene scene, GROUP_ID group_id, MTN mottype)
     {
-        BTL_CHARA_INFO[] info = new BTL_CHARA_INFO[32];
-        int num = dq_battle.btlChrMan.ChooseGroup(group_id, info, 32, choose_live: true, choose_dead: true, choose_standby: false, -1);
-        for (int i = 0; i < num; i++)
+        BTL_CHARA_INFO[] members = new BTL_CHARA_INFO[32];
+        int member_num = dq_battle.btlChrMan.ChooseGroup(group_id, members, 32, choose_live: true, choose_dead: true, choose_standby: false, -1);
+        for (int i = 0; i < member_num; i++)
         {
-            btl_ext_func.SetBaseMotion((dqCScene)scene, info[i].scene_id, mottype);
+            btl_ext_func.SetBaseMotion((dqCScene)scene, members[i].scene_id, mottype);
         }
     }
 
