@@ -815,13 +815,9 @@ public static partial class btl_viscom
             bool isCounter = result.GetCounterFlag();
             bool isEffectiveAction = result.IsEffectiveAction();
 
-            BTL_CHARA_INFO tmp_chara_info;
-            tmp_chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(actor_info_id);
-            BTL_CHARA_INFO p_info = tmp_chara_info;
-            tmp_chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(target_info_id);
-            BTL_CHARA_INFO t_info = tmp_chara_info;
-            tmp_chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(controll_info_id);
-            BTL_CHARA_INFO c_info = tmp_chara_info;
+            BTL_CHARA_INFO p_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(actor_info_id);
+            BTL_CHARA_INFO t_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(target_info_id);
+            BTL_CHARA_INFO c_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(controll_info_id);
 
             String tmp = string.Empty;
 

@@ -474,12 +474,11 @@ public class CBtlPlaySeq
 	public int SearchTmpObjID(string path, int[] scn_id, int max)
 	{
 		int count = 0;
-		string b = path;
 		for (int i = 0; i < btl_playseq.BTL_TMP_OBJ_NUM; i++)
 		{
 			if (this.tmpobj[i].used)
 			{
-				if (this.tmpobj[i].path == b)
+				if (this.tmpobj[i].path == path)
 				{
 					scn_id[count] = this.tmpobj[i].scene_id;
 					count++;

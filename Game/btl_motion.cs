@@ -1451,8 +1451,7 @@ public static class btl_motion
             // id equals the new slot index here, because step 3 raised cnt_step before this call
             // read it.
             case 4:
-                int src2 = 166 + seq.cnt_step;
-                int dst = src2;
+                int dst = 166 + seq.cnt_step;
                 btl_tmp_obj[id].scene_id = dst;
                 scene.CopyChara(dst, src_id, read_stack);
                 scene.SetType(SCNID.CHARA, dst, (SCN_TYPE)btl_tmp_obj[id].scene_type);

@@ -786,10 +786,9 @@ public static partial class btl_viscom
 			if (pDamage.IsRecoverSleep() != false)
 			{
 				pVisTarget.react_status = 0;
-				VIS_COMMAND_OBJ pVisObj_2 = pVisObj;
 				// Waking or calming from damage adds a second target entry on the same visual
 				// object, so the status-clear message follows the damage message.
-				BTL_ACTION_TARGETINFO pVisTarget_2 = sum.CreateVISTarget(pVisObj_2, result);
+				BTL_ACTION_TARGETINFO pVisTarget_2 = sum.CreateVISTarget(pVisObj, result);
 				if ( !( ((CppClass)pVisTarget_2) != false))
 				{
 					Debug.Assert(false);

@@ -242,8 +242,7 @@ public class CBattleConditionManager
 	{
 		if ( IsInBattleLoad() ) {
 			int teamID = GetBattleLoadTeamID();
-			string caption = dq_main.SaveData.MonsterTeam.GetTeamCaption( teamID );
-			return caption;
+			return dq_main.SaveData.MonsterTeam.GetTeamCaption( teamID );
 		}
 		return null;
 	}
@@ -257,8 +256,7 @@ public class CBattleConditionManager
 	{
 		if ( IsInBattleLoad() ) {
 			int teamID = GetBattleLoadTeamID();
-			string name = dq_main.SaveData.MonsterTeam.GetTeamName( teamID );
-			return name;
+			return dq_main.SaveData.MonsterTeam.GetTeamName( teamID );
 		}
 		return null;
 	}
