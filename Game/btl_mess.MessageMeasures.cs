@@ -6,13 +6,13 @@ public static partial class btl_mess
 	/// <summary>Lines the window's text takes (those with any width).</summary>
 	public static int GetMessageDisplayGyouNum(CMessage mes)
 	{
-		int num = 0;
+		int gyou_num = 0;
 		for (int i = 0; i < GYOU_MAX; i++) {
 			if (mes.GetGyouW(i) > 0) {
-				num++;
+				gyou_num++;
 			}
 		}
-		return num;
+		return gyou_num;
 	}
 
 	/// <summary>True when a line of the window's text is wider than width.</summary>

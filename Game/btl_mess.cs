@@ -108,8 +108,8 @@ public static partial class btl_mess
 	{
 		name = string.Empty;
 		BTL_CHARA_INFO[] party = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
-		int num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, party, party.Length, alive_only, false, false, -1, false);
-		if (num > 0) {
+		int party_num = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, party, party.Length, alive_only, false, false, -1, false);
+		if (party_num > 0) {
 			GetBtlCharaName(party[0].unit_id, out name, GROUP_ABSID.PLAYER);
 		}
 	}

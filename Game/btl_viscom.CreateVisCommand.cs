@@ -84,8 +84,8 @@ public static partial class btl_viscom {
 					int t = result.GetTargetInfoID();
 					// SEED_SKILL_SUPER adds 10 points to the target, and SKILL_TANE adds 5. The
 					// points are added at once on success.
-					int num = (sum.action_id == ACTION_LIST_E.SEED_SKILL_SUPER) ? 10 : 5;
-					SkillUtility.AddRemainSkillPoint(t, num);
+					int add_point = (sum.action_id == ACTION_LIST_E.SEED_SKILL_SUPER) ? 10 : 5;
+					SkillUtility.AddRemainSkillPoint(t, add_point);
 				}
 			}else if(sum.info.reserved_result == dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_FAILURE){
 				param.pVisTarget.reaction = BTL_DMG_REACT.ABOUT_FAILURE;

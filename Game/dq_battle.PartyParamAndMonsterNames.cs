@@ -21,8 +21,8 @@ public static partial class dq_battle
 	public static void InitBtlPartyParam(CDqSaveData save, CBattleCharaMan man)
 	{
 		CUserData user = save.UserData;
-		int num = user_param.CheckNowPartyExistNum();
-		for (int i = 0; i < num && i < CBattleCharaMan.PARTY_SCENE_NUM; i++) {
+		int party_num = user_param.CheckNowPartyExistNum();
+		for (int i = 0; i < party_num && i < CBattleCharaMan.PARTY_SCENE_NUM; i++) {
 			int cid = user.GetPartyOrder(i);
 			BTL_CHARA_INFO info = man.GetCharaInfoPtrScene(cid);
 			if (info == null) {
