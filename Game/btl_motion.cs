@@ -1901,7 +1901,7 @@ public static class btl_motion
                 chr.SetTexAnimeFlag(f: true);
                 chr.SetMotion(now_motion, motopt);
                 chr.unityCharacter.SetNowMotionTime(mot_time);
-                if (-1 < recover_scene_id && recover_scene_id < 4)
+                if (-1 < recover_scene_id && recover_scene_id < CBattleCharaMan.PARTY_SCENE_NUM)
                 {
                     dq_mainchara.AttachMainCharaEquipment(scene, recover_scene_id);
                 }

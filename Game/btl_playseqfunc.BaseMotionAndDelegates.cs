@@ -24,7 +24,7 @@ public static partial class btl_playseqfunc
 
 		// Only scene ids below 4 get the down handling; other ids go straight to the base-motion
 		// checks.
-		if (scene_id < 4)
+		if (scene_id < CBattleCharaMan.PARTY_SCENE_NUM)
 		{
 			// ダウンだった場合は、ダウン２にする(start.motionはデカい)
 			if (chr_inf.GetNowBaseMotType() == BTLBASE_MOT_TYPE.BTLBASE_MOT_DOWN && pre_motname == btl_ext_func.GetBtlMotNameSceneID(scene_id, BTL_MOT_NAME.DOWN))

@@ -592,7 +592,7 @@ public static partial class btl_playseqfunc
     btl_ext_func.BattleChangeMotion(scene, actSceneId, BTL_MOT_NAME.SPELL, MTN.NO_LOOP | MTN.NO_INT);
     // Scenes below 4 are party members. They hide their equipment and weapon while casting, and
     // other actors play the spell motion followed by a default motion.
-    if (actSceneId < 4)
+    if (actSceneId < CBattleCharaMan.PARTY_SCENE_NUM)
     {
       btl_ext_func.BattleChangeMotion(scene, actSceneId, BTL_MOT_NAME.SPELL, MTN.NO_LOOP | MTN.NO_INT);
       dq_mainchara.EquipDrawOnOff(scene, actSceneId, EQUIP_DRAW.EQUIP_DRAW_OFF);

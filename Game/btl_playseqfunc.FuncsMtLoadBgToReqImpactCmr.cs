@@ -144,7 +144,7 @@ public static partial class btl_playseqfunc {
         chara.SetMotion("立ち", MTN.NO_INT);
 
         // Delete Attachment sword
-        if (scnID >= 0 && scnID < 4) {
+        if (scnID >= 0 && scnID < CBattleCharaMan.PARTY_SCENE_NUM) {
             scene.ResetActive(SCNID.CHARA, scnID + 391);
             mgCDrawManager drawManager = mglib.mgGetDrawManager();
             mgCTextureManager textureMan = drawManager.GetTextureManager();

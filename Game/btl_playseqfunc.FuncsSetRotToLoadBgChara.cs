@@ -847,7 +847,7 @@ public static partial class btl_playseqfunc {
 		BTL_CHARA_INFO info = btlChrMan.GetCharaInfoPtrScene( scene_id );
 		if ( chara == null ) return 1;
 		// Scene ids 0 to 3 are party members and need battle info; other ids may have none.
-		if ( scene_id > -1 && scene_id < 4 && info == null ) return 1;
+		if ( scene_id > -1 && scene_id < CBattleCharaMan.PARTY_SCENE_NUM && info == null ) return 1;
 
 		if ( active ) {
 			scene.SetActive( SCNID.CHARA, scene_id );

@@ -104,7 +104,7 @@ public static partial class btl_playseqfunc
 			}
 			// Only scene ids 0 to 3 are looked up for a weapon type. Any other attacker plays
 			// sound 15.
-			if (act_scene_id < 4) {
+			if (act_scene_id < CBattleCharaMan.PARTY_SCENE_NUM) {
 				switch ((EQUIPTYPE)dq_main.SaveData.UserData.CheckSwordType(act_scene_id)) {
 
 				case EQUIPTYPE.WTYPE_CHAIN:						//!<鎖装備時
@@ -278,7 +278,7 @@ public static partial class btl_playseqfunc
 				if (target_scene_id != act_scene_id) {
 					// A party member who is already in the DOWN motion only shakes, so the down
 					// pose is kept and no damage motion is queued.
-					if (target_scene_id < 4
+					if (target_scene_id < CBattleCharaMan.PARTY_SCENE_NUM
 						&& tgt_chr_inf.GetNowBaseMotion() != null 
 						&& tgt_chr_inf.GetNowBaseMotion() == btl_ext_func.GetBtlMotNameSceneID(target_scene_id, BTL_MOT_NAME.DOWN)) {
 						BPS_CHARA_SHAKE_START(scene, target_scene_id);
@@ -305,7 +305,7 @@ public static partial class btl_playseqfunc
 						dq_btleffect.DQDamageScoreSet(scene, target_scene_id, add_point*-1, HITSCORE.DMG); 
 					}
 					// The HP gauge is drawn only for scene ids 0 to 3 and 160 to 162.
-					if ((-1 < target_scene_id && target_scene_id < 4) || (160 <= target_scene_id && target_scene_id < 163)) {
+					if ((-1 < target_scene_id && target_scene_id < CBattleCharaMan.PARTY_SCENE_NUM) || (160 <= target_scene_id && target_scene_id < 163)) {
 						dq_btleffect.DQHitPointScoreDraw(scene, target_scene_id, tgt_inf.result_point,	// 現在のHP
 														tgt_inf.add_point,	// 増減値
 														DMGDISP.HP);
@@ -341,7 +341,7 @@ public static partial class btl_playseqfunc
 															DMGDISP.HP);
 						}
 					}
-					if (target_scene_id < 4) {				//!<味方だったら
+					if (target_scene_id < CBattleCharaMan.PARTY_SCENE_NUM) {				//!<味方だったら
 						btl_ext_func.ResistBtlHitEffect(scene, act_scene_id, target_scene_id, BTL_DMG_REACT.DMG);
 					} else {								//!<敵だったら
 						btl_ext_func.ResistBtlHitEffect(scene, act_scene_id, target_scene_id, tgt_inf.reaction);
@@ -431,7 +431,7 @@ public static partial class btl_playseqfunc
 				}
 				// Party members are revived by closing the coffin and making the model visible.
 				// Enemies below scene id 160 are rebuilt when the builder has no cached character.
-				if (target_scene_id < 4) {		//!<自分の時は棺桶を閉じる
+				if (target_scene_id < CBattleCharaMan.PARTY_SCENE_NUM) {		//!<自分の時は棺桶を閉じる
 					btl_pcinfo.btlPCInfo[target_scene_id].SetCoffinState(1);
 					if (chara != null) {
 						chara.SetCharaAlpha(1.0f);
@@ -539,7 +539,7 @@ public static partial class btl_playseqfunc
 			
 			case BTL_DMG_REACT.HUKKATSU_FAIL:	//!<復活失敗
 				//自分側は棺桶を戻す
-				if (target_scene_id < 4) { 
+				if (target_scene_id < CBattleCharaMan.PARTY_SCENE_NUM) { 
 					if (chara != null) {
 						chara.SetCharaAlpha(1.0f);
 					}
@@ -610,7 +610,7 @@ public static partial class btl_playseqfunc
 						
 						case ACTION_SUBSTATUS_E.ODOROKI2:	//!<驚き２
 						case ACTION_SUBSTATUS_E.KOROBI2:	//!<転び２
-							if (target_scene_id < 4) {
+							if (target_scene_id < CBattleCharaMan.PARTY_SCENE_NUM) {
 								g_chr_mot[numMotionIds++] = btl_ext_func.GetBtlMotNameSceneID(target_scene_id, BTL_MOT_NAME.DOWN2);
 								SetBaseMotName(tgt_chr_inf, ref numMotionIds, g_chr_mot[numMotionIds-1]);
 							} else {
@@ -908,7 +908,7 @@ public static partial class btl_playseqfunc
 			//ダメージモーション
 			case BTL_DMG_REACT.DMG:						//!<ダメージ
 			case BTL_DMG_REACT.DMG2:						//!<ダメージ(ヒットストップなしの別モーション)
-				if (baseSceneID < 4) {		// プレイヤーの場合はダウン中かどうか
+				if (baseSceneID < CBattleCharaMan.PARTY_SCENE_NUM) {		// プレイヤーの場合はダウン中かどうか
 					if (tgt_chr_inf.GetNowBaseMotion() != null 
 						&& tgt_chr_inf.GetNowBaseMotion() == btl_ext_func.GetBtlMotNameSceneID(baseSceneID, BTL_MOT_NAME.DOWN)) {
 						BPS_CHARA_SHAKE_START(scene, baseSceneID);	// ダウン中の場合は揺れて
@@ -928,7 +928,7 @@ public static partial class btl_playseqfunc
 			//死ぬモーション
 			case BTL_DMG_REACT.DEAD:					//!<死ぬ
 			case BTL_DMG_REACT.DEAD2:					//!<死ぬ(ヒットストップなしの別モーション)
-				if (baseSceneID < 4 
+				if (baseSceneID < CBattleCharaMan.PARTY_SCENE_NUM 
 					&& tgt_chr_inf.GetNowBaseMotion() != null 
 					&& tgt_chr_inf.GetNowBaseMotion() == btl_ext_func.GetBtlMotNameSceneID(baseSceneID, BTL_MOT_NAME.DOWN)) {
 					BPS_CHARA_SHAKE_START(scene, baseSceneID);

@@ -556,7 +556,7 @@ public static partial class btl_playseqfunc {
 			bool effect_on = true;
 			// Scene ids under 4 belong to the party, so only the flush is removed and no death
 			// particles are shown.
-			if(scn_id < 4){
+			if(scn_id < CBattleCharaMan.PARTY_SCENE_NUM){
 				dq_btleffect.DeleteCharaFlushSeq(scn_id);
 			} else{
 				bool earth_off_effect = true;

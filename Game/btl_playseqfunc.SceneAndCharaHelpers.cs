@@ -715,7 +715,7 @@ public static partial class btl_playseqfunc
 		PlaySeqFuncLog(String.Format("dress_stack : {0} / {1}\n", stk.GetUsed(), stk.GetSize()));
 
 		// パーティキャラクターの場合は装備を付け直す
-		if ((0 <= scene_id) && (scene_id < 4))
+		if ((0 <= scene_id) && (scene_id < CBattleCharaMan.PARTY_SCENE_NUM))
 		{
 			dq_mainchara.AttachMainCharaEquipment(scene, scene_id);	// 装備つける
 		}
@@ -832,7 +832,7 @@ public static partial class btl_playseqfunc
 						int item_no = rec_obj.use_item_no;
 
 						// シーンＩＤが正しければ、そのキャラクタの装備から適当なものを選ぶ
-						if ((0 <= act_scene_id) && (act_scene_id < 4))
+						if ((0 <= act_scene_id) && (act_scene_id < CBattleCharaMan.PARTY_SCENE_NUM))
 						{
 							// スタイルデータバッファの先頭
 							int[] chr_id = { 1, 2, 4, 3 };

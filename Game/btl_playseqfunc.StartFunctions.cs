@@ -194,7 +194,7 @@ public static partial class btl_playseqfunc
 				return 1;
 			}
 		}
-		else if (scene_id < 4 && charaInfoPtrScene == null)
+		else if (scene_id < CBattleCharaMan.PARTY_SCENE_NUM && charaInfoPtrScene == null)
 		{
 			return 1;
 		}
@@ -245,7 +245,7 @@ public static partial class btl_playseqfunc
 				}
 				continue;
 			}
-			if (scene_id < 4 && mot_name[i] == "MOT_ITEM_UP")
+			if (scene_id < CBattleCharaMan.PARTY_SCENE_NUM && mot_name[i] == "MOT_ITEM_UP")
 			{
 				VIS_COMMAND_OBJ vis_com_obj = dq_battle.btlMainInfo.vis_com_obj;
 				if (vis_com_obj == null)
@@ -424,7 +424,7 @@ public static partial class btl_playseqfunc
 					num++;
 				}
 			}
-			else if (scene_id < 4 && mot_name[i] == "MOT_ITEM_DOWN")
+			else if (scene_id < CBattleCharaMan.PARTY_SCENE_NUM && mot_name[i] == "MOT_ITEM_DOWN")
 			{
 				if (dq_battle.btlMainInfo.vis_com_obj == null)
 				{
