@@ -1,6 +1,6 @@
 /// <summary>
 /// The battle actions (the record number of btl_action_def_*.bin). Below 701 as the first commit numbers them
-/// (CMonsterAI.5, TacticalCommon, btl_viscom check against 701); the numbers it writes name the actions its
+/// (CMonsterAI.ActionDecision, TacticalCommon, btl_viscom check against 701); the numbers it writes name the actions its
 /// code means there: SYUKUHUKU_TUE 237 and FUKKATSU_STAFF 651 (CtrlBuy: equipment whose battle action skips
 /// the price line), WHITLE 257 (normal_cmd: the whistle), RULA 258 (FieldMagic), SHIEF_NOSE 269 and SHINOBI 694
 /// (menu_parts_utl: field skills drawn with the short sword's icon), INAZUMA_GIRI 313 and GIGASLASH 520

@@ -1,5 +1,5 @@
 /// <summary>
-/// The unsigned form of ActionResultSum.CreateVISObj that btl_viscom_2 calls with (uint) slot
+/// The unsigned form of ActionResultSum.CreateVISObj that btl_viscom.WizSkillAndTensionCommands calls with (uint) slot
 /// counts. It forwards to the int version.
 /// </summary>
 public static class ActionResultSumExt
