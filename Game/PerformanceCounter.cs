@@ -52,8 +52,8 @@ public class PerformanceCounter : MonoBehaviour
 		{
 			// Real time is used, so the figures are not affected by Time.timeScale; beforeTime
 			// starts at 0, so the first frame's delta spans the whole time since startup.
-			float num = Time.realtimeSinceStartup - this.beforeTime;
-			this.accum += num;
+			float frameTime = Time.realtimeSinceStartup - this.beforeTime;
+			this.accum += frameTime;
 			this.beforeTime = Time.realtimeSinceStartup;
 			this.frames++;
 			// Text is rebuilt only once per interval; callers use the true return to know when to
@@ -61,22 +61,22 @@ public class PerformanceCounter : MonoBehaviour
 			if (this.accum >= this.updateInterval)
 			{
 				// Mean seconds per frame for this interval, e.g. 0.2 s over 6 frames = 0.0333 s.
-				float num2 = this.accum / (float)this.frames;
+				float meanSpf = this.accum / (float)this.frames;
 				if (minmaxVisible)
 				{
 					// Writes the new sample before scanning, so min/max include the current
 					// interval.
-					this.recordSPF[this.recordSPFIndex] = num2;
+					this.recordSPF[this.recordSPFIndex] = meanSpf;
 					this.maxSpf = 0f;
-					foreach (float num3 in this.recordSPF)
+					foreach (float spf in this.recordSPF)
 					{
-						this.maxSpf = Mathf.Max(this.maxSpf, num3);
+						this.maxSpf = Mathf.Max(this.maxSpf, spf);
 					}
 					// Starts at 8 s so any real frame time replaces it.
 					this.minSpf = 8f;
-					foreach (float num4 in this.recordSPF)
+					foreach (float spf in this.recordSPF)
 					{
-						this.minSpf = Mathf.Min(this.minSpf, num4);
+						this.minSpf = Mathf.Min(this.minSpf, spf);
 					}
 					this.recordSPFIndex++;
 					// Wraps the index so the oldest sample is overwritten next.
@@ -85,13 +85,13 @@ public class PerformanceCounter : MonoBehaviour
 						this.recordSPFIndex = 0;
 					}
 				}
-				this.Text = "MSPF " + (1000f * num2).ToString("f2");
+				this.Text = "MSPF " + (1000f * meanSpf).ToString("f2");
 				if (minmaxVisible)
 				{
 					this.Text = this.Text + " MSPF Min:" + (1000f * this.minSpf).ToString("f1");
 					this.Text = this.Text + " Max:" + (1000f * this.maxSpf).ToString("f1");
 				}
-				this.Text = this.Text + "\nFPS  " + (1f / num2).ToString("f1");
+				this.Text = this.Text + "\nFPS  " + (1f / meanSpf).ToString("f1");
 				if (minmaxVisible)
 				{
 					// FPS min comes from the longest frame time and FPS max from the shortest, so
@@ -102,20 +102,20 @@ public class PerformanceCounter : MonoBehaviour
 				if (memoryVisible)
 				{
 					// All sizes are converted from bytes to MB by dividing by 1024 twice.
-					float num5 = (float)GC.GetTotalMemory(false) / 1024f / 1024f;
-					float num6 = (float)Profiler.usedHeapSize / 1024f / 1024f;
-					float num7 = (float)MemoryReporter.GetProcessMemory() / 1024f / 1024f;
-					float num8 = (float)MemoryReporter.GetFreeMemory() / 1024f / 1024f;
-					float num9 = (float)MemoryReporter.GetInactiveMemory() / 1024f / 1024f;
-					float num10 = (float)MemoryReporter.GetWireMemory() / 1024f / 1024f;
-					this.Text += string.Format("\n GC            {0:f1} MB", num5);
-					this.Text += string.Format("\n Profiler      {0:f1} MB", num6);
-					this.Text += string.Format("\n PROC          {0:f1} MB", num7);
-					this.Text += string.Format("\n WIRE          {0:f1} MB", num10);
-					this.Text += string.Format("\n FREE+INACT {0:f1} + {1:f1} MB", num8, num9);
-					float num11 = (float)Caching.maximumAvailableDiskSpace / 1024f / 1024f;
-					float num12 = (float)Caching.spaceOccupied / 1024f / 1024f;
-					this.Text += string.Format("\nUnityCache   {0:f1} / {1:f1} MB", num12, num11);
+					float gcMB = (float)GC.GetTotalMemory(false) / 1024f / 1024f;
+					float profilerMB = (float)Profiler.usedHeapSize / 1024f / 1024f;
+					float processMB = (float)MemoryReporter.GetProcessMemory() / 1024f / 1024f;
+					float freeMB = (float)MemoryReporter.GetFreeMemory() / 1024f / 1024f;
+					float inactiveMB = (float)MemoryReporter.GetInactiveMemory() / 1024f / 1024f;
+					float wireMB = (float)MemoryReporter.GetWireMemory() / 1024f / 1024f;
+					this.Text += string.Format("\n GC            {0:f1} MB", gcMB);
+					this.Text += string.Format("\n Profiler      {0:f1} MB", profilerMB);
+					this.Text += string.Format("\n PROC          {0:f1} MB", processMB);
+					this.Text += string.Format("\n WIRE          {0:f1} MB", wireMB);
+					this.Text += string.Format("\n FREE+INACT {0:f1} + {1:f1} MB", freeMB, inactiveMB);
+					float cacheMaxMB = (float)Caching.maximumAvailableDiskSpace / 1024f / 1024f;
+					float cacheUsedMB = (float)Caching.spaceOccupied / 1024f / 1024f;
+					this.Text += string.Format("\nUnityCache   {0:f1} / {1:f1} MB", cacheUsedMB, cacheMaxMB);
 				}
 				// Resets only after an interval completes; frames in between keep accumulating.
 				this.accum = 0f;
