@@ -98,43 +98,43 @@ public class FLD_MAP_INFO : CppClass
       this.ship_map_func_name = string.Empty;
       Vector3 shipPosition = userData.ShipPosition;
       CMap map = field_sub.FldLightMap[0].pMap;
-      int num1;
-      CMapParts[] placePartsTable = map.GetPlacePartsTable(out num1);
-      CFuncPoint cfuncPoint1 = (CFuncPoint) null;
+      int placePartsCount;
+      CMapParts[] placePartsTable = map.GetPlacePartsTable(out placePartsCount);
+      CFuncPoint nearestPoint = (CFuncPoint) null;
       // Only landing points within 2400 units on the XZ plane count; squared because the distance
       // call compares squared values, e.g. 2400 * 2400 = 5760000.
-      float num2 = 2400f;
-      float num3 = num2 * num2;
-      for (int index = 0; index < num1; ++index)
+      float landRange = 2400f;
+      float nearestDistSq = landRange * landRange;
+      for (int index = 0; index < placePartsCount; ++index)
       {
         CFuncPointMngr funcPointMngr = placePartsTable[index].FuncPointMngr;
         funcPointMngr.GetStart(FP_TYPE.POS);
-        CFuncPoint cfuncPoint2;
-        while ((CppClass) (cfuncPoint2 = funcPointMngr.Get()) != (CppClass) null)
+        CFuncPoint funcPoint;
+        while ((CppClass) (funcPoint = funcPointMngr.Get()) != (CppClass) null)
         {
           // Matches function points whose name contains "ship_land" or "ship_map".
-          if (Conversion.strstr_b(cfuncPoint2.name, "ship_land") || Conversion.strstr_b(cfuncPoint2.name, "ship_map"))
+          if (Conversion.strstr_b(funcPoint.name, "ship_land") || Conversion.strstr_b(funcPoint.name, "ship_map"))
           {
             // The reference is set only for reading the world position and dropped straight after.
-            cfuncPoint2.SetReference((CObjectFrameBase) map);
-            Vector3 worldPosition0 = cfuncPoint2.GetWorldPosition0();
-            cfuncPoint2.DeleteReference();
-            float num4 = mg_calc.mgDistVectorXZ2(worldPosition0, shipPosition);
-            if ((double) num4 < (double) num3)
+            funcPoint.SetReference((CObjectFrameBase) map);
+            Vector3 worldPosition0 = funcPoint.GetWorldPosition0();
+            funcPoint.DeleteReference();
+            float distSq = mg_calc.mgDistVectorXZ2(worldPosition0, shipPosition);
+            if ((double) distSq < (double) nearestDistSq)
             {
-              num3 = num4;
-              cfuncPoint1 = cfuncPoint2;
+              nearestDistSq = distSq;
+              nearestPoint = funcPoint;
             }
           }
         }
         // Each GetStart must be paired with GetEnd before moving to the next part.
         funcPointMngr.GetEnd();
       }
-      if ((CppClass) cfuncPoint1 != (CppClass) null)
+      if ((CppClass) nearestPoint != (CppClass) null)
       {
-        this.ship_map_func_name = cfuncPoint1.name;
-        dq_main_mapjump.ship_func_name = cfuncPoint1.name;
-        this.ship_relate_func = cfuncPoint1;
+        this.ship_map_func_name = nearestPoint.name;
+        dq_main_mapjump.ship_func_name = nearestPoint.name;
+        this.ship_relate_func = nearestPoint;
       }
       // True only when a landing point was found in range; the caller then loads the ship.
       if (!string.IsNullOrEmpty(this.ship_map_func_name))
