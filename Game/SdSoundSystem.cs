@@ -59,9 +59,9 @@ public class SdSoundSystem : MonoBehaviour
 	/// <summary>
 	/// Each slot holds the unmanaged copy of the bank data, freed together with its bank id.
 	/// </summary>
-	private IntPtr[] m_scdBins = new IntPtr[363];
+	private IntPtr[] m_scdBins = new IntPtr[LOAD_SOUND_DATA_MAX];
 
-	private int[] m_bankIDs = new int[363];
+	private int[] m_bankIDs = new int[LOAD_SOUND_DATA_MAX];
 
 	private int playingBGMSoundID = -1;
 
@@ -73,26 +73,26 @@ public class SdSoundSystem : MonoBehaviour
 			return true;
 		}
 		// A negative return from the native initializer means failure.
-		int num = SdSoundSystem_Initialize(string.Empty);
-		if (num < 0)
+		int result = SdSoundSystem_Initialize(string.Empty);
+		if (result < 0)
 		{
 			DebugDefs.SoundLogError("SdSoundSystemの初期化に失敗しました。");
 			return false;
 		}
-		int num2 = 0;
+		int timerMsec = 0;
 		// Timer interval in ms from the frame rate, e.g. 30 fps gives 1000 / 30 = 33; without a
 		// target rate the last frame time is used.
 		if (Application.targetFrameRate > 0)
 		{
-			num2 = 1000 / Application.targetFrameRate;
+			timerMsec = 1000 / Application.targetFrameRate;
 		}
 		else
 		{
-			num2 = (int)(Time.deltaTime * 1000f);
+			timerMsec = (int)(Time.deltaTime * 1000f);
 		}
 		int priority = -1;
-		SdSoundSystem_StartTimerMSEC(num2, priority);
-		SdSoundSystem_StartTimerVSYNC(num2, priority);
+		SdSoundSystem_StartTimerMSEC(timerMsec, priority);
+		SdSoundSystem_StartTimerVSYNC(timerMsec, priority);
 		this.isInitialized = true;
 		// The slots are cleared only on the first successful call.
 		for (int i = 0; i < LOAD_SOUND_DATA_MAX; i++)
@@ -152,8 +152,8 @@ public class SdSoundSystem : MonoBehaviour
 
 	private void RegisterBank(UnityEngine.Object asset, ref IntPtr scdBin, ref int bankID)
 	{
-		TextAsset asset2 = asset as TextAsset;
-		this.RegisterBank(asset2, ref scdBin, ref bankID);
+		TextAsset textAsset = asset as TextAsset;
+		this.RegisterBank(textAsset, ref scdBin, ref bankID);
 	}
 
 	private void RegisterBank(TextAsset asset, ref IntPtr scdBin, ref int bankID)
@@ -164,8 +164,8 @@ public class SdSoundSystem : MonoBehaviour
 		{
 			return;
 		}
-		byte[] asset2 = asset.bytes;
-		this.RegisterBank(asset2, ref scdBin, ref bankID);
+		byte[] bytes = asset.bytes;
+		this.RegisterBank(bytes, ref scdBin, ref bankID);
 	}
 
 	private void RegisterBank(byte[] asset, ref IntPtr scdBin, ref int bankID)
@@ -194,54 +194,54 @@ public class SdSoundSystem : MonoBehaviour
 
 	public int CreateSound(string fileName, out int bankID)
 	{
-		int num = 0;
-		// Picks the first free slot; if all 363 are taken, num stays 0 and slot 0 is overwritten.
+		int slot = 0;
+		// Picks the first free slot; if all 363 are taken, slot stays 0 and slot 0 is overwritten.
 		for (int i = 0; i < LOAD_SOUND_DATA_MAX; i++)
 		{
 			if (this.m_bankIDs[i] == 0)
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
 		// Any extension is dropped, e.g. "bgm01.wav" becomes "Sound/bgm01.android.akb".
 		string filePath = "Sound/" + System.IO.Path.GetFileNameWithoutExtension(fileName) + ".android.akb";
-		this.RegisterBank(filePath, ref this.m_scdBins[num], ref this.m_bankIDs[num]);
-		bankID = this.m_bankIDs[num];
+		this.RegisterBank(filePath, ref this.m_scdBins[slot], ref this.m_bankIDs[slot]);
+		bankID = this.m_bankIDs[slot];
 		// Creates a sound from entry 0 of the new bank.
-		return SdSoundSystem_CreateSound(this.m_bankIDs[num], 0);
+		return SdSoundSystem_CreateSound(this.m_bankIDs[slot], 0);
 	}
 
 	public int CreateSound(UnityEngine.Object asset, out int bankID)
 	{
-		int num = 0;
+		int slot = 0;
 		for (int i = 0; i < LOAD_SOUND_DATA_MAX; i++)
 		{
 			if (this.m_bankIDs[i] == 0)
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
-		this.RegisterBank(asset, ref this.m_scdBins[num], ref this.m_bankIDs[num]);
-		bankID = this.m_bankIDs[num];
-		return SdSoundSystem_CreateSound(this.m_bankIDs[num], 0);
+		this.RegisterBank(asset, ref this.m_scdBins[slot], ref this.m_bankIDs[slot]);
+		bankID = this.m_bankIDs[slot];
+		return SdSoundSystem_CreateSound(this.m_bankIDs[slot], 0);
 	}
 
 	public int CreateSound(byte[] asset, out int bankID)
 	{
-		int num = 0;
+		int slot = 0;
 		for (int i = 0; i < LOAD_SOUND_DATA_MAX; i++)
 		{
 			if (this.m_bankIDs[i] == 0)
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
-		this.RegisterBank(asset, ref this.m_scdBins[num], ref this.m_bankIDs[num]);
-		bankID = this.m_bankIDs[num];
-		return SdSoundSystem_CreateSound(this.m_bankIDs[num], 0);
+		this.RegisterBank(asset, ref this.m_scdBins[slot], ref this.m_bankIDs[slot]);
+		bankID = this.m_bankIDs[slot];
+		return SdSoundSystem_CreateSound(this.m_bankIDs[slot], 0);
 	}
 
 	/// <summary>
@@ -250,32 +250,32 @@ public class SdSoundSystem : MonoBehaviour
 	/// </summary>
 	public int LoadSound(UnityEngine.Object asset)
 	{
-		int num = 0;
+		int slot = 0;
 		for (int i = 0; i < LOAD_SOUND_DATA_MAX; i++)
 		{
 			if (this.m_bankIDs[i] == 0)
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
-		this.RegisterBank(asset, ref this.m_scdBins[num], ref this.m_bankIDs[num]);
-		return this.m_bankIDs[num];
+		this.RegisterBank(asset, ref this.m_scdBins[slot], ref this.m_bankIDs[slot]);
+		return this.m_bankIDs[slot];
 	}
 
 	public int LoadSound(byte[] asset)
 	{
-		int num = 0;
+		int slot = 0;
 		for (int i = 0; i < LOAD_SOUND_DATA_MAX; i++)
 		{
 			if (this.m_bankIDs[i] == 0)
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
-		this.RegisterBank(asset, ref this.m_scdBins[num], ref this.m_bankIDs[num]);
-		return this.m_bankIDs[num];
+		this.RegisterBank(asset, ref this.m_scdBins[slot], ref this.m_bankIDs[slot]);
+		return this.m_bankIDs[slot];
 	}
 
 	/// <summary>
