@@ -21,7 +21,7 @@ public static class field_status {
 		menuPartsMan.UpdateFrameRelation();
 		menuPartsMan.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FLDSTS_MAINFRAME, true, -1);
 		// Parts IDs to hide on the field; the list ends with -1.
-		int[] array = new int[] {
+		int[] hideParts = new int[] {
 			1000,
 			1001,
 			1002,
@@ -31,14 +31,14 @@ public static class field_status {
 			1031,
 			-1
 		};
-		menu_parts_utl.MenuPartsVisibilityFlag(array, false);
-		int num = (int)dq_menuwin.SetChrStatusWindow();
+		menu_parts_utl.MenuPartsVisibilityFlag(hideParts, false);
+		int statusWidth = (int)dq_menuwin.SetChrStatusWindow();
 		// Sets the panel's top edge 20 + 132 pixels above the bottom of the screen; on a 720-pixel
 		// screen that is y = 568.
-		int num2 = mglib.mgGetDrawManager().GetScreenHeight() - 20 - 132;
+		int frameY = mglib.mgGetDrawManager().GetScreenHeight() - 20 - 132;
 		// The x position moves left by whatever SetChrStatusWindow returns, so a value of 100 puts
 		// the frame at x = 382.
-		menuPartsMan.SetPos(eMPTS_UNIQUE_ID.MUID_FLDSTS_MAINFRAME, 482 - num, num2);
+		menuPartsMan.SetPos(eMPTS_UNIQUE_ID.MUID_FLDSTS_MAINFRAME, 482 - statusWidth, frameY);
 	}
 
 	public static void StepFieldDrawStatus() {
