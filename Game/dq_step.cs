@@ -13,7 +13,7 @@ public static class dq_step
     /// </summary>
     public static void dqMainStep(dqCScene scene)
     {
-        float num = mloop_sub.GetStepRateByFrameRate();
+        float frame_step_rate = mloop_sub.GetStepRateByFrameRate();
         CCameraControl activeCamera = scene.GetActiveCamera();
         // DqCameraStep already steps the camera itself when no camera-pass character is found
         // (return 2). This call runs only on its 0 return, meaning no scene or no active camera.
@@ -30,22 +30,22 @@ public static class dq_step
                 CCharacter2 controlChara = scene.GetControlChara();
                 // GetActiveMap fills at most 28 slots and returns how many it used. Slots can
                 // still be empty, hence the check in the loop.
-                CMap[] array = new CMap[28];
-                int activeMap = scene.GetActiveMap(array, 28);
-                CObjAnimeEnv cObjAnimeEnv = new CObjAnimeEnv();
+                CMap[] active_maps = new CMap[xscene.SCN_MAP_NUM];
+                int active_map_num = scene.GetActiveMap(active_maps, xscene.SCN_MAP_NUM);
+                CObjAnimeEnv anime_env = new CObjAnimeEnv();
                 // The control character's position drives map animation and the field map fade for
                 // this frame.
-                cObjAnimeEnv.look_pos = controlChara.GetPosition();
-                for (int i = 0; i < activeMap; i++)
+                anime_env.look_pos = controlChara.GetPosition();
+                for (int i = 0; i < active_map_num; i++)
                 {
-                    if (array[i])
+                    if (active_maps[i])
                     {
-                        array[i].AnimeStep(cObjAnimeEnv);
-                        array[i].Step(1f);
+                        active_maps[i].AnimeStep(anime_env);
+                        active_maps[i].Step(1f);
                     }
                 }
                 scene.EffectStep();
-                dq_fieldmap.FieldMapFadeStep(scene, cObjAnimeEnv.look_pos);
+                dq_fieldmap.FieldMapFadeStep(scene, anime_env.look_pos);
             }
             if (!dq_main.GetMainDrawInfo().CheckBit(256))
             {
@@ -80,7 +80,7 @@ public static class dq_step
                 dq_mainchara.StepWhipCollision(scene);
                 if (dq_main.GetDqFootEffect())
                 {
-                    dq_main.GetDqFootEffect().Step(num);
+                    dq_main.GetDqFootEffect().Step(frame_step_rate);
                 }
                 if (dq_ctrl.HaveTorch())
                 {
@@ -93,11 +93,11 @@ public static class dq_step
             {
                 CCPoly[] work_poly = null;
                 int work_poly_max = 0;
-                float num2 = scene.GetControlChara().GetCharaAlpha();
+                float chara_alpha = scene.GetControlChara().GetCharaAlpha();
                 // A status of 0 means no barrel is active, so its step is skipped.
                 if (dq_main.g_taru_obj.GetStatus() != 0)
                 {
-                    dq_main.g_taru_obj.Step(work_poly, work_poly_max, num2);
+                    dq_main.g_taru_obj.Step(work_poly, work_poly_max, chara_alpha);
                 }
             }
             dq_main.DqTrowObjMan.Step(scene);
@@ -108,8 +108,8 @@ public static class dq_step
             dq_step.dqMessageStep(scene);
             if (dq_main.GetMainCtrlMode() == CM.CM_PAD)
             {
-                int num3 = dq_mes.StepMessPlayerParam();
-                if (num3 != 0)
+                int mess_end = dq_mes.StepMessPlayerParam();
+                if (mess_end != 0)
                 {
                     dq_ctrl.main_ctrl_info.mes_draw_sys |= 4;
                 }
