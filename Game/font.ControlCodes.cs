@@ -33,21 +33,21 @@ public static partial class font
 		{
 			return 0;
 		}
-		font.fconvcodetbl[][] array = new font.fconvcodetbl[][]
+		font.fconvcodetbl[][] conv_tbls = new font.fconvcodetbl[][]
 		{
 			font.FconvCodeTbl_visible,
 			font.FconvCodeTbl_invisi
 		};
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < conv_tbls.Length; i++)
 		{
 			// Each table ends with an entry whose cp is empty. The loop relies on that entry to
 			// stop, so a table without it would be read past its end.
-			for (int j = 0; array[i][j].cp.Length != 0; j++)
+			for (int j = 0; conv_tbls[i][j].cp.Length != 0; j++)
 			{
-				if (code == array[i][j].code)
+				if (code == conv_tbls[i][j].code)
 				{
-					str += array[i][j].cp;
-					return array[i][j].cp.Length;
+					str += conv_tbls[i][j].cp;
+					return conv_tbls[i][j].cp.Length;
 				}
 			}
 		}
@@ -72,25 +72,25 @@ public static partial class font
 		{
 			return null;
 		}
-		List<string> list = new List<string>();
+		List<string> str_list = new List<string>();
 		// "[-]" is listed first for KAKUSHI_KAIGYOU. This mirrors GetCodeFromStr, which reads
 		// "[-]" back as 65307, the value of KAKUSHI_KAIGYOU.
 		if (code == font.CONTROL.KAKUSHI_KAIGYOU)
 		{
-			list.Add("[-]");
+			str_list.Add("[-]");
 		}
-		font.fconvcodetbl[][] array = new font.fconvcodetbl[][]
+		font.fconvcodetbl[][] conv_tbls = new font.fconvcodetbl[][]
 		{
 			font.FconvCodeTbl_visible,
 			font.FconvCodeTbl_invisi
 		};
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < conv_tbls.Length; i++)
 		{
-			for (int j = 0; array[i][j].cp.Length != 0; j++)
+			for (int j = 0; conv_tbls[i][j].cp.Length != 0; j++)
 			{
-				if (code == array[i][j].code)
+				if (code == conv_tbls[i][j].code)
 				{
-					list.Add(array[i][j].cp);
+					str_list.Add(conv_tbls[i][j].cp);
 				}
 			}
 		}
@@ -98,14 +98,14 @@ public static partial class font
 		{
 			if (code == font.FontCodeTbl[k].code)
 			{
-				list.Add(font.FontCodeTbl[k].str);
+				str_list.Add(font.FontCodeTbl[k].str);
 			}
 		}
-		if (list.Count == 0)
+		if (str_list.Count == 0)
 		{
 			return null;
 		}
-		return list.ToArray();
+		return str_list.ToArray();
 	}
 	/// <summary>
 	/// Only ids 0 and 1 have a texture. Any other id returns false with filename set to the empty
@@ -199,15 +199,15 @@ public static partial class font
 	/// </summary>
 	public static char GetByteFromCode(ushort code)
 	{
-		if (code == 0 || code == 65282)
+		if (code == 0 || code == (ushort)font.CONTROL.SPACE)
 		{
 			return ' ';
 		}
-		if (code == 65280)
+		if (code == (ushort)font.CONTROL.KAIGYOU)
 		{
 			return '\n';
 		}
-		if (code == 64802)
+		if (code == (ushort)font.CONTROL.GAIJI35A)
 		{
 			return '*';
 		}
@@ -226,11 +226,11 @@ public static partial class font
 	/// </summary>
 	public static int GetCodeFromStr(string src_ptr, int start, out int macro_len, out int find_pos)
 	{
-		int num;
-		int result = 65535;
+		int pos;
+		int result = (int)font.CONTROL.FONTNO_NOT_FOUND;
 		macro_len = 0;
 		// find_pos starts at int.MaxValue so that any real match is smaller and replaces it.
-		find_pos = 2147483647;
+		find_pos = int.MaxValue;
 		if (src_ptr == null)
 		{
 			return result;
@@ -238,41 +238,39 @@ public static partial class font
 		macro_len = 0;
 		// "[-]" is tried first. The later table scans replace it only when they find a markup that
 		// starts strictly earlier.
-		if ((num = src_ptr.IndexOf("[-]", start)) != -1)
+		if ((pos = src_ptr.IndexOf("[-]", start)) != -1)
 		{
-			find_pos = num;
+			find_pos = pos;
 			macro_len = 3;
-			result = 65307;
+			result = (int)font.CONTROL.KAKUSHI_KAIGYOU;
 		}
-		font.fconvcodetbl[][] array = new font.fconvcodetbl[][]
+		font.fconvcodetbl[][] conv_tbls = new font.fconvcodetbl[][]
 		{
 			font.FconvCodeTbl_visible,
 			font.FconvCodeTbl_invisi
 		};
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < conv_tbls.Length; i++)
 		{
-			for (int j = 0; array[i][j].cp.Length != 0; j++)
+			for (int j = 0; conv_tbls[i][j].cp.Length != 0; j++)
 			{
-				int num2 = src_ptr.IndexOf(array[i][j].cp, start);
-				num = num2;
+				pos = src_ptr.IndexOf(conv_tbls[i][j].cp, start);
 				// The comparison is strict, so when two markups start at the same index the one
 				// scanned first is kept. For example, if "[-]" and a table entry both begin at
 				// index 4, the result stays 65307 with macro_len 3.
-				if (num2 != -1 && num < find_pos)
+				if (pos != -1 && pos < find_pos)
 				{
-					find_pos = num;
-					macro_len = array[i][j].cp.Length;
-					result = (int)array[i][j].code;
+					find_pos = pos;
+					macro_len = conv_tbls[i][j].cp.Length;
+					result = (int)conv_tbls[i][j].code;
 				}
 			}
 		}
 		for (int k = 0; 0 < font.FontCodeTbl[k].str.Length; k++)
 		{
-			int num2 = src_ptr.IndexOf(font.FontCodeTbl[k].str, start);
-			num = num2;
-			if (num2 != -1 && num < find_pos)
+			pos = src_ptr.IndexOf(font.FontCodeTbl[k].str, start);
+			if (pos != -1 && pos < find_pos)
 			{
-				find_pos = num;
+				find_pos = pos;
 				macro_len = font.FontCodeTbl[k].str.Length;
 				result = (int)font.FontCodeTbl[k].code;
 			}
@@ -286,16 +284,16 @@ public static partial class font
 	/// </summary>
 	public static ushort GetLineNoFromByte(ushort b)
 	{
-		ushort num = 0;
+		ushort line_no = 0;
 		// The terminator test reads offset_w[0] and offset_w[1], so every entry's offset_w array
 		// must hold at least two elements.
 		for (int i = 0; font.ProportionalTbl[i].b != 0 || (font.ProportionalTbl[i].offset_w[0] != 0 || font.ProportionalTbl[i].offset_w[1] != 0); i++)
 		{
 			if (b == font.ProportionalTbl[i].b)
 			{
-				return num;
+				return line_no;
 			}
-			num += 1;
+			line_no += 1;
 		}
 		return 65535;
 	}
