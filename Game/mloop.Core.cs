@@ -230,8 +230,8 @@ public static partial class mloop
 
 		// メインスレッド用のスタック確保
 		{
-			byte[]	array = new byte[MAIN_STACK_SIZE];
-			BytePtr work_area = new BytePtr(array);
+			byte[]	stack_buff = new byte[MAIN_STACK_SIZE];
+			BytePtr work_area = new BytePtr(stack_buff);
 
 			mgCStack stack = GetMainStack();
 			// The stack uses 201088 of the 3217408 bytes allocated.
