@@ -189,22 +189,22 @@ public static class normal_cmd
         // Starts true and is cleared by any busy condition, so cancelling is allowed only when
         // nothing below is loading, talking, playing the curse sound or running a blocking menu
         // event.
-        bool flag = true;
+        bool can_cancel = true;
         if (dq_mainchara.GetEquipListMan().LoadEndCheck())
         {
-            flag = false;
+            can_cancel = false;
         }
         if (dq_battle.BtlMess.IsUsing())
         {
-            flag = false;
+            can_cancel = false;
         }
         if (pMan.IsDraw(eMPTS_UNIQUE_ID.MUID_FRM_TALKFRM))
         {
-            flag = false;
+            can_cancel = false;
         }
         if (dq_sound.CurseSePlayNow(scene))
         {
-            flag = false;
+            can_cancel = false;
         }
         menu_drive_id.eMENU_EV_ID[] idary = new menu_drive_id.eMENU_EV_ID[]
         {
@@ -226,11 +226,11 @@ public static class normal_cmd
         {
             if (driver.IsCheckDriveEvent(idary[i]))
             {
-                flag = false;
+                can_cancel = false;
                 break;
             }
         }
-        return flag;
+        return can_cancel;
     }
 
     public static int DQCommandFieldKey(int selectkey, int pushkey)
@@ -387,8 +387,8 @@ public static class normal_cmd
             eMPTS_UNIQUE_ID parts_id = (eMPTS_UNIQUE_ID)(10021 + i);
             // Only the selected category blinks, and only when flag is set; all others are hidden
             // and their palette animation reset so no stale blink remains.
-            bool flag2 = i == category && flag;
-            if (!flag2)
+            bool blink = i == category && flag;
+            if (!blink)
             {
                 pPman.SetVisibilityEx(parts_id, false);
                 pPman.InitPalletAnime(parts_id);
@@ -460,16 +460,16 @@ public static class normal_cmd
                     pMan.SetIndexEntry(menu_parts_tbl._menu_parts_talkwin, eMPARTS_LAYER.MPTS_LAYER_BASE, false);
                     pMan.AssignMessCls(eMPTS_UNIQUE_ID.MUID_FRM_TALKMES, pMes);
 
-                    int num;
+                    int treasure_num;
                     int dig_max = 9011;
                     menu_mes.MessageOkuriSwitch(pMes, false);
 
                     CTreasureManager pTreasure = ScriptFunc.GetTreasureManager();
                     string map_name = dq_mapinfo.GetMapName(dq_mapjump.GetNowMapNo());
-                    num = pTreasure.GetTreasureContentsNum(map_name);
+                    treasure_num = pTreasure.GetTreasureContentsNum(map_name);
                     // Message 9011 reports the number of treasures left on this map, and 9012 is
                     // used when none remain; the count is also passed as value 0 for the text.
-                    if (0 < num)
+                    if (0 < treasure_num)
                     {
                         dig_max = 9011;
                     }
@@ -478,7 +478,7 @@ public static class normal_cmd
                         dig_max = 9012;
                     }
 
-                    pMes.SetValue(0, num);
+                    pMes.SetValue(0, treasure_num);
                     pMes.MakeMesWinForce(dig_max);
                     pMan.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_TALKFRM, true);
                     _prog_SHIEF_NOSE++;
