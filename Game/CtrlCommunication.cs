@@ -152,178 +152,178 @@ public class CtrlCommunication
 	public eTitleUIStatus Update()
 	{
 		eTitleUIStatus result = eTitleUIStatus.None;
-		bool flag = true;
-		while (flag)
+		bool keepRunning = true;
+		while (keepRunning)
 		{
 			switch (this.m_currentStatus)
 			{
 			case CtrlCommunication.eStatus.Init:
-				flag = this.StatusInit();
+				keepRunning = this.StatusInit();
 				break;
 			case CtrlCommunication.eStatus.TopWaitInit:
-				flag = this.StatusTopWaitInit();
+				keepRunning = this.StatusTopWaitInit();
 				break;
 			case CtrlCommunication.eStatus.TopWaitGetCampaign:
-				flag = this.StatusTopWaitGetCampaign();
+				keepRunning = this.StatusTopWaitGetCampaign();
 				break;
 			case CtrlCommunication.eStatus.TopWaitTerm:
-				flag = this.StatusTopWaitTerm();
+				keepRunning = this.StatusTopWaitTerm();
 				break;
 			case CtrlCommunication.eStatus.TopInit:
-				flag = this.StatusTopInit();
+				keepRunning = this.StatusTopInit();
 				break;
 			case CtrlCommunication.eStatus.TopUpdate:
-				flag = this.StatusTopUpdate();
+				keepRunning = this.StatusTopUpdate();
 				break;
 			case CtrlCommunication.eStatus.TopTerm:
-				flag = this.StatusTopTerm();
+				keepRunning = this.StatusTopTerm();
 				break;
 			case CtrlCommunication.eStatus.GetCodeWaitInit:
-				flag = this.StatusGetCodeWaitInit();
+				keepRunning = this.StatusGetCodeWaitInit();
 				break;
 			case CtrlCommunication.eStatus.GetCodeWaitGetCodeStart:
-				flag = this.StatusGetCodeWaitGetCodeStart();
+				keepRunning = this.StatusGetCodeWaitGetCodeStart();
 				break;
 			case CtrlCommunication.eStatus.GetCodeWaitGetCode:
-				flag = this.StatusGetCodeWaitGetCode();
+				keepRunning = this.StatusGetCodeWaitGetCode();
 				break;
 			case CtrlCommunication.eStatus.GetCodeWaitTerm:
-				flag = this.StatusGetCodeWaitTerm();
+				keepRunning = this.StatusGetCodeWaitTerm();
 				break;
 			case CtrlCommunication.eStatus.GetCodeDispInit:
-				flag = this.StatusGetCodeDispInit();
+				keepRunning = this.StatusGetCodeDispInit();
 				break;
 			case CtrlCommunication.eStatus.GetCodeDispUpdate:
-				flag = this.StatusGetCodeDispUpdate();
+				keepRunning = this.StatusGetCodeDispUpdate();
 				break;
 			case CtrlCommunication.eStatus.GetCodeDispTerm:
-				flag = this.StatusGetCodeDispTerm();
+				keepRunning = this.StatusGetCodeDispTerm();
 				break;
 			case CtrlCommunication.eStatus.InputCodeInit:
-				flag = this.StatusInputCodeInit();
+				keepRunning = this.StatusInputCodeInit();
 				break;
 			case CtrlCommunication.eStatus.InputCodeUpdate:
-				flag = this.StatusInputCodeUpdate();
+				keepRunning = this.StatusInputCodeUpdate();
 				break;
 			case CtrlCommunication.eStatus.InputCodeTerm:
-				flag = this.StatusInputCodeTerm();
+				keepRunning = this.StatusInputCodeTerm();
 				break;
 			case CtrlCommunication.eStatus.AttestationWaitInit:
-				flag = this.StatusAttestationWaitInit();
+				keepRunning = this.StatusAttestationWaitInit();
 				break;
 			case CtrlCommunication.eStatus.AttestationWaitCheckSaveData:
-				flag = this.StatusAttestationWaitCheckSaveData();
+				keepRunning = this.StatusAttestationWaitCheckSaveData();
 				break;
 			case CtrlCommunication.eStatus.AttestationWaitSendCode:
-				flag = this.StatusAttestationWaitSendCode();
+				keepRunning = this.StatusAttestationWaitSendCode();
 				break;
 			case CtrlCommunication.eStatus.AttestationWaitGetResult:
-				flag = this.StatusAttestationWaitGetResult();
+				keepRunning = this.StatusAttestationWaitGetResult();
 				break;
 			case CtrlCommunication.eStatus.AttestationWaitTerm:
-				flag = this.StatusAttestationWaitTerm();
+				keepRunning = this.StatusAttestationWaitTerm();
 				break;
 			case CtrlCommunication.eStatus.SelectDataInit:
-				flag = this.StatusSelectDataInit();
+				keepRunning = this.StatusSelectDataInit();
 				break;
 			case CtrlCommunication.eStatus.SelectDataUpdate:
-				flag = this.StatusSelectDataUpdate();
+				keepRunning = this.StatusSelectDataUpdate();
 				break;
 			case CtrlCommunication.eStatus.SelectDataTerm:
-				flag = this.StatusSelectDataTerm();
+				keepRunning = this.StatusSelectDataTerm();
 				break;
 			case CtrlCommunication.eStatus.SelectDataCheckInit:
-				flag = this.StatusSelectDataCheckInit();
+				keepRunning = this.StatusSelectDataCheckInit();
 				break;
 			case CtrlCommunication.eStatus.SelectDataCheckUpdate:
-				flag = this.StatusSelectDataCheckUpdate();
+				keepRunning = this.StatusSelectDataCheckUpdate();
 				break;
 			case CtrlCommunication.eStatus.SelectDataCheckTerm:
-				flag = this.StatusSelectDataCheckTerm();
+				keepRunning = this.StatusSelectDataCheckTerm();
 				break;
 			case CtrlCommunication.eStatus.WriteDataWaitInit:
-				flag = this.StatusWriteDataWaitInit();
+				keepRunning = this.StatusWriteDataWaitInit();
 				break;
 			case CtrlCommunication.eStatus.WriteDataWaitUpdate:
-				flag = this.StatusWriteDataWaitUpdate();
+				keepRunning = this.StatusWriteDataWaitUpdate();
 				break;
 			case CtrlCommunication.eStatus.WriteDataWaitTerm:
-				flag = this.StatusWriteDataWaitTerm();
+				keepRunning = this.StatusWriteDataWaitTerm();
 				break;
 			case CtrlCommunication.eStatus.CloudMenuInit:
-				flag = this.StatusCloudMenuInit();
+				keepRunning = this.StatusCloudMenuInit();
 				break;
 			case CtrlCommunication.eStatus.CloudMenuUpdate:
-				flag = this.StatusCloudMenuUpdate();
+				keepRunning = this.StatusCloudMenuUpdate();
 				break;
 			case CtrlCommunication.eStatus.CloudMenuTerm:
-				flag = this.StatusCloudMenuTerm();
+				keepRunning = this.StatusCloudMenuTerm();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveCheckInit:
-				flag = this.StatusCloudSaveCheckInit();
+				keepRunning = this.StatusCloudSaveCheckInit();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveCheckUpdate:
-				flag = this.StatusCloudSaveCheckUpdate();
+				keepRunning = this.StatusCloudSaveCheckUpdate();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveCheckTerm:
-				flag = this.StatusCloudSaveCheckTerm();
+				keepRunning = this.StatusCloudSaveCheckTerm();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveWaitInit:
-				flag = this.StatusCloudSaveWaitInit();
+				keepRunning = this.StatusCloudSaveWaitInit();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveWaitSignIn:
-				flag = this.StatusCloudSaveWaitSignIn();
+				keepRunning = this.StatusCloudSaveWaitSignIn();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveWaitUpdate:
-				flag = this.StatusCloudSaveWaitUpdate();
+				keepRunning = this.StatusCloudSaveWaitUpdate();
 				break;
 			case CtrlCommunication.eStatus.CloudSaveWaitTerm:
-				flag = this.StatusCloudSaveWaitTerm();
+				keepRunning = this.StatusCloudSaveWaitTerm();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadCheckInit:
-				flag = this.StatusCloudLoadCheckInit();
+				keepRunning = this.StatusCloudLoadCheckInit();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadCheckUpdate:
-				flag = this.StatusCloudLoadCheckUpdate();
+				keepRunning = this.StatusCloudLoadCheckUpdate();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadCheckTerm:
-				flag = this.StatusCloudLoadCheckTerm();
+				keepRunning = this.StatusCloudLoadCheckTerm();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadWaitInit:
-				flag = this.StatusCloudLoadWaitInit();
+				keepRunning = this.StatusCloudLoadWaitInit();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadWaitSignIn:
-				flag = this.StatusCloudLoadWaitSignIn();
+				keepRunning = this.StatusCloudLoadWaitSignIn();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadWaitUpdate:
-				flag = this.StatusCloudLoadWaitUpdate();
+				keepRunning = this.StatusCloudLoadWaitUpdate();
 				break;
 			case CtrlCommunication.eStatus.CloudLoadWaitTerm:
-				flag = this.StatusCloudLoadWaitTerm();
+				keepRunning = this.StatusCloudLoadWaitTerm();
 				break;
 			case CtrlCommunication.eStatus.RetryInit:
-				flag = this.StatusRetryInit();
+				keepRunning = this.StatusRetryInit();
 				break;
 			case CtrlCommunication.eStatus.RetryUpdate:
-				flag = this.StatusRetryUpdate();
+				keepRunning = this.StatusRetryUpdate();
 				break;
 			case CtrlCommunication.eStatus.RetryTerm:
-				flag = this.StatusRetryTerm();
+				keepRunning = this.StatusRetryTerm();
 				break;
 			case CtrlCommunication.eStatus.ResultInit:
-				flag = this.StatusResultInit();
+				keepRunning = this.StatusResultInit();
 				break;
 			case CtrlCommunication.eStatus.ResultUpdate:
-				flag = this.StatusResultUpdate();
+				keepRunning = this.StatusResultUpdate();
 				break;
 			case CtrlCommunication.eStatus.ResultTerm:
-				flag = this.StatusResultTerm();
+				keepRunning = this.StatusResultTerm();
 				break;
 			case CtrlCommunication.eStatus.Term:
-				flag = this.StatusTerm(ref result);
+				keepRunning = this.StatusTerm(ref result);
 				break;
 			default:
-				flag = false;
+				keepRunning = false;
 				break;
 			}
 			// Clears the button press after every step, so a press is consumed by exactly one
@@ -366,8 +366,8 @@ public class CtrlCommunication
 	private bool StatusTopWaitInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65353);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65353);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Load);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		// Resets the campaign count before fetching. If the fetch fails, the code list loop then
@@ -434,8 +434,8 @@ public class CtrlCommunication
 	private bool StatusTopInit()
 	{
 		this.m_backBtnWindow.Open(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65300);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65300);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Top);
 		this.m_communicationWindow.SetScaleCommonWindow(!this.m_bCanConnectServer);
 		this.m_communicationWindow.MoveCommonWindow(true);
@@ -463,8 +463,8 @@ public class CtrlCommunication
 		{
 			// Code entry needs at least one of the three save slots to exist. A free entry in the
 			// present code list is also required.
-			bool flag = SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01) || SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot02) || SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03);
-			if (flag)
+			bool hasSaveData = SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot01) || SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot02) || SaveDataAccessor.ForNormal.exist(eSaveCommonProcess.Slot03);
+			if (hasSaveData)
 			{
 				if (CtrlCommunication.IsCanAddCode())
 				{
@@ -521,8 +521,8 @@ public class CtrlCommunication
 	private bool StatusGetCodeWaitInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65340);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65340);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Load);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		this.m_currentInfoIndex = 0;
@@ -731,8 +731,8 @@ public class CtrlCommunication
 	private bool StatusAttestationWaitInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65322);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65322);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Load);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		// Cleared here so that a failed attempt shows no reward items. The Term state fills the
@@ -752,17 +752,17 @@ public class CtrlCommunication
 		string codeText = this.m_codeInput.GetCodeText();
 		if (this.m_campaignItem.IsUsedCode(codeText))
 		{
-			bool flag2 = false;
+			bool hasUnusedSlot = false;
 			// Checks slot indices 0 to 2, the three save slots. A slot whose load failed never
 			// counts as available.
 			for (int i = 0; i <= 2; i++)
 			{
 				if (this.m_campaignItem.IsLoadSuccess(i) && !this.m_campaignItem.IsUsedCodeSave(i, codeText))
 				{
-					flag2 = true;
+					hasUnusedSlot = true;
 				}
 			}
-			if (flag2)
+			if (hasUnusedSlot)
 			{
 				this.m_campaignItem.GetItemByUsedCode(codeText, ref this.m_itemInfo);
 				this.m_nextStatus = CtrlCommunication.eStatus.SelectDataInit;
@@ -865,16 +865,16 @@ public class CtrlCommunication
 		this.m_communicationWindow.MoveOutWindowAll();
 		if (!string.IsNullOrEmpty(this.m_itemInfo))
 		{
-			int[] array;
-			int[] array2;
-			// The returned count bounds both arrays: entry i pairs item id array[i] with quantity
-			// array2[i].
-			int itemByJson = this.m_campaignItem.GetItemByJson(this.m_itemInfo, out array, out array2);
-			for (int i = 0; i < itemByJson; i++)
+			int[] itemIds;
+			int[] itemNums;
+			// The returned count bounds both arrays: entry i pairs item id itemIds[i] with quantity
+			// itemNums[i].
+			int itemCount = this.m_campaignItem.GetItemByJson(this.m_itemInfo, out itemIds, out itemNums);
+			for (int i = 0; i < itemCount; i++)
 			{
 				CommunicationWindow.ItemInfo itemInfo;
-				itemInfo.id = array[i];
-				itemInfo.num = array2[i];
+				itemInfo.id = itemIds[i];
+				itemInfo.num = itemNums[i];
 				this.m_communicationWindow.AddGetItem(itemInfo);
 			}
 		}
@@ -896,10 +896,10 @@ public class CtrlCommunication
 	{
 		// Re-evaluated every frame because the selected slot can change. A slot that already used
 		// this code disables Decide and shows the sub message instead.
-		bool flag = !this.m_campaignItem.IsUsedCodeSave(this.m_communicationWindow.GetCurrentSaveSlot(), this.m_codeInput.GetCodeText());
-		this.m_communicationWindow.SetEnabledSelectDataDecideButton(flag);
-		this.m_communicationWindow.SetEnabledSelectSubMessage(!flag);
-		if (this.m_communicationWindow.PressBtn == CommunicationWindow.ePressBtn.SelectDecide && flag)
+		bool canDecide = !this.m_campaignItem.IsUsedCodeSave(this.m_communicationWindow.GetCurrentSaveSlot(), this.m_codeInput.GetCodeText());
+		this.m_communicationWindow.SetEnabledSelectDataDecideButton(canDecide);
+		this.m_communicationWindow.SetEnabledSelectSubMessage(!canDecide);
+		if (this.m_communicationWindow.PressBtn == CommunicationWindow.ePressBtn.SelectDecide && canDecide)
 		{
 			this.m_currentStatus = CtrlCommunication.eStatus.SelectDataTerm;
 			this.m_nextStatus = CtrlCommunication.eStatus.SelectDataCheckInit;
@@ -917,10 +917,10 @@ public class CtrlCommunication
 	private bool StatusSelectDataCheckInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
 		// The slot number is shown 1-based, so slot index 0 is displayed as 1.
-		this.m_communicationWindow.SetTagValue(uILabel, 0, this.m_communicationWindow.GetCurrentSaveSlot() + 1, false);
-		this.m_communicationWindow.SetLabelText(uILabel, 65324);
+		this.m_communicationWindow.SetTagValue(label, 0, this.m_communicationWindow.GetCurrentSaveSlot() + 1, false);
+		this.m_communicationWindow.SetLabelText(label, 65324);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.YesNo);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		this.m_currentStatus = CtrlCommunication.eStatus.SelectDataCheckUpdate;
@@ -952,8 +952,8 @@ public class CtrlCommunication
 	private bool StatusWriteDataWaitInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65325);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65325);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Load);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		// The item write and save complete inside this call. The slot index is passed as the raw
@@ -992,8 +992,8 @@ public class CtrlCommunication
 		// The cloud layout is switched on here and back off in CloudMenuTerm, so the top menu
 		// later shows its normal buttons.
 		this.m_communicationWindow.SetCloudMenuCommonWindow(true, this.m_bCanConnectServer);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65300);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65300);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Top);
 		this.m_communicationWindow.SetScaleCommonWindow(true);
 		this.m_communicationWindow.MoveCommonWindow(true);
@@ -1034,8 +1034,8 @@ public class CtrlCommunication
 	private bool StatusCloudSaveCheckInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65311);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65311);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.YesNo);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		this.m_currentStatus = CtrlCommunication.eStatus.CloudSaveCheckUpdate;
@@ -1067,8 +1067,8 @@ public class CtrlCommunication
 	private bool StatusCloudSaveWaitInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65312);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65312);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Load);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		UIDebug.@Log("CloudSave:SignInStart");
@@ -1142,8 +1142,8 @@ public class CtrlCommunication
 	private bool StatusCloudLoadCheckInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65315);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65315);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.YesNo);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		this.m_currentStatus = CtrlCommunication.eStatus.CloudLoadCheckUpdate;
@@ -1175,8 +1175,8 @@ public class CtrlCommunication
 	private bool StatusCloudLoadWaitInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		this.m_communicationWindow.SetLabelText(uILabel, 65316);
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		this.m_communicationWindow.SetLabelText(label, 65316);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.Load);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		UIDebug.@Log("CloudLoad:SignInStart");
@@ -1251,22 +1251,21 @@ public class CtrlCommunication
 	private bool StatusRetryInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		int num = 0;
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		int msgNo = 0;
 		// Only CodeIsWrong sets a message and a retry target, which returns to code entry. Any
 		// other type goes back to the top menu.
-		CtrlCommunication.eRetryType eRetryType = this.m_retryType;
-		if (eRetryType != CtrlCommunication.eRetryType.CodeIsWrong)
+		if (this.m_retryType != CtrlCommunication.eRetryType.CodeIsWrong)
 		{
-			num = 0;
+			msgNo = 0;
 			this.m_nextStatus = CtrlCommunication.eStatus.TopInit;
 		}
 		else
 		{
-			num = 65328;
+			msgNo = 65328;
 			this.m_nextStatus = CtrlCommunication.eStatus.InputCodeInit;
 		}
-		this.m_communicationWindow.SetLabelText(uILabel, num);
+		this.m_communicationWindow.SetLabelText(label, msgNo);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.YesNo);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		this.m_currentStatus = CtrlCommunication.eStatus.RetryUpdate;
@@ -1299,8 +1298,8 @@ public class CtrlCommunication
 	private bool StatusResultInit()
 	{
 		this.m_backBtnWindow.Close(0);
-		UILabel uILabel = this.m_communicationWindow.GetTagCommonWindow().textList[0];
-		int num = 0;
+		UILabel label = this.m_communicationWindow.GetTagCommonWindow().textList[0];
+		int msgNo = 0;
 		// Every result screen returns to the top menu.
 		this.m_nextStatus = CtrlCommunication.eStatus.TopInit;
 		// These three results share the communication failure message.
@@ -1311,74 +1310,74 @@ public class CtrlCommunication
 		switch (this.m_resultType)
 		{
 		case CtrlCommunication.eResultType.SuccessAddItem:
-			this.m_communicationWindow.SetTagValue(uILabel, 0, this.m_communicationWindow.GetCurrentSaveSlot() + 1, false);
-			num = 65326;
+			this.m_communicationWindow.SetTagValue(label, 0, this.m_communicationWindow.GetCurrentSaveSlot() + 1, false);
+			msgNo = 65326;
 			break;
 		case CtrlCommunication.eResultType.NotFoundSaveData:
-			num = 65320;
+			msgNo = 65320;
 			break;
 		case CtrlCommunication.eResultType.NotFoundSDCard:
-			num = 65351;
+			msgNo = 65351;
 			break;
 		case CtrlCommunication.eResultType.NotFoundEnableCode:
-			num = 65341;
+			msgNo = 65341;
 			break;
 		case CtrlCommunication.eResultType.CantAccessNetWork:
-			num = 65350;
+			msgNo = 65350;
 			break;
 		case CtrlCommunication.eResultType.CantInputCode:
-			num = 65352;
+			msgNo = 65352;
 			break;
 		case CtrlCommunication.eResultType.UsedCode:
-			num = 65327;
+			msgNo = 65327;
 			break;
 		case CtrlCommunication.eResultType.UsedCampaign:
-			num = 65355;
+			msgNo = 65355;
 			break;
 		case CtrlCommunication.eResultType.FailCommunication:
-			num = 65354;
+			msgNo = 65354;
 			break;
 		case CtrlCommunication.eResultType.FailAttestation:
-			num = 65329;
+			msgNo = 65329;
 			break;
 		case CtrlCommunication.eResultType.FailGetCode:
-			num = 65342;
+			msgNo = 65342;
 			break;
 		case CtrlCommunication.eResultType.FailAddItem:
-			num = 65330;
+			msgNo = 65330;
 			break;
 		case CtrlCommunication.eResultType.ServerMaintenance:
-			num = 65356;
+			msgNo = 65356;
 			break;
 		case CtrlCommunication.eResultType.SuccessCloudSave:
-			num = 65313;
+			msgNo = 65313;
 			break;
 		case CtrlCommunication.eResultType.SuccessCloudLoad:
-			num = 65317;
+			msgNo = 65317;
 			break;
 		case CtrlCommunication.eResultType.FailCloudSave:
-			num = 65314;
+			msgNo = 65314;
 			break;
 		case CtrlCommunication.eResultType.FailCloudSaveICloud:
-			num = 65319;
+			msgNo = 65319;
 			break;
 		case CtrlCommunication.eResultType.FailCloudLoad:
-			num = 65318;
+			msgNo = 65318;
 			break;
 		case CtrlCommunication.eResultType.FailCloudLoadICloud:
-			num = 65319;
+			msgNo = 65319;
 			break;
 		case CtrlCommunication.eResultType.FailCloudLoadVersion:
-			num = 65370;
+			msgNo = 65370;
 			break;
 		case CtrlCommunication.eResultType.CantAccessICloud:
-			num = 65319;
+			msgNo = 65319;
 			break;
 		default:
-			num = 0;
+			msgNo = 0;
 			break;
 		}
-		this.m_communicationWindow.SetLabelText(uILabel, num);
+		this.m_communicationWindow.SetLabelText(label, msgNo);
 		this.m_communicationWindow.SetTypeCommonWindow(CommunicationWindow.eCommonWindowType.OK);
 		this.m_communicationWindow.MoveCommonWindow(true);
 		this.m_currentStatus = CtrlCommunication.eStatus.ResultUpdate;
