@@ -137,17 +137,17 @@ public class CUserData : CppClass
 		}
 		set
 		{
-			int num = value;
-			if (num < 0)
+			int money = value;
+			if (money < 0)
 			{
-				num = 0;
+				money = 0;
 			}
 			// Money and bank money are both clamped to 0..99999999.
-			if (99999999 < num)
+			if (99999999 < money)
 			{
-				num = 99999999;
+				money = 99999999;
 			}
-			m_money = num;
+			m_money = money;
 		}
 	}
 
@@ -211,16 +211,16 @@ public class CUserData : CppClass
 		}
 		set
 		{
-			int num = value;
-			if (num < 0)
+			int bankMoney = value;
+			if (bankMoney < 0)
 			{
-				num = 0;
+				bankMoney = 0;
 			}
-			if (99999999 < num)
+			if (99999999 < bankMoney)
 			{
-				num = 99999999;
+				bankMoney = 99999999;
 			}
-			m_bankMoney = num;
+			m_bankMoney = bankMoney;
 		}
 	}
 
@@ -315,17 +315,17 @@ public class CUserData : CppClass
 
 	public void SetRemainSkillPoint(int num, int point)
 	{
-		int num2 = point;
-		if (num2 < 0)
+		int setPoint = point;
+		if (setPoint < 0)
 		{
-			num2 = 0;
+			setPoint = 0;
 		}
 		// Remaining skill points are clamped to 0..500; the index is not range checked.
-		if (num2 > 500)
+		if (setPoint > 500)
 		{
-			num2 = 500;
+			setPoint = 500;
 		}
-		m_remainSkillPoint[num] = num2;
+		m_remainSkillPoint[num] = setPoint;
 	}
 
 	public void CopyTo(CUserData other)
@@ -402,8 +402,7 @@ public class CUserData : CppClass
 
 	public bool CheckCharaNowParty(int unit_id)
 	{
-		int num = m_partyBit & (1 << unit_id);
-		return num != 0;
+		return (m_partyBit & (1 << unit_id)) != 0;
 	}
 
 	public int CheckCharaNowPartyAll()
@@ -413,25 +412,25 @@ public class CUserData : CppClass
 
 	public void GetNowPartyLine(int[] line, eGETPARTYLINEMODE mode = eGETPARTYLINEMODE.GETPARTYLINE_NORMAL)
 	{
-		int num = 0;
+		int order = 0;
 		if (mode == eGETPARTYLINEMODE.GETPARTYLINE_NORMAL)
 		{
-			for (num = 0; num < 4; num++)
+			for (order = 0; order < 4; order++)
 			{
-				line[num] = GetPartyOrder(num);
+				line[order] = GetPartyOrder(order);
 			}
 		}
 		else if (mode == eGETPARTYLINEMODE.GETPARTYLINE_SUBPLAYER)
 		{
-			int num2 = 0;
-			for (num = 0; num < 4; num++)
+			int count = 0;
+			for (order = 0; order < 4; order++)
 			{
-				int partyOrder = GetPartyOrder(num);
+				int partyOrder = GetPartyOrder(order);
 				// Subplayer mode skips character 0 and packs the rest at the front; entries past
 				// the count are left as they were, and -1 from an empty slot is still copied.
 				if (partyOrder != 0)
 				{
-					line[num2++] = partyOrder;
+					line[count++] = partyOrder;
 				}
 			}
 		}
@@ -439,11 +438,11 @@ public class CUserData : CppClass
 
 	public int SetPartyLine(int[] line)
 	{
-		int num = 0;
+		int order = 0;
 		// Copying stops at the first negative entry; the remaining slots keep their old values.
-		for (num = 0; num < 4 && 0 <= line[num]; num++)
+		for (order = 0; order < 4 && 0 <= line[order]; order++)
 		{
-			m_partyOrder[num] = (short)line[num];
+			m_partyOrder[order] = (short)line[order];
 		}
 		CheckPartyLine();
 		return 1;
@@ -451,30 +450,30 @@ public class CUserData : CppClass
 
 	public int SetPartyLine_New(int[] line)
 	{
-		int num = 0;
-		int[] array = new int[4];
-		int[] array2 = new int[4];
-		int num2 = 0;
-		for (num = 0; num < 4; num++)
+		int order = 0;
+		int[] oldOrder = new int[4];
+		int[] newOrder = new int[4];
+		int lineIdx = 0;
+		for (order = 0; order < 4; order++)
 		{
-			array[num] = m_partyOrder[num];
+			oldOrder[order] = m_partyOrder[order];
 		}
-		for (num = 0; num < 4; num++)
+		for (order = 0; order < 4; order++)
 		{
 			// Slots whose character is absent keep their place, and present members are filled in
 			// turn from line, so line lists only the current members.
-			if (!CheckCharaNowParty(array[num]))
+			if (!CheckCharaNowParty(oldOrder[order]))
 			{
-				array2[num] = array[num];
+				newOrder[order] = oldOrder[order];
 			}
 			else
 			{
-				array2[num] = line[num2++];
+				newOrder[order] = line[lineIdx++];
 			}
 		}
-		for (num = 0; num < 4 && 0 <= array2[num]; num++)
+		for (order = 0; order < 4 && 0 <= newOrder[order]; order++)
 		{
-			m_partyOrder[num] = (short)array2[num];
+			m_partyOrder[order] = (short)newOrder[order];
 		}
 		CheckPartyLine();
 		return 1;
@@ -494,9 +493,9 @@ public class CUserData : CppClass
 		{
 			if (m_partyOrder[i] == chara_id)
 			{
-				int num = m_partyOrder[0];
+				int topChara = m_partyOrder[0];
 				m_partyOrder[0] = m_partyOrder[i];
-				m_partyOrder[i] = (short)num;
+				m_partyOrder[i] = (short)topChara;
 				break;
 			}
 		}
@@ -511,18 +510,18 @@ public class CUserData : CppClass
 		{
 			return order_no;
 		}
-		int num = 0;
+		int memberNo = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			// Counts only present members, so order_no is a position among current members, not a
 			// raw slot.
 			if (CheckCharaNowParty(m_partyOrder[i]))
 			{
-				if (num == order_no)
+				if (memberNo == order_no)
 				{
 					return m_partyOrder[i];
 				}
-				num++;
+				memberNo++;
 			}
 		}
 		return -1;
@@ -530,16 +529,16 @@ public class CUserData : CppClass
 
 	public int GetPartyOrderUnitID(int unit_id)
 	{
-		int num = 0;
+		int memberNo = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (CheckCharaNowParty(m_partyOrder[i]))
 			{
 				if (m_partyOrder[i] == unit_id)
 				{
-					return num;
+					return memberNo;
 				}
-				num++;
+				memberNo++;
 			}
 		}
 		return -1;
@@ -547,16 +546,16 @@ public class CUserData : CppClass
 
 	public int GetPartyOrderSubPlayer(int order_no)
 	{
-		int num = 0;
+		int memberNo = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (m_partyOrder[i] != 0 && CheckCharaNowParty(m_partyOrder[i]))
 			{
-				if (num == order_no)
+				if (memberNo == order_no)
 				{
 					return m_partyOrder[i];
 				}
-				num++;
+				memberNo++;
 			}
 		}
 		return -1;
@@ -564,27 +563,27 @@ public class CUserData : CppClass
 
 	public void CheckPartyLine()
 	{
-		bool flag = false;
+		bool invalid = false;
 		for (int i = 0; i < 4; i++)
 		{
 			// Any id outside 0..3 or any duplicate resets the whole order to the default.
 			if (m_partyOrder[i] < 0 || 3 < m_partyOrder[i])
 			{
-				flag = true;
+				invalid = true;
 			}
 			for (int j = i + 1; j < 4; j++)
 			{
 				if (m_partyOrder[j] == m_partyOrder[i])
 				{
-					flag = true;
+					invalid = true;
 				}
 			}
-			if (flag)
+			if (invalid)
 			{
 				break;
 			}
 		}
-		if (flag)
+		if (invalid)
 		{
 			m_partyOrder[0] = 0;
 			m_partyOrder[1] = 1;
@@ -607,31 +606,31 @@ public class CUserData : CppClass
 			s_GetCharaParamSkill_sts_skill[i] = null;
 		}
 		int level = GetLevel(chara_id);
-		int num = 0;
+		int skillNum = 0;
 		for (int j = 0; j < s_GetCharaParamSkill_skl.Length; j++)
 		{
 			s_GetCharaParamSkill_skl[j] = null;
 		}
 		// Fills the shared static buffers, so results from an earlier call are wiped; the method
 		// is not reentrant and two callers cannot hold its results at once.
-		int learningSkill = player_grow.GetLearningSkill(chara_id, now_skill_id, GetSkillParam(chara_id, player_grow.get_personal_same_skill(chara_id, now_skill_id)), level, s_GetCharaParamSkill_skl, 2);
-		for (int k = 0; k < learningSkill; k++)
+		int weaponSkillNum = player_grow.GetLearningSkill(chara_id, now_skill_id, GetSkillParam(chara_id, player_grow.get_personal_same_skill(chara_id, now_skill_id)), level, s_GetCharaParamSkill_skl, 2);
+		for (int k = 0; k < weaponSkillNum; k++)
 		{
 			s_GetCharaParamSkill_sts_skill[k] = s_GetCharaParamSkill_skl[k];
 		}
-		num = learningSkill;
+		skillNum = weaponSkillNum;
 		for (int l = 0; l < s_GetCharaParamSkill_skl.Length; l++)
 		{
 			s_GetCharaParamSkill_skl[l] = null;
 		}
 		// Second pass collects skills from skill slot 4, appended after the weapon-skill results;
 		// the two counts together must stay within the 128-entry buffer.
-		int learningSkill2 = player_grow.GetLearningSkill(chara_id, player_grow.get_personal_skill_id(chara_id, 4), GetSkillParam(chara_id, 4), level, s_GetCharaParamSkill_skl, 2);
-		for (int m = 0; m < learningSkill2; m++)
+		int slot4SkillNum = player_grow.GetLearningSkill(chara_id, player_grow.get_personal_skill_id(chara_id, 4), GetSkillParam(chara_id, 4), level, s_GetCharaParamSkill_skl, 2);
+		for (int m = 0; m < slot4SkillNum; m++)
 		{
-			s_GetCharaParamSkill_sts_skill[num + m] = s_GetCharaParamSkill_skl[m];
+			s_GetCharaParamSkill_sts_skill[skillNum + m] = s_GetCharaParamSkill_skl[m];
 		}
-		num += learningSkill2;
+		skillNum += slot4SkillNum;
 		if (vol != null)
 		{
 			for (int n = 0; n < vol.Length; n++)
@@ -640,7 +639,7 @@ public class CUserData : CppClass
 			}
 		}
 		bit = 0;
-		for (int idx = 0; idx < num; idx++)
+		for (int idx = 0; idx < skillNum; idx++)
 		{
 			LEARN_SKILL_INFO skillInfo = s_GetCharaParamSkill_sts_skill[idx];
 			if (skillInfo == null)
@@ -724,17 +723,16 @@ public class CUserData : CppClass
 		}
 		if (equip_add != 0)
 		{
-			int num = check_item_no;
 			int[] equipList = new int[5];
 			PartyItemData.GetEquipItemNoList(cid, equipList);
 			// Item 249 held or in slot 4 halves vol[6] after all bonuses are summed, e.g. 130
 			// becomes 65; item 219 held or in slot 3 zeroes vol[0]. These run after the additions
 			// so the bonuses are affected too.
-			if (num == 249 || equipList[4] == 249)
+			if (check_item_no == 249 || equipList[4] == 249)
 			{
 				vol[6] /= 2;
 			}
-			if (num == 219 || equipList[3] == 219)
+			if (check_item_no == 219 || equipList[3] == 219)
 			{
 				vol[0] = 0;
 			}
@@ -784,13 +782,13 @@ public class CUserData : CppClass
 		}
 		// The preview item replaces the worn item only in the slot equip_type_convert2 reports for
 		// it; any other slot keeps the worn item.
-		int num = user_param.equip_type_convert2(check_item_no);
-		int[] array = new int[5];
-		PartyItemData.GetEquipItemNoList(cid, array);
+		int previewType = user_param.equip_type_convert2(check_item_no);
+		int[] equipList = new int[5];
+		PartyItemData.GetEquipItemNoList(cid, equipList);
 		for (int i = 0; i < 5; i++)
 		{
-			ITEM_EFFECT_VALUE itemEffectiveValue = itemdata.GetItemEffectiveValue(array[i]);
-			if (num == i)
+			ITEM_EFFECT_VALUE itemEffectiveValue = itemdata.GetItemEffectiveValue(equipList[i]);
+			if (previewType == i)
 			{
 				itemEffectiveValue = itemdata.GetItemEffectiveValue(check_item_no);
 			}
@@ -817,13 +815,13 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		int[] array = new int[5];
-		PartyItemData.GetEquipItemNoList(cid, array);
+		int[] equipList = new int[5];
+		PartyItemData.GetEquipItemNoList(cid, equipList);
 		for (int i = 0; i < 5; i++)
 		{
 			if (remove_type != i)
 			{
-				ITEM_EFFECT_VALUE itemEffectiveValue = itemdata.GetItemEffectiveValue(array[i]);
+				ITEM_EFFECT_VALUE itemEffectiveValue = itemdata.GetItemEffectiveValue(equipList[i]);
 				vol[0] += itemEffectiveValue.value[0];
 				vol[2] += itemEffectiveValue.value[1];
 				vol[1] += itemEffectiveValue.value[2];
@@ -838,9 +836,9 @@ public class CUserData : CppClass
 	public int GetCharaParamOne(int cid, int para_type, int equip_add, int check_item_no = -1)
 	{
 		int result = 0;
-		int[] array = new int[7];
-		GetCharaParam(cid, array, equip_add, check_item_no);
-		result = array[para_type];
+		int[] charaParam = new int[7];
+		GetCharaParam(cid, charaParam, equip_add, check_item_no);
+		result = charaParam[para_type];
 		return result;
 	}
 
@@ -856,16 +854,16 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		// num is the equipment and skill bonus over the base maximum, e.g. base 120 with total 150
+		// maxBonus is the equipment and skill bonus over the base maximum, e.g. base 120 with total 150
 		// gives 30; SetHp receives it so the stored value can exceed the base max by that much.
-		int num = charaParamOne - unitParamCharaID.GetHpMax();
+		int maxBonus = charaParamOne - unitParamCharaID.GetHpMax();
 		int hp = unitParamCharaID.GetHp();
 		// Reading HP clamps the stored value when the effective max has dropped, for example after
 		// unequipping, so this getter can write to the character.
 		if (hp > charaParamOne)
 		{
 			hp = charaParamOne;
-			unitParamCharaID.SetHp(hp, num);
+			unitParamCharaID.SetHp(hp, maxBonus);
 		}
 		if (type == GETUSER_PARAM.GETUSER_PARAM_MAX)
 		{
@@ -917,12 +915,12 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		int num = charaParamOne - unitParamCharaID.GetMpMax();
+		int maxBonus = charaParamOne - unitParamCharaID.GetMpMax();
 		int mp = unitParamCharaID.GetMp();
 		if (mp > charaParamOne)
 		{
 			mp = charaParamOne;
-			unitParamCharaID.SetMp(mp, num);
+			unitParamCharaID.SetMp(mp, maxBonus);
 		}
 		if (type == GETUSER_PARAM.GETUSER_PARAM_MAX)
 		{
@@ -980,19 +978,19 @@ public class CUserData : CppClass
 		int bit = 0;
 		int[] vol = new int[4];
 		GetCharaParamSkill(cid, GetActiveWeaponSkillType(cid), vol, ref bit);
-		float num = use_mp;
+		float cost = use_mp;
 		// Flag bit 4 halves the cost and takes priority over bit 2, which cuts it to three
 		// quarters; the result rounds up, e.g. 5 at 0.75 gives 3.75 and then 4.
 		if ((bit & 4) != 0)
 		{
-			num *= 0.5f;
+			cost *= 0.5f;
 		}
 		else if ((bit & 2) != 0)
 		{
-			num *= 0.75f;
+			cost *= 0.75f;
 		}
-		use_mp = (int)num;
-		if ((float)use_mp < num)
+		use_mp = (int)cost;
+		if ((float)use_mp < cost)
 		{
 			use_mp++;
 		}
@@ -1084,12 +1082,12 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		int num = unitParamCharaID.GetLevel();
+		int level = unitParamCharaID.GetLevel();
 		if (get_type == 1)
 		{
-			num++;
+			level++;
 		}
-		return num;
+		return level;
 	}
 
 	public int LevelUp(int unit_id, LEVELUP_INFO inf)
@@ -1100,9 +1098,9 @@ public class CUserData : CppClass
 			return 0;
 		}
 		unitParamCharaID.AddLevel();
-		// num is the level after AddLevel plus one, so growth is the difference between the table
-		// values at num and num - 1.
-		int num = unitParamCharaID.GetLevel() + 1;
+		// nextLevel is the level after AddLevel plus one, so growth is the difference between the table
+		// values at nextLevel and nextLevel - 1.
+		int nextLevel = unitParamCharaID.GetLevel() + 1;
 		int[] orgParam = new int[16];
 		int[] growParam = new int[16];
 		orgParam[0] = unitParamCharaID.GetHpMax();
@@ -1116,7 +1114,7 @@ public class CUserData : CppClass
 		// st_param[4] gets no table growth.
 		for (int i = 0; i < 6; i++)
 		{
-			growParam[i] = player_grow.GetUserBaseParam(unit_id, num, (_BASE_USERPARAM)i) - player_grow.GetUserBaseParam(unit_id, num - 1, (_BASE_USERPARAM)i);
+			growParam[i] = player_grow.GetUserBaseParam(unit_id, nextLevel, (_BASE_USERPARAM)i) - player_grow.GetUserBaseParam(unit_id, nextLevel - 1, (_BASE_USERPARAM)i);
 		}
 		int[] prevParam = new int[7];
 		prevParam[0] = unitParamCharaID.GetHpMax();
@@ -1185,8 +1183,8 @@ public class CUserData : CppClass
 			{
 				inf.param[k] = growParam[2 + k];
 			}
-			// inf.bp is read from the table at num - 1, the entry for the MAX row.
-			inf.bp = player_grow.GetUserBaseParam(unit_id, num - 1, _BASE_USERPARAM.MAX);
+			// inf.bp is read from the table at nextLevel - 1, the entry for the MAX row.
+			inf.bp = player_grow.GetUserBaseParam(unit_id, nextLevel - 1, _BASE_USERPARAM.MAX);
 		}
 		return 1;
 	}
@@ -1372,13 +1370,13 @@ public class CUserData : CppClass
 			return 0;
 		}
 		SetBitGotItem(item_no);
-		int num2 = cid;
+		int dest = cid;
 		// A person holds at most 12 items; the bag holds up to 999 of one item number.
-		if (CheckItemSpaceNum(num2, item_no) < 1)
+		if (CheckItemSpaceNum(dest, item_no) < 1)
 		{
-			num2 = 4;
+			dest = 4;
 		}
-		return PartyItemData.GetItem(num2, item_no, num);
+		return PartyItemData.GetItem(dest, item_no, num);
 	}
 
 	public int DeleteItem(int item_no, int num)
@@ -1422,7 +1420,7 @@ public class CUserData : CppClass
 	public int DeleteItem(int item_no, int num, int Dummy, int Dummy2)
 	{
 		int result = -1;
-		int num2 = num;
+		int remain = num;
 		CPartyItemData partyItemData = PartyItemData;
 		for (int i = 0; i < 5; i++)
 		{
@@ -1432,8 +1430,8 @@ public class CUserData : CppClass
 			}
 			// Returns the first holder whose delete changed the remaining count, or -1 when nobody
 			// held the item; every call starts from the full num.
-			num2 = partyItemData.DeleteItem(i, item_no, (short)num);
-			if (num2 != num)
+			remain = partyItemData.DeleteItem(i, item_no, (short)num);
+			if (remain != num)
 			{
 				result = i;
 				break;
@@ -1479,8 +1477,8 @@ public class CUserData : CppClass
 			{
 				continue;
 			}
-			int num = CheckItemSpaceNum(partyOrder, item_no);
-			if (0 < num)
+			int space = CheckItemSpaceNum(partyOrder, item_no);
+			if (0 < space)
 			{
 				result = partyOrder;
 				break;
@@ -1488,8 +1486,8 @@ public class CUserData : CppClass
 		}
 		if (result < 0)
 		{
-			int num2 = CheckItemSpaceNum(4, item_no);
-			if (0 < num2)
+			int bagSpace = CheckItemSpaceNum(4, item_no);
+			if (0 < bagSpace)
 			{
 				result = 4;
 			}
@@ -1499,18 +1497,18 @@ public class CUserData : CppClass
 
 	public int IsHaveItem(int item_no)
 	{
-		int num = 0;
+		int total = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			num += CountNumItemNo(i, item_no);
+			total += CountNumItemNo(i, item_no);
 		}
-		return num;
+		return total;
 	}
 
 	public int CountBagSpace(int item_no)
 	{
-		int num = PartyItemData.CountNumItemNo(4, item_no);
-		return 999 - num;
+		int bagCount = PartyItemData.CountNumItemNo(4, item_no);
+		return 999 - bagCount;
 	}
 
 	public int EquipItem(int cid, int list_no)
@@ -1578,12 +1576,12 @@ public class CUserData : CppClass
 		{
 			return -1;
 		}
-		int num = partyItemData.SearchNowEquip(cid, 0);
-		if (num <= -1)
+		int equipIdx = partyItemData.SearchNowEquip(cid, 0);
+		if (equipIdx <= -1)
 		{
 			return 0;
 		}
-		return itemdata.GetWepEquipType(itemAdr[num].item_no);
+		return itemdata.GetWepEquipType(itemAdr[equipIdx].item_no);
 	}
 
 	public int BtlActionRange(int cid)
@@ -1603,11 +1601,11 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		int[] array = new int[5];
-		partyItemData.GetEquipItemNoList(cid, array);
+		int[] equipList = new int[5];
+		partyItemData.GetEquipItemNoList(cid, equipList);
 		for (int i = 0; i < 5; i++)
 		{
-			if (array[i] == item_no)
+			if (equipList[i] == item_no)
 			{
 				return 1;
 			}
@@ -1617,15 +1615,15 @@ public class CUserData : CppClass
 
 	public int CheckNowEquipCount(int item_no)
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (CheckNowEquip(i, item_no) != 0)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public int GetNowEquipNo(int cid, int equip_type)
@@ -1636,14 +1634,14 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		int[] array = new int[5];
-		partyItemData.GetEquipItemNoList(cid, array);
-		return array[equip_type];
+		int[] equipList = new int[5];
+		partyItemData.GetEquipItemNoList(cid, equipList);
+		return equipList[equip_type];
 	}
 
 	public int GetNowEquipEnableList(int unit_id, int equip_type, ref PICKUP_ITEMINFO[] list, int list_num)
 	{
-		int num = 0;
+		int hitNum = 0;
 		CPartyItemData partyItemData = PartyItemData;
 		for (int i = 0; i < list_num; i++)
 		{
@@ -1652,7 +1650,7 @@ public class CUserData : CppClass
 		if (unit_id == 4)
 		{
 			USER_ITEM_DATA[] itemAdrHukuro = partyItemData.GetItemAdrHukuro();
-			// The bag has 396 slots. num counts every match even beyond list_num, so callers can
+			// The bag has 396 slots. hitNum counts every match even beyond list_num, so callers can
 			// detect a truncated list by a result above list_num.
 			for (int j = 0; j < 396; j++)
 			{
@@ -1665,15 +1663,15 @@ public class CUserData : CppClass
 				{
 					continue;
 				}
-				if (num < list_num)
+				if (hitNum < list_num)
 				{
-					list[num].item_no = itemData.item_no;
-					list[num].list_pos = (short)j;
-					list[num].equip = (short)partyItemData.CheckEquipListNo(unit_id, j);
+					list[hitNum].item_no = itemData.item_no;
+					list[hitNum].list_pos = (short)j;
+					list[hitNum].equip = (short)partyItemData.CheckEquipListNo(unit_id, j);
 				}
-				num++;
+				hitNum++;
 			}
-			return num;
+			return hitNum;
 		}
 		if (unit_id < 0 || 3 < unit_id)
 		{
@@ -1688,16 +1686,16 @@ public class CUserData : CppClass
 		{
 			if (itemAdr[k].item_no >= 1 && (0 > equip_type || user_param.equip_type_convert2(itemAdr[k].item_no) == equip_type))
 			{
-				if (num < list_num)
+				if (hitNum < list_num)
 				{
-					list[num].item_no = itemAdr[k].item_no;
-					list[num].list_pos = (short)k;
-					list[num].equip = (short)partyItemData.CheckEquipListNo(unit_id, k);
+					list[hitNum].item_no = itemAdr[k].item_no;
+					list[hitNum].list_pos = (short)k;
+					list[hitNum].equip = (short)partyItemData.CheckEquipListNo(unit_id, k);
 				}
-				num++;
+				hitNum++;
 			}
 		}
-		return num;
+		return hitNum;
 	}
 
 	public int CheckEquipListNo(int cid, int list_no)
@@ -1741,7 +1739,7 @@ public class CUserData : CppClass
 		{
 			_list[i].Init();
 		}
-		int num = 0;
+		int hitNum = 0;
 		if (unit_id == 4)
 		{
 			USER_ITEM_DATA[] itemAdrHukuro = partyItemData.GetItemAdrHukuro();
@@ -1750,17 +1748,17 @@ public class CUserData : CppClass
 				USER_ITEM_DATA itemData = itemAdrHukuro[i];
 				if (itemData.item_no >= 1)
 				{
-					if (num < list_num)
+					if (hitNum < list_num)
 					{
-						_list[num].item_no = itemData.item_no;
-						_list[num].list_pos = (short)i;
-						_list[num].equip = 0;
-						_list[num].num = itemData.num;
+						_list[hitNum].item_no = itemData.item_no;
+						_list[hitNum].list_pos = (short)i;
+						_list[hitNum].equip = 0;
+						_list[hitNum].num = itemData.num;
 					}
-					num++;
+					hitNum++;
 				}
 			}
-			return num;
+			return hitNum;
 		}
 		if (unit_id < 0 || 3 < unit_id)
 		{
@@ -1775,17 +1773,17 @@ public class CUserData : CppClass
 		{
 			if (itemAdr[i].item_no >= 1)
 			{
-				if (num < list_num)
+				if (hitNum < list_num)
 				{
-					_list[num].item_no = itemAdr[i].item_no;
-					_list[num].list_pos = (short)i;
-					_list[num].equip = (short)partyItemData.CheckEquipListNo(unit_id, i);
-					_list[num].num = 1;
+					_list[hitNum].item_no = itemAdr[i].item_no;
+					_list[hitNum].list_pos = (short)i;
+					_list[hitNum].equip = (short)partyItemData.CheckEquipListNo(unit_id, i);
+					_list[hitNum].num = 1;
 				}
-				num++;
+				hitNum++;
 			}
 		}
-		return num;
+		return hitNum;
 	}
 
 	public bool GetPersonItemInfoPos(int unit_id, int pos, PICKUP_ITEMINFO arg_list)
@@ -1797,13 +1795,13 @@ public class CUserData : CppClass
 		arg_list.Init();
 		// Builds a full 396-entry list so any bag position can be found, then matches on list
 		// position rather than list index.
-		PICKUP_ITEMINFO[] array = ItemUtility.DimCreate<PICKUP_ITEMINFO>(396);
-		int num = GetPersonItemInfo(unit_id, ref array, 396);
-		for (int i = 0; i < num; i++)
+		PICKUP_ITEMINFO[] itemList = ItemUtility.DimCreate<PICKUP_ITEMINFO>(396);
+		int itemNum = GetPersonItemInfo(unit_id, ref itemList, 396);
+		for (int i = 0; i < itemNum; i++)
 		{
-			if (array[i].list_pos == (short)pos)
+			if (itemList[i].list_pos == (short)pos)
 			{
-				array[i].CopyTo(arg_list);
+				itemList[i].CopyTo(arg_list);
 				return true;
 			}
 		}
@@ -1837,16 +1835,16 @@ public class CUserData : CppClass
 		{
 			return 0;
 		}
-		int num = m_sellItemCount[item_no] + addVal;
-		if (num < 0)
+		int count = m_sellItemCount[item_no] + addVal;
+		if (count < 0)
 		{
-			num = 0;
+			count = 0;
 		}
-		if (255 < num)
+		if (255 < count)
 		{
-			num = 255;
+			count = 255;
 		}
-		m_sellItemCount[item_no] = (byte)num;
+		m_sellItemCount[item_no] = (byte)count;
 		return m_sellItemCount[item_no];
 	}
 
@@ -1961,21 +1959,21 @@ public class CUserData : CppClass
 
 	public int GetPartyNPC(int[] tbl, int num)
 	{
-		int num2 = 0;
+		int npcNum = 0;
 		for (int i = 0; i < 8; i++)
 		{
 			if (0 < m_partyNpc[i])
 			{
 				// Counts all companions even when tbl is empty or shorter than num, so the result
 				// can be used to size a buffer.
-				if (tbl.Length != 0 && num2 < num)
+				if (tbl.Length != 0 && npcNum < num)
 				{
-					tbl[num2] = m_partyNpc[i];
+					tbl[npcNum] = m_partyNpc[i];
 				}
-				num2++;
+				npcNum++;
 			}
 		}
-		return num2;
+		return npcNum;
 	}
 
 	public void Initialize()
@@ -2016,7 +2014,7 @@ public class CUserData : CppClass
 			}
 		}
 		// The party is rebuilt after the level-up loop, with all four members joined again.
-		string text = (PlayerName = user_param.main_chara_name[(int)lang_func.GetLanguageCode() * 4]);
+		PlayerName = user_param.main_chara_name[(int)lang_func.GetLanguageCode() * 4];
 		InitJoinParyChara();
 		JoinPartyChara(1);
 		JoinPartyChara(2);
@@ -2043,7 +2041,7 @@ public class CUserData : CppClass
 
 	public int GetNowEquipableList(int unit_id, int equip_type, ref PICKUP_ITEMINFO[] list, int list_num)
 	{
-		int num = 0;
+		int hitNum = 0;
 		CUserData userData = dq_main.SaveData.UserData;
 		CPartyItemData partyItemData = userData.PartyItemData;
 		for (int i = 0; i < list_num; i++)
@@ -2058,16 +2056,16 @@ public class CUserData : CppClass
 				USER_ITEM_DATA itemData = itemAdrHukuro[j];
 				if (itemData.item_no >= 1 && (0 > equip_type || user_param.equip_type_convert2(itemData.item_no) == equip_type) && itemdata.CheckEquipItemChara(itemData.item_no, unit_id) != 0)
 				{
-					if (num < list_num)
+					if (hitNum < list_num)
 					{
-						list[num].item_no = itemData.item_no;
-						list[num].list_pos = (short)j;
-						list[num].equip = (short)partyItemData.CheckEquipListNo(unit_id, j);
+						list[hitNum].item_no = itemData.item_no;
+						list[hitNum].list_pos = (short)j;
+						list[hitNum].equip = (short)partyItemData.CheckEquipListNo(unit_id, j);
 					}
-					num++;
+					hitNum++;
 				}
 			}
-			return num;
+			return hitNum;
 		}
 		if (unit_id < 0 || 3 < unit_id)
 		{
@@ -2082,15 +2080,15 @@ public class CUserData : CppClass
 		{
 			if (itemAdr[k].item_no >= 1 && (0 > equip_type || user_param.equip_type_convert2(itemAdr[k].item_no) == equip_type) && itemdata.CheckEquipItemChara(itemAdr[k].item_no, unit_id) != 0)
 			{
-				if (num < list_num)
+				if (hitNum < list_num)
 				{
-					list[num].item_no = itemAdr[k].item_no;
-					list[num].list_pos = (short)k;
-					list[num].equip = (short)partyItemData.CheckEquipListNo(unit_id, k);
+					list[hitNum].item_no = itemAdr[k].item_no;
+					list[hitNum].list_pos = (short)k;
+					list[hitNum].equip = (short)partyItemData.CheckEquipListNo(unit_id, k);
 				}
-				num++;
+				hitNum++;
 			}
 		}
-		return num;
+		return hitNum;
 	}
 }
