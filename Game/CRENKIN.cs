@@ -1277,18 +1277,18 @@ public class CRENKIN : CppClass
         renkinMenuManager.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_RENKIN_WINDOWS, false, -1);
         renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_FRM_RENKIN_WINDOWS, true, false);
         renkinMenuManager.AssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_ITEM_COMMENT, dq_menu.DqCommand.ListMes5);        
-        CDQMes asgnMsg = renkinMenuManager.GetAssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_ITEM_COMMENT);
-        if ((bool)(default(CppClass) != asgnMsg))
+        CDQMes commentMsg = renkinMenuManager.GetAssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_ITEM_COMMENT);
+        if ((bool)(default(CppClass) != commentMsg))
         {
-            asgnMsg.SetAutoLinefeedW(350u);
+            commentMsg.SetAutoLinefeedW(350u);
         }
         renkinMenuManager.AssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_YES_NO, dq_menu.DqCommand.ListMes6);
-        CDQMes asgnMsg2 = renkinMenuManager.GetAssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_YES_NO);
-        if ((bool)(default(CppClass) != asgnMsg2))
+        CDQMes yesNoMsg = renkinMenuManager.GetAssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_YES_NO);
+        if ((bool)(default(CppClass) != yesNoMsg))
         {
-            asgnMsg2.Init();
-            asgnMsg2.SetWindowMode(1);
-            asgnMsg2.SetDrawFlag(true);
+            yesNoMsg.Init();
+            yesNoMsg.SetWindowMode(1);
+            yesNoMsg.SetDrawFlag(true);
         }
         item_select_data_all_off();
         renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_RENKIN_ITEM_HYLIGHT, false, false);
@@ -1599,19 +1599,19 @@ public class CRENKIN : CppClass
         renkinMenuManager.SetVisibilityEx(eMPTS_UNIQUE_ID.MUID_FRM_RENKIN_ITEM_ICON_CONTROL, false, -1);
         renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_FRM_RENKIN_ITEM_ICON_CONTROL, true, false);
         bool isBag = false;
-        RENKIN_ITEM_LIST[] array;
+        RENKIN_ITEM_LIST[] itemList;
         // Holder ids 0 to 3 are characters and 4 is the bag. Bag icons also show a count.
         if (_chrid < 4)
         {
-            array = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
-            for (int i = 0; i < array.Length; i++)
+            itemList = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
+            for (int i = 0; i < itemList.Length; i++)
             {
-                array[i] = CharaItemList[_chrid, i];
+                itemList[i] = CharaItemList[_chrid, i];
             }
         }
         else
         {
-            array = HukuroItemList;
+            itemList = HukuroItemList;
             isBag = true;
         }
         // The page selects a window of 12 entries, so page 2 shows entries 24 to 35.
@@ -1621,7 +1621,7 @@ public class CRENKIN : CppClass
             int restNum = -1;
             int license = 0;
             int selNum = 0;
-            RENKIN_ITEM_LIST entry = array[top + j];
+            RENKIN_ITEM_LIST entry = itemList[top + j];
             if (entry.item_id > 0)
             {
                 restNum = entry.item_num - entry.sel_num;
@@ -1677,23 +1677,23 @@ public class CRENKIN : CppClass
     {
         CMenuPartsGroupManager renkinMenuManager = dq_renkin.RenkinMenuManager;
 
-        RENKIN_ITEM_LIST[] array;
+        RENKIN_ITEM_LIST[] itemList;
         int chara_id = CharaLineList[m_posChrSelect];
         if (chara_id < 4)
         {
-            array = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
-            for (int i = 0; i < array.Length; i++)
+            itemList = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
+            for (int i = 0; i < itemList.Length; i++)
             {
-                array[i] = CharaItemList[chara_id, i];
+                itemList[i] = CharaItemList[chara_id, i];
             }
         }
         else
         {
-            array = HukuroItemList;
+            itemList = HukuroItemList;
         }
         // Selected entry = page × 12 + cursor. The cursor runs 0 to 11 in a 4 × 3 grid.
         int index = m_ListPage * 12 + m_posItemSelect;
-        RENKIN_ITEM_LIST entry = array[index];
+        RENKIN_ITEM_LIST entry = itemList[index];
         if (entry.item_id > 0)
         {
             if (entry.use_license > 0)
@@ -1996,21 +1996,21 @@ public class CRENKIN : CppClass
         add_select_cursor_renkin(4, 3, RenkinFontType.kItemSelect);
         if (input.GamePad.Down(576))
         {
-            RENKIN_ITEM_LIST[] array;
+            RENKIN_ITEM_LIST[] itemList;
             if (chr_id < 4)
             {
-                array = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
-                for (int i = 0; i < array.Length; i++)
+                itemList = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
+                for (int i = 0; i < itemList.Length; i++)
                 {
-                    array[i] = CharaItemList[chr_id, i];
+                    itemList[i] = CharaItemList[chr_id, i];
                 }
             }
             else
             {
-                array = HukuroItemList;
+                itemList = HukuroItemList;
             }
             int index = m_ListPage * 12 + m_posItemSelect;
-            int restNum = array[index].item_num - array[index].sel_num;
+            int restNum = itemList[index].item_num - itemList[index].sel_num;
             int maxMaterial = 3;
             if (m_Version == 1)
             {
@@ -2021,15 +2021,15 @@ public class CRENKIN : CppClass
             // brew is committed.
             if (restNum > 0)
             {
-                if (m_materialNum < maxMaterial && array[index].use_license == 1)
+                if (m_materialNum < maxMaterial && itemList[index].use_license == 1)
                 {
                     m_SelItem[m_materialNum, 0] = chr_id;
-                    m_SelItem[m_materialNum, 1] = array[index].item_id;
+                    m_SelItem[m_materialNum, 1] = itemList[index].item_id;
                     make_renkin_material_data(m_materialNum, true);
                     m_iconAnimType = 1;
-                    start_item_icon_anim(array[index].item_id, -1);
+                    start_item_icon_anim(itemList[index].item_id, -1);
                     m_materialNum++;
-                    array[index].sel_num++;
+                    itemList[index].sel_num++;
                     make_renkin_item_list_window(chr_id, m_ListPage);
                     end_item_select_etc();
                     menuutil.MenuSePlay(0);
@@ -2075,24 +2075,24 @@ public class CRENKIN : CppClass
         }
         for (int j = 0; j < 5; j++)
         {
-            RENKIN_ITEM_LIST[] array;
+            RENKIN_ITEM_LIST[] itemList;
             int count = 12;
             if (j < 4)
             {
-                array = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
-                for (int k = 0; k < array.Length; k++)
+                itemList = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
+                for (int k = 0; k < itemList.Length; k++)
                 {
-                    array[k] = CharaItemList[j, k];
+                    itemList[k] = CharaItemList[j, k];
                 }
             }
             else
             {
-                array = HukuroItemList;
+                itemList = HukuroItemList;
                 count = 396;
             }
             for (int l = 0; l < count; l++)
             {
-                array[l].sel_num = 0;
+                itemList[l].sel_num = 0;
             }
         }
     }
@@ -2113,26 +2113,26 @@ public class CRENKIN : CppClass
             m_SelItem[i, 1] = 0;
             m_SelItem[i, 0] = 0;
             make_renkin_material_data(i, false);
-            RENKIN_ITEM_LIST[] array;
+            RENKIN_ITEM_LIST[] itemList;
             int count = 12;
             if (char_id < 4)
             {
-                array = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
-                for (int j = 0; j < array.Length; j++)
+                itemList = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
+                for (int j = 0; j < itemList.Length; j++)
                 {
-                    array[j] = CharaItemList[char_id, j];
+                    itemList[j] = CharaItemList[char_id, j];
                 }
             }
             else
             {
-                array = HukuroItemList;
+                itemList = HukuroItemList;
                 count = 396;
             }
             for (int k = 0; k < count; k++)
             {
-                if (array[k].item_id == item_id && array[k].sel_num > 0)
+                if (itemList[k].item_id == item_id && itemList[k].sel_num > 0)
                 {
-                    array[k].sel_num = 0;
+                    itemList[k].sel_num = 0;
                     break;
                 }
             }
@@ -2155,19 +2155,19 @@ public class CRENKIN : CppClass
         m_SelItem[m_materialNum, 1] = 0;
         m_SelItem[m_materialNum, 0] = 0;
         make_renkin_material_data(m_materialNum, false);
-        RENKIN_ITEM_LIST[] array;
+        RENKIN_ITEM_LIST[] itemList;
         int count = 12;
         if (char_id < 4)
         {
-            array = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
-            for (int i = 0; i < array.Length; i++)
+            itemList = new RENKIN_ITEM_LIST[CharaItemList.GetLength(1)];
+            for (int i = 0; i < itemList.Length; i++)
             {
-                array[i] = CharaItemList[char_id, i];
+                itemList[i] = CharaItemList[char_id, i];
             }
         }
         else
         {
-            array = HukuroItemList;
+            itemList = HukuroItemList;
             count = 396;
         }
         bool searching = true;
@@ -2177,14 +2177,14 @@ public class CRENKIN : CppClass
         int pageEnd = pageTop + 12 - 1;
         for (int j = 0; j < count && searching; j++)
         {
-            if (array[j].item_id == item_id && array[j].sel_num > 0)
+            if (itemList[j].item_id == item_id && itemList[j].sel_num > 0)
             {
                 slot = j % 12;
                 index = j;
-                array[j].sel_num--;
-                if (array[j].sel_num < 0)
+                itemList[j].sel_num--;
+                if (itemList[j].sel_num < 0)
                 {
-                    array[j].sel_num = 0;
+                    itemList[j].sel_num = 0;
                 }
                 if (CharaLineList[m_posChrSelect] == char_id && index >= pageTop && index <= pageEnd)
                 {
@@ -2198,7 +2198,7 @@ public class CRENKIN : CppClass
         if (CharaLineList[m_posChrSelect] == char_id && index >= pageTop && index <= pageEnd)
         {
             CMenuPartsGroupManager renkinMenuManager = dq_renkin.RenkinMenuManager;
-            if (array[index].item_num - array[index].sel_num <= 1)
+            if (itemList[index].item_num - itemList[index].sel_num <= 1)
             {
                 renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_RENKIN_BAG_ITEM_ICON + slot, false, false);
                 if (m_posChrSelect == CharaLineNum - 1)
@@ -2473,18 +2473,18 @@ public class CRENKIN : CppClass
         btl_cmn.sLoadInfo.motion_stack = m_pStack;
         btl_cmn.sLoadInfo.ol_flag = true;
         textureManager.TextureNameCat("_rk");
-        string text = "menu/kama.chr";
+        string kamaFile = "menu/kama.chr";
         // Version 2 and 3 use their own pot models. Version 1 also limits brews to two ingredients
         // and a shorter materials panel.
         if (m_Version == 2)
         {
-            text = "menu/kama2.chr";
+            kamaFile = "menu/kama2.chr";
         }
         if (m_Version == 3)
         {
-            text = "menu/kama3.chr";
+            kamaFile = "menu/kama3.chr";
         }
-        if (file.LoadFile2(text, ref fileBytePtr))
+        if (file.LoadFile2(kamaFile, ref fileBytePtr))
         {
             
             BytePtr packFile = (BytePtr)file.GetPackFile(fileBytePtr, "renkin_gama0.chr", out fileSize);
@@ -2511,7 +2511,7 @@ public class CRENKIN : CppClass
             }
         }
         textureManager.TextureNameCat("_rk");
-        string[] array = {
+        string[] kotokoFiles = {
             "effect/renkin_kotokoto.chr",
             "effect/renkin_kotokoto2.chr",
             "effect/renkin_gatagata.chr",
@@ -2520,7 +2520,7 @@ public class CRENKIN : CppClass
         
         for (int i = 0; i < 4; i++)
         {
-            if (file.LoadFile2(array[i], ref fileBytePtr))
+            if (file.LoadFile2(kotokoFiles[i], ref fileBytePtr))
             {
                 btl_cmn.sLoadInfo.pack = fileBytePtr;
                 m_pObjKotoko[i] = mg_memory.NEW<CCharacter2>(m_pStack);
@@ -2571,9 +2571,9 @@ public class CRENKIN : CppClass
         strmManager.AllocStrmBuff(eSTRMHDL_ID.STRM_HDL_ID_5, buf, 102400);
         strmManager.CreateStrm(eSTRMHDL_ID.STRM_HDL_ID_5, 2);
         strmManager.SetStrmVolume(eSTRMHDL_ID.STRM_HDL_ID_5, dq_sound.GetSystemConfigVolume(DQSND_MCRPORT.BGM));
-        string text2 = string.Empty;
-        dq_sound.GetStreamBGMFile(out text2, 18);
-        strmManager.OpenStrm(eSTRMHDL_ID.STRM_HDL_ID_5, text2, true);
+        string bgmFile = string.Empty;
+        dq_sound.GetStreamBGMFile(out bgmFile, 18);
+        strmManager.OpenStrm(eSTRMHDL_ID.STRM_HDL_ID_5, bgmFile, true);
         strmManager.PlayStrm(eSTRMHDL_ID.STRM_HDL_ID_5, 1f, -1);
         strmManager.SetReadTiming(eSTRMHDL_ID.STRM_HDL_ID_5, 0.6f);
         m_pCmr = m_pScene.GetActiveCamera();
@@ -3023,13 +3023,13 @@ public class CRENKIN : CppClass
     public DQ_RECIPE_INFO GetCreationItem()
     {
         DQ_RECIPE_INFO result = null;
-        int[] array = new int[3];
+        int[] selItemIds = new int[3];
         int materialNum = m_materialNum;
         for (int i = 0; i < 3; i++)
         {
-            array[i] = m_SelItem[i, 1];
+            selItemIds[i] = m_SelItem[i, 1];
         }
-        result = dq_renkin.RenkinRecipeInfo.GetCreationItem(array, materialNum);
+        result = dq_renkin.RenkinRecipeInfo.GetCreationItem(selItemIds, materialNum);
         return result;
     }
 
@@ -3081,7 +3081,7 @@ public class CRENKIN : CppClass
 
         // The bag list holds 396 entries, which is 33 pages of 12. The bag count from the save is
         // used as the loop bound unchanged.
-        int[] array = new int[]
+        int[] listCounts = new int[]
         {
 		    12,
 			12,
@@ -3091,7 +3091,7 @@ public class CRENKIN : CppClass
 		};
         for (int k = 0; k < 5; k++)
         {
-            for (int l = 0; l < array[k]; l++)
+            for (int l = 0; l < listCounts[k]; l++)
             {
                 PICKUP_ITEMINFO itemInfo = new PICKUP_ITEMINFO();
                 uData.GetPersonItemInfoPos(k, l, itemInfo);
