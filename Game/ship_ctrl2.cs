@@ -391,12 +391,12 @@ public static class ship_ctrl2
 		ship_ctrl2.ship_ctrlinfo.m_camera.SetSpeed(1f, 1f);
 		ship_ctrl2.ship_ctrlinfo.m_camera.MoveNextPos();
 		ship_ctrl2.ship_ctrlinfo.m_camera.Step(-1f);
-		int i2 = 0;
+		int chara_no = 0;
 		// Character slots 0 to 19 are turned off while sailing.
-		while (i2 < 20)
+		while (chara_no < 20)
 		{
-			scene.ResetActive(SCNID.CHARA, i2);
-			i2++;
+			scene.ResetActive(SCNID.CHARA, chara_no);
+			chara_no++;
 		}
 		ship_ctrl2.ship_ctrlinfo.flag = true;
 		CPartyTalkMesManager ptalk = ScriptFunc.GetPartyTalkMesMan();
@@ -447,9 +447,9 @@ public static class ship_ctrl2
 	{
 		Vector3[] sp_start = new Vector3[8];
 		Vector3[] sp_end = new Vector3[8];
-		float num = 0.05f * radius;
+		float half_len = 0.05f * radius;
 		// 1.414 approximates √2, so the diagonal rays are the same length as the axis rays.
-		float num2 = num / 1.414f;
+		float diag_ofs = half_len / 1.414f;
 		sp_start[0] = Conversion.DQ8ToUnityPos(p0);
 		sp_end[0] = sp_start[0];
 		for (int i = 1; i < 8; i++)
@@ -457,44 +457,44 @@ public static class ship_ctrl2
 			sp_start[i] = sp_start[0];
 			sp_end[i] = sp_end[0];
 		}
-		sp_start[0].x -= num;
-		sp_end[0].x += num;
-		sp_start[1].x += num;
-		sp_end[1].x -= num;
-		sp_start[2].z -= num;
-		sp_end[2].z += num;
-		sp_start[3].z += num;
-		sp_end[3].z -= num;
-		sp_start[4].x -= num2;
-		sp_end[4].x += num2;
-		sp_start[4].z -= num2;
-		sp_end[4].z += num2;
-		sp_start[5].x += num2;
-		sp_end[5].x -= num2;
-		sp_start[5].z += num2;
-		sp_end[5].z -= num2;
-		sp_start[6].x -= num2;
-		sp_end[6].x += num2;
-		sp_start[6].z += num2;
-		sp_end[6].z -= num2;
-		sp_start[7].x += num2;
-		sp_end[7].x -= num2;
-		sp_start[7].z -= num2;
-		sp_end[7].z += num2;
+		sp_start[0].x -= half_len;
+		sp_end[0].x += half_len;
+		sp_start[1].x += half_len;
+		sp_end[1].x -= half_len;
+		sp_start[2].z -= half_len;
+		sp_end[2].z += half_len;
+		sp_start[3].z += half_len;
+		sp_end[3].z -= half_len;
+		sp_start[4].x -= diag_ofs;
+		sp_end[4].x += diag_ofs;
+		sp_start[4].z -= diag_ofs;
+		sp_end[4].z += diag_ofs;
+		sp_start[5].x += diag_ofs;
+		sp_end[5].x -= diag_ofs;
+		sp_start[5].z += diag_ofs;
+		sp_end[5].z -= diag_ofs;
+		sp_start[6].x -= diag_ofs;
+		sp_end[6].x += diag_ofs;
+		sp_start[6].z += diag_ofs;
+		sp_end[6].z -= diag_ofs;
+		sp_start[7].x += diag_ofs;
+		sp_end[7].x -= diag_ofs;
+		sp_start[7].z -= diag_ofs;
+		sp_end[7].z += diag_ofs;
 		List<RaycastHit> result = new List<RaycastHit>();
 		int layerMask = move.UnityGetLayerMask(colselect);
 		for (int j = 0; j < 8; j++)
 		{
-			Vector3 vector = sp_end[j] - sp_start[j];
-			float maxDistance = vector.magnitude;
-			vector.Normalize();
-			RaycastHit[] array = Utility.RaycastAllPoly(sp_start[j], vector, maxDistance, layerMask, false);
-			for (int k = 0; k < array.Length; k++)
+			Vector3 ray_dir = sp_end[j] - sp_start[j];
+			float ray_len = ray_dir.magnitude;
+			ray_dir.Normalize();
+			RaycastHit[] hits = Utility.RaycastAllPoly(sp_start[j], ray_dir, ray_len, layerMask, false);
+			for (int k = 0; k < hits.Length; k++)
 			{
-				CollisionAttrData ad = CollisionAttr.FindData(array[k]);
+				CollisionAttrData ad = CollisionAttr.FindData(hits[k]);
 				if ((ad.pass & pass) == (COLATR_CHARA_PASS)0)
 				{
-					result.Add(array[k]);
+					result.Add(hits[k]);
 				}
 			}
 		}
