@@ -1972,13 +1972,13 @@ public static class dq_ctrl
             return;
         }
         Transform unityNode = info.pts.unityNode;
-        Compliance component = unityNode.GetComponent<Compliance>();
-        if (component != null)
+        Compliance compliance = unityNode.GetComponent<Compliance>();
+        if (compliance != null)
         {
-            component.SetEnabledForAllRenderer(true);
+            compliance.SetEnabledForAllRenderer(true);
             // Destroy is deferred by Unity until the end of the frame. All renderers are
             // re-enabled first.
-            UnityEngine.Object.Destroy(component);
+            UnityEngine.Object.Destroy(compliance);
         }
     }
 
@@ -2553,18 +2553,18 @@ public static class dq_ctrl
                 if (ride_obj.IsRideMode())
                 {
                     float ride_volume = Conversion.sqrtf(in_x * in_x + in_y * in_y);
-                    string text;
+                    string motion_name;
                     // Riding switches from walk to run at 0.5 of effective input.
                     if (ride_volume * turn_rate < 0.5f)
                     {
-                        text = GetWalkMotion(scene);
+                        motion_name = GetWalkMotion(scene);
                     }
                     else
                     {
-                        text = GetRunMotion();
+                        motion_name = GetRunMotion();
                     }
-                    chara.SetMotion(text, MTN.PLAY);
-                    ride_obj.SetRideObjectMotion(scene, text);
+                    chara.SetMotion(motion_name, MTN.PLAY);
+                    ride_obj.SetRideObjectMotion(scene, motion_name);
                     ride_obj.KillerPanterMoveVelo(velo);
                 }
                 else
@@ -2626,15 +2626,15 @@ public static class dq_ctrl
                 }
                 if (!ScriptFunc.IsPartyTalkMode())
                 {
-                    Vector3 rotation2 = chara.GetRotation();
+                    Vector3 now_rot = chara.GetRotation();
                     // With no input, the character keeps turning toward CtrlRotnext_angle in 0.39
                     // rad steps while stepping in place, until it is within 0.098 rad.
-                    if (mg_calc.mgAngleCmp(rotation2.y, CtrlRotnext_angle, 0.09817477f) != 0)
+                    if (mg_calc.mgAngleCmp(now_rot.y, CtrlRotnext_angle, 0.09817477f) != 0)
                     {
-                        float angle = mg_calc.mgAngleInterpolate(rotation2.y, CtrlRotnext_angle, 0.3926991f, 0);
+                        float angle = mg_calc.mgAngleInterpolate(now_rot.y, CtrlRotnext_angle, 0.3926991f, 0);
                         if (ride_obj.IsRideMode())
                         {
-                            angle = rotation2.y;
+                            angle = now_rot.y;
                         }
                         chara.SetRotation(0f, angle, 0f);
                         if (chrsts_mos == HAND_OBJMODE.HAND_OBJMODE_HAVING)
@@ -2739,8 +2739,8 @@ public static class dq_ctrl
             }
             if (!chrsts_hand_obj)
             {
-                string nowMotionName2 = chara.GetNowMotionName();
-                if (nowMotionName2 != null && Conversion.strcmp(nowMotionName2, "持ち上げ") == 0)
+                string motion_name = chara.GetNowMotionName();
+                if (motion_name != null && Conversion.strcmp(motion_name, "持ち上げ") == 0)
                 {
                     // The object attaches to the hand once the lift motion reaches hold_wait.
                     if (chara.GetNowFrameWait() >= hold_wait)
@@ -2801,8 +2801,8 @@ public static class dq_ctrl
         {
             if (chrsts_hand_obj)
             {
-                string nowMotionName3 = chara.GetNowMotionName();
-                if (nowMotionName3 != null && Conversion.strcmp(nowMotionName3, "投げ") == 0)
+                string motion_name = chara.GetNowMotionName();
+                if (motion_name != null && Conversion.strcmp(motion_name, "投げ") == 0)
                 {
                     bool throw_ready = false;
                     // The object is released at throw_wait in the throw motion, or earlier if it
@@ -2813,8 +2813,8 @@ public static class dq_ctrl
                     }
                     if (!throw_ready)
                     {
-                        CTaru taru2 = pGetActiveTaru();
-                        if (taru2 && taru2.Collide())
+                        CTaru taru = pGetActiveTaru();
+                        if (taru && taru.Collide())
                         {
                             throw_ready = true;
                         }
@@ -2823,12 +2823,12 @@ public static class dq_ctrl
                     {
                         mgCMemory work_mem = scene.GetWorkMemory();
                         chara.SetChangeStep(0.2f);
-                        CTaru taru3 = pGetActiveTaru();
-                        if (taru3)
+                        CTaru taru = pGetActiveTaru();
+                        if (taru)
                         {
-                            taru3.HoldStep();
-                            taru3.SetVelocityByChara(controlCharaID);
-                            taru3.Throw(chara);
+                            taru.HoldStep();
+                            taru.SetVelocityByChara(controlCharaID);
+                            taru.Throw(chara);
                         }
                         if (chrsts_hand_ptr)
                         {
@@ -2836,7 +2836,7 @@ public static class dq_ctrl
                         }
                         THROW_OBJARG thobj_arg = new THROW_OBJARG();
                         thobj_arg.chara = chara;
-                        thobj_arg.taru = taru3;
+                        thobj_arg.taru = taru;
                         thobj_arg.parts = chrsts_hand_ptr;
                         thobj_arg.inhouse = false;
                         dq_main.DqTrowObjMan.Entry(thobj_arg);
@@ -2895,23 +2895,23 @@ public static class dq_ctrl
         int map_num = scene.GetActiveMap(maps, maps.Length);
         CFuncPoint[] fp = new CFuncPoint[m_EventData.Length];
         MapEventInfo[] info = new MapEventInfo[m_EventData.Length];
-        int num = 0;
+        int event_num = 0;
         for (int i = 0; i < m_EventData.Length; i++)
         {
             m_EventData[i].SetFuncPoint(null);
         }
-        for (int i = 0; i < map_num && num < m_EventData.Length; i++)
+        for (int i = 0; i < map_num && event_num < m_EventData.Length; i++)
         {
-            int n = maps[i].GetEvents(pos, 1, fp, info, m_EventData.Length - num);
-            for (int j = 0; j < n; j++, num++)
+            int n = maps[i].GetEvents(pos, 1, fp, info, m_EventData.Length - event_num);
+            for (int j = 0; j < n; j++, event_num++)
             {
-                m_EventData[num].SetFuncPoint(fp[j]);
-                m_EventData[num].param = (CFuncEventData)(object)fp[j].event_data.ShallowCopy();
-                m_EventData[num].info = info[j];
-                m_EventData[num].m_distance = mg_calc.mgDistVector((Vector3)info[j].mat.GetColumn(3), pos);
+                m_EventData[event_num].SetFuncPoint(fp[j]);
+                m_EventData[event_num].param = (CFuncEventData)(object)fp[j].event_data.ShallowCopy();
+                m_EventData[event_num].info = info[j];
+                m_EventData[event_num].m_distance = mg_calc.mgDistVector((Vector3)info[j].mat.GetColumn(3), pos);
             }
         }
-        System.Array.Sort(m_EventData, 0, num);
+        System.Array.Sort(m_EventData, 0, event_num);
     }
 
     /// <summary>
