@@ -610,20 +610,20 @@ public static class dq_mainchara
         string model_name;
         ia = itemdata.GetItemModelInfo(wid, 0, out model_name, 0);
 
-        int num = dq_mainchara._convert_mainchara_IDtoData(cid);
+        int file_no = dq_mainchara._convert_mainchara_IDtoData(cid);
         string name;
         // Item types 1, 2 and 3 use per-member models, with "%d" replaced by the slot's file
         // number. Type 2 without model info uses the default skin. Other types without model info
         // return 0.
         if (itemdata.GetItemType(wid) == 3)
         {
-            name = model_name.Replace("%d", num.ToString());
+            name = model_name.Replace("%d", file_no.ToString());
         }
         else
         {
             if (itemdata.GetItemType(wid) == 1)
             {
-                name = model_name.Replace("%d", num.ToString());
+                name = model_name.Replace("%d", file_no.ToString());
             }
             else
             {
@@ -631,7 +631,7 @@ public static class dq_mainchara
                 {
                     if (ia != 0)
                     {
-                        name = model_name.Replace("%d", num.ToString());
+                        name = model_name.Replace("%d", file_no.ToString());
                     }
                     else
                     {
@@ -1273,8 +1273,8 @@ public static class dq_mainchara
         {
             // At most 16 .chr entries are read from the pack. Any beyond that are ignored.
             FileBytePtr[] chr_data = new FileBytePtr[16];
-            int num = file.GetPackFileExt(read_buf, "chr", chr_data, 16);
-            for (int i = 0; i < num; ++i)
+            int chr_num = file.GetPackFileExt(read_buf, "chr", chr_data, 16);
+            for (int i = 0; i < chr_num; ++i)
             {
                 btl_cmn.sLoadInfo.Init();
                 btl_cmn.sLoadInfo.info = mloop._chara_build_cfgname;
