@@ -1435,7 +1435,7 @@ public class AfterBattle : StateBattleFlowBase<AfterBattle, AfterBattleStatus>
                 break;
             case 1:
                 stepCnt = 9;
-                rot.y = mg_calc.mgAngleInterpolate(rot.y, target_angle, (float)stepCnt, 1);
+                rot.y = mg_calc.mgAngleInterpolate(rot.y, target_angle, stepCnt, 1);
                 if (this.m_MonsChara)
                 {
                     this.m_MonsChara.SetRotation(rot);

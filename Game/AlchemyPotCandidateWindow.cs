@@ -185,16 +185,16 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 		this.clipTop = this.initPos.y + 92.5f;
 		// Example: 3 or more candidates gives clipBottom = clipTop - 555; with 2 it is clipTop -
 		// 370.
-		this.clipBottom = this.clipTop - (float)clipRowNum * RECIPE_WIDGET_SPACE_HEIGHT;
+		this.clipBottom = this.clipTop - clipRowNum * RECIPE_WIDGET_SPACE_HEIGHT;
 		this.draggablePanel.SetDragAmount(0f, 0f, false);
 		Bounds bounds = this.draggablePanel.bounds;
 		Vector3 size = bounds.size;
-		size.y = RECIPE_WIDGET_SPACE_HEIGHT * (float)this.allCandidateNum;
+		size.y = RECIPE_WIDGET_SPACE_HEIGHT * this.allCandidateNum;
 		bounds.size = size;
 		this.draggablePanel.bounds = bounds;
 		// Rows shift by half the change in count so the list stays centred in the new bounds.
 		// Example: 5 to 8 candidates gives 555, so each row moves up 277.5.
-		float heightDiff = (float)(this.allCandidateNum - this.oldCandidateNum) * RECIPE_WIDGET_SPACE_HEIGHT;
+		float heightDiff = (this.allCandidateNum - this.oldCandidateNum) * RECIPE_WIDGET_SPACE_HEIGHT;
 		this.oldCandidateNum = this.allCandidateNum;
 		Vector3 rowPos = Vector3.zero;
 		for (int j = 0; j < this.drawCandidateNum; j++)
@@ -204,7 +204,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 			bool active = j < this.allCandidateNum && this.allCandidateNum != 0;
 			this.areaPanel.prefabChildList[j].gameObject.SetActive(active);
 			rowPos = this.initPos;
-			rowPos.y -= RECIPE_WIDGET_SPACE_HEIGHT * (float)j;
+			rowPos.y -= RECIPE_WIDGET_SPACE_HEIGHT * j;
 			rowPos.y += heightDiff * 0.5f;
 			this.areaPanel.prefabChildList[j].gameObject.transform.position = rowPos;
 		}
@@ -352,7 +352,7 @@ public class AlchemyPotCandidateWindow : AlchemyWindowBase
 	private void MoveItem(int move_index, int move_to_index, int index_step)
 	{
 		Vector3 vector = this.areaPanel.prefabChildList[move_to_index].gameObject.transform.position;
-		vector.y -= RECIPE_WIDGET_SPACE_HEIGHT * (float)index_step;
+		vector.y -= RECIPE_WIDGET_SPACE_HEIGHT * index_step;
 		this.areaPanel.prefabChildList[move_index].gameObject.transform.position = vector;
 		this.candidateRecipeTable[move_index] = this.candidateRecipeTable[move_to_index] + index_step;
 		this.UpdateIndex(index_step);

@@ -32,10 +32,10 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 			AlchemyPotBagItemData sourceData = getDat(getDatIndex) as AlchemyPotBagItemData;
 			cpp.Debug.Assert(!(sourceData == null));
 			alchemyPotBagItemData.item_no = sourceData.item_no;
-			alchemyPotBagItemData.itemType = itemdata.GetItemType((int)sourceData.item_no);
+			alchemyPotBagItemData.itemType = itemdata.GetItemType(sourceData.item_no);
 			// The item number is stored in optValue too, so list code that reads only optValue can
 			// still identify the item.
-			alchemyPotBagItemData.optValue = (int)sourceData.item_no;
+			alchemyPotBagItemData.optValue = sourceData.item_no;
 			alchemyPotBagItemData.optIndex = currentIndex;
 			alchemyPotBagItemData.item_num = sourceData.item_num;
 			result = true;
@@ -64,13 +64,13 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 		}
 		if (alchemyPotBagItemData != null)
 		{
-			setArea.listItemsOpt[dataIndex] = (int)alchemyPotBagItemData.item_no;
+			setArea.listItemsOpt[dataIndex] = alchemyPotBagItemData.item_no;
 			setArea.listItemsIndex[dataIndex] = alchemyPotBagItemData.optIndex;
 		}
 		int itemNo = 0;
 		if (alchemyPotBagItemData != null)
 		{
-			itemNo = (int)alchemyPotBagItemData.item_no;
+			itemNo = alchemyPotBagItemData.item_no;
 		}
 		UILabel nameLabel = listItemTag.textList[0];
 		UILabel numLabel = listItemTag.textList[1];
@@ -99,7 +99,7 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 			setArea.ListItemEnable(dataIndex, isRecipeItem);
 			int inPotNum = CtrlAlchemyPotFree.GetExistItemNumInAlchemyPot((short)alchemyPotBagItemData.item_no, null);
 			// Shows the count left in the bag after subtracting what is already in the pot.
-			int value = (int)alchemyPotBagItemData.item_num - inPotNum;
+			int value = alchemyPotBagItemData.item_num - inPotNum;
 			guiWindow.SetTagValue(numLabel, dataIndex, value, true);
 			string iconNameByItemNo = ItemUtility.GetIconNameByItemNo((short)itemNo);
 			uisprite.spriteName = iconNameByItemNo;
@@ -131,7 +131,7 @@ public class AlchemyPotFreeGetSetListPage : AbstractGetSetListPage
 			for (int j = 0; j < page.totalDataNum && !result; j++)
 			{
 				AlchemyPotBagItemData alchemyPotBagItemData = page.GetData(j) as AlchemyPotBagItemData;
-				if (alchemyPotBagItemData != null && (int)alchemyPotBagItemData.item_no == itemID)
+				if (alchemyPotBagItemData != null && alchemyPotBagItemData.item_no == itemID)
 				{
 					foundPage = i;
 					foundIndex = j;

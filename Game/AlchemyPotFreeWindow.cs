@@ -184,7 +184,7 @@ public class AlchemyPotFreeWindow : AlchemyPotFreePartyBagWindow
         // OnTabを入れたため最後で更新するように変更
         /* ------------------------------------------------------------ */
         // リストを変更する。
-        ChangeList( (int)CHANGE_LIST_ARG_DUMMY );
+        ChangeList( CHANGE_LIST_ARG_DUMMY );
     }
 
     /// <summary>
@@ -668,7 +668,7 @@ public class AlchemyPotFreeWindow : AlchemyPotFreePartyBagWindow
             mItemBuf[ i ].item_num = itemBuf[ i ].num;
         }
         // ページ数を計算する
-        int pageNum = (int)( num /numPerPage ) + ( 0 != ( num % numPerPage ) ? 1 : 0 );
+        int pageNum = ( num /numPerPage ) + ( 0 != ( num % numPerPage ) ? 1 : 0 );
         
         // 流し込んでいく
         ListPageData ret = ListPageData.Create(

@@ -19,7 +19,7 @@ public class BattleToolList : BattleListBase
 	private TweenPauser _tweenPauser = new TweenPauser();
 	protected override void InitInner()
 	{
-		battle_cmd.BattleActItem((int)PlayerOrder);
+		battle_cmd.BattleActItem(PlayerOrder);
 	}
 	public void InitListItemArea(BattlePartySelect partySelect)
 	{
@@ -37,7 +37,7 @@ public class BattleToolList : BattleListBase
 				this._recordLastCursor[i].type = 5000;
 			}
 		}
-		this.SetListItems((int)this.PlayerOrder);
+		this.SetListItems(this.PlayerOrder);
 	}
 	public void InitDescriptionArea()
 	{
@@ -145,7 +145,7 @@ public class BattleToolList : BattleListBase
 		{
 			return;
 		}
-		ACTION_LIST_E action_LIST_E = (ACTION_LIST_E)itemdata.GetActionBattleID((int)this.Result.UseItemId);
+		ACTION_LIST_E action_LIST_E = (ACTION_LIST_E)itemdata.GetActionBattleID(this.Result.UseItemId);
 		TARGET_DIR direction = btl_act.bactGetActionData(action_LIST_E).direction;
 		switch (direction)
 		{
@@ -208,7 +208,7 @@ public class BattleToolList : BattleListBase
 	{
 		this.itemListItem.SetUIAreaItemPanel(this.CurrentAreaItemPanel, 0);
 		// Index is counted across all pages: in-page index plus page number times items per page.
-		this.Result.SetUseItemListIndex((int)this.PlayerOrder, this.itemListItem.index + this.GetCurrentPageNo() * this.ItemNumInPage);
+		this.Result.SetUseItemListIndex(this.PlayerOrder, this.itemListItem.index + this.GetCurrentPageNo() * this.ItemNumInPage);
 		this.Result.UseItemId = (short)this.itemListItem.GetListItemsOption();
 	}
 	/// <summary>
@@ -230,7 +230,7 @@ public class BattleToolList : BattleListBase
 		// whole party straight away.
 		if (btl_act.bactGetActionData(actionId).range == TARGET_RANGE.ONE)
 		{
-			int useItemId = (int)this.Result.UseItemId;
+			int useItemId = this.Result.UseItemId;
 			this._partySelect.SetAction(BattleCommand.Tools, actionId, useItemId);
 			StateFlowBaseTemplate<BattleCommandMenuTool, BattleCommandMenuToolStatus>.Get().ToUseWithSelect();
 		}
@@ -328,7 +328,7 @@ public class BattleToolList : BattleListBase
 	private void EquipOrUnequip(bool equip)
 	{
 		CUserData userData = dq_main.SaveData.UserData;
-		int unitIDByOrder = GUIUtility.GetUnitIDByOrder((int)this.PlayerOrder);
+		int unitIDByOrder = GUIUtility.GetUnitIDByOrder(this.PlayerOrder);
 		int listItemsOption = this.itemListItem.GetListItemsOption();
 		int equip_type = user_param.equip_type_convert2(listItemsOption);
 		// ITEMONLY checks whether the item itself is cursed; PLAYER decides whether it can be
@@ -343,7 +343,7 @@ public class BattleToolList : BattleListBase
 			equip = false;
 			this._isCurse = true;
 			this._isNotRemove = true;
-			listItemsOption = (int)userData.GetNowEquipNo(unitIDByOrder, equip_type);
+			listItemsOption = userData.GetNowEquipNo(unitIDByOrder, equip_type);
 		}
 		// Slot index across all pages; one page holds ItemNumInPage entries. With 8 per page,
 		// panel 1 and button 3 give slot 11.
@@ -373,7 +373,7 @@ public class BattleToolList : BattleListBase
 			this.PlayCurseSound();
 			this.SetCurseMessage(unitIDByOrder, equip, listItemsOption);
 		}
-		StateFlowBaseTemplate<BattleTopMenu_V2, BattleTopMenu_V2Status>.Get().characterTab.UpdateLvHpMp((int)this.PlayerOrder);
+		StateFlowBaseTemplate<BattleTopMenu_V2, BattleTopMenu_V2Status>.Get().characterTab.UpdateLvHpMp(this.PlayerOrder);
 		// The asset group is pushed and popped around the equipment model reload, so the loads it
 		// triggers go into the Default group.
 		App.assetManager.PushGroup(AssetManager.Group.Default);
@@ -389,29 +389,29 @@ public class BattleToolList : BattleListBase
 			short listItemsOption = (short)this.itemListItem.GetListItemsOption();
 			if (this.CanUse())
 			{
-				int unitIDByOrder = GUIUtility.GetUnitIDByOrder((int)this.PlayerOrder);
+				int unitIDByOrder = GUIUtility.GetUnitIDByOrder(this.PlayerOrder);
 				// Items that cannot be equipped get the precious-item text. For all others, the
 				// text depends on whether the item is equipped, can be equipped by this character,
 				// or cannot be equipped.
 				if (itemdata.IsEnableEquipItem(listItemsOption) == 0)
 				{
-					DescriptionMsg.ItemPrecious(base.GetDescriptionCMessageList(), (int)listItemsOption);
-					DescriptionMsg.ItemPrecious(base.GetDescriptionCMessagePartySelect(), (int)listItemsOption);
+					DescriptionMsg.ItemPrecious(base.GetDescriptionCMessageList(), listItemsOption);
+					DescriptionMsg.ItemPrecious(base.GetDescriptionCMessagePartySelect(), listItemsOption);
 				}
 				else if (ItemUtility.IsEquip(unitIDByOrder, this.GetIndexInAllPage()))
 				{
-					DescriptionMsg.ItemHaveEquip(base.GetDescriptionCMessageList(), (int)listItemsOption, unitIDByOrder);
-					DescriptionMsg.ItemHaveEquip(base.GetDescriptionCMessagePartySelect(), (int)listItemsOption, unitIDByOrder);
+					DescriptionMsg.ItemHaveEquip(base.GetDescriptionCMessageList(), listItemsOption, unitIDByOrder);
+					DescriptionMsg.ItemHaveEquip(base.GetDescriptionCMessagePartySelect(), listItemsOption, unitIDByOrder);
 				}
-				else if (itemdata.CheckEquipItemChara((int)listItemsOption, unitIDByOrder) != 0)
+				else if (itemdata.CheckEquipItemChara(listItemsOption, unitIDByOrder) != 0)
 				{
-					DescriptionMsg.ItemHaveCanEquip(base.GetDescriptionCMessageList(), (int)listItemsOption, unitIDByOrder);
-					DescriptionMsg.ItemHaveCanEquip(base.GetDescriptionCMessagePartySelect(), (int)listItemsOption, unitIDByOrder);
+					DescriptionMsg.ItemHaveCanEquip(base.GetDescriptionCMessageList(), listItemsOption, unitIDByOrder);
+					DescriptionMsg.ItemHaveCanEquip(base.GetDescriptionCMessagePartySelect(), listItemsOption, unitIDByOrder);
 				}
-				else if (itemdata.CheckEquipItemChara((int)listItemsOption, unitIDByOrder) == 0)
+				else if (itemdata.CheckEquipItemChara(listItemsOption, unitIDByOrder) == 0)
 				{
-					DescriptionMsg.ItemHaveCanNotEquip(base.GetDescriptionCMessageList(), (int)listItemsOption);
-					DescriptionMsg.ItemHaveCanNotEquip(base.GetDescriptionCMessagePartySelect(), (int)listItemsOption);
+					DescriptionMsg.ItemHaveCanNotEquip(base.GetDescriptionCMessageList(), listItemsOption);
+					DescriptionMsg.ItemHaveCanNotEquip(base.GetDescriptionCMessagePartySelect(), listItemsOption);
 				}
 			}
 		}
@@ -420,7 +420,7 @@ public class BattleToolList : BattleListBase
 	{
 		if (this.itemListItem.IsValidSelect())
 		{
-			BattleListButtons.DescStyle buttonStyle = this.GetButtonStyle((int)this.PlayerOrder, this.GetIndexInAllPage());
+			BattleListButtons.DescStyle buttonStyle = this.GetButtonStyle(this.PlayerOrder, this.GetIndexInAllPage());
 			this._buttons.ResetDisp();
 			switch (buttonStyle)
 			{
@@ -497,7 +497,7 @@ public class BattleToolList : BattleListBase
 		{
 			return BattleListButtons.DescStyle.Pray;
 		}
-		if (itemdata.CheckEquipItemChara((int)playerCarryItem, unitIDByOrder) == 0)
+		if (itemdata.CheckEquipItemChara(playerCarryItem, unitIDByOrder) == 0)
 		{
 			return BattleListButtons.DescStyle.Use;
 		}
@@ -515,7 +515,7 @@ public class BattleToolList : BattleListBase
 	}
 	private bool IsCheese(short itemNo)
 	{
-		return itemdata.GetItemType2((int)itemNo) == 28;
+		return itemdata.GetItemType2(itemNo) == 28;
 	}
 	private bool CheckCanUseCheese()
 	{

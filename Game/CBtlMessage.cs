@@ -517,11 +517,11 @@ public class CBtlMessage : CppClass
 			// to the original id with its effect type.
 			if (2000 < (int)action_id)
 			{
-				text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_mes_sc_ty, (int)info.visobj.msg_special_id, normal_mode, i);
+				text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, action_mes_sc_ty, info.visobj.msg_special_id, normal_mode, i);
 			}
 			if (string.IsNullOrEmpty(text))
 			{
-				text = btl_msg_act.ActionMessageMan.GetMessage(org_action_id, effect_id, subeffect_id, action_mes_sc_ty, (int)info.visobj.msg_special_id, normal_mode, i);
+				text = btl_msg_act.ActionMessageMan.GetMessage(org_action_id, effect_id, subeffect_id, action_mes_sc_ty, info.visobj.msg_special_id, normal_mode, i);
 			}
 			if (string.IsNullOrEmpty(text))
 			{
@@ -1117,13 +1117,13 @@ public class CBtlMessage : CppClass
                 {
                     added_str = btl_msg_act.ActionMessageMan.GetMessage(action_id,
                         ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL,
-                        messageSceneType, (int)pVisTar.msg_special_id, is_field, j);
+                        messageSceneType, pVisTar.msg_special_id, is_field, j);
                 }
                 if (string.IsNullOrEmpty(added_str))
                 {
                     added_str = btl_msg_act.ActionMessageMan.GetMessage(action_id_org,
                         ACTION_EFFECT_E.DAMAGE, ACTION_SUBEFFECT_E.NULL,
-                        messageSceneType, (int)pVisTar.msg_special_id, is_field, j);
+                        messageSceneType, pVisTar.msg_special_id, is_field, j);
                 }
                 if (string.IsNullOrEmpty(added_str))
                 {
@@ -1923,7 +1923,7 @@ public class CBtlMessage : CppClass
 									int side_mes_no = 0;
 									for (;;)
 									{
-										string side_effect_text = btl_msg_act.ActionMessageMan.GetMessage(side_default_effect, side_default_sub_effect, side_effect_scene, (int)effect_tar.msg_special_id, normal_mode, side_mes_no);
+										string side_effect_text = btl_msg_act.ActionMessageMan.GetMessage(side_default_effect, side_default_sub_effect, side_effect_scene, effect_tar.msg_special_id, normal_mode, side_mes_no);
 										if (string.IsNullOrEmpty(side_effect_text))
 										{
 											break;
@@ -2325,17 +2325,17 @@ public class CBtlMessage : CppClass
 										react_text = null;
 										if (vis_tar.msg_info.is_use_only_default_effect)
 										{
-											react_text = btl_msg_act.ActionMessageMan.GetMessage(ACTION_LIST_E.NULL, (ACTION_EFFECT_E)effect_no, (ACTION_SUBEFFECT_E)subeffect_no, scene_type, (int)vis_tar.msg_special_id, normal_mode, 0);
+											react_text = btl_msg_act.ActionMessageMan.GetMessage(ACTION_LIST_E.NULL, (ACTION_EFFECT_E)effect_no, (ACTION_SUBEFFECT_E)subeffect_no, scene_type, vis_tar.msg_special_id, normal_mode, 0);
 										}
 										else
 										{
 											if (2000 < (int)msg_action_id)
 											{
-												react_text = btl_msg_act.ActionMessageMan.GetMessage(msg_action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, scene_type, (int)vis_tar.msg_special_id, normal_mode, 0);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(msg_action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, scene_type, vis_tar.msg_special_id, normal_mode, 0);
 											}
 											if (string.IsNullOrEmpty(react_text))
 											{
-												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)effect_no, (ACTION_SUBEFFECT_E)subeffect_no, scene_type, (int)vis_tar.msg_special_id, normal_mode, 0);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, (ACTION_EFFECT_E)effect_no, (ACTION_SUBEFFECT_E)subeffect_no, scene_type, vis_tar.msg_special_id, normal_mode, 0);
 											}
 										}
 										from_table = true;
@@ -2375,11 +2375,11 @@ public class CBtlMessage : CppClass
 											react_text = null;
 											if (2000 < (int)action_id)
 											{
-												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, scene_type, (int)vis_tar.msg_special_id, normal_mode, line_no);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id, ACTION_EFFECT_E.NULL, ACTION_SUBEFFECT_E.NULL, scene_type, vis_tar.msg_special_id, normal_mode, line_no);
 											}
 											if (string.IsNullOrEmpty(react_text))
 											{
-												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, effect_id, subeffect_id, scene_type, (int)vis_tar.msg_special_id, normal_mode, line_no);
+												react_text = btl_msg_act.ActionMessageMan.GetMessage(action_id_org, effect_id, subeffect_id, scene_type, vis_tar.msg_special_id, normal_mode, line_no);
 											}
 											if (string.IsNullOrEmpty(react_text))
 											{
@@ -3383,7 +3383,7 @@ public class CBtlMessage : CppClass
 		{
 			return false;
 		}
-		int mes_cls_no = (int)this.list_now.mes_cls_no;
+		int mes_cls_no = this.list_now.mes_cls_no;
 		int mes_state = this.m_mes[mes_cls_no].State();
 		bool is_busy = false;
 		if (mes_state == 2)
@@ -3413,7 +3413,7 @@ public class CBtlMessage : CppClass
 		{
 			return BTLMES_END.OUTPUT;
 		}
-		int mes_cls_no = (int)this.list_now.mes_cls_no;
+		int mes_cls_no = this.list_now.mes_cls_no;
 		// The level-up fanfare takes 154 frames. At frame 2 the jingle loads and plays, and at 153
 		// the cursor and BGM return. Input is ignored until the count passes 154.
 		if (this.list_now.snd_id == CBtlMessage.BTLMES_SNDCTRL.LVUP)
@@ -3426,7 +3426,7 @@ public class CBtlMessage : CppClass
 				{
 					snd_mngr.sndDeletePort(SND_PORT.SP);
 					snd_mngr.sndInitPort(SND_PORT.SP);
-					SND_ID id = snd_mngr.sndLoadSound(SND_PORT.SP, (FileBytePtr)(BytePtr)dqCScene.GetLvUpMe());
+					SND_ID id = snd_mngr.sndLoadSound(SND_PORT.SP, (FileBytePtr)dqCScene.GetLvUpMe());
 					snd_mngr.sndSePlay(id, 0, 0);
 				}
 			}
@@ -3436,7 +3436,7 @@ public class CBtlMessage : CppClass
 			}
 			if (this.snd_cnt == 153)
 			{
-				this.OkuriCursorSwitch(true, (int)this.list_now.mes_no);
+				this.OkuriCursorSwitch(true, this.list_now.mes_no);
 				dqCScene main_scene = mloop.GetMainScene();
 				main_scene.SndCtrlFadeIn(-257, 0.25f, 0f, 1f, 0f);
 				main_scene.RePlayBGM();
@@ -3685,7 +3685,7 @@ public class CBtlMessage : CppClass
 	{
 		if (this.list_now)
 		{
-			this.OkuriCursorSwitch(f, (int)this.list_now.mes_cls_no);
+			this.OkuriCursorSwitch(f, this.list_now.mes_cls_no);
 		}
 	}
 
@@ -3842,7 +3842,7 @@ public class CBtlMessage : CppClass
 		{
 			this.m_mes[1].MakeMesWin(" ");
 		}
-		CMessage cmessage = this.m_mes[(int)this.list_now.mes_cls_no];
+		CMessage cmessage = this.m_mes[this.list_now.mes_cls_no];
 		cmessage.SetAutoLinefeedGyouMax(3);
 		string text = string.Empty;
 		// On a mode change the window is rebuilt from scratch. Within the same mode, lines are
@@ -3855,7 +3855,7 @@ public class CBtlMessage : CppClass
 			}
 			else
 			{
-				this.OkuriCursorSwitch(true, (int)this.list_now.mes_cls_no);
+				this.OkuriCursorSwitch(true, this.list_now.mes_cls_no);
 			}
 			if ( btl_playdata.IsFieldPlayMode() || win_mode == BTLMES_WIN.WINMODE || win_mode == BTLMES_WIN.WINMODE_EXT_00)
 			{
@@ -3889,11 +3889,11 @@ public class CBtlMessage : CppClass
 			}
 			if (show_cursor)
 			{
-				this.OkuriCursorSwitch(true, (int)this.list_now.mes_cls_no);
+				this.OkuriCursorSwitch(true, this.list_now.mes_cls_no);
 			}
 			else
 			{
-				this.OkuriCursorSwitch(false, (int)this.list_now.mes_cls_no);
+				this.OkuriCursorSwitch(false, this.list_now.mes_cls_no);
 			}
 			if ( btl_playdata.IsFieldPlayMode() || this.m_now_window_mode == BTLMES_WIN.WINMODE || this.m_now_window_mode == BTLMES_WIN.WINMODE_EXT_00)
 			{
@@ -3958,13 +3958,13 @@ public class CBtlMessage : CppClass
 		if (this.list_now.auto_scroll)
 		{
 			cmessage.DrawOkuri = false;
-			this.OkuriCursorSwitch(false, (int)this.list_now.mes_cls_no);
+			this.OkuriCursorSwitch(false, this.list_now.mes_cls_no);
 		}
 		// The last message never shows the page cursor and leaves the window open.
 		if (this.list_now.next == null)
 		{
 			cmessage.DrawOkuri = false;
-			this.OkuriCursorSwitch(false, (int)this.list_now.mes_cls_no);
+			this.OkuriCursorSwitch(false, this.list_now.mes_cls_no);
 		}
 		if (0 < (int)this.list_now.snd_id)
 		{
@@ -4104,7 +4104,7 @@ public class CBtlMessage : CppClass
 		{
 			// Wait counts only run down after the text has fully drawn (state 3). They lose one
 			// per Step call.
-			if (this.m_mes[(int)this.list_now.mes_cls_no].State() == 3)
+			if (this.m_mes[this.list_now.mes_cls_no].State() == 3)
 			{
 				if (this.list_now.wait_cord == BTLMES_WAIT.AUTO || this.list_now.wait_cord == BTLMES_WAIT.CNT)
 				{

@@ -252,37 +252,37 @@ public class CBtlResultList : CppClass {
 						for (int j = 0; j < 4; j++) {
 							dq_battle.btlChrMan.GetCharaInfoPtrScene(j);
 						}
-						BTL_MONSTER_PARAM monsterParam = dq_battle_data.btlMonsterParam.GetMonsterParam((int)defeat_INFO_STR.unit_id);
+						BTL_MONSTER_PARAM monsterParam = dq_battle_data.btlMonsterParam.GetMonsterParam(defeat_INFO_STR.unit_id);
 						if (monsterParam && (monsterParam.series & 2) != 0) {
 							dq_main.SaveData.BattleData.AddBtlScoreNum(0, (int)defeat_INFO_STR.exp);
 						}
 						// group_id 2..5 maps to array index 0..3; any other value would index out
 						// of range. Each group can yield at most one item, and only from a unit
 						// present at encounter start.
-						int group_idx = (int)(defeat_INFO_STR.group_id - 2);
+						int group_idx = (defeat_INFO_STR.group_id - 2);
 						if (!group_item_done[group_idx] && defeat_INFO_STR.is_exist_on_encount) {
 							group_item_done[group_idx] = true;
 							bool special_item_given = false;
 							// A MONSTER_EX unit gives its special item once per save, recorded
 							// through AddSpecialItem; after that it falls back to a normal drop
 							// roll.
-							if (btl_chrinfo.get_unit_category((int)defeat_INFO_STR.unit_id) == UNIT_CATEGORY.MONSTER_EX && !dq_main.SaveData.CheckSpecialItem((int)defeat_INFO_STR.unit_id)) {
-								MONSTER_TEAM_INFO_EX battleMonsterTeamInfoEx = dq_battle_data.btlMonsterTeamInfoEx.GetBattleMonsterTeamInfoEx((int)defeat_INFO_STR.unit_id);
+							if (btl_chrinfo.get_unit_category(defeat_INFO_STR.unit_id) == UNIT_CATEGORY.MONSTER_EX && !dq_main.SaveData.CheckSpecialItem(defeat_INFO_STR.unit_id)) {
+								MONSTER_TEAM_INFO_EX battleMonsterTeamInfoEx = dq_battle_data.btlMonsterTeamInfoEx.GetBattleMonsterTeamInfoEx(defeat_INFO_STR.unit_id);
 								if (battleMonsterTeamInfoEx) {
 									special_item_given = true;
 									// item_cnt is not reset here, so the item and unit_id arrays
 									// (size 4) rely on Initialize having zeroed it beforehand.
 									round_info.item[round_info.item_cnt] = battleMonsterTeamInfoEx.GetSpecialItemID();
-									round_info.unit_id[round_info.item_cnt] = (int)defeat_INFO_STR.unit_id;
+									round_info.unit_id[round_info.item_cnt] = defeat_INFO_STR.unit_id;
 									round_info.item_cnt++;
-									dq_main.SaveData.AddSpecialItem((int)defeat_INFO_STR.unit_id, true);
+									dq_main.SaveData.AddSpecialItem(defeat_INFO_STR.unit_id, true);
 								}
 							}
 							if (!special_item_given && defeat_INFO_STR.is_exist_on_encount) {
-								int drop_item_id = dq_battle.monsterAI.JudgeDropItem((int)defeat_INFO_STR.unit_id, 100, BattleDebug.DropItemConfig);
+								int drop_item_id = dq_battle.monsterAI.JudgeDropItem(defeat_INFO_STR.unit_id, 100, BattleDebug.DropItemConfig);
 								if (drop_item_id > 0) {
 									round_info.item[round_info.item_cnt] = drop_item_id;
-									round_info.unit_id[round_info.item_cnt] = (int)defeat_INFO_STR.unit_id;
+									round_info.unit_id[round_info.item_cnt] = defeat_INFO_STR.unit_id;
 									round_info.item_cnt++;
 								}
 							}
@@ -348,7 +348,7 @@ public class CBtlResultList : CppClass {
 			}
 		}
 		if (this.defeat_info_sum_prim) {
-			round_info.defeat_p_unit_id = (int)this.defeat_info_sum_prim.unit_id;
+			round_info.defeat_p_unit_id = this.defeat_info_sum_prim.unit_id;
 		}
 		// defeat_p_unit_num counts the primary unit for the primary defeat type;
 		// defeat_p_unit_num2 counts every unit with that defeat type.
@@ -356,10 +356,10 @@ public class CBtlResultList : CppClass {
 			for (int i = 0; i < CBtlResultList.DEFEAT_INFO_SUM_NUM; i++) {
 				CBtlResultList.DEFEAT_INFO_SUM sum = this.defeat_info_sum[i];
 				if (this.defeat_info_sum_prim.defeat_type == sum.defeat_type) {
-					if (round_info.defeat_p_unit_id == (int)sum.unit_id) {
-						this.result_info.defeat_p_unit_num += (int)sum.defeat_unit_num;
+					if (round_info.defeat_p_unit_id == sum.unit_id) {
+						this.result_info.defeat_p_unit_num += sum.defeat_unit_num;
 					}
-					this.result_info.defeat_p_unit_num2 += (int)sum.defeat_unit_num;
+					this.result_info.defeat_p_unit_num2 += sum.defeat_unit_num;
 				}
 			}
 		}
@@ -371,17 +371,17 @@ public class CBtlResultList : CppClass {
 				if (sum.defeat_type == DEFEAT_MESSAGE.DEAD) {
 					bool merged = false;
 					for (int j = 0; j < 8; j++) {
-						if (round_info.defeat_unit_id[j] == (int)sum.unit_id) {
+						if (round_info.defeat_unit_id[j] == sum.unit_id) {
 							merged = true;
-							round_info.defeat_unit_num[j] += (int)sum.defeat_unit_num;
+							round_info.defeat_unit_num[j] += sum.defeat_unit_num;
 							break;
 						}
 					}
 					if (!merged) {
 						int defeat_unit_types = this.result_info.defeat_unit_types;
 						this.result_info.defeat_unit_types = defeat_unit_types + 1;
-						round_info.defeat_unit_id[defeat_unit_types] = (int)sum.unit_id;
-						round_info.defeat_unit_num[defeat_unit_types] = (int)sum.defeat_unit_num;
+						round_info.defeat_unit_id[defeat_unit_types] = sum.unit_id;
+						round_info.defeat_unit_num[defeat_unit_types] = sum.defeat_unit_num;
 					}
 				}
 			}
@@ -442,8 +442,8 @@ public class CBtlResultList : CppClass {
 				return true;
 			}
 			if (defeat_INFO_STR.is_item_stolen) {
-				if ((int)defeat_INFO_STR.dead_round == _round) {
-					if ((int)defeat_INFO_STR.dead_turn == _turn) {
+				if (defeat_INFO_STR.dead_round == _round) {
+					if (defeat_INFO_STR.dead_turn == _turn) {
 						return false;
 					}
 				}

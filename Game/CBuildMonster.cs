@@ -16,8 +16,8 @@ public partial class CBuildMonster
         for (int i = 0; i < 6; i++)
         {
             this.origin_unit_id[i] = -1;
-            this.origin_chr[i] = (CCharacter2)null;
-            this.origin_blur[i] = (CCharacter2)null;
+            this.origin_chr[i] = null;
+            this.origin_blur[i] = null;
             this.origin_used[i] = false;
             this.origin_addr[i] = BytePtr.Null;
         }
@@ -25,8 +25,8 @@ public partial class CBuildMonster
         for (int i = 0; i < 32; i++)
         {
             this.cpy_unit_id[i] = -1;
-            this.cpy_chr[i] = (CCharacter2)null;
-            this.cpy_blur[i] = (CCharacter2)null;
+            this.cpy_chr[i] = null;
+            this.cpy_blur[i] = null;
             this.cpy_used[i] = false;
             this.cpy_addr[i] = BytePtr.Null;
         }
@@ -51,8 +51,8 @@ public partial class CBuildMonster
     /// </summary>
     public bool Step(dqCScene scene, mgCStack read_stack)
     {
-        CCharacter2 ppNewChara = (CCharacter2)null;
-        CCharacter2 ppNewChara2 = (CCharacter2)null;
+        CCharacter2 ppNewChara = null;
+        CCharacter2 ppNewChara2 = null;
         switch (this.stat)
         {
             case BUILD_STAT.INIT:
@@ -102,7 +102,7 @@ public partial class CBuildMonster
                 // chr_num of zero still reads slot 0.
                 int unit_id = this.chr_inf[this.chr_cnt].unit_id;
                 int scene_id = this.chr_inf[this.chr_cnt].scene_id;
-                Debug.AssertMsg(unit_id >= 0, string.Format("CBuildMonster.Step(): unit_id({0}) is wrong. \n", (object)unit_id));
+                Debug.AssertMsg(unit_id >= 0, string.Format("CBuildMonster.Step(): unit_id({0}) is wrong. \n", unit_id));
                 file.StartReadBG();
                 read_stack.Clear();
                 this.LoadBG(unit_id, read_stack);
@@ -169,7 +169,7 @@ public partial class CBuildMonster
                 return this.origin_chr[index];
             }
         }
-        return (CCharacter2)null;
+        return null;
     }
 
     public CCharacter2 GetOriginChara(int unit_id)
@@ -191,7 +191,7 @@ public partial class CBuildMonster
             if (data2 != null && data.szBlurFileName == data2.szBlurFileName)
                 return this.origin_blur[index];
         }
-        return (CCharacter2)null;
+        return null;
     }
 
     /// <summary>
@@ -204,13 +204,13 @@ public partial class CBuildMonster
         if (this.GetOriginChara(unit_id) == null)
         {
             Debug.AssertMsg(this.origin_num >= 0 && this.origin_num < this.origin_unit_id.Length,
-                string.Format("assert message: file = \"{0}\"", (object)chr.unityCharacter.filepath));
+                string.Format("assert message: file = \"{0}\"", chr.unityCharacter.filepath));
             this.origin_unit_id[this.origin_num] = unit_id;
             this.origin_chr[this.origin_num] = chr;
             this.origin_blur[this.origin_num] = blur;
             this.origin_addr[this.origin_num] = addr;
             ++this.origin_num;
-            BattleDebug.Log(string.Format("buildMonster: regist_origin unit_id = {0}\n", (object)unit_id));
+            BattleDebug.Log(string.Format("buildMonster: regist_origin unit_id = {0}\n", unit_id));
         }
         else
         {
@@ -227,7 +227,7 @@ public partial class CBuildMonster
             this.cpy_blur[index] = blur;
             this.cpy_addr[index] = addr;
             ++this.cpy_num;
-            BattleDebug.Log(string.Format("buildMonster: regist_copy unit_id = {0}\n", (object)unit_id));
+            BattleDebug.Log(string.Format("buildMonster: regist_copy unit_id = {0}\n", unit_id));
         }
         return true;
     }
@@ -294,7 +294,7 @@ public partial class CBuildMonster
             UseMemorySize += 20480;
         if (unit_id == 440)
             UseMemorySize += 28800;
-        BattleDebug.Log(string.Format("buildMonster: id = {0}, memory size = {1}\n", (object)unit_id, (object)UseMemorySize));
+        BattleDebug.Log(string.Format("buildMonster: id = {0}, memory size = {1}\n", unit_id, UseMemorySize));
         buildMonster.btl_build_test_flg = false;
         BytePtr addr = btl_cmn.Alloc(UseMemorySize, this.stack);
         int size = UseMemorySize;
@@ -316,12 +316,12 @@ public partial class CBuildMonster
         CCharacter2 origin = this.GetOriginChara(unit_id, ref origin_unit_id);
         // Each new origin takes the next texture block number, starting from 230.
         int tex_b = 230 + this.origin_num;
-        CCharacter2 character = (CCharacter2)null;
+        CCharacter2 character = null;
         if (origin == null)
         {
             MONSTER_DATA data = dq_battle_data.btlMonsterID.GetData(unit_id);
             if (data == null)
-                return (CCharacter2)null;
+                return null;
             string filename = btl_file.GetCharacterDirFixPath(data.szCHRFileName);
             character = this.Build(unit_id, stack, filename, tex_b, direct);
             Debug.AssertMsg(character != null, "build monster failed : " + filename);
@@ -352,12 +352,12 @@ public partial class CBuildMonster
     {
         CCharacter2 origin = this.GetOriginBlur(unit_id);
         int tex_b = -1;
-        CCharacter2 character = (CCharacter2)null;
+        CCharacter2 character = null;
         if (origin == null)
         {
             MONSTER_DATA data = dq_battle_data.btlMonsterID.GetData(unit_id);
             if (data == null)
-                return (CCharacter2)null;
+                return null;
             string filename = btl_file.GetCharacterDirFixPath(data.szBlurFileName);
             character = this.Build(unit_id, stack, filename, tex_b, direct);
         }
@@ -381,7 +381,7 @@ public partial class CBuildMonster
 
     private CCharacter2 Build(int unit_id, mgCStack stack, string filename, int tex_b, bool direct)
     {
-        CCharacter2 newChara = (CCharacter2)null;
+        CCharacter2 newChara = null;
         BG_READ_INFO bgReadFile = file.GetReadBGFile(filename);
         FileBytePtr fileStackPtr1 = (FileBytePtr)BytePtr.Null;
         if (direct)
@@ -393,7 +393,7 @@ public partial class CBuildMonster
                 FileBytePtr fileStackPtr2 = (FileBytePtr)dq_battle.btlMainInfo.stack_read.GetAddress();
                 int length;
                 if (!file.LoadFile2(filename, ref fileStackPtr2, out length))
-                    return (CCharacter2)null;
+                    return null;
                 fileStackPtr1 = (FileBytePtr)dq_battle.btlMainInfo.stack_read.GetAddress();
             }
             else
@@ -402,11 +402,11 @@ public partial class CBuildMonster
         else
         {
             if (bgReadFile == null)
-                return (CCharacter2)null;
+                return null;
             fileStackPtr1 = bgReadFile.GetFileBytePtr();
         }
         if (fileStackPtr1.isNull)
-            return (CCharacter2)null;
+            return null;
         int last_tex_no = 0;
         // tex_no is always 1 here, so the texture name prefix is always "btl1".
         int tex_no = last_tex_no + 1;
@@ -460,7 +460,7 @@ public partial class CBuildMonster
             }
         }
         // This clears the name prefix set above, so later texture loads are not tagged.
-        textureManager.TextureNameCat((string)null);
+        textureManager.TextureNameCat(null);
         return newChara;
     }
 
@@ -470,8 +470,8 @@ public partial class CBuildMonster
     /// </summary>
     public bool GetChara(int unit_id, ref CCharacter2 chr, ref CCharacter2 blur)
     {
-        chr = (CCharacter2)null;
-        blur = (CCharacter2)null;
+        chr = null;
+        blur = null;
         int origin_cnt = 0;
         int copy_cnt = 0;
         for (int index = 0; index < 6; ++index)
@@ -482,7 +482,7 @@ public partial class CBuildMonster
         {
             if (this.cpy_unit_id[index] >= 0) ++copy_cnt;
         }
-        string msg = string.Format("buildMonster GetChara():\n  now regist unit num\n  origin = {0}\n  copy   = {1}\n", (object)origin_cnt, (object)copy_cnt);
+        string msg = string.Format("buildMonster GetChara():\n  now regist unit num\n  origin = {0}\n  copy   = {1}\n", origin_cnt, copy_cnt);
         BattleDebug.Log(msg);
         for (int index = 0; index < 32; ++index)
         {
@@ -505,7 +505,7 @@ public partial class CBuildMonster
     {
         for (int index = 0; index < 6; ++index)
         {
-            if ((object)chr == (object)this.origin_chr[index])
+            if (chr == this.origin_chr[index])
             {
                 this.origin_used[index] = false;
                 return;
@@ -513,16 +513,16 @@ public partial class CBuildMonster
         }
         for (int index = 0; index < 32; ++index)
         {
-            if ((object)chr == (object)this.cpy_chr[index])
+            if (chr == this.cpy_chr[index])
             {
-                BattleDebug.Log(string.Format("buildMosnter.Delete() : unit_id = {0}\n", (object)this.cpy_unit_id[index]));
+                BattleDebug.Log(string.Format("buildMosnter.Delete() : unit_id = {0}\n", this.cpy_unit_id[index]));
                 chr.DeleteChara();
                 if (this.cpy_blur[index] != null)
                     this.cpy_blur[index].DeleteChara();
                 this.stack.Free(this.cpy_addr[index]);
                 this.cpy_used[index] = false;
-                this.cpy_chr[index] = (CCharacter2)null;
-                this.cpy_blur[index] = (CCharacter2)null;
+                this.cpy_chr[index] = null;
+                this.cpy_blur[index] = null;
                 this.cpy_unit_id[index] = -1;
                 this.cpy_addr[index] = BytePtr.Null;
                 break;
@@ -534,16 +534,16 @@ public partial class CBuildMonster
     {
         for (int index = 0; index < 6; ++index)
         {
-            if ((object)chr == (object)this.origin_chr[index])
+            if (chr == this.origin_chr[index])
             {
-                BattleDebug.Log(string.Format("buildMosnter.DeleteOrigin() : origin copy : unit_id = {0}\n", (object)this.origin_unit_id[index]));
+                BattleDebug.Log(string.Format("buildMosnter.DeleteOrigin() : origin copy : unit_id = {0}\n", this.origin_unit_id[index]));
                 chr.DeleteChara();
                 if (this.origin_blur[index] != null)
                     this.origin_blur[index].DeleteChara();
                 this.stack.Free(this.origin_addr[index]);
                 this.origin_used[index] = false;
-                this.origin_chr[index] = (CCharacter2)null;
-                this.origin_blur[index] = (CCharacter2)null;
+                this.origin_chr[index] = null;
+                this.origin_blur[index] = null;
                 this.origin_unit_id[index] = -1;
                 this.origin_addr[index] = BytePtr.Null;
                 return;
@@ -551,16 +551,16 @@ public partial class CBuildMonster
         }
         for (int index = 0; index < 32; ++index)
         {
-            if ((object)chr == (object)this.cpy_chr[index])
+            if (chr == this.cpy_chr[index])
             {
-                BattleDebug.Log(string.Format("buildMosnter.DeleteOrigin() : delete copy : unit_id = {0}\n", (object)this.cpy_unit_id[index]));
+                BattleDebug.Log(string.Format("buildMosnter.DeleteOrigin() : delete copy : unit_id = {0}\n", this.cpy_unit_id[index]));
                 chr.DeleteChara();
                 if (this.cpy_blur[index] != null)
                     this.cpy_blur[index].DeleteChara();
                 this.stack.Free(this.cpy_addr[index]);
                 this.cpy_used[index] = false;
-                this.cpy_chr[index] = (CCharacter2)null;
-                this.cpy_blur[index] = (CCharacter2)null;
+                this.cpy_chr[index] = null;
+                this.cpy_blur[index] = null;
                 this.cpy_unit_id[index] = -1;
                 this.cpy_addr[index] = BytePtr.Null;
                 break;
@@ -574,14 +574,14 @@ public partial class CBuildMonster
         {
             if (!(this.origin_chr[index] == null))
             {
-                BattleDebug.Log("\ninfo : delete origin : unit_id = " + (object)this.origin_unit_id[index] + "\n\n");
+                BattleDebug.Log("\ninfo : delete origin : unit_id = " + this.origin_unit_id[index] + "\n\n");
                 this.origin_chr[index].DeleteChara();
                 if (this.origin_blur[index] != null)
                     this.origin_blur[index].DeleteChara();
                 this.stack.Free(this.origin_addr[index]);
                 this.origin_used[index] = false;
-                this.origin_chr[index] = (CCharacter2)null;
-                this.origin_blur[index] = (CCharacter2)null;
+                this.origin_chr[index] = null;
+                this.origin_blur[index] = null;
                 this.origin_unit_id[index] = -1;
                 this.origin_addr[index] = BytePtr.Null;
             }
@@ -596,8 +596,8 @@ public partial class CBuildMonster
             {
                 this.cpy_chr[index].DeleteChara();
                 this.cpy_used[index] = false;
-                this.cpy_chr[index] = (CCharacter2)null;
-                this.cpy_blur[index] = (CCharacter2)null;
+                this.cpy_chr[index] = null;
+                this.cpy_blur[index] = null;
                 this.cpy_unit_id[index] = -1;
                 this.cpy_addr[index] = BytePtr.Null;
             }
@@ -610,7 +610,7 @@ public partial class CBuildMonster
     /// </summary>
     public int MemoryCheck(int[] unit_id, int num)
     {
-        CCharacter2 ret_origin_chr = (CCharacter2)null;
+        CCharacter2 ret_origin_chr = null;
         bool copy_only = false;
         BytePtr[] ptrArray = new BytePtr[2 * 12];
         int ret_memory_size1 = 0;

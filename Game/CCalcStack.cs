@@ -621,85 +621,85 @@ public class CCalcStack
         switch ((DQ_PLAYERAI_VALUE)token_id)
         {
             case DQ_PLAYERAI_VALUE.STAT_DEATH:
-                return new VARIANT_DATA((float)((ulong)(2u << 0) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 0) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_ASTRON:
-                return new VARIANT_DATA((float)((ulong)(2u << 1) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 1) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_PARALYSIS:
-                return new VARIANT_DATA((float)((ulong)(2u << 2) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 2) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_SLEEP:
-                return new VARIANT_DATA((float)((ulong)(2u << 3) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 3) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_SPIRITUALS:
-                return new VARIANT_DATA((float)((ulong)(2u << 4) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 4) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_MANUSA:
-                return new VARIANT_DATA((float)((ulong)(2u << 5) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 5) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_CLOUD_DUST:
-                return new VARIANT_DATA((float)((ulong)(2u << 6) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 6) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_GLARE:
-                return new VARIANT_DATA((float)((ulong)(2u << 7) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 7) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_BIKILT:
-                return new VARIANT_DATA((float)((ulong)(2u << 8) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 8) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_FUBAHA:
-                return new VARIANT_DATA((float)((ulong)(2u << 9) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 9) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_MAHOKANTA:
-                return new VARIANT_DATA((float)((ulong)(2u << 10) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 10) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_ACCUMULATE:
-                return new VARIANT_DATA((float)((ulong)(2u << 11) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 11) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_GUARD:
-                return new VARIANT_DATA((float)((ulong)(2u << 12) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 12) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_ODORIFUUJI:
-                return new VARIANT_DATA((float)((ulong)(2u << 13) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 13) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_MAHOTON:
-                return new VARIANT_DATA((float)((ulong)(2u << 14) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 14) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_DRAGORAM:
-                return new VARIANT_DATA((float)((ulong)(2u << 15) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 15) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_MOSYASU:
-                return new VARIANT_DATA((float)((ulong)(2u << 16) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 16) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_CONFUSE:
-                return new VARIANT_DATA((float)((ulong)(2u << 17) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 17) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_SKIPTURN:
-                return new VARIANT_DATA((float)((ulong)(2u << 18) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 18) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_MAGICBARRIER:
-                return new VARIANT_DATA((float)((ulong)(2u << 19) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 19) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_POISON_HIGH:
-                return new VARIANT_DATA((float)((ulong)(2u << 20) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 20) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_POISON:
-                return new VARIANT_DATA((float)((ulong)(2u << 21) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 21) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_CHG_DEFENCE:
-                return new VARIANT_DATA((float)((ulong)(2u << 22) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 22) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_CHG_AGILITY:
-                return new VARIANT_DATA((float)((ulong)(2u << 23) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 23) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_CURSE:
-                return new VARIANT_DATA((float)((ulong)(2u << 24) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 24) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_FIRESHIELD:
-                return new VARIANT_DATA((float)((ulong)(2u << 25) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 25) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_ICESHIELD:
-                return new VARIANT_DATA((float)((ulong)(2u << 26) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 26) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_BUKIMI_HIKARI:
-                return new VARIANT_DATA((float)((ulong)(2u << 27) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 27) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_KOORITSUKI:
-                return new VARIANT_DATA((float)((ulong)(2u << 28) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 28) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_HANKILT:
-                return new VARIANT_DATA((float)((ulong)(2u << 29) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 29) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_MIGAWARI:
-                return new VARIANT_DATA((float)((ulong)(2u << 30) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 30) & (ulong)((long)((ulong)mask)))); 
             case DQ_PLAYERAI_VALUE.STAT_TENCHI_KAMAE:
-                return new VARIANT_DATA((float)((ulong)(1u << 0) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((1u << 0) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_CHG_FOOL:
-                return new VARIANT_DATA((float)((ulong)(2u << 1) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 1) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_DODESUGATEN:
-                return new VARIANT_DATA((float)((ulong)(2u << 1) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 1) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_PESUKATORE:
-                return new VARIANT_DATA((float)((ulong)(2u << 2) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 2) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_DIVINE_SPELL:
-                return new VARIANT_DATA((float)((ulong)(2u << 3) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 3) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_MASK_DONTACT:
-                return new VARIANT_DATA((float)((ulong)(2u << 0) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 0) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_MASK_MANUSA:
-                return new VARIANT_DATA((float)((ulong)(2u << 0) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 0) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_MASK_BAD:
-                return new VARIANT_DATA((float)((ulong)(2u << 0) & (ulong)((long)((ulong)mask))));
+                return new VARIANT_DATA(((2u << 0) & (ulong)((long)((ulong)mask))));
             case DQ_PLAYERAI_VALUE.STAT_MASK_GOOD:
-                return new VARIANT_DATA((float)((ulong)(2u << 0) & (ulong)((long)((ulong)mask)))); 
+                return new VARIANT_DATA(((2u << 0) & (ulong)((long)((ulong)mask)))); 
             default:
                 return null;
         }
@@ -938,35 +938,35 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_DUMMY()
 	{
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_DUMMY {0}\n", (object)m_ValueID));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_DUMMY {0}\n", m_ValueID));
         return null;
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PLAYER_NUM_DEAD()
 	{
 		int count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, false, true, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_DEAD {0} = {1}\n", (object)m_ValueID, (object)count));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_DEAD {0} = {1}\n", m_ValueID, count));
         return new VARIANT_DATA(count);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PLAYER_NUM_ALIVE()
 	{
 		int count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, false, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_ALIVE {0} = {1}\n", (object)m_ValueID, (object)count));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM_ALIVE {0} = {1}\n", m_ValueID, count));
         return new VARIANT_DATA(count);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PLAYER_NUM()
 	{
 		int count = dq_battle.btlChrMan.ChooseGroup(GROUP_ID.HEROES, null, CALC_STACK_SIZE, true, true, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM {0} = {1}\n", (object)m_ValueID, (object)count));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_NUM {0} = {1}\n", m_ValueID, count));
         return new VARIANT_DATA(count);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_ENEMY_NUM_ALIVE()
 	{
 		int count = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.MONSTER, null, CALC_STACK_SIZE, true, false, false, -1, false);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_NUM_ALIVE {0} = {1}\n", (object)m_ValueID, (object)count));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_NUM_ALIVE {0} = {1}\n", m_ValueID, count));
         return new VARIANT_DATA(count);
 	}
 	
@@ -977,14 +977,14 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_RAND()
 	{
 		float rnd_rate = dq_player_ai.s_AIRnd.fGet();
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RAND {0} = {1}\n", (object)m_ValueID, (object)rnd_rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RAND {0} = {1}\n", m_ValueID, rnd_rate));
         return new VARIANT_DATA(rnd_rate);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RAND_ACTION()
 	{
 		float rnd_rate = dq_player_ai.s_AIRnd.fGet();
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RAND_ACTION {0} = {1}\n", (object)m_ValueID, (object)rnd_rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RAND_ACTION {0} = {1}\n", m_ValueID, rnd_rate));
         return new VARIANT_DATA(rnd_rate);
 	}
 	
@@ -1008,7 +1008,7 @@ public class CCalcStack
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_MAX_ATTACK {0} = {1}\n", (object)m_ValueID, (object)max_power));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PLAYER_MAX_ATTACK {0} = {1}\n", m_ValueID, max_power));
         return new VARIANT_DATA(max_power);
 	}
 	
@@ -1028,7 +1028,7 @@ public class CCalcStack
             power = dq_monster_ai._g_getCurrentPower(actor_info);
         }
         int attack = power;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTOR_ATTACK {0} = {1}\n", (object)m_ValueID, (object)attack));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTOR_ATTACK {0} = {1}\n", m_ValueID, attack));
         return new VARIANT_DATA(attack);
 	}
 	
@@ -1051,7 +1051,7 @@ public class CCalcStack
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_MAX_ATTACK {0} = {1}\n", (object)m_ValueID, (object)max_power));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_MAX_ATTACK {0} = {1}\n", m_ValueID, max_power));
         return new VARIANT_DATA(max_power);
 	}
 	
@@ -1074,97 +1074,97 @@ public class CCalcStack
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_MAX_DEFFENCE {0} = {1}\n", (object)m_ValueID, (object)max_defence));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ENEMY_MAX_DEFFENCE {0} = {1}\n", m_ValueID, max_defence));
         return new VARIANT_DATA(max_defence);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_EVENT()
 	{
 		int num = dq_ctrl_ext.IsRunEventBattle() ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_EVENT {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_EVENT {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_HP()
 	{
 		int value = dq_monster_ai._g_getCurrentHP(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_HP {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_HP {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MAXHP()
 	{
 		int value = dq_monster_ai._g_getMaxHP(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAXHP {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAXHP {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MP()
 	{
 		int value = dq_monster_ai._g_getCurrentMP(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MP {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MP {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MAXMP()
 	{
 		int value = dq_monster_ai._g_getMaxMP(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAXMP {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAXMP {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_ATTACK()
 	{
 		int value = dq_monster_ai._g_getCurrentStrength(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ATTACK {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ATTACK {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_ATTACK_DEF()
 	{
 		int value = dq_monster_ai._g_getStrength(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ATTACK_DEF {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ATTACK_DEF {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_DEFFENCE()
 	{
 		int value = dq_monster_ai._g_getCurrentStamina(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_DEFFENCE {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_DEFFENCE {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_DEFFENCE_DEF()
 	{
 		int value = dq_monster_ai._g_getStamina(m_pGetCharInfo);
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_DEFFENCE_DEF {0} = {1}\n", (object)m_ValueID, (object)value));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_DEFFENCE_DEF {0} = {1}\n", m_ValueID, value));
         return new VARIANT_DATA(value);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_STATE_LOW()
 	{
 		int num = (int)dq_monster_ai._g_getCurrentStatus(m_pGetCharInfo);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_LOW {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_LOW {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_TAME()
 	{
 		int num = dq_monster_ai._g_getTameLevel(m_pGetCharInfo);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TAME {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TAME {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_UNITID()
 	{
 		int unit_id = m_pGetCharInfo.unit_id;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_UNITID {0} = {1}\n", (object)m_ValueID, (object)unit_id));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_UNITID {0} = {1}\n", m_ValueID, unit_id));
         return new VARIANT_DATA(unit_id);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_KYOUHU()
 	{
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_KYOUHU {0} = {1}\n", (object)m_ValueID, (object)0));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_KYOUHU {0} = {1}\n", m_ValueID, 0));
         return null;
 	}
 	
@@ -1179,7 +1179,7 @@ public class CCalcStack
         target_info.SetCharaInfo(m_pGetCharInfo);
         int tameDefense = target_info.GetTameDefense();
         float rate = btl_calc.baclMonsterTameMulDamage(effectiveTameLevel, tameDefense);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STAT_REGIST_TENSYON_RATE {0} = {1}\n", (object)m_ValueID, (object)rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STAT_REGIST_TENSYON_RATE {0} = {1}\n", m_ValueID, rate));
         return new VARIANT_DATA(rate);
 	}
 	
@@ -1188,76 +1188,76 @@ public class CCalcStack
 		BTL_TARGET_INFO target_info = new BTL_TARGET_INFO();
         target_info.SetCharaInfo(m_pGetCharInfo);
         int tameDefense = target_info.GetTameDefense();
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STAT_REGIST_TENSYON {0} = {1}\n", (object)m_ValueID, (object)tameDefense));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STAT_REGIST_TENSYON {0} = {1}\n", m_ValueID, tameDefense));
         return new VARIANT_DATA(tameDefense);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_STAT_REGIST_ACT()
 	{
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STAT_REGIST_ACT {0} = {1}\n", (object)m_ValueID, (object)0));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STAT_REGIST_ACT {0} = {1}\n", m_ValueID, 0));
         return null;
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MOUDOKU()
 	{
 		int num = m_pGetCharInfo.CheckState(2097152L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MOUDOKU {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MOUDOKU {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MAHI()
 	{
 		int num = m_pGetCharInfo.CheckState(8L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAHI {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAHI {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_NEMURI()
 	{
 		int num = m_pGetCharInfo.CheckState(16L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_NEMURI {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_NEMURI {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_KONRAN()
 	{
 		int num = m_pGetCharInfo.CheckState(262144L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_KONRAN {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_KONRAN {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_FUBAHA()
 	{
 		int num = m_pGetCharInfo.CheckState(201327616L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_FUBAHA {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_FUBAHA {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MAHOTON()
 	{
 		int num = m_pGetCharInfo.CheckState(32768L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAHOTON {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MAHOTON {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_MANUSA()
 	{
 		int num = m_pGetCharInfo.CheckState(448L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MANUSA {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_MANUSA {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_PATH1()
 	{
 		int num = m_pGetCharInfo.CheckState(524288L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PATH1 {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_PATH1 {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_BAIKIRUTO()
 	{
 		int num = m_pGetCharInfo.CheckState(512L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_BAIKIRUTO {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_BAIKIRUTO {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1267,7 +1267,7 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_SUKARA()
 	{
 		int num = dq_monster_ai._g_getCurrentStamina(m_pGetCharInfo) > dq_monster_ai._g_getStamina(m_pGetCharInfo) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_SUKARA {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_SUKARA {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1277,97 +1277,97 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_RUKANI()
 	{
 		int num = dq_monster_ai._g_getCurrentStamina(m_pGetCharInfo) < dq_monster_ai._g_getStamina(m_pGetCharInfo) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RUKANI {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RUKANI {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USE_DANCE()
 	{
 		int num = dq_player_ai.CanUseFlagAction(m_pGetCharInfo, 4u, null, false) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_DANCE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_DANCE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_NOTDANCE()
 	{
 		int num = m_pGetCharInfo.CheckState(34359754752L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_NOTDANCE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_NOTDANCE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USE_FIRE_S()
 	{
 		int num = dq_player_ai.CanUseFlagAction(m_pGetCharInfo, 2048u, null, false) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_FIRE_S {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_FIRE_S {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_STATE_FIRE_S()
 	{
 		int num = m_pGetCharInfo.CheckState(67109888L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_FIRE_S {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_FIRE_S {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USE_ICE_S()
 	{
 		int num = dq_player_ai.CanUseFlagAction(m_pGetCharInfo, 32768u, null, false) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_ICE_S {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_ICE_S {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_STATE_ICE_S()
 	{
 		int num = m_pGetCharInfo.CheckState(134218752L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_ICE_S {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_ICE_S {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_STATE_DUMMY()
 	{
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_DUMMY {0} = {1}\n", (object)m_ValueID, (object)0));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_STATE_DUMMY {0} = {1}\n", m_ValueID, 0));
         return null;
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_NOT_MOVE()
 	{
 		int num = !m_pGetCharInfo.CanAction(false, true) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_NOT_MOVE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_NOT_MOVE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USEFIRE()
 	{
 		int num = dq_player_ai.CanUseFlagAction(m_pGetCharInfo, 8u, null, true) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEFIRE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEFIRE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USEMASIC()
 	{
 		int num = dq_player_ai.CanUseFlagAction(m_pGetCharInfo, 2u, null, true) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEMASIC {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEMASIC {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USEATTACK()
 	{
 		int num = dq_player_ai.CanUseFlagAction(m_pGetCharInfo, 16u, null, true) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEATTACK {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEATTACK {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USEHEAL()
 	{
 		int num = dq_player_ai.CanUseHeal(m_pGetCharInfo, null, false) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEHEAL {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEHEAL {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USEREVIVE()
 	{
 		int num = dq_player_ai.CanUseRevive(m_pGetCharInfo, null, false) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEREVIVE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USEREVIVE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1386,7 +1386,7 @@ public class CCalcStack
             check = 0;
         }
         int num = check;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_MAX {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_MAX {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1404,7 +1404,7 @@ public class CCalcStack
             check = 0;
         }
         int num = check;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_HIGH_IPPO {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_HIGH_IPPO {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1421,28 +1421,28 @@ public class CCalcStack
             check = 0;
         }
         int num = check;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_SUPER {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_SUPER {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_TENSION_LEVEL()
 	{
 		int num = dq_monster_ai._g_getTameLevel(m_pGetCharInfo);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_LEVEL {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_TENSION_LEVEL {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_POISON()
 	{
 		int num = m_pGetCharInfo.CheckState(4194304L) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_POISON {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_POISON {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_USE_ITETHUKUHADOU()
 	{
 		int num = dq_player_ai.CanUseTypeAction(m_pGetCharInfo, ACTION_EFFECT_E.ITETSUKU_HADOU, null, false) ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_ITETHUKUHADOU {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_USE_ITETHUKUHADOU {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1470,7 +1470,7 @@ public class CCalcStack
         {
             hit_rate = rev_rslt.GetHealHpRate();
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_HITRATE {0} = {1}\n", (object)m_ValueID, (object)hit_rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_HITRATE {0} = {1}\n", m_ValueID, hit_rate));
         return new VARIANT_DATA(hit_rate);
 	}
 	
@@ -1512,7 +1512,7 @@ public class CCalcStack
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DMG {0} = {1}\n", (object)m_ValueID, (object)damage));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DMG {0} = {1}\n", m_ValueID, damage));
         return new VARIANT_DATA(damage);
 	}
 	
@@ -1595,9 +1595,9 @@ public class CCalcStack
                                 larger = current_power;
                             }
                             float add_value = larger;
-                            float base_value = (float)resultValue;
+                            float base_value = resultValue;
                             resultValue = (int)((base_value + add_value) / 4f);
-                            arg = string.Format("D {0} = {1} + {2} / 4", (object)resultValue, (object)base_value, (object)add_value);
+                            arg = string.Format("D {0} = {1} + {2} / 4", resultValue, base_value, add_value);
                             // The attack counts as a kill when the target's HP before the action
                             // is no more than the recomputed damage.
                             if (b_info.GetHP() <= resultValue)
@@ -1621,11 +1621,11 @@ public class CCalcStack
                                 larger = current_power;
                             }
                             float add_value = larger;
-                            float base_value = (float)resultValue;
+                            float base_value = resultValue;
                             // The stronger variants halve instead of quartering. The same figures
                             // of 40 and 70 give (40 + 70) / 2 = 55.
                             resultValue = (int)((base_value + add_value) / 2f);
-                            arg = string.Format("D {0} = {1} + {2} / 2", (object)resultValue, (object)base_value, (object)add_value);
+                            arg = string.Format("D {0} = {1} + {2} / 2", resultValue, base_value, add_value);
                             if (b_info.GetHP() <= resultValue)
                             {
                                 kill = 1;
@@ -1644,14 +1644,14 @@ public class CCalcStack
                 }
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_KILL {0} = {1} {2}\n", (object)m_ValueID, (object)kill, (object)arg));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_KILL {0} = {1} {2}\n", m_ValueID, kill, arg));
         return new VARIANT_DATA(kill);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_DEATH()
 	{
 		int num = death_rslt ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEATH {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEATH {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1667,7 +1667,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HEAL {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HEAL {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1766,7 +1766,7 @@ public class CCalcStack
                 weight = 0.5f;
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE {0} = {1}\n", (object)m_ValueID, (object)weight));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE {0} = {1}\n", m_ValueID, weight));
         return new VARIANT_DATA(weight);
 	}
 	
@@ -1777,7 +1777,7 @@ public class CCalcStack
         {
             heal_rate = rev_rslt.GetHealHpRate();
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE_HP_RATE {0} = {1}\n", (object)m_ValueID, (object)heal_rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_REVIVE_HP_RATE {0} = {1}\n", m_ValueID, heal_rate));
         return new VARIANT_DATA(heal_rate);
 	}
 	
@@ -1796,7 +1796,7 @@ public class CCalcStack
                 num = 0;
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ADDSTATE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ADDSTATE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1810,7 +1810,7 @@ public class CCalcStack
         {
             num = 1;
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_SUBSTATE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_SUBSTATE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1826,7 +1826,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MP_DMG {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MP_DMG {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1842,13 +1842,13 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MP_HEAL {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MP_HEAL {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_ACTIONMP()
 	{
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTIONMP {0} = {1}\n", (object)m_ValueID, (object)ai_used_mp));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTIONMP {0} = {1}\n", m_ValueID, ai_used_mp));
         return new VARIANT_DATA(ai_used_mp);
 	}
 	
@@ -1858,7 +1858,7 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_ACTIONMP_S()
 	{
 		float mp_rate = ai_used_mp / 100f;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTIONMP_S {0} = {1}\n", (object)m_ValueID, (object)mp_rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTIONMP_S {0} = {1}\n", m_ValueID, mp_rate));
         return new VARIANT_DATA(mp_rate);
 	}
 	
@@ -1874,7 +1874,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEF_HENKA {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEF_HENKA {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1890,7 +1890,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_AGI_HENKA {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_AGI_HENKA {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1906,7 +1906,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEF_HENKA_RATE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEF_HENKA_RATE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1922,7 +1922,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_AGI_HENKA_RATE {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_AGI_HENKA_RATE {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1938,7 +1938,7 @@ public class CCalcStack
             value = 0;
         }
         int num = value;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_TAME_HENKA {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_TAME_HENKA {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -1952,14 +1952,14 @@ public class CCalcStack
 		{
 			num = 1;
 		}
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_TAME_HENKA {0} = {1}\n", (object)m_ValueID, (object)num));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_TAME_HENKA {0} = {1}\n", m_ValueID, num));
 		return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_HP()
 	{
 		int hp = a_info.GetHP();
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HP {0} = {1}\n", (object)m_ValueID, (object)hp));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HP {0} = {1}\n", m_ValueID, hp));
 		return new VARIANT_DATA(hp);
 	}
 	
@@ -1968,16 +1968,16 @@ public class CCalcStack
 	/// </summary>
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_HP_RATE()
 	{
-		float hp = (float)a_info.GetHP();
-        float rate = hp / (float)a_info.GetMaxHP();
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HP_RATE {0} = {1}\n", (object)m_ValueID, (object)rate));
+		float hp = a_info.GetHP();
+        float rate = hp / a_info.GetMaxHP();
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_HP_RATE {0} = {1}\n", m_ValueID, rate));
         return new VARIANT_DATA(rate);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_MP()
 	{
 		int mp = a_info.GetMP();
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MP {0} = {1}\n", (object)m_ValueID, (object)mp));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MP {0} = {1}\n", m_ValueID, mp));
 		return new VARIANT_DATA(mp);
 	}
 	
@@ -1995,7 +1995,7 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_STATE_LOW()
 	{
 		int status_low = (int)a_info.GetStatus();
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_LOW {0} = {1}\n", (object)m_ValueID, (object)status_low));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_LOW {0} = {1}\n", m_ValueID, status_low));
         return new VARIANT_DATA(status_low);
 	}
 	
@@ -2003,28 +2003,28 @@ public class CCalcStack
 	{
 		// The high word of the status, shifted down into 32 bits.
 		int status_high = (int)(a_info.GetStatus() >> 32);
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_HIGH {0} = {1}\n", (object)m_ValueID, (object)status_high));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_STATE_HIGH {0} = {1}\n", m_ValueID, status_high));
         return new VARIANT_DATA(status_high);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_TAME()
 	{
 		int tame = a_info.GetTame();
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_TAME {0} = {1}\n", (object)m_ValueID, (object)tame));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_TAME {0} = {1}\n", m_ValueID, tame));
 		return new VARIANT_DATA(tame);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_DEF()
 	{
 		int defensePts = a_info.GetDefensePts();
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEF {0} = {1}\n", (object)m_ValueID, (object)defensePts));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_DEF {0} = {1}\n", m_ValueID, defensePts));
 		return new VARIANT_DATA(defensePts);
 	}
 		
 	public VARIANT_DATA _PLAYERAI_VALUE_RESULT_AGI()
 	{
 		int agilityPts = a_info.GetAgilityPts();
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_AGI {0} = {1}\n", (object)m_ValueID, (object)agilityPts));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_AGI {0} = {1}\n", m_ValueID, agilityPts));
 		return new VARIANT_DATA(agilityPts);
 	}
 	
@@ -2038,7 +2038,7 @@ public class CCalcStack
         {
             num = 1;
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_JIBAKU {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_JIBAKU {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
@@ -2048,14 +2048,14 @@ public class CCalcStack
 	public VARIANT_DATA _PLAYERAI_VALUE_ACTION_NORMAL()
 	{
 		int num = normal_action_id == result.GetActionID() ? 1 : 0;
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_NORMAL {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_NORMAL {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 	
 	public VARIANT_DATA _PLAYERAI_VALUE_ACTION_ID()
 	{
 		int actionID = (int)result.GetActionID();
-		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_ID {0} = {1}\n", (object)m_ValueID, (object)actionID));
+		dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_ID {0} = {1}\n", m_ValueID, actionID));
 		return new VARIANT_DATA(actionID);
 	}
 	
@@ -2147,7 +2147,7 @@ public class CCalcStack
                 rate = history_rates[i];
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_HISTORY {0} = {1}\n", (object)m_ValueID, (object)rate));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_ACTION_HISTORY {0} = {1}\n", m_ValueID, rate));
         return new VARIANT_DATA(rate);
 	}
 	
@@ -2180,7 +2180,7 @@ public class CCalcStack
                 num = 1;
             }
         }
-        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MAX_KILL {0} = {1}\n", (object)m_ValueID, (object)num));
+        dq_player_ai.AI_PRINTF(string.Format("AI: _PLAYERAI_VALUE_RESULT_MAX_KILL {0} = {1}\n", m_ValueID, num));
         return new VARIANT_DATA(num);
 	}
 }

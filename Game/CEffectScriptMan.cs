@@ -394,10 +394,10 @@ public class CEffectScriptMan : CppClass
 						// When the texture is not cached, the code first checks that the stack can
 						// hold the space and returns 0 without registering a base if it cannot.
 						// The slot, already filled at this point, is emptied again.
-						BytePtr header = (BytePtr)st.AllocTest(fsize1 / 16 + 1);
+						BytePtr header = st.AllocTest(fsize1 / 16 + 1);
 						if (header != BytePtr.Null)
 						{
-							header = (BytePtr)st.Alloc64(fsize1 / 16 + 1);
+							header = st.Alloc64(fsize1 / 16 + 1);
 						}
 						else
 						{
@@ -795,7 +795,7 @@ public class CEffectScriptMan : CppClass
 	{
 		if (this.work_stack == null || del == null)
 			return;
-		this.work_stack.Free((object)del);
+		this.work_stack.Free(del);
 	}
 
 	// キャラを確保

@@ -22,7 +22,7 @@ public class CEvent
 	}
 	public virtual bool Step()
 	{
-		return Step((object)null);
+		return Step(null);
 	}
 
 	public virtual bool Step(object obj)

@@ -12,7 +12,7 @@ public class CMapSprite : CppClass
 		short num2 = (short)num;
 		this.tw = num2;
 		this.tt = (short)num;
-		this.tl = (short)num2;
+		this.tl = num2;
 		this.vx = 1024f;
 		this.vy = 768f;
 		this.vw = 0f;

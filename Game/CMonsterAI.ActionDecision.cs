@@ -657,7 +657,7 @@ public partial class CMonsterAI : CppClass {
 		pCharInfo.sts_param.use_item_who = -1;
 
 		bool isParty = false;
-		if ((int)pCharInfo.group_id == 0 || pCharInfo.group_id == GROUP_ID.NPC) {
+		if (pCharInfo.group_id == 0 || pCharInfo.group_id == GROUP_ID.NPC) {
 			isParty = true;
 		}
 
@@ -899,7 +899,7 @@ public partial class CMonsterAI : CppClass {
 		_2ndchk_Init(pCharInfo);
 
 		// Group 0 and NPC act against monsters. Every other group acts against the player side.
-		if ((int)pCharInfo.group_id == 0 || pCharInfo.group_id == GROUP_ID.NPC) {
+		if (pCharInfo.group_id == 0 || pCharInfo.group_id == GROUP_ID.NPC) {
 			return _2ndchk_special_against_monster();
 		}
 
@@ -943,7 +943,7 @@ public partial class CMonsterAI : CppClass {
 		}
 
 		// Action id 0 means the normal attack, which skips every other check.
-		if ((int)ai_params.action_id == 0) {
+		if (ai_params.action_id == 0) {
 			_decideNormalAttack2 (pCharInfo);
 			return true;
 		}
@@ -1005,7 +1005,7 @@ public partial class CMonsterAI : CppClass {
 		}
 			
 
-        switch ((INTELLIGENCE)ai_params.p_monster_data.intelligence) {
+        switch (ai_params.p_monster_data.intelligence) {
             case INTELLIGENCE.MAN:
                 if (_1stchk_man(pCharInfo) == false)
                 {
@@ -1024,7 +1024,7 @@ public partial class CMonsterAI : CppClass {
                 break;
         }
 
-		if (SecondCheck(pCharInfo, (INTELLIGENCE)ai_params.p_monster_data.intelligence) == false) {
+		if (SecondCheck(pCharInfo, ai_params.p_monster_data.intelligence) == false) {
             return false;
 		}
 

@@ -42,7 +42,7 @@ public partial class CMonsterAI : CppClass
 									ai_params.p_monster_data = null;
 									if (charaInfo.group_id != BTL_GROUP_ID.A)
 									{
-										ai_params.p_monster_data = getMonsterDataPtr((int)charaInfo.unit_id);
+										ai_params.p_monster_data = getMonsterDataPtr(charaInfo.unit_id);
 									}
 								}
 								else
@@ -65,7 +65,7 @@ public partial class CMonsterAI : CppClass
 										standbyParams.while_round_action_status = 0;
 										if (charaInfo.group_id != BTL_GROUP_ID.A)
 										{
-											standbyParams.p_monster_data = getMonsterDataPtr((int)charaInfo.unit_id);
+											standbyParams.p_monster_data = getMonsterDataPtr(charaInfo.unit_id);
 										}
 									}
 								}
@@ -146,7 +146,7 @@ public partial class CMonsterAI : CppClass
 								charaInfo.ai_params.roundFlags = 0u;
 								if (charaInfo.GetUnitCategory() != UNIT_CATEGORY.HERO)
 								{
-									charaInfo.ai_params.p_monster_data = getMonsterDataPtr((int)charaInfo.unit_id);
+									charaInfo.ai_params.p_monster_data = getMonsterDataPtr(charaInfo.unit_id);
 								}
 								if (charaInfo.ai_params.action_id == ACTION_LIST_E.NULL)
 								{
@@ -554,7 +554,7 @@ public partial class CMonsterAI : CppClass
 		new_chara_info.ai_params.roundFlags = 0u;
 		if (new_chara_info.group_id != BTL_GROUP_ID.A)
 		{
-			new_chara_info.ai_params.p_monster_data = getMonsterDataPtr((int)new_chara_info.unit_id);
+			new_chara_info.ai_params.p_monster_data = getMonsterDataPtr(new_chara_info.unit_id);
 		}
 		// The newcomer takes m_pCurrent's priority and is linked straight after it, so it acts
 		// next. This requires m_pCurrent and m_pCurrent.next to be non-null.
@@ -566,7 +566,7 @@ public partial class CMonsterAI : CppClass
 		// The queue key is the group in the high byte and the list index in the low byte. For
 		// example, group 2 with index 3 gives 0x0203 = 515. The entry is inserted before the first
 		// larger key, or before the 65535 sentinel.
-		ushort priorityQueue = (ushort)(((int)new_chara_info.group_id & 255) << 8 | (int)(new_chara_info.group_list_id & 255));
+		ushort priorityQueue = (ushort)(((int)new_chara_info.group_id & 255) << 8 | (new_chara_info.group_list_id & 255));
 		ACTION_CHAR_LIST queueEntry = this.m_head;
 		while (queueEntry.nextQueue != null)
 		{
@@ -807,7 +807,7 @@ public partial class CMonsterAI : CppClass
 				if (isPlayer && ai_params.action_id > ACTION_LIST_E.NULL)
 				{
 					// Player unit ids are offset by 1000 in the command history.
-					dq_player_ai.PlayerAIParam.AddAICommandHistory((int)(this.m_pCurrent.pCharInfo.unit_id - 1000), this.m_pCurrent.pCharInfo.ai_params.action_id);
+					dq_player_ai.PlayerAIParam.AddAICommandHistory((this.m_pCurrent.pCharInfo.unit_id - 1000), this.m_pCurrent.pCharInfo.ai_params.action_id);
 				}
 			}
 		}

@@ -943,8 +943,8 @@ public partial class CMonsterAI : CppClass
         if (false == pList.alive) return false;
         if (false != pList.killRequest) return false;
         if (false != pList.firstPriority) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id < GROUP_ID.MONSTER_A) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id > GROUP_ID.MONSTER_D) return false;
+        if (pList.pCharInfo.group_id < GROUP_ID.MONSTER_A) return false;
+        if (pList.pCharInfo.group_id > GROUP_ID.MONSTER_D) return false;
         if (dq_monster_ai._g_getCurrentHP(pList.pCharInfo) <= 0) return false;
         return true;
     }
@@ -954,8 +954,8 @@ public partial class CMonsterAI : CppClass
         if (false == pList.alive) return false;
         if (false != pList.killRequest) return false;
         if (false != pList.firstPriority) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id < GROUP_ID.HEROES) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id > GROUP_ID.NPC) return false;
+        if (pList.pCharInfo.group_id < GROUP_ID.HEROES) return false;
+        if (pList.pCharInfo.group_id > GROUP_ID.NPC) return false;
         if (dq_monster_ai._g_getCurrentHP(pList.pCharInfo) <= 0) return false;
         return true;
     }
@@ -965,7 +965,7 @@ public partial class CMonsterAI : CppClass
         if (false == pList.alive) return false;
         if (false != pList.killRequest) return false;
         if (false != pList.firstPriority) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id != GROUP_ID.HEROES) return false;
+        if (pList.pCharInfo.group_id != GROUP_ID.HEROES) return false;
         if (dq_monster_ai._g_getCurrentHP(pList.pCharInfo) <= 0) return false;
         return true;
     }
@@ -989,8 +989,8 @@ public partial class CMonsterAI : CppClass
     {
         if (!pList.pCharInfo) return false;
         if (pList.pCharInfo.unit_id < 0) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id < GROUP_ID.MONSTER_A) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id > GROUP_ID.MONSTER_D) return false;
+        if (pList.pCharInfo.group_id < GROUP_ID.MONSTER_A) return false;
+        if (pList.pCharInfo.group_id > GROUP_ID.MONSTER_D) return false;
         if (false == pList.alive) return true;
         if (false != pList.killRequest) return true;
         if (dq_monster_ai._g_getCurrentHP(pList.pCharInfo) > 0) return false;
@@ -1001,8 +1001,8 @@ public partial class CMonsterAI : CppClass
     {
         if (!pList.pCharInfo) return false;
         if (pList.pCharInfo.unit_id < 0) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id < GROUP_ID.HEROES) return false;
-        if ((GROUP_ID)pList.pCharInfo.group_id > GROUP_ID.NPC) return false;
+        if (pList.pCharInfo.group_id < GROUP_ID.HEROES) return false;
+        if (pList.pCharInfo.group_id > GROUP_ID.NPC) return false;
         if (false == pList.alive) return true;
         if (false != pList.killRequest) return true;
         if (dq_monster_ai._g_getCurrentHP(pList.pCharInfo) > 0) return false;

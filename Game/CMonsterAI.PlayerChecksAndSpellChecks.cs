@@ -226,7 +226,7 @@ public partial class CMonsterAI : CppClass
                     {
 
                         // The frighten value of the monster picks the row of the threat table.
-                        BATTLE_TABLE.THREAT_RATE rate = getBattleTablePtr().aThreatRate[(int)param.p_monster_data.frighten];
+                        BATTLE_TABLE.THREAT_RATE rate = getBattleTablePtr().aThreatRate[param.p_monster_data.frighten];
                         // レベル差で結果テーブルを選ぶ
                         int level = rate.level;
                         int sel;

@@ -379,7 +379,7 @@ public partial class CMonsterAI : CppClass
         }
         // general_parameter[1] is the number needed, truncated to int, so a value of 0 or less
         // always passes.
-        count_need = (int)m_pOwn.ai_params.p_action_data.general_parameter[1];
+        count_need = m_pOwn.ai_params.p_action_data.general_parameter[1];
         if (count_same_group >= count_need)
         {
             _markAllChar();
@@ -511,7 +511,7 @@ public partial class CMonsterAI : CppClass
         {
             max_for_call = 0;
         }
-        max_call = (int)param.p_action_data.general_parameter[0];
+        max_call = param.p_action_data.general_parameter[0];
         if (max_call < 0)
         {
             max_call = 0;
@@ -562,8 +562,8 @@ public partial class CMonsterAI : CppClass
         // of 0 ends the list, so a zero first count calls with num_call_unit 0.
         for (i = 0; i < 2; i++)
         {
-            target_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID((int)param.p_action_data.general_parameter[i * 2]);
-            wk = (int)param.p_action_data.general_parameter[i * 2 + 1];
+            target_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(param.p_action_data.general_parameter[i * 2]);
+            wk = param.p_action_data.general_parameter[i * 2 + 1];
             if (wk == 0)
             {
                 break;
@@ -616,8 +616,8 @@ public partial class CMonsterAI : CppClass
         num_call_unit = 0;
         for (i = 0; i < 2; i++)
         {
-            target_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID((int)param.p_action_data.general_parameter[i * 2]);
-            wk = (int)param.p_action_data.general_parameter[i * 2 + 1];
+            target_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(param.p_action_data.general_parameter[i * 2]);
+            wk = param.p_action_data.general_parameter[i * 2 + 1];
             if (wk == 0)
             {
                 break;
@@ -1063,8 +1063,8 @@ public partial class CMonsterAI : CppClass
         total_num = 0;
         for (i = 0; i < 2; ++i)
         {
-            target_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID((int)param.p_action_data.general_parameter[i * 2]);
-            wk = (int)param.p_action_data.general_parameter[i * 2 + 1];
+            target_unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(param.p_action_data.general_parameter[i * 2]);
+            wk = param.p_action_data.general_parameter[i * 2 + 1];
             if (wk == 0)
             {
                 break;
@@ -1232,7 +1232,7 @@ public partial class CMonsterAI : CppClass
         int[] id_list;
         int cnt;
         int result;
-        param_value = (int)m_pOwn.ai_params.p_action_data.general_parameter[0];
+        param_value = m_pOwn.ai_params.p_action_data.general_parameter[0];
         // The C variant turns the monster ID into a unit ID before the memory check. The D variant
         // passes the raw parameter instead.
         id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(param_value);
@@ -1262,7 +1262,7 @@ public partial class CMonsterAI : CppClass
         m_pOwn.ai_params.direction = run_direction_store;
         if (m_cChar[(int)m_pOwn.group_id] == 8)
         {
-            param_value = (int)m_pOwn.ai_params.p_action_data.general_parameter[0];
+            param_value = m_pOwn.ai_params.p_action_data.general_parameter[0];
             id_list = new int[12];
             cnt = 1;
             id_list[0] = param_value;
@@ -1350,7 +1350,7 @@ public partial class CMonsterAI : CppClass
         // CanAction returns true for is enough to trigger.
         for (i = 0; i < 4; ++i)
         {
-            id = (int)m_pOwn.ai_params.p_action_data.general_parameter[i];
+            id = m_pOwn.ai_params.p_action_data.general_parameter[i];
             unit_id = dq_battle_data.btlMonsterParam.MonsterIDtoUnitID(id);
             for (ii = 0; ii < chara_count; ++ii)
             {

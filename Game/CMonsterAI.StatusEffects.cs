@@ -268,19 +268,19 @@ public partial class CMonsterAI : CppClass
 		{
 			ai_params.cause_stat_chg[iStatus] = actionID;
 			ai_params.stat_chg_by[iStatus] = actionChara;
-			if ((set_flags.on & 137438953472L) != (long)0)
+			if ((set_flags.on & 137438953472L) != 0)
 			{
 				pCharInfo.CalcDefence();
 			}
-			if ((set_flags.off & 8388608L) != (long)0)
+			if ((set_flags.off & 8388608L) != 0)
 			{
 				pCharInfo.RecoverDefense();
 			}
-			if ((set_flags.off & 16777216L) != (long)0)
+			if ((set_flags.off & 16777216L) != 0)
 			{
 				pCharInfo.RecoverAgility();
 			}
-			if ((set_flags.off & 4096L) != (long)0)
+			if ((set_flags.off & 4096L) != 0)
 			{
 				pCharInfo.ResetTameLevel();
 			}
@@ -363,7 +363,7 @@ public partial class CMonsterAI : CppClass
 		long on_bits = set_flags.on;
 		// The fighter changes only if one of the status's on bits is currently set. Otherwise the
 		// timer, substatus and cause are left unchanged.
-		if ((new_status_flag & on_bits) != (long)0)
+		if ((new_status_flag & on_bits) != 0)
 		{
 			new_status_flag &= ~on_bits;
 			if (substatus_type > 0)
@@ -373,15 +373,15 @@ public partial class CMonsterAI : CppClass
 			if (!is_test)
 			{
 				ai_params.status_flag = new_status_flag;
-				if ((on_bits & 8388608L) != (long)0)
+				if ((on_bits & 8388608L) != 0)
 				{
 					pCharInfo.RecoverDefense();
 				}
-				if ((on_bits & 16777216L) != (long)0)
+				if ((on_bits & 16777216L) != 0)
 				{
 					pCharInfo.RecoverAgility();
 				}
-				if ((on_bits & 4096L) != (long)0)
+				if ((on_bits & 4096L) != 0)
 				{
 					pCharInfo.ResetTameLevel();
 				}
@@ -444,7 +444,7 @@ public partial class CMonsterAI : CppClass
 				int turn_idx = timer - 1;
 				if (turn_idx < 4)
 				{
-					BATTLE_TABLE.RECOVER_STAT_RATE stat_rate = this.getBattleTablePtr().aRecoverStatRate[(int)(recover_pattern - RECOVER_PATTERN.A), turn_idx];
+					BATTLE_TABLE.RECOVER_STAT_RATE stat_rate = this.getBattleTablePtr().aRecoverStatRate[(recover_pattern - RECOVER_PATTERN.A), turn_idx];
 					byte b;
 					if (pCharInfo.IsSide() == GROUP_ABSID.PLAYER)
 					{
@@ -454,7 +454,7 @@ public partial class CMonsterAI : CppClass
 					{
 						b = stat_rate.monster;
 					}
-					rate = (int)b;
+					rate = b;
 				}
 				if (rate >= dq_monster_ai.AIRandI(1, 8))
 				{
@@ -493,15 +493,15 @@ public partial class CMonsterAI : CppClass
 		bool recovered = false;
 		// At most one of these statuses is checked per turn start, in the order 3, then 4, then
 		// 18. Status 18 is checked only when the 524288 bit is clear.
-		if ((cur_status & 8L) != (long)0)
+		if ((cur_status & 8L) != 0)
 		{
 			recovered = this.statRecover(this.m_pCurrent.pCharInfo, 3, false);
 		}
-		else if ((cur_status & 16L) != (long)0)
+		else if ((cur_status & 16L) != 0)
 		{
 			recovered = this.statRecover(this.m_pCurrent.pCharInfo, 4, false);
 		}
-		else if ((cur_status & 524288L) == (long)0 && (cur_status & 262144L) != (long)0)
+		else if ((cur_status & 524288L) == 0 && (cur_status & 262144L) != 0)
 		{
 			recovered = this.statRecover(this.m_pCurrent.pCharInfo, 18, false);
 		}
@@ -532,14 +532,14 @@ public partial class CMonsterAI : CppClass
 		BTL_AI_PARAM ai_params = this.m_pCurrent.pCharInfo.ai_params;
 		long status_flag = ai_params.status_flag;
 		// While the 524288 bit is set, no end-of-turn recovery happens.
-		if ((cur_status & 524288L) != (long)0)
+		if ((cur_status & 524288L) != 0)
 		{
 			return 0L;
 		}
 		bool another_recovered = false;
 		for (int i = 0; i < CMonsterAI.ai_prm_pair_tbl.Length; i++)
 		{
-			if ((cur_status & CMonsterAI.ai_prm_pair_tbl[i].bs) != (long)0)
+			if ((cur_status & CMonsterAI.ai_prm_pair_tbl[i].bs) != 0)
 			{
 				// The result is passed along, so once one status recovers, later statuses in the
 				// table can recover only if their timer is still negative. The last result is the
@@ -566,12 +566,12 @@ public partial class CMonsterAI : CppClass
 		BTL_AI_PARAM ai_params = this.m_pCurrent.pCharInfo.ai_params;
 		long status_flag = ai_params.status_flag;
 		bool another_recovered = false;
-		if ((cur_status & 524288L) != (long)0)
+		if ((cur_status & 524288L) != 0)
 		{
 			another_recovered = this.statRecover(this.m_pCurrent.pCharInfo, 19, false);
 		}
 		// Status 8 is skipped in any turn where status 19 recovered.
-		if (!another_recovered && (cur_status & 256L) != (long)0)
+		if (!another_recovered && (cur_status & 256L) != 0)
 		{
 			another_recovered = this.statRecover(this.m_pCurrent.pCharInfo, 8, another_recovered);
 		}
@@ -648,7 +648,7 @@ public partial class CMonsterAI : CppClass
 		long cleared_bits = status_flag & changed_bits;
 		// The 262160 mask covers the bits of statuses 4 and 18 together, so this block runs only
 		// when one of them was really cleared.
-		if ((cleared_bits & 262160L) != (long)0)
+		if ((cleared_bits & 262160L) != 0)
 		{
 			ai_params.roundFlags |= 256;
 			pCharInfo.AdjustStatusAll(status_flag, false, false, false);
@@ -690,7 +690,7 @@ public partial class CMonsterAI : CppClass
 		{
 			// Walks the name table backwards, so marks appear in reverse table order.
 			ACTION_STATUS_NAME status_name = action_status_name[name_num - (i + 1)];
-			if ((status_name.status & status) != (long)0)
+			if ((status_name.status & status) != 0)
 			{
 				marks += status_name.mark;
 			}
@@ -706,7 +706,7 @@ public partial class CMonsterAI : CppClass
 		for (int i = 0; i < name_num; i++)
 		{
 			ACTION_STATUS_NAME status_name = action_status_name[name_num - (i + 1)];
-			if ((status_name.status & status) != (long)0 && !string.IsNullOrEmpty(status_name.mark))
+			if ((status_name.status & status) != 0 && !string.IsNullOrEmpty(status_name.mark))
 			{
 				marks += status_name.mark;
 				int timer = status_timer[(int)status_name.status_id];

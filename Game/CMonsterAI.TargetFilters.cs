@@ -30,7 +30,7 @@ public partial class CMonsterAI : CppClass
 			if (sisenCanSummon < 0) sisenCanSummon = 0;
 
 			// 召喚数
-			int summonCount = (int)m_pOwn.ai_params.p_action_data.general_parameter[0];
+			int summonCount = m_pOwn.ai_params.p_action_data.general_parameter[0];
 			// The configured count is a target total for the group, not a number to add. Units
 			// already present are subtracted, and the result is then capped by the remaining room.
 			int spellSummonCount = summonCount - cMonster[(int)group_id];
@@ -185,10 +185,10 @@ public partial class CMonsterAI : CppClass
 	{
 		// 0 が本体、1が雪、サムシング、ダークネス
 
-		int	unit_id_0 = (int)m_pOwn.ai_params.p_action_data.general_parameter[0];
-		int	unit_id_1 = (int)m_pOwn.ai_params.p_action_data.general_parameter[1];
-		int	unit_id_2 = (int)m_pOwn.ai_params.p_action_data.general_parameter[2];
-		int	unit_id_3 = (int)m_pOwn.ai_params.p_action_data.general_parameter[3];
+		int	unit_id_0 = m_pOwn.ai_params.p_action_data.general_parameter[0];
+		int	unit_id_1 = m_pOwn.ai_params.p_action_data.general_parameter[1];
+		int	unit_id_2 = m_pOwn.ai_params.p_action_data.general_parameter[2];
+		int	unit_id_3 = m_pOwn.ai_params.p_action_data.general_parameter[3];
 
 		// The parameters hold monster IDs that are converted to unit IDs. Index 0 is not counted,
 		// and the check needs at least one each of units 1 to 3.
@@ -290,7 +290,7 @@ public partial class CMonsterAI : CppClass
 					ACTION_DATA	e = m_pOwn.ai_params.p_action_data;
 					// Bit 0 of specialSelect keeps standby characters as candidates. Other actions
 					// drop them.
-					if (((int)e.specialSelect & 1) != 0)
+					if ((e.specialSelect & 1) != 0)
 					{
 						bFixStandby = true;
 					}

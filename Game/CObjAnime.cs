@@ -161,12 +161,12 @@ public class CObjAnime : CppClass {
 			case FP_AMOVE.LOOK_AT: {
 					// Turns toward look_pos in the parent's local space, yaw on y and pitch on x
 					// in degrees, clamped to the st..ed range.
-					if (data.type == FP_ATYPE.ROT && (CppClass)env && (CppClass)parts) {
+					if (data.type == FP_ATYPE.ROT && env && parts) {
 						Vector3 p;
 						p = env.look_pos;
-						if ((CppClass)piece) {
+						if (piece) {
 							Matrix4x4 tmp_mat;
-							if (!(CppClass)frame)
+							if (!frame)
 								parts.GetLWMatrix(out tmp_mat);
 							else {
 								piece.SetReference(parts);
@@ -196,12 +196,12 @@ public class CObjAnime : CppClass {
 					return now;
 				}
 			case FP_AMOVE.CLOCK_LONG: {
-					if ((CppClass)env)
+					if (env)
 						now.y = - env.time * 360;
 					return now;
 				}
 			case FP_AMOVE.CLOCK_SHORT: {
-					if ((CppClass)env)
+					if (env)
 						now.y = - env.time / 12 * 360;
 					return now;
 				}
@@ -209,7 +209,7 @@ public class CObjAnime : CppClass {
 			// window rate ramps from 1 to 0 over ad[2]. For ad=(18,6,2) at 17, rate is 0.5.
 			case FP_AMOVE.TIME_CHG: {
 					float rate;
-					if (!(CppClass)env || mapfunc.CheckTime(env.time, data.ad[0], data.ad[1]) == true) rate = 1;
+					if (!env || mapfunc.CheckTime(env.time, data.ad[0], data.ad[1]) == true) rate = 1;
 					else {
 						float add_time = data.ad[2];
 						rate = 0;
@@ -245,8 +245,8 @@ public class CObjAnime : CppClass {
 		}
 
 		CObjectFrame obj_frame = piece;
-		if (!(CppClass)obj_frame) obj_frame = parts;
-		if (!(CppClass)obj_frame && !(CppClass)frame) {
+		if (!obj_frame) obj_frame = parts;
+		if (!obj_frame && !frame) {
 			return;
 		}
 
@@ -256,13 +256,13 @@ public class CObjAnime : CppClass {
 					Vector3 tmpvec;
 					tmpvec = func.GetPosition();
 					mg_calc.mgAddVector(ref tmpvec, now);
-					if ((CppClass)frame) {
+					if (frame) {
 						frame.tf.localPosition = Conversion.DQ8ToUnityPos(tmpvec);
 					} else {
 						obj_frame.SetPosition(tmpvec);
 					}
 				} else {
-					if ((CppClass)frame) {
+					if (frame) {
 						frame.tf.localPosition = Conversion.DQ8ToUnityPos(now) + frame.pos;
 					} else {
 						obj_frame.SetPosition(now);
@@ -275,7 +275,7 @@ public class CObjAnime : CppClass {
 				now[1] %= 360;
 				now[2] %= 360;
 				Vector3 dest = now;
-				if ((CppClass)frame) {
+				if (frame) {
 					// y and z are negated for the Unity axis convention, then applied on top of
 					// the rest rotation captured at assignment.
 					dest.y = -dest.y;
@@ -286,17 +286,17 @@ public class CObjAnime : CppClass {
 				}
 			}	break;
 			case FP_ATYPE.SCALE: {
-				if ((CppClass)frame) {
+				if (frame) {
 					frame.tf.localScale = new Vector3(now.x * frame.scl.x, now.y * frame.scl.y, now.z * frame.scl.z);
 				} else {
 					obj_frame.SetScale(now);
 				}
 			}	break;
 			case FP_ATYPE.AMBIENT: {
-				Debug.Assert((CppClass)frame);
+				Debug.Assert(frame);
 			}	break;
 			case FP_ATYPE.ALPHA: {
-				if (!(CppClass)frame) {
+				if (!frame) {
 					obj_frame.SetObjAlpha(now[0]);
 				}
 			}	break;
@@ -321,21 +321,21 @@ public class CObjAnime : CppClass {
 	/// </summary>
 	public bool AssignFuncAnime(CFuncPoint fc, CMapParts pts) {
 		if (fc.type != FP_TYPE.ANIME) return false;
-		if (!(CppClass)pts) return false;
+		if (!pts) return false;
 		Initialize();
 		func = fc;
 		string obj2 = fc.anime_data.obj2;
 		string obj3 = fc.anime_data.obj3;
 		CMapPiece ppi = null;
 		Transform ptf = null;
-		if (obj2 != null && obj2.Length > 0 && (CppClass)pts) {
+		if (obj2 != null && obj2.Length > 0 && pts) {
 			ppi = pts.SearchPiece(obj2);
 		}
-		if (obj3 != null && obj3.Length > 0 && (CppClass)ppi) {
+		if (obj3 != null && obj3.Length > 0 && ppi) {
 			ptf = Utility.FindTransform(ppi.unityNode, obj3);
 		}
-		if ((obj2 != null && obj2.Length > 0 && !(CppClass)ppi) || (obj3 != null && obj3.Length > 0 && !ptf)) {
-			DebugDefs.MapLog("\"" + pts.GetName() + "\" > \"" + obj2 + "\" > \"" + obj3 + "\" : " + (bool)(CppClass)ppi + " : " + (bool)ptf);
+		if ((obj2 != null && obj2.Length > 0 && !ppi) || (obj3 != null && obj3.Length > 0 && !ptf)) {
+			DebugDefs.MapLog("\"" + pts.GetName() + "\" > \"" + obj2 + "\" > \"" + obj3 + "\" : " + (bool)ppi + " : " + (bool)ptf);
 		}
 		Vector3 pos = Vector3.zero, rot = Vector3.zero, scl = Vector3.zero;
 		if (ptf != null) {
@@ -348,14 +348,14 @@ public class CObjAnime : CppClass {
 		piece = ppi;
 		parts = pts;
 
-		if ((CppClass)frame) {
+		if (frame) {
 			pos = Conversion.ToDQ8Pos(frame.pos);
 			rot = Conversion.ToDQ8Rot(frame.rot.eulerAngles);
 			scl = frame.scl;
 		} else {
 			CObjectFrameBase obj = piece;
-			if (!(CppClass)obj) obj = parts;
-			if ((CppClass)obj) {
+			if (!obj) obj = parts;
+			if (obj) {
 				pos = obj.GetPosition();
 				rot = obj.GetRotation();
 				scl = obj.GetScale();

@@ -1278,13 +1278,13 @@ public class CRENKIN : CppClass
         renkinMenuManager.SetVisibility(eMPTS_UNIQUE_ID.MUID_FRM_RENKIN_WINDOWS, true, false);
         renkinMenuManager.AssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_ITEM_COMMENT, dq_menu.DqCommand.ListMes5);        
         CDQMes commentMsg = renkinMenuManager.GetAssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_ITEM_COMMENT);
-        if ((bool)(default(CppClass) != commentMsg))
+        if ((default(CppClass) != commentMsg))
         {
             commentMsg.SetAutoLinefeedW(350u);
         }
         renkinMenuManager.AssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_YES_NO, dq_menu.DqCommand.ListMes6);
         CDQMes yesNoMsg = renkinMenuManager.GetAssignMessCls(eMPTS_UNIQUE_ID.MUID_RENKIN_YES_NO);
-        if ((bool)(default(CppClass) != yesNoMsg))
+        if ((default(CppClass) != yesNoMsg))
         {
             yesNoMsg.Init();
             yesNoMsg.SetWindowMode(1);
@@ -2488,7 +2488,7 @@ public class CRENKIN : CppClass
         {
             
             BytePtr packFile = (BytePtr)file.GetPackFile(fileBytePtr, "renkin_gama0.chr", out fileSize);
-            if ((bool)(default(BytePtr) != packFile))
+            if ((default(BytePtr) != packFile))
             {
                 btl_cmn.sLoadInfo.pack = (FileBytePtr)packFile;
                 m_pObjKama = mg_memory.NEW<CCharacter2>(m_pStack);
@@ -2499,7 +2499,7 @@ public class CRENKIN : CppClass
                 m_frmIcon = m_pObjKama.GetFrame(m_pObjKama.SearchFrameID("item"));
             }
             packFile = (BytePtr)file.GetPackFile(fileBytePtr, "renkin_gama1.chr", out fileSize);
-            if ((bool)(default(BytePtr) != packFile))
+            if ((default(BytePtr) != packFile))
             {
                 btl_cmn.sLoadInfo.pack = (FileBytePtr)packFile;
                 textureManager.TextureNameCat("_p");
@@ -2887,19 +2887,19 @@ public class CRENKIN : CppClass
         m_pCmr.SetRef(m_ref);
         m_pCmr.SetPos(m_pos);
         m_pCmr.Step(-1f);
-        if ((bool)(default(CppClass) != m_pObjKama))
+        if ((default(CppClass) != m_pObjKama))
         {
             m_pObjKama.Step(menu_draw_info.DEFANIMECNT_FLTSPD(1f));
             m_pObjKama.DrawStep(1f);
             m_pObjKama.DrawDirect();
         }
-        if ((bool)(default(CppClass) != m_pObjHuta))
+        if ((default(CppClass) != m_pObjHuta))
         {
             m_pObjHuta.Step(menu_draw_info.DEFANIMECNT_FLTSPD(1f));
             m_pObjHuta.DrawStep(1f);
             m_pObjHuta.DrawDirect();
         }
-        if ((bool)(default(CppClass) != m_pObjHaikei))
+        if ((default(CppClass) != m_pObjHaikei))
         {
             m_pObjHaikei.Step(menu_draw_info.DEFANIMECNT_FLTSPD(1f));
             m_pObjHaikei.DrawStep(1f);
@@ -2907,7 +2907,7 @@ public class CRENKIN : CppClass
         }
         for (int i = 0; i < 4; i++)
         {
-            if ((bool)(default(CppClass) != m_pObjKotoko[i]) && m_KotokoDrawFlg[i])
+            if ((default(CppClass) != m_pObjKotoko[i]) && m_KotokoDrawFlg[i])
             {
                 KotokoStep();
                 m_pObjKotoko[i].Step(menu_draw_info.DEFANIMECNT_FLTSPD(1f));
@@ -2915,7 +2915,7 @@ public class CRENKIN : CppClass
                 m_pObjKotoko[i].DrawDirect();
             }
         }
-        if ((bool)(default(CppClass) != m_pObjBowan))
+        if ((default(CppClass) != m_pObjBowan))
         {
             KotokoStep();
             m_pObjBowan.Step(menu_draw_info.DEFANIMECNT_FLTSPD(1f));
@@ -2966,7 +2966,7 @@ public class CRENKIN : CppClass
         CMenuPartsGroupManager renkinMenuManager = dq_renkin.RenkinMenuManager;
         renkinMenuManager.Step();
         renkinMenuManager.Draw();
-        if ((bool)(default(CppClass) != mloop.GetMessageWorkTexture()) && (bool)(default(CppClass) != m_MesWindow) && !isDrawRecipe())
+        if ((default(CppClass) != mloop.GetMessageWorkTexture()) && (default(CppClass) != m_MesWindow) && !isDrawRecipe())
         {
             m_MesWindow.DrawDQMes(128);
         }

@@ -234,7 +234,7 @@ public partial class CSceneObjSeqFunc
         if (scs.mPosCnt <= 0)
         {
             // iparam of zero never reaches here, because the end test above fires first.
-            DivVector(ref scs.mOnePos, (seq.vect - scs.mNowPos), (float)seq.iparam);
+            DivVector(ref scs.mOnePos, (seq.vect - scs.mNowPos), seq.iparam);
         }
         else
         {
@@ -277,13 +277,13 @@ public partial class CSceneObjSeqFunc
             Vector3 aa = new Vector3();
 
             SubVector(ref aa, seq.vect, scs.mNowPos);
-            DivVector(ref scs.mOnePos, aa, (float)seq.iparam);
+            DivVector(ref scs.mOnePos, aa, seq.iparam);
             scs.mAsPframe = (int)(seq.iparam * seq.param3);
 
             scs.mVeloPos = scs.mOnePos;
             // When param3 makes mAsPframe zero, this divides by zero and gives an infinite or NaN
             // speed step.
-            DivVector(ref scs.mVeloPos, scs.mVeloPos, (float)scs.mAsPframe);
+            DivVector(ref scs.mVeloPos, scs.mVeloPos, scs.mAsPframe);
 
             // Mode 2 starts at full speed and only decelerates, while modes 0 and 1 ramp up from
             // one speed step.
@@ -609,13 +609,13 @@ public partial class CSceneObjSeqFunc
             aa[1] = mg_calc.mgAngleLimit(aa[1]);
             aa[2] = mg_calc.mgAngleLimit(aa[2]);
 
-            DivVector(ref scs.mOneRot, aa, (float)seq.iparam);
+            DivVector(ref scs.mOneRot, aa, seq.iparam);
 
             // The same easing scheme as scsMove2, applied to rotation.
             scs.mAsRframe = (int)(seq.iparam * seq.param3);
 
             scs.mVeloRot = scs.mOneRot;
-            DivVector(ref scs.mVeloRot, scs.mVeloRot, (float)scs.mAsRframe);
+            DivVector(ref scs.mVeloRot, scs.mVeloRot, scs.mAsRframe);
 
             if (seq.iparam2 != 2)
             {
@@ -940,7 +940,7 @@ public partial class CSceneObjSeqFunc
 
             if (seq.iparam > 0)
             {
-                DivVector(ref scs.mOneCol, aa, (float)seq.iparam);
+                DivVector(ref scs.mOneCol, aa, seq.iparam);
             }
         }
         else
@@ -992,7 +992,7 @@ public partial class CSceneObjSeqFunc
 
             scs.mEohMother.GetScale(scs.mEohNo, ref bb);
             SubVector(ref aa, seq.vect, bb);
-            DivVector(ref scs.mOneScale, aa, (float)seq.iparam);
+            DivVector(ref scs.mOneScale, aa, seq.iparam);
         }
         else
         {
@@ -1022,13 +1022,13 @@ public partial class CSceneObjSeqFunc
     public int scsSePlay(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
         // iparam is the sound id, and iparam2 is passed through unchanged.
-        snd_mngr.sndSePlay((SND_ID)seq.iparam, (int)seq.iparam2, 0);
+        snd_mngr.sndSePlay((SND_ID)seq.iparam, seq.iparam2, 0);
         return RETCODE_NEXT_SEQ;
     }
 
     public int scsSeStop(SEN_OBJ_SEQ seq, CSceneObjSeq scs)
     {
-        snd_mngr.sndSeStop((SND_ID)seq.iparam, (int)seq.iparam2, 0);
+        snd_mngr.sndSeStop((SND_ID)seq.iparam, seq.iparam2, 0);
         return RETCODE_NEXT_SEQ;
     }
 

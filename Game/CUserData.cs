@@ -649,11 +649,11 @@ public class CUserData : CppClass
 			// Parameter types 1 to 4 map to vol slots 0 to 3 and keep the largest value found; all
 			// other types map to -1 and instead set a flag bit from the second table, e.g. type 6
 			// sets bit 2 and type 12 sets 0x80.
-			int volIndex = conv_tbl_for_GetCharaParamSkill[(int)skillInfo.para_type];
+			int volIndex = conv_tbl_for_GetCharaParamSkill[skillInfo.para_type];
 			if (volIndex < 0)
 			{
 				// Types 0 to 4 carry bit 0 in the second table, so they never set a flag.
-				bit |= conv_tbl_bit_for_GetCharaParamSkill[(int)skillInfo.para_type];
+				bit |= conv_tbl_bit_for_GetCharaParamSkill[skillInfo.para_type];
 			}
 			else if (vol != null)
 			{
@@ -990,7 +990,7 @@ public class CUserData : CppClass
 			cost *= 0.75f;
 		}
 		use_mp = (int)cost;
-		if ((float)use_mp < cost)
+		if (use_mp < cost)
 		{
 			use_mp++;
 		}

@@ -56,14 +56,14 @@ public class CWindowManager : CppClass
 		{
 			if (DrawLevelNow < DrawLevel[i])
 			{
-				DrawLevel[i] = (short)(0);
+				DrawLevel[i] = 0;
 			}
 		}
 		for (int i = 0; i < MENU_MES_NUM; i++)
 		{
 			if (ActiveLevelNow < ActiveLevel[i])
 			{
-				ActiveLevel[i] = (short)(0);
+				ActiveLevel[i] = 0;
 				// Cursor restore runs only after AssignClipDQMes(CDQMes[]) has set assign_mode,
 				// since only then is each slot treated as a CDQMes.
 				if (pMessage[i] && assign_mode != 0)
@@ -158,7 +158,7 @@ public class CWindowManager : CppClass
 		}
 		for (int i = 0; i < MENU_MES_NUM; i++)
 		{
-			if ((object)mes == (object)pMessage[i])
+			if (mes == pMessage[i])
 			{
 				return i;
 			}

@@ -49,12 +49,12 @@ public class FLD_MAP_INFO : CppClass
     if ((UnityEngine.Object) this.loadmap_info.unityMap != (UnityEngine.Object) null)
     {
       UnityMain.instance.mapManager.Delete(this.loadmap_info.unityMap);
-      this.loadmap_info.unityMap = (iUnityMap) null;
+      this.loadmap_info.unityMap = null;
     }
     if (this.buildingMap == null)
       return;
     FLD_BLOCK_DATA fldBlockData = field_sub.SearchFieldBlockInfoID(this.loadmap_info.map_id);
-    if ((CppClass) fldBlockData != (CppClass) null)
+    if (fldBlockData != null)
       fldBlockData.ClearBlockInfo();
     this.buildingMap.Initialize();
     this.InitBuildingMap();
@@ -62,16 +62,16 @@ public class FLD_MAP_INFO : CppClass
 
   public void InitBuildingMap()
   {
-    this.buildingMap = (CMap) null;
+    this.buildingMap = null;
     this.build_iterator = (IEnumerator) null;
-    this.loadmap_info.unityMap = (iUnityMap) null;
+    this.loadmap_info.unityMap = null;
   }
 
   public void InitFieldShip()
   {
     this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Invalid;
     this.ship_loadadr = (FileBytePtr) BytePtr.Null;
-    this.ship_relate_func = (CFuncPoint) null;
+    this.ship_relate_func = null;
     field_sub.InitMapPlaceShip();
   }
 
@@ -93,14 +93,14 @@ public class FLD_MAP_INFO : CppClass
       if (shipBlock != null && dq_fieldmap.GetFieldMapBlockPosition(shipBlock, out retPos, MAPBG.MAPBG_FIELD))
       {
         userData.ShipPosition = retPos;
-        userData.ShipBlock = (string) null;
+        userData.ShipBlock = null;
       }
       this.ship_map_func_name = string.Empty;
       Vector3 shipPosition = userData.ShipPosition;
       CMap map = field_sub.FldLightMap[0].pMap;
       int placePartsCount;
       CMapParts[] placePartsTable = map.GetPlacePartsTable(out placePartsCount);
-      CFuncPoint nearestPoint = (CFuncPoint) null;
+      CFuncPoint nearestPoint = null;
       // Only landing points within 2400 units on the XZ plane count; squared because the distance
       // call compares squared values, e.g. 2400 * 2400 = 5760000.
       float landRange = 2400f;
@@ -110,13 +110,13 @@ public class FLD_MAP_INFO : CppClass
         CFuncPointMngr funcPointMngr = placePartsTable[index].FuncPointMngr;
         funcPointMngr.GetStart(FP_TYPE.POS);
         CFuncPoint funcPoint;
-        while ((CppClass) (funcPoint = funcPointMngr.Get()) != (CppClass) null)
+        while ((funcPoint = funcPointMngr.Get()) != null)
         {
           // Matches function points whose name contains "ship_land" or "ship_map".
           if (Conversion.strstr_b(funcPoint.name, "ship_land") || Conversion.strstr_b(funcPoint.name, "ship_map"))
           {
             // The reference is set only for reading the world position and dropped straight after.
-            funcPoint.SetReference((CObjectFrameBase) map);
+            funcPoint.SetReference(map);
             Vector3 worldPosition0 = funcPoint.GetWorldPosition0();
             funcPoint.DeleteReference();
             float distSq = mg_calc.mgDistVectorXZ2(worldPosition0, shipPosition);
@@ -130,7 +130,7 @@ public class FLD_MAP_INFO : CppClass
         // Each GetStart must be paired with GetEnd before moving to the next part.
         funcPointMngr.GetEnd();
       }
-      if ((CppClass) nearestPoint != (CppClass) null)
+      if (nearestPoint != null)
       {
         this.ship_map_func_name = nearestPoint.name;
         dq_main_mapjump.ship_func_name = nearestPoint.name;
@@ -165,7 +165,7 @@ public class FLD_MAP_INFO : CppClass
       load_ok = file.LoadFile2("chara/sh002b.chr", ref this.ship_loadadr);
       // The synchronous path waits until no background read remains before returning.
       while (file.ReadBGSync())
-        yield return (object) null;
+        yield return null;
     }
     // The step moves to Loading only when the load call succeeded, so BuildFieldShip does nothing
     // on failure.
@@ -183,7 +183,7 @@ public class FLD_MAP_INFO : CppClass
     field_sub.BuildMapPlaceShip(this.ship_loadadr, this.pStkTable[5], this.fld_chara_bk);
     CCharacter mapPlaceShip = field_sub.GetMapPlaceShip();
     // The landing point needs the light map as its reference while the ship is attached to it.
-    this.ship_relate_func.SetReference((CObjectFrameBase) field_sub.FldLightMap[0].pMap);
+    this.ship_relate_func.SetReference(field_sub.FldLightMap[0].pMap);
     field_sub.attach_function_with_ship(mapPlaceShip, this.ship_relate_func);
     this.ship_relate_func.DeleteReference();
     this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Valid;
@@ -193,7 +193,7 @@ public class FLD_MAP_INFO : CppClass
   {
     field_sub.ClearMapPlaceShip();
     this.buildShipStep = FLD_MAP_INFO.BuildShipStep.Invalid;
-    this.ship_relate_func = (CFuncPoint) null;
+    this.ship_relate_func = null;
   }
 
   public bool IsLoadingNPC()
@@ -203,16 +203,16 @@ public class FLD_MAP_INFO : CppClass
 
   public void InitFieldLightSub()
   {
-    this.p_old_light_map = (CMap) null;
-    this.m_Atari_Old = (sbyte) 0;
+    this.p_old_light_map = null;
+    this.m_Atari_Old = 0;
   }
 
   public void InitFieldLight()
   {
-    this.m_HokanLight = (CMapLightingInfo) null;
-    this.p_old_light_map = (CMap) null;
+    this.m_HokanLight = null;
+    this.p_old_light_map = null;
     this.LightHokanStep = 1f;
-    this.m_Atari_Old = (sbyte) 0;
+    this.m_Atari_Old = 0;
   }
 
   private enum BuildShipStep

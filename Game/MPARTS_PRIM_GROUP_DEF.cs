@@ -17,7 +17,7 @@ public class MPARTS_PRIM_GROUP_DEF
     /// <summary>
     /// tex_name is accepted but not stored.
     /// </summary>
-    public MPARTS_PRIM_GROUP_DEF(eMPTS_UNIQUE_ID name_id, eMPTS_UNIQUE_ID parent_name_id, string tex_name, float alpha, short x, short y, eMPRIMTYPE_ prim_type, System.Object prim_address, short g_attr = (short)0)
+    public MPARTS_PRIM_GROUP_DEF(eMPTS_UNIQUE_ID name_id, eMPTS_UNIQUE_ID parent_name_id, string tex_name, float alpha, short x, short y, eMPRIMTYPE_ prim_type, System.Object prim_address, short g_attr = 0)
 	{
         this.name_id = name_id;
         this.parent_name_id = parent_name_id;

@@ -61,7 +61,7 @@ public class PerformanceCounter : MonoBehaviour
 			if (this.accum >= this.updateInterval)
 			{
 				// Mean seconds per frame for this interval, e.g. 0.2 s over 6 frames = 0.0333 s.
-				float meanSpf = this.accum / (float)this.frames;
+				float meanSpf = this.accum / this.frames;
 				if (minmaxVisible)
 				{
 					// Writes the new sample before scanning, so min/max include the current
@@ -102,19 +102,19 @@ public class PerformanceCounter : MonoBehaviour
 				if (memoryVisible)
 				{
 					// All sizes are converted from bytes to MB by dividing by 1024 twice.
-					float gcMB = (float)GC.GetTotalMemory(false) / 1024f / 1024f;
-					float profilerMB = (float)Profiler.usedHeapSize / 1024f / 1024f;
-					float processMB = (float)MemoryReporter.GetProcessMemory() / 1024f / 1024f;
-					float freeMB = (float)MemoryReporter.GetFreeMemory() / 1024f / 1024f;
-					float inactiveMB = (float)MemoryReporter.GetInactiveMemory() / 1024f / 1024f;
-					float wireMB = (float)MemoryReporter.GetWireMemory() / 1024f / 1024f;
+					float gcMB = GC.GetTotalMemory(false) / 1024f / 1024f;
+					float profilerMB = Profiler.usedHeapSize / 1024f / 1024f;
+					float processMB = MemoryReporter.GetProcessMemory() / 1024f / 1024f;
+					float freeMB = MemoryReporter.GetFreeMemory() / 1024f / 1024f;
+					float inactiveMB = MemoryReporter.GetInactiveMemory() / 1024f / 1024f;
+					float wireMB = MemoryReporter.GetWireMemory() / 1024f / 1024f;
 					this.Text += string.Format("\n GC            {0:f1} MB", gcMB);
 					this.Text += string.Format("\n Profiler      {0:f1} MB", profilerMB);
 					this.Text += string.Format("\n PROC          {0:f1} MB", processMB);
 					this.Text += string.Format("\n WIRE          {0:f1} MB", wireMB);
 					this.Text += string.Format("\n FREE+INACT {0:f1} + {1:f1} MB", freeMB, inactiveMB);
-					float cacheMaxMB = (float)Caching.maximumAvailableDiskSpace / 1024f / 1024f;
-					float cacheUsedMB = (float)Caching.spaceOccupied / 1024f / 1024f;
+					float cacheMaxMB = Caching.maximumAvailableDiskSpace / 1024f / 1024f;
+					float cacheUsedMB = Caching.spaceOccupied / 1024f / 1024f;
 					this.Text += string.Format("\nUnityCache   {0:f1} / {1:f1} MB", cacheUsedMB, cacheMaxMB);
 				}
 				// Resets only after an interval completes; frames in between keep accumulating.

@@ -145,7 +145,7 @@ public class RecordOfBattleGetSetLineageListPage : AbstractGetSetListPage
     // The entry for zukan number 409 decides the result; a missing entry counts as not killed.
     MONC_DIC_LISTINFO zukanInfo = mons_dic_data.GetMonsterZukanInfo( 409 );
     if( zukanInfo != null ){
-      	SAVE_MONSTER_DATA monData = dq_main.SaveData.BattleData.m_monster_data[(int)zukanInfo.list_id];
+      	SAVE_MONSTER_DATA monData = dq_main.SaveData.BattleData.m_monster_data[zukanInfo.list_id];
     	// 撃退回数１以上
     	if( monData && monData.kill_num > 0)
     	{

@@ -159,7 +159,7 @@ public class RecordOfBattleTopWindow : RecordOfBattleListWindowBase
     public void SetRecordRunDistance( int page )
     {
         CSaveBattleData batdt = dq_main.SaveData.BattleData;
-        int walkDistance	= (int)batdt.GetFieldWalkDistance( (int)CSaveBattleData.eFieldTypeID.FIELD );
+        int walkDistance	= (int)batdt.GetFieldWalkDistance( CSaveBattleData.eFieldTypeID.FIELD );
         int runDistance		= btl_savedata.GetBtlFlag( 0, (int)btl_savedata.BtlFlag.WALK_DISTANCE );
 
         int distance = ( page == 0 ) ? walkDistance : runDistance;	// 総走行距離が表示される

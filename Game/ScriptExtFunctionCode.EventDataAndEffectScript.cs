@@ -197,7 +197,7 @@ public partial class ScriptExtFunctionCode {
         // during the load; the suffix is cleared afterwards so later loads are unaffected.
         if (chr_no >= 96)
         {
-            manager.TextureNameCat((string)tex_name);
+            manager.TextureNameCat(tex_name);
         }
         // sLoadInfo is a shared static, so it is reset before every load to drop values from a
         // previous use.
@@ -397,7 +397,7 @@ public partial class ScriptExtFunctionCode {
         int lv = ScriptFunc.GetStackInt(stack++);
         // The sound id is read as unsigned and pushed as a float, so large ids do not turn
         // negative.
-        ScriptFunc.SetStack(stack++, (float)(uint)mData.mEvInfo.snd_id[lv]);
+        ScriptFunc.SetStack(stack++, (uint)mData.mEvInfo.snd_id[lv]);
         return true;
     }
 
@@ -1049,7 +1049,7 @@ public partial class ScriptExtFunctionCode {
                 // The write pointer moves past the padded size so the next file starts aligned; a
                 // failed load sets sz to 0 and adds nothing.
                 data.byteptr += sz + sz_plus;
-                total_sz += (float)(sz + sz_plus);
+                total_sz += (sz + sz_plus);
             }
         }
 

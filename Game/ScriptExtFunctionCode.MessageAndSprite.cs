@@ -206,7 +206,7 @@ public partial class ScriptExtFunctionCode
 		}
 		// The script passes an int step count, converted to float. Step cancel is set after
 		// stepping.
-		camera.Step((float)ScriptFunc.GetStackInt(stack++));
+		camera.Step(ScriptFunc.GetStackInt(stack++));
 		camera.SetStepCancel(true);
 		return true;
 	}

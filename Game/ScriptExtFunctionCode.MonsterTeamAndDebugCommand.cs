@@ -1311,7 +1311,7 @@ public partial class ScriptExtFunctionCode
             {
                 throw new ScriptAssertException("_GET_VILL_MODEL: GetVillagerInfoUniqueID() fail unique_id=" + unique_id);
             }
-            ScriptFunc.SetStack(stack++, (int)vill_load.model_no);
+            ScriptFunc.SetStack(stack++, vill_load.model_no);
             return true;
         }
 
@@ -1454,7 +1454,7 @@ public partial class ScriptExtFunctionCode
             // The owner entry supplies an object id, and that id selects the villager model file
             // to load.
             MONSTER_OWNER_DATA lang_data = dq_battle_data.btlMonsterOwner.GetData(nation, chr_no);
-            VILLAGER_DATA_STR vill_table = npcload.GetVillageModelTableInfo((int)lang_data.object_id);
+            VILLAGER_DATA_STR vill_table = npcload.GetVillageModelTableInfo(lang_data.object_id);
             fpath = vill_table.path;
 
             // These two arguments are read before the readiness check, so every call, including

@@ -442,7 +442,7 @@ public partial class ScriptExtFunctionCode{
 	}
 	skip_frame = ScriptFunc.GetStackInt(stack++);
 	// The frame count is read as an int and converted to float for the camera step.
-	cc.Step((float) skip_frame);
+	cc.Step(skip_frame);
 	return true;
 	}
 	public bool _SET_FCAMERA_ANGLE(ScriptStack stack, int argc, ref int retry, object obj){

@@ -106,7 +106,7 @@ public partial class ScriptExtFunctionCode
 	//// [SE] エフェクトサウンドの全停止
 	//	int port	// ポート番号		0-15
 	public bool _SND_SE_ALL_STOP( ScriptStack stack, int argc, ref int retry, object obj){
-		int port		= (int)ScriptFunc.GetStackInt( stack++);	// ポート番号
+		int port		= ScriptFunc.GetStackInt( stack++);	// ポート番号
 
 		snd_mngr.sndSeAllStop( (SND_PORT)port);
 		return true;
@@ -116,7 +116,7 @@ public partial class ScriptExtFunctionCode
 	//	int bgmno	// ＢＧＭ番号
 	public bool _LOAD_BGM( ScriptStack stack, int argc, ref int retry, object obj){
 
-		int bgmno	= (int)ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
+		int bgmno	= ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
 
 		dqCScene scene	= (dqCScene)(mData.mEventScene);
 		// ＢＧＭ準備チェック
@@ -141,14 +141,14 @@ public partial class ScriptExtFunctionCode
 		switch( argc){
 		case 1:
 			{
-				int bgmno	= (int)ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
+				int bgmno	= ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
 				((dqCScene)mData.mEventScene).PlayBGM( bgmno, -1);
 			}
 			break;
 		case 2:
 			{
-				int bgmno	= (int)ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
-				int time	= (int)ScriptFunc.GetStackInt( stack++);	// ループ情報
+				int bgmno	= ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
+				int time	= ScriptFunc.GetStackInt( stack++);	// ループ情報
 				((dqCScene)mData.mEventScene).PlayBGM( bgmno, time);
 			}
 			break;
@@ -518,7 +518,7 @@ public partial class ScriptExtFunctionCode
 	//// [BGM] マスター音量設定
 	public bool _SET_BGM_VOL( ScriptStack stack, int argc, ref int retry, object obj){
 
-		SCRIPT_DATA_TYPE stack_type = (SCRIPT_DATA_TYPE)stack.GetStackType();
+		SCRIPT_DATA_TYPE stack_type = stack.GetStackType();
 
 		dqCScene scene	= (dqCScene)(mData.mEventScene);
 
@@ -532,7 +532,7 @@ public partial class ScriptExtFunctionCode
 			float rate = ScriptFunc.GetStackFloat( stack++);	// ボリューム率(FLOAT)
 			// A float argument is a ratio of the current BGM volume, truncated toward zero: base
 			// 100 × 0.75 → 75.
-			scene.SetVolBGM(( int)(( float)base_vol*rate));
+			scene.SetVolBGM(( int)(base_vol*rate));
 		}else{
 			throw new ScriptAssertException( "_SET_BGM_VOL: GetStackType() wrong type ");
 		}
@@ -842,13 +842,13 @@ public partial class ScriptExtFunctionCode
 		// The voice flag is set before the argument count is checked, so an invalid count still
 		// leaves it true.
 		mData.mEvInfo.voice	= true;
-		int bgmno	= (int)ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
+		int bgmno	= ScriptFunc.GetStackInt( stack++);	// ＢＧＭ番号
 		switch( argc){
 		case 1:
 			((dqCScene)mData.mEventScene).PlayBGM( bgmno, -1);
 			break;
 		case 2:
-			int time	= (int)ScriptFunc.GetStackInt( stack++);	// ループ情報
+			int time	= ScriptFunc.GetStackInt( stack++);	// ループ情報
 			((dqCScene)mData.mEventScene).PlayBGM( bgmno, time);
 			break;
 		default:
@@ -1045,7 +1045,7 @@ public partial class ScriptExtFunctionCode
 
 		switch ( argc){
 		case 2:	// マップパーツだけ
-			mData.mObjHandle.Set( obj_no, (CObjectFrame)parts, true);
+			mData.mObjHandle.Set( obj_no, parts, true);
 
 			// 階層構造復帰時に必要な引数の格納
 			if ( !DebugDefs.SCRIPT_DISABLE_REGIST_RESUME_DATA) {
@@ -1072,7 +1072,7 @@ public partial class ScriptExtFunctionCode
 
 			// 配置情報とマップパーツの座標、回転をシンクする
 			// マップパーツごと座標が動く事にする
-			mData.mObjHandle.Set( obj_no, (CObjectFrame)oba_obj, false);
+			mData.mObjHandle.Set( obj_no, oba_obj, false);
 
 			// 階層構造復帰時に必要な引数の格納
 			if ( !DebugDefs.SCRIPT_DISABLE_REGIST_RESUME_DATA) {

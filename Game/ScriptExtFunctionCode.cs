@@ -275,7 +275,7 @@ public partial class ScriptExtFunctionCode
 		
 		if (dq_main.SaveData == null)
 			throw new ScriptAssertException("_GET_CNT:SaveData is NULL");
-		ScriptFunc.SetStack(stack++, (int)dq_main.SaveData.GetShortFlag(no));
+		ScriptFunc.SetStack(stack++, dq_main.SaveData.GetShortFlag(no));
 	
 		return true;
 	}

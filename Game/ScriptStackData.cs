@@ -158,7 +158,7 @@ public class ScriptStackData
 	{
 		switch( mType ) {
 		case SCRIPT_DATA_TYPE.TYPE_INT:
-			return (float)mDataInt;
+			return mDataInt;
 		case SCRIPT_DATA_TYPE.TYPE_FLOAT:
 			return mDataFloat;
 		}

@@ -55,7 +55,7 @@ public class StateFlowBaseTemplate<TClass, TStatus> : StateFlowBase
 	private void OnDestroy()
 	{
 		OnDestroyInner();
-		if ((object)instance == (object)this)
+		if ((object)instance == this)
 		{
 			instance = default(TClass);
 		}

@@ -197,7 +197,7 @@ public class StrategyChangeWindow : ListWindowBase, IUICommonSpecification03
         {
             // listItemsOpt holds the PLAYER_AI_TYPE value of each button, so the selected button
             // maps straight to a tactic.
-            PLAYER_AI_TYPE decideButton = (PLAYER_AI_TYPE)((int)this.areaItemPanel.listItemsOpt[this.areaItemPanel.selectBtnIndex]);
+            PLAYER_AI_TYPE decideButton = (PLAYER_AI_TYPE)(this.areaItemPanel.listItemsOpt[this.areaItemPanel.selectBtnIndex]);
             DescriptionMsg.Tactics(DescriptionMsg.AddLabel(this.descriptionText), decideButton);
         }
     }
@@ -298,7 +298,7 @@ public class StrategyChangeWindow : ListWindowBase, IUICommonSpecification03
         // With no selection, decideTactics keeps its earlier value, which is NULL after Init.
         if (this.areaItemPanel.selectBtnIndex >= 0)
         {
-            this.decideTactics = (PLAYER_AI_TYPE)((int)this.areaItemPanel.listItemsOpt[this.areaItemPanel.selectBtnIndex]);
+            this.decideTactics = (PLAYER_AI_TYPE)(this.areaItemPanel.listItemsOpt[this.areaItemPanel.selectBtnIndex]);
         }
         base.SendEndInvoke();
     }

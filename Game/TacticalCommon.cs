@@ -476,7 +476,7 @@ public class VARIANT_DATA
         set
         {
             mDataType = TYPE.INT;
-            mDataValue = (int)value;
+            mDataValue = value;
         }
     }
 
@@ -797,7 +797,7 @@ public static class action_name
 	        if ( lang_func.LoadFile2_Lang(filename, ref read_buff, out file_size) )
 	        {
 	            BytePtr read_buffptr = (BytePtr)read_buff;
-	            string rawtext = (string) read_buffptr.GetFileString(file_size);
+	            string rawtext = read_buffptr.GetFileString(file_size);
 	
 	            TextDataAnalyzer.AtMarkIndexFormat format = new TextDataAnalyzer.AtMarkIndexFormat();
 	            bool br = format.Exec(rawtext);

@@ -103,8 +103,8 @@ public static class btl_calc
 
     public static float bcalcBaseDamage(bcalcRand rnd, int attack, int defense)
     {
-        float a = (float)attack;
-        float b = (float)defense;
+        float a = attack;
+        float b = defense;
 
         float dmg = (a - b * 0.5f) * 0.5f;        // 基本的な攻撃力
         if (dmg <= 0)
@@ -152,9 +152,9 @@ public static class btl_calc
             float wmax = dmg.wisdom_max;
             min = dmg.monster_min;
             max = dmg.monster_max;
-            float alpha = (float)dmg.monster_alpha;
+            float alpha = dmg.monster_alpha;
 
-            float wise_pts = (float)atk_wise_pts;
+            float wise_pts = atk_wise_pts;
 
             if (wise_pts <= wmin) { dam = min; }
             else if (wise_pts >= wmax) { dam = max; }
@@ -258,7 +258,7 @@ public static class btl_calc
 
     public static float bcalcGetKaishinDamage(bcalcRand rnd, int atk_pts)
     {
-        return (float)atk_pts * rnd.Range(0.95f, 1.05f);
+        return atk_pts * rnd.Range(0.95f, 1.05f);
     }
 
     public static float bcalcKaishinMulDamage()
@@ -283,7 +283,7 @@ public static class btl_calc
 
     public static float bcalcGetTukon1Damage(bcalcRand rnd, int atk_pts)
     {
-        return (float)atk_pts * rnd.Range(0.85f, 0.95f);
+        return atk_pts * rnd.Range(0.85f, 0.95f);
     }
 
     public static float bcalcTukon2MulDamage()

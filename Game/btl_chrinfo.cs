@@ -108,7 +108,7 @@ public static class btl_chrinfo
 	public static float get_spell_effective(MAGIC_TYPE type, int defence)
 	{
 		// Out-of-range type or defence returns 0 rather than reading outside the table.
-		if (type < (MAGIC_TYPE)0 || type >= (MAGIC_TYPE)16)
+		if (type < 0 || type >= (MAGIC_TYPE)16)
 		{
 			return 0f;
 		}
@@ -182,6 +182,6 @@ public static class btl_chrinfo
 			return 0f;
 		}
 		// Level 0 gives no tension; levels 1 to 4 map to 5, 20, 50 and 100 in TensionVolumeList.
-		return (float)btl_chrinfo.TensionVolumeList[level - 1];
+		return btl_chrinfo.TensionVolumeList[level - 1];
 	}
 }

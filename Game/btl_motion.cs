@@ -57,7 +57,7 @@ public static class btl_motion
     /// Derived from the first texture block number plus the value of EZMOS_MODE_WAIT (12), so it
     /// shifts whenever either changes.
     /// </summary>
-    public static readonly int SPELL_TEX_BEGIN_NO = (int)dq_battle.btlMainInfo.texb_no[0] + EZMOS_MODE_WAIT;
+    public static readonly int SPELL_TEX_BEGIN_NO = dq_battle.btlMainInfo.texb_no[0] + EZMOS_MODE_WAIT;
     /// <summary>
     /// Fixed pool of BTL_TEMP_OBJ_NUM (4) temporary effect models; slot i is loaded into character
     /// scene id 166 + i and texture block 242 + i by SuperEzMotionLoadTmpObj.
@@ -1191,7 +1191,7 @@ public static class btl_motion
                     int num_other = dq_battle.btlChrMan.ChooseSide(info_own.IsSide(), bank_info, 3, choose_live: true, choose_dead: true, choose_standby: false, -1);
                     // Attackers are spread evenly around the target: with 3 members each direction
                     // is turned by 2π/3, that is 120 degrees, from the previous one.
-                    float rot = mg_calc.mgAngleLimit(Mathf.PI * 2f / (float)num_other);
+                    float rot = mg_calc.mgAngleLimit(Mathf.PI * 2f / num_other);
                     mg_calc.mgRotMatrixY(out UnityEngine.Matrix4x4 mtx, rot);
                     UnityEngine.Vector3 dir = dq_battle.btlMainInfo.abs_dir[(int)side];
                     // Each attack motion is started 16 adjusted frames before its impact frame, so
@@ -1908,7 +1908,7 @@ public static class btl_motion
                 scene.SetActive(SCNID.CHARA, recover_scene_id);
                 scene.SetWindChara(recover_scene_id);
                 // Clears bit 1 so SuperEzMotionTameOff will not pick this fighter again.
-                dq_battle.btlChrMan.SetCharaDataBit(recover_scene_id, (byte)1, value: false);
+                dq_battle.btlChrMan.SetCharaDataBit(recover_scene_id, 1, value: false);
                 dq_battle.ShtAuraEffectMan.SetEnable(recover_scene_id, isEnable: false);
                 recover_skin_phase++;
                 return true;

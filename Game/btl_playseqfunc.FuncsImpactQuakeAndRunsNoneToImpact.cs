@@ -213,7 +213,7 @@ public static partial class btl_playseqfunc
 	if( null != (bci = dq_battle.btlChrMan.GetCharaInfoPtrScene( scene_id )) ) {
 
 	// モーション情報を格納する
-	btl_ext_func.BattleChangeMotion( (CScene)scene , scene_id ,
+	btl_ext_func.BattleChangeMotion( scene , scene_id ,
 	 st_arg.sprm[1] , MTN.NO_LOOP | MTN.NO_INT , -1f , false );
 	return 0;
 	} // end if
@@ -398,7 +398,7 @@ public static partial class btl_playseqfunc
 		ref bci_tbl , vis_com_obj.target_idnum , ref side_shot_length , ref side_width , ref dst_wpos , 0 , true );
 
 // 攻撃の角度を測定する
-		if ( (int)bci_tbl[0].IsSide() == 0 ) {
+		if ( bci_tbl[0].IsSide() == 0 ) {
 			// 味方なので正方向へ
 				dst_shot_wpos[1] = dq_battle.btlMainInfo.field_angle;
 		} else {

@@ -164,7 +164,7 @@ public static partial class btl_playseqfunc
     // it.
     ++btl_playseq.btlPlaySeq.eff_num;
     BPS_LOAD_TMP_OBJ_RUN(scene, seq);
-    PlaySeqFuncLog(string.Format("BPS_LOAD_TMP_OBJ_FUNC() : オブジェクト裏読み登録\n\tscene_id = {0}, obj = \"{1}\", step = {2}  \n", (object) ctrl_seq.act_scene_id, (object) objInf.path, (object) seq.step), false);
+    PlaySeqFuncLog(string.Format("BPS_LOAD_TMP_OBJ_FUNC() : オブジェクト裏読み登録\n\tscene_id = {0}, obj = \"{1}\", step = {2}  \n", ctrl_seq.act_scene_id, objInf.path, seq.step), false);
     return 0;
   }
 
@@ -208,8 +208,8 @@ public static partial class btl_playseqfunc
     scene.SetActive(SCNID.CHARA, tmpObjId);
     character.ResetMotion();
     character.SetMotion(path, mtnFlags);
-    PlaySeqFuncLog(string.Format("\t{0}\n", (object) effName), false);
-    PlaySeqFuncLog(string.Format("BPS_MOTION_EFFECT_FUNC : SetMotion() {0}\n", (object) path), false);
+    PlaySeqFuncLog(string.Format("\t{0}\n", effName), false);
+    PlaySeqFuncLog(string.Format("BPS_MOTION_EFFECT_FUNC : SetMotion() {0}\n", path), false);
     if (btlpose_base_id != 0)
     {
       UnityEngine.Vector3 posePos;
@@ -293,7 +293,7 @@ public static partial class btl_playseqfunc
     // The time-speed adjustment is applied before the value is stored in step, so the blur lasts
     // the same real time at any game speed.
     seq.iprm[1] = (short) GameDeltaFrame.TIMESPEED_ADJUSTRATE(blurFrame);
-    seq.step = (int) seq.iprm[1];
+    seq.step = seq.iprm[1];
     return 0;
   }
 

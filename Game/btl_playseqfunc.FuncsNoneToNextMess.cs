@@ -72,7 +72,7 @@ public static partial class btl_playseqfunc
 
 	public static int BPS_MOTION_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
 	{
-		int act_scene_id = (int)ctrl_seq.act_scene_id;
+		int act_scene_id = ctrl_seq.act_scene_id;
 		BTL_CHARA_INFO charaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(act_scene_id);
 		float startRate = 0f;
 		if (charaInfo == null)
@@ -314,7 +314,7 @@ public static partial class btl_playseqfunc
 		arg = code.GetArg();
 		float endRate = arg.dat.PeekFloat();
 		code.NextArg();
-		int act_scene_id = (int)ctrl_seq.act_scene_id;
+		int act_scene_id = ctrl_seq.act_scene_id;
 		CCharacter2 character = scene.GetCharacter(act_scene_id);
 		BTL_CHARA_INFO actInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(act_scene_id);
 		Vector3 basePos;
@@ -380,7 +380,7 @@ public static partial class btl_playseqfunc
 		}
 		VIS_COMMAND_OBJ vis_com_obj = ctrl_seq.vis_com_obj;
 		BTL_PLAY_SEQ impactSeq = null;
-		int actSceneId = (int)ctrl_seq.act_scene_id;
+		int actSceneId = ctrl_seq.act_scene_id;
 		if ((impactSeq = btl_playseq.btlPlaySeq.GetSeq()) == null)
 		{
 			return 1;
@@ -407,7 +407,7 @@ public static partial class btl_playseqfunc
 		{
 			return 2;
 		}
-		BTL_CHARA_INFO charaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene((int)ctrl_seq.act_scene_id);
+		BTL_CHARA_INFO charaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(ctrl_seq.act_scene_id);
 		if (charaInfo == null)
 		{
 			return 1;
@@ -428,7 +428,7 @@ public static partial class btl_playseqfunc
 
 	public static int BPS_END_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
 	{
-		int act_scene_id = (int)ctrl_seq.act_scene_id;
+		int act_scene_id = ctrl_seq.act_scene_id;
 		if (ctrl_seq.end_base_mot)
 		{
 			btl_ext_func.SetBaseMotion2(scene, act_scene_id, MTN.NO_INT);
@@ -469,7 +469,7 @@ public static partial class btl_playseqfunc
 
 	public static int BPS_CHECK_PLAYMOTION_FUNC(dqCScene scene, BTL_PLAY_SEQ ctrl_seq, ST_ARG st_arg)
 	{
-		int act_scene_id = (int)ctrl_seq.act_scene_id;
+		int act_scene_id = ctrl_seq.act_scene_id;
 		BTL_CHARA_INFO charaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(act_scene_id);
 		BIC_CODE code = ctrl_seq.GetBicCode();
 		BIC_ARG arg = code.GetArg();
@@ -536,7 +536,7 @@ public static partial class btl_playseqfunc
 			if (btl_playseq.btlPlaySeq.combo_flag && rnd == 0 && btl_ext_func.CheckComboAttackPrev() && cameraId == 1000)
 			{
 				VIS_COMMAND_OBJ vis_com_obj = ctrl_seq.vis_com_obj;
-				CCharacter2 character = scene.GetCharacter((int)vis_com_obj.act_scene_id);
+				CCharacter2 character = scene.GetCharacter(vis_com_obj.act_scene_id);
 				if (character != null)
 				{
 					Vector3 position = character.GetPosition();

@@ -1027,7 +1027,7 @@ public static partial class btl_playseqfunc
        
         // Any value other than "ON", including null, hides the frame.
         int attr  = (st_arg.sprm[2] == "ON") ? FRAME_DRAW_ATTR.DRAW_ACTIVE : FRAME_DRAW_ATTR.DRAW_IGNORE;
-        frame.SetDrawAttr((int) attr);
+        frame.SetDrawAttr(attr);
 
         return 0;
     }

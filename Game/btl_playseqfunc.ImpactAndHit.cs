@@ -363,7 +363,7 @@ public static partial class btl_playseqfunc
 					// InitImpactCnt resets the cycle.
 					int index = (gImpactCounter - 1) % 3;
 					short[] delay_tbl = {0, 4, 8};
-					BPS_STREAM_PLAY(tgt_chr_inf.scene_id, (short)0, delay_tbl[index]);
+					BPS_STREAM_PLAY(tgt_chr_inf.scene_id, 0, delay_tbl[index]);
 				}
 			
 				//2体目消去 ※仮

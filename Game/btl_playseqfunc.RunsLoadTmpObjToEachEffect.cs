@@ -86,7 +86,7 @@ public static partial class btl_playseqfunc {
 						BTL_MOTION_INFO mot_info1 = new BTL_MOTION_INFO();
 						mot_info1.Load(ref file_p);
 						btl_motinfo.btlMotInfoMan.Set(mot_info1.id, mot_ptr, size);
-						p.motinfo_id = (int)mot_info1.id;
+						p.motinfo_id = mot_info1.id;
 						btl_playseq.btlPlaySeq.load_motinfo_flg = true;
 					}
 					break;
@@ -650,7 +650,7 @@ public static partial class btl_playseqfunc {
 	
 	public static int BPS_CHARA_SHAKE_RUN(dqCScene scene, BTL_PLAY_SEQ seq) {
 		CCharacter2 chara;
-		if((chara = scene.GetCharacter((int)seq.iprm[0])) == null){
+		if((chara = scene.GetCharacter(seq.iprm[0])) == null){
 			seq.End();
 			return 1;
 		}

@@ -394,7 +394,7 @@ public static partial class btl_playseqfunc
 		int obj_scene = seq.iprm[0];
 		bool shadow   = (seq.iprm[1] > 0);
 
-        CCharacter2 chara = (CCharacter2)scene.GetCharacter(obj_scene);
+        CCharacter2 chara = scene.GetCharacter(obj_scene);
 		if( chara == null ){
 			seq.End();
 			return 1;		//	表示先が無いので無視
@@ -733,7 +733,7 @@ public static partial class btl_playseqfunc
                     
                     // Self-reactions also fire only on the message with a matching id. Others wait
                     // for a later message.
-                    if (inf.sub_unique_id != (int) nxt_mes.sub_unique_id)
+                    if (inf.sub_unique_id != nxt_mes.sub_unique_id)
 	                    continue; //リアクション対象(反射やミラーアーマーでない)が見つからなかったので次回送りへ
 
 	                Impact(scene, seq.act_scene_id, inf, true);
@@ -852,7 +852,7 @@ public static partial class btl_playseqfunc
                     if (nxt_mes == null)
                         break;
 
-                    if (inf.sub_unique_id != (int)nxt_mes.sub_unique_id)
+                    if (inf.sub_unique_id != nxt_mes.sub_unique_id)
 	                    continue; //リアクション対象(反射やミラーアーマーでない)が見つからなかったので次回送りへ
 
 	                Impact(scene, seq.act_scene_id, inf, true);
@@ -1067,7 +1067,7 @@ public static partial class btl_playseqfunc
 		if( 0 < seq.iprm[ 0 ] ){	return 0;	}
 
 		// iprm[1] is not bounds-checked against target_info here.
-		BTL_ACTION_TARGETINFO tgt_inf = seq.vis_com_obj.target_info[ (int)seq.iprm[ 1 ] ];
+		BTL_ACTION_TARGETINFO tgt_inf = seq.vis_com_obj.target_info[ seq.iprm[ 1 ] ];
 		Impact( scene , seq.act_scene_id , tgt_inf , false );
 		seq.End();
 		return 0;
@@ -1192,7 +1192,7 @@ public static partial class btl_playseqfunc
 		stat = btl_strm.CheckStatusBtlStream( seq.act_scene_id );
 		// A status of 0 or ERR means the stream has stopped, so an error does not hold the
 		// sequence forever.
-		if( (int)(stat) == 0 || stat == STRM_STAT.ERR )
+		if( stat == 0 || stat == STRM_STAT.ERR )
 		{
 			seq.End();
 		}

@@ -237,12 +237,12 @@ public static partial class btl_playseqfunc
 			scene.SetActive(SCNID.CHARA, 8 + (id * 3));		// 剣のOBJ描画
 			scene.SetActive(SCNID.CHARA, 8 + (id * 3) + 1);	// 刃のOBJ描画
 			scene.SetActive(SCNID.CHARA, 8 + (id * 3) + 2);	// 鞘のOBJ描画
-			btl_pcinfo.btlPCInfo[(int)id].ChangeWeapon(0);
+			btl_pcinfo.btlPCInfo[id].ChangeWeapon(0);
 		}
 		//チャゴス勝利モーション
 		if (dq_battle.btlMainInfo.chagos_scene_id != 0)
 		{
-			BPS_CHARA_MOTION_START(scene, (int)dq_battle.btlMainInfo.chagos_scene_id, hash, 3, 0);
+			BPS_CHARA_MOTION_START(scene, dq_battle.btlMainInfo.chagos_scene_id, hash, 3, 0);
 		}
 		return;
 	}
@@ -861,7 +861,7 @@ public static partial class btl_playseqfunc
 					{
 						VIS_COMMAND_OBJ rec_obj = seq.vis_com_obj;
 						int act_scene_id = rec_obj.act_scene_id;
-						int waepon_no = (int)dq_main.SaveData.UserData.CheckSwordType(act_scene_id);
+						int waepon_no = dq_main.SaveData.UserData.CheckSwordType(act_scene_id);
 
 						switch (act_scene_id)
 						{

@@ -806,7 +806,7 @@ public static partial class btl_playseqfunc
 		// current bl_alpha. A fadeFrm of 0 would make stepAlpha infinite or NaN.
 		int fadeFrm = GameDeltaFrame.TIMESPEED_ADJUSTRATE(frm);
 		float diff = alpha - dq_battle.btlMainInfo.bl_alpha;
-		float stepAlpha = diff / (float)fadeFrm;
+		float stepAlpha = diff / fadeFrm;
 		BTL_PLAY_SEQ[] fadeSeqs = new BTL_PLAY_SEQ[btl_playseq.BTL_PLAY_SEQ_NUM];
 		int fadeSeqNum = btl_playseq.btlPlaySeq.SearchSeq(BTL_PLAY_SEQ_ID.BPS_BG_FADE, fadeSeqs, btl_playseq.BTL_PLAY_SEQ_NUM);
 		// Running background fades are ended so that a new fade does not compete with an old one.
@@ -854,7 +854,7 @@ public static partial class btl_playseqfunc
 		mg_calc.mgVu0SubVector(out var diff, scale, nowScale);
 		// The per-frame scale delta is (target - current) / frm. For example, going from 1 to 2
 		// over 10 frames adds 0.1 per frame.
-		mg_calc.mgVu0ScaleVector(out seq.vec[1], diff, 1f / (float)frm);
+		mg_calc.mgVu0ScaleVector(out seq.vec[1], diff, 1f / frm);
 		return 0;
 	}
 
@@ -983,7 +983,7 @@ public static partial class btl_playseqfunc
 			if (charaInfoPtrScene != null)
 			{
 				Matrix4x4 rot;
-				if ((int)charaInfoPtrScene.IsSide() == 0)
+				if (charaInfoPtrScene.IsSide() == 0)
 				{
 					mg_calc.mgRotMatrixY(out rot, dq_battle.btlMainInfo.field_angle);
 				}

@@ -526,7 +526,7 @@ public static partial class btl_viscom {
 		if(sum.action_id == ACTION_LIST_E.TEAM_CALL) {
 			// The counts are forced to 4 for TEAM_CALL even when every target evaded. Without
 			// this, the TEAM_CALL builder would see zero targets and produce no command.
-			sum.total_num = sum.tgt_num = sum.tgt_ndmg_num = sum.tgt_ndmg_v_num = (byte)4;
+			sum.total_num = sum.tgt_num = sum.tgt_ndmg_num = sum.tgt_ndmg_v_num = 4;
 		}
 
 		switch(sum.action_id){

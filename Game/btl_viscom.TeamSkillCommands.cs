@@ -282,7 +282,7 @@ public static partial class btl_viscom
 					pVisTarget.msg_info.hide_msg = true;
 					// リアクションをダメージにできるモノはする
 					if (p_act_rslt.GetDamageResult()) {
-						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || ((int)pVisTarget.reaction == 0)) {
+						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || (pVisTarget.reaction == 0)) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG;
 						} else if (pVisTarget.reaction == BTL_DMG_REACT.NODMG2) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG2;
@@ -439,7 +439,7 @@ public static partial class btl_viscom
 					SetVisAction_All(sum, ref actionParam, p_act_rslt);
 					// リアクションをダメージにできるモノはする
 					if (p_act_rslt.GetDamageResult()) {
-						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || ((int)pVisTarget.reaction == 0)) {
+						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || (pVisTarget.reaction == 0)) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG;
 						} else if (pVisTarget.reaction == BTL_DMG_REACT.NODMG2) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG2;
@@ -623,7 +623,7 @@ public static partial class btl_viscom
 					SetVisAction_All(sum, ref actionParam, p_act_rslt);
 					// リアクションをダメージにできるモノはする
 					if (p_act_rslt.GetDamageResult()) {
-						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || ((int)pVisTarget.reaction == 0)) {
+						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || (pVisTarget.reaction == 0)) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG;
 						} else if (pVisTarget.reaction == BTL_DMG_REACT.NODMG2) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG2;
@@ -801,7 +801,7 @@ public static partial class btl_viscom
 						SetVisAction_All(sum, ref actionParam, p_act_rslt);
 						// リアクションをダメージにできるモノはする
 						if (p_act_rslt.GetDamageResult()) {
-							if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || ((int)pVisTarget.reaction == 0)) {
+							if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || (pVisTarget.reaction == 0)) {
 								pVisTarget.reaction = BTL_DMG_REACT.DMG;
 							} else if (pVisTarget.reaction == BTL_DMG_REACT.NODMG2) {
 								pVisTarget.reaction = BTL_DMG_REACT.DMG2;
@@ -941,7 +941,7 @@ public static partial class btl_viscom
 					SetVisAction_All(sum, ref actionParam, p_act_rslt);
 					// リアクションをダメージにできるモノはする
 					if (p_act_rslt.GetDamageResult()) {
-						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || ((int)pVisTarget.reaction == 0)) {
+						if ((pVisTarget.reaction == BTL_DMG_REACT.NODMG) || (pVisTarget.reaction == 0)) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG;
 						} else if (pVisTarget.reaction == BTL_DMG_REACT.NODMG2) {
 							pVisTarget.reaction = BTL_DMG_REACT.DMG2;

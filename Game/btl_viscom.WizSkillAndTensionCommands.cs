@@ -505,7 +505,7 @@ public static partial class btl_viscom
 
 								//スーパーハイテンションになったフラグ（ムービーモード）
 								if( _check_is_super_high_tension_visualsp(        	target_cinfo.scene_id ) == true ) {
-									dq_main.SaveData.SetBitFlag( (int)save_def.SVBIT_FLG_SUPERHIGHTENSION_ONCE(target_cinfo.scene_id), true );
+									dq_main.SaveData.SetBitFlag( save_def.SVBIT_FLG_SUPERHIGHTENSION_ONCE(target_cinfo.scene_id), true );
 								}else{
 									vis_obj.action_tagid = ACTION_LIST_E.TENSION_SUPER_UP_P_NORMAL;	//もっと喜んで
 								}

@@ -18,7 +18,7 @@ public static partial class btl_viscom
 	/// </summary>
 	public static int _check_is_dmg_action(ACTION_DATA pActData)
 	{
-		if ( !( ((CppClass)pActData) != false))
+		if ( !( (pActData) != false))
 		{
 			return 1;
 		}
@@ -47,18 +47,18 @@ public static partial class btl_viscom
 	
 	public static bool CreateVisObjMessage(VIS_COMMAND_OBJ pVisObj, CREATE_VIS_INFO info)
 	{
-		if ( !( ((CppClass)pVisObj) != false))
+		if ( !( (pVisObj) != false))
 		{
 			Debug.Assert(false);
 			return false;
 		}
 		// An object with neither a unit nor an actor has nothing to report, so it counts as
 		// success.
-		if ( ( ( (int)pVisObj.unit_id < 0 ) && ( (int)pVisObj.act_scene_id < 0 ) ) )
+		if ( ( ( pVisObj.unit_id < 0 ) && ( pVisObj.act_scene_id < 0 ) ) )
 		{
 			return true;
 		}
-		if ( !( ((CppClass)pVisObj.p_action_data) != false))
+		if ( !( (pVisObj.p_action_data) != false))
 		{
 			Debug.Assert(false);
 			BattleDebug.Log("    ****p_action_data:null****\n");
@@ -68,14 +68,14 @@ public static partial class btl_viscom
 		CBtlMessage.BTL_MESMAKE_ARGINFO arginfo;
 		arginfo = new CBtlMessage.BTL_MESMAKE_ARGINFO();
 		arginfo.Initialize();
-		CharaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene((int)pVisObj.act_scene_id);
-		if ( !( ((CppClass)CharaInfo) != false))
+		CharaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(pVisObj.act_scene_id);
+		if ( !( (CharaInfo) != false))
 		{
 			Debug.Assert(false);
 			return false;
 		}
 		BTL_AI_PARAM pAi_param = CharaInfo.ai_params;
-		if ( !( ((CppClass)pAi_param) != false))
+		if ( !( (pAi_param) != false))
 		{
 			Debug.Assert(false);
 			BattleDebug.Log("    ****pAi_param:null****\n");
@@ -115,7 +115,7 @@ public static partial class btl_viscom
 			return true;
 		}
 		// An action that ended on a status shows only the disabled message.
-		if ((int)pVisObj.end_status != 0)
+		if (pVisObj.end_status != 0)
 		{
 			dq_battle.BtlMess.make_action_disable(ref arginfo, pVisObj.end_status, pVisObj.end_status_supplier);
 			return true;
@@ -124,7 +124,7 @@ public static partial class btl_viscom
 		{
 			dq_battle.BtlMess.make_beginaction_state(ref arginfo);
 		}
-		if ((int)pVisObj.threaten != 0 && pVisObj.threaten == THREATEN.ATTACK)
+		if (pVisObj.threaten != 0 && pVisObj.threaten == THREATEN.ATTACK)
 		{
 			dq_battle.BtlMess.make_threaten_msg(ref arginfo, (int)pVisObj.threaten);
 			return true;
@@ -156,7 +156,7 @@ public static partial class btl_viscom
 		case BTL_CHECK_ACTSTS.NOT_SPELL_EFFECTIVE:
 			break;
 		}
-		if ( !( (bool)(isEndMakeMessage) != false))
+		if ( !( isEndMakeMessage != false))
 		{
 			bool is_exist_faction = false;
 			bool is_exist_selfreaction = false;
@@ -222,7 +222,7 @@ public static partial class btl_viscom
 	/// </summary>
 	public static bool CreateVisObjMessage_for_AfterAction(VIS_COMMAND_OBJ pVisObj, CREATE_VIS_INFO info)
 	{
-		if ( !( ((CppClass)pVisObj) != false))
+		if ( !( (pVisObj) != false))
 		{
 			return false;
 		}
@@ -251,11 +251,11 @@ public static partial class btl_viscom
 	
 	public static void InitializeVISObj(VIS_COMMAND_OBJ pVisObj, ActionResultSum sum, brsCAction result)
 	{
-		if ( !( ((CppClass)pVisObj) != false)) return ;
-		if ( !( ((CppClass)result) != false)) return ;
-		if ( !( ((CppClass)sum.p_ac_info) != false)) return ;
+		if ( !( (pVisObj) != false)) return ;
+		if ( !( (result) != false)) return ;
+		if ( !( (sum.p_ac_info) != false)) return ;
 		
-		sum.viscom.InitVISCOMMAND(pVisObj, null, dq_battle.btlChrMan.GetCharaInfoPtrScene((int)sum.act_info_id), (short)sum.msg_unique_id);
+		sum.viscom.InitVISCOMMAND(pVisObj, null, dq_battle.btlChrMan.GetCharaInfoPtrScene(sum.act_info_id), (short)sum.msg_unique_id);
 		pVisObj.unique_id = (short)sum.msg_unique_id;
 		pVisObj.act_scene_id = (short)sum.act_info_id;
 		pVisObj.unit_id = (short)sum.au_id;
@@ -279,7 +279,7 @@ public static partial class btl_viscom
 		pVisObj.action_result = BTL_CHECK_ACTSTS.OK;
 		pVisObj.use_item_no = (short)(int)sum.p_act_chara_info.sts_param.use_item_no;
 		// Item numbers of zero or below are stored as -1, which means no item.
-		if ((int)pVisObj.use_item_no <= 0)
+		if (pVisObj.use_item_no <= 0)
 		{
 			pVisObj.use_item_no = -1;
 		}
@@ -288,7 +288,7 @@ public static partial class btl_viscom
 		pVisObj.status_error_info_result = sum.p_ac_info.GetStatus();
 		pVisObj.substatus[0] = (ACTION_SUBSTATUS_E)(int)sum.p_ac_info.GetSubStatus(0);
 		pVisObj.substatus[1] = (ACTION_SUBSTATUS_E)(int)sum.p_ac_info.GetSubStatus(19);
-		pVisObj.tame_level = (int)sum.p_ac_info.GetTame();
+		pVisObj.tame_level = sum.p_ac_info.GetTame();
 		pVisObj.target_idnum = 0;
 		pVisObj.selfreaction_num = 0;
 		pVisObj.sub_bit = 0;
@@ -307,23 +307,23 @@ public static partial class btl_viscom
 	
 	public static void InitializeVISTarget(BTL_ACTION_TARGETINFO pVisTarget, ActionResultSum sum, brsCAction result)
 	{
-		if ( !( ((CppClass)pVisTarget) != false)) return ;
+		if ( !( (pVisTarget) != false)) return ;
 		pVisTarget.target_scene_id = (short)result.GetTargetInfoID();
 		pVisTarget.target_unit_id = result.GetTargetUnitID();
 		pVisTarget.reaction = BTL_DMG_REACT.NO_REACT;
 		pVisTarget.react_status = 0;
-		pVisTarget.hp = (int)result.GetAfterInfo().GetHP();
-		pVisTarget.hp_max = (int)result.GetAfterInfo().GetMaxHP();
+		pVisTarget.hp = result.GetAfterInfo().GetHP();
+		pVisTarget.hp_max = result.GetAfterInfo().GetMaxHP();
 		pVisTarget.result_status = result.GetAfterInfo().GetStatus();
 		pVisTarget.substatus[0] = 0;
 		pVisTarget.substatus[1] = (int)result.GetAfterInfo().GetSubStatus(19);
-		pVisTarget.tame_level = (int)result.GetAfterInfo().GetTame();
+		pVisTarget.tame_level = result.GetAfterInfo().GetTame();
 		pVisTarget.tame_chg_status = TAME_CHG_STATUS.NONE;
 		// Level 4 is the top charge level, so reaching it shows as UP_SUPER and falling from it
 		// shows as DOWN_SUPER. If the level stays the same, the status stays NONE.
-		if ((int)result.GetBeforeInfo().GetTame() < (int)result.GetAfterInfo().GetTame())
+		if (result.GetBeforeInfo().GetTame() < result.GetAfterInfo().GetTame())
 		{
-			if ((int)result.GetAfterInfo().GetTame() == 4)
+			if (result.GetAfterInfo().GetTame() == 4)
 			{
 				pVisTarget.tame_chg_status = TAME_CHG_STATUS.UP_SUPER;
 			}
@@ -332,9 +332,9 @@ public static partial class btl_viscom
 				pVisTarget.tame_chg_status = TAME_CHG_STATUS.UP;
 			}
 		}
-		else if ((int)result.GetBeforeInfo().GetTame() > (int)result.GetAfterInfo().GetTame())
+		else if (result.GetBeforeInfo().GetTame() > result.GetAfterInfo().GetTame())
 		{
-			if ((int)result.GetBeforeInfo().GetTame() == 4)
+			if (result.GetBeforeInfo().GetTame() == 4)
 			{
 				pVisTarget.tame_chg_status = TAME_CHG_STATUS.DOWN_SUPER;
 			}
@@ -344,24 +344,24 @@ public static partial class btl_viscom
 			}
 		}
 		pVisTarget.tension_level = TENSION_LEVEL.NONE;
-		pVisTarget.p_chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene((int)result.GetTargetInfoID());
-		if (((CppClass)pVisTarget.p_chara_info) != false)
+		pVisTarget.p_chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetTargetInfoID());
+		if ((pVisTarget.p_chara_info) != false)
 		{
 			pVisTarget.tension_level = pVisTarget.p_chara_info.GetTensionLevel(result.GetAfterInfo().GetTame(), result.GetBeforeInfo().GetTame());
 		}
-		pVisTarget.cause_item_no = (int)result.GetCauseItemNo();
+		pVisTarget.cause_item_no = result.GetCauseItemNo();
 		pVisTarget.msg_special_id = 0;
 		pVisTarget.msg_info = new TARGET_MSG_INFO();
-		if (((CppClass)pVisTarget.p_chara_info) != false)
+		if ((pVisTarget.p_chara_info) != false)
 		{
 			pVisTarget.msg_info.could_action = pVisTarget.p_chara_info.CanAction(true, true);
 		}
 		bool is_counter_flag = result.GetCounterFlag();
 		// Item number 37 with an MP heal result is treated as a counter, so its range flags come
 		// from the ctr_* counts and not the normal targets.
-		if ((int)result.GetCauseItemNo() == 37)
+		if (result.GetCauseItemNo() == 37)
 		{
-			if (((CppClass)result.GetMpHealResult()) != false)
+			if ((result.GetMpHealResult()) != false)
 			{
 				is_counter_flag = true;
 			}
@@ -371,7 +371,7 @@ public static partial class btl_viscom
 		// above one on either the damage or the non-damage side makes the effect wide.
 		if (is_counter_flag == false)
 		{
-			if ( (int)result.GetActionCallCnt() == 1)/*通常*/
+			if ( result.GetActionCallCnt() == 1)/*通常*/
 			{
 				if (sum.tgt_dmg_num > 1 || sum.tgt_ndmg_num >1)
 				{
@@ -605,11 +605,11 @@ public static partial class btl_viscom
 		SetVisAction_Steal(sum, ref param, result);
 		SetVisAction_ParameterChange(sum, ref param, result);
 		SetVisAction_ETC(sum, ref param, result);
-		if (((CppClass)param.pVisTarget) != false)
+		if ((param.pVisTarget) != false)
 		{
 			param.pVisTarget.react_mot = (sbyte)btl_playdata.check_base_motion_type(result.GetAfterInfo().GetHP(), result.GetAfterInfo().GetMaxHP(), result.GetAfterInfo().GetStatus());
 		}
-		if (((CppClass)param.pVisTarget) != false)
+		if ((param.pVisTarget) != false)
 		{
 			param.pVisTarget.msg_info.result = result;
 		}
@@ -619,7 +619,7 @@ public static partial class btl_viscom
 	{
 		FuncCallLog("SetVisAction_Damage()");
 		brsCDamage pDamage = result.GetDamageResult();
-		if ( !( ((CppClass)pDamage) != false))
+		if ( !( (pDamage) != false))
 		{
 			return ;
 		}
@@ -627,19 +627,19 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( ((CppClass)pBeforeInfo) != false))
+		if ( !( (pBeforeInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pAfterInfo) != false))
+		if ( !( (pAfterInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisObj) != false))
+		if ( !( (pVisObj) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisTarget) != false))
+		if ( !( (pVisTarget) != false))
 		{
 			return ;
 		}
@@ -654,7 +654,7 @@ public static partial class btl_viscom
 		{
 			pVisObj.is_damage_action = true;
 		}
-		if ( (((CppClass)pBeforeInfo) != false) && ( ((CppClass)pAfterInfo)!=false ))
+		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetHP();
 			pVisTarget.add_point = pDamage.GetValue();
@@ -744,13 +744,13 @@ public static partial class btl_viscom
 			{
 				// For this action, a non-critical hit on a normal target is reported as a plain
 				// attack.
-				if ((int)param.CurrentTargetType == 0 && pDamage.GetKaishinFlag() == false)
+				if (param.CurrentTargetType == 0 && pDamage.GetKaishinFlag() == false)
 				{
 					pVisObj.action_tagid = ACTION_LIST_E.ATTACK;
 					pVisObj.action_tagid_org = ACTION_LIST_E.ATTACK;
 				}
 			}
-			if ((int)param.CurrentTargetType == 0 && sum.ctr_metamorphose > 0)
+			if (param.CurrentTargetType == 0 && sum.ctr_metamorphose > 0)
 			{
 				int idx = 0;
 				brsCAction p_action_result = null;
@@ -758,7 +758,7 @@ public static partial class btl_viscom
 				// transformation, stopping at the next result that is a first, non-counter call.
 				// Every step is counted in idx so the loop below can step the cursor back by the
 				// same amount, which leaves the caller's iteration position unchanged.
-				while (((CppClass)(p_action_result = sum.act_rslt.Get())) != false)
+				while (((p_action_result = sum.act_rslt.Get())) != false)
 				{
 					idx++;
 					if (p_action_result.GetCounterFlag() == false && p_action_result.GetActionCallCnt() == 1)
@@ -768,7 +768,7 @@ public static partial class btl_viscom
 					if (p_action_result.GetCounterFlag() != false)
 					{
 						brsCMetamorphose pMetamorphose = p_action_result.GetMetamorphoseResult();
-						if (((CppClass)pMetamorphose) != false)
+						if ((pMetamorphose) != false)
 						{
 							pVisTarget.metamorphose_unit_id = pMetamorphose.GetNewUnitID();
 							// Each transformation is used only once; decrementing keeps later
@@ -789,7 +789,7 @@ public static partial class btl_viscom
 				// Waking or calming from damage adds a second target entry on the same visual
 				// object, so the status-clear message follows the damage message.
 				BTL_ACTION_TARGETINFO pVisTarget_2 = sum.CreateVISTarget(pVisObj, result);
-				if ( !( ((CppClass)pVisTarget_2) != false))
+				if ( !( (pVisTarget_2) != false))
 				{
 					Debug.Assert(false);
 					return ;
@@ -820,7 +820,7 @@ public static partial class btl_viscom
 	public static void SetVisAction_Heal(ActionResultSum sum, ref ActionParam param, brsCAction result)
 	{
 		brsCHeal pHeal = result.GetHealResult();
-		if ( !( ((CppClass)pHeal) != false))
+		if ( !( (pHeal) != false))
 		{
 			return ;
 		}
@@ -828,24 +828,24 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( ((CppClass)pBeforeInfo) != false))
+		if ( !( (pBeforeInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pAfterInfo) != false))
+		if ( !( (pAfterInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisObj) != false))
+		if ( !( (pVisObj) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisTarget) != false))
+		if ( !( (pVisTarget) != false))
 		{
 			return ;
 		}
 		param.pVisTarget.msg_info.default_effect = ACTION_EFFECT_E.KAIFUKU;
-		if ( (((CppClass)pBeforeInfo) != false) && ( ((CppClass)pAfterInfo)!=false ))
+		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetHP();
 			pVisTarget.add_point = pHeal.GetResultValue();
@@ -867,7 +867,7 @@ public static partial class btl_viscom
 	public static void SetVisAction_MPDamage(ActionResultSum sum, ref ActionParam param, brsCAction result)
 	{
 		brsCMpDamage pMPDamage = result.GetMpDamageResult();
-		if ( !( ((CppClass)pMPDamage) != false))
+		if ( !( (pMPDamage) != false))
 		{
 			return ;
 		}
@@ -875,24 +875,24 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( ((CppClass)pBeforeInfo) != false))
+		if ( !( (pBeforeInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pAfterInfo) != false))
+		if ( !( (pAfterInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisObj) != false))
+		if ( !( (pVisObj) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisTarget) != false))
+		if ( !( (pVisTarget) != false))
 		{
 			return ;
 		}
 		param.pVisTarget.msg_info.default_effect = ACTION_EFFECT_E.MP_SUB;
-		if ( (((CppClass)pBeforeInfo) != false) && ( ((CppClass)pAfterInfo)!=false ))
+		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetMP();
 			pVisTarget.add_point = pMPDamage.GetResultValue();
@@ -921,7 +921,7 @@ public static partial class btl_viscom
 	public static void SetVisAction_MPHeal(ActionResultSum sum, ref ActionParam param, brsCAction result)
 	{
 		brsCMpHeal pMPHeal = result.GetMpHealResult();
-		if ( !( ((CppClass)pMPHeal) != false))
+		if ( !( (pMPHeal) != false))
 		{
 			return ;
 		}
@@ -929,24 +929,24 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( ((CppClass)pBeforeInfo) != false))
+		if ( !( (pBeforeInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pAfterInfo) != false))
+		if ( !( (pAfterInfo) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisObj) != false))
+		if ( !( (pVisObj) != false))
 		{
 			return ;
 		}
-		if ( !( ((CppClass)pVisTarget) != false))
+		if ( !( (pVisTarget) != false))
 		{
 			return ;
 		}
 		param.pVisTarget.msg_info.default_effect = ACTION_EFFECT_E.MP_ADD;
-		if ( (((CppClass)pBeforeInfo) != false) && ( ((CppClass)pAfterInfo)!=false ))
+		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetMP();
 			pVisTarget.add_point = pMPHeal.GetResultValue();

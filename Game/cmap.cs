@@ -561,7 +561,7 @@ public class CMap : CObjectFrame
 		// first write happens before the limit is tested.
 		CMapParts[] pts = GetPlaceParts(CMap.PTS.ALL, out num);
 
-		int c_num = (int)startIndex;
+		int c_num = startIndex;
 		for (int i = 0; i < num; i++)
 		{
 			CMapParts parts = pts[i];
@@ -767,7 +767,7 @@ public class CMap : CObjectFrame
 		}
 
 		/*	カメラ外で描画確定しているものを再び描画するように設定する	*/
-		for (int i = 0, num_group = (int)PartsGroupNum; i < num_group; i++)
+		for (int i = 0, num_group = PartsGroupNum; i < num_group; i++)
 		{
 			CPartsGroup group = PartsGroup[i];
 			if (group.IsEmpty())
@@ -1082,7 +1082,7 @@ public class CMap : CObjectFrame
 
 		CScriptInterpreter pcMapcfg = new CScriptInterpreter();
 		pcMapcfg.SetTag(xmap.cfg_tag);
-		pcMapcfg.SetScript(cfg_script, (Int32)size);
+		pcMapcfg.SetScript(cfg_script, size);
 		pcMapcfg.Run();
 	}
 
@@ -1099,13 +1099,13 @@ public class CMap : CObjectFrame
 		{
 			if (size > 0)
 			{
-				LoadMapFile(map_file, (Int32)size, true);
+				LoadMapFile(map_file, size, true);
 			}
 		}
 
 		map_file = MapInfo.GetMapFile(out size);
 
-		LoadMapFile(map_file, (Int32)size, false);
+		LoadMapFile(map_file, size, false);
 	}
 
 	/*

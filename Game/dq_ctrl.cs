@@ -132,7 +132,7 @@ public static class dq_ctrl
         Vector3 old_chara_velo = chara_velo;
         // The frame rate is truncated to an int before use, so fractional rates are dropped from
         // every speed scale derived from it.
-        float FrameRate = (float)((int)dman.GetFrameRate60());
+        float FrameRate = ((int)dman.GetFrameRate60());
         float angle = camera.GetAngleY();
         float fx;
         float fy;
@@ -2398,7 +2398,7 @@ public static class dq_ctrl
         }
         CPadControl pad = mloop.GetMainPadCtrl();
         // half_rate is half the truncated frame rate, and all speeds here scale by it.
-        float half_rate = (float)((int)dman.GetFrameRate60()) / 2f;
+        float half_rate = ((int)dman.GetFrameRate60()) / 2f;
         Vector3 chara_pos = chara.GetPosition();
         velo = chara.GetVelo();
         Vector3 velo_his = velo;

@@ -132,7 +132,7 @@ public static class dq_mainchara
     {
         // Maps a party slot to the number used in asset file names. Slots 2 and 3 are swapped, so
         // slot 2 loads c004 files and slot 3 loads c003 files.
-        sbyte[] table = new sbyte[4] { (sbyte)1, (sbyte)2, (sbyte)4, (sbyte)3 };
+        sbyte[] table = new sbyte[4] { 1, 2, 4, 3 };
 
         return table[id];
     }
@@ -356,7 +356,7 @@ public static class dq_mainchara
         GetSceneCharaIDTable(cid, table);
         for (int i = 0; i < 4; ++i)
         {
-            chara[i] = (CCharacter2)(scene.GetCharacter(table[i]));
+            chara[i] = scene.GetCharacter(table[i]);
         }
     }
     public static mgCStack GetDressStack(int cid)
@@ -972,15 +972,15 @@ public static class dq_mainchara
         FileBytePtr kanoke = file.GetPackFile(read_buf, dq_mainchara.KANOKE_CHR);
         if (kanoke)
         {
-            CCharacter2 c0 = (CCharacter2)(scene.GetCharacter(7));
+            CCharacter2 c0 = scene.GetCharacter(7);
             if (c0)
             {
                 c0.Initialize(true);
                 dq_mainchara.EasyLoadChrFile(c0, kanoke, cstack, true);
                 scene.SetStatus(SCNID.CHARA, 7, SCN_ST.LOAD);
                 scene.SetType(SCNID.CHARA, 7, SCN_TYPE.CHARA);
-                CCharacter2 n1 = (CCharacter2)(scene.GetCharacter(dq_mainchara.MAIN_CHARA_COFFIN_SCENE_N1));
-                CCharacter2 n2 = (CCharacter2)(scene.GetCharacter(dq_mainchara.MAIN_CHARA_COFFIN_SCENE_N2));
+                CCharacter2 n1 = scene.GetCharacter(dq_mainchara.MAIN_CHARA_COFFIN_SCENE_N1);
+                CCharacter2 n2 = scene.GetCharacter(dq_mainchara.MAIN_CHARA_COFFIN_SCENE_N2);
                 if (n1)
                 {
                     n1.Initialize(true);
@@ -1014,7 +1014,7 @@ public static class dq_mainchara
         for (int i = 0; i < alloc_num; ++i)
         {
             FileBytePtr chr_data = file.GetPackFile(read_buf, fname[i]);
-            CCharacter2 chara = (CCharacter2)(scene.GetCharacter(i));
+            CCharacter2 chara = scene.GetCharacter(i);
             if (chr_data && chara)
             {
                 chara.Initialize(true);
@@ -1084,7 +1084,7 @@ public static class dq_mainchara
     {
         for (int loop = 0; loop < 4; ++loop)
         {
-            CCharacter2 chara = (CCharacter2)scene.GetCharacter(loop);
+            CCharacter2 chara = scene.GetCharacter(loop);
             if (!chara)
             {
                 continue;
@@ -1127,7 +1127,7 @@ public static class dq_mainchara
     {
         // This assumes the character and scene slot exist, because chara is dereferenced without a
         // check.
-        CCharacter2 chara = (CCharacter2)scene.GetCharacter(chara_id);
+        CCharacter2 chara = scene.GetCharacter(chara_id);
         mgCFrame c_frm = chara.GetFrame();
         if (c_frm)
         {
@@ -1221,7 +1221,7 @@ public static class dq_mainchara
         {
             return FileBytePtr.Null;
         }
-        CCharacter2 old_chara = (CCharacter2)scene.GetCharacter(prev_id);
+        CCharacter2 old_chara = scene.GetCharacter(prev_id);
         // The previous control character's extension motions are removed before the new pack
         // loads, so its stack can be reused.
         dq_mainchara.DeleteControlCharaExtMot(old_chara);
@@ -1268,7 +1268,7 @@ public static class dq_mainchara
     {
         mgCStack ext_stack = dq_mainchara.MainCtrlExMapStack;
         ext_stack.Clear();
-        CCharacter2 chr = (CCharacter2)scene.GetCharacter(chara_no);
+        CCharacter2 chr = scene.GetCharacter(chara_no);
         if (chr)
         {
             // At most 16 .chr entries are read from the pack. Any beyond that are ignored.
@@ -1302,7 +1302,7 @@ public static class dq_mainchara
         {
             return;
         }
-        CCharacter2 chara = (CCharacter2)(scene.GetCharacter(cid));
+        CCharacter2 chara = scene.GetCharacter(cid);
         if (!chara)
         {
             return;
@@ -1410,7 +1410,7 @@ public static class dq_mainchara
         {
             return;
         }
-        CCharacter2 chr = (CCharacter2)scene.GetControlChara();
+        CCharacter2 chr = scene.GetControlChara();
         if (chr)
         {
             chr.SetVelo(UnityEngine.Vector3.zero);
@@ -1420,7 +1420,7 @@ public static class dq_mainchara
     {
         for (int i = 0; i < 4; ++i)
         {
-            CCharacter2 chr = (CCharacter2)scene.GetCharacter(i);
+            CCharacter2 chr = scene.GetCharacter(i);
             if (!chr)
             {
                 continue;
@@ -1491,7 +1491,7 @@ public static class dq_mainchara
             CCharacter2 c_shield = equip_chara[3];
             c_shield.Initialize(true);
             dq_mainchara.EasyLoadChrFile(c_shield, read_buff, stack);
-            CCharacter2 c_main = (CCharacter2)scene.GetCharacter(cid);
+            CCharacter2 c_main = scene.GetCharacter(cid);
             c_main.ShieldId = sid;
             dq_mainchara.AttachMainCharaEquipment(scene, cid);
             if (scene.IsActive(SCNID.CHARA, cid))
@@ -1503,7 +1503,7 @@ public static class dq_mainchara
     }
     public static void UnityRemodel(CScene scene, int cid)
     {
-        CCharacter2 chr = (CCharacter2)scene.GetCharacter(cid);
+        CCharacter2 chr = scene.GetCharacter(cid);
         // After the Unity nodes are reset, the equipment has to be re-parented to the rebuilt
         // frames.
         chr.UnityResetNode();

@@ -732,7 +732,7 @@ public static class dq_player_ai
 				break;
 			}
 			// Compares by reference, so only the same BTL_CHARA_INFO instance matches.
-			if ((object)char_list.pCharInfo == (object)info)
+			if (char_list.pCharInfo == info)
 			{
 				break;
 			}

@@ -164,7 +164,7 @@ public static partial class font
 	}
 	private static ushort GetCodeFromByte(byte bt)
 	{
-		return font.GetLineNoFromByte((ushort)bt);
+		return font.GetLineNoFromByte(bt);
 	}
 	public static int BinConvFromStr(string src_ptr, ref string dst_ptr)
 	{

@@ -347,7 +347,7 @@ public static partial class geff
             T def = default(T);
 		    // T is a reference type, so default(T) is null and each node begins with a new T until
 		    // SetData replaces it.
-		    data = ((object) def != null) ? def : new T();
+		    data = (def != null) ? def : new T();
 		    next=null;
     	}
 

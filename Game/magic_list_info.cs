@@ -24,7 +24,7 @@ public class MAGIC_LIST_INFO : CppClass
         // column 3.
         int p = this.select / 8;
         int n = this.select % 8;
-        int _height = (int)(this.sort_list_num * 8);
+        int _height = (this.sort_list_num * 8);
         menuutil.MenuRectListKeyCheck(selkey, ref n, ref p, _height * 8, 8, 2, 3, true);
         this.select = p * 8 + n;
         if (0 < this.GetNowSelActID(p * 8 + n, 1))
@@ -56,13 +56,13 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_magic_act[i] >= 1)
                     {
-                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[i], this.list_tbl, this.list_num);
+                        int list_idx = dq_menu_sub.search_list_sameid(actListInfo.btl_magic_act[i], this.list_tbl, this.list_num);
                         if (0 <= list_idx)
                         {
                             // The slot comes from the grid slot of sort_list_num, so with the
                             // 0,2,4,1,3,5 map a page of six fills two rows of three. For
                             // example, sort_list_num = 8 gives 6 + 4 = 10.
-                            int slot = (int)(this.sort_list_num / 6) * 6 + (int)grid_map[(int)(this.sort_list_num % 6)];
+                            int slot = (this.sort_list_num / 6) * 6 + grid_map[(this.sort_list_num % 6)];
                             this.list_tbl_sort[slot] = (short)this.list_tbl[list_idx];
                             if (max_slot < slot)
                             {
@@ -84,12 +84,12 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_tokugi_act[j] >= 1)
                     {
-                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_tokugi_act[j], this.list_tbl, this.list_num);
+                        int list_idx = dq_menu_sub.search_list_sameid(actListInfo.btl_tokugi_act[j], this.list_tbl, this.list_num);
                         if (list_idx < 0)
                         {
                             // A skill not in the usable list is looked up through its replacement
                             // skill, so that a learned replacement takes the original's slot.
-                            LEARN_SKILL_REPLACE replace = player_grow.search_replace_skill_dst((int)actListInfo.btl_tokugi_act[j], this.scene_id);
+                            LEARN_SKILL_REPLACE replace = player_grow.search_replace_skill_dst(actListInfo.btl_tokugi_act[j], this.scene_id);
                             if (replace != null)
                             {
                                 list_idx = dq_menu_sub.search_list_sameid(replace.dst_skill_id, this.list_tbl, this.list_num);
@@ -97,8 +97,8 @@ public class MAGIC_LIST_INFO : CppClass
                         }
                         if (0 <= list_idx)
                         {
-                            int page = (int)(this.sort_list_num / 6);
-                            int slot = page * 6 + (int)grid_map[(int)(this.sort_list_num % 6)];
+                            int page = (this.sort_list_num / 6);
+                            int slot = page * 6 + grid_map[(this.sort_list_num % 6)];
                             this.list_tbl_sort[slot] = (short)this.list_tbl[list_idx];
                             if (max_slot < slot)
                             {
@@ -122,13 +122,13 @@ public class MAGIC_LIST_INFO : CppClass
                     {
                         break;
                     }
-                    int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.nml_act[k], this.list_tbl, this.list_num);
+                    int list_idx = dq_menu_sub.search_list_sameid(actListInfo.nml_act[k], this.list_tbl, this.list_num);
                     if (0 <= list_idx)
                     {
                         short[] sort_tbl = this.list_tbl_sort;
                         short pos = this.sort_list_num;
                         this.sort_list_num = (short)(pos + 1);
-                        sort_tbl[(int)pos] = actListInfo.nml_act[k];
+                        sort_tbl[pos] = actListInfo.nml_act[k];
                     }
                 }
                 break;
@@ -137,13 +137,13 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_magic_act[l] >= 1)
                     {
-                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_magic_act[l], this.list_tbl, this.list_num);
+                        int list_idx = dq_menu_sub.search_list_sameid(actListInfo.btl_magic_act[l], this.list_tbl, this.list_num);
                         if (0 <= list_idx)
                         {
                             short[] sort_tbl = this.list_tbl_sort;
                             short pos = this.sort_list_num;
                             this.sort_list_num = (short)(pos + 1);
-                            sort_tbl[(int)pos] = actListInfo.btl_magic_act[l];
+                            sort_tbl[pos] = actListInfo.btl_magic_act[l];
                         }
                     }
                 }
@@ -156,11 +156,11 @@ public class MAGIC_LIST_INFO : CppClass
                 {
                     if (actListInfo.btl_tokugi_act[m] >= 1)
                     {
-                        int act_id = (int)actListInfo.btl_tokugi_act[m];
-                        int list_idx = dq_menu_sub.search_list_sameid((int)actListInfo.btl_tokugi_act[m], this.list_tbl, this.list_num);
+                        int act_id = actListInfo.btl_tokugi_act[m];
+                        int list_idx = dq_menu_sub.search_list_sameid(actListInfo.btl_tokugi_act[m], this.list_tbl, this.list_num);
                         if (list_idx < 0)
                         {
-                            LEARN_SKILL_REPLACE replace = player_grow.search_replace_skill_dst((int)actListInfo.btl_tokugi_act[m], this.scene_id);
+                            LEARN_SKILL_REPLACE replace = player_grow.search_replace_skill_dst(actListInfo.btl_tokugi_act[m], this.scene_id);
                             if (replace != null)
                             {
                                 list_idx = dq_menu_sub.search_list_sameid(replace.dst_skill_id, this.list_tbl, this.list_num);
@@ -174,7 +174,7 @@ public class MAGIC_LIST_INFO : CppClass
                             short[] sort_tbl = this.list_tbl_sort;
                             short pos = this.sort_list_num;
                             this.sort_list_num = (short)(pos + 1);
-                            sort_tbl[(int)pos] = (short)act_id;
+                            sort_tbl[pos] = (short)act_id;
                         }
                     }
                 }
@@ -193,7 +193,7 @@ public class MAGIC_LIST_INFO : CppClass
         }
         if (list_type == 1)
         {
-            return (int)this.list_tbl_sort[sel];
+            return this.list_tbl_sort[sel];
         }
         return 0;
     }

@@ -428,7 +428,7 @@ public static partial class mloop
 	public static int LoadFontTexture(mgCStack stack, FileBytePtr read_buff, int tex_no)
 	{
 		// Returns 0 both when it loads and when it rejects its arguments.
-		if( !(CppClass)stack || !read_buff )
+		if( !stack || !read_buff )
 		{
 			return 0;
 		}
@@ -480,7 +480,7 @@ public static partial class mloop
 				
 				// The names run from font_0.tm2 to font_5.tm2, matching the pack index.
 				string name = "font_" + i + ".tm2";
-				tex_man.EnterTexture((int)tex_no, name, new TM2_head( tex_data ), 0, false);
+				tex_man.EnterTexture(tex_no, name, new TM2_head( tex_data ), 0, false);
 			}
 		}
 

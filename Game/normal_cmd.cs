@@ -520,7 +520,7 @@ public static class normal_cmd
             // yamabiko_ret selects the message as 9021 + ret, so the check's result must stay
             // inside the range of those messages.
             yamabiko_ret = (sbyte)field_use_item.IsYamabikoMeCheck(dq_mapjump.GetNowMapNo(), ref nonuse_fue);
-            field_use_item.yamabikohue_init((int)yamabiko_ret);
+            field_use_item.yamabikohue_init(yamabiko_ret);
             field_use_item.use_yamabiko_no_fue(nonuse_fue);
             return 0;
         }

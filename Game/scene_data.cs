@@ -196,7 +196,7 @@ public class CSceneEventData : CppClass, System.IComparable {
 		touch_str = string.Empty;
 		touch_id = 0;
 		//	ここでのふり分けは行わない。
-		if (!(bool)(CppClass)pFindFc) { return (-1); }
+		if (!(bool)pFindFc) { return (-1); }
 
 		string w_str = string.Empty;
 		w_str = pFindFc.event_data.funceventstr;

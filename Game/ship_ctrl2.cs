@@ -101,11 +101,11 @@ public static class ship_ctrl2
 			// The step is chosen so that frm calls of HamonFadeStep reach alpha 0 (mode 0) or
 			// alpha 1 (any other mode) from the current running alpha. With frm 0 the division
 			// gives infinity, which HamonFadeStep clamps in a single step.
-			ship_ctrl2.hamon_fade_step = (0f - ship_ctrl2.hamon_run_ratio) / (float)frm;
+			ship_ctrl2.hamon_fade_step = (0f - ship_ctrl2.hamon_run_ratio) / frm;
 		}
 		else
 		{
-			ship_ctrl2.hamon_fade_step = (1f - ship_ctrl2.hamon_run_ratio) / (float)frm;
+			ship_ctrl2.hamon_fade_step = (1f - ship_ctrl2.hamon_run_ratio) / frm;
 		}
 	}
 
@@ -338,7 +338,7 @@ public static class ship_ctrl2
 			int icnt = 0;
 			while (icnt < 28)
 			{
-				if ((scene.GetStatus(SCNID.MAP, icnt) & SCN_ST.LOAD) != (SCN_ST)0)
+				if ((scene.GetStatus(SCNID.MAP, icnt) & SCN_ST.LOAD) != 0)
 				{
 					scene.SetActive(SCNID.MAP, icnt);
 				}
@@ -492,7 +492,7 @@ public static class ship_ctrl2
 			for (int k = 0; k < hits.Length; k++)
 			{
 				CollisionAttrData ad = CollisionAttr.FindData(hits[k]);
-				if ((ad.pass & pass) == (COLATR_CHARA_PASS)0)
+				if ((ad.pass & pass) == 0)
 				{
 					result.Add(hits[k]);
 				}
@@ -864,7 +864,7 @@ public static class ship_ctrl2
 					ship_ctrl2.LightRoadBirthFuncCheck(scene);
 					// Leaving the light road switches it off and cross-fades the screen over 20
 					// frames. Entering it only records the state.
-					if (ship_road != (int)ship_ctrl2.ship_ctrlinfo.now_light_road)
+					if (ship_road != ship_ctrl2.ship_ctrlinfo.now_light_road)
 					{
 						if (ship_road == 0)
 						{

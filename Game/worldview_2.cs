@@ -205,7 +205,7 @@ public static class worldview_2
 		}
 
 		CCharacter2 WalkChara = scene.GetCharacter(32);
-		if((CppClass)WalkChara)
+		if(WalkChara)
 		{
 			WalkChara.SetFootSeID(snd_def.SND_ERROR);
 		}
@@ -267,7 +267,7 @@ public static class worldview_2
 			fly_info.m_cursor = null;
 		}
 		
-		if((CppClass)fly_info.m_place_ship)
+		if(fly_info.m_place_ship)
 		{
 			fly_info.m_place_ship.DeleteChara();
 			fly_info.m_place_ship = null;
@@ -288,7 +288,7 @@ public static class worldview_2
 	// 鳥モードへ移行する
 	public static IEnumerator BirdBegin(dqCScene scene, int old_map_no)
 	{
-		Debug.Assert((CppClass)scene);
+		Debug.Assert(scene);
 
 		fly_info.fly_mode = true;
 		fly_info.jump_prog = 0;
@@ -296,14 +296,14 @@ public static class worldview_2
 		spin_down_old = false;
 
 		Vector3 old_pos = Vector3.zero;
-		if((CppClass)scene.GetControlChara())
+		if(scene.GetControlChara())
 		{
 			old_pos = scene.GetControlChara().GetPosition();
 		}
 		scene.SetControlCharaID(32);
 
 		CCharacter2 WalkChara = scene.GetControlChara();
-		if((CppClass)WalkChara)
+		if(WalkChara)
 		{
 			WalkChara.SetScale(1.0f, 1.0f, 1.0f);
 			WalkChara.SetNearDist(-1.0f);
@@ -314,7 +314,7 @@ public static class worldview_2
 
 
 		CCharacter2 place_ship = scene.GetCharacter(BIRD_PLACESHIP);
-		if((CppClass)place_ship)
+		if(place_ship)
 		{
 			fly_info.m_place_ship = place_ship;
 			scene.ResetActive(SCNID.CHARA, BIRD_PLACESHIP);
@@ -342,10 +342,10 @@ public static class worldview_2
 			// place; the ship is then placed 400 units out along the point's facing, at y 0.
 			if(field_sub.search_ship_function(shp_pos, out pFp, SEARCH_FUNCDIST_BASE, SEA_FC.SEA_FC_SHIP))
 			{
-				if((CppClass)field_sub.pShipFuncList && Conversion.strcmp(pFp.name, "ship_landc04") == 0)
+				if(field_sub.pShipFuncList && Conversion.strcmp(pFp.name, "ship_landc04") == 0)
 				{
 					CList<CFuncPoint> pFL = field_sub.pShipFuncList;
-					while((CppClass)pFL)
+					while(pFL)
 					{
 						CFuncPoint fnc = pFL.pGetData();
 						if(Conversion.strcmp(fnc.name, "ship_land_c04") == 0)
@@ -391,7 +391,7 @@ public static class worldview_2
 		else if(!string.IsNullOrEmpty(bird_funcname_field_str3))
 		{
 			WORLDPOS_INFO inf = guidmap.GetWORLDPOS_INFO(bird_funcname_field_str3);
-			if((CppClass)inf)
+			if(inf)
 			{
 				cpos.x = inf.pos[0];
 				cpos.z = inf.pos[1];
@@ -402,7 +402,7 @@ public static class worldview_2
 		{
 			CFuncPoint pFp = null;
 			pFp = field_sub.search_ship_function(bird_funcname_field);
-			if((CppClass)pFp)
+			if(pFp)
 			{
 				cpos = pFp.GetPosition();
 				cpos.y = LIMMIT_HIGHT_MAX;
@@ -1048,12 +1048,12 @@ public static class worldview_2
 		Matrix4x4 mat;
 
 		mat = new Matrix4x4();
-		if((CppClass)WalkChara) WalkChara.GetTopFrame().GetTransMatrix(out mat);
+		if(WalkChara) WalkChara.GetTopFrame().GetTransMatrix(out mat);
 
 		for(int num=0; num<2; num++)
 		{
 			CCharacter2 EffChara = scene.GetCharacter(BIRD_INOUT_EFF(num));
-			if((CppClass)EffChara)
+			if(EffChara)
 			{
 				EffChara.GetFrame().SetTransMatrix(mat);
 			}
@@ -1072,7 +1072,7 @@ public static class worldview_2
 		bool is_active = true;
 		// Landing is offered only when the ground hit allows landing and a landing function point
 		// is within SEARCH_FUNCDIST_CIRCLE of the mark.
-		if(pbird_enable_flag == 0 || !((CppClass)pFp))
+		if(pbird_enable_flag == 0 || !(pFp))
 		{
 			is_active = false;
 		}
@@ -1106,7 +1106,7 @@ public static class worldview_2
 		if(shinchaCharaUnique == 1502)
 		{
 			CCharacter2 meChara = scene.GetCharacter(64);
-			if((CppClass)meChara)
+			if(meChara)
 			{
 				meChara.SetFadeFlag(true);
 				meChara.SetDistClipFlag(true);
@@ -1141,17 +1141,17 @@ public static class worldview_2
 	//---------------------------------------------------------------------
 	public static void BirdJumpInit(dqCScene scene, CFuncPoint pFp)
 	{
-		if(!((CppClass)scene)) return;
+		if(!(scene)) return;
 		
 		scene.MotionBlur(0);
 
-		if((CppClass)pFp)
+		if(pFp)
 		{
 			ShinchoLandingMsgWindow.Open();
 
 			String title = string.Empty;
 
-			if((CppClass)pFp)
+			if(pFp)
 			{
 				GetBirdJumpName(title, pFp.name);
 			}
@@ -1159,7 +1159,7 @@ public static class worldview_2
 		
 		dq_main.GetMainDrawInfo().SetBit( (int)DQ_INFO.BIT.MYSHADOW, true);
 
-		if((CppClass)pFp)
+		if(pFp)
 		{
 			SetBirdRelation(pFp.name);
 			int name_len = pFp.name.Length;
@@ -1198,7 +1198,7 @@ public static class worldview_2
 			}
 			
 			if(menu_ret == SHINCHO_LANDING_MSG_CURSOR.YES) {
-				if((CppClass)bird_jump_chara)
+				if(bird_jump_chara)
 				{
 					Conversion.strcpy(out bird_funcname, "bird_map_x05");
 					bird_func_pos = Vector3.zero;
@@ -1258,7 +1258,7 @@ public static class worldview_2
 	//---------------------------------------------------------------------
 	public static void search_bird_position(CCharacter2 chara, CCamera camera, ref Vector3 g_pos)
 	{
-		if(!((CppClass)chara) || !((CppClass)camera))
+		if(!(chara) || !(camera))
 		{
 			return;
 		}
@@ -1288,7 +1288,7 @@ public static class worldview_2
 	public static void BirdManualDraw()
 	{
 		if(!IsBird_2())	return;
-		if(!((CppClass)fly_info.m_cursor))	return;
+		if(!(fly_info.m_cursor))	return;
 	}
 	//---------------------------------------------------------------------
 	//---------------------------------------------------------------------
@@ -1297,7 +1297,7 @@ public static class worldview_2
 	public static void BirdLiftOnMark(dqCScene scene)
 	{
 		if(!IsBird_2())			return;
-		if(!((CppClass)fly_info.m_cursor))	return;
+		if(!(fly_info.m_cursor))	return;
 
 		CCharacter2 Chara = scene.GetControlChara();
 		if(Chara != null)
@@ -1312,7 +1312,7 @@ public static class worldview_2
 		CCamera camera = scene.GetActiveCamera();
 		CCharacter2 chara = scene.GetControlChara();
 		CPadControl pad = mloop.GetMainPadCtrl();
-		if(!((CppClass)camera) || !((CppClass)chara) || !((CppClass)pad))	return;
+		if(!(camera) || !(chara) || !(pad))	return;
 		
 		float x, y;
 		dq_ctrl_ext.GetCtrlInputVolume(out x, out y, false);
@@ -1326,7 +1326,7 @@ public static class worldview_2
 		mgCFrame frame = mark.GetFrame();
 		mgCFrame pFrm = null;
 		mgCFrame pFrmn = null;
-		if((CppClass)frame)
+		if(frame)
 		{
 			pFrm = frame.SearchFrame("OK");
 			pFrmn = frame.SearchFrame("NO");
@@ -1334,7 +1334,7 @@ public static class worldview_2
 		
 		int enable = 1;
 		CFuncPoint pFp = search_bird_function(chara, camera, pbird_searchMarkPos);
-		if(!(CppClass)pFp) enable = 0;
+		if(!pFp) enable = 0;
 		int pmrk = pbird_enable_flag;
 		if(pmrk == 0) enable = 0;
 		
@@ -1342,13 +1342,13 @@ public static class worldview_2
 
 		if(enable != 0)
 		{
-			if((CppClass)pFrm) pFrm.SetDrawAttr(1);
-			if((CppClass)pFrmn) pFrmn.SetDrawAttr(0);
+			if(pFrm) pFrm.SetDrawAttr(1);
+			if(pFrmn) pFrmn.SetDrawAttr(0);
 		}
 		else
 		{
-			if((CppClass)pFrm) pFrm.SetDrawAttr( 0);
-			if((CppClass)pFrmn) pFrmn.SetDrawAttr( 1);
+			if(pFrm) pFrm.SetDrawAttr( 0);
+			if(pFrmn) pFrmn.SetDrawAttr( 1);
 		}
 		
 		Vector3 curpos = pbird_searchMarkPos;
@@ -1363,7 +1363,7 @@ public static class worldview_2
 	//---------------------------------------------------------------------
 	public static CFuncPoint search_bird_function(CCharacter2 chara, CCamera pCam, Vector3 search_pos)
 	{
-		if(!((CppClass)chara)) return null;
+		if(!(chara)) return null;
 		CFuncPoint pEndFp;
 
 		bool rst_mgr = field_sub.search_ship_function(search_pos, out pEndFp, SEARCH_FUNCDIST_CIRCLE, SEA_FC.SEA_FC_BIRD);
@@ -1508,7 +1508,7 @@ public static class worldview_2
 			
 			CCharacter2 CChara = scene.GetControlChara();
 			Vector3 cpos = Vector3.zero;
-			if((CppClass)CChara)
+			if(CChara)
 			{
 				cpos = CChara.GetPosition();
 			}
@@ -1516,7 +1516,7 @@ public static class worldview_2
 			float tmp = LIMMIT_HIGHT_MIN;
 			
 			CMap lightingMap = scene.GetLightingMap();
-			if((CppClass)lightingMap)
+			if(lightingMap)
 			{
 				// tmp starts at LIMMIT_HIGHT_MIN and is passed by ref, so it is shared as a
 				// running value across the main map and all placed parts.
@@ -1528,7 +1528,7 @@ public static class worldview_2
 				{
 					field_sub.check_shipfunction(ref funcPoint, ref tmp, cpos, parts[i].FuncPointMngr, lightingMap, 1);
 				}
-				if((CppClass)funcPoint)
+				if(funcPoint)
 				{
 					Conversion.strcpy(out bird_funcname_field, funcPoint.name);
 					return 1;
@@ -1600,7 +1600,7 @@ public static class worldview_2
 				{
 					scene.SetActive(SCNID.CHARA, BIRD_INOUT_EFF(num));
 					dq_mainchara.SyncChara3DData(chara, eff_chara[num]);
-					if((CppClass)eff_chara[num])
+					if(eff_chara[num])
 					{
 						eff_chara[num].SetDistClipFlag(false);
 						eff_chara[num].SetNearDist(-1.0f);
@@ -1633,7 +1633,7 @@ public static class worldview_2
 			{
 				dq_main.SaveData.SetBitFlag((int)DQ_FLAG.BF._06, true);
 				CMessage mes = scene.GetMessage(0);
-				if((CppClass)mes)
+				if(mes)
 				{
 					mes.CloseMesWin();
 					mes.DrawOkuri = false;
@@ -1651,7 +1651,7 @@ public static class worldview_2
 				// State 101 stays open while the message is talking and closes on the A trigger or
 				// as soon as the message stops talking.
 				CMessage mes = scene.GetMessage(0);
-				if(mes.State() == (int)CMessage.TEXT_STATE_TALKING)
+				if(mes.State() == CMessage.TEXT_STATE_TALKING)
 				{
 					if(mloop.GetMainPadCtrl().Btn( (int)PAD_BIT.A_TRG))
 					{
@@ -1714,7 +1714,7 @@ public static class worldview_2
 	{
 		if(!IsBird_2()) return;
 		
-		if((CppClass)fly_info.m_place_ship)
+		if(fly_info.m_place_ship)
 		{
 			fly_info.m_place_ship.DrawStep(1.0f);
 			fly_info.m_place_ship.DrawDirect();

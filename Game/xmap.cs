@@ -277,7 +277,7 @@ public static class xmap {
 
         CMapParts data = new CMapParts();
         // The cast to bool tests whether the wrapped object exists.
-        if (!(bool)(CppClass)data) {
+        if (!(bool)data) {
             return (0);
         }
 
@@ -285,7 +285,7 @@ public static class xmap {
         data.SetPartsName(name);
 
         mapNowMapParts = mapMap.AddParts(type);
-        if ((bool)(CppClass)mapNowMapParts) {
+        if ((bool)mapNowMapParts) {
             mapNowMapParts.SetData(data);
         }
 
@@ -333,12 +333,12 @@ public static class xmap {
     }
 
     private static int mapFAR_CLIP(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapParts) {
+        if (!(bool)mapNowMapParts) {
             return (0);
         }
 
         CMapParts obj = mapNowMapParts.GetData();
-        if (!(bool)(CppClass)obj) {
+        if (!(bool)obj) {
             return (0);
         }
 
@@ -350,12 +350,12 @@ public static class xmap {
     }
 
     private static int mapLIGHT_FLAG(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapParts) {
+        if (!(bool)mapNowMapParts) {
             return (0);
         }
 
         CMapParts obj = mapNowMapParts.GetData();
-        if (!(bool)(CppClass)obj) {
+        if (!(bool)obj) {
             return (0);
         }
 
@@ -365,12 +365,12 @@ public static class xmap {
     }
 
     private static int mapMOVE_FLAG(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapParts) {
+        if (!(bool)mapNowMapParts) {
             return (0);
         }
 
         CMapParts obj = mapNowMapParts.GetData();
-        if (!(bool)(CppClass)obj) {
+        if (!(bool)obj) {
             return (0);
         }
 
@@ -387,7 +387,7 @@ public static class xmap {
     }
 
     private static int mapPIECE(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapParts) {
+        if (!(bool)mapNowMapParts) {
             return (0);
         }
         string name = strinput.spiGetStackString(st++);
@@ -410,7 +410,7 @@ public static class xmap {
     }
 
     private static int mapPIECE_NAME(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapPiece) {
+        if (!(bool)mapNowMapPiece) {
             return (0);
         }
 
@@ -425,11 +425,11 @@ public static class xmap {
     }
 
     private static int mapPIECE_POS(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapPiece) {
+        if (!(bool)mapNowMapPiece) {
             return (0);
         }
         CMapPiece data = mapNowMapPiece.GetData();
-        if (!(bool)(CppClass)data) {
+        if (!(bool)data) {
             return (0);
         }
 
@@ -443,12 +443,12 @@ public static class xmap {
     }
 
     private static int mapPIECE_ROT(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapPiece) {
+        if (!(bool)mapNowMapPiece) {
             return (0);
         }
         CMapPiece data = mapNowMapPiece.GetData();
 
-        if (!(bool)(CppClass)data) {
+        if (!(bool)data) {
             return (0);
         }
 
@@ -461,11 +461,11 @@ public static class xmap {
     }
 
     private static int mapPIECE_SCALE(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapPiece) {
+        if (!(bool)mapNowMapPiece) {
             return (0);
         }
         CMapPiece data = mapNowMapPiece.GetData();
-        if (!(bool)(CppClass)data) {
+        if (!(bool)data) {
             return (0);
         }
         Vector3 scale = strinput.spiGetStackVector(st);
@@ -477,7 +477,7 @@ public static class xmap {
     }
 
     private static int mapPIECE_TIME(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapPiece) {
+        if (!(bool)mapNowMapPiece) {
             return (0);
         }
         CMapPiece data = mapNowMapPiece.GetData();
@@ -491,12 +491,12 @@ public static class xmap {
 
     private static int mapPIECE_END(SPI_STACK st, int n) {
         // A piece is added only while a PARTS block is still open.
-        if (!(bool)(CppClass)mapNowMapParts || !(bool)(CppClass)mapNowMapPiece) {
+        if (!(bool)mapNowMapParts || !(bool)mapNowMapPiece) {
             return (0);
         }
 
         CMapParts parts = mapNowMapParts.GetData();
-        if (!(bool)(CppClass)parts) {
+        if (!(bool)parts) {
             return (0);
         }
 
@@ -506,7 +506,7 @@ public static class xmap {
     }
 
     private static int mapPARTS_END(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowMapParts) {
+        if (!(bool)mapNowMapParts) {
             return (0);
         }
 
@@ -514,7 +514,7 @@ public static class xmap {
         mapPtsFunc = false;
 
         CMapParts parts = mapNowMapParts.GetData();
-        if (!(bool)(CppClass)parts) {
+        if (!(bool)parts) {
             return (0);
         }
 
@@ -612,7 +612,7 @@ public static class xmap {
         // Placed parts are shifted by the build offset set through SetMapOffsetPosition.
         Vector3 pos = mapPos + map_build_offset_pos;
         CMapParts parts = mapMap.PlaceParts(mapPlacePartsName, mapMapPartsName, pos, mapRot, mapScale);
-        if (!(bool)(CppClass)parts) {
+        if (!(bool)parts) {
             return (0);
         }
 
@@ -689,13 +689,13 @@ public static class xmap {
         // Inside a PARTS block the point belongs to that parts' manager; otherwise it belongs to
         // the map.
         if (xmap.mapPtsFunc) {
-            if (!(bool)(CppClass)mapNowMapParts) {
+            if (!(bool)mapNowMapParts) {
                 return (0);
             }
 
             CMapParts parts = mapNowMapParts.GetData();
 
-            if ((bool)(CppClass)parts) {
+            if ((bool)parts) {
                 mapNowFpBase = parts.FuncPointMngr.Add(type);
                 // mapNowFp is null for point types that are not CFuncPoint. Tags that need it then
                 // fail or are skipped.
@@ -712,7 +712,7 @@ public static class xmap {
             mapNowFp = mapNowFpBase as CFuncPoint;
         }
 
-        if (!(bool)(CppClass)mapNowFpBase) {
+        if (!(bool)mapNowFpBase) {
             return (0);
         }
 
@@ -723,7 +723,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_NAME(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFpBase) {
+        if (!(bool)mapNowFpBase) {
             return (0);
         }
 
@@ -739,12 +739,12 @@ public static class xmap {
     }
 
     private static int mapFUNC_FLAG(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFpBase) {
+        if (!(bool)mapNowFpBase) {
             return (0);
         }
 
         // Base-only points accept FUNC_FLAG but ignore its arguments, returning success.
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (1);
         }
 
@@ -757,7 +757,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_FIRE_DATA(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -800,7 +800,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_PLIGHT_DATA(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -857,7 +857,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_ANIME_DATA(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -893,7 +893,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_EVENT_DATA(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -976,7 +976,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_KIND_TOUCH(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -994,7 +994,7 @@ public static class xmap {
     private static int mapFUNC_PLACE_DATA(SPI_STACK st, int n) {
         // Only place-type points accept this tag; any other current point makes it fail.
         CFpPlace extend = mapNowFpBase as CFpPlace;
-        if (!(bool)(CppClass)extend) {
+        if (!(bool)extend) {
             return (0);
         }
 
@@ -1006,7 +1006,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_SOUND_DATA(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -1028,7 +1028,7 @@ public static class xmap {
     }
 
     private static int mapFUNC_EFFECT_NAME(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -1048,7 +1048,7 @@ public static class xmap {
         Vector3 dvec;
         Matrix4x4 mat;
 
-        if (!(bool)(CppClass)mapNowFpBase) {
+        if (!(bool)mapNowFpBase) {
             return (0);
         }
 
@@ -1073,7 +1073,7 @@ public static class xmap {
         mapNowFpBase.SetRotation(rot);
         mapNowFpBase.SetScale(scale);
 
-        if ((bool)(CppClass)mapNowFp && mapNowFp.type == FP_TYPE.EVENT) {
+        if ((bool)mapNowFp && mapNowFp.type == FP_TYPE.EVENT) {
             CFuncEventData edata = mapNowFp.event_data;
 
             if ((edata.type & EventTypeFlag.EV_LADDER_T) != 0 || (edata.type & EventTypeFlag.EV_LADDER_B) != 0) {
@@ -1132,13 +1132,13 @@ public static class xmap {
         CFuncPointMngr mngr;
 
         if (mapPtsFunc) {
-            if (!(bool)(CppClass)mapNowMapParts) {
+            if (!(bool)mapNowMapParts) {
                 return (0);
             }
 
             CMapParts parts = mapNowMapParts.GetData();
 
-            if (!(bool)(CppClass)parts) {
+            if (!(bool)parts) {
                 return (0);
             }
 
@@ -1211,7 +1211,7 @@ public static class xmap {
         mapNowFp = mapMap.FuncPointMngr.AddFromReserve(type);
         mapNowFpBase = mapNowFp;
 
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
@@ -1219,7 +1219,7 @@ public static class xmap {
     }
 
     private static int cfgFUNC_EVENT_DATA(SPI_STACK st, int n) {
-        if (!(bool)(CppClass)mapNowFp) {
+        if (!(bool)mapNowFp) {
             return (0);
         }
 
