@@ -342,7 +342,7 @@ public class CBridge : CppClass {
 		
 		// Base speed shrinks as the bridge gets longer. With 23 bones: -(-0.1125*23 + 2.675) =
 		// -0.0875, so a push points downward.
-		p.y = -(-0.1125f*(m_born_num)+2.675f);	//速度の調整(数値が小さい->ゆらゆら->デフォルト状態でおもしろいのは-0.1125fと2.675fのとき)
+		p.y = -(-0.1125f*m_born_num+2.675f);	//速度の調整(数値が小さい->ゆらゆら->デフォルト状態でおもしろいのは-0.1125fと2.675fのとき)
 		
 		p.y *= amp;
 		m_node[idx].AddVelocity(p);	//プレイヤー座標下２点の速度を調整

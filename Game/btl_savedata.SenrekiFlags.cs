@@ -6,7 +6,7 @@ public static partial class btl_savedata {
 		mother += DQ_BTL_TENSION_MOTHER_INIT;
 
 		// The cast truncates toward zero, so 0.999 becomes 0, never rounding up.
-		int tension_hosei = (int)((child / (mother)) * 100.0f);
+		int tension_hosei = (int)((child / mother) * 100.0f);
 
 		int tension = tension_hosei;
 		if (tension < 0) {

@@ -18,7 +18,7 @@ public static partial class btl_viscom
 	/// </summary>
 	public static int _check_is_dmg_action(ACTION_DATA pActData)
 	{
-		if ( !( (pActData) != false))
+		if ( !( pActData != false))
 		{
 			return 1;
 		}
@@ -47,7 +47,7 @@ public static partial class btl_viscom
 	
 	public static bool CreateVisObjMessage(VIS_COMMAND_OBJ pVisObj, CREATE_VIS_INFO info)
 	{
-		if ( !( (pVisObj) != false))
+		if ( !( pVisObj != false))
 		{
 			Debug.Assert(false);
 			return false;
@@ -58,7 +58,7 @@ public static partial class btl_viscom
 		{
 			return true;
 		}
-		if ( !( (pVisObj.p_action_data) != false))
+		if ( !( pVisObj.p_action_data != false))
 		{
 			Debug.Assert(false);
 			BattleDebug.Log("    ****p_action_data:null****\n");
@@ -69,13 +69,13 @@ public static partial class btl_viscom
 		arginfo = new CBtlMessage.BTL_MESMAKE_ARGINFO();
 		arginfo.Initialize();
 		CharaInfo = dq_battle.btlChrMan.GetCharaInfoPtrScene(pVisObj.act_scene_id);
-		if ( !( (CharaInfo) != false))
+		if ( !( CharaInfo != false))
 		{
 			Debug.Assert(false);
 			return false;
 		}
 		BTL_AI_PARAM pAi_param = CharaInfo.ai_params;
-		if ( !( (pAi_param) != false))
+		if ( !( pAi_param != false))
 		{
 			Debug.Assert(false);
 			BattleDebug.Log("    ****pAi_param:null****\n");
@@ -222,7 +222,7 @@ public static partial class btl_viscom
 	/// </summary>
 	public static bool CreateVisObjMessage_for_AfterAction(VIS_COMMAND_OBJ pVisObj, CREATE_VIS_INFO info)
 	{
-		if ( !( (pVisObj) != false))
+		if ( !( pVisObj != false))
 		{
 			return false;
 		}
@@ -251,9 +251,9 @@ public static partial class btl_viscom
 	
 	public static void InitializeVISObj(VIS_COMMAND_OBJ pVisObj, ActionResultSum sum, brsCAction result)
 	{
-		if ( !( (pVisObj) != false)) return ;
-		if ( !( (result) != false)) return ;
-		if ( !( (sum.p_ac_info) != false)) return ;
+		if ( !( pVisObj != false)) return ;
+		if ( !( result != false)) return ;
+		if ( !( sum.p_ac_info != false)) return ;
 		
 		sum.viscom.InitVISCOMMAND(pVisObj, null, dq_battle.btlChrMan.GetCharaInfoPtrScene(sum.act_info_id), (short)sum.msg_unique_id);
 		pVisObj.unique_id = (short)sum.msg_unique_id;
@@ -307,7 +307,7 @@ public static partial class btl_viscom
 	
 	public static void InitializeVISTarget(BTL_ACTION_TARGETINFO pVisTarget, ActionResultSum sum, brsCAction result)
 	{
-		if ( !( (pVisTarget) != false)) return ;
+		if ( !( pVisTarget != false)) return ;
 		pVisTarget.target_scene_id = (short)result.GetTargetInfoID();
 		pVisTarget.target_unit_id = result.GetTargetUnitID();
 		pVisTarget.reaction = BTL_DMG_REACT.NO_REACT;
@@ -345,14 +345,14 @@ public static partial class btl_viscom
 		}
 		pVisTarget.tension_level = TENSION_LEVEL.NONE;
 		pVisTarget.p_chara_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(result.GetTargetInfoID());
-		if ((pVisTarget.p_chara_info) != false)
+		if (pVisTarget.p_chara_info != false)
 		{
 			pVisTarget.tension_level = pVisTarget.p_chara_info.GetTensionLevel(result.GetAfterInfo().GetTame(), result.GetBeforeInfo().GetTame());
 		}
 		pVisTarget.cause_item_no = result.GetCauseItemNo();
 		pVisTarget.msg_special_id = 0;
 		pVisTarget.msg_info = new TARGET_MSG_INFO();
-		if ((pVisTarget.p_chara_info) != false)
+		if (pVisTarget.p_chara_info != false)
 		{
 			pVisTarget.msg_info.could_action = pVisTarget.p_chara_info.CanAction(true, true);
 		}
@@ -605,11 +605,11 @@ public static partial class btl_viscom
 		SetVisAction_Steal(sum, ref param, result);
 		SetVisAction_ParameterChange(sum, ref param, result);
 		SetVisAction_ETC(sum, ref param, result);
-		if ((param.pVisTarget) != false)
+		if (param.pVisTarget != false)
 		{
 			param.pVisTarget.react_mot = (sbyte)btl_playdata.check_base_motion_type(result.GetAfterInfo().GetHP(), result.GetAfterInfo().GetMaxHP(), result.GetAfterInfo().GetStatus());
 		}
-		if ((param.pVisTarget) != false)
+		if (param.pVisTarget != false)
 		{
 			param.pVisTarget.msg_info.result = result;
 		}
@@ -619,7 +619,7 @@ public static partial class btl_viscom
 	{
 		FuncCallLog("SetVisAction_Damage()");
 		brsCDamage pDamage = result.GetDamageResult();
-		if ( !( (pDamage) != false))
+		if ( !( pDamage != false))
 		{
 			return ;
 		}
@@ -627,19 +627,19 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( (pBeforeInfo) != false))
+		if ( !( pBeforeInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pAfterInfo) != false))
+		if ( !( pAfterInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pVisObj) != false))
+		if ( !( pVisObj != false))
 		{
 			return ;
 		}
-		if ( !( (pVisTarget) != false))
+		if ( !( pVisTarget != false))
 		{
 			return ;
 		}
@@ -654,7 +654,7 @@ public static partial class btl_viscom
 		{
 			pVisObj.is_damage_action = true;
 		}
-		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
+		if ( (pBeforeInfo != false) && ( pAfterInfo!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetHP();
 			pVisTarget.add_point = pDamage.GetValue();
@@ -768,7 +768,7 @@ public static partial class btl_viscom
 					if (p_action_result.GetCounterFlag() != false)
 					{
 						brsCMetamorphose pMetamorphose = p_action_result.GetMetamorphoseResult();
-						if ((pMetamorphose) != false)
+						if (pMetamorphose != false)
 						{
 							pVisTarget.metamorphose_unit_id = pMetamorphose.GetNewUnitID();
 							// Each transformation is used only once; decrementing keeps later
@@ -789,7 +789,7 @@ public static partial class btl_viscom
 				// Waking or calming from damage adds a second target entry on the same visual
 				// object, so the status-clear message follows the damage message.
 				BTL_ACTION_TARGETINFO pVisTarget_2 = sum.CreateVISTarget(pVisObj, result);
-				if ( !( (pVisTarget_2) != false))
+				if ( !( pVisTarget_2 != false))
 				{
 					Debug.Assert(false);
 					return ;
@@ -820,7 +820,7 @@ public static partial class btl_viscom
 	public static void SetVisAction_Heal(ActionResultSum sum, ref ActionParam param, brsCAction result)
 	{
 		brsCHeal pHeal = result.GetHealResult();
-		if ( !( (pHeal) != false))
+		if ( !( pHeal != false))
 		{
 			return ;
 		}
@@ -828,24 +828,24 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( (pBeforeInfo) != false))
+		if ( !( pBeforeInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pAfterInfo) != false))
+		if ( !( pAfterInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pVisObj) != false))
+		if ( !( pVisObj != false))
 		{
 			return ;
 		}
-		if ( !( (pVisTarget) != false))
+		if ( !( pVisTarget != false))
 		{
 			return ;
 		}
 		param.pVisTarget.msg_info.default_effect = ACTION_EFFECT_E.KAIFUKU;
-		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
+		if ( (pBeforeInfo != false) && ( pAfterInfo!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetHP();
 			pVisTarget.add_point = pHeal.GetResultValue();
@@ -867,7 +867,7 @@ public static partial class btl_viscom
 	public static void SetVisAction_MPDamage(ActionResultSum sum, ref ActionParam param, brsCAction result)
 	{
 		brsCMpDamage pMPDamage = result.GetMpDamageResult();
-		if ( !( (pMPDamage) != false))
+		if ( !( pMPDamage != false))
 		{
 			return ;
 		}
@@ -875,24 +875,24 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( (pBeforeInfo) != false))
+		if ( !( pBeforeInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pAfterInfo) != false))
+		if ( !( pAfterInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pVisObj) != false))
+		if ( !( pVisObj != false))
 		{
 			return ;
 		}
-		if ( !( (pVisTarget) != false))
+		if ( !( pVisTarget != false))
 		{
 			return ;
 		}
 		param.pVisTarget.msg_info.default_effect = ACTION_EFFECT_E.MP_SUB;
-		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
+		if ( (pBeforeInfo != false) && ( pAfterInfo!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetMP();
 			pVisTarget.add_point = pMPDamage.GetResultValue();
@@ -921,7 +921,7 @@ public static partial class btl_viscom
 	public static void SetVisAction_MPHeal(ActionResultSum sum, ref ActionParam param, brsCAction result)
 	{
 		brsCMpHeal pMPHeal = result.GetMpHealResult();
-		if ( !( (pMPHeal) != false))
+		if ( !( pMPHeal != false))
 		{
 			return ;
 		}
@@ -929,24 +929,24 @@ public static partial class btl_viscom
 		brsCTargetInfo pAfterInfo = result.GetAfterInfo();
 		VIS_COMMAND_OBJ pVisObj = param.pVisObj;
 		BTL_ACTION_TARGETINFO pVisTarget = param.pVisTarget;
-		if ( !( (pBeforeInfo) != false))
+		if ( !( pBeforeInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pAfterInfo) != false))
+		if ( !( pAfterInfo != false))
 		{
 			return ;
 		}
-		if ( !( (pVisObj) != false))
+		if ( !( pVisObj != false))
 		{
 			return ;
 		}
-		if ( !( (pVisTarget) != false))
+		if ( !( pVisTarget != false))
 		{
 			return ;
 		}
 		param.pVisTarget.msg_info.default_effect = ACTION_EFFECT_E.MP_ADD;
-		if ( ((pBeforeInfo) != false) && ( (pAfterInfo)!=false ))
+		if ( (pBeforeInfo != false) && ( pAfterInfo!=false ))
 		{
 			pVisTarget.result_point = pBeforeInfo.GetMP();
 			pVisTarget.add_point = pMPHeal.GetResultValue();

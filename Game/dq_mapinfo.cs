@@ -380,7 +380,7 @@ public static class dq_mapinfo
 		{
 			return -1;
 		}
-		int snd_data_index = (p.sound);
+		int snd_data_index = p.sound;
 		return (snd_data_index);
 	}
 

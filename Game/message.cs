@@ -2917,7 +2917,7 @@ public static class message
         }
 
         // ウィンドウモード修正分
-        if ((mes.WindowMode == (message.MESWIN_TOUCH_BALLOON))
+        if ((mes.WindowMode == message.MESWIN_TOUCH_BALLOON)
                 || (mes.WindowMode == message.MESWIN_DQ_FUKIDASHI_NEW)
                 || (mes.WindowMode == message.MESWIN_DQ_FUKIDASHI_SHOP))
         {

@@ -678,7 +678,7 @@ public class CSaveBattleData {
 	public void Step(float dist) {
 		this.field_walk_dist += dist;
 		// The cap is 9999 km at 20000 units per km.
-		if (btl_savedata.DQ_FIELD_WALK_DISTANCE < (  this.field_walk_dist )) {
+		if (btl_savedata.DQ_FIELD_WALK_DISTANCE < this.field_walk_dist) {
 			this.field_walk_dist = btl_savedata.DQ_FIELD_WALK_DISTANCE;
 		}
 		if( this.field_walk_dist < 0 ){

@@ -1072,7 +1072,7 @@ public static class worldview_2
 		bool is_active = true;
 		// Landing is offered only when the ground hit allows landing and a landing function point
 		// is within SEARCH_FUNCDIST_CIRCLE of the mark.
-		if(pbird_enable_flag == 0 || !(pFp))
+		if(pbird_enable_flag == 0 || !pFp)
 		{
 			is_active = false;
 		}
@@ -1141,7 +1141,7 @@ public static class worldview_2
 	//---------------------------------------------------------------------
 	public static void BirdJumpInit(dqCScene scene, CFuncPoint pFp)
 	{
-		if(!(scene)) return;
+		if(!scene) return;
 		
 		scene.MotionBlur(0);
 
@@ -1258,7 +1258,7 @@ public static class worldview_2
 	//---------------------------------------------------------------------
 	public static void search_bird_position(CCharacter2 chara, CCamera camera, ref Vector3 g_pos)
 	{
-		if(!(chara) || !(camera))
+		if(!chara || !camera)
 		{
 			return;
 		}
@@ -1288,7 +1288,7 @@ public static class worldview_2
 	public static void BirdManualDraw()
 	{
 		if(!IsBird_2())	return;
-		if(!(fly_info.m_cursor))	return;
+		if(!fly_info.m_cursor)	return;
 	}
 	//---------------------------------------------------------------------
 	//---------------------------------------------------------------------
@@ -1297,7 +1297,7 @@ public static class worldview_2
 	public static void BirdLiftOnMark(dqCScene scene)
 	{
 		if(!IsBird_2())			return;
-		if(!(fly_info.m_cursor))	return;
+		if(!fly_info.m_cursor)	return;
 
 		CCharacter2 Chara = scene.GetControlChara();
 		if(Chara != null)
@@ -1312,7 +1312,7 @@ public static class worldview_2
 		CCamera camera = scene.GetActiveCamera();
 		CCharacter2 chara = scene.GetControlChara();
 		CPadControl pad = mloop.GetMainPadCtrl();
-		if(!(camera) || !(chara) || !(pad))	return;
+		if(!camera || !chara || !pad)	return;
 		
 		float x, y;
 		dq_ctrl_ext.GetCtrlInputVolume(out x, out y, false);
@@ -1363,7 +1363,7 @@ public static class worldview_2
 	//---------------------------------------------------------------------
 	public static CFuncPoint search_bird_function(CCharacter2 chara, CCamera pCam, Vector3 search_pos)
 	{
-		if(!(chara)) return null;
+		if(!chara) return null;
 		CFuncPoint pEndFp;
 
 		bool rst_mgr = field_sub.search_ship_function(search_pos, out pEndFp, SEARCH_FUNCDIST_CIRCLE, SEA_FC.SEA_FC_BIRD);
