@@ -7,7 +7,7 @@ public static partial class btl_playseqfunc
 	public static sbyte gImpactCounter = 0;
 
 	/// <summary>Model files whose size the slime-combine show replaces, by size type (filled on first use).</summary>
-	static Dictionary<string, int> qx;
+	static Dictionary<string, int> sizeTypeByModelFile;
 
 	/// <summary>Constants of the play sequences' angle arithmetic.</summary>
 	static class rps

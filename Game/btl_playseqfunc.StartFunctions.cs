@@ -665,7 +665,7 @@ public static partial class btl_playseqfunc
 				{
 					// The lookup table is built lazily on first use and then reused on later
 					// calls.
-					if (qx == null)
+					if (sizeTypeByModelFile == null)
 					{
 						Dictionary<string, int> dictionary = new Dictionary<string, int>(8);
 						dictionary.Add("chara/en108a.unity3d", 0);
@@ -676,11 +676,11 @@ public static partial class btl_playseqfunc
 						dictionary.Add("chara/en078a.unity3d", 3);
 						dictionary.Add("chara/en061a.unity3d", 4);
 						dictionary.Add("chara/en073a.unity3d", 5);
-						qx = dictionary;
+						sizeTypeByModelFile = dictionary;
 					}
 					// For the listed model files, the measured size is replaced by a fixed width
 					// and height. Filepaths missing from the table keep their measured size.
-					if (qx.TryGetValue(filepath, out var sizeType))
+					if (sizeTypeByModelFile.TryGetValue(filepath, out var sizeType))
 					{
 						switch (sizeType)
 						{
