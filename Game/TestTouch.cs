@@ -27,25 +27,25 @@ public class TestTouch : MonoBehaviour
 
 	private void OnGUI()
 	{
-		string text = string.Empty;
-		text += string.Format("TimeCounter={0:D}\n", this.counter);
-		text += string.Format("MultiTouch Num={0:D}\n", this.touchCountNum);
+		string info = string.Empty;
+		info += string.Format("TimeCounter={0:D}\n", this.counter);
+		info += string.Format("MultiTouch Num={0:D}\n", this.touchCountNum);
 		// Always lists 5 slots; slots with no current touch show an old or default position.
 		for (int i = 0; i < 5; i++)
 		{
-			text += this.DrawTouchInfo(i);
+			info += this.DrawTouchInfo(i);
 		}
 		// The rect is given as a fraction of the screen and converted to pixels.
-		GUI.TextArea(this.AdjustScreen(new Rect(0.05f, 0.05f, 0.9f, 0.33f)), text);
+		GUI.TextArea(this.AdjustScreen(new Rect(0.05f, 0.05f, 0.9f, 0.33f)), info);
 	}
 
 	private Rect AdjustScreen(Rect rect)
 	{
-		float num = Screen.width;
-		rect.x *= num;
-		rect.y *= num;
-		rect.width *= num;
-		rect.height *= num;
+		float screenWidth = Screen.width;
+		rect.x *= screenWidth;
+		rect.y *= screenWidth;
+		rect.width *= screenWidth;
+		rect.height *= screenWidth;
 		return rect;
 	}
 
@@ -53,8 +53,8 @@ public class TestTouch : MonoBehaviour
 	{
 		float x = this.touchDim[n].position.x;
 		float y = this.touchDim[n].position.y;
-		string text = string.Empty;
-		text = string.Format("Touch[{0:D}] ({1:F},{2:F})", n, x, y);
-		return text + "\n";
+		string line = string.Empty;
+		line = string.Format("Touch[{0:D}] ({1:F},{2:F})", n, x, y);
+		return line + "\n";
 	}
 }
