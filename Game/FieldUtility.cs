@@ -8,23 +8,23 @@ public static class FieldUtility
 	/// Starts the ray offset above the point so ground slightly above it is still hit; the ray
 	/// reaches 100 units down and returns negative infinity on a miss.
 	/// </summary>
-	public static float GetGroundHeight(Vector3 position, float offset = 2f)
+	public static float GetGroundHeight(Vector3 position, float offset = DefaultSearchOffset)
 	{
 		position.y += offset;
 		RaycastHit hitInfo;
-		float result = float.NegativeInfinity;
+		float height = float.NegativeInfinity;
 		int layerMask = 12582912;
 		if (Physics.Raycast(position, Vector3.down, out hitInfo, 100f, layerMask))
 		{
-			result = hitInfo.point.y;
+			height = hitInfo.point.y;
 		}
-		return result;
+		return height;
 	}
 
 	/// <summary>
 	/// Keeps x and z; y becomes negative infinity when no ground is found.
 	/// </summary>
-	public static Vector3 GetGroundPosition(Vector3 position, float offset = 2f)
+	public static Vector3 GetGroundPosition(Vector3 position, float offset = DefaultSearchOffset)
 	{
 		position.y = GetGroundHeight(position, offset);
 		return position;
@@ -35,16 +35,16 @@ public static class FieldUtility
 	/// </summary>
 	public static Vector3 XZDirection(Vector3 from, Vector3 to)
 	{
-		Vector3 vector = to - from;
-		vector.y = 0f;
-		return vector.normalized;
+		Vector3 direction = to - from;
+		direction.y = 0f;
+		return direction.normalized;
 	}
 
 	public static float XZSqrDistance(Vector3 a, Vector3 b)
 	{
-		Vector3 vector = a - b;
-		vector.y = 0f;
-		return vector.sqrMagnitude;
+		Vector3 delta = a - b;
+		delta.y = 0f;
+		return delta.sqrMagnitude;
 	}
 
 	public static float XZLength(Vector3 a)
