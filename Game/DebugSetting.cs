@@ -56,9 +56,9 @@ public class DebugSetStartInit
     }
     int DebugInitFlag(SPI_STACK st, int n)
     {
-        int num = strinput.spiGetStackInt(st++);
+        int FlagNo = strinput.spiGetStackInt(st++);
         bool flag = strinput.spiGetStackBool(st++);
-        dq_main.SaveData.Scenario.SetBitFlag(num, flag);
+        dq_main.SaveData.Scenario.SetBitFlag(FlagNo, flag);
         return 0;
     }
 
