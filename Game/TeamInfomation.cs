@@ -56,7 +56,7 @@ public class TeamInfomation
 	/// </summary>
 	public void LoadStockSortOrder()
 	{
-		int num = _stockList.Count;
+		int stockCount = _stockList.Count;
 		foreach (StockMonsterProfile profile in _stockList)
 		{
 			int byId = 0, byName = 0, byGroup = 0;
@@ -99,8 +99,8 @@ public class TeamInfomation
 	public int NoTreatStockMonster(int teamId)
 	{
 		int[] member = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
-		int num = dq_main.SaveData.MonsterTeam.GetPartyInfo(teamId, member);
-		_stockList.RemoveAll(profile => System.Array.IndexOf(member, profile.monsterId, 0, num) >= 0);
+		int memberCount = dq_main.SaveData.MonsterTeam.GetPartyInfo(teamId, member);
+		_stockList.RemoveAll(profile => System.Array.IndexOf(member, profile.monsterId, 0, memberCount) >= 0);
 		return _stockList.Count;
 	}
 
@@ -135,19 +135,19 @@ public class TeamInfomation
 	{
 		CMonsterTeamData monsterTeam = dq_main.SaveData.MonsterTeam;
 		int[] member = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
-		int num = monsterTeam.GetPartyInfo(teamId, member);
+		int memberCount = monsterTeam.GetPartyInfo(teamId, member);
 
 		MonsterTeamProfile profile = new MonsterTeamProfile();
 		profile.teamId = teamId;
 		profile.teamName = monsterTeam.GetTeamName(teamId);
 		profile.teamTitle = monsterTeam.GetTeamCaption(teamId);
 		profile.battleLoadRank = GetBattleLoadRankName();
-		MONSTER_TECH_DATA tech = mons_tech.MonsterTech.GetTeamTech(member, num);
+		MONSTER_TECH_DATA tech = mons_tech.MonsterTech.GetTeamTech(member, memberCount);
 		profile.specialWeapon = (tech != null) ? tech.tech_name : string.Empty;
-		profile.numOfBattleTurn = (num > 0) ? mons_tech.MonsterTech.GetRoundCount(member, num) : 0;
+		profile.numOfBattleTurn = (memberCount > 0) ? mons_tech.MonsterTech.GetRoundCount(member, memberCount) : 0;
 		// The members that answer a call: those not down.
 		profile.numOfBattleCall = 0;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < memberCount; i++)
 		{
 			user_monsteam.MONSTER_TEAM_MEMBER_INFO info = monsterTeam.GetTeamMateInfo(member[i]);
 			if (info != null && !info.IsDead())
@@ -225,8 +225,8 @@ public class TeamInfomation
 		int[] member = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
 		for (int team = user_monsteam.DEF_MONSTEAM_NUM - 1; team >= 0; team--)
 		{
-			int num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team, member);
-			if (System.Array.IndexOf(member, profile.monsterId, 0, num) >= 0)
+			int memberCount = dq_main.SaveData.MonsterTeam.GetPartyInfo(team, member);
+			if (System.Array.IndexOf(member, profile.monsterId, 0, memberCount) >= 0)
 			{
 				profile.teamId = team;
 			}
