@@ -243,66 +243,66 @@ public class SkyFarthestPlate : MonoBehaviour {
 			{
 				
 				// 左のy軸を使用してのベースラインの取得
-				UnityEngine.Quaternion quaternion = UnityEngine.Quaternion.AngleAxis(camera_to_look_at.fieldOfView/2.0f, UnityEngine.Vector3.left);
+				UnityEngine.Quaternion half_fov_rotation = UnityEngine.Quaternion.AngleAxis(camera_to_look_at.fieldOfView/2.0f, UnityEngine.Vector3.left);
 				
 				
 				
-				UnityEngine.Vector3[] array = new UnityEngine.Vector3[4];
+				UnityEngine.Vector3[] corner_ray_list = new UnityEngine.Vector3[4];
 				
 				
 				
 				{
 					
 					// 右上
-					array[0] = quaternion * UnityEngine.Vector3.forward;
+					corner_ray_list[0] = half_fov_rotation * UnityEngine.Vector3.forward;
 					
 					// Widens x by the aspect so the vector points at the top-right corner; with
 					// aspect 16/9 and y=0.5, x becomes about 0.89 before normalising.
-					array[0].x = array[0].y * camera_to_look_at.aspect;
+					corner_ray_list[0].x = corner_ray_list[0].y * camera_to_look_at.aspect;
 					
-					array[0].Normalize();
+					corner_ray_list[0].Normalize();
 					
 					
 					
 					// The other three corners are mirrors of the top-right one, so they start as
 					// copies.
-					for(int i=1; i<array.Length; i++)
+					for(int i=1; i<corner_ray_list.Length; i++)
 					{
 						
-						array[i] = array[0];
+						corner_ray_list[i] = corner_ray_list[0];
 					}
 					
 					
 					
 					// 左上
-					array[1].x = -array[1].x;
+					corner_ray_list[1].x = -corner_ray_list[1].x;
 					
 					// 左下
-					array[2].x = -array[2].x;
-					array[2].y = -array[2].y;
+					corner_ray_list[2].x = -corner_ray_list[2].x;
+					corner_ray_list[2].y = -corner_ray_list[2].y;
 					
 					// 右下
-					array[3].y = -array[3].y;
+					corner_ray_list[3].y = -corner_ray_list[3].y;
 					
 				}
 				
-				float[] DotResult = new float[array.Length];
+				float[] DotResult = new float[corner_ray_list.Length];
 				
 				
 				
 				{
 					
-					for(int i=0; i<array.Length; i++)
+					for(int i=0; i<corner_ray_list.Length; i++)
 					{
 						
 						// 回転
-						array[i] = camera_rotation * array[i];
+						corner_ray_list[i] = camera_rotation * corner_ray_list[i];
 						
 						
 						
 						// Up component of each world-space corner ray, doubled; a ray 30 degrees
 						// above the horizon gives 2*0.5 = 1.
-						DotResult[i] = UnityEngine.Vector3.Dot(array[i], UnityEngine.Vector3.up);
+						DotResult[i] = UnityEngine.Vector3.Dot(corner_ray_list[i], UnityEngine.Vector3.up);
 						DotResult[i] *= 2;
 					}
 					
