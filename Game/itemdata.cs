@@ -189,8 +189,8 @@ public static class itemdata
     private static int _ITEM_MES(SPI_STACK st, int n)
     {
         int mesType = strinput.spiGetStackInt(st++);
-        string text = message.TagUnification(strinput.spiGetStackString(st++));
-        text = message.ReplaceSimpleTag(text);
+        string comment = message.TagUnification(strinput.spiGetStackString(st++));
+        comment = message.ReplaceSimpleTag(comment);
         ITEM_MESINFO itemMesInfo = GetItemMesInfo(now_anayze_item_no);
         if (itemMesInfo == null)
         {
@@ -203,8 +203,8 @@ public static class itemdata
         for (int i = 0; i < GetItemListNum(); i++)
         {
             ITEM_MESINFO mesInfo = item_message_info[i];
-            // Same as mesInfo.comment == text.
-            if (mesInfo.comment != null && !(text != mesInfo.comment))
+            // Same as mesInfo.comment == comment.
+            if (mesInfo.comment != null && !(comment != mesInfo.comment))
             {
                 commentText = mesInfo.comment;
                 break;
@@ -216,7 +216,7 @@ public static class itemdata
         }
         else
         {
-            itemMesInfo.comment = text;
+            itemMesInfo.comment = comment;
         }
         return 1;
     }
@@ -232,12 +232,12 @@ public static class itemdata
             itemMesInfo.flag_mesdata = mg_memory.NEW_TABLE<ITEM_MESINFO_FLG>(null, itemMesInfo.flag_mesdata_num);
             for (int i = 0; i < itemMesInfo.flag_mesdata_num; i++)
             {
-                string text = strinput.spiGetStackString(st++);
+                string comment = strinput.spiGetStackString(st++);
                 // A null text leaves that slot's progress and chapter at their defaults and reads
                 // no more arguments for it.
-                if (text != null)
+                if (comment != null)
                 {
-                    itemMesInfo.flag_mesdata[i].comment = text;
+                    itemMesInfo.flag_mesdata[i].comment = comment;
                     itemMesInfo.flag_mesdata[i].progress = (short)strinput.spiGetStackInt(st++);
                     itemMesInfo.flag_mesdata[i].chapter = (short)strinput.spiGetStackInt(st++);
                 }
@@ -576,14 +576,14 @@ public static class itemdata
     /// </summary>
     public static int GetItemNameString(int item_no, ref string buff, int bit = 0)
     {
-        string text = string.Empty;
-        GetItemNameString(item_no, ref text);
+        string itemName = string.Empty;
+        GetItemNameString(item_no, ref itemName);
         // An unknown item leaves the text empty, so the result is 0 and buff is not changed.
-        if (text == string.Empty)
+        if (itemName == string.Empty)
         {
             return 0;
         }
-        buff = text;
+        buff = itemName;
         if ((bit & 4) != 0)
         {
             lang_func.StrCopy_NounConv(ref buff, eGER_MINIMACRO_NOUE_P1.GMNP1_BOTH, eGER_MINIMACRO_NOUE_P2.GMNP2_NOM, eGER_MINIMACRO_NOUE_P3.GMNP3_INDEF);
@@ -660,13 +660,13 @@ public static class itemdata
         ITEM_LIST_INFO itemListInfo = GetItemListInfo(item_no);
         if (itemListInfo != null)
         {
-            bool flag = false;
+            bool hasSkillMsg = false;
             if ((add_b & 1) != 0 && GetItemType(item_no) == 1)
             {
                 SKILL_INDEX_ID itemSkillType = GetItemSkillType(item_no);
                 if (itemSkillType != 0)
                 {
-                    flag = true;
+                    hasSkillMsg = true;
                     // Maps a skill type to an offset among ten weapon skill messages starting at
                     // 60227; -1 entries point one message before that range.
                     int[] skillMsgOffset = new int[17]
@@ -677,7 +677,7 @@ public static class itemdata
                     buff = MessageManager.GetCommonMsgBody(60227 + skillMsgOffset[(int)itemSkillType]);
                 }
             }
-            if (!flag)
+            if (!hasSkillMsg)
             {
                 // Message 60220 is item type 1; a type1 of 0 gives 60219.
                 buff = MessageManager.GetCommonMsgBody(60220 + (itemListInfo.type1 - 1));
@@ -825,8 +825,7 @@ public static class itemdata
     {
         if (item_list_top != null)
         {
-            ITEM_LIST_INFO[] list = item_list_top;
-            foreach (ITEM_LIST_INFO listInfo in list)
+            foreach (ITEM_LIST_INFO listInfo in item_list_top)
             {
                 if (listInfo.action_id == (short)action_id)
                 {
