@@ -1068,21 +1068,21 @@ public static class dq_menu_sub
 		font.StrCatControlCode(ref cursorMark, font.CONTROL.GAIJI28);
 		for (int i = 0; i < 3; i++)
 		{
-			string text = lines[i];
-			text += string.Format("  ", new object[0]);
+			string line = lines[i];
+			line += string.Format("  ", new object[0]);
 			for (int j = 0; j < 6; j++)
 			{
 				string easyString = dq_menu.GetEasyString(11000 + j);
 				if (values[i] == j)
 				{
-					text += string.Format("{0}{1}", cursorMark, easyString);
+					line += string.Format("{0}{1}", cursorMark, easyString);
 				}
 				else
 				{
-					text += string.Format(" {0}", easyString);
+					line += string.Format(" {0}", easyString);
 				}
 			}
-			lines[i] = text;
+			lines[i] = line;
 		}
 		string title = string.Format("{0}\n{1}\n{2}\n{3}", dq_menu.GetEasyString(30), lines[0], lines[1], lines[2]);
 		mes.PresetMesType(CDQMes._DQMES_WINTYPE._DQMES_WINTYPE_TITLE);
