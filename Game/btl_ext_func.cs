@@ -1567,11 +1567,11 @@ public static class btl_ext_func
     		SetBaseMotion(scene, inf[i].scene_id, mot_typ);
     		if (reset)
     		{
-				float num;
+				float step_frame;
 				// A random advance of 0 to 29 frames after the reset staggers the restarted
 				// motions.
-				num = Conversion.rand() % 30;
-    			chr.Step(num);
+				step_frame = Conversion.rand() % 30;
+    			chr.Step(step_frame);
     		}
     	}
     }
@@ -1828,10 +1828,10 @@ public static class btl_ext_func
     public static void SetActivePlayerAll(dqCScene scene, bool sw)
     {
     	BTL_CHARA_INFO[] inf_arr = new BTL_CHARA_INFO[32];
-    	int num;
+    	int player_num;
     	
-    	num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.PLAYER, inf_arr, 32, true);
-    	for (int i = 0; i < num; i++)
+    	player_num = dq_battle.btlChrMan.ChooseSide(GROUP_ABSID.PLAYER, inf_arr, 32, true);
+    	for (int i = 0; i < player_num; i++)
     	{
     		SetCharaActive(scene, inf_arr[i].scene_id, sw);
     	}
@@ -2053,22 +2053,22 @@ public static class btl_ext_func
     	UnityEngine.Vector3[] pos = new UnityEngine.Vector3[4];
 		UnityEngine.Matrix4x4 mat = new UnityEngine.Matrix4x4();
     	int[] order = new int[4];
-    	int num;
+    	int party_num;
 
     	CCharacter2 chr = null;
 
     	angle = dq_battle.btlMainInfo.field_angle;
 
-    	num = user_param.CheckNowPartyExistNum();
+    	party_num = user_param.CheckNowPartyExistNum();
 
-    	for (int i = 0; i < num; i++)
+    	for (int i = 0; i < party_num; i++)
     	{
     		// order maps each placement slot to the character id that stands there.
     		order[i] = dq_main.SaveData.UserData.GetPartyOrder(i);
     	}
 
     	mg_calc.mgRotMatrixY(out mat, angle);
-    	switch (num)
+    	switch (party_num)
     	{
     	case 1:
     		mg_calc.mgSET_VECTOR4(out pos[0], 0.0F, 0.0F, -100.0F, 1.0F);
@@ -2113,11 +2113,11 @@ public static class btl_ext_func
     		}
     	}
 
-    	for (int i = 0; i < num; i++)
+    	for (int i = 0; i < party_num; i++)
     	{
     		pos[i] = mat.MultiplyPoint3x4(pos[i]);
     	}
-    	for (int i = 0; i < num; i++)
+    	for (int i = 0; i < party_num; i++)
     	{
     		if ((chr = scene.GetCharacter(order[i])) == null)
     			continue;
@@ -2946,13 +2946,13 @@ public static class btl_ext_func
     {
     	CMap[] work_map = new CMap[32];
 
-    	int num;
+    	int map_num;
 
-    	num = scene.GetActiveMap(work_map, 32);
-    	if (num <= 0)
+    	map_num = scene.GetActiveMap(work_map, 32);
+    	if (map_num <= 0)
     		return null;
     	CMapParts pnt;
-    	for (int i = 0; i < num; i++)
+    	for (int i = 0; i < map_num; i++)
     	{
     		pnt = work_map[i].GetPlaceParts(parts_name);
     		if (pnt != null)
@@ -3481,19 +3481,19 @@ public static class btl_ext_func
     		if (stand == now)
     		{
     			string[] tbl = new string[4];
-    			int num = 0;
+    			int mot_num = 0;
 
 				//ガード戻りモーション追加
 				if (GetMotionKey(chr, "ガード戻り") != null)
 				{
-					tbl[num++] = "ガード戻り";
+					tbl[mot_num++] = "ガード戻り";
 				}
 
-			    tbl[num++] = "MOT_BASE";
+			    tbl[mot_num++] = "MOT_BASE";
 
     			// The guard-return motion is queued only when the model has it. The sequence
     			// starts after a random 0 to 29 frame delay.
-    			btl_playseqfunc.BPS_CHARA_MOTION_START(scene, inf[i].scene_id, tbl, num, Conversion.rand() % 30);
+    			btl_playseqfunc.BPS_CHARA_MOTION_START(scene, inf[i].scene_id, tbl, mot_num, Conversion.rand() % 30);
     		}
     	}
     }
@@ -3502,12 +3502,12 @@ public static class btl_ext_func
     public static int GetAliveNum(GROUP_ABSID side)
     {
     	BTL_CHARA_INFO[] inf_arr = new BTL_CHARA_INFO[32];
-    	int num;
+    	int chara_num;
     	int alive_num;
     	
-    	num = dq_battle.btlChrMan.ChooseSide(side, inf_arr, 32, true);
+    	chara_num = dq_battle.btlChrMan.ChooseSide(side, inf_arr, 32, true);
     	alive_num = 0;
-    	for (int i = 0; i < num; i++)
+    	for (int i = 0; i < chara_num; i++)
     	{
     		if (inf_arr[i].IsAlive())
     		{
