@@ -232,9 +232,9 @@ public class CCharacter : CMotionObject {
 	public bool GetEntryObjectPos(int index, out Vector3 p)
 	{
 		sceVu0FVECTOR pos;
-		bool flag = GetEntryObjectPos(index, out pos);
+		bool found = GetEntryObjectPos(index, out pos);
 		p = pos;
-		return flag;
+		return found;
 	}
 	
 	/// <summary>
@@ -271,14 +271,14 @@ public class CCharacter : CMotionObject {
 			return(null);
 		}
 		
-		int num = -1;
+		int match_index = -1;
 		for (int i = 0; i < IndexObjectNum; i++) {
 			CHRINFO_INDEXOBJ indexobj = IndexObject[i];
 			if (indexobj.id == id) {
-				num++;
+				match_index++;
 			}
-			// num starts at -1, so before the first match it never equals a non-negative index.
-			if (num == index) {
+			// match_index starts at -1, so before the first match it never equals a non-negative index.
+			if (match_index == index) {
 				mgCFrame frame;
 				frame = GetFrame(indexobj.frm_id);
 				if (frame) {
@@ -309,13 +309,13 @@ public class CCharacter : CMotionObject {
 			return(null);
 		}
 		
-		int num = -1;
+		int match_index = -1;
 		for (int i = 0; i < IndexObjectNum; i++) {
 			CHRINFO_INDEXOBJ indexobj = IndexObject[i];
 			if (indexobj.id == id) {
-				num++;
+				match_index++;
 			}
-			if (num == index) {
+			if (match_index == index) {
 				return(indexobj);
 			}
 		}
@@ -394,7 +394,7 @@ public class CCharacter : CMotionObject {
 		if(ShadowModel.EnableData()) {
 			int[] src_id = this.ShadowFrameMatching.SrcFrame;
 			int[] dest_id = this.ShadowFrameMatching.DestFrame;
-			int num = this.ShadowFrameMatching.frame_num;
+			int frame_num = this.ShadowFrameMatching.frame_num;
 			mgCSet<mgCFrame> srcFrames = GetFrameSet();
 			mgCSet<mgCFrame> dstFrames = ShadowModel.GetFrameSet();
 			if (srcFrames != null && dstFrames != null) {
@@ -406,7 +406,7 @@ public class CCharacter : CMotionObject {
 				    ShadowFrameMatching.max_dest_id <= dstCount) {
 					// Walks exactly frame_num pairs; i indexes both SrcFrame and DestFrame, so
 					// both arrays must hold at least frame_num entries.
-					for (int i = 0, j = num; j > 0; ++i, --j) {
+					for (int i = 0, j = frame_num; j > 0; ++i, --j) {
 						mgCFrame srcFrame = srcFrames.GetFast(src_id[i]);
 						if (!srcFrame) {
 							continue;
@@ -420,7 +420,7 @@ public class CCharacter : CMotionObject {
 						srcFrame.CopyMatScaleTo(dstFrame);
 					}
 				} else {
-					for (int i = 0, j = num; j > 0; ++i, --j) {
+					for (int i = 0, j = frame_num; j > 0; ++i, --j) {
 						mgCFrame srcFrame = GetFrame(src_id[i]);
 						if (!srcFrame) {
 							continue;
@@ -850,8 +850,8 @@ public class CCharacter : CMotionObject {
 		int total = 0;
 		FileBytePtr buff = new FileBytePtr();
 		
-		bool b = @file.LoadFile2(fullname, ref buff, out total);
-		if (b) {
+		bool loaded = @file.LoadFile2(fullname, ref buff, out total);
+		if (loaded) {
 			string texAnimAssetName = name + ".unity3d";
 			AssetAccessor texAnimAsset =
 					App.assetManager.GetAssetAccessor(texAnimAssetName);
