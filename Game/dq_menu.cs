@@ -219,11 +219,11 @@ public static partial class dq_menu
 		{
 			return sceneno;
 		}
-		int[] array = new int[4];
-		dq_main.SaveData.UserData.GetNowPartyLine(array, CUserData.eGETPARTYLINEMODE.GETPARTYLINE_NORMAL);
+		int[] partyLine = new int[4];
+		dq_main.SaveData.UserData.GetNowPartyLine(partyLine, CUserData.eGETPARTYLINEMODE.GETPARTYLINE_NORMAL);
 		for (int i = 0; i < 4; i++)
 		{
-			if (array[i] == sceneno)
+			if (partyLine[i] == sceneno)
 			{
 				return i;
 			}
@@ -302,8 +302,8 @@ public static partial class dq_menu
 		{
 			return;
 		}
-		bool flag = ride_obj.IsRideMode();
-		if (flag)
+		bool wasRideMode = ride_obj.IsRideMode();
+		if (wasRideMode)
 		{
 			ride_obj.SetRideMode(scene, false);
 		}
@@ -323,7 +323,7 @@ public static partial class dq_menu
 			// previous pose.
 			controlChara.Step(1f);
 		}
-		if (flag)
+		if (wasRideMode)
 		{
 			ride_obj.SetRideMode(scene, true);
 		}
@@ -352,8 +352,8 @@ public static partial class dq_menu
 		{
 			return;
 		}
-		bool flag = ride_obj.IsRideMode();
-		if (flag)
+		bool wasRideMode = ride_obj.IsRideMode();
+		if (wasRideMode)
 		{
 			ride_obj.SetRideMode(scene, false);
 		}
@@ -369,7 +369,7 @@ public static partial class dq_menu
 			MenuDefaultMotion();
 			controlChara.Step(1f);
 		}
-		if (flag)
+		if (wasRideMode)
 		{
 			ride_obj.SetRideMode(scene, true);
 		}
@@ -489,45 +489,45 @@ public static partial class dq_menu
 		cmdEnvInfo.texb_sys_no = (short)texture_block;
 		cmdEnvInfo.texb_load_no = (short)(texture_block + 1);
 		cmdEnvInfo.ext_cmd_texno = (short)(texture_block + 2);
-		FileBytePtr ptr = default(FileBytePtr);
-		ptr = ((!callDirect) ? ((FileBytePtr)cmdEnvInfo.GetScene().GetReadBufferEasy()) : new FileBytePtr(new byte[409600]));
+		FileBytePtr cmdPack = default(FileBytePtr);
+		cmdPack = ((!callDirect) ? ((FileBytePtr)cmdEnvInfo.GetScene().GetReadBufferEasy()) : new FileBytePtr(new byte[409600]));
 		int size;
-		if (lang_func.LoadFile2_Lang("menu/cmd4.pac", ref ptr, out size))
+		if (lang_func.LoadFile2_Lang("menu/cmd4.pac", ref cmdPack, out size))
 		{
 			// Each message is copied out of the pack because the pack buffer may be the scene's
 			// shared read buffer and be reused. A missing entry leaves the previous buffer and
 			// size as they were.
-			BytePtr packFile = (BytePtr)@file.GetPackFile(ptr, "allmenu9.mes", out cmd_message_data.size);
+			BytePtr packFile = (BytePtr)@file.GetPackFile(cmdPack, "allmenu9.mes", out cmd_message_data.size);
 			if ((bool)packFile)
 			{
 				cmd_message_data.buff = new BytePtr(new byte[cmd_message_data.size]);
 				Conversion.memcpy(cmd_message_data.buff, packFile, cmd_message_data.size);
 			}
-			packFile = (BytePtr)@file.GetPackFile(ptr, "mc_talk.mes", out mc_talk_message_data.size);
+			packFile = (BytePtr)@file.GetPackFile(cmdPack, "mc_talk.mes", out mc_talk_message_data.size);
 			if ((bool)packFile)
 			{
 				mc_talk_message_data.buff = new BytePtr(new byte[mc_talk_message_data.size]);
 				Conversion.memcpy(mc_talk_message_data.buff, packFile, mc_talk_message_data.size);
 			}
-			packFile = (BytePtr)@file.GetPackFile(ptr, "shopmes1.mes", out cmd_shoptalk_message_data.size);
+			packFile = (BytePtr)@file.GetPackFile(cmdPack, "shopmes1.mes", out cmd_shoptalk_message_data.size);
 			if ((bool)packFile)
 			{
 				cmd_shoptalk_message_data.buff = new BytePtr(new byte[cmd_shoptalk_message_data.size]);
 				Conversion.memcpy(cmd_shoptalk_message_data.buff, packFile, cmd_shoptalk_message_data.size);
 			}
-			packFile = (BytePtr)@file.GetPackFile(ptr, "wld2dpos.bin", out size);
+			packFile = (BytePtr)@file.GetPackFile(cmdPack, "wld2dpos.bin", out size);
 			if ((bool)packFile)
 			{
-				BytePtr byteArray = new BytePtr(new byte[size]);
-				Conversion.memcpy(byteArray, packFile, size);
-				byte[] array = new byte[byteArray.bytes.Length - byteArray.pos];
-				byteArray.GetByteArray(array);
-				guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER(array);
+				BytePtr worldPosBuff = new BytePtr(new byte[size]);
+				Conversion.memcpy(worldPosBuff, packFile, size);
+				byte[] worldPosBytes = new byte[worldPosBuff.bytes.Length - worldPosBuff.pos];
+				worldPosBuff.GetByteArray(worldPosBytes);
+				guidmap.p_world_position_info_header = new WORLDPOS_INFO_HEADER(worldPosBytes);
 			}
-			BytePtr packFile2 = (BytePtr)@file.GetPackFile(ptr, "cmd_graph.txt", out size);
-			if ((bool)packFile2)
+			BytePtr graphText = (BytePtr)@file.GetPackFile(cmdPack, "cmd_graph.txt", out size);
+			if ((bool)graphText)
 			{
-				p_field_command_txtdata = menu_mes.LoadIDMessageText(null, packFile2, size, true);
+				p_field_command_txtdata = menu_mes.LoadIDMessageText(null, graphText, size, true);
 			}
 			else
 			{
@@ -567,14 +567,14 @@ public static partial class dq_menu
 		CMenuEventDriven menuDriver = GetMenuDriver();
 		menuDriver.Initialize();
 		menuDriver.EntryEvent(touch_normal_cmd_fctbl._menu_field_event);
-		mgCTextureManager mgCTextureManager = mglib.mgGetTextureManager();
-		if (mgCTextureManager != null)
+		mgCTextureManager texMan = mglib.mgGetTextureManager();
+		if (texMan != null)
 		{
 			// Deletes at most 12 blocks starting at texture_block; j <= tex_num means tex_num+1
 			// blocks, for example tex_num 3 deletes blocks base..base+3.
 			for (int j = 0; j < 12 && j <= tex_num; j++)
 			{
-				mgCTextureManager.DeleteBlock(texture_block + j);
+				texMan.DeleteBlock(texture_block + j);
 			}
 		}
 		menuwin_man.Initialize();
@@ -799,7 +799,7 @@ public static partial class dq_menu
 		{
 			return;
 		}
-		mgCDrawManager mgCDrawManager = mglib.mgGetDrawManager();
+		mgCDrawManager drawMan = mglib.mgGetDrawManager();
 		dqCScene scene = GetCmdEnvInfo().GetScene();
 		DqCommand.Draw();
 		CMenuPartsGroupManager menuPartsMan = menu_base.GetMenuPartsMan();
@@ -810,20 +810,20 @@ public static partial class dq_menu
 			menuPartsMan.Step();
 			// The menu parts draw may change the projection, so the scene camera's field of view
 			// is restored afterwards.
-			mgCDrawManager.SetProjMatrixFov(activeCamera.GetFovRad());
+			drawMan.SetProjMatrixFov(activeCamera.GetFovRad());
 		}
 		RenkinKamaDraw();
 		guidmap.GuidMapDraw();
-		bool flag = false;
+		bool skillSeedActive = false;
 		if (GetMenuDriver().IsCheckDriveEvent(menu_drive_id.eMENU_EV_ID.MENUEVID_SKILL_SEED))
 		{
-			flag = true;
+			skillSeedActive = true;
 		}
 		normal_cmd.MonsTeamArrangeDraw_E();
 		field_use_item.MoriMemoDraw();
 		// Battle messages are drawn here only outside battle and while the skill seed event is not
 		// active.
-		if (menu_info.mode != DQ_CMD.DQ_CMD_BATTLE && !flag)
+		if (menu_info.mode != DQ_CMD.DQ_CMD_BATTLE && !skillSeedActive)
 		{
 			dq_battle.BtlMess.Draw();
 		}
@@ -858,28 +858,28 @@ public static partial class dq_menu
 
 	public static void display_analyzemes(int mes_no, int type, bool add = false)
 	{
-		CDQMes cDQMes = DqCommand.AnalyzeMes[0];
-		mgIRECT dQWinRect = DqCommand.CommandMes.DQWinRect;
+		CDQMes analyzeMes = DqCommand.AnalyzeMes[0];
+		mgIRECT cmdRect = DqCommand.CommandMes.DQWinRect;
 		// Type 1 places the analysis window 29 below the command window top and widens it to cover
 		// the first list window; type 0 spans both windows at full height. Other types keep the
 		// last rectangle.
 		if (type == 1)
 		{
-			cDQMes.DQWinRect.Set(dQWinRect.left, dQWinRect.top + 29, DqCommand.ListMes1.DQWinRect.left - dQWinRect.left + DqCommand.ListMes1.DQWinRect.right, dQWinRect.bottom - 28);
+			analyzeMes.DQWinRect.Set(cmdRect.left, cmdRect.top + 29, DqCommand.ListMes1.DQWinRect.left - cmdRect.left + DqCommand.ListMes1.DQWinRect.right, cmdRect.bottom - 28);
 		}
 		if (type == 0)
 		{
-			cDQMes.DQWinRect.Set(dQWinRect.left, dQWinRect.top, dQWinRect.right + DqCommand.ListMes1.DQWinRect.right, dQWinRect.bottom);
+			analyzeMes.DQWinRect.Set(cmdRect.left, cmdRect.top, cmdRect.right + DqCommand.ListMes1.DQWinRect.right, cmdRect.bottom);
 		}
 		// Text starts 24 in from the window's left and 12 down from its top.
-		menu_mes.SetMesAbs(cDQMes, cDQMes.DQWinRect.left + 12 + 12, cDQMes.DQWinRect.top + 12);
+		menu_mes.SetMesAbs(analyzeMes, analyzeMes.DQWinRect.left + 12 + 12, analyzeMes.DQWinRect.top + 12);
 		if (add)
 		{
-			cDQMes.MakeMesWinAdd(mes_no);
+			analyzeMes.MakeMesWinAdd(mes_no);
 		}
 		else
 		{
-			cDQMes.MakeMesWinForce(mes_no);
+			analyzeMes.MakeMesWinForce(mes_no);
 		}
 	}
 
@@ -929,22 +929,22 @@ public static partial class dq_menu
 
 	public static void PresetDQRenderInfo()
 	{
-		mgCDrawManager mgCDrawManager = mglib.mgGetDrawManager();
+		mgCDrawManager drawMan = mglib.mgGetDrawManager();
 		// The returned handle must be passed back to PopLightInfo; push and pop have to stay
 		// paired within one draw.
-		menu_back_light = mgCDrawManager.PushLightInfo(ref dq_menu_render_info.lightinfo, false);
+		menu_back_light = drawMan.PushLightInfo(ref dq_menu_render_info.lightinfo, false);
 	}
 
 	public static void ResetDQRenderInfo()
 	{
-		mgCDrawManager mgCDrawManager = mglib.mgGetDrawManager();
-		mgCDrawManager.PopLightInfo(menu_back_light);
+		mgCDrawManager drawMan = mglib.mgGetDrawManager();
+		drawMan.PopLightInfo(menu_back_light);
 	}
 
 	public static void SetMenuViewEnv(CCamera cam)
 	{
-		mgCDrawManager mgCDrawManager = mglib.mgGetDrawManager();
-		mgCDrawManager.SetProjMatrixFov(cam.GetFovRad());
+		mgCDrawManager drawMan = mglib.mgGetDrawManager();
+		drawMan.SetProjMatrixFov(cam.GetFovRad());
 	}
 
 	/// <summary>
@@ -970,10 +970,10 @@ public static partial class dq_menu
 
 	public static int RenkinKamaStep(int skey, int pkey)
 	{
-		int num = dq_renkin.gp_DQ_Renkin.Step(dq_main.GetSndTempStack(0));
+		int stepResult = dq_renkin.gp_DQ_Renkin.Step(dq_main.GetSndTempStack(0));
 		// Any negative step result ends the pot screen: sound, lighting, camera and the draw bit
 		// are restored before returning.
-		if (num == -1 || num < 0)
+		if (stepResult == -1 || stepResult < 0)
 		{
 			snd_mngr.sndStopVoice(1);
 			snd_mngr.sndInitPort(SND_PORT.SP);
@@ -1014,7 +1014,7 @@ public static partial class dq_menu
 		ResetDQRenderInfo();
 	}
 
-	public static void DqCommandCtrlEnable(DQCMD_TYPE type, bool flag)
+	public static void DqCommandCtrlEnable(DQCMD_TYPE type, bool enable)
 	{
 		switch (type)
 		{
@@ -1024,11 +1024,11 @@ public static partial class dq_menu
 			{
 				// RENKIN and SENREKI are stored as save bits starting at 30, so a type value of 1
 				// maps to bit 30 and 2 to bit 31.
-				dq_main.SaveData.SetBitFlag(30 + ((int)type - 1), flag);
+				dq_main.SaveData.SetBitFlag(30 + ((int)type - 1), enable);
 			}
 			break;
 		case DQCMD_TYPE.PARTYTALK:
-			partytalk.SetPartyTalkEnable(flag ? 1 : 0);
+			partytalk.SetPartyTalkEnable(enable ? 1 : 0);
 			break;
 		}
 	}
