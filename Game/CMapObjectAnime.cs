@@ -77,96 +77,96 @@ public class CMapObjectAnime
 			this.mObject = null;
 			this.mAnimeType = CMapObjectAnime.MAP_ANIME.MAP_ANIME_NON;
 		}
-		int num = 0;
+		int reached = 0;
 		switch (this.mAnimeType)
 		{
 		case CMapObjectAnime.MAP_ANIME.MAP_ANIME_ROT_END:
 		{
-			Vector3 a = this.mObject.GetRotation();
-			Vector3 vector = this.mNext - a;
+			Vector3 rot = this.mObject.GetRotation();
+			Vector3 delta = this.mNext - rot;
 			// Wraps each angle difference so the rotation takes the short way round instead of
 			// spinning past the wrap point.
 			for (int i = 0; i < 3; i++)
 			{
-				vector[i] = mg_calc.mgAngleLimit(vector[i]);
+				delta[i] = mg_calc.mgAngleLimit(delta[i]);
 			}
 			// Eases in: with mSpeed 4, a 40 degree gap moves 10 this step, then 7.5, and so on,
 			// until the cap or the end test applies.
-			vector /= this.mSpeed;
+			delta /= this.mSpeed;
 			for (int i = 0; i < 3; i++)
 			{
-				if (mg_calc.mgAbs(vector[i]) > this.mMaxSpeed)
+				if (mg_calc.mgAbs(delta[i]) > this.mMaxSpeed)
 				{
-					vector[i] = this.mMaxSpeed * (vector[i] / mg_calc.mgAbs(vector[i]));
+					delta[i] = this.mMaxSpeed * (delta[i] / mg_calc.mgAbs(delta[i]));
 				}
-				vector[i] = mg_calc.mgAngleLimit(vector[i]);
+				delta[i] = mg_calc.mgAngleLimit(delta[i]);
 			}
 			// Snaps to the target once within 0.01 so the shrinking steps end.
-			if (mg_calc.mgDistVector(a, this.mNext) < 0.01f)
+			if (mg_calc.mgDistVector(rot, this.mNext) < 0.01f)
 			{
 				this.mAnimeType = CMapObjectAnime.MAP_ANIME.MAP_ANIME_NON;
-				a = this.mNext;
-				num = 1;
+				rot = this.mNext;
+				reached = 1;
 			}
 			else
 			{
-				mg_calc.mgAddVector(out a, a, vector);
+				mg_calc.mgAddVector(out rot, rot, delta);
 				for (int i = 0; i < 3; i++)
 				{
-					vector[i] = mg_calc.mgAngleLimit(vector[i]);
+					delta[i] = mg_calc.mgAngleLimit(delta[i]);
 				}
 			}
-			this.mObject.SetRotation(a);
+			this.mObject.SetRotation(rot);
 			break;
 		}
 		case CMapObjectAnime.MAP_ANIME.MAP_ANIME_MOVE:
 		{
-			Vector3 b = this.mObject.GetPosition();
-			Vector3 vector = this.mNext - b;
-			vector /= this.mSpeed;
+			Vector3 pos = this.mObject.GetPosition();
+			Vector3 delta = this.mNext - pos;
+			delta /= this.mSpeed;
 			for (int i = 0; i < 3; i++)
 			{
-				if (mg_calc.mgAbs(vector[i]) > this.mMaxSpeed)
+				if (mg_calc.mgAbs(delta[i]) > this.mMaxSpeed)
 				{
-					vector[i] = this.mMaxSpeed * (vector[i] / mg_calc.mgAbs(vector[i]));
+					delta[i] = this.mMaxSpeed * (delta[i] / mg_calc.mgAbs(delta[i]));
 				}
 			}
-			if (mg_calc.mgDistVector(b, this.mNext) < 0.01f)
+			if (mg_calc.mgDistVector(pos, this.mNext) < 0.01f)
 			{
 				this.mAnimeType = CMapObjectAnime.MAP_ANIME.MAP_ANIME_NON;
-				b = this.mNext;
-				num = 1;
+				pos = this.mNext;
+				reached = 1;
 			}
 			else
 			{
-				mg_calc.mgAddVector(out b, b, vector);
+				mg_calc.mgAddVector(out pos, pos, delta);
 			}
-			this.mObject.SetPosition(b);
+			this.mObject.SetPosition(pos);
 			break;
 		}
 		case CMapObjectAnime.MAP_ANIME.MAP_ANIME_SCALE:
 		{
-			Vector3 c = this.mObject.GetScale();
-			Vector3 vector = this.mNext - c;
-			vector /= this.mSpeed;
+			Vector3 scale = this.mObject.GetScale();
+			Vector3 delta = this.mNext - scale;
+			delta /= this.mSpeed;
 			for (int i = 0; i < 3; i++)
 			{
-				if (mg_calc.mgAbs(vector[i]) > this.mMaxSpeed)
+				if (mg_calc.mgAbs(delta[i]) > this.mMaxSpeed)
 				{
-					vector[i] = this.mMaxSpeed * (vector[i] / mg_calc.mgAbs(vector[i]));
+					delta[i] = this.mMaxSpeed * (delta[i] / mg_calc.mgAbs(delta[i]));
 				}
 			}
-			if (mg_calc.mgDistVector(c, this.mNext) < 0.01f)
+			if (mg_calc.mgDistVector(scale, this.mNext) < 0.01f)
 			{
 				this.mAnimeType = CMapObjectAnime.MAP_ANIME.MAP_ANIME_NON;
-				c = this.mNext;
-				num = 1;
+				scale = this.mNext;
+				reached = 1;
 			}
 			else
 			{
-				mg_calc.mgAddVector(out c, c, vector);
+				mg_calc.mgAddVector(out scale, scale, delta);
 			}
-			this.mObject.SetScale(c);
+			this.mObject.SetScale(scale);
 			break;
 		}
 		case CMapObjectAnime.MAP_ANIME.MAP_ANIME_JORO:
@@ -175,34 +175,34 @@ public class CMapObjectAnime
 			if (this.time_count > 120)
 			{
 				this.mObject.Enable();
-				Vector3 d = this.mObject.GetScale();
-				Vector3 vector = this.mNext - d;
-				vector /= this.mSpeed;
+				Vector3 scale = this.mObject.GetScale();
+				Vector3 delta = this.mNext - scale;
+				delta /= this.mSpeed;
 				for (int i = 0; i < 3; i++)
 				{
-					if (mg_calc.mgAbs(vector[i]) > this.mMaxSpeed)
+					if (mg_calc.mgAbs(delta[i]) > this.mMaxSpeed)
 					{
-						vector[i] = this.mMaxSpeed * (vector[i] / mg_calc.mgAbs(vector[i]));
+						delta[i] = this.mMaxSpeed * (delta[i] / mg_calc.mgAbs(delta[i]));
 					}
 				}
-				if (mg_calc.mgDistVector(d, this.mNext) < 0.01f)
+				if (mg_calc.mgDistVector(scale, this.mNext) < 0.01f)
 				{
 					this.mAnimeType = CMapObjectAnime.MAP_ANIME.MAP_ANIME_NON;
-					d = this.mNext;
-					num = 1;
+					scale = this.mNext;
+					reached = 1;
 				}
 				else
 				{
-					mg_calc.mgAddVector(out d, d, vector);
+					mg_calc.mgAddVector(out scale, scale, delta);
 				}
-				this.mObject.SetScale(d);
+				this.mObject.SetScale(scale);
 			}
 			break;
 		default:
 			return;
 		}
 		// The bounds are rebuilt only on the step the target is reached, not while moving.
-		if (num == 1 && this.mParts)
+		if (reached == 1 && this.mParts)
 		{
 			this.mParts.CreateBoundBox();
 		}
