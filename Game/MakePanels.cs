@@ -42,38 +42,38 @@ public class MakePanels : MonoBehaviour
 		}
 		// Each prefab must carry a matching Make* component, or GetComponent returns null and the
 		// next line throws.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.panelManagerSetting.manager);
-		MakePanelManager component = gameObject.GetComponent<MakePanelManager>();
-		component.objectToLink = this.panelManagerSetting.toLink;
-		component.managerName = this.panelManagerSetting.name;
-		component.Create();
+		GameObject managerObject = (GameObject)UnityEngine.Object.Instantiate(this.panelManagerSetting.manager);
+		MakePanelManager managerMaker = managerObject.GetComponent<MakePanelManager>();
+		managerMaker.objectToLink = this.panelManagerSetting.toLink;
+		managerMaker.managerName = this.panelManagerSetting.name;
+		managerMaker.Create();
 		for (int i = 0; i < this.panelSetting.Length; i++)
 		{
 			// Entries with no base panel are skipped; entries with no contents get a bare panel.
 			if (!(this.panelSetting[i].basePanel == null))
 			{
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(this.panelSetting[i].basePanel);
-				MakeBasePanel component2 = gameObject2.GetComponent<MakeBasePanel>();
+				GameObject panelObject = (GameObject)UnityEngine.Object.Instantiate(this.panelSetting[i].basePanel);
+				MakeBasePanel panelMaker = panelObject.GetComponent<MakeBasePanel>();
 				// Panels attach under the manager's object, and contents attach under the panel's
 				// object.
-				component2.objectToLink = component.GetObjectLinked();
-				component2.panelIndex = this.panelSetting[i].index;
-				component2.panelName = this.panelSetting[i].name;
-				component2.Create();
+				panelMaker.objectToLink = managerMaker.GetObjectLinked();
+				panelMaker.panelIndex = this.panelSetting[i].index;
+				panelMaker.panelName = this.panelSetting[i].name;
+				panelMaker.Create();
 				if (!(this.panelSetting[i].contents == null))
 				{
-					GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(this.panelSetting[i].contents);
-					MakePanelContents component3 = gameObject3.GetComponent<MakePanelContents>();
-					component3.objectToLink = component2.GetObjectLinked();
-					component3.Create();
+					GameObject contentsObject = (GameObject)UnityEngine.Object.Instantiate(this.panelSetting[i].contents);
+					MakePanelContents contentsMaker = contentsObject.GetComponent<MakePanelContents>();
+					contentsMaker.objectToLink = panelMaker.GetObjectLinked();
+					contentsMaker.Create();
 					// Destroy is deferred to the end of the frame, so the objects created by
 					// Create stay in place.
-					UnityEngine.Object.Destroy(gameObject3);
+					UnityEngine.Object.Destroy(contentsObject);
 				}
-				UnityEngine.Object.Destroy(gameObject2);
+				UnityEngine.Object.Destroy(panelObject);
 			}
 		}
-		UnityEngine.Object.Destroy(gameObject);
+		UnityEngine.Object.Destroy(managerObject);
 	}
 
 	private void Awake()
