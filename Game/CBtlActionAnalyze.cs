@@ -157,8 +157,8 @@ public class CBtlActionAnalyze : CppClass
 		m_order.Clear();
 		m_order_pos = 0;
 		BTL_CHARA_INFO[] party = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
-		int num = man.ChooseGroup(GROUP_ID.HEROES, party, party.Length, true, false, false, -1, false);
-		for (int i = 0; i < num; i++) {
+		int party_num = man.ChooseGroup(GROUP_ID.HEROES, party, party.Length, true, false, false, -1, false);
+		for (int i = 0; i < party_num; i++) {
 			BTL_CHARA_INFO info = party[i];
 			if (info.ai_params.action_id <= ACTION_LIST_E.NULL) {
 				continue;
@@ -253,8 +253,8 @@ public class CBtlActionAnalyze : CppClass
 
 		BTL_CHARA_INFO[] targets = new BTL_CHARA_INFO[CBattleCharaMan.CHARA_MAX];
 		CBattleCharaMan man = m_chara_man ?? dq_battle.btlChrMan;
-		int num = man.ChooseTarget(actor, targets, targets.Length, act.effectType != ACTION_EFFECT_E.FUKKATSU);
-		if (num == 0 && act.direction == TARGET_DIR.NONE && etc_result.m_reserved_result == dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_FAILURE) {
+		int target_num = man.ChooseTarget(actor, targets, targets.Length, act.effectType != ACTION_EFFECT_E.FUKKATSU);
+		if (target_num == 0 && act.direction == TARGET_DIR.NONE && etc_result.m_reserved_result == dq_dat_def.RESERVED_RESULT_E.RESERVED_RESULT_FAILURE) {
 			// A field spell that fails (the whistle where no battle boots) says so: the nothing
 			// action's result (brsACT_ETC) on its caster, whose message shows.
 			Finish(NewAction(result, actor, actor, brsACTION_TYPE.brsACT_ETC), actor, Save(actor), prm.status_flag);
@@ -266,7 +266,7 @@ public class CBtlActionAnalyze : CppClass
 		if (eff != null) {
 			btl_actspt.bactSptCompile(eff, code, BytePtr.Null, 0);
 		}
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < target_num; i++) {
 			BTL_CHARA_INFO target = targets[i];
 			ActCalcInfo calc_info = new ActCalcInfo();
 			BTL_TARGET_INFO a_info = new BTL_TARGET_INFO();
@@ -274,14 +274,14 @@ public class CBtlActionAnalyze : CppClass
 			BTL_EXTRA_INFO extra = new BTL_EXTRA_INFO();
 			a_info.SetCharaInfo(actor);
 			t_info.SetCharaInfo(target);
-			extra.SetTargetInfo(num, i, use_mp);
+			extra.SetTargetInfo(target_num, i, use_mp);
 			extra.SetTechInfo(etc_result.m_TeamTechCnt, etc_result.m_TeamTechNum);
 			calc_info.SetInfo(a_info, t_info, extra);
 			calc_info.SetGenRnd(Rand());
 			NEW_ACTION_INFO info = new NEW_ACTION_INFO();
 			info.SetInfo(act_data, calc_info);
 			info.call = i;
-			RunScripts(result, info, code, calc_info, i == num - 1);
+			RunScripts(result, info, code, calc_info, i == target_num - 1);
 			if (!m_ai_mode) {
 				etc_result.m_EffectiveAction++;
 			}
@@ -296,14 +296,14 @@ public class CBtlActionAnalyze : CppClass
 	void RunScripts(brsCActionResult result, NEW_ACTION_INFO info, bactEffScriptCode code, ActCalcInfo calc_info, bool last)
 	{
 		ActScriptInfo sinfo = new ActScriptInfo(this, info.ActionData(), calc_info, info, result);
-		int num = result.GetNum();
+		int action_num = result.GetNum();
 		if (code.judg_bin) {
 			btl_actspt.bactRunScript(sinfo, code.judg_bin);
 			float prob = btl_actspt.bactRetValOK() ? btl_actspt.bactGetRetFloat() : 1f;
 			sinfo.SetJudgResult(prob, btl_calc.bcalcProbability(calc_info.GetGenRnd(), prob));
 		}
 		btl_actspt.bactRunScript(sinfo, sinfo.GetJudgSuccess() ? code.success_bin : code.failed_bin);
-		if (sinfo.IsFinished() && result.GetNum() == num) {
+		if (sinfo.IsFinished() && result.GetNum() == action_num) {
 			// An action that only ends (行動終了: the guard, the run, the threaten) does nothing to its target, but its
 			// line shows: the nothing action's result (brsACT_ETC).
 			BTL_CHARA_INFO target = calc_info.GetTarget().GetCharaInfo();
