@@ -78,16 +78,16 @@ public class iBankColculatorWindow : ShopDelayWindow
 		this.mBankMode = bankMode;
 		this.GoldCheckUpdate();
 		UILabel prefabChildTextLabel = this.GetPrefabChildTextLabel(1, 2);
-		string text;
+		string labelText;
 		if (this.mBankMode == eBankMode.Deposit)
 		{
-			text = MessageManager.GetCommonMsgBody(63204, true);
+			labelText = MessageManager.GetCommonMsgBody(63204, true);
 		}
 		else
 		{
-			text = MessageManager.GetCommonMsgBody(63206, true);
+			labelText = MessageManager.GetCommonMsgBody(63206, true);
 		}
-		prefabChildTextLabel.text = text;
+		prefabChildTextLabel.text = labelText;
 	}
 
 	/// <summary>
@@ -250,11 +250,11 @@ public class iBankColculatorWindow : ShopDelayWindow
 	/// Appends a digit only while the amount has at most 7 digits, so it never goes past 8 digits;
 	/// e.g. 9999999 becomes 99999999 after a 9.
 	/// </summary>
-	public void SetNumDispMoney(int num)
+	public void SetNumDispMoney(int digit)
 	{
 		if (this.mDispMoney <= 9999999)
 		{
-			this.SetDispMoney(this.mDispMoney * 10 + num);
+			this.SetDispMoney(this.mDispMoney * 10 + digit);
 		}
 	}
 
@@ -288,11 +288,11 @@ public class iBankColculatorWindow : ShopDelayWindow
 	/// </summary>
 	private void GoldCheckUpdate()
 	{
-		bool b = this.IsMinusOn();
-		bool b2 = this.IsFixOn();
-		base.EnableObject(base.GetInvoke(1).gameObject, b, null);
-		base.EnableObject(base.GetInvoke(0).gameObject, b, null);
-		base.EnableObject(base.GetInvoke(13).gameObject, b2, null);
+		bool minusOn = this.IsMinusOn();
+		bool fixOn = this.IsFixOn();
+		base.EnableObject(base.GetInvoke((int)eInvoke.ClearBtn).gameObject, minusOn, null);
+		base.EnableObject(base.GetInvoke((int)eInvoke.BackBtn).gameObject, minusOn, null);
+		base.EnableObject(base.GetInvoke((int)eInvoke.FixBtn).gameObject, fixOn, null);
 		int seId;
 		if (this.IsNumOn())
 		{
@@ -302,19 +302,18 @@ public class iBankColculatorWindow : ShopDelayWindow
 		{
 			seId = 43;
 		}
-		SystemSeCall.SystemSeId seId2 = (SystemSeCall.SystemSeId)seId;
+		SystemSeCall.SystemSeId digitSe = (SystemSeCall.SystemSeId)seId;
 		for (int i = 2; i <= 11; i++)
 		{
-			UIButtonSound component = this.windowPrefabTag.setInvokeList[i].gameObject.GetComponent<UIButtonSound>();
-			component.seId = seId2;
+			UIButtonSound buttonSound = this.windowPrefabTag.setInvokeList[i].gameObject.GetComponent<UIButtonSound>();
+			buttonSound.seId = digitSe;
 		}
 		this.pressBtn = eBankColculatorPressBtn.None;
 	}
 
 	private bool IsMinusOn()
 	{
-		bool flag = this.mDispMoney > 0;
-		return flag;
+		return this.mDispMoney > 0;
 	}
 
 	/// <summary>
