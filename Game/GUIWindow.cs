@@ -116,8 +116,8 @@ public class GUIWindow : MonoBehaviour
 	/// </summary>
 	protected virtual void SetInvoke(PrefabTag tag)
 	{
-		int num = Mathf.Min(tag.setInvokeList.Length, invokeInf.Length);
-		for (int i = 0; i < num; i++)
+		int count = Mathf.Min(tag.setInvokeList.Length, invokeInf.Length);
+		for (int i = 0; i < count; i++)
 		{
 			if (tag.setInvokeList[i] != null && invokeInf[i] != null && invokeInf[i].target != null)
 			{
@@ -129,8 +129,8 @@ public class GUIWindow : MonoBehaviour
 	// ボタンの並び buttons に invokeInf を先頭から割り当てる
 	protected void SetInvoke(UIButtonInvoke[] buttons)
 	{
-		int num = Mathf.Min(buttons.Length, invokeInf.Length);
-		for (int i = 0; i < num; i++)
+		int count = Mathf.Min(buttons.Length, invokeInf.Length);
+		for (int i = 0; i < count; i++)
 		{
 			SetInvokeButton(buttons[i], invokeInf[i]);
 		}
