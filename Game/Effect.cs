@@ -240,10 +240,10 @@ public static class Effect
 	/// </summary>
 	public static float UniformityRand(float orig, float dispersion)
 	{
-		float num = 0f;
-		num = Conversion.rand() / 32767f;
-		num *= dispersion;
-		return orig + num - dispersion / 2f;
+		float spread = 0f;
+		spread = Conversion.rand() / 32767f;
+		spread *= dispersion;
+		return orig + spread - dispersion / 2f;
 	}
 
 	/// <summary>
@@ -254,15 +254,15 @@ public static class Effect
 	/// </summary>
 	public static float RegularityRand(float orig, float dispersion, int convergence)
 	{
-		float num = 0f;
+		float spread = 0f;
 		for (int i = 0; i < convergence; i++)
 		{
-			num += Conversion.rand() / 32767f;
-			num -= Conversion.rand() / 32767f;
+			spread += Conversion.rand() / 32767f;
+			spread -= Conversion.rand() / 32767f;
 		}
-		num /= convergence;
-		num *= dispersion;
-		return orig + num;
+		spread /= convergence;
+		spread *= dispersion;
+		return orig + spread;
 	}
 
 	/// <summary>
