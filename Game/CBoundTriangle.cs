@@ -332,11 +332,11 @@ public class CBoundTriangle {
 						// for the other index, then scales it to this point's rest distance from
 						// the centre, so each point gets a target that keeps the rest triangle's
 						// shape around the current centre of gravity.
-						Vector3 vector = (Quaternion.AngleAxis( m_high_level.angles[next], rotate_axis ) * from_next).normalized * m_high_level.distance_from_center[center];
-						recalc_point[center] += vector;
+						Vector3 target_offset = (Quaternion.AngleAxis( m_high_level.angles[next], rotate_axis ) * from_next).normalized * m_high_level.distance_from_center[center];
+						recalc_point[center] += target_offset;
 					}
-					Vector3 vector2 = (m_point[recalc_index].GetPosition() - center_of_gravity).normalized * m_high_level.distance_from_center[recalc_index];
-					recalc_point[recalc_index] += vector2;
+					Vector3 own_offset = (m_point[recalc_index].GetPosition() - center_of_gravity).normalized * m_high_level.distance_from_center[recalc_index];
+					recalc_point[recalc_index] += own_offset;
 				}
 
 				for( int i = 0; i < m_point.Length; ++i ) {
