@@ -37,11 +37,11 @@ public class DrawTouchInput : MonoBehaviour
 
 	private Rect AdjustScreen(Rect rect)
 	{
-		float num = Screen.width;
-		rect.x *= num;
-		rect.y *= num;
-		rect.width *= num;
-		rect.height *= num;
+		float screenWidth = Screen.width;
+		rect.x *= screenWidth;
+		rect.y *= screenWidth;
+		rect.width *= screenWidth;
+		rect.height *= screenWidth;
 		return rect;
 	}
 }
