@@ -23,15 +23,15 @@ public class GUIUtility
 	#region party
 	public static int GetCurrentPartyPlayerNum()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < PARTY_ORDER_NUM; i++)
 		{
 			if (UserData.GetPartyOrder(i) >= 0)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public static int GetUnitIDByOrder(int order)
@@ -169,18 +169,18 @@ public class GUIUtility
 			Debug.LogError("prefab not found: " + path);
 			return null;
 		}
-		GameObject obj = Object.Instantiate(prefab) as GameObject;
-		obj.name = prefab.name;
+		GameObject instance = Object.Instantiate(prefab) as GameObject;
+		instance.name = prefab.name;
 		if (parent != null)
 		{
-			Transform trs = obj.transform;
+			Transform trs = instance.transform;
 			trs.parent = parent.transform;
 			trs.localPosition = prefab.transform.localPosition;
 			trs.localRotation = prefab.transform.localRotation;
 			trs.localScale = prefab.transform.localScale;
 		}
-		obj.SetActive(active);
-		return obj;
+		instance.SetActive(active);
+		return instance;
 	}
 
 	public static T[] DimCreate<T>(int num) where T : new()
