@@ -144,7 +144,7 @@ public class ToolMethod
     /// </summary>
     public int GetToolButtonStyle(int playerOrderIndex, int insideItemIndex, ref ButtonType[] buttons)
     {
-        int num = 0;
+        int buttonCount = 0;
 
         if (GUIUtility.IsBagIndex(playerOrderIndex))
         {
@@ -154,7 +154,7 @@ public class ToolMethod
                 buttons[i] = fieldToolButtonStyleForBag[i];
                 if (buttons[i] != ButtonType.None)
                 {
-                    ++num;
+                    ++buttonCount;
                 }
             }
         }
@@ -190,12 +190,12 @@ public class ToolMethod
                 buttons[i] = fieldToolButtonStyle[playerStatus, toolButtonStatus, i];
                 if (buttons[i] != ButtonType.None)
                 {
-                    ++num;
+                    ++buttonCount;
                 }
             }
         }
 
-        return num;
+        return buttonCount;
     }
 
     public bool IsPlayingCurseBGM()
@@ -504,7 +504,7 @@ public class ToolMethod
     /// </summary>
     public int GetEquipmentButtonStyle(int playerOrderIndex, int insideItemIndex, ref ButtonType[] buttons)
     {
-        int num = 0;
+        int buttonCount = 0;
 
         if (GUIUtility.IsBagIndex(playerOrderIndex))
         {
@@ -545,11 +545,11 @@ public class ToolMethod
                 buttons[i] = equipmentButtonStyle[equipmentButtonStatus, i];
                 if (buttons[i] != ButtonType.None)
                 {
-                    ++num;
+                    ++buttonCount;
                 }
             }
         }
 
-        return num;
+        return buttonCount;
     }
 }
