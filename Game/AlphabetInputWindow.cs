@@ -191,14 +191,14 @@ public class AlphabetInputWindow : GUIDelayWindow
 
 
 		// アルファベット key0～25
-		for (int i = 0; i < 26; ++i)
+		for (int i = 0; i < (int)ListIndex.KeyAlphabetSize; ++i)
 		{
 			UIButtonInvoke.SetInvokeParameter(GetChild(ChildIndex.KeyBoard, ChildIndex.Alphabet).setInvokeList[i],
 			                                  this, "PressAlphabetKey" + i, 0.0f);
 		}
 
 		// 数字 key0～9
-		for (int i = 0; i < 10; ++i)
+		for (int i = 0; i < (int)ListIndex.KeyNumberSize; ++i)
 		{
 			UIButtonInvoke.SetInvokeParameter(GetChild(ChildIndex.KeyBoard, ChildIndex.KeyBoard).setInvokeList[i],
 			                                  this, "PressNumberKey" + i, 0.0f);
