@@ -341,8 +341,8 @@ public class BattleTopMenu_V2 : StateBattleFlowBase<BattleTopMenu_V2, BattleTopM
 				// Alternates across frames: one frame opens the first member who can act, and a
 				// later frame, with the flag cleared, presses the top-level command.
 				if (!BattleDebug.AutoBattleCmdTypeSetFlag) {
-					int num = GUIUtility.GetCurrentPartyPlayerNum();
-					for (int partyOrder = 0; partyOrder < num; partyOrder++) {
+					int partyCount = GUIUtility.GetCurrentPartyPlayerNum();
+					for (int partyOrder = 0; partyOrder < partyCount; partyOrder++) {
 						// 行動設定可能なキャラを探す
 						if (BattleGUIMain.CanAction(partyOrder)) {
 							PressChangeActionCommon(partyOrder);
@@ -443,8 +443,8 @@ public class BattleTopMenu_V2 : StateBattleFlowBase<BattleTopMenu_V2, BattleTopM
 	/// <param name="myOrder">My order.</param>
 	private static int BackwardCharacterCount(int myOrder)
 	{
-		int num = GUIUtility.GetCurrentPartyPlayerNum();
-		return num - myOrder - 1;
+		int partyCount = GUIUtility.GetCurrentPartyPlayerNum();
+		return partyCount - myOrder - 1;
 	}
 
 	private void PressStartBattle()
