@@ -121,7 +121,7 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 	/// </summary>
 	protected override void PostCreate()
 	{
-		int i = GUIUtility.GetCurrentPartyPlayerNum();
+		int partyCount = GUIUtility.GetCurrentPartyPlayerNum();
 
 		{
 			int j = 0;
@@ -134,7 +134,7 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 				// party size get label, sprite and handler.
 				this.actionButtonCollider[j] = prefabChildTag.gameObject.GetComponent<BoxCollider>();
 
-				if (j < i)
+				if (j < partyCount)
 				{
 					this.characterChild[j] = prefabChildTag;
 					this.actionText[j] = prefabChildTag.textList[0];
@@ -160,11 +160,11 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 		this.m_colliderRunButton = this.m_runButton.GetComponent<BoxCollider>();
 		this.m_colliderSurpriseButton = this.m_surpriseButton.GetComponent<BoxCollider>();
 
-		UILabel uILabel = this.windowPrefabTag.textList[2];
+		UILabel helpLabel = this.windowPrefabTag.textList[2];
 		// Places the help label at the party-size slot: positionList[1..4] holds one spot per
 		// size, e.g. a party of 3 uses positionList[3]. A party size of 0 reads positionList[0],
 		// the character tab spot.
-		uILabel.transform.position = this.windowPrefabTag.positionList[1 + (i - 1)].position;
+		helpLabel.transform.position = this.windowPrefabTag.positionList[1 + (partyCount - 1)].position;
 
 		for (int k = 0; k < this.delayPlayer.Length; k++)
 		{
@@ -173,12 +173,12 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 
 		// Both the in and out delay players are turned off for every member slot from the party
 		// size up to 3.
-		for (int l = i; l < 4; l++)
+		for (int l = partyCount; l < 4; l++)
 		{
-			TweenDelayPlay[] array = this.delayPlayer;
-			for (int m = 0; m < array.Length; m++)
+			TweenDelayPlay[] delayPlayers = this.delayPlayer;
+			for (int m = 0; m < delayPlayers.Length; m++)
 			{
-				TweenDelayPlay tweenDelayPlay = array[m];
+				TweenDelayPlay tweenDelayPlay = delayPlayers[m];
 				tweenDelayPlay.delayPlayTweenList[l].enable = false;
 			}
 		}
@@ -195,12 +195,12 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 	/// </summary>
 	public void UpdateDisp()
 	{
-		int num = GUIUtility.GetCurrentPartyPlayerNum();
+		int partyCount = GUIUtility.GetCurrentPartyPlayerNum();
 		bool isCanAction = false;
 
 		for (int i = 0; i < 4; i++)
 		{
-			if (i < num)
+			if (i < partyCount)
 			{
 				this.SetDispByCanAction(i);
 
@@ -224,7 +224,7 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 	private void SetDispByCanAction(int order)
 	{
 		PrefabChildTag prefabChildTag = this.windowPrefabTag.prefabChildList[1 + order];
-		GameObject gameObject = prefabChildTag.gameObject;
+		GameObject buttonObject = prefabChildTag.gameObject;
 		bool canAction = BattleGUIMain.CanAction(order);
 
 		if (canAction)
@@ -235,13 +235,13 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 		{
 			// The symbol sprite is nulled out of the widget list so ChangeBrightness skips it;
 			// IndexOf returns -1 if the sprite is not a child, and the write would then throw.
-			UIWidget[] componentsInChildren = gameObject.GetComponentsInChildren<UIWidget>();
-			UISprite uISprite = prefabChildTag.spriteList[0];
-			int index = Array.IndexOf<UIWidget>(componentsInChildren, uISprite);
+			UIWidget[] widgets = buttonObject.GetComponentsInChildren<UIWidget>();
+			UISprite symbol = prefabChildTag.spriteList[0];
+			int index = Array.IndexOf<UIWidget>(widgets, symbol);
 
-			componentsInChildren[index] = null;
+			widgets[index] = null;
 
-			this.colorChangerForCantAction[order].ChangeBrightness(componentsInChildren, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
+			this.colorChangerForCantAction[order].ChangeBrightness(widgets, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
 		}
 
 		this.actionButtonCollider[order].enabled = canAction;
@@ -271,21 +271,21 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 	{
 		if (this.delayPlayer[0] != null)
 		{
-			bool flag;
+			bool repeated;
 
 			if (sw)
 			{
 				if (this.lastDir0)
-					flag = true;
+					repeated = true;
 				else
-					flag = false;
+					repeated = false;
 			}
 			else if (!this.lastDir0)
-				flag = true;
+				repeated = true;
 			else
-				flag = false;
+				repeated = false;
 
-			if (flag)
+			if (repeated)
 				this.delayPlayer[0].ResetTweenFinish();
 
 			if (sw)
@@ -305,21 +305,21 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 	{
 		if (this.delayPlayer[0] != null)
 		{
-			bool flag;
+			bool repeated;
 
 			if (sw)
 			{
 				if (this.lastDir0)
-					flag = true;
+					repeated = true;
 				else
-					flag = false;
+					repeated = false;
 			}
 			else if (!this.lastDir0)
-				flag = true;
+				repeated = true;
 			else
-				flag = false;
+				repeated = false;
 
-			if (flag)
+			if (repeated)
 				this.delayPlayer[0].ResetTweenPlay();
 
 			if (sw)
@@ -368,17 +368,17 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 	/// </summary>
 	public void ChangeLabelRunButton(bool bEscape = true)
 	{
-		UILabel uILabel = this.windowPrefabTag.textList[0];
-		int num;
+		UILabel runLabel = this.windowPrefabTag.textList[0];
+		int msgOffset;
 		if (bEscape)
 		{
-			num = 60;
+			msgOffset = 60;
 		}
 		else
 		{
-			num = 64;
+			msgOffset = 64;
 		}
-		this.SetLabelText(uILabel, 62000 + num);
+		this.SetLabelText(runLabel, 62000 + msgOffset);
 	}
 
 	private void SetEnableRunButton(bool bEnable)
@@ -389,8 +389,8 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 		}
 		else
 		{
-			UIWidget[] componentsInChildren = this.m_runButton.GetComponentsInChildren<UIWidget>();
-			this.m_colorChangerRunButton.ChangeBrightness(componentsInChildren, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
+			UIWidget[] widgets = this.m_runButton.GetComponentsInChildren<UIWidget>();
+			this.m_colorChangerRunButton.ChangeBrightness(widgets, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
 		}
 		this.m_colliderRunButton.enabled = bEnable;
 	}
@@ -403,8 +403,8 @@ public class BattleTopMenu_V2_Window : GUIDelayWindow
 		}
 		else
 		{
-			UIWidget[] componentsInChildren = this.m_surpriseButton.GetComponentsInChildren<UIWidget>();
-			this.m_colorChangerSurpriseButton.ChangeBrightness(componentsInChildren, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
+			UIWidget[] widgets = this.m_surpriseButton.GetComponentsInChildren<UIWidget>();
+			this.m_colorChangerSurpriseButton.ChangeBrightness(widgets, ColorChangerSettings.DEFAULT_DARKNESS_RATE);
 		}
 		this.m_colliderSurpriseButton.enabled = bEnable;
 	}
