@@ -69,7 +69,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		InitCusrorRecord();
 		this.recordLastCursor = FieldMenuResidentCursorRecordBuffer.Get().GetToolPartyBagTabedCursorRecordData(0);
 		this.recordLastCursor.id = 0;
-		this.recordLastCursor.type = 1921;
+		this.recordLastCursor.type = TYPE_TOOL_PARTYBAG;
 		this.ResetShowDescriptionInfo();
 		this.ResetShowButtonsInfo();
 		this.ResetShowCharacterInfo();
@@ -109,19 +109,19 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 	public override void ChangeList(int charIndex)
 	{
 		base.SetCursorRecordData(this.recordLastCursor);
-		int num = 0;
+		int tabIndex = 0;
 		ToolPartyBagTabedCursorRecordData toolPartyBagTabedCursorRecordData = base.GetLastCursorRecordData() as ToolPartyBagTabedCursorRecordData;
 		if (toolPartyBagTabedCursorRecordData.IsSet())
 		{
-			num = toolPartyBagTabedCursorRecordData.GetTab();
+			tabIndex = toolPartyBagTabedCursorRecordData.GetTab();
 		}
 		// The tab-change callback is cleared while the restored tab index is set, so this
 		// programmatic selection does not run the handler as if the user had changed tabs; it is
 		// reattached straight after.
 		this.tabCtrl.ChangeSelectTabMethod = null;
-		this.tabCtrl.SelectIndex = num;
+		this.tabCtrl.SelectIndex = tabIndex;
 		this.tabCtrl.ChangeSelectTabMethod = new TabControl.ChangeSelectTabDelegate(this.CallBackChangeSelectTabIndex);
-		this.selectTabIndex = num;
+		this.selectTabIndex = tabIndex;
 		this.SetItemList(charIndex);
 		base.SettingItemPanelFirst();
 	}
@@ -152,16 +152,16 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 			{
 			case ToolPartyBagTabedCursorRecordData.TabSetStyle.PageBack:
 			{
-				int b = 0;
+				int cursorIndex = 0;
 				// After stepping back past the first page of the next tab, the cursor goes to the
 				// last page of the new tab. With totalPageNum 3 that is page 2. An empty tab gives
 				// page -1, so the cursor is set to -1 as well, meaning no item is selected.
-				int num = (this.listPageData.totalPageNum - 1);
-				if (num < 0)
+				int lastPage = (this.listPageData.totalPageNum - 1);
+				if (lastPage < 0)
 				{
-					b = -1;
+					cursorIndex = -1;
 				}
-				lastCursorRecordData.Set(num, b);
+				lastCursorRecordData.Set(lastPage, cursorIndex);
 				break;
 			}
 			case ToolPartyBagTabedCursorRecordData.TabSetStyle.PageNext:
@@ -181,28 +181,28 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 			// falls back to page 0, slot 0.
 			if (lastCursorRecordData.changeTab == ToolPartyBagTabedCursorRecordData.TabSetStyle.FollowLastSelectItem)
 			{
-				int b2 = 0;
-				int b3 = 0;
-				if (!partyBagListPage.SearchItemInList(ref b2, ref b3, this.listPageData, this.lastSelectItem))
+				int cursorPage = 0;
+				int cursorIndex = 0;
+				if (!partyBagListPage.SearchItemInList(ref cursorPage, ref cursorIndex, this.listPageData, this.lastSelectItem))
 				{
 					UIDebug.Log("SearchItemInList:not found.");
-					b2 = 0;
-					b3 = 0;
+					cursorPage = 0;
+					cursorIndex = 0;
 				}
-				lastCursorRecordData.Set(b2, b3);
-				UIDebug.Log("->Page" + b2 + ":" + b3);
+				lastCursorRecordData.Set(cursorPage, cursorIndex);
+				UIDebug.Log("->Page" + cursorPage + ":" + cursorIndex);
 			}
 			else
 			{
 				// A nonzero result means the saved page or slot no longer fits the list, for
 				// example because items were used up. The position is corrected first and reset
 				// only if the correction fails.
-				int b4 = partyBagListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
-				if (b4 != 0)
+				int errType = partyBagListPage.CheckCursorPosition(this.listPageData, lastCursorRecordData);
+				if (errType != 0)
 				{
 					UIDebug.Log("CusorData is invald.");
 					lastCursorRecordData.Dump();
-					if (!partyBagListPage.CorrectCursorPosition(b4, this.listPageData, lastCursorRecordData))
+					if (!partyBagListPage.CorrectCursorPosition(errType, this.listPageData, lastCursorRecordData))
 					{
 						lastCursorRecordData.Reset();
 					}
@@ -233,9 +233,9 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 		{
 			// With no characters counted by CountNumChara(4), type -1 is passed so the empty-bag
 			// message is the general one instead of the one for the selected tab.
-			int num = dq_main.SaveData.UserData.CountNumChara(4);
+			int bagNum = dq_main.SaveData.UserData.CountNumChara(4);
 			int item_TYPE;
-			if (num == 0)
+			if (bagNum == 0)
 			{
 				item_TYPE = -1;
 			}
@@ -272,17 +272,17 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 	private void SetDescriptionItemBag(UILabel label)
 	{
 		// The carry item ID is narrowed to short because the description calls take a short.
-		short num = (short)base.GetSelectedCarryItemID();
+		short itemId = (short)base.GetSelectedCarryItemID();
 		CMessage cmessage = DescriptionMsg.AddLabel(label);
 		// A zero result from IsEnableEquipItem picks the precious-item description; any other
 		// result picks the ordinary bag-item text.
-		if (itemdata.IsEnableEquipItem(num) == 0)
+		if (itemdata.IsEnableEquipItem(itemId) == 0)
 		{
-			DescriptionMsg.ItemPrecious(cmessage, num);
+			DescriptionMsg.ItemPrecious(cmessage, itemId);
 		}
 		else
 		{
-			DescriptionMsg.ItemInBag(cmessage, num);
+			DescriptionMsg.ItemInBag(cmessage, itemId);
 		}
 	}
 
@@ -299,8 +299,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 
 	protected override int GetButtonStyle(ref ToolMethod.ButtonType[] setButtons)
 	{
-		int toolButtonStyle = this.toolMethod.GetToolButtonStyle(this.ListOrder, base.GetSelectedCarryItemInsideIndex(), ref setButtons);
-		return toolButtonStyle;
+		return this.toolMethod.GetToolButtonStyle(this.ListOrder, base.GetSelectedCarryItemInsideIndex(), ref setButtons);
 	}
 
 	protected override void SetButtonArrangement(int bstyle)
