@@ -123,20 +123,20 @@ public class MAIN_CTRL_INFO : CppClass
 	/// </summary>
 	public float addWalkDistance(float add, out int chng, bool encount)
 	{
-		float num = this.walk_dist + add;
-		if (num < 0f)
+		float dist = this.walk_dist + add;
+		if (dist < 0f)
 		{
-			num = 0f;
+			dist = 0f;
 		}
-		this.walk_dist = num;
+		this.walk_dist = dist;
 		// chng is set on every path, so callers can read it even when no effect expires.
 		chng = 0;
-		num = this.walk_dist_one + add;
-		if (num < 0f)
+		dist = this.walk_dist_one + add;
+		if (dist < 0f)
 		{
-			num = 0f;
+			dist = 0f;
 		}
-		this.walk_dist_one = num;
+		this.walk_dist_one = dist;
 		// The loop subtracts 56 even when encount is false, so steps taken without encounters
 		// still use up distance but never shorten effects.
 		while (56f <= this.walk_dist_one)
@@ -215,24 +215,24 @@ public class MAIN_CTRL_INFO : CppClass
 
 	public int GetFieldActionStatus()
 	{
-		int num = 0;
+		int status = 0;
 		if (0 < field_jyumon_count[0])
 		{
-			num |= 1;
+			status |= 1;
 		}
 		if (0 < field_jyumon_count[1])
 		{
-			num |= 2;
+			status |= 2;
 		}
 		if (0 < field_jyumon_count[2])
 		{
-			num |= 8;
+			status |= 8;
 		}
 		if (0 < field_jyumon_count[3])
 		{
-			num |= 16;
+			status |= 16;
 		}
-		return num;
+		return status;
 	}
 
 	public void OnCtrlCancel()
@@ -282,16 +282,16 @@ public class MAIN_CTRL_INFO : CppClass
 	/// </summary>
 	public int GetEncountTileNo()
 	{
-		int num = this.enc_poly.attr.encountNo;
-		if (num < 0)
+		int tile_no = this.enc_poly.attr.encountNo;
+		if (tile_no < 0)
 		{
 			return 0;
 		}
-		if (this.field_encflag && dq_main.SaveData.GetBitFlag(42) && 0 < num)
+		if (this.field_encflag && dq_main.SaveData.GetBitFlag(42) && 0 < tile_no)
 		{
-			num += 50;
+			tile_no += 50;
 		}
-		return num;
+		return tile_no;
 	}
 
 	public int CheckEncTile(dqCScene scene, Vector3 chara_pos)
