@@ -207,13 +207,13 @@ public class CFindItemControl
 			RaycastHit isHit;
 			if (move.UnityCheckHit(COL_SELECT.CHARA, UNITY_COL_FLAG.Map, start, end, out isHit, true, COLATR_CHARA_PASS.NONE, false))
 			{
-				Vector3 end2 = Conversion.ToDQ8Pos(isHit.point);
+				Vector3 hitPos = Conversion.ToDQ8Pos(isHit.point);
 				nml = CCPoly.ConvertNormal(isHit);
 				Vector3 start2 = start;
 				// Bounces keep 92% of the speed but never fall below 2.5, so the item does not
 				// stick to the floor.
 				float bounceSpeed = mg_calc.mgDistVector(velo) * 0.92f;
-				mg_calc.mgReflectionPlane(nml, end2, start2, out velo);
+				mg_calc.mgReflectionPlane(nml, hitPos, start2, out velo);
 				mg_calc.mgVu0Normalize(out velo, velo);
 				if (bounceSpeed < 2.5f)
 				{
@@ -234,11 +234,11 @@ public class CFindItemControl
 		}
 		case 1:
 		{
-			Vector3 vector;
-			mg_calc.mgVu0SubVector(out vector, npos, pos);
+			Vector3 approach;
+			mg_calc.mgVu0SubVector(out approach, npos, pos);
 			// Closes about 1/2.8 of the gap to npos each frame.
-			vector /= 2.8f;
-			mg_calc.mgVu0AddVector(out pos, pos, vector);
+			approach /= 2.8f;
+			mg_calc.mgVu0AddVector(out pos, pos, approach);
 			counter++;
 			if (counter > 14 / (int)App.FrameRate60)
 			{
@@ -303,17 +303,17 @@ public class CFindItemControl
 			}
 			CCharacter2 control_chara2 = scene.GetControlChara();
 			float height = control_chara2.GetHeight();
-			Vector3 position2 = control_chara2.GetPosition();
+			Vector3 charaPos = control_chara2.GetPosition();
 			// The target follows the character each frame, at 1.1 times its height.
-			npos = new Vector3(position2.x, position2.y + height * 1.1f, position2.z);
+			npos = new Vector3(charaPos.x, charaPos.y + height * 1.1f, charaPos.z);
 			speed += 0.2f;
-			Vector3 vector2;
-			mg_calc.mgVu0SubVector(out vector2, npos, pos);
-			mg_calc.mgVu0Normalize(out vector2, vector2);
-			vector2 *= speed;
+			Vector3 flightStep;
+			mg_calc.mgVu0SubVector(out flightStep, npos, pos);
+			mg_calc.mgVu0Normalize(out flightStep, flightStep);
+			flightStep *= speed;
 			// The constant upward push makes the path arc over rather than run straight.
-			vector2.y += 2.5f;
-			mg_calc.mgVu0AddVector(out pos, pos, vector2);
+			flightStep.y += 2.5f;
+			mg_calc.mgVu0AddVector(out pos, pos, flightStep);
 			float dist = mg_calc.mgDistVector(pos, npos);
 			counter++;
 			// Ends on timeout or once within 1.6 frames of travel, so a fast item cannot overshoot
@@ -329,8 +329,8 @@ public class CFindItemControl
 				rot.x = rot.z = 0f;
 				snd_mngr.sndSePlay(systemSndID, 29);
 				dq_main.GetDqFootEffect().CreateEffSpt("アイテムゲット", scene.GetControlCharaID(), false);
-				Vector3 position3 = new Vector3(0f, pos.y - position2.y, 0f);
-				dq_main.GetDqFootEffect().SetScriptVect1(position3);
+				Vector3 heightOffset = new Vector3(0f, pos.y - charaPos.y, 0f);
+				dq_main.GetDqFootEffect().SetScriptVect1(heightOffset);
 				dq_main.GetDqFootEffect().SetScriptVect2(rot);
 				counter = 0;
 				// Speed is reset for the next pickup because it grows by 0.2 each frame.
@@ -378,7 +378,7 @@ public class CFindItemControl
 		case 7:
 		{
 			CCharacter2 control_chara3 = scene.GetControlChara();
-			Vector3 position4 = control_chara3.GetPosition();
+			Vector3 orbitCenter = control_chara3.GetPosition();
 			Vector3 pos2 = control_chara3.GetPosition();
 			pos2.y = pos.y;
 			float radius = mg_calc.mgDistVector(pos, pos2);
@@ -388,9 +388,9 @@ public class CFindItemControl
 			// The spin speeds up by 0.03 radians per frame.
 			acc_ang += 0.03f;
 			angle = mg_calc.mgAngleLimit(angle);
-			pos.x = Conversion.sin(angle) * radius + position4.x;
-			pos.y += (position4.y + 20f - pos.y) / 6f;
-			pos.z = Conversion.cos(angle) * radius + position4.z;
+			pos.x = Conversion.sin(angle) * radius + orbitCenter.x;
+			pos.y += (orbitCenter.y + 20f - pos.y) / 6f;
+			pos.z = Conversion.cos(angle) * radius + orbitCenter.z;
 			if (counter > 18 / (int)App.FrameRate60)
 			{
 				col[3] += (0 - col[3]) / 3;
@@ -508,24 +508,24 @@ public class CFindItemControl
 			m_UVs[2].Set(uvRect.xMin, uvRect.yMin);
 			m_UVs[3].Set(uvRect.xMin, uvRect.yMax);
 			mesh.uv = m_UVs;
-			Vector3 one = Vector3.one;
+			Vector3 scale = Vector3.one;
 			if (item_no == 291)
 			{
 				// This item number is drawn at two thirds of the normal size.
-				one *= 0.6666667f;
+				scale *= 0.6666667f;
 			}
 			float texW = uvRect.width * tex.width;
 			float texH = uvRect.height * tex.height;
 			// Shrinks the shorter axis so the texel aspect ratio is kept on the square quad.
 			if (texW > texH)
 			{
-				one.y *= texH / texW;
+				scale.y *= texH / texW;
 			}
 			else if (texW < texH)
 			{
-				one.x *= texW / texH;
+				scale.x *= texW / texH;
 			}
-			m_GameObj.transform.localScale = one;
+			m_GameObj.transform.localScale = scale;
 			m_GameObj.renderer.material.SetTexture("_MainTex", tex);
 		}
 	}
@@ -539,13 +539,13 @@ public class CFindItemControl
 	{
 		if (m_GameObj != null)
 		{
-			Color value;
-			value.r = col[0] / 128f;
-			value.g = col[1] / 128f;
-			value.b = col[2] / 128f;
+			Color tint;
+			tint.r = col[0] / 128f;
+			tint.g = col[1] / 128f;
+			tint.b = col[2] / 128f;
 			// Converts the 0–128 scale to Unity's 0–1, so 128 gives full strength.
-			value.a = col[3] / 128f;
-			m_GameObj.renderer.material.SetColor("_TintColor", value);
+			tint.a = col[3] / 128f;
+			m_GameObj.renderer.material.SetColor("_TintColor", tint);
 			m_GameObj.transform.localPosition = Conversion.DQ8ToUnityPos(pos);
 		}
 	}
