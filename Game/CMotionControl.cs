@@ -1000,7 +1000,7 @@ public class CMotionControl : CppClass
     public int DeleteMotion(DELETE_KEY del_key)
     {
         var motion = MotionList;
-        int num = 0;
+        int del_num = 0;
 
         // The next node is read before the current node can be unlinked, so removing a node does
         // not break the walk.
@@ -1025,12 +1025,12 @@ public class CMotionControl : CppClass
                 }
 
                 this.RemoveList(motion);
-                ++num;
+                ++del_num;
             }
             motion = next_;
         }
 
-        return num;
+        return del_num;
     }
 
     /// <summary>
@@ -1617,16 +1617,16 @@ public class CMotionManager : CppClass
     public int DeleteMotion(DELETE_KEY del_key)
     {
         var motion = PartsMotion;
-        int num = 0;
+        int del_num = 0;
 
         for (; motion; motion = motion.GetNext())
         {
             var mc = motion.pGetData();
             if (mc)
-                num += mc.DeleteMotion(del_key);
+                del_num += mc.DeleteMotion(del_key);
         }
 
-        return num;
+        return del_num;
     }
 
     /// <summary>
@@ -1635,16 +1635,16 @@ public class CMotionManager : CppClass
     public int DeleteMotionDataID(int data_id)
     {
         var motion = PartsMotion;
-        int num = 0;
+        int del_num = 0;
 
         for (; motion; motion = motion.GetNext())
         {
             var mc = motion.pGetData();
             if (mc)
-                num += mc.DeleteMotionAtDataID(data_id);
+                del_num += mc.DeleteMotionAtDataID(data_id);
         }
 
-        return num;
+        return del_num;
     }
 
     /// <summary>
@@ -1666,9 +1666,9 @@ public class CMotionManager : CppClass
             if (!md)
                 continue;
 
-            int num;
-            var keys = md.GetMotionKeyTable(out num);
-            for (int i = 0; i < num; i++)
+            int key_num;
+            var keys = md.GetMotionKeyTable(out key_num);
+            for (int i = 0; i < key_num; i++)
             {
                 var key = keys[i];
 
@@ -1712,16 +1712,16 @@ public class CMotionManager : CppClass
     public int DeleteAllMotion()
     {
         var motion = PartsMotion;
-        int num = 0;
+        int del_num = 0;
 
         for (; motion; motion = motion.GetNext())
         {
             var mc = motion.pGetData();
             if (mc != null)
-                num += mc.DeleteAllMotion();
+                del_num += mc.DeleteAllMotion();
         }
 
-        return num;
+        return del_num;
     }
 
     /// <summary>
