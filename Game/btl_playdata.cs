@@ -539,7 +539,7 @@ public static class btl_playdata
 
 	/// <summary>
 	/// True only if order_action is among the actions the character can use in use_scene. The list
-	/// is capped at 128 entries, and only the first num returned entries are compared.
+	/// is capped at 128 entries, and only the first act_num returned entries are compared.
 	/// </summary>
 	public static bool EnableUseAction(int chara_id, ACTION_RADIUS use_scene, ACTION_LIST_E order_action, ACTION_TYPE action_Type = ACTION_TYPE.NULL, int now_equip_check = 0)
 	{
@@ -550,15 +550,15 @@ public static class btl_playdata
 			magic_table_for_EnableUseAction[index] =0;
 		}
 
-		int num = user_param.GetUseableActMagicList(chara_id, use_scene, magic_table_for_EnableUseAction, 0, magic_table_for_EnableUseAction.Length, action_Type, now_equip_check);
+		int act_num = user_param.GetUseableActMagicList(chara_id, use_scene, magic_table_for_EnableUseAction, 0, magic_table_for_EnableUseAction.Length, action_Type, now_equip_check);
 
-		if (num < 1)
+		if (act_num < 1)
 		{
 			return false;
 		}
 
 		bool result = false;
-		for (index = 0; index < num; ++index)
+		for (index = 0; index < act_num; ++index)
 		{
 			if (magic_table_for_EnableUseAction[index] == (int)order_action)
 			{
@@ -926,13 +926,13 @@ public static class btl_playdata
 				}
 			}
 			
-			int num = dq_battle.btlChrMan.ChooseSide(side, info, 32);
+			int side_num = dq_battle.btlChrMan.ChooseSide(side, info, 32);
 			
-			if (num > 0)
+			if (side_num > 0)
 			{
 				// Picks a random member of the chosen side. For group ranges only its group is
 				// used, with list id 0.
-				int index = (Conversion.rand()) % num;
+				int index = (Conversion.rand()) % side_num;
 				BTL_CHARA_INFO selected = info[index];
 				if (selected != null)
 				{
@@ -1090,12 +1090,12 @@ public static class btl_playdata
 	{
 		int ret = 0;
 		CMonsterTeamData mt = dq_main.SaveData.MonsterTeam;
-		int num = mt.GetPartyInfo(team_id);
+		int member_num = mt.GetPartyInfo(team_id);
 		// The critical flag is shared across members and then discarded, so the team total ignores
 		// it.
 		int kaishin = 0;
 
-		for (int i = 0; i < num; ++i)
+		for (int i = 0; i < member_num; ++i)
 		{
 			BTL_CHARA_INFO btl_info = dq_battle.btlChrMan.GetCharaInfoPtrScene(160 + i);
 			if (btl_info == null) { continue; }
@@ -1395,14 +1395,14 @@ public static class btl_playdata
 		}
 
 		int[] party_id = new int[3];
-		int num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team_id, party_id);
+		int member_num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team_id, party_id);
 		
 		for (int i = 0; i < 3; i++)
 		{
 			member_id[i] = -1;
 		}
 
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < member_num; i++)
 		{
 			member_id[i] = party_id[i];
 		}
@@ -1426,7 +1426,7 @@ public static class btl_playdata
 
 		int[] party_id = new int[3];
 
-		int num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team_id, party_id);
+		int member_num = dq_main.SaveData.MonsterTeam.GetPartyInfo(team_id, party_id);
 
 		for (int i = 0; i < 3; ++i)
 		{
@@ -3005,7 +3005,7 @@ public static class btl_playdata
 		ACTION_DATA pActionData = null;
 		ACTION_DAMAGE pDamageData = null;
 		FULL_HEAL_INFO[] fhi_tbl = mg_memory.NEW_TABLE<FULL_HEAL_INFO>(null, action_tbl_for_get_heal_action_id.Length);
-		int num = 0;
+		int fhi_num = 0;
 
 		FULL_HEAL_INFO best = null;
 		int minpoint = 0;
@@ -3032,7 +3032,7 @@ public static class btl_playdata
 			
 			if(heal_cpoint == 0) { continue; }
 			
-			FULL_HEAL_INFO fh = fhi_tbl[num]; num++;
+			FULL_HEAL_INFO fh = fhi_tbl[fhi_num]; fhi_num++;
 			fh.player_id = player.scene_id;
 			fh.action_id = act;
 			fh.p_action = pActionData;
@@ -3160,7 +3160,7 @@ public static class btl_playdata
 		}
 
 		heal_info = best;
-		return num;
+		return fhi_num;
 	}
 
 	/// <summary>
