@@ -231,7 +231,7 @@ public class FieldToolCommonItemWindows : CommonItemWindow
 	{
 		if (sw)
 		{
-			// With no characters counted by CountNumChara(4), type -1 is passed so the empty-bag
+			// With no item in the bag (CountNumChara(4) counts the items of holder 4, the bag), type -1 is passed so the empty-bag
 			// message is the general one instead of the one for the selected tab.
 			int bagNum = dq_main.SaveData.UserData.CountNumChara(4);
 			int item_TYPE;
