@@ -1086,14 +1086,14 @@ public class ButtonPanelWindow : GUIDelayWindow
 	public void SetDispFlickTab(bool enable)
 	{
 		bool is_enable = enable;
-		int num = -1;
+		int icon_num = -1;
 		if (is_enable) {
 			if (FieldGUIManager.Get() != null) {
-				num = FieldGUIManager.Get().GetIconOnFlickTabNum();
+				icon_num = FieldGUIManager.Get().GetIconOnFlickTabNum();
 			}
-			// The tab is shown only if at least one icon sits on it. num stays -1 when there is no
+			// The tab is shown only if at least one icon sits on it. icon_num stays -1 when there is no
 			// manager, which hides it.
-			if (num <= 0) {
+			if (icon_num <= 0) {
 				is_enable = false;
 			}
 		}
@@ -1118,7 +1118,7 @@ public class ButtonPanelWindow : GUIDelayWindow
 		
 		if (is_enable) {
 			// The width is sized to the icon count read above.
-			FieldGUIManager.Get().UpdateFlickTabWidth(num);
+			FieldGUIManager.Get().UpdateFlickTabWidth(icon_num);
 		}
 	}
 	
