@@ -167,12 +167,12 @@ public class CCampaignWrapper : MonoBehaviour
 			AndroidJavaObject info = mDALTALORMarketEx.Call<AndroidJavaObject>("GetCampaignInfo");
 			if( info != null && info.GetRawObject() != IntPtr.Zero )
 			{
-				int num = info.Call<int>("GetCount");
+				int count = info.Call<int>("GetCount");
 				// A count of zero yields null, the same as a failed request. A non-null result
 				// always holds at least one entry.
-				if(num > 0){
-					CampaignInfoData[] data = new CampaignInfoData[num];
-					for(int i=0; i<num; i++){
+				if(count > 0){
+					CampaignInfoData[] data = new CampaignInfoData[count];
+					for(int i=0; i<count; i++){
 						data[i].campaignId = info.Call<string>("GetCampaignId", i);
 						data[i].campaignName = info.Call<string>("GetCampaignName", i);
 						data[i].status = info.Call<int>("GetStatus", i);
@@ -212,7 +212,7 @@ public class CCampaignWrapper : MonoBehaviour
 					
 					CampaignInfo data1;
 					data1.info = data;
-					data1.num = num;
+					data1.num = count;
 					return data1;
 				}
 			}
@@ -259,17 +259,17 @@ public class CCampaignWrapper : MonoBehaviour
 			AndroidJavaObject info = mDALTALORMarketEx.Call<AndroidJavaObject>("GetCampaignDistCode");
 			if( info != null && info.GetRawObject() != IntPtr.Zero )
 			{
-				int num = info.Call<int>("GetCount");
+				int count = info.Call<int>("GetCount");
 				// No distribution codes yields null, not an empty array.
-				if(num > 0){
-					CampaignDistCodeData[] data = new CampaignDistCodeData[num];
-					for(int i=0; i<num; i++){
+				if(count > 0){
+					CampaignDistCodeData[] data = new CampaignDistCodeData[count];
+					for(int i=0; i<count; i++){
 						data[i].distCode = info.Call<string>("GetReturnCode", i);
 						data[i].status = info.Call<int>("GetStatus", i);
 					}
 					
 					CampaignDistCode data1;
-					data1.num = num;
+					data1.num = count;
 					data1.data = data;
 					return data1;
 				}
@@ -315,19 +315,19 @@ public class CCampaignWrapper : MonoBehaviour
 			AndroidJavaObject info = mDALTALORMarketEx.Call<AndroidJavaObject>("GetAuthCode");
 			if( info != null && info.GetRawObject() != IntPtr.Zero )
 			{
-				int num = info.Call<int>("GetCount");
+				int count = info.Call<int>("GetCount");
 				// Every entry is read from the plugin, but only the first entry's return info is
 				// handed back.
-				if(num > 0){
-					CampaignAuthCodeData[] data = new CampaignAuthCodeData[num];
-					for(int i=0; i<num; i++){
+				if(count > 0){
+					CampaignAuthCodeData[] data = new CampaignAuthCodeData[count];
+					for(int i=0; i<count; i++){
 						data[i].restype = info.Call<int>("GetRestype", i);
 						data[i].result = info.Call<int>("GetStatus", i);
 						data[i].returnInfo = info.Call<string>("GetReturnInfo1", i);
 					}
 					
 					CampaignAuthCode data1;
-					data1.num = num;
+					data1.num = count;
 					data1.data = data;
 					return data[0].returnInfo;
 				}
