@@ -79,16 +79,16 @@ public class CObjectDrawFlag : CppClass
 	//一定距離以上離れていたら描画しない
 	public bool DistClip(float dist)
 	{
-		bool flag = CheckDistClip(dist);
+		bool in_range = CheckDistClip(dist);
 
 		// Only the distance bit is touched, so other draw-off bits set by callers survive each
 		// distance update.
-		if (!flag)
+		if (!in_range)
 			SetDrawOffFlag((uint)mgCObjDraw.E_OBJDRAW_OFF.OFF_DISTCLIP);
 		else
 			ResetDrawOffFlag((uint)mgCObjDraw.E_OBJDRAW_OFF.OFF_DISTCLIP);
  
-		return flag;
+		return in_range;
 	}
 
 	//一定距離以上離れていたら描画しない
@@ -160,7 +160,7 @@ public class CObjectDrawFlag : CppClass
 		if (!AlphaFadeFlag) return false;
 
 		//表示オブジェクト登録されているかチェック
-		bool flag = DrawCheck();
+		bool shown = DrawCheck();
 
 		//フェードさせていいか判定
 		if (AlphaFadeCnt < 0)
@@ -168,14 +168,14 @@ public class CObjectDrawFlag : CppClass
 			// A negative Cnt marks a fade that has not started; a negative On step while shown, or
 			// a non-negative Off step while hidden, starts it from fully visible (1), anything
 			// else from 0.
-			if (flag && AlphaFadeStepOn < 0 || !flag && AlphaFadeStepOff >= 0)
+			if (shown && AlphaFadeStepOn < 0 || !shown && AlphaFadeStepOff >= 0)
 				AlphaFadeCnt = 1;
 			else
 				AlphaFadeCnt = 0;
 		}
 
 		//フラグによって処理を切り替えて処理する
-		if (flag)
+		if (shown)
 		{
 			AlphaFadeCnt += AlphaFadeStepOn * step;
 			// Reaching either end clamps the count and clears AlphaFadeFlag; true is returned only
