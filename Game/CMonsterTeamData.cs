@@ -90,15 +90,15 @@ public class CMonsterTeamData : CppClass
 	/// <summary> ストックにいる仲魔の数 </summary>
 	public int GetNowMemberNum()
 	{
-		int num = 0;
+		int member_num = 0;
 		foreach (user_monsteam.MONSTER_TEAM_MEMBER_INFO info in m_stock)
 		{
 			if (info.IsExist())
 			{
-				num++;
+				member_num++;
 			}
 		}
-		return num;
+		return member_num;
 	}
 
 	/// <summary> ストックのindex番目 (null outside the table) </summary>
@@ -151,7 +151,7 @@ public class CMonsterTeamData : CppClass
 		{
 			return 0;
 		}
-		int num = 0;
+		int member_num = 0;
 		for (int i = 0; i < user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM; i++)
 		{
 			int id = m_party[team_id * user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM + i];
@@ -159,12 +159,12 @@ public class CMonsterTeamData : CppClass
 			{
 				if (member_id != null)
 				{
-					member_id[num] = id;
+					member_id[member_num] = id;
 				}
-				num++;
+				member_num++;
 			}
 		}
-		return num;
+		return member_num;
 	}
 
 	/// <summary> チームのplace番目にモンスターを置く (0 empties the place); the team screen's edit. </summary>
@@ -180,8 +180,8 @@ public class CMonsterTeamData : CppClass
 	public int GetPartyInfo(int team_id, user_monsteam.MONSTER_TEAM_MEMBER_INFO[] member_info)
 	{
 		int[] member_id = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
-		int num = GetPartyInfo(team_id, member_id);
-		for (int i = 0; i < num; i++)
+		int member_num = GetPartyInfo(team_id, member_id);
+		for (int i = 0; i < member_num; i++)
 		{
 			user_monsteam.MONSTER_TEAM_MEMBER_INFO info = GetTeamMateInfo(member_id[i]);
 			if (info != null)
@@ -189,15 +189,15 @@ public class CMonsterTeamData : CppClass
 				info.CopyTo(member_info[i]);
 			}
 		}
-		return num;
+		return member_num;
 	}
 
 	/// <summary> 戦闘で呼べるチームか: it has members and not all of them are down. </summary>
 	public bool EnableCallTeam(int team_id)
 	{
 		int[] member_id = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
-		int num = GetPartyInfo(team_id, member_id);
-		for (int i = 0; i < num; i++)
+		int member_num = GetPartyInfo(team_id, member_id);
+		for (int i = 0; i < member_num; i++)
 		{
 			user_monsteam.MONSTER_TEAM_MEMBER_INFO info = GetTeamMateInfo(member_id[i]);
 			if (info != null && !info.IsDead())
@@ -236,8 +236,8 @@ public class CMonsterTeamData : CppClass
 	public string GetTeamCaption(int team_id)
 	{
 		int[] member_id = new int[user_monsteam.DEF_MONSTEAM_PARTY_MEMNUM];
-		int num = GetPartyInfo(team_id, member_id);
-		return mons_tech.MonsterTech.GetTeamCaption(member_id, num);
+		int member_num = GetPartyInfo(team_id, member_id);
+		return mons_tech.MonsterTech.GetTeamCaption(member_id, member_num);
 	}
 
 	/*************************************************
