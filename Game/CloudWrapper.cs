@@ -365,23 +365,23 @@ public class CloudWrapper : MonoBehaviour, OnStateLoadedListener {
 		
 		GooglePlayGames.OurUtils.Logger.d( "FILES SIZE : " + length );
 
-		byte[] array = new byte[length];
+		byte[] files_data = new byte[length];
 		
 		int version = GetVersion();
-		SetArray( version, array, FILES_HEADER_VERSION_OFFSET );
+		SetArray( version, files_data, FILES_HEADER_VERSION_OFFSET );
 		
-		SetArray( (int)eFileId.FILE_MAX, array, FILES_HEADER_COUNT_OFFSET );
+		SetArray( (int)eFileId.FILE_MAX, files_data, FILES_HEADER_COUNT_OFFSET );
 
 		int offset = FILES_DATA_OFFSET;
 
 		for ( int a=0; a<(int)eFileId.FILE_MAX; a++ ) {
 			int file_length = files[a].Length;
-			Buffer.BlockCopy( files[a], 0, array, offset, file_length );
+			Buffer.BlockCopy( files[a], 0, files_data, offset, file_length );
 			
 			offset += file_length;
 		}
 		
-		return array;
+		return files_data;
 	}
 	
 	private eResult MakeLoadData ( byte[][] slotData ) {
@@ -429,17 +429,17 @@ public class CloudWrapper : MonoBehaviour, OnStateLoadedListener {
 		
 		GooglePlayGames.OurUtils.Logger.d( "FILES SIZE : " + length );
 
-		byte[] array = new byte[length];
+		byte[] files_data = new byte[length];
 
 		int offset = 0;
 		int index2 = 0;
 		foreach ( byte[] slot in slotData ) {
-			Buffer.BlockCopy( slot, SLOT_DATA_OFFSET, array, offset, slotLength[index2] );
+			Buffer.BlockCopy( slot, SLOT_DATA_OFFSET, files_data, offset, slotLength[index2] );
 			offset += slotLength[index2];
 			index2++;
 		}
 
-		return MakeLoadArray( array );
+		return MakeLoadArray( files_data );
 	}
 	
 	private byte[][] MakeSaveData() {
@@ -525,8 +525,8 @@ public class CloudWrapper : MonoBehaviour, OnStateLoadedListener {
 				
 				SetArray( size, buffer, FILE_HEADER_LENGTH_OFFSET );
 
-				int size2 = fs.Read( buffer, FILE_DATA_OFFSET, size );
-				GooglePlayGames.OurUtils.Logger.d( "FILE READ " + fname + " : " + size2 );
+				int read_size = fs.Read( buffer, FILE_DATA_OFFSET, size );
+				GooglePlayGames.OurUtils.Logger.d( "FILE READ " + fname + " : " + read_size );
 			}
 		}
 		
