@@ -67,62 +67,62 @@ public class CtrlRankList
 
 	public bool Update()
 	{
-		bool flag = true;
+		bool keepRunning = true;
 		bool result = false;
 		// A handler that returns true lets the next state run in the same frame; false waits for
 		// the next frame.
-		while (flag)
+		while (keepRunning)
 		{
 			switch (this.mStatus)
 			{
 				case CtrlRankList.eRankListStatus.Init:
-					flag = this.StatusInit();
+					keepRunning = this.StatusInit();
 					break;
 				case CtrlRankList.eRankListStatus.Start:
-					flag = this.StatusStart();
+					keepRunning = this.StatusStart();
 					break;
 				case CtrlRankList.eRankListStatus.InitMain:
-					flag = this.StatusInitMain();
+					keepRunning = this.StatusInitMain();
 					break;
 				case CtrlRankList.eRankListStatus.UpdateMain:
-					flag = this.StatusUpdateMain();
+					keepRunning = this.StatusUpdateMain();
 					break;
 				case CtrlRankList.eRankListStatus.TermMain:
-					flag = this.StatusTermMain();
+					keepRunning = this.StatusTermMain();
 					break;
 				case CtrlRankList.eRankListStatus.SetConfirm:
-					flag = this.StatusSetConfirm();
+					keepRunning = this.StatusSetConfirm();
 					break;
 				case CtrlRankList.eRankListStatus.WinFinishedMessage:
-					flag = this.StatusWinFinishedMessage();
+					keepRunning = this.StatusWinFinishedMessage();
 					break;
 				case CtrlRankList.eRankListStatus.OtherRankMessage:
-					flag = this.StatusOtherRankMessage();
+					keepRunning = this.StatusOtherRankMessage();
 					break;
 				case CtrlRankList.eRankListStatus.FreeMessage:
-					flag = this.StatusFreeMessage();
+					keepRunning = this.StatusFreeMessage();
 					break;
 				case CtrlRankList.eRankListStatus.ConfirmMessage:
-					flag = this.StatusConfirmMessage();
+					keepRunning = this.StatusConfirmMessage();
 					break;
 				case CtrlRankList.eRankListStatus.CancelMessage:
-					flag = this.StatusCancelMessage();
+					keepRunning = this.StatusCancelMessage();
 					break;
 				case CtrlRankList.eRankListStatus.InitOk:
-					flag = this.StatusInitOk();
+					keepRunning = this.StatusInitOk();
 					break;
 				case CtrlRankList.eRankListStatus.UpdateOk:
-					flag = this.StatusUpdateOk();
+					keepRunning = this.StatusUpdateOk();
 					break;
 				case CtrlRankList.eRankListStatus.TermOk:
-					flag = this.StatusTermOk();
+					keepRunning = this.StatusTermOk();
 					break;
 				case CtrlRankList.eRankListStatus.End:
-					flag = this.StatusEnd();
+					keepRunning = this.StatusEnd();
 					break;
 				case CtrlRankList.eRankListStatus.Term:
 					this.StatusTerm();
-					flag = false;
+					keepRunning = false;
 					result = true;
 					break;
 			}
@@ -189,8 +189,8 @@ public class CtrlRankList
 
 				// A rank already won costs nothing and shows the win-finished prompt instead of a
 				// purchase prompt.
-				bool flag = iBattleLoadReceptionUI.IsVictory((mos_team_arange.BL_RANK)this.mSelectButton);
-				if (flag)
+				bool isVictory = iBattleLoadReceptionUI.IsVictory((mos_team_arange.BL_RANK)this.mSelectButton);
+				if (isVictory)
 				{
 					this.mConfirmPayMoney = 0;
 					this.ColorChangeDarkness(true);
@@ -228,12 +228,12 @@ public class CtrlRankList
 	private bool StatusWinFinishedMessage()
 	{
 		bool result = false;
-		CtrlRankList.eStep eStep = this.meStep;
-		if (eStep != CtrlRankList.eStep.Init)
+		CtrlRankList.eStep step = this.meStep;
+		if (step != CtrlRankList.eStep.Init)
 		{
-			if (eStep != CtrlRankList.eStep.Update)
+			if (step != CtrlRankList.eStep.Update)
 			{
-				if (eStep == CtrlRankList.eStep.Term)
+				if (step == CtrlRankList.eStep.Term)
 				{
 					this.meStep = CtrlRankList.eStep.Init;
 					this.mStatus = this.mNextStatus;
@@ -263,20 +263,20 @@ public class CtrlRankList
 			this.piBLRUI.mMsgNoList.Clear();
 			this.piBLRUI.mMsgNoList.TrimExcess();
 			List<int> msgNoList = this.piBLRUI.mMsgNoList;
-			int item;
+			int msgNo;
 			if (this.piBLRUI.GetMessageMode() == 0)
 			{
-				item = this.piBLRUI.MsgBaseNo + 140;
+				msgNo = this.piBLRUI.MsgBaseNo + 140;
 			}
 			else
 			{
-				item = this.piBLRUI.MsgBaseNo + 170;
+				msgNo = this.piBLRUI.MsgBaseNo + 170;
 			}
-			msgNoList.Add(item);
+			msgNoList.Add(msgNo);
 			this.piBLRUI.mMsgNo = this.piBLRUI.mMsgNoList.ToArray();
 			// The rank enum name is set as tag 0 so the message can show it.
-			string text = Enum.GetName(typeof(mos_team_arange.BL_RANK), this.mSelectButton);
-			MessageWindowUtility.SetTagString(0, text);
+			string rankName = Enum.GetName(typeof(mos_team_arange.BL_RANK), this.mSelectButton);
+			MessageWindowUtility.SetTagString(0, rankName);
 			this.meStep = CtrlRankList.eStep.Update;
 			result = true;
 		}
@@ -286,12 +286,12 @@ public class CtrlRankList
 	private bool StatusOtherRankMessage()
 	{
 		bool result = false;
-		CtrlRankList.eStep eStep = this.meStep;
-		if (eStep != CtrlRankList.eStep.Init)
+		CtrlRankList.eStep step = this.meStep;
+		if (step != CtrlRankList.eStep.Init)
 		{
-			if (eStep != CtrlRankList.eStep.Update)
+			if (step != CtrlRankList.eStep.Update)
 			{
-				if (eStep == CtrlRankList.eStep.Term)
+				if (step == CtrlRankList.eStep.Term)
 				{
 					this.meStep = CtrlRankList.eStep.Init;
 					this.mStatus = this.mNextStatus;
@@ -331,12 +331,12 @@ public class CtrlRankList
 	private bool StatusConfirmMessage()
 	{
 		bool result = false;
-		CtrlRankList.eStep eStep = this.meStep;
-		if (eStep != CtrlRankList.eStep.Init)
+		CtrlRankList.eStep step = this.meStep;
+		if (step != CtrlRankList.eStep.Init)
 		{
-			if (eStep != CtrlRankList.eStep.Update)
+			if (step != CtrlRankList.eStep.Update)
 			{
-				if (eStep == CtrlRankList.eStep.Term)
+				if (step == CtrlRankList.eStep.Term)
 				{
 					this.meStep = CtrlRankList.eStep.Init;
 					this.mStatus = this.mNextStatus;
@@ -376,8 +376,8 @@ public class CtrlRankList
 			this.piBLRUI.mMsgNoList.TrimExcess();
 			this.piBLRUI.mMsgNoList.Add(this.piBLRUI.MsgBaseNo + 150);
 			this.piBLRUI.mMsgNo = this.piBLRUI.mMsgNoList.ToArray();
-			string text = Enum.GetName(typeof(mos_team_arange.BL_RANK), this.mSelectButton);
-			MessageWindowUtility.SetTagString(0, text);
+			string rankName = Enum.GetName(typeof(mos_team_arange.BL_RANK), this.mSelectButton);
+			MessageWindowUtility.SetTagString(0, rankName);
 			MessageWindowUtility.SetTagValue(0, this.mConfirmPayMoney);
 			this.meStep = CtrlRankList.eStep.Update;
 			result = true;
@@ -388,12 +388,12 @@ public class CtrlRankList
 	private bool StatusFreeMessage()
 	{
 		bool result = false;
-		CtrlRankList.eStep eStep = this.meStep;
-		if (eStep != CtrlRankList.eStep.Init)
+		CtrlRankList.eStep step = this.meStep;
+		if (step != CtrlRankList.eStep.Init)
 		{
-			if (eStep != CtrlRankList.eStep.Update)
+			if (step != CtrlRankList.eStep.Update)
 			{
-				if (eStep == CtrlRankList.eStep.Term)
+				if (step == CtrlRankList.eStep.Term)
 				{
 					// Leaves mStatus alone at Term: the Update step has already set it to TermOk.
 					this.meStep = CtrlRankList.eStep.Init;
@@ -434,12 +434,12 @@ public class CtrlRankList
 	private bool StatusUpdateOk()
 	{
 		bool result = false;
-		CtrlRankList.eStep eStep = this.meStep;
-		if (eStep != CtrlRankList.eStep.Init)
+		CtrlRankList.eStep step = this.meStep;
+		if (step != CtrlRankList.eStep.Init)
 		{
-			if (eStep != CtrlRankList.eStep.Update)
+			if (step != CtrlRankList.eStep.Update)
 			{
-				if (eStep == CtrlRankList.eStep.Term)
+				if (step == CtrlRankList.eStep.Term)
 				{
 					this.meStep = CtrlRankList.eStep.Init;
 				}
