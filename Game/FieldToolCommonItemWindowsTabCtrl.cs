@@ -216,21 +216,21 @@ public class FieldToolCommonItemWindowsTabCtrl : TabControl
 
 	public void UpdateTabInf()
 	{
-		int[] num;
+		int[] itemNumList;
 		// Counts are indexed by ITEMTYPE value, so every type used in the tab table must be below
 		// 8.
-		num = new int[8];
-		ItemUtility.HUKURO_SHIBORIKOMI_GET_NUM_EXE(ref num);
+		itemNumList = new int[8];
+		ItemUtility.HUKURO_SHIBORIKOMI_GET_NUM_EXE(ref itemNumList);
 		int index;
 		ITEMTYPE[] iTemTypeList;
 		for (index = 0; index < this.tabInfList.Length; index++)
 		{
 			iTemTypeList = this.GetTabITEMTYPEInfo(index);
 			this.tabInfList[index].num = 0;
-			int index2;
-			for (index2 = 0; index2 < iTemTypeList.Length; index2++)
+			int typeIndex;
+			for (typeIndex = 0; typeIndex < iTemTypeList.Length; typeIndex++)
 			{
-				this.tabInfList[index].num = (this.tabInfList[index].num + num[(int)iTemTypeList[index2]]);
+				this.tabInfList[index].num = (this.tabInfList[index].num + itemNumList[(int)iTemTypeList[typeIndex]]);
 			}
 			// Every tab is marked valid whatever its count, so empty tabs can still be reached by
 			// paging.
