@@ -34,17 +34,17 @@ public static class ResumeExtensionData
       }
 
       /// <summary>
-      /// num indexes the fixed 32-slot table, so it must be in the range 0 to 31. The slot only
+      /// obj_no indexes the fixed 32-slot table, so it must be in the range 0 to 31. The slot only
       /// names an object. No history entry is made until a SetEoh* call or RegistMapObj uses the
       /// slot.
       /// </summary>
-      public static void SetEoh(int num, int id, string name0, string name1)
+      public static void SetEoh(int obj_no, int id, string name0, string name1)
       {
             if (mEohList == null) InitResumeData();
-            mEohList[num].Init();
-            mEohList[num].mID = id;
-            mEohList[num].mName0 = name0;
-            mEohList[num].mName1 = name1;
+            mEohList[obj_no].Init();
+            mEohList[obj_no].mID = id;
+            mEohList[obj_no].mName0 = name0;
+            mEohList[obj_no].mName1 = name1;
       }
 
       /// <summary>
@@ -56,16 +56,16 @@ public static class ResumeExtensionData
             GetEohHistoryIdx(id, name0, name1);
       }
 
-      public static void SetEohPos(int num, Vector3 pos)
+      public static void SetEohPos(int obj_no, Vector3 pos)
       {
             if (mEohList == null) InitResumeData();
-            SetEohPos(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, pos.x, pos.y, pos.z);
+            SetEohPos(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, pos.x, pos.y, pos.z);
       }
 
-      public static void SetEohPos(int num, float x, float y, float z)
+      public static void SetEohPos(int obj_no, float x, float y, float z)
       {
             if (mEohList == null) InitResumeData();
-            SetEohPos(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, x, y, z);
+            SetEohPos(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, x, y, z);
       }
 
       public static void SetEohPos(int id, string name0, string name1, Vector3 pos)
@@ -85,16 +85,16 @@ public static class ResumeExtensionData
             mEohHistory[hop].mPos.z = z;
       }
 
-      public static void SetEohRot(int num, Vector3 rot)
+      public static void SetEohRot(int obj_no, Vector3 rot)
       {
             if (mEohList == null) InitResumeData();
-            SetEohRot(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, rot.x, rot.y, rot.z);
+            SetEohRot(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, rot.x, rot.y, rot.z);
       }
 
-      public static void SetEohRot(int num, float x, float y, float z)
+      public static void SetEohRot(int obj_no, float x, float y, float z)
       {
             if (mEohList == null) InitResumeData();
-            SetEohRot(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, x, y, z);
+            SetEohRot(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, x, y, z);
       }
 
       public static void SetEohRot(int id, string name0, string name1, Vector3 rot)
@@ -111,16 +111,16 @@ public static class ResumeExtensionData
             mEohHistory[hop].mRot.z = z;
       }
 
-      public static void SetEohScale(int num, Vector3 scale)
+      public static void SetEohScale(int obj_no, Vector3 scale)
       {
             if (mEohList == null) InitResumeData();
-            SetEohScale(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, scale.x, scale.y, scale.z);
+            SetEohScale(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, scale.x, scale.y, scale.z);
       }
 
-      public static void SetEohScale(int num, float x, float y, float z)
+      public static void SetEohScale(int obj_no, float x, float y, float z)
       {
             if (mEohList == null) InitResumeData();
-            SetEohScale(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, x, y, z);
+            SetEohScale(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, x, y, z);
       }
       
       public static void SetEohScale(int id, string name0, string name1, Vector3 scale)
@@ -137,10 +137,10 @@ public static class ResumeExtensionData
             mEohHistory[hop].mScale.z = z;
       }
 
-      public static void SetEohEnable(int num, bool enable)
+      public static void SetEohEnable(int obj_no, bool enable)
       {
             if (mEohList == null) InitResumeData();
-            SetEohEnable(mEohList[num].mID, mEohList[num].mName0, mEohList[num].mName1, enable);
+            SetEohEnable(mEohList[obj_no].mID, mEohList[obj_no].mName0, mEohList[obj_no].mName1, enable);
       }
 
       public static void SetEohEnable(int id, string name0, string name1, bool enable)
@@ -215,13 +215,13 @@ public static class ResumeExtensionData
             if (mFuncHistory == null) InitResumeData();
             dqCScene scene = (dqCScene)App.mainEvent.mScriptData.mEventScene;
             if (0 < mEohHistory.Count) {
-                  CMap[] table = new CMap[28];
+                  CMap[] table = new CMap[xscene.SCN_MAP_NUM];
                   // Only the first 28 active maps are searched. If no map is active, the object
                   // history is not refreshed at all.
-                  int num = scene.GetActiveMap(table, 28);
-                  if (0 < num) {
+                  int map_num = scene.GetActiveMap(table, xscene.SCN_MAP_NUM);
+                  if (0 < map_num) {
                         for (int lp = 0; lp < mEohHistory.Count; lp++) {
-                              CObjectFrame target = GetResumeMapObj(table, num, mEohHistory[lp].mID.mID, mEohHistory[lp].mID.mName0, mEohHistory[lp].mID.mName1);
+                              CObjectFrame target = GetResumeMapObj(table, map_num, mEohHistory[lp].mID.mID, mEohHistory[lp].mID.mName0, mEohHistory[lp].mID.mName1);
                               if (target) {
                                     Vector3 vec;
                                     vec = target.GetPosition();
@@ -337,11 +337,11 @@ public static class ResumeExtensionData
             dqCScene scene = (dqCScene)App.mainEvent.mScriptData.mEventScene;
 
             if (eoh != null) {
-                  CMap[] table = new CMap[28];
-                  int num = scene.GetActiveMap(table, 28);
-                  if (0 < num) {
+                  CMap[] table = new CMap[xscene.SCN_MAP_NUM];
+                  int map_num = scene.GetActiveMap(table, xscene.SCN_MAP_NUM);
+                  if (0 < map_num) {
                         for (lp = 0; lp < eoh.Length; lp++) {
-                              CObjectFrame target = GetResumeMapObj(table, num, eoh[lp].m_id, eoh[lp].m_name0, eoh[lp].m_name1);
+                              CObjectFrame target = GetResumeMapObj(table, map_num, eoh[lp].m_id, eoh[lp].m_name0, eoh[lp].m_name1);
                               if (target) {
                                     if ((eoh[lp].m_type & 1) != 0)
                                           ResumeSetMapPos(target, eoh[lp].m_id, eoh[lp].m_name0, eoh[lp].m_name1, eoh[lp].m_posx, eoh[lp].m_posy, eoh[lp].m_posz);
@@ -420,9 +420,9 @@ public static class ResumeExtensionData
             CSuspendMapObject[] eoh = data.ResumeMapObj;
             pos = Vector3.zero;
             if (eoh != null) {
-				  CMap[] table = new CMap[28];
-                  int num = scene.GetActiveMap(table, 28);
-                  if (0 < num) {
+				  CMap[] table = new CMap[xscene.SCN_MAP_NUM];
+                  int map_num = scene.GetActiveMap(table, xscene.SCN_MAP_NUM);
+                  if (0 < map_num) {
                         for (lp = 0; lp < eoh.Length; lp++) {
                               if (eoh[lp].m_id == id && eoh[lp].m_name0 == name0 && eoh[lp].m_name1 == name1) {
                                     pos.x = eoh[lp].m_posx;
@@ -490,21 +490,21 @@ public static class ResumeExtensionData
       /// map that has the part wins. An empty name1 targets the part itself, and otherwise the
       /// named piece inside it.
       /// </summary>
-      private static CObjectFrame GetResumeMapObj(CMap[] table, int num, int id, string name0, string name1)
+      private static CObjectFrame GetResumeMapObj(CMap[] table, int map_num, int id, string name0, string name1)
       {
             CMapParts parts = null;
             CMapPiece piece = null;
             CObjectFrame target = null;
 
-            if (0 < num) {
+            if (0 < map_num) {
                   if (id != -1) {
-                        for (int lp = 0; lp < num; lp++) {
+                        for (int lp = 0; lp < map_num; lp++) {
                               parts = table[lp].GetPlaceParts(id);
                               if (parts) break;
                         }
                   }
                   else {
-                        for (int lp = 0; lp < num; lp++) {
+                        for (int lp = 0; lp < map_num; lp++) {
                               parts = table[lp].GetPlaceParts(name0);
                               if (parts) break;
                         }
