@@ -227,12 +227,12 @@ public static class dq_encounter
     /// </summary>
     public static bool IsInRangeOfMonstersWidth1(float total_width, int area_code)
     {
-        float num = 180f;
+        float max_width = 180f;
         if (area_code == 35)
         {
-            num = 160f;
+            max_width = 160f;
         }
-        return total_width <= num;
+        return total_width <= max_width;
     }
 
     /// <summary>
@@ -241,8 +241,8 @@ public static class dq_encounter
     /// </summary>
     public static bool IsInRangeOfMonstersWidth2(float add_width, int area_code)
     {
-        float num = dq_battle.btlChrMan.GetSideWidth(GROUP_ABSID.MONSTER) + add_width;
-        return num <= 320f;
+        float total_width = dq_battle.btlChrMan.GetSideWidth(GROUP_ABSID.MONSTER) + add_width;
+        return total_width <= 320f;
     }
 
     /// <summary>
