@@ -821,9 +821,9 @@ public static class file
 		int index = startIndex;
 		
 		pakinfo[] info;
-		int num = GetPackFileInfo (pack_file, out info);
+		int file_num = GetPackFileInfo (pack_file, out info);
 		
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < file_num; i++)
 		{
 			pakinfo pi = info[i];
 			string ext_part;
@@ -856,16 +856,16 @@ public static class file
 	{
 		FILE_PACK_HEADER fp = FILE_PACK_HEADER.LoadCreate (pack_file);
 		
-		int num = 0;
+		int file_num = 0;
 
 		while(fp.EnableData())
 		{
-			num++;
+			file_num++;
 			pack_file = pack_file + fp.next_adr;
 			fp.Load(pack_file);
 		}
 		
-		return	num;
+		return	file_num;
 	}
 	
 #region Path Util
