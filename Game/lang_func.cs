@@ -644,11 +644,11 @@ public static class lang_func
 		}
 
 		// アイテム所有数を取得
-		int num = dq_main.SaveData.UserData.CountNumItemNo( unit_id, item_no );
+		int item_num = dq_main.SaveData.UserData.CountNumItemNo( unit_id, item_no );
 
 		// For unit_id below 4, or fewer than two items held, the indefinite article is used;
 		// otherwise the definite one. Both use the singular form.
-		if ( unit_id < 4 || num < 2 )
+		if ( unit_id < 4 || item_num < 2 )
 		{
 			GetSystemWordItem( out buff, item_no, (int)eARTICLETYPE_ID.ARTICLETYPE_SINGULAR_INDEF, (int)eNUMERUS.NUMERUS_SINGULAR, (int)eWORD_INFO_KAKU_GER.WIK_SYUKAKU );
 		}
