@@ -999,17 +999,17 @@ public static class sollarex_tch
 			{
 				continue;
 			}
-			int num = sollarex_cut.CutTriangle(rgnt_cutter, (sceVu0FVECTOR)col_polygon.vert[0], (sceVu0FVECTOR)col_polygon.vert[1], (sceVu0FVECTOR)col_polygon.vert[2], _cut_pos, _cut_nrm);
+			int vert_num = sollarex_cut.CutTriangle(rgnt_cutter, (sceVu0FVECTOR)col_polygon.vert[0], (sceVu0FVECTOR)col_polygon.vert[1], (sceVu0FVECTOR)col_polygon.vert[2], _cut_pos, _cut_nrm);
 			// Fewer than three vertices means nothing with area is left on the kept side, so there
 			// is nothing to test.
-			if (num < 3)
+			if (vert_num < 3)
 			{
 				continue;
 			}
-			// The cut shape is split into a fan of triangles around vertex 0. For example, num = 4
-			// gives (0,1,2) and (0,2,3), and num = 5 adds (0,3,4). This assumes the shape stays
+			// The cut shape is split into a fan of triangles around vertex 0. For example, vert_num = 4
+			// gives (0,1,2) and (0,2,3), and vert_num = 5 adds (0,3,4). This assumes the shape stays
 			// convex, which holds when a triangle is cut by one plane.
-			for (int int_c = 2; int_c < num; int_c++)
+			for (int int_c = 2; int_c < vert_num; int_c++)
 			{
 				if (CheckTouchEllipsoidTriangle(rgnt_cutter[0], rgnt_cutter[int_c - 1], rgnt_cutter[int_c]))
 				{
@@ -1051,15 +1051,15 @@ public static class sollarex_tch
 			}
 			// Cutting happens before the local transform, so _cut_pos and _cut_nrm must be in the
 			// polygons' space, not the ellipsoid's local space.
-			int num = sollarex_cut.CutTriangle(rgnt_cutter, (sceVu0FVECTOR)col_polygon.vert[0], (sceVu0FVECTOR)col_polygon.vert[1], (sceVu0FVECTOR)col_polygon.vert[2], _cut_pos, _cut_nrm);
-			if (num < 3)
+			int vert_num = sollarex_cut.CutTriangle(rgnt_cutter, (sceVu0FVECTOR)col_polygon.vert[0], (sceVu0FVECTOR)col_polygon.vert[1], (sceVu0FVECTOR)col_polygon.vert[2], _cut_pos, _cut_nrm);
+			if (vert_num < 3)
 			{
 				continue;
 			}
 			// Vertex 0 is shared by every fan triangle, so it is transformed once outside the
 			// inner loop. The other vertices are transformed for each triangle.
 			sollarex_vct.LocalVector1(out var lp0, ref _mc, ref _mi, rgnt_cutter[0]);
-			for (int int_c = 2; int_c < num; int_c++)
+			for (int int_c = 2; int_c < vert_num; int_c++)
 			{
 				sollarex_vct.LocalVector1(out var lp, ref _mc, ref _mi, rgnt_cutter[int_c - 1]);
 				sollarex_vct.LocalVector1(out var lp2, ref _mc, ref _mi, rgnt_cutter[int_c]);
