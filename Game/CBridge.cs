@@ -141,7 +141,7 @@ public class CBridge : CppClass {
 				mg -= 2/* ドラ本体の部分 */;
 				
 				for (i = 0; i < mg; ++i) {
-					r /= (float)1.15f;	//たす量を小さくする
+					r /= 1.15f;	//たす量を小さくする
 					if (idx[j]-i-1 >= 0 ) {
 						b1[idx[j]-i-1] += r;
 					}
@@ -170,7 +170,7 @@ public class CBridge : CppClass {
 					mg -= 2/* ドラ本体の部分 */;
 
 					for (i = 0; i < mg; ++i) {
-						r /= (float)1.15f;	//たす量を小さくする
+						r /= 1.15f;	//たす量を小さくする
 						if (id-i-1 >= 0 ) {
 							b2[id-i-1] += r;
 						}
@@ -180,7 +180,7 @@ public class CBridge : CppClass {
 					}
 				}
 				//合成
-				len = (float)1.0f - Mathf.Abs(len - (float)0.5f); //特異点からの距離で補完
+				len = 1.0f - Mathf.Abs(len - 0.5f); //特異点からの距離で補完
 
 				for (i = 1; i < m_born_num - 1; ++i) {
 					work[i] += Mathf.Lerp(b2[i], b1[i], len);

@@ -123,7 +123,7 @@ public class CScrnEffect : CppClass
       {
         case 0:
           // With m_cnt 4, the alpha is 96 * 4 / 8 = 48. It reaches 96 at frame 8.
-          int alpha = (int)(float)(96.0f * (m_cnt / (float)8.0f));
+          int alpha = (int)(float)(96.0f * (m_cnt / 8.0f));
 
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(200, 200, 200, alpha);
@@ -141,7 +141,7 @@ public class CScrnEffect : CppClass
           break;
         case 1:
           // This phase fades linearly from 96 to 0. With m_cnt 6, the alpha is 48.
-          alpha = (int)(96 - 96.0f * (m_cnt / (float)12.0f));
+          alpha = (int)(96 - 96.0f * (m_cnt / 12.0f));
 
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(200, 200, 200, alpha);
@@ -174,7 +174,7 @@ public class CScrnEffect : CppClass
       switch (m_prog)
       {
         case 0:
-          int alpha = (int)(float)(96.0f * (m_cnt / (float)8.0f));
+          int alpha = (int)(float)(96.0f * (m_cnt / 8.0f));
 
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(130, 170, 220, alpha);
@@ -191,7 +191,7 @@ public class CScrnEffect : CppClass
           }
           break;
         case 1:
-          alpha = (int)(96 - 96.0f * (m_cnt / (float)12.0f));
+          alpha = (int)(96 - 96.0f * (m_cnt / 12.0f));
 
           prim.Begin(mgglib.MG_PRIM_TRIANGLE_STRIP);
           prim.Color(130, 170, 220, alpha);

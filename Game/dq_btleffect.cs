@@ -283,7 +283,7 @@ public static class dq_btleffect
 				board1[ 0, k] = point[now_target[k]].x;
 				board1[ 1, k] = point[now_target[k]].y;
 				board1[ 2, k] = point[now_target[k]].z;
-				board1[ 3, k] = (float)0.0f;
+				board1[ 3, k] = 0.0f;
 			}
 			// The columns of board1 are the four control points; multiplying by the basis and then
 			// by (t^3, t^2, t, 1) gives the point on the curve.

@@ -532,7 +532,7 @@ public static class dq_sound
 			} 
 
 			if( preload_ok ) {
-				scene.SndCtrlFadeIn( SND_CTRL_ID_BG, (float)3.0f, (float)1.0f, (float)1.0f, (float)0.0f );
+				scene.SndCtrlFadeIn( SND_CTRL_ID_BG, 3.0f, 1.0f, 1.0f, 0.0f );
 			} else {
 				scene.SndCtrlFadeReset( SND_CTRL_ID_BG );
 			}

@@ -372,7 +372,7 @@ public static class place_animal {
 	public static float GetFieldNPCWidth(int unique_id)
 	{
 		if ( field_sub.fldmap_table == null ) {
-			return (float) 0.0f;
+			return 0.0f;
 		}
 		if ( dq_fieldmap.IsFieldLoadBG() == false ) {
 			return (0.0f);
